@@ -1,0 +1,10 @@
+namespace BeldeDor.Win.CostEstimating.Models.Report
+{
+    public class ContractorLaborControlForm<T>:ReportBase<T>
+    {
+        /// <summary>
+        /// Adds nothing to ReportBase; Data, GcInfo and Hj start as empty lists.
+        /// </summary>
+        public ContractorLaborControlForm():base(){}
+    }
+}

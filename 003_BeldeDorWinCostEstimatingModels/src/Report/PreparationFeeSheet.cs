@@ -1,0 +1,10 @@
+namespace BeldeDor.Win.CostEstimating.Models.Report
+{
+    public class PreparationFeeSheet<T>:ReportBase<T>
+    {
+        /// <summary>
+        /// No members of its own; the three inherited lists start empty.
+        /// </summary>
+        public PreparationFeeSheet() : base(){ }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Forms;
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.Win.ZaoJia.Common.ControlCommon;
+using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor_Win_ZaoJia;
+
+namespace BeldeDor.Win.CostEstimating.Models
+{
+    public class XtSet_SoftInfo
+    {
+        public SoftInfo_BasicInfo BasicInfo;
+
+        public SoftInfo_Precision Precision;
+
+        /// <summary>
+        /// Both parts are created here, so neither is null on a new instance. Their values still
+        /// start at their own defaults.
+        /// </summary>
+        public XtSet_SoftInfo()
+        {
+            BasicInfo = new SoftInfo_BasicInfo();
+            Precision = new SoftInfo_Precision();
+        }
+    }
+}

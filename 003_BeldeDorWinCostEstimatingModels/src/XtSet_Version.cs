@@ -1,0 +1,31 @@
+using System;
+using System.Windows;
+using System.Windows.Forms;
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.Win.ZaoJia.Common.ControlCommon;
+using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using System.Xml.XPath;
+using BeldeDor_Win_ZaoJia;
+
+namespace BeldeDor.Win.CostEstimating.Models
+{
+    /// <summary>
+    /// PublishDate, StdVersion, Title and IntSoft have private setters, and no constructor sets
+    /// them. Outside code cannot assign them directly.
+    /// </summary>
+    public class XtSet_Version
+    {
+        public string PublishDate { get; private set; }
+
+        public string StdVersion { get; private set; }
+
+        public string Title { get; private set; }
+
+        public string Version { get; set; }
+
+        public int IntSoft { get; private set; }
+
+        public int SysUpdateVersion { get; set; }
+    }
+}

@@ -1,0 +1,325 @@
+namespace BeldeDor.WPF.ZaoJia.GcZtb
+{
+    using BeldeDor.WPF.ZaoJia.Common.Extensions;
+    using System;
+    using System.Linq;
+    using System.Windows.Forms;
+    using System.Xml;
+    using BeldeDor.WPF.ZaoJia.Models;
+
+    public partial class ClsZhaoTouBiaoXML
+    {
+        /// <summary>
+        /// Writes one "Cl" element per material code under parentElement, drawing quantities from
+        /// nine separate selections of summary.ListRcj. The same code can appear in more than one
+        /// pass, so the output may hold repeated "bh" values.
+        /// </summary>
+        private void AppendGroupedSummaries(XmlDocument document, XmlElement parentElement, CostItem3 summary)
+        {
+            XmlElement xmlElement = null;
+            var cl_info = summary.ListRcj
+                .Where(DelegateCache.Instance.IsLeafLevelOne)
+                .GroupBy(DelegateCache.Instance.CreateClIdAmountKey)
+                .Select(DelegateCache.Instance.SumClIdAmountGroup);
+            foreach (var x in cl_info)
+            {
+                // Rows whose code matches string 15304, rows with an empty code and rows whose
+                // grouped total is zero are skipped.
+                if (x.Key.ClID == StringTable.StringLookup.GetString(15304) || x.Key.ClID == "" || x.sl == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", x.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{x.sl}");
+            }
+            // These rows are not grouped. Each row's quantity is recomputed through its PbParent
+            // chain, so each qualifying row gets its own element.
+            var cl_info2 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelOneContainer);
+            foreach (var p2 in cl_info2)
+            {
+                if (p2.ClID == StringTable.StringLookup.GetString(15304) || p2.ClID == "")
+                {
+                    continue;
+                }
+                // Mode 2 takes the row's own Sjsl at the top of the chain instead of multiplying
+                // it by DeParent.Sjgcl.
+                decimal num = ComputeSettledQuantity(p2, 2);
+                if (num == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", p2.ClID);
+                xmlElement.SetAttribute("sl", $"{num}");
+            }
+            // The grouping and summing delegates here are the Alt variants, not the ones used in
+            // the first pass.
+            var cl_info3 = summary.ListRcj
+                .Where(DelegateCache.Instance.IsLevelTwoLeaf)
+                .GroupBy(DelegateCache.Instance.CreateClIdAmountKeyAlt)
+                .Select(DelegateCache.Instance.SumClIdAmountGroupAlt);
+            foreach (var x2 in cl_info3)
+            {
+                if (x2.Key.ClID == StringTable.StringLookup.GetString(15304) || x2.Key.ClID == "" || x2.sl == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", x2.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{x2.sl}");
+            }
+            var cl_info4 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelTwoContainer);
+            foreach (var p3 in cl_info4)
+            {
+                if (p3.ClID == StringTable.StringLookup.GetString(15304) || p3.ClID == "")
+                {
+                    continue;
+                }
+                // The strict variant returns zero unless every parent in the chain is split and
+                // has PbLb 3. A zero result drops the row.
+                decimal num2 = ComputeSettledQuantityStrict(p3, 2);
+                if (num2 == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", p3.ClID);
+                xmlElement.SetAttribute("sl", $"{num2}");
+            }
+            var cl_info5 = summary.ListRcj
+                .Where(DelegateCache.Instance.IsLevelThreeRootChaiFen)
+                .GroupBy(DelegateCache.Instance.CreateClIdChaiFenKey)
+                .Select(DelegateCache.Instance.SumChaiFenGroup);
+            foreach (var x3 in cl_info5)
+            {
+                if (x3.Key.ClID == StringTable.StringLookup.GetString(15304) || x3.Key.ClID == "" || x3.sl == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", x3.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{x3.sl}");
+            }
+            var cl_info6 = summary.ListRcj
+                .Where(DelegateCache.Instance.IsLevelThreeRootNonChaiFen)
+                .GroupBy(DelegateCache.Instance.CreateClIdChaiFenKeyAlt)
+                .Select(DelegateCache.Instance.SumChaiFenGroupAlt);
+            foreach (var x4 in cl_info6)
+            {
+                if (x4.Key.ClID == StringTable.StringLookup.GetString(15304) || x4.Key.ClID == "" || x4.sl == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", x4.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{x4.sl}");
+            }
+            var cl_info7 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildChaiFen);
+            foreach (var p4 in cl_info7)
+            {
+                if (p4.ClID == StringTable.StringLookup.GetString(15304) || p4.ClID == "")
+                {
+                    continue;
+                }
+                decimal num3 = ComputeSettledQuantity(p4, 2);
+                if (num3 == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", p4.ClID);
+                xmlElement.SetAttribute("sl", $"{num3}");
+            }
+            var cl_info8 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildNonChaiFen);
+            foreach (var p5 in cl_info8)
+            {
+                if (p5.ClID == StringTable.StringLookup.GetString(15304) || p5.ClID == "")
+                {
+                    continue;
+                }
+                decimal num4 = ComputeSettledQuantity(p5, 2);
+                if (num4 == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", p5.ClID);
+                xmlElement.SetAttribute("sl", $"{num4}");
+            }
+            // Here zero is tested on Sjsl, but the value written is XHj. So a row with nonzero
+            // Sjsl still gets an element even when XHj is zero.
+            var cl_info9 = summary.ListRcj.Where(DelegateCache.Instance.IsDwExcluded);
+            foreach (var p6 in cl_info9)
+            {
+                if (p6.ClID == StringTable.StringLookup.GetString(15304) || p6.ClID == "" || p6.Sjsl == decimal.Zero)
+                {
+                    continue;
+                }
+                xmlElement = document.CreateElement("Cl");
+                parentElement.AppendChild(xmlElement);
+                xmlElement.SetAttribute("bh", p6.ClID);
+                xmlElement.SetAttribute("sl", $"{p6.XHj}");
+            }
+        }
+
+        /// <summary>
+        /// Quantity of a row as seen from the top of its PbParent chain, rounded to PreZCSl at
+        /// every level. At the top, mode 1 returns Sjsl × DeParent.Sjgcl and any other mode returns
+        /// Sjsl. Any parent that is not split (IsChaiFen false) makes the whole result zero.
+        /// </summary>
+        private decimal ComputeSettledQuantity(CostItem item, int mode = 1)
+        {
+            if (item.PbParent == null)
+            {
+                if (mode == 1)
+                {
+                    // DeParent must be non-null when mode is 1 and there is no PbParent.
+                    return MathExtension.Round(item.Sjsl * item.DeParent.Sjgcl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+                }
+                return MathExtension.Round(item.Sjsl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+            }
+            if (!item.PbParent.IsChaiFen)
+            {
+                return decimal.Zero;
+            }
+            // The value is rounded at each level, not once at the end. For example, with precision
+            // 2, 0.333 × 1.5 gives 0.50 here, where the exact product would round to 0.5 only by
+            // coincidence, and deeper chains can drift.
+            return MathExtension.Round(item.Sjsl * ComputeSettledQuantity(item.PbParent, mode), GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+        }
+
+        /// <summary>
+        /// Same as ComputeSettledQuantity, except that each parent on the chain must also have PbLb
+        /// equal to 3. Otherwise the result is zero.
+        /// </summary>
+        private decimal ComputeSettledQuantityStrict(CostItem item, int mode = 1)
+        {
+            if (item.PbParent == null)
+            {
+                if (mode == 1)
+                {
+                    return MathExtension.Round(item.Sjsl * item.DeParent.Sjgcl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+                }
+                return MathExtension.Round(item.Sjsl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+            }
+            if (!item.PbParent.IsChaiFen)
+            {
+                return decimal.Zero;
+            }
+            if (item.PbParent.PbLb == 3)
+            {
+                return MathExtension.Round(item.Sjsl * ComputeSettledQuantityStrict(item.PbParent, mode), GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+            }
+            return decimal.Zero;
+        }
+
+        /// <summary>
+        /// Appends a "Jcfy" element holding one "Fx" per fee item whose code passes
+        /// IsCodeInReportSet. Returns false after showing an error dialog on any exception; the
+        /// elements already appended before the failure stay in the document.
+        /// </summary>
+        private bool AppendPropertyTree(ref XmlDocument document, ref XmlElement parentElement, ZaoJia_Property property = null)
+        {
+            try
+            {
+                XmlElement xmlElement = null;
+                XmlElement xmlElement2 = null;
+                XmlElement xmlElement3 = null;
+                xmlElement = document.CreateElement("Jcfy");
+                parentElement.AppendChild(xmlElement);
+                // sequenceNumber is a shared field, reset here, so FxID values start at 1 for each
+                // call.
+                sequenceNumber = 1;
+                // property defaults to null, and a null value throws here. That exception is
+                // caught below and reported as a save error.
+                var result = property.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.IsCodeInReportSet);
+                foreach (var p2 in result)
+                {
+                    string value = "";
+                    xmlElement2 = document.CreateElement("Fx");
+                    xmlElement.AppendChild(xmlElement2);
+                    xmlElement2.SetAttribute("FxID", sequenceNumber.ToString());
+                    xmlElement2.SetAttribute("Name", p2.Zhmc);
+                    // The Xmlb test is checked before the Code tests, so a matching Xmlb wins even
+                    // when the code is one of the listed ones.
+                    if (p2.Xmlb == StringTable.StringLookup.GetString(19158))
+                    {
+                        value = StringTable.StringLookup.GetString(15304);
+                    }
+                    else if (p2.Code == StringTable.StringLookup.GetString(150846))
+                    {
+                        value = StringTable.StringLookup.GetString(21838);
+                    }
+                    else if (p2.Code == StringTable.StringLookup.GetString(150854))
+                    {
+                        value = StringTable.StringLookup.GetString(21844);
+                    }
+                    else
+                    {
+                        value = StringTable.StringLookup.GetString(21850);
+                    }
+                    xmlElement2.SetAttribute("Bzlb", value);
+                    xmlElement2.SetAttribute("Jcyf", string.Format("{0}", p2.Zhhj));
+                    // FxID counts only the written Fx items, so the numbers stay consecutive with
+                    // no gaps.
+                    sequenceNumber++;
+                    // Only items with codes 150846, 150854 or 150862 get Dkxm children. Every
+                    // other item is written as a bare Fx element.
+                    if (p2.Code != StringTable.StringLookup.GetString(150846)
+                        && p2.Code != StringTable.StringLookup.GetString(150854)
+                        && p2.Code != StringTable.StringLookup.GetString(150862))
+                    {
+                        continue;
+                    }
+                    for (int j = 0; j < p2.Children.Count; j++)
+                    {
+                        string value2 = "";
+                        xmlElement3 = document.CreateElement("Dkxm");
+                        xmlElement2.AppendChild(xmlElement3);
+                        xmlElement3.SetAttribute("Id", p2.Children[j].Bh);
+                        xmlElement3.SetAttribute("Name", p2.Children[j].Zhmc);
+                        xmlElement3.SetAttribute("Unit", p2.Children[j].Dw);
+                        // The child category is derived from the parent's Bzlb value, not from the
+                        // child itself. Parent values other than 21838 and 21844 give 21856, and
+                        // that includes the Xmlb-matched case whose value is 15304.
+                        if (value == StringTable.StringLookup.GetString(21838))
+                        {
+                            value2 = StringTable.StringLookup.GetString(19158);
+                        }
+                        else if (value == StringTable.StringLookup.GetString(21844))
+                        {
+                            value2 = StringTable.StringLookup.GetString(19164);
+                        }
+                        else
+                        {
+                            value2 = StringTable.StringLookup.GetString(21856);
+                        }
+                        xmlElement3.SetAttribute("Bzlb", value2);
+                        // The numbers are written with string.Format under the current culture, so
+                        // the decimal separator follows the machine's settings.
+                        xmlElement3.SetAttribute("Sl", string.Format("{0}", p2.Children[j].Yssl));
+                        xmlElement3.SetAttribute("Dj", string.Format("{0}", p2.Children[j].Zhdj));
+                        xmlElement3.SetAttribute("Jcyf", string.Format("{0}", p2.Children[j].Zhhj));
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // ProjectNumber is included so the failing unit project can be identified from the
+                // dialog.
+                MessageBox.Show("保存投标价格错误" + ex.Message + "单位工程标识号:" + ProjectNumber + "\n请联系软件技术支持。", "系统消息", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
+        }
+    }
+}

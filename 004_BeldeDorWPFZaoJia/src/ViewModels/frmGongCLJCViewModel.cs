@@ -1,0 +1,15 @@
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Models;
+using System.Windows;
+using BeldeDor.Utility.Windows;
+using BeldeDor.WPF.ZaoJia.Common.UCWindows;
+
+namespace BeldeDor.WPF.ZaoJia.ViewModels
+{ 
+    /// <summary>
+    /// Declares no members of its own; any binding or change notification comes from ModelBase.
+    /// </summary>
+    public class frmGongCLJCViewModel : ModelBase
+    {
+    }
+}

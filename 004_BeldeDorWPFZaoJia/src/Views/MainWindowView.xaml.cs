@@ -1,0 +1,268 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using ActiproSoftware.Windows;
+using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Ribbon;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using ActiproSoftware.Windows.Data;
+using ActiproSoftware.Windows.DocumentManagement;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Models;
+using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
+using BeldeDor.WPF.ZaoJia.ViewModels;
+using StringTable;
+
+namespace BeldeDor.WPF.ZaoJia.Views
+{
+	public partial class MainWindowView : RibbonWindow
+	{
+		private const int WM_COPYDATA = 74;
+
+		public static DependencyProperty IsMDIChildMaximizedProperty;
+
+		public string m_strCommand;
+
+		public MainWindowViewModel vm;
+
+		internal MainWindowView hostWindow;
+
+		static MainWindowView()
+		{
+			// Attached property with a default of false, which it keeps until the binding in the
+			// constructor takes over.
+			IsMDIChildMaximizedProperty = DependencyProperty.RegisterAttached(StringLookup.GetString(56464), typeof(bool), typeof(MainWindowView), new FrameworkPropertyMetadata(false));
+		}
+
+		public MainWindowView()
+		{
+			m_strCommand = string.Empty;
+			InitializeComponent();
+			if (GlobalZaoJia.gSet.Version.IntSoft != 1)
+			{
+				btnAbout.ImageSourceLarge = new BitmapImage(new Uri(GlobalZaoJia.gSet.Version.IntSoft == 1 ? DirHelper.RootDir + StringLookup.GetString(56002) : DirHelper.RootDir + StringLookup.GetString(55966), UriKind.Absolute));
+				ribbon.ApplicationButtonLabel = StringLookup.GetString(56034);
+				Help.Visibility = Visibility.Collapsed;
+				sphelp.Visibility = Visibility.Collapsed;
+			}
+			menu1.Visibility = Visibility.Collapsed;
+			// The view model gets this window before it becomes the DataContext, so the bindings
+			// in the markup resolve against it.
+			vm = new MainWindowViewModel(this);
+			DataContext = vm;
+			vm.SetApplicationName(null);
+			try
+			{
+				// The binding combines two host properties with a logical AND. If it fails, only a
+				// log entry is written and the window still starts.
+				MultiBinding binding = new MultiBinding { Converter = new BooleanAndConverter() };
+				binding.Bindings.Add(new Binding(StringLookup.GetString(56064)) { Source = dockSite.MdiHost });
+				binding.Bindings.Add(new Binding(StringLookup.GetString(56106)) { Source = dockSite.MdiHost });
+				SetBinding(IsMDIChildMaximizedProperty, binding);
+			}
+			catch (Exception ex)
+			{
+				GlobalZaoJia.WriteLog(StringLookup.GetString(56126) + ex.Message);
+			}
+			CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnOpenCommandExecuted));
+		}
+
+		public bool IsMDIChildMaximized
+		{
+			get { return (bool)GetValue(IsMDIChildMaximizedProperty); }
+			set { SetValue(IsMDIChildMaximizedProperty, value); }
+		}
+
+		protected override void OnSourceInitialized(EventArgs e)
+		{
+			base.OnSourceInitialized(e);
+			// The message hook needs the native window handle, which exists only from this point
+			// on.
+			HwndSource source = PresentationSource.FromVisual(this) as HwndSource;
+			if (source == null)
+			{
+				return;
+			}
+			source.AddHook(WndProc);
+		}
+
+		private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+		{
+			if (msg == WM_COPYDATA)
+			{
+				// WM_COPYDATA arrives from a second launch of the program. Any such message is
+				// marked handled, but only the 1024 tag is acted on.
+				CopyDataStruct data = (CopyDataStruct)Marshal.PtrToStructure(lParam, typeof(CopyDataStruct));
+				if (data.dwData == (IntPtr)1024)
+				{
+					// A non-empty payload is a file path to open here. An empty one only brings
+					// this window forward, maximized.
+					if (data.lpData != "")
+					{
+						vm.OpenFile(data.lpData);
+					}
+					else
+					{
+						WindowState = WindowState.Maximized;
+						Activate();
+					}
+				}
+				handled = true;
+			}
+			return IntPtr.Zero;
+		}
+
+		private void OnOpenCommandExecuted(object sender, ExecutedRoutedEventArgs e)
+		{
+			IDocumentReference document = e.Parameter as IDocumentReference;
+			if (document == null)
+			{
+				return;
+			}
+			// A recent-list entry whose file no longer exists is reported and removed from the
+			// list instead of being opened.
+			if (!File.Exists(document.Location.LocalPath))
+			{
+				MessageBox.Show(StringLookup.GetString(56250) + document.Name + StringLookup.GetString(56258), StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk);
+				DocumentReferenceGenerator.DelOneRecentDocumentManager(recentDocumentManager, document.Location);
+			}
+			else
+			{
+				// The application menu is collapsed during the load so it does not stay open over
+				// the newly opened document. It is shown again afterwards.
+				if (ApMenu.Visibility == Visibility.Visible)
+				{
+					ApMenu.Visibility = Visibility.Collapsed;
+				}
+				vm.OpenFile(document.Location.LocalPath);
+				ApMenu.Visibility = Visibility.Visible;
+			}
+		}
+
+		private void OnDockSiteWindowContextMenu(object sender, DockingWindowContextMenuEventArgs e)
+		{
+		}
+
+		private void OnClearRecentClick(object sender, ExecuteRoutedEventArgs e)
+		{
+			DocumentReferenceGenerator.ClearRecentDocumentManager(recentDocumentManager);
+		}
+
+		private void btnExit(object sender, RoutedEventArgs e)
+		{
+			Close();
+		}
+
+		private void OnRedoPopupOpening(object sender, CancelRoutedEventArgs e)
+		{
+		}
+
+		private void OnUndoPopupOpening(object sender, CancelRoutedEventArgs e)
+		{
+		}
+
+		private void btnClose(object sender, KeyboardFocusChangedEventArgs e)
+		{
+		}
+
+		private void UndoItem_MouseMove(object sender, MouseEventArgs e)
+		{
+			CmdNamaChange command = (sender as System.Windows.Controls.TextBlock).DataContext as CmdNamaChange;
+			int index = vm.UndoRedoHistory._UndoStack.IndexOf(command);
+			// The count shown is how many entries a click would undo. Entries up to and including
+			// the hovered one are marked one way and the later ones another.
+			vm.undotxt = (index + 1).ToString();
+			for (int i = 0; i < vm.UndoRedoHistory._UndoStack.Count; i++)
+			{
+				if (i > index)
+				{
+					vm.UndoRedoHistory._UndoStack[i].back = StringLookup.GetString(56298);
+				}
+				else
+				{
+					vm.UndoRedoHistory._UndoStack[i].back = StringLookup.GetString(56312);
+				}
+			}
+		}
+
+		private void UndoItem_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+		{
+			CmdNamaChange command = ((System.Windows.Controls.TextBlock)sender).DataContext as CmdNamaChange;
+			int index = vm.UndoRedoHistory._UndoStack.IndexOf(command);
+			// Undo takes a count, not an index. Clicking the third entry (index 2) undoes three
+			// commands, that one included.
+			vm.UndoRedoHistory.Undo(index + 1);
+		}
+
+		private void RedoItem_MouseMove(object sender, MouseEventArgs e)
+		{
+			CmdNamaChange command = ((System.Windows.Controls.TextBlock)sender).DataContext as CmdNamaChange;
+			int index = vm.UndoRedoHistory._RedoStack.IndexOf(command);
+			// Same scheme as the undo list: the hovered entry and those above it count toward the
+			// redo.
+			vm.redotxt = (index + 1).ToString();
+			for (int i = 0; i < vm.UndoRedoHistory._RedoStack.Count; i++)
+			{
+				vm.UndoRedoHistory._RedoStack[i].back = i > index ? StringLookup.GetString(56298) : StringLookup.GetString(56330);
+			}
+		}
+
+		private void RedoItem_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+		{
+			CmdNamaChange command = ((System.Windows.Controls.TextBlock)sender).DataContext as CmdNamaChange;
+			int index = vm.UndoRedoHistory._RedoStack.IndexOf(command);
+			// Redo also takes a count, so index 2 redoes three commands.
+			vm.UndoRedoHistory.Redo(index + 1);
+		}
+
+		private void OnClosed(object sender, EventArgs e)
+		{
+			vm.Dispose();
+		}
+
+		private void OnClosing(object sender, CancelEventArgs e)
+		{
+			// Pending grid and property edits are committed before closing, so the save prompts
+			// see the latest values.
+			if (GlobalZaoJia.ActiveFlexGrid != null)
+			{
+				GlobalZaoJia.ActiveFlexGrid.FinishEditing();
+			}
+			if (GlobalZaoJia.ActivePropertyGrid != null && GlobalZaoJia.PropertyGridEditing)
+			{
+				GlobalZaoJia.ActivePropertyGrid.Focus();
+				GlobalZaoJia.PropertyGridEditing = false;
+			}
+			// Unsaved documents are dealt with first, then the application itself. A false from
+			// either step cancels the close, so the window stays open.
+			if (!vm.CloseAll())
+			{
+				e.Cancel = true;
+			}
+			else if (!vm.CloseSoft())
+			{
+				e.Cancel = true;
+			}
+		}
+
+		private void OnLoaded(object sender, RoutedEventArgs e)
+		{
+		}
+
+		private void OnContentRendered(object sender, EventArgs e)
+		{
+			// A path passed on the command line is opened only after the first render, so the main
+			// window is already visible.
+			if (m_strCommand != "")
+			{
+				vm.OpenFile(m_strCommand);
+			}
+		}
+	}
+}

@@ -1,0 +1,37 @@
+using BeldeDor.WPF.Common.Extensions;
+using BeldeDor.WPF.ZaoJia.Controls;
+using BeldeDor.WPF.ZaoJia.Controls.Extensions;
+using BeldeDor.WPF.ZaoJia.Models;
+using BeldeDor.WPF.ZaoJia.Models.Extensions;
+using BeldeDor.WPF.ZaoJia.PieceClasses;
+using BeldeDor.WPF.ZaoJia.CsModel;
+using ActiproSoftware.Windows.Controls.Ribbon;
+using System.Windows;
+using System.Windows.Controls;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
+using System.Windows.Forms;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.ViewModels;
+
+namespace BeldeDor.WPF.ZaoJia.Views
+{
+    /// <summary>
+    /// TongYiXGCSFL.xaml 的交互逻辑
+    /// </summary>
+    public partial class TongYiXGCSFL : RibbonWindow
+    {
+        public XmProject_Data xmpro;
+        public TongYiXGCSFLViewModel vm;
+        /// <summary>
+        /// xmpro is assigned before InitializeComponent and the view model, so the view model can
+        /// read it from this window.
+        /// </summary>
+        public TongYiXGCSFL(XmProject_Data _xmpro)
+        {
+            xmpro = _xmpro;
+            InitializeComponent();
+            vm = new TongYiXGCSFLViewModel(this);
+            this.DataContext = vm;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using ActiproSoftware.Text.Reflection;
+using BeldeDor.WPF.ZaoJia.Data;
+using BeldeDor.WPF.ZaoJia.ViewModels;
+using BeldeDor.WPF.ZaoJia.Views;
+using Stimulsoft.Base.Localization;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace BeldeDor.WPF.ZaoJia.Views
+{
+    /// <summary>
+    /// ucFenTan.xaml 的交互逻辑
+    /// </summary>
+    public partial class ucFenTan : UserControl,IDisposable
+    {
+        public ucGongChengView gongchengView;
+
+        public ucFenTanViewMode vm;
+
+        /// <summary>
+        /// The owning project view is kept so the view model can reach it; the view model is built
+        /// with this control and becomes the DataContext.
+        /// </summary>
+        public ucFenTan(ucGongChengView _gongchengView)
+        {
+            InitializeComponent();
+            gongchengView = _gongchengView;
+            vm = new ucFenTanViewMode(this);
+            DataContext = vm;
+        }
+
+        /// <summary>
+        /// Selecting a detail row refreshes the dependent grids through the view model.
+        /// </summary>
+        private void dg_ftmx_SelectionChanged(object sender, C1.WPF.FlexGrid.CellRangeEventArgs e)
+        {
+            vm.FenTanMxSelChange();
+        }
+
+        private void dg_fty_SelectionChanged(object sender, C1.WPF.FlexGrid.CellRangeEventArgs e)
+        {
+            vm.FenTanYSelChange();
+        }
+
+        /// <summary>
+        /// Disposing only forwards to the view model; the control holds nothing else to release.
+        /// </summary>
+        public void Dispose()
+        {
+            vm.Dispose();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+#region
+
+#endregion
+
+namespace BeldeDor.Win.ZaoJia
+{
+    public partial class ClsZhaoTouBiaoXML
+    {
+    }
+}

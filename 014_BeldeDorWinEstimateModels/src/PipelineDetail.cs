@@ -1,0 +1,29 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace BeldeDor.Win.Estimate.Models
+{
+    /// <summary>
+    /// Pipeline detail row with two code and quantity pairs; Quantity1 belongs with PipelineCode1
+    /// and Quantity2 with PipelineCode2.
+    /// </summary>
+    public class PipelineDetail
+    {
+        public string YongChu { get; set; }
+
+        public string PipelineType { get; set; }
+
+        public string PipelineCode1 { get; set; }
+
+        public string PipelineCode2 { get; set; }
+
+        public string Demc { get; set; }
+
+        public string Unit { get; set; }
+
+        public decimal Quantity1 { get; set; }
+
+        public decimal Quantity2 { get; set; }
+
+        public string CategoryCode { get; set; }
+    }
+}

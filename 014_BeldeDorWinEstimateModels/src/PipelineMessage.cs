@@ -1,0 +1,34 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace BeldeDor.Win.Estimate.Models
+{
+    /// <summary>
+    /// Pipeline quota settings for a category code; NeedYouQi is a plain flag read together with
+    /// the SecYouQiDe code.
+    /// </summary>
+    public class PipelineMessage
+    {
+        public string CategoryCode { get; set; }
+
+        public string MessageType { get; set; }
+
+        public System.Boolean NeedYouQi { get; set; }
+
+        public string GuanDaoDe { get; set; }
+
+        public string GuanDaoMc { get; set; }
+
+        public string Unit { get; set; }
+
+        public string OutletCode { get; set; }
+
+        public string FirstPipelineCode { get; set; }
+
+        public string SecYouQiDe { get; set; }
+
+        public System.Int32 GongChengZj { get; set; }
+
+        public decimal GuanDaoWJ { get; set; }
+    }
+}

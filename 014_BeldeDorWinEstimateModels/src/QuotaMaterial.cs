@@ -1,0 +1,22 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace BeldeDor.Win.Estimate.Models
+{
+    /// <summary>
+    /// Material entry under a quota, carrying a quantity; Category holds an integer code, not a
+    /// QuotaCategory object.
+    /// </summary>
+    public class QuotaMaterial
+    {
+        public string MaterialCode { get; set; }
+
+        public System.Int32 MaterialId { get; set; }
+
+        public System.Int32 Category { get; set; }
+
+        public string PartCode { get; set; }
+
+        public decimal Quantity { get; set; }
+    }
+}

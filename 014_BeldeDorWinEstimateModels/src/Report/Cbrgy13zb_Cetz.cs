@@ -1,0 +1,12 @@
+namespace BeldeDor.Win.Estimate.Models.Report
+{
+	/// <summary>
+	/// Adds nothing to ReportBase. The distinct type identifies this report.
+	/// </summary>
+	public class Cbrgy13zb_Cetz<T> : ReportBase<T>
+	{
+		public Cbrgy13zb_Cetz()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace BeldeDor.Win.Estimate.Models.Report
+{
+    /// <summary>
+    /// Adds no members; all behaviour and row typing come from ReportBase&lt;T&gt;.
+    /// </summary>
+    public class CostSheet2008<T> : ReportBase<T>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using C1.Win.C1FlexGrid; 
+using BeldeDor.Win.ZaoJia.Common;
+namespace BeldeDor.Win.Estimate.Models.Report
+{
+	/// <summary>
+	/// Adds nothing to ReportBase. The distinct type identifies this report.
+	/// </summary>
+	public class Jrg<T>:ReportBase<T>
+	{
+		public Jrg()
+		{
+		} 
+	}
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+
+namespace BeldeDor.Win.Estimate.Models
+{
+    /// <summary>
+    /// Saved container for a project and its sub-project byte payloads; [Serializable] lets the
+    /// whole graph go through binary serialization.
+    /// </summary>
+    [Serializable]
+    public class ZaoJia_File
+    {
+        public ZaoJia_File()
+        {
+            // The list starts empty so callers can add to it at once, while Xmproject stays null
+            // until it is assigned.
+            gGcByteList = new List<ZaoJia_GC_Bytes>();
+        }
+
+        private XmProject_Data _Xmproject;
+
+        public XmProject_Data Xmproject
+        {
+            get { return _Xmproject; }
+            set { _Xmproject = value; }
+        }
+
+        private List<ZaoJia_GC_Bytes> _GcByteList;
+
+        /// <summary>
+        /// The setter accepts null, which would replace the initial empty list.
+        /// </summary>
+        public List<ZaoJia_GC_Bytes> gGcByteList
+        {
+            get { return _GcByteList; }
+            set { _GcByteList = value; }
+        }
+    }
+}

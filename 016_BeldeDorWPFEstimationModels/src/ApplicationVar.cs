@@ -1,0 +1,44 @@
+using System.Collections.ObjectModel;
+using BeldeDor.WPF.ZaoJia.Common;
+
+namespace BeldeDor.WPF.Estimation.Models {
+    /// <summary>
+    /// Holds application-wide state: the recycle bin, the common sub-category count and the program
+    /// and database version numbers.
+    /// </summary>
+    public class ApplicationVar
+    {
+        /// <summary>
+        /// 建设单位工程常用中类数量
+        /// </summary>
+        public int DwgcCount;
+        /// <summary>
+        /// 回收站
+        /// </summary>
+        public ObservableCollection<gHsz> RecycleBin = new ObservableCollection<gHsz>();
+
+        /// <summary>
+        /// 版本号
+        /// </summary>
+        public int Version
+        {
+            get
+            {
+                // Fixed at build time; changing it changes what every caller sees as the program
+                // version.
+                return 843;
+            }
+        }
+
+        /// <summary>
+        /// 建设单位工程常用中类数据库版本号
+        /// </summary>
+        public int DwgcDataVersion
+        {
+            // Kept separate from Version so the data version can move on its own.
+            get { return 824; }
+        }
+
+        public bool IsInputTsfh = false;
+    }
+}

@@ -1,0 +1,220 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Collections.ObjectModel;
+using System.Windows;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// One freight leg of a price record, holding its origin, transport mode, distance and rates,
+    /// handling and other fees, and a subtotal. Subtotal is a stored value and is never computed
+    /// here, so whoever changes the rates or fees must set it again or it goes stale.
+    /// </summary>
+    [Serializable()]
+    public class CostGroup : ModelBase
+    {
+        #region
+        /// <summary>
+        /// Public backing fields; assigning them directly skips change notification.
+        /// </summary>
+        public string RawReference;
+        public string RawTransportMode;
+        public decimal RawWeight;
+        public decimal RawMaterialPrice;
+        public decimal RawFreight;
+        public decimal RawFreightRate;
+        public decimal RawFreightDistance;
+        public decimal RawCount;
+        public decimal RawLaborRate;
+        public decimal RawOtherFees;
+        public decimal RawSubtotal;
+        public string Reference
+        {
+            get { return RawReference; }
+            set
+            {
+                if (RawReference != value)
+                {
+                    RawReference = value;
+                    this.OnPropertyChanged("Reference");
+                }
+            }
+        }
+        public string TransportMode
+        {
+            get { return RawTransportMode; }
+            set
+            {
+                // The comparison is written the other way round from the other setters, but string
+                // != is symmetric, so it behaves the same.
+                if (value != RawTransportMode)
+                {
+                    RawTransportMode = value;
+                    this.OnPropertyChanged("TransportMode");
+                }
+            }
+        }
+        public decimal Weight
+        {
+            get { return RawWeight; }
+            set
+            {
+                if (RawWeight != value)
+                {
+                    RawWeight = value;
+                    this.OnPropertyChanged("Weight");
+                }
+            }
+        }
+        public decimal MaterialPrice
+        {
+            get { return RawMaterialPrice; }
+            set
+            {
+                if (RawMaterialPrice != value)
+                {
+                    RawMaterialPrice = value;
+                    this.OnPropertyChanged("MaterialPrice");
+                }
+            }
+        }
+        /// <summary>
+        /// Freight, FreightRate, FreightDistance, Count, LaborRate and OtherFees are independent
+        /// values; changing one never updates another or Subtotal.
+        /// </summary>
+        public decimal Freight
+        {
+            get { return RawFreight; }
+            set
+            {
+                if (RawFreight != value)
+                {
+                    RawFreight = value;
+                    this.OnPropertyChanged("Freight");
+                }
+            }
+        }
+        public decimal FreightRate
+        {
+            get { return RawFreightRate; }
+            set
+            {
+                if (RawFreightRate != value)
+                {
+                    RawFreightRate = value;
+                    this.OnPropertyChanged("FreightRate");
+                }
+            }
+        }
+        public decimal FreightDistance
+        {
+            get { return RawFreightDistance; }
+            set
+            {
+                if (RawFreightDistance != value)
+                {
+                    RawFreightDistance = value;
+                    this.OnPropertyChanged("FreightDistance");
+                }
+            }
+        }
+        public decimal Count
+        {
+            get { return RawCount; }
+            set
+            {
+                if (RawCount != value)
+                {
+                    RawCount = value;
+                    this.OnPropertyChanged("Count");
+                }
+            }
+        }
+        public decimal LaborRate
+        {
+            get { return RawLaborRate; }
+            set
+            {
+                if (RawLaborRate != value)
+                {
+                    RawLaborRate = value;
+                    this.OnPropertyChanged("LaborRate");
+                }
+            }
+        }
+        public decimal OtherFees
+        {
+            get { return RawOtherFees; }
+            set
+            {
+                if (RawOtherFees != value)
+                {
+                    RawOtherFees = value;
+                    this.OnPropertyChanged("OtherFees");
+                }
+            }
+        }
+        /// <summary>
+        /// Subtotal is only a holder. It notifies when set, but nothing in this class ties it to
+        /// the fields above.
+        /// </summary>
+        public decimal Subtotal
+        {
+            get { return RawSubtotal; }
+            set
+            {
+                if (RawSubtotal != value)
+                {
+                    RawSubtotal = value;
+                    this.OnPropertyChanged("Subtotal");
+                }
+            }
+        }
+        /// <summary>
+        /// Main materials carried on this leg. Replacing the collection notifies "ListZcde";
+        /// changes to the items inside are reported by the collection itself.
+        /// </summary>
+        ObservableCollection<CostMaterial> _ListZcde;
+        public ObservableCollection<CostMaterial> ListZcde
+        {
+            get { return _ListZcde; }
+            set
+            {
+                if (!Object.Equals(_ListZcde, value))
+                {
+                    _ListZcde = value;
+                    this.OnPropertyChanged("ListZcde");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Auxiliary materials carried on this leg, kept apart from the main materials because
+        /// CostAuxiliary holds an ActualPrice that CostMaterial does not.
+        /// </summary>
+        ObservableCollection<CostAuxiliary> _ListZbysde;
+        public ObservableCollection<CostAuxiliary> ListZbysde
+        {
+            get { return _ListZbysde; }
+            set
+            {
+                if (!Object.Equals(_ListZbysde, value))
+                {
+                    _ListZbysde = value;
+                    this.OnPropertyChanged("ListZbysde");
+                }
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Both lists start empty rather than null, so screens can bind to them straight away.
+        /// </summary>
+        public CostGroup()
+        {
+            this.ListZcde = new ObservableCollection<CostMaterial>();
+            this.ListZbysde = new ObservableCollection<CostAuxiliary>();
+        }
+
+    }
+
+}

@@ -1,0 +1,193 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Collections.ObjectModel;
+using System.Windows;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Root of a price record: each CostItem owns its freight legs in ListYzf, and each leg owns
+    /// the materials and auxiliaries it feeds. Serializable so the whole tree can be copied or
+    /// persisted in one pass.
+    /// </summary>
+    [Serializable()]
+    public class CostItem : ModelBase
+    {
+        #region
+        /// <summary>
+        /// Unit and UnitPrice are plain auto-properties and raise no change notification, so a
+        /// bound screen will not refresh when they are set in code.
+        /// </summary>
+        public string Unit { get; set; }
+        public decimal UnitPrice { get; set; }
+        /// <summary>
+        /// The backing fields are public; writing them directly skips OnPropertyChanged, so bound
+        /// views keep showing the old value until some property raises an event.
+        /// </summary>
+        public string RawCode;
+        public string RawName;
+        public decimal RawBaseCost;
+        public decimal RawPrice;
+        public decimal RawUnitValue;
+        public decimal _Yssh;
+        public decimal RawSurcharge;
+        public decimal RawProcurementRate;
+        public decimal RawCoefficient;
+        public decimal RawAdvance;
+        /// <summary>
+        /// Each setter raises an event only when the value really changes, so assigning the same
+        /// value again never causes a redundant refresh.
+        /// </summary>
+        public string Code
+        {
+            get { return RawCode; }
+            set
+            {
+                if (RawCode != value)
+                {
+                    RawCode = value;
+                    this.OnPropertyChanged("Code");
+                }
+            }
+        }
+        public string Name
+        {
+            get { return RawName; }
+            set
+            {
+                if (RawName != value)
+                {
+                    RawName = value;
+                    this.OnPropertyChanged("Name");
+                }
+            }
+        }
+        public decimal BaseCost
+        {
+            get { return RawBaseCost; }
+            set
+            {
+                if (RawBaseCost != value)
+                {
+                    RawBaseCost = value;
+                    this.OnPropertyChanged("BaseCost");
+                }
+            }
+        }
+        public decimal Price
+        {
+            get { return RawPrice; }
+            set
+            {
+                if (RawPrice != value)
+                {
+                    RawPrice = value;
+                    this.OnPropertyChanged("Price");
+                }
+            }
+        }
+        public decimal UnitValue
+        {
+            get { return RawUnitValue; }
+            set
+            {
+                if (RawUnitValue != value)
+                {
+                    RawUnitValue = value;
+                    this.OnPropertyChanged("UnitValue");
+                }
+            }
+        }
+        public decimal Yssh
+        {
+            get { return _Yssh; }
+            set
+            {
+                if (_Yssh != value)
+                {
+                    _Yssh = value;
+                    this.OnPropertyChanged("Yssh");
+                }
+            }
+        }
+        public decimal Surcharge
+        {
+            get { return RawSurcharge; }
+            set
+            {
+                if (RawSurcharge != value)
+                {
+                    RawSurcharge = value;
+                    this.OnPropertyChanged("Surcharge");
+                }
+            }
+        }
+        public decimal ProcurementRate
+        {
+            get { return RawProcurementRate; }
+            set
+            {
+                if (RawProcurementRate != value)
+                {
+                    RawProcurementRate = value;
+                    this.OnPropertyChanged("ProcurementRate");
+                }
+            }
+        }
+        public decimal Coefficient
+        {
+            get { return RawCoefficient; }
+            set
+            {
+                if (RawCoefficient != value)
+                {
+                    RawCoefficient = value;
+                    this.OnPropertyChanged("Coefficient");
+                }
+            }
+        }
+        public decimal Advance
+        {
+            get { return RawAdvance; }
+            set
+            {
+                if (RawAdvance != value)
+                {
+                    RawAdvance = value;
+                    this.OnPropertyChanged("Advance");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replacing the whole collection raises "ListYzf"; adding or removing legs is reported by
+        /// the ObservableCollection itself, not by this class.
+        /// </summary>
+        ObservableCollection<CostGroup> _ListYzf;
+        public ObservableCollection<CostGroup> ListYzf
+        {
+            get { return _ListYzf; }
+            set
+            {
+                // Object.Equals compares references for collections, so handing in a different
+                // collection with the same contents still counts as a change and notifies.
+                if (!Object.Equals(_ListYzf, value))
+                {
+                    _ListYzf = value;
+                    this.OnPropertyChanged("ListYzf");
+                }
+            }
+        }
+        #endregion
+        /// <summary>
+        /// The constructor starts with an empty list rather than null, so bindings and loops can
+        /// read ListYzf at once. Deserialization bypasses this constructor, so the stored value
+        /// comes from the serialized data instead.
+        /// </summary>
+        public CostItem()
+        {
+            this.ListYzf = new ObservableCollection<CostGroup>();
+        }
+
+    }
+}

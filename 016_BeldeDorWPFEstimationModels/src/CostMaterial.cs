@@ -1,0 +1,162 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Collections.ObjectModel;
+using System.Windows;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// A main material on a freight leg. ListZcrcj holds the labour, material and machine usage
+    /// behind it.
+    /// </summary>
+    [Serializable()]
+    public class CostMaterial : ModelBase
+    {
+        #region
+        /// <summary>
+        /// Debh and Demc use their fields under the same names as they stand; Id is an
+        /// auto-property and raises no notification.
+        /// </summary>
+        public string _Debh;
+        public string _Demc;
+        public string RawUnit;
+        public decimal RawQuantity;
+        public decimal RawWeight;
+        public Int32 RawCategory;
+        public decimal RawLoss;
+        public decimal RawSupplyPrice;
+        public string Id { get; set; }
+        public string Debh
+        {
+            get { return _Debh; }
+            set
+            {
+                if (_Debh != value)
+                {
+                    _Debh = value;
+                    this.OnPropertyChanged("Debh");
+                }
+            }
+        }
+        public string Demc
+        {
+            get { return _Demc; }
+            set
+            {
+                if (_Demc != value)
+                {
+                    _Demc = value;
+                    this.OnPropertyChanged("Demc");
+                }
+            }
+        }
+        public string Unit
+        {
+            get { return RawUnit; }
+            set
+            {
+                if (RawUnit != value)
+                {
+                    RawUnit = value;
+                    this.OnPropertyChanged("Unit");
+                }
+            }
+        }
+        public decimal Quantity
+        {
+            get { return RawQuantity; }
+            set
+            {
+                if (RawQuantity != value)
+                {
+                    RawQuantity = value;
+                    this.OnPropertyChanged("Quantity");
+                }
+            }
+        }
+        public decimal Weight
+        {
+            get { return RawWeight; }
+            set
+            {
+                if (RawWeight != value)
+                {
+                    RawWeight = value;
+                    this.OnPropertyChanged("Weight");
+                }
+            }
+        }
+        /// <summary>
+        /// Qfid stores into RawCategory but raises "Jjcx", so a binding on "Qfid" is never told of
+        /// the change. Only a listener watching the name "Jjcx" sees it.
+        /// </summary>
+        public int Qfid
+        {
+            get { return RawCategory; }
+            set
+            {
+                if (RawCategory != value)
+                {
+                    RawCategory = value;
+                    this.OnPropertyChanged("Jjcx");
+                }
+            }
+        }
+        /// <summary>
+        /// Loss and SupplyPrice are stored as entered; nothing here applies the loss to the
+        /// quantity or the price.
+        /// </summary>
+        public decimal Loss
+        {
+            get { return RawLoss; }
+            set
+            {
+                if (RawLoss != value)
+                {
+                    RawLoss = value;
+                    this.OnPropertyChanged("Loss");
+                }
+            }
+        }
+        public decimal SupplyPrice
+        {
+            get { return RawSupplyPrice; }
+            set
+            {
+                if (RawSupplyPrice != value)
+                {
+                    RawSupplyPrice = value;
+                    this.OnPropertyChanged("SupplyPrice");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replacing the collection raises "ListZcrcj"; item-level changes are reported by the
+        /// collection itself.
+        /// </summary>
+        ObservableCollection<ResourceUsage> _ListZcrcj;
+        public ObservableCollection<ResourceUsage> ListZcrcj
+        {
+            get { return _ListZcrcj; }
+            set
+            {
+                if (!Object.Equals(_ListZcrcj, value))
+                {
+                    _ListZcrcj = value;
+                    this.OnPropertyChanged("ListZcrcj");
+                }
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Starts with an empty usage list so that bindings never see null.
+        /// </summary>
+        public CostMaterial()
+        {
+            this.ListZcrcj = new ObservableCollection<ResourceUsage>();
+        }
+
+    }
+
+}

@@ -1,0 +1,12 @@
+namespace BeldeDor.WPF.Estimation.Models.DbDatas
+{
+    public enum FanShi
+    {
+        /// <summary>
+        /// Zero-based, so the default lookup mode is ByID.
+        /// </summary>
+        ByID=0,
+        ByBh=1,
+
+    }
+}

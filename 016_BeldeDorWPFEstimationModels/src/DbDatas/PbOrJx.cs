@@ -1,0 +1,12 @@
+namespace BeldeDor.WPF.Estimation.Models.DbDatas
+{
+    public enum PbOrJx
+    {
+        /// <summary>
+        /// Zero-based, so the default value is Pb.
+        /// </summary>
+        Pb=0,
+        Jx=1
+        
+    }
+}

@@ -1,0 +1,31 @@
+using BeldeDor.WPF.ZaoJia.Common;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Quota file entry. Only IsSelected notifies bindings, and it starts as true, so new entries
+    /// are selected by default.
+    /// </summary>
+    public class DeList : ModelBase
+    {
+        public string DeFilePath { get; set; }
+        public string ItemId { get; set; }
+        public string ItemName { get; set; }
+        public bool IsRegistered { get; set; }
+        public bool IsRemove { get; set; }
+
+        private string _Alias;
+
+
+        private bool _Isxz = true;
+
+        public bool IsSelected
+        {
+            get { return _Isxz; }
+            set { _Isxz = value; OnPropertyChanged("IsSelected"); }
+        }
+
+        public string Owner { get; set; }
+        public string MainMarker { get; set; }
+    }
+}

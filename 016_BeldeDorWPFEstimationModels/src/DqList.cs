@@ -1,0 +1,23 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Maps a machine-shift name to the region used for its fees and to the fee rule key.
+    /// </summary>
+    public class DqList
+    {
+        /// <summary>
+        /// 机械台班名称
+        /// </summary>
+        public string Name { get; set; }
+        /// <summary>
+        /// 机械台班对应取费地区
+        /// </summary>
+        public string Markup { get; set; }
+
+        /// <summary>
+        /// 取费标准
+        /// </summary>
+        public string FeeRuleKey { get; set; }
+
+    }
+}

@@ -1,0 +1,25 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// No member is 0, so an uninitialised value matches no sharing method.
+    /// </summary>
+    public enum EnumFtfs
+    {
+        /// <summary>
+        /// 按清单金额比重分摊
+        /// </summary>
+        按清单金额比重分摊 = 1,
+        /// <summary>
+        /// 按集中混凝土水泥用量分摊
+        /// </summary>
+        按集中混凝土水泥用量分摊 = 2,
+        /// <summary>
+        /// 按沥青混合料用量分摊
+        /// </summary>
+        按沥青混合料用量分摊 = 3,
+        /// <summary>
+        /// 手动分摊
+        /// </summary>
+        手动分摊 = 4
+    }
+}

@@ -1,0 +1,17 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// 计价方式
+    /// </summary>
+    public enum EnumJJFF
+    {
+        /// <summary>
+        /// 采用定额计价法
+        /// </summary>
+        定额计价法 = 1,
+        /// <summary>
+        /// 采用清单计价法
+        /// </summary>
+        清单计价法 = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Only the values 1 and 2 are defined, so 0 matches no tax method.
+    /// </summary>
+    public enum EnumJSFF
+    {
+        增值税一般计税 = 1,
+        增值税简易计税 = 2
+    }
+}

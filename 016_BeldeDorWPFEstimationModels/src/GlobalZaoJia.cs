@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Windows;
+using ActiproSoftware.Windows.Controls.PropertyGrid;
+using C1.WPF.FlexGrid;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// 全局
+    /// </summary>
+    public static class GlobalZaoJia
+    {
+        public static XtSet gSet;
+
+        public static List<XmProject_Data> ProjectList;
+
+        private static XmProject_Data _gActiveXm;
+
+        public static C1FlexGrid ActiveFlexGrid;
+
+        public static PropertyGrid ActivePropertyGrid;
+
+        public static bool PropertyGridEditing;
+
+        public static ApplicationVar g_AppVar;//界面栏目设置
+
+        public static bool g_IsShowDwgcOnXmPage;//工程类型贯通显示设置
+
+        public static CopyDataYss g_CopyDataZhys;//暂合预算复制项目工程量，主意设置属性时触发 
+
+        public static CopyData g_CopyDataDezc;// 费用编辑复制项目，主意设置属性时调用 
+
+        public static CopyData g_CopyDataGcljss;//工程量计算式复制,主意设置属性时调用 
+
+        public static CopyData g_CopyDataDwgc;//单位工程复制，主意设置属性时调用
+
+        public static bool IsListItemEdited;//是否清单工程量限额
+
+        /// <summary>
+        /// This stays zero until some caller assigns a window handle.
+        /// </summary>
+        public static System.IntPtr CurrentMainWindowHandle = System.IntPtr.Zero;
+
+        public static string gPassword = string.Empty;
+
+        public static XmProject_Data gActiveXm
+        {
+            get { return _gActiveXm; }
+
+            set
+            {
+                // This compares by reference, so an Equals override cannot block a switch.
+                // Assigning the already active project again does not call OnActiveXm.
+                if ((object)_gActiveXm == (object)value) return;
+                _gActiveXm = value;
+                // Setting null clears the active project and calls nothing.
+                if (_gActiveXm != null)
+                    _gActiveXm.OnActiveXm();
+            }
+        }
+
+        /// <summary>
+        /// g_CopyDataZhys is not created here and stays null until assigned. IsListItemEdited
+        /// starts as true.
+        /// </summary>
+        static GlobalZaoJia()
+        {
+            gSet = new XtSet();
+            g_CopyDataDezc = new CopyData();
+            g_CopyDataGcljss = new CopyData();
+            g_CopyDataDwgc = new CopyData();
+            ProjectList = new List<XmProject_Data>();
+            ActiveFlexGrid = null;
+            ActivePropertyGrid = null;
+            PropertyGridEditing = false;
+            g_AppVar = new ApplicationVar();
+            g_IsShowDwgcOnXmPage = false;
+            IsListItemEdited = true;
+        }
+
+        /// <summary>
+        /// 记录错误日志
+        /// </summary>
+        /// <param name="str">日志内容</param>
+        public static void WriteLog(string str)
+        {
+            BeldeDor.WPF.ZaoJia.Common.IO.SaveOpen.getInstance().WriteLog(str);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Serializable fee category holding its rate items; the item list starts empty.
+    /// </summary>
+    [Serializable]
+    public class PricingFeeCategory
+    {
+        public List<PricingFeeCategoryItem> jjcxFlBcItems { get; set; }
+        public string CategoryName { get; set; }
+        public string Base { get; set; }
+        public PricingFeeCategory()
+        {
+            jjcxFlBcItems = new List<PricingFeeCategoryItem>();
+        }
+    }
+    /// <summary>
+    /// One rate item of a category, with its rate, formula and detail text.
+    /// </summary>
+    [Serializable]
+    public class PricingFeeCategoryItem
+    {
+        public string ItemName { get; set; }
+        public decimal ItemRate { get; set; }
+        public string ItemFormula { get; set; }
+        public string ItemDetail { get; set; }
+    }
+}

@@ -1,0 +1,166 @@
+using System;
+using System.ComponentModel.DataAnnotations;   
+using System.Xml.Serialization;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Serializable priced material row; text setters silently drop values longer than their limit
+    /// and getters never return null.
+    /// </summary>
+    [Serializable()]
+    public class MaterialEntry : ModelBase, IKey
+    {
+
+        /// <summary>
+        /// Marked NonSerialized, so Key is 0 after binary deserialization and must be reassigned.
+        /// </summary>
+        [NonSerialized]
+        private ulong _Key;
+
+
+        string _Xh;
+        public string SerialNumber
+        {
+            // A null store reads as empty, so bindings never see null.
+            get { return (_Xh == null) ? string.Empty : _Xh; }
+            set
+            {
+                // A null value that differs from the stored one throws on value.Length, and a
+                // 21-character code is silently ignored with no notification.
+                if (_Xh != value && value.Length <= 20)
+                {
+                    _Xh = value;
+                    base.OnPropertyChanged("SerialNumber");
+                }
+            }
+        }
+        string _Bh;
+       
+        public string MaterialCode
+        {
+            get { return (_Bh == null) ? string.Empty : _Bh; }
+            set
+            {
+                if (_Bh != value && value.Length <= 20)
+                {
+                     _Bh = value;
+                    base.OnPropertyChanged("MaterialCode");
+                }
+            }
+        }
+
+        string _Bz;
+        public string Remark
+        {
+            get { return (_Bz == null) ? string.Empty : _Bz; }
+            set
+            {
+                // Remark, Specification and MaterialName accept up to 255 characters; longer input
+                // leaves the old value in place.
+                if (_Bz != value && value.Length <= 255)
+                {
+                    _Bz = value;
+                    base.OnPropertyChanged("Remark");
+                }
+            }
+        }
+        decimal _Dj;
+        public decimal UnitPrice
+        {
+            get { return _Dj; }
+            set
+            {
+                if (_Dj != value)
+                {
+                    _Dj = value;
+                    base.OnPropertyChanged("UnitPrice");
+                }
+            }
+        }
+        string _Dw;
+        public string Unit
+        {
+            get { return (_Dw == null) ? string.Empty : _Dw; }
+            set
+            {
+                if (_Dw != value && value.Length <= 20)
+                {
+                    _Dw = value;
+                    base.OnPropertyChanged("Unit");
+                }
+            }
+        }
+        string _Gg;
+        public string Specification
+        {
+            get { return (_Gg == null) ? string.Empty : _Gg; }
+            set
+            {
+                if (_Gg != value && value.Length <= 255)
+                {
+                    _Gg = value;
+                    base.OnPropertyChanged("Specification");
+                }
+            }
+        }
+        decimal _Hj;
+        /// <summary>
+        /// Stored independently; never computed from UnitPrice and Quantity here, so callers keep
+        /// it consistent.
+        /// </summary>
+        public decimal TotalPrice
+        {
+            get { return _Hj; }
+            set
+            {
+                if (_Hj != value)
+                {
+                    _Hj = value;
+                    base.OnPropertyChanged("TotalPrice");
+                }
+            }
+        }
+        string _Mc;
+        public string MaterialName
+        {
+            get { return (_Mc == null) ? string.Empty : _Mc; }
+            set
+            {
+                if (_Mc != value && value.Length <= 255)
+                {
+                    _Mc = value;                  
+                    base.OnPropertyChanged("MaterialName");
+                }
+            }
+        }
+        decimal _Sl;
+        public decimal Quantity
+        {
+            get { return _Sl; }
+            set
+            {
+                if (_Sl != value)
+                {
+                    _Sl = value;
+                    base.OnPropertyChanged("Quantity");
+                }
+            }
+        }
+        /// <summary>
+        /// Part of IKey; setting it raises no change notification.
+        /// </summary>
+        public ulong Key
+        {
+            get { return _Key; }
+            set { _Key = value; }
+        }
+
+        /// <summary>
+        /// Plain auto-property with no length limit or notification.
+        /// </summary>
+        public string MaterialId { get; set; }
+	
+    }
+
+}

@@ -1,0 +1,14 @@
+using System;
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Marked serializable so fee lines can be saved with the project by binary serialization.
+    /// </summary>
+    [Serializable]
+    public class ProjectFeeLine
+    {
+        public decimal BaseAmount { get; set; }
+        public decimal FeeRate { get; set; }
+        public decimal FeeAmount { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    //清单费用代码选择表
+    public class QdList
+    {
+        //期单工料机类型
+        public string BillRegulation { get; set; }
+        //期单kmc
+        public string BillItemName { get; set; }
+    }
+}

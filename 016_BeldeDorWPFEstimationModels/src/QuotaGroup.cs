@@ -1,0 +1,12 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Group text for a GroupId under one QuotaKey.
+    /// </summary>
+    public class QuotaGroup
+    {
+        public string QuotaKey {get;set;}
+        public int GroupId {get;set;}
+        public string GroupText {get;set;}
+    }
+}

@@ -1,0 +1,17 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// A specification entry for a rate, identified by QuotaId and QuotaKey, with its bid unit
+    /// price.
+    /// </summary>
+    public class QuotaItemSpec
+    {
+        public int QuotaId {get;set;}
+        public string QuotaKey {get;set;}
+        public string DynamicSpec {get;set;}
+        public string SpecCode {get;set;}
+        public string SpecName {get;set;}
+        public string Unit {get;set;}
+        public decimal BidUnitPrice {get;set;}
+    }
+}

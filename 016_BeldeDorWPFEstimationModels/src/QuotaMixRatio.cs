@@ -1,0 +1,14 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// One mix-ratio entry, linking a ratio and its material code to a rate.
+    /// </summary>
+    public class QuotaMixRatio
+    {
+        public string Ratio { get; set; }
+        public string RatioMaterialCode { get; set; }
+        public string Debh { get; set; }
+        public int QuotaId { get; set; }
+        public string QuotaKey { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+namespace BeldeDor.WPF.Estimation.Models.Report
+{
+    /// <summary>
+    /// Adds no members and relies on ReportBase&lt;T&gt; for its content.
+    /// </summary>
+    public class QualityAmountReport<T>:ReportBase<T>
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// 计费方法
+    /// 建筑安装结合方法,分开计算方法
+    /// </summary>
+    public class TaxMethod
+    {
+        /// <summary>
+        /// 计价方法的名称
+        /// </summary>
+        public EnumJSFF taxMethodType;
+
+        /// <summary>
+        /// 基价程序费率列表
+        /// </summary>
+        public List<JjcxFl> JjcxFlList;
+
+        /// <summary>
+        /// 计价文件-markup 表
+        /// </summary>
+        public List<CsFl> CsFlList;
+
+        /// <summary>
+        /// 国家计价文件费率列表 key:对应Markup 表名
+        /// </summary>
+        public Dictionary<string, List<GfFl>> GfFlList;
+        public List<PricingFeeCategory> PricingFeeCategories;
+        /// <summary>
+        /// All collections start empty so a new tax method can be filled without null checks.
+        /// </summary>
+        public TaxMethod()
+        {
+            this.CsFlList = new List<CsFl>();
+            this.GfFlList = new Dictionary<string, List<GfFl>>();
+            this.JjcxFlList = new List<JjcxFl>();
+            this.PricingFeeCategories = new List<PricingFeeCategory>();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace BeldeDor.WPF.Estimation.Models
+{
+    public class UserDef_CyDwList : ModelBase
+    {
+        private string _Name;
+
+        public string Name
+        {
+            get { return _Name; }
+            set
+            {
+                _Name = value;
+                // Notifies on every set, even when the value is unchanged.
+                OnPropertyChanged("Name");
+            }
+        }
+    }
+}

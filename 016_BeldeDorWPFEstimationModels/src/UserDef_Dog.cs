@@ -1,0 +1,76 @@
+namespace BeldeDor.WPF.Estimation.Models
+{  
+    public class UserDef_Dog : ModelBase
+    {
+        private bool _isnet;
+
+        private string _ip;
+
+        private int _port;
+
+        public string Address
+        {
+            get { return _ip; }
+
+            set
+            {
+                _ip = value;
+                OnPropertyChanged("Address");
+            }
+        }
+
+        public bool IsNet
+        {
+            get { return _isnet; }
+
+            set
+            {
+                _isnet = value;
+                OnPropertyChanged("IsNet");
+            }
+        }
+
+        public int Port
+        {
+            get { return _port; }
+
+            set
+            {
+                _port = value;
+                OnPropertyChanged("Port");
+            }
+        }
+
+        /// <summary>
+        /// Equal only when the runtime type, IsNet, Address and Port all match. string.Equals is
+        /// ordinal here, and two null addresses count as equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (obj == null)
+            {
+                return false;
+            }
+
+            // The check is on the exact runtime type, so a subclass instance never equals a base
+            // instance.
+            if (!obj.GetType().Equals(this.GetType()))
+            {
+                return false;
+            }
+            UserDef_Dog o = (UserDef_Dog) obj;
+            if (!IsNet.Equals(o.IsNet) || !string.Equals(Address, o.Address))
+            {
+                return false;
+            }
+            return Port.Equals(o.Port);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+        
+    }
+
+}

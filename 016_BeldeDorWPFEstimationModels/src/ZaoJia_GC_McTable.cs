@@ -1,0 +1,165 @@
+using System;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// One room measurement row. Every property except RowGuid notifies under its own name, and
+    /// only when the value actually changes.
+    /// </summary>
+    [Serializable]
+    public class ZaoJia_GC_McTable : ModelBase
+    {
+        private string _Xh;
+        /// <summary>
+        /// 序号
+        /// </summary>
+        public string SeqNo
+        {
+            get { return this._Xh; }
+            set
+            {
+                // The == test is an ordinal string match, so a case-only change still counts as a
+                // change and notifies.
+                if (this._Xh != value)
+                {
+                    this._Xh = value;
+                    this.OnPropertyChanged("SeqNo");
+                }
+            }
+        }
+        private string _Lch;
+        /// <summary>
+        /// 楼层号
+        /// </summary>
+        public string LevelCode
+        {
+            get { return this._Lch; }
+            set
+            {
+                if (this._Lch != value)
+                {
+                    this._Lch = value;
+                    this.OnPropertyChanged("LevelCode");
+                }
+            }
+        }
+        private string _Sjbh;
+        /// <summary>
+        /// 室间编号
+        /// </summary>
+        public string ParentCode
+        {
+            get { return this._Sjbh; }
+            set
+            {
+                if (this._Sjbh != value)
+                {
+                    this._Sjbh = value;
+
+                    this.OnPropertyChanged("ParentCode");
+                }
+            }
+        }
+        private string _Gg;
+        /// <summary>
+        /// 规格
+        /// </summary>
+        public string Spec
+        {
+            get { return this._Gg; }
+            set
+            {
+                if (this._Gg != value)
+                {
+                    this._Gg = value;
+                    this.OnPropertyChanged("Spec");
+                }
+            }
+        }
+        private string _Jsgs;
+        /// <summary>
+        /// 计算公式
+        /// </summary>
+        public string CalcFormula
+        {
+            get { return this._Jsgs; }
+            set
+            {
+                if (this._Jsgs != value)
+                {
+                    this._Jsgs = value;
+                    this.OnPropertyChanged("CalcFormula");
+                }
+            }
+        }
+        private decimal _Mj;
+        /// <summary>
+        /// 面积
+        /// </summary>
+        public decimal Area
+        {
+            // Area is stored as given. Nothing here evaluates CalcFormula, so the two agree only
+            // if other code sets both.
+            get { return this._Mj; }
+            set
+            {
+                if (this._Mj != value)
+                {
+                    this._Mj = value;
+                    this.OnPropertyChanged("Area");
+                }
+            }
+        }
+        private string _Qh;
+        /// <summary>
+        /// 墙厚
+        /// </summary>
+        public string Section
+        {
+            // Section is kept as text, so no numeric check applies.
+            get { return this._Qh; }
+            set
+            {
+                if (this._Qh != value)
+                {
+                    this._Qh = value;
+                    this.OnPropertyChanged("Section");
+                }
+            }
+        }
+        private string _Bz;
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string Remark
+        {
+            get { return this._Bz; }
+            set
+            {
+                if (this._Bz != value)
+                {
+                    this._Bz = value;
+                    this.OnPropertyChanged("Remark");
+                }
+            }
+        }
+        private bool _Iswq;
+        public bool IsComplete
+        {
+            get { return this._Iswq; }
+            set
+            {
+                if (this._Iswq != value)
+                {
+                    this._Iswq = value;
+                    this.OnPropertyChanged("IsComplete");
+                }
+            }
+        }
+        /// <summary>
+        /// RowGuid raises no change notification, unlike the other properties.
+        /// </summary>
+        public string RowGuid { get; set; }
+
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Xml.Serialization;
+
+namespace BeldeDor.WPF.Estimation.Models
+{
+    /// <summary>
+    /// Serializable fee category entry; only SelectStr notifies on change.
+    /// </summary>
+    [Serializable()]
+    public class ZaoJia_GC_QfflList : ModelBase
+    {
+        public string CategoryName { get; set; }
+
+        string _SelectStr;
+        public string SelectStr
+        {
+            get { return _SelectStr; }
+            set
+            {
+                // Skips notifying when the value is unchanged, including null to null.
+                if (value == _SelectStr) return;
+                _SelectStr = value;
+                OnPropertyChanged("SelectStr");
+            }
+        }
+
+
+        public string ExpenseCode { get; set; }
+    }
+}

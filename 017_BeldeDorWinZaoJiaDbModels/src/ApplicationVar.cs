@@ -1,0 +1,43 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace BeldeDor.Win.ZaoJiaDb.Models
+{
+    /// <summary>
+    /// 应用程序变量
+    /// </summary>
+    public class ApplicationVar
+    {
+        public int DwgcCount;
+
+        /// <summary>
+        /// 回收站
+        /// </summary>
+        public ObservableCollection<gHsz> RecycleBin;
+
+        /// <summary>
+        /// 版本
+        /// </summary>
+        public int Version
+        {
+            // Fixed at 904. Data_Gchz writes this value under the "版本" entry when it serializes.
+            get { return 904; }
+        }
+
+        /// <summary>
+        /// 单位工程数据版本
+        /// </summary>
+        public int DwgcDataVersion
+        {
+            get { return 904; }
+        }
+
+        public bool IsInputTsfh = false;
+
+        public ApplicationVar()
+        {
+            // Created here, so RecycleBin is not null right after construction.
+            RecycleBin = new ObservableCollection<gHsz>();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace BeldeDor.Win.ZaoJiaDb.Models
+{
+    /// <summary>
+    /// Every field is a string, including ShuZhi, so even a numeric value is held as text.
+    /// </summary>
+    public class XtSet_Gcxx
+    {
+        /// <summary>
+        /// 编号
+        /// </summary>
+        public string Bh { get; set; }
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string Mc { get; set; }
+        /// <summary>
+        /// 数值
+        /// </summary>
+        public string ShuZhi { get; set; }
+        /// <summary>
+        /// 描述
+        /// </summary>
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace BeldeDor.Win.ZaoJiaDb.Models
+{
+    /// <summary>
+    /// 模板册说明
+    /// </summary>
+    public class ZaoJia_De_Bz:ModelBase
+    {
+        /// <summary>
+        /// 备注编号
+        /// </summary>
+        public string BzBh { get; set; }
+        /// <summary>
+        /// 备注说名
+        /// </summary>
+        public string BzSm { get; set; }
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string ThMc { get; set; }
+
+        /// <summary>
+        /// Although the class derives from ModelBase, none of its members raises PropertyChanged.
+        /// </summary>
+        public string DekID { get; set; }
+    }
+}
