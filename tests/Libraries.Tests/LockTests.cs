@@ -13,5 +13,12 @@ namespace Libraries.Tests
             Assert.Equal(-1, LockCheck.Check_CLJG(out string lockNum, out string lockId));
             Assert.Equal(string.Empty, lockNum);
         }
+
+        [Fact]
+        public void NetworkKeyCheckFindsNoKey()
+        {
+            Assert.False(NetRockey.CheckWLS());
+            Assert.False(NetRockey.g_IsOldWebDog || NetRockey.g_IsNew2021WebDog);
+        }
     }
 }
