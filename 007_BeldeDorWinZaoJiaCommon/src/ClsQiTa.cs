@@ -8,7 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using BeldeDor.Win.ZaoJia.Common.Encrypt;
+using BeldeDor.WPF.ZaoJia.Common.Encrypt;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml;

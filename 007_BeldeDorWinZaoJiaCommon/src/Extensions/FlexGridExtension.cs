@@ -12,7 +12,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
     /// <para>类名称：FlexGrid 拓展类</para>
     /// <para>摘　　要：提供对FlexGrid的一些操作</para>
     /// </summary>
-    public class FlexGridExtension
+    public static class FlexGridExtension
     {
         /// <summary>
         /// 设置FlexGrid的默认值
@@ -20,7 +20,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// <param name="fg">要设置的FlexGrid</param>
         /// <param name="selecionmode">选择模式，默认为整行选择</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SetGridDefault(C1FlexGrid fg, SelectionModeEnum selecionmode = SelectionModeEnum.Row)
+        public static void SetGridDefault(this C1FlexGrid fg, SelectionModeEnum selecionmode = SelectionModeEnum.Row)
         {
             // Run once per grid: each call attaches the KeyDown and MouseClick handlers again.
             fg.VisualStyle = VisualStyle.Custom;
@@ -192,7 +192,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 根据内容自动设置行高
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void AutoSizeRow(C1FlexGrid fg, int rowIndex, int leftCol, int rightCol, AutoSizeFlags flags = AutoSizeFlags.None, int extraSpace = 5)
+        public static void AutoSizeRow(this C1FlexGrid fg, int rowIndex, int leftCol, int rightCol, AutoSizeFlags flags = AutoSizeFlags.None, int extraSpace = 5)
         {
             fg.AutoSizeRows(rowIndex, leftCol, rowIndex, rightCol, extraSpace, flags);
         }
@@ -201,7 +201,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 根据内容自动设置行高
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void AutoSizeRows(C1FlexGrid fg, int topRow, int leftCol, int bottomRow, int rightCol, AutoSizeFlags flags = AutoSizeFlags.None, int extraSpace = 5)
+        public static void AutoSizeRows(this C1FlexGrid fg, int topRow, int leftCol, int bottomRow, int rightCol, AutoSizeFlags flags = AutoSizeFlags.None, int extraSpace = 5)
         {
             fg.AutoSizeRows(topRow, leftCol, bottomRow, rightCol, extraSpace, flags);
         }

@@ -11,13 +11,13 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
     /// <para>类名称：MathExtension 数学相关拓展方法</para>
     /// <para>摘　　要：提供对数学相关拓展方法的支持</para>
     /// </summary>
-    public class MathExtension
+    public static class MathExtension
     {
         /// <summary>
         /// 将数字转换为汉字
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string ConvertToChinese(string money)
+        public static string ConvertToChinese(this string money)
         {
             // Returns an empty string for null or empty input. Non-numeric text throws
             // FormatException at decimal.Parse below.
@@ -102,7 +102,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 将数字转换为汉字
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetChineseString(string strNumber)
+        public static string GetChineseString(this string strNumber)
         {
             // Only plain positive integers without leading zeros are converted. Anything else,
             // including negatives and decimals, is returned unchanged.
@@ -225,7 +225,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 去掉小数后面的0
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string RemoveTailZero(decimal b)
+        public static string RemoveTailZero(decimal b)
         {
             string tmp = b.ToString();
             // The culture-dependent ToString means that a culture using a comma separator returns
@@ -255,7 +255,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 四舍五入加强版，如0.065，保留两位会得到0.06，现在能够使得结果为0.07
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static decimal Round(decimal v, int x)
+        public static decimal Round(this decimal v, int x)
         {
             if (x < 0)
             {
@@ -321,7 +321,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 将字符串转换为整数，仅支持整数(包括字符串null，超出范围)，内置转换返回0
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static int StringToInt(string StrIn)
+        public static int StringToInt(this string StrIn)
         {
             int ret = 0;
             // A failed parse (null, empty, out of range or non-numeric) leaves ret at 0, so 0 and
@@ -333,7 +333,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 将字符串转换为双精度浮点数，包括字符串空格和null，内置转换返回0
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static double StringToDouble(string StrIn)
+        public static double StringToDouble(this string StrIn)
         {
             double ret = 0;
             double.TryParse(StrIn, out ret);
@@ -343,7 +343,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 将字符串转换为十进制公当浮点数,包括字符串空格和null，内置转换返回0
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static decimal StringToDecimal(string StrIn)
+        public static decimal StringToDecimal(this string StrIn)
         {
             decimal ret = 0;
             decimal.TryParse(StrIn, out ret);
@@ -353,7 +353,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         /// 将字符串转换为逻辑型,包括字符串空格和null，内置转换返回flase
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool StringToBool(string StrIn)
+        public static bool StringToBool(this string StrIn)
         {
             bool ret = false;
             bool.TryParse(StrIn, out ret);

@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
 using Aspose.Cells;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
 namespace BeldeDor.Win.ZaoJia.Common.Helpers
 {

@@ -3,8 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
+#if WINFORMS
+using System.Windows.Forms;
+#endif
 
+#if WINFORMS
+namespace BeldeDor.Win.ZaoJiaDb.Common.CalExpression
+#else
 namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
+#endif
 {
     /// <summary>
     /// 计算引擎，当表达式里有函数的时候，可以使用这个类进行计算
@@ -153,7 +160,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
 
                     // Shows a blocking dialog naming the formula as the user typed it, then
                     // returns 0.
+#if WINFORMS
+                    MessageBox.Show("表达式（" + strInputOld + "）错误", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+#else
                     MessageBox.Show("表达式（" + strInputOld + "）错误", "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+#endif
                     result = 0;
                 }
             }

@@ -4,9 +4,16 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
+#if WINFORMS
+using System.Windows.Forms;
+#endif
 
+#if WINFORMS
+namespace BeldeDor.Win.ZaoJia.Common.Extensions {
+#else
 namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
-     public class StringExtension {
+#endif
+     public static class StringExtension {
           public static Byte Asc(String character) {
                if (character.Length == 1) {
                     ASCIIEncoding asciiEncoding = new ASCIIEncoding();
@@ -50,7 +57,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                return stringBuilder.ToString();
           }
 
-          public static String DateConvert(String date) {
+          public static String DateConvert(this String date) {
                StringBuilder sbDate = new StringBuilder();
                if (!new Regex(@"\d{4}/\d{2}/\d{2}|\d{4}-\d{2}-\d{2}").IsMatch(date)) {
                     return ParseToChineseDate(date);
@@ -108,7 +115,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                }
           }
 
-          public static String Left(String sSource, Int32 iLength) {
+          public static String Left(this String sSource, Int32 iLength) {
                if (String.IsNullOrEmpty(sSource)) return "";
                if (iLength < 0) {
                     return "";
@@ -116,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                return sSource.Substring(0, iLength > sSource.Length ? sSource.Length : iLength);
           }
 
-          public static String Mid(String sSource, Int32 iStart, Int32 iLength) {
+          public static String Mid(this String sSource, Int32 iStart, Int32 iLength) {
                if (iLength < 0) {
                     return "";
                }
@@ -141,7 +148,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                     .Replace("^", "");
           }
 
-          public static String Right(String sSource, Int32 iLength) {
+          public static String Right(this String sSource, Int32 iLength) {
                if (String.IsNullOrEmpty(sSource)) return "";
                if (iLength < 0) {
                     return "";
@@ -212,7 +219,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                return result;
           }
 
-          public static Decimal ToShuZi(String strInput) {
+          public static Decimal ToShuZi(this String strInput) {
                Decimal decVal = new Decimal();
                strInput = strInput.Trim();
                switch (strInput) {
@@ -254,7 +261,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
 
           }
 
-          public static String ShuZiToZhongWen(Int32 IntShuZi) {
+          public static String ShuZiToZhongWen(this Int32 IntShuZi) {
                String strZHWord = String.Empty;
                strZHWord = "一";
 
@@ -285,7 +292,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                     return true;
           }
 
-          public static String GetInvalidPath(String rPathName) {
+          public static String GetInvalidPath(this String rPathName) {
                StringBuilder strBuild = new StringBuilder(rPathName);
                foreach (Char C in Path.GetInvalidFileNameChars())
                     strBuild.Replace(C.ToString(), String.Empty);

@@ -9,7 +9,9 @@ using System.Data;
 using System.Linq;
 
 
+#if !WINFORMS
 using System.Windows.Media;
+#endif
 
 using System.Reflection;
 
@@ -21,9 +23,15 @@ using System.IO;
 
 using System.Runtime.Serialization.Formatters.Binary;
 
+#if !WINFORMS
 using System.Windows.Controls;
+#endif
 
+#if WINFORMS
+namespace BeldeDor.Win.ZaoJia.Common.Helpers
+#else
 namespace BeldeDor.WPF.ZaoJia.Common.Helpers
+#endif
 
 {
     /// <summary>
@@ -32,7 +40,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
     /// </summary>
 
-    public class EntityHelper
+    public static class EntityHelper
 
     {
 
@@ -109,7 +117,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
         /// <returns></returns>
 
-        public static List<TResult> DatabTableToList<TResult>(DataTable dt) where TResult : class, new()
+        public static List<TResult> DatabTableToList<TResult>(this DataTable dt) where TResult : class, new()
 
         {
 
@@ -396,7 +404,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
         /// <returns>复制后的对象</returns>
 
-        public static T DeepCopyObjectWithSerializable<T>(T oSource)
+        public static T DeepCopyObjectWithSerializable<T>(this T oSource)
 
         {
 
@@ -576,6 +584,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
         }
 
+#if !WINFORMS
         /// <summary>
 
         /// 传入一个控件等待控件完全加载完毕
@@ -650,6 +659,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             }
 
         }
+#endif
 
 
 
@@ -695,6 +705,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 case "System.Boolean":
                     pi.SetValue(entity, Convert.ToBoolean(Value), null);
                     break;
+#if !WINFORMS
                 case "System.Windows.Media.Color":
                     // A Color needs four comma-separated bytes in A,R,G,B order, for example
                     // "255,0,128,0".
@@ -728,6 +739,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                         pi.SetValue(entity, System.Windows.Visibility.Hidden, null);
                     }
                     break;
+#endif
                 case "System.Single":
                     pi.SetValue(entity, Convert.ToSingle(Value), null);
                     break;
@@ -766,12 +778,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 case "System.Boolean":
                     pi.SetValue(entity, Convert.ToBoolean(false), null);
                     break;
+#if !WINFORMS
                 case "System.Windows.Media.Color":
                     pi.SetValue(entity, System.Windows.Media.Color.FromArgb(100, 100, 100, 100), null);
                     break;                
                 case "System.Windows.Visibility":
                     pi.SetValue(entity, System.Windows.Visibility.Collapsed, null);
                     break;
+#endif
                 case "System.String":
                     pi.SetValue(entity, "", null);
                     break;

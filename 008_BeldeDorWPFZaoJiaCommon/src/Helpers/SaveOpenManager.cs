@@ -1,5 +1,6 @@
 using System.IO;
 using System;
+using System.Linq;
 using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
@@ -94,6 +95,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             fstr.Close(); fstr.Dispose();
             gs.Close(); gs.Dispose();
             return o;
+        }
+        /// <summary>
+        /// Whether the saved file holds exactly the content of the file it was saved from.
+        /// </summary>
+        public static bool isValidFileContent(string savedFile, string sourceFile)
+        {
+            return File.Exists(savedFile) && File.Exists(sourceFile)
+                && File.ReadAllBytes(savedFile).SequenceEqual(File.ReadAllBytes(sourceFile));
         }
         /// <summary>
         /// 保存类内容。（二进制序列及压缩）

@@ -9,7 +9,11 @@ using BeldeDor.WPF.ZaoJia.Common.Encrypt;
 using System.Collections.ObjectModel;
 using System.Linq;
 
+#if WINFORMS
+namespace BeldeDor.Win.ZaoJia.Common.Helpers
+#else
 namespace BeldeDor.WPF.ZaoJia.Common.Helpers
+#endif
 {
     /// <summary>
     /// XML方法类型

@@ -1,8 +1,8 @@
 namespace BeldeDor.Win.ZaoJiaDb.Common
 {
     using C1.Win.C1FlexGrid;
-    using BeldeDor.Win.ZaoJiaDb.Common.Encrypt;
-    using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+    using BeldeDor.WPF.ZaoJia.Common.Encrypt;
+    using BeldeDor.Win.ZaoJia.Common.Extensions;
     using System;
     using System.Diagnostics;
     using System.IO;

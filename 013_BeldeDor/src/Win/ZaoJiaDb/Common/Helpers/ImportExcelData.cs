@@ -8,6 +8,7 @@ using System.Data.OleDb;
 using Aspose.Cells;
 using System.IO;
 using System.Runtime.CompilerServices;
+using StringResources;
 
 
 namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers

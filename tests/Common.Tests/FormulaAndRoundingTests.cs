@@ -1,0 +1,36 @@
+using BeldeDor.Win.ZaoJia.Common.Extensions;
+using BeldeDor.Win.ZaoJiaDb.Common.CalExpression;
+using Xunit;
+
+namespace Common.Tests
+{
+    public class FormulaAndRoundingTests
+    {
+        [Fact]
+        public void EvaluatesAFormulaAndGivesZeroForABadOne()
+        {
+            var engine = new Calcengine();
+            Assert.Equal(0.99m, engine.Evaluate("1.1*0.9"));
+            Assert.Equal(10m, engine.Evaluate("（2+3）*2米"));
+            Assert.Equal(0m, engine.Evaluate("2*x"));
+        }
+
+        [Fact]
+        public void RoundsHalfAwayFromZero()
+        {
+            Assert.Equal(0.07m, 0.065m.Round(2));
+            Assert.Equal(-0.07m, (-0.065m).Round(2));
+            Assert.Equal(3m, 2.5m.Round(0));
+            Assert.Equal(1.23456m, 1.23456m.Round(-1));
+        }
+
+        [Fact]
+        public void StringHelpersAreCalledAsExtensions()
+        {
+            Assert.Equal("× 10", "× 1000".Left(4));
+            Assert.Equal("00", "× 1000".Right(2));
+            Assert.Equal(12.5m, "12.5".StringToDecimal());
+            Assert.Equal(0, "abc".StringToInt());
+        }
+    }
+}

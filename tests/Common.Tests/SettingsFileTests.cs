@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Text;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using Xunit;
+
+namespace Common.Tests
+{
+    public class SettingsFileTests : IDisposable
+    {
+        public class Basic
+        {
+            public string DefaultDw { get; set; }
+            public int AutoSaveMinutes { get; set; }
+            public decimal Rate { get; set; }
+            public bool ShowGuide { get; set; }
+        }
+
+        private readonly string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public void Dispose()
+        {
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void XmlSettingsAreWrittenAndReadBack()
+        {
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserDef><Basic /><Save /></UserDef>");
+            var xml = new XmlHelper(file, false);
+            xml.PropSavetoElements<Basic>(xml.GetNode("Basic"), new Basic { DefaultDw = "m3", AutoSaveMinutes = 10, Rate = 0.35m, ShowGuide = true }, "value");
+            xml.PropSavetoElementAttrs<Basic>(xml.GetNode("Save"), new Basic { DefaultDw = "t", AutoSaveMinutes = 5, Rate = 1.5m });
+            xml.save(false);
+
+            var read = new XmlHelper(file, false);
+            Basic basic = read.ElementsToProp<Basic>(read.XElement("Basic").Elements(), "value");
+            Basic save = read.ElementsToProp<Basic>(read.XElement("Save"));
+            Assert.Equal(("m3", 10, 0.35m, true), (basic.DefaultDw, basic.AutoSaveMinutes, basic.Rate, basic.ShowGuide));
+            Assert.Equal(("t", 5, 1.5m, false), (save.DefaultDw, save.AutoSaveMinutes, save.Rate, save.ShowGuide));
+        }
+
+        [Fact]
+        public void IniValueIsWrittenAndReadBack()
+        {
+            // As the program's config code names it: the program's folder + "zaojia.ini", or + "\\WaitingDlg.ini".
+            // (Under the test runner BaseDirectory lacks the closing separator that the program's has.)
+            string ini = DirHelper.RootDir + "zaojia.ini";
+            RWIniHelper.WriteValue("1zao", "ecyear", "2024", ini);
+            DllAPIHelp.WritePrivateProfileString("WaitingDlg", "Kill", "false", DirHelper.RootDir + "\\zaojia.ini");
+
+            var value = new StringBuilder(255);
+            DllAPIHelp.GetPrivateProfileString("1zao", "ecyear", "", value, 255, ini);
+            Assert.Equal("2024", value.ToString());
+            Assert.Equal("false", RWIniHelper.ReadValue("WaitingDlg", "Kill", ini));
+            Assert.Equal("", RWIniHelper.ReadValue("1zao", "tzyear", ini));
+            File.Delete(ini);
+        }
+    }
+}
