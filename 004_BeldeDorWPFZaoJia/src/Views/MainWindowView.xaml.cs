@@ -56,6 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			// in the markup resolve against it.
 			vm = new MainWindowViewModel(this);
 			DataContext = vm;
+			JoinRibbonButtons();
 			vm.SetApplicationName(null);
 			try
 			{
@@ -71,6 +72,87 @@ namespace BeldeDor.WPF.ZaoJia.Views
 				GlobalZaoJia.WriteLog(StringLookup.GetString(56126) + ex.Message);
 			}
 			CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnOpenCommandExecuted));
+		}
+
+		/// <summary>
+		/// The ribbon buttons carry only their names in the markup; each is joined here to the
+		/// view model command it stands for. BtnSaveAsJsff, btnInputXxj, btnInputZcDj, btnYBSJ,
+		/// btnUpdateLog and btnYcxz name no command of the view model and stay unjoined.
+		/// </summary>
+		private void JoinRibbonButtons()
+		{
+			NewXm.Click += (s, e) => vm.NewXm();
+			QtNewXm.Click += (s, e) => vm.NewXm();
+			btnNewXm.Click += (s, e) => vm.NewXm();
+			NewGc.Click += (s, e) => vm.NewDw();
+			QtNewGc.Click += (s, e) => vm.NewDw();
+			btnNewGc.Click += (s, e) => vm.NewDw();
+			Open.Click += (s, e) => vm.OpenFile();
+			QtOpen.Click += (s, e) => vm.OpenFile();
+			btnOpenFile.Click += (s, e) => vm.OpenFile();
+			OpenBackup.Click += (s, e) => vm.OpenBackupFile();
+			btnOpenBF.Click += (s, e) => vm.OpenBackupFile();
+			Save.Click += (s, e) => vm.SaveFile(0);
+			QtSave.Click += (s, e) => vm.SaveFile(0);
+			btnSaveFile.Click += (s, e) => vm.SaveFile(0);
+			SaveAll.Click += (s, e) => vm.SaveAllFile();
+			btnSaveAllFile.Click += (s, e) => vm.SaveAllFile();
+			SaveAs.Click += (s, e) => vm.SaveFileAsOne();
+			btnSaveAs.Click += (s, e) => vm.SaveFileAsOne();
+			btnCloudSave.Click += (s, e) => vm.btnCloudSave_Click();
+			PrintRpt.Click += (s, e) => vm.PrintReport();
+			QtPrint.Click += (s, e) => vm.PrintReport();
+			btnPrint.Click += (s, e) => vm.PrintReport();
+			SetPwd.Click += (s, e) => vm.Setpassword();
+			btnSetPassword.Click += (s, e) => vm.Setpassword();
+			Guide.Click += (s, e) => vm.ShowGuide();
+			Help.Click += (s, e) => vm.ShowWebHelp();
+			sphelp.Click += (s, e) => vm.ShowWebHelp();
+			QtCalAll.Click += (s, e) => vm.CalculateProject();
+			btnCal.Click += (s, e) => vm.CalculateProject();
+			btnXmCal.Click += (s, e) => vm.CalculateXmProject();
+			Undo.Click += (s, e) => vm.btnUndo();
+			Redo.Click += (s, e) => vm.btnRestore();
+			btnCreatZB.Click += (s, e) => vm.CreatZB();
+			btnReceiveZB.Click += (s, e) => vm.JieShouZB();
+			btnCreatTB.Click += (s, e) => vm.CreatTb();
+			btnCreatKZJ.Click += (s, e) => vm.CreatKZJ();
+			btnReceiveKZJ.Click += (s, e) => vm.JieShouKzj();
+			btnCheckGc.Click += (s, e) => vm.CheckGc(1);
+			btnCheckXm.Click += (s, e) => vm.CheckGc(2);
+			btnJgcl.Click += (s, e) => vm.ShowProcessSelection();
+			btnJpcl.Click += (s, e) => vm.OpenJpclPicker();
+			btnZgcl.Click += (s, e) => vm.OpenZgjclPicker();
+			btnReceiveExcelQd.Click += (s, e) => vm.JieShouExcel();
+			btnReceiveExcelFxb.Click += (s, e) => vm.JieShouExcelFxb();
+			btnFHXJCGJ.Click += (s, e) => vm.OpenFhxCheckTool();
+			btnComKZJDWGC.Click += (s, e) => vm.CompareQDDJ(1);
+			btnComKZJXM.Click += (s, e) => vm.CompareQDDJ(2);
+			btnHLXF.Click += (s, e) => vm.OpenDgcProcessingDialog();
+			btnPLHS.Click += (s, e) => vm.OpenBatchEditDialog();
+			btnTZZJ.Click += (s, e) => vm.OpenTzzjDialog();
+			btnTyzj.Click += (s, e) => vm.ApplyQingdanAdjustment();
+			btnReQdtz.Click += (s, e) => vm.OpenQdtzDialog();
+			btnDXJX.Click += (s, e) => vm.OpenJsdxjxDialog();
+			btnSPT.Click += (s, e) => vm.OpenShangPingTchlDialog();
+			btnKBCF.Click += (s, e) => vm.OpenShangPingTkbcfDialog();
+			BtnDlfpx.Click += (s, e) => vm.ShowDlfDialog();
+			Btndebhth.Click += (s, e) => vm.DEBHPiLiangHS();
+			BtnJcjss.Click += (s, e) => vm.JianChaGCLJSS();
+			btnGshgcl.Click += (s, e) => vm.NormalizeQuantities();
+			btnGcPlhs.Click += (s, e) => vm.ShowRcjplhDialog();
+			btnQdtzGetZmmc.Click += (s, e) => vm.ShowCalcQuantityDialog();
+			btnZcGetZmmc.Click += (s, e) => vm.ShowZiMuDialog(1);
+			btnZmGetZc.Click += (s, e) => vm.ShowZiMuDialog(2);
+			btnqdtzgl.Click += (s, e) => vm.ShowQingdanAdjustment();
+			btnderggl.Click += (s, e) => vm.XianShiRcJkgl(1);
+			btndeclgl.Click += (s, e) => vm.XianShiRcJkgl(2);
+			btndejxgl.Click += (s, e) => vm.XianShiRcJkgl(3);
+			btnclmcgl.Click += (s, e) => vm.XianShiCLMCGL();
+			btnUpdate.Click += (s, e) => vm.OpenWebUpdate();
+			btnJszc.Click += (s, e) => vm.ShowTechSupport();
+			btnUserSugges.Click += (s, e) => vm.UserSuggestion();
+			btnAbout.Click += (s, e) => vm.AboutUs();
 		}
 
 		public bool IsMDIChildMaximized
