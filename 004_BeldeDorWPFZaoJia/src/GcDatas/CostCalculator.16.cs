@@ -108,11 +108,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                // otherwise e.g. a value of 200 with Fl 30 is stored as 60 and rounded.
                if (item == null || item.Fl == 100)//分量
                {
-                   result.Key.SetValue(zhys, Ur9Pmg4HULB.Evaluate(strgs), null);
+                   result.Key.SetValue(zhys, g_CalEngine.Evaluate(strgs), null);
                }
                else
                {
-                   result.Key.SetValue(zhys, (Ur9Pmg4HULB.Evaluate(strgs) * item.Fl / 100).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ), null);
+                   result.Key.SetValue(zhys, (g_CalEngine.Evaluate(strgs) * item.Fl / 100).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ), null);
                }
                }
 

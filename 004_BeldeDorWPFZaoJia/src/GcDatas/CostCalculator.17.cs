@@ -230,7 +230,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                     string error = string.Empty;
                                     if (g_BolAddTSInfo)
                                     {
-                                        error = dZJPmBaxnGE + StringTable.StringLookup.GetString(168972) + str1 + StringTable.StringLookup.GetString(168990);
+                                        error = GcTsInfo + StringTable.StringLookup.GetString(168972) + str1 + StringTable.StringLookup.GetString(168990);
                                     }
                                     else
                                     {

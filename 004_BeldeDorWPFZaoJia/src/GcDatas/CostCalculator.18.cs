@@ -1,7 +1,4 @@
-using BeldeDor.WPF.ZaoJia.GcDatas.Helper;
-using BeldeDor.WPF.ZaoJia.GcDatas.ViewModle;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Helper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

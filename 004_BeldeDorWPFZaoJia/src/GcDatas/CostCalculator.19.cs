@@ -8,7 +8,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Models.Excel;
 using System.Xml.Linq;
 using BeldeDor.WPF.ZaoJia.Common;
 namespace BeldeDor.WPF.ZaoJia.GcDatas
@@ -100,7 +99,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     {
                         // The flag d is shared by reference across all items in this loop.
                         c = EvaluateFormula(c, a.dwgc_data.gGchz.gDicQfbl, ListCode, ref d);
-                        jsItem.Jsjs = MathExtension.Round(Ur9Pmg4HULB.Evaluate(c), GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                        jsItem.Jsjs = MathExtension.Round(g_CalEngine.Evaluate(c), GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
                         jsItem.Txf = decimal.Zero;
                         if (isCalcZhhj)
                         {

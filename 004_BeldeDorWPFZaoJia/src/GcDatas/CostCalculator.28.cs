@@ -142,7 +142,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         }
                         // Re-evaluated after each reference is replaced, so the last pass sees
                         // every replacement. The result is scaled by Xtsl and rounded to 4 places.
-                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(Ur9Pmg4HULB.EvaluateComplex(rowitem.Jss) * rowitem.Xtsl, 4);
+                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(g_CalEngine.EvaluateComplex(rowitem.Jss) * rowitem.Xtsl, 4);
                     }
                 }
 
@@ -160,7 +160,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                         rowitem.Jss = rowitem.Jss.RegStrReplaceEx(@"\[小计\]", "  小计=" + s1_xj + "  ");
                         rowitem.Jss = rowitem.Jss.RegStrReplaceEx(@"\[小計\]", "  小计=" + s1_xj + "  ");
-                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(Ur9Pmg4HULB.EvaluateComplex(rowitem.Jss) * rowitem.Xtsl, 4);
+                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(g_CalEngine.EvaluateComplex(rowitem.Jss) * rowitem.Xtsl, 4);
                         if (!rowitem.Jss.HasRegStrReplace(@"\[小計\]"))
                         {
                             MessageBox.Show("第" + (i + 1) + "行小计中的工程量，不是小计的数值，需要手动调整小计的部位类型", "温馨提示", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -187,7 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                 }
                             }
                         }
-                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(Ur9Pmg4HULB.EvaluateComplex(tempstr) * rowitem.Xtsl, 4);
+                        rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(g_CalEngine.EvaluateComplex(tempstr) * rowitem.Xtsl, 4);
                     }
 
                     //工程量累计

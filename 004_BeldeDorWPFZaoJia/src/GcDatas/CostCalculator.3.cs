@@ -54,11 +54,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     // the decimal point parses.
                     if (clZhys.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                     {
-                        jsValue = Ur9Pmg4HULB.Evaluate(Ur9Pmg4HULB.ReplaceCalcString(clZhys.Gcljss, StringTable.StringLookup.GetString(15754), clZhys.Fbcch == 0 ? clZhys.Parent.Cysl.ToString(CultureInfo.InvariantCulture) : StringTable.StringLookup.GetString(15304)));
+                        jsValue = g_CalEngine.Evaluate(g_CalEngine.ReplaceCalcString(clZhys.Gcljss, StringTable.StringLookup.GetString(15754), clZhys.Fbcch == 0 ? clZhys.Parent.Cysl.ToString(CultureInfo.InvariantCulture) : StringTable.StringLookup.GetString(15304)));
                     }
                     else
                     {
-                        jsValue = Ur9Pmg4HULB.Evaluate(clZhys.Gcljss);
+                        jsValue = g_CalEngine.Evaluate(clZhys.Gcljss);
                     }
 
                     // Two tolerances apply: a row is reported only if both the raw result and the

@@ -1,9 +1,7 @@
 using System.Data;
 using System.Linq;
-using BeldeDor.WPF.ZaoJia.Common.CalUtility;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.DbModel;
 using Newtonsoft.Json;
 
 // ReSharper disable PossibleMultipleEnumeration

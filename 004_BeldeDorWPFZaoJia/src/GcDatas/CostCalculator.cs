@@ -6,7 +6,6 @@ using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Common.GlobalModel;
 namespace BeldeDor.WPF.ZaoJia.GcDatas
 {
     /// <summary>

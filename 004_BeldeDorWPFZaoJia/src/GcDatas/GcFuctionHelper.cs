@@ -22,7 +22,7 @@ using BeldeDor.WPF.ZaoJia.ViewModels;
 
 namespace BeldeDor.WPF.ZaoJia.GcDatas
 {
-    public class GcFuctionHelper
+    public static class GcFuctionHelper
     {
         #region 替换清单名称
         /// <summary> 
@@ -903,7 +903,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         //清单公式专业编辑器替换函数
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string ReplaceCalcString(string strFormulaCalc, string strBL, string StrValue)
+        public static string ReplaceCalcString(this string strFormulaCalc, string strBL, string StrValue)
         {
             // Full-width brackets become ASCII brackets and spaces are removed, so the keyword
             // patterns can match.
@@ -1769,7 +1769,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <param name="Dwgc2"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool IsDuplicateProject(ZaoJia_Property Dwgc, ZaoJia_Property Dwgc2)
+        public static bool IsDuplicateProject(this ZaoJia_Property Dwgc, ZaoJia_Property Dwgc2)
         {
             if (Dwgc == null) return false;
             if (Dwgc2 == null) return false;

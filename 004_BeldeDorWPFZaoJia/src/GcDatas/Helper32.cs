@@ -8,7 +8,6 @@ using System.Windows;
 using System.Collections.Generic;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.Runtime.CompilerServices;
-using SoftKey;
 
 
 namespace BeldeDor.WPF.ZaoJia.GcDatas

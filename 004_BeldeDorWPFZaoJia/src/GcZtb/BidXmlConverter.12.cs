@@ -13,10 +13,6 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
     public partial class BidXmlConverter
     {
         /// <summary>
-        /// Not read or written by any of the static import methods below.
-        /// </summary>
-        public string UnitProjectCode;
-        /// <summary>
         /// 从招投标系统获取
         /// </summary>
         /// <param name="StrDWGCBH">单位工程顺序号</param>

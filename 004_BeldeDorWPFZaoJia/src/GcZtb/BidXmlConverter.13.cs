@@ -7,7 +7,6 @@ using Caliburn.Micro;
 using System.Windows;
 using System.Runtime.CompilerServices;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Common.LocalizeHelper;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using System.Windows.Ink;
 

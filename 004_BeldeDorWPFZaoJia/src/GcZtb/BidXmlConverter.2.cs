@@ -34,7 +34,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 CostItem3 fenbufenxiang = _project.dwgc_data.gZhys.gDicFbfx.FirstOrDefault<CostItem3>(IsZhysXmlbPrimary);
 
                 ExportStep = 1;
-                HeeP914ROCR = 1;
+                ExportIndex = 1;
 
                 // If no item has Fbcch 0, export stops with an error message and false. The empty
                 // container element was already appended to oParent and stays in the document.

@@ -103,7 +103,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     element = xmlDoc.CreateElement("计价取费程序");
                     pElement.AppendChild(element);
 
-                    element.SetAttribute("序号", HeeP914ROCR.ToString());
+                    element.SetAttribute("序号", ExportIndex.ToString());
                     element.SetAttribute("项目编码", childItem.Bh);
                     element.SetAttribute("项目名称", childItem.Mc);
                     element.SetAttribute("单位", childItem.Dw);
@@ -140,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                     // This counter is separate from ExportStep, so fee detail nodes are numbered
                     // on their own.
-                    HeeP914ROCR++;
+                    ExportIndex++;
 
                 }
 

@@ -6,14 +6,10 @@ using System.Text;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GcZtb.Base;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
-using BeldeDor.WPF.ZaoJia.Models.DbDatas.Queries;
-using BeldeDor.WPF.ZaoJia.Models.ExchangeModels.ZtbModels;
 using System.Xml.Linq;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
-using BeldeDor.WPF.ZaoJia.GcZtb.Biz;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

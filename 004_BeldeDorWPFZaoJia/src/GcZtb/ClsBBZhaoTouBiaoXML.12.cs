@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
+using static BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

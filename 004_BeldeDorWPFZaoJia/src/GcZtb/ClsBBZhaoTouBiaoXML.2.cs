@@ -41,7 +41,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                 // The counters are reset on every call, so numbering restarts for each unit
                 // project written.
-                T29PeflIDQD = 1;
+                currentLevel = 1;
                 SectionSerial = 1;
 
                 if (RootGC != null)

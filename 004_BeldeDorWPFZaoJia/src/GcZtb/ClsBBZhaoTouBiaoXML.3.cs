@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 var _node4 = m_XMLDoc.CreateElement("ARY_CONE_NODE_RCJHZ");
                 var _tagetIsZycl = "";
-                T29PeflIDQD = 1;
+                currentLevel = 1;
                 var _rcjhzList = m_ppt.dwgc_data.gGchz.gDicRcjHz;
                 // Only rows that are in use or have GouCheng above zero are written, sorted by
                 // RcjLb so that each category stays together in the output.

@@ -29,7 +29,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // built from it, so it must be read before the quota loop.
             var sourceID = string.Empty;
             var cl = doc.CreateElement("Cl"); // 节点
-            cl.SetAttribute("ID", T29PeflIDQD.ToString()); // ID
+            cl.SetAttribute("ID", currentLevel.ToString()); // ID
             cl.SetAttribute("Bh", data.Bh); // 编号
             // A parent whose Xmlb is "0" is reported as "0" rather than by its Bh.
             cl.SetAttribute("SBhForWord", data.Parent.Xmlb == "0" ? "0" : data.Parent.Bh); // 上级编号
@@ -83,7 +83,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             cl.SetAttribute("Code", data.Code); // 清单编码
             // The counter advances only after an item is actually written, so skipped items (null
             // or Fbcch of zero) consume no ID.
-            T29PeflIDQD++;
+            currentLevel++;
             // 定额节点
             var zedrzcjs = doc.CreateElement("DeerzcjInfos"); // 定额认质认价信息
             // Quota children are written only for items that IsLittleQd accepts; other items still

@@ -28,7 +28,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 return;
 
             XmlElement eDes = doc.CreateElement("HC01_P_1");
-            eDes.SetAttribute("JCXH", T29PeflIDQD.ToString());//序号
+            eDes.SetAttribute("JCXH", currentLevel.ToString());//序号
             eDes.SetAttribute("ZD_BH", item.Bh);//编号
             // A parent with Xmlb "0" is written as "0" rather than by its code.
             eDes.SetAttribute("FBFXM_BH", item.Parent.Xmlb == "0" ? "0" : item.Parent.Bh);//分部分项名称编号
@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             eDes.SetAttribute("ZD_BM", item.Code);
             // The sequence number advances only after a node is built. Items skipped above do not
             // use up a JCXH value.
-            this.T29PeflIDQD += 1;
+            this.currentLevel += 1;
 
             XmlElement eDetailsList = doc.CreateElement("DetailsList");
             if (GcDatas.GcDataInitial.IsLittleQd(item, false))
@@ -141,7 +141,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         eDE.SetAttribute("ZG_LB", zgclLB);
                         eDE.SetAttribute("YBL", zgLB);
 
-                        oRAPebshux8(doc, eDE, itemDe);
+                        AppendMaterialQuantities(doc, eDE, itemDe);
                         eDetailsList.AppendChild(eDE);
                     }
                 }

@@ -4,10 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Report;
 using System.Drawing.Printing;
-using Beldedor.CLPrice.Model.Report;
-using gFunctions = BeldeDor.WPF.ZaoJia.Common.gFunctions;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

@@ -10,7 +10,6 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
     using BeldeDor.WPF.ZaoJia.Common;
     using BeldeDor.WPF.ZaoJia.Common.Extensions;
-    using BeldeDor.WPF.ZaoJia.Common.Files;
     using BeldeDor.WPF.ZaoJia.GcDatas;
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.Models.DbDatas;

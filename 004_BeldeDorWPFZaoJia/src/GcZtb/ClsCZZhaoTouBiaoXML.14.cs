@@ -1,8 +1,6 @@
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Utils;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.My;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -2,22 +2,11 @@ using System.Linq;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Interfaces;
-using BeldeDor.WPF.ZaoJia.Common.ViewModel;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Stimulsoft;
 using C1.WPF;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ConvertData.GongLu;
-using GongCheng.Client.Helper;
 using Caliburn.Micro;
-using BeldeDor.WPF.ZaoJia.Enums;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GCZiLiaoShu;
-using BeldeDor.WPF.ZaoJia.Iservice;
-using BeldeDor.WPF.ZaoJia.IViewModels;
-using BeldeDor.WPF.ZaoJia.SUIUserControl;
-using GongLu.GcDatas;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

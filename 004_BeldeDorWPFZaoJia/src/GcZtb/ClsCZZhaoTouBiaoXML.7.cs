@@ -3,8 +3,6 @@ using System.Xml;
 using System.Runtime.CompilerServices;
 
 
-using BeldeDor.WPF.ZuJuan2015.IO;
-using BeldeDor.WPF.ZaoJia.ZtbV101;
 using BeldeDor.WPF.ZaoJia.Models;
 
 using System.Windows;

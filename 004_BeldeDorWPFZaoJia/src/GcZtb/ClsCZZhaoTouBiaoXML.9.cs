@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Xml;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.General.ProgressHelper;
 using System.Windows.Forms;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb

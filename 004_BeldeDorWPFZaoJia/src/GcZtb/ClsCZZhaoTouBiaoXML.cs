@@ -1,5 +1,4 @@
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Services;
 using BeldeDor.WPF.ZaoJia.Models;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Xml;
-using BeldeDor.WPF.ZaoJia.Controls;
 using BeldeDor.WPF.ZaoJia.Models;
 
 using System.Runtime.CompilerServices;
 using System.Security;
-using AVEIL;
 
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;

@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
     {
         /// <summary>
         /// Renumbers summary resources from 1, then points quota items and bill resource items at
-        /// those numbers. Quota-level materials are appended to sqoP9NledOw with numbers that
+        /// those numbers. Quota-level materials are appended to m_ListRcjHz with numbers that
         /// continue the same sequence. info defaults to null but is dereferenced at once, so a
         /// non-null value is required.
         /// </summary>
@@ -51,7 +51,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             }
 
             // Cleared before rebuilding, so repeated calls do not accumulate entries.
-            sqoP9NledOw.Clear();
+            m_ListRcjHz.Clear();
             // Quota items whose Df holds none of the four lookup strings. A null Df counts as a
             // match.
             var t3 = (from tt in info.dwgc_data.gZhys.gDicDezc
@@ -82,11 +82,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 qd.IsChaiFen = false;
                 qd.RcjLbMx = 0;
                 qd.RcjLb = t.RcjLb;
-                sqoP9NledOw.Add(qd);
+                m_ListRcjHz.Add(qd);
             }
             // This join runs over every appended entry, including the ones from t5 below. It is
             // evaluated here, before t5 exists, so it only relinks quota items to the t3 entries.
-            var t4 = (from tt1 in sqoP9NledOw
+            var t4 = (from tt1 in m_ListRcjHz
                       join t11 in info.dwgc_data.gZhys.gDicDezc on tt1.Bh equals t11.Bh
                       where t11.Df == null || (!t11.Df.Contains(StringTable.StringLookup.GetString(34599)) && !t11.Df.Contains(StringTable.StringLookup.GetString(34636))
                       && !t11.Df.Contains(StringTable.StringLookup.GetString(34678)) && !t11.Df.Contains(StringTable.StringLookup.GetString(34701)))
@@ -129,11 +129,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 qd.IsChaiFen = true;
                 qd.RcjLbMx = 0;
                 qd.RcjLb = t.RcjLb;
-                sqoP9NledOw.Add(qd);
+                m_ListRcjHz.Add(qd);
             }
             // Bh can match both a t3 entry and a t5 entry. Only quota items that pass this filter
             // are linked here.
-            var t6 = (from tt1 in sqoP9NledOw
+            var t6 = (from tt1 in m_ListRcjHz
                       join t11 in info.dwgc_data.gZhys.gDicDezc on tt1.Bh equals t11.Bh
                       where t11.Df != null && (t11.Df.Contains(StringTable.StringLookup.GetString(34599)) || t11.Df.Contains(StringTable.StringLookup.GetString(34636))
                       || t11.Df.Contains(StringTable.StringLookup.GetString(34678)) || t11.Df.Contains(StringTable.StringLookup.GetString(34701)))

@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 using System.Windows.Forms;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

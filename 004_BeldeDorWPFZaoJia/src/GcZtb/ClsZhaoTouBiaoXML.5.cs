@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.FormEntitys;
-using BeldeDor.WPF.ZaoJia.Common.Model;
-using BeldeDor.WPF.ZaoJia.Common.Utils;
 using System.Linq;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb

@@ -1,11 +1,8 @@
 using Beldedor.Lock;
 using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Common.Docker;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Messaging;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GcViews.CommonObjects;
 using BeldeDor.WPF.ZaoJia.Models;
 
 using System;

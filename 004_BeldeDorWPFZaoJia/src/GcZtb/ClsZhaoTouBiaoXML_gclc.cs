@@ -1,8 +1,5 @@
-using BeldeDor.Properties;
 using BeldeDor.WPF.ZaoJia.GcZtb;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.View;
-using BeldeDor.WPF.ZaoJia.ViewModel;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;

@@ -8,10 +8,8 @@ using BeldeDor.WPF.ZaoJia.Models;
 using System.Windows;
 using System.Windows.Media;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Control;
 using System.Data;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Models.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.Report;
 

@@ -8,7 +8,6 @@ using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.Report;
 using System.ComponentModel.Composition;
 using Stimulsoft.Report;
-using BeldeDor.WPF.ConvertData.ExcelData;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {

@@ -14,16 +14,12 @@ using System.Windows.Markup;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using BeldeDor.WPF.ZaoJia.Models;
-using PropertyConstant = BeldeDor.WPF.ZaoJia.Models.PropertyConstant;
 using Stimulsoft.Report.Components;
 
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Reports;
-using BeldeDor.WPF.GongLu.GcData;
-using BeldeDor.WPF.GongLu.Models;
-using BeldeDor.WPF.ZaoJia.Models.Sg;
 using Stimulsoft.Base.Json;
 
 namespace BeldeDor.WPF.ZaoJia.Reports

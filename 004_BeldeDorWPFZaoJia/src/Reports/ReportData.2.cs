@@ -8,8 +8,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Languages;
-using BeldeDor.WPF.ZaoJia.Common.ToolsExtern;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using Stimulsoft.Base;

@@ -8,11 +8,9 @@ using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using Newtonsoft.Json;
 using JsonConvert = Newtonsoft.Json.JsonConvert;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.DataManager;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Prices;
 using Stimulsoft.Report.Viewer;
 using DataAccess;
 

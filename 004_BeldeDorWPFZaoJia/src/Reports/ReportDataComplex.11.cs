@@ -7,7 +7,6 @@ using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models.Report;
 using System.Data;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Common.Export.DBExport;
 using DataAccess;
 
 namespace BeldeDor.WPF.ZaoJia.Reports

@@ -1,25 +1,10 @@
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
     using BeldeDor.WPF.ZaoJia.Common.Extensions;
-    using BeldeDor.WPF.ZaoJia.Enums;
     using BeldeDor.WPF.ZaoJia.GcDatas;
-    using BeldeDor.WPF.ZaoJia.Global;
-    using BeldeDor.WPF.ZaoJia.Module.ZaoJiaFormOption.Reports;
     using BeldeDor.WPF.ZaoJia.Models;
-    using BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
-    using BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia.ReportSet;
+    using static BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
     using BeldeDor.WPF.ZaoJia.Models.Report;
-    using BeldeDor.WPF.ZaoJia.Models.Reports;
-    using BeldeDor.WPF.ZaoJia.Reports.JianZhuBaoGao;
-    using BeldeDor.WPF.ZaoJia.Reports.MeiBuMingXiBu;
-    using BeldeDor.WPF.ZaoJia.Reports.SheBeiBaoGao;
-    using BeldeDor.WPF.ZaoJia.Reports.ShuiDian;
-    using BeldeDor.WPF.ZaoJia.Reports.ZongHeBaoGao;
-    using BeldeDor.WPF.ZaoJia.Reports.ZongHeBaoGao.ZhongXin;
-    using BeldeDor.WPF.ZaoJia.Reports.ZongHeBaoGao.ZongHeJieSuan;
-    using BeldeDor.WPF.ZaoJia.Rules;
-    using BeldeDor.WPF.ZaoJia.Services;
-    using BeldeDor.WPF.ZaoJia.Utility;
     using System;
     using System.Linq;
     using System.Text;

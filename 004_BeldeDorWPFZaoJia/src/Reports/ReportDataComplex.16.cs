@@ -3,7 +3,6 @@ using System.Windows;
 using C1.WPF.FlexGrid;
 using C1.WPF.Excel;
 
-using BeldeDor.WPF.ZaoJia.BLL;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.Report;
 using BeldeDor.WPF.ZaoJia.Views;

@@ -33,9 +33,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 info.Sjxh = i;
                 i++;
             }
-            // When zScPNc0md04 is set, the copied rows keep their quantities and numbering but
+            // When zeroAmounts is set, the copied rows keep their quantities and numbering but
             // show no prices. The source summary rows are left untouched.
-            if (zScPNc0md04)
+            if (zeroAmounts)
             {
                 foreach (RcjRecord info in newRcj)
                 {

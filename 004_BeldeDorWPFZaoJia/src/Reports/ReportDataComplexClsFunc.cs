@@ -6,15 +6,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     using System.Runtime.CompilerServices;
     using System.Windows;
 
-    using BeldeDor.WPF.ConvertData.XmlData;
-    using BeldeDor.WPF.ConvertData.ZaoJiaDb;
     using BeldeDor.WPF.ZaoJia.Common.Extensions;
     using BeldeDor.WPF.ZaoJia.GcDatas;
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.Models.Report;
-    using BeldeDor.WPF.ZaoJia.Models.RptConfig;
-    using BeldeDor.WPF.ZaoJia.Models.ZCbb;
-    using BeldeDor.WPF.ZaoJia.Logics.JtData;
     /// <summary>
     /// 报表数据
     /// </summary>

@@ -9,7 +9,6 @@ using System.Windows;
 using C1.WPF.FlexGrid;
 using C1.WPF.Excel;
 
-using BeldeDor.WPF.ZaoJia.BLL;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.Report;
 using BeldeDor.WPF.ZaoJia.Views;
@@ -17,7 +16,6 @@ using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Print;
-using BeldeDor.WPF.ZaoJia.Common.Extensions.Stringber;
 using ActiproSoftware.Windows.Extensions;
 
 namespace BeldeDor.WPF.ZaoJia.Reports

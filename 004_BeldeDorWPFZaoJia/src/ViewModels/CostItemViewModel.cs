@@ -1,14 +1,11 @@
 using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
-using Beldedor.CLPrice.Service.Domain.Rcj;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.Global;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Tool;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 using Newtonsoft.Json;
@@ -21,7 +18,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using BeldeDor.WPF.ZaoJia.Views.Fzgl;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

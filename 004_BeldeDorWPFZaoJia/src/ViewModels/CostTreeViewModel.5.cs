@@ -15,9 +15,7 @@ using System.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using System.Collections.ObjectModel;
 using C1.WPF;
-using BeldeDor.WPF.ZaoJia.Views.GcExcelDaoChu;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
-using BeldeDor.WPF.ZaoJia.Views.Zhiliao;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
@@ -25,13 +23,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         public ObservableCollection<GcItem> ListXmDeRcj
         {
-            get { return VTVH8vnbtO; }
+            get { return projectItemsCache; }
             set
             {
                 // Assigning replaces the collection without raising a change notification.
-                if (VTVH8vnbtO != value)
+                if (projectItemsCache != value)
                 {
-                    VTVH8vnbtO = value;
+                    projectItemsCache = value;
                 }
             }
         }
@@ -68,14 +66,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 // The copy stops here when CheckFileSameInfo rejects the pairing of the current
                 // project and the chosen file.
-                if (!GcFuctionHelper.CheckFileSameInfo(naRHeqJ9gT.xmpro, xmpro1))
+                if (!GcFuctionHelper.CheckFileSameInfo(view.xmpro, xmpro1))
                 {
                     return;
                 }
                 if (xmpro1.IsXm)
                 {
                     var frmxzdwgc = new frmXuanZeXMDWGC(xmpro1, 1);
-                    frmxzdwgc.Owner = naRHeqJ9gT;
+                    frmxzdwgc.Owner = view;
                     frmxzdwgc.ShowDialog();
                     // An empty guid means no unit project was chosen.
                     if (string.IsNullOrEmpty(frmxzdwgc.strGcGuid)) return;
@@ -109,7 +107,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // file keeps Dej.
                     SaveDataToGc(false);
                     #endregion
-                    var item = naRHeqJ9gT.tabrcj.SelectedItem as C1TabItem;
+                    var item = view.tabrcj.SelectedItem as C1TabItem;
                     // The selected tab's header text chooses which list is updated. These strings
                     // must match the tab headers exactly, or nothing is copied.
                     switch (item.Header.ToString())
@@ -144,7 +142,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     item1.RcjHz.Cbffl = tempRgFb.Cbffl;
                                 }
                                 // Only the material tab recolours each row after the copy.
-                                OperateView.SetOneRowColor(item1, naRHeqJ9gT.dg_cl.Rows.FirstOrDefault((ss) => { return ss.DataItem == item1; }));
+                                OperateView.SetOneRowColor(item1, view.dg_cl.Rows.FirstOrDefault((ss) => { return ss.DataItem == item1; }));
                             }
                             break;
                         case "机械汇总":
@@ -192,13 +190,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // first tree node, so ListXmtree must not be empty.
             var frmxmcljgfx = new frmGetClxxj(null, 2, ListCl.ToList(),
                                    ListXmtree[0].UnitProject, ListXmtree[0].Xmpro);
-            frmxmcljgfx.Owner = naRHeqJ9gT;
+            frmxmcljgfx.Owner = view;
             frmxmcljgfx.ShowDialog();
 
         }
         private void SaveDataToGc(bool issave = true)
         {
-            var tabitem = naRHeqJ9gT.tabrcj.SelectedItem as C1TabItem;
+            var tabitem = view.tabrcj.SelectedItem as C1TabItem;
             switch (tabitem.Header.ToString())
             {
                 case "人工汇总":
@@ -247,21 +245,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             try
             {
-                var tabItem = naRHeqJ9gT.tabrcj.SelectedItem as C1TabItem;
+                var tabItem = view.tabrcj.SelectedItem as C1TabItem;
                 C1FlexGrid dg_gr = null;
                 switch (tabItem.Header.ToString())
                 {
                     case "人工汇总":
-                        dg_gr = naRHeqJ9gT.dg_rg;
+                        dg_gr = view.dg_rg;
                         break;
                     case "材料汇总":
-                        dg_gr = naRHeqJ9gT.dg_cl;
+                        dg_gr = view.dg_cl;
                         break;
                     case "机械汇总":
-                        dg_gr = naRHeqJ9gT.dg_jx;
+                        dg_gr = view.dg_jx;
                         break;
                     case "机械材料汇总":
-                        dg_gr = naRHeqJ9gT.dg_jxcl;
+                        dg_gr = view.dg_jxcl;
                         break;
                     default:
                         break;
@@ -367,7 +365,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 frmXmChaKanRCJFB frmxmcljgfx = new frmXmChaKanRCJFB(1);
 
                 frmxmcljgfx.ListXmtree = tempOc;
-                frmxmcljgfx.Owner = naRHeqJ9gT;
+                frmxmcljgfx.Owner = view;
                 frmxmcljgfx.ShowDialog();
             }
             catch (Exception ex)

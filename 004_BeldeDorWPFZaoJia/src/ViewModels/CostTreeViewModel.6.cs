@@ -15,13 +15,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         #region Fields
 
-        private EstimateView view;
 
         #endregion Fields
 
         #region Properties
 
-        private ObservableCollection<StrcutRcjHz> pendingItems;
         /// <summary>
         /// 人材机类型集合
         /// </summary>
@@ -42,7 +40,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
         }
-        private ObservableCollection<StrcutRcjHz> clItemsCache;
         /// <summary>
         /// 人材机类型集合
         /// </summary>
@@ -60,7 +57,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
         }
-        private ObservableCollection<StrcutRcjHz> jxItemsCache;
         /// <summary>
         /// 人材机类型集合
         /// </summary>
@@ -78,7 +74,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
         }
-        private ObservableCollection<StrcutRcjHz> jxClItemsCache;
         /// <summary>
         /// 人材机类型集合
         /// </summary>
@@ -96,7 +91,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
         }
-        private ObservableCollection<ZaoJia_PropertyXz> projectTreeCache;
         /// <summary>
         /// 当前项目列表
         /// </summary>        

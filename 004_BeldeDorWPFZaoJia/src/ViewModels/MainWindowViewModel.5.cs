@@ -14,7 +14,6 @@ using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Views.Commands;
 using BeldeDor.WPF.ZaoJia.Views.Gcxx;
 using ValueConverters;
 

@@ -16,24 +16,15 @@ using System.Threading;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.Maths.FpMaths;
-using BeldeDor.WPF.ZaoJia.Maths.Jencks;
 using ActiproSoftware.Windows.Media;
-using BeldeDor.WPF.ZaoJia.GlobalCommons.Jac;
 using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Views.Main;
 using System.Windows.Media.Imaging;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Maths.MyDgts;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJiaXmData;
-using BeldeDor.WPF.ZaoJia.Maths.FpMaths;
-using BeldeDor.WPF.ZaoJia.Maths.Jencks;
 using System.Windows.Controls;
-using BeldeDor.CLPrice.Models.CLPriceGcData;
-using BeldeDor.CLPrice.LocalData;
 using ActiproSoftware.Text.Implementation;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 
@@ -219,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             DirectoryInfo dyInfo = new DirectoryInfo(backupDirectory);
             // Only files whose extension is exactly ".szjcbak" and that match the given name
             // pattern in the top folder are considered.
-            List<FileInfo> items = dyInfo.GetFiles((filename + ".szjcbak"), SearchOption.TopDirectoryOnly).Where(p => p.Extension == ".szjcbak").ToList();
+            List<System.IO.FileInfo> items = dyInfo.GetFiles((filename + ".szjcbak"), SearchOption.TopDirectoryOnly).Where(p => p.Extension == ".szjcbak").ToList();
 
             // Nothing is deleted while the number of matches is below the configured BackupNum.
             if (items.Count < GlobalZaoJia.gSet.UserDef.Save.BackupNum)
@@ -230,9 +221,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Files are deleted from index Count - BackupNum + 1 onward, in GetFiles order. For
             // example, with 5 files and BackupNum 3, indices 3 and 4 are deleted and 3 files
             // remain. With exactly BackupNum files, only the last one is deleted.
-            IEnumerable<FileInfo> info = (from item in items where items.IndexOf(item) >= (items.Count - GlobalZaoJia.gSet.UserDef.Save.BackupNum + 1) select item);
+            IEnumerable<System.IO.FileInfo> info = (from item in items where items.IndexOf(item) >= (items.Count - GlobalZaoJia.gSet.UserDef.Save.BackupNum + 1) select item);
 
-            foreach (FileInfo item in info)
+            foreach (System.IO.FileInfo item in info)
             {
                 // 删除超过时效的备份
                 item.Delete();

@@ -1,12 +1,6 @@
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Utils;
-using BeldeDor.WPF.ZaoJia.HbCommon;
-using BeldeDor.WPF.ZaoJia.HbCommonWpf;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Composite;
-using BeldeDor.WPF.ZaoJia.Services;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Views.Dwgc;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using C1.WPF.Excel;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Utils;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Reports;
 using BeldeDor.WPF.ZaoJia.Views;
@@ -9,11 +8,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using BeldeDor.WPF.ZaoJia.HbCommon;
 using System.Windows.Forms;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
-using BeldeDor.WPF.ZaoJia.HbCommonWpf;
 using BeldeDor.WPF.ZaoJia.Common;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels

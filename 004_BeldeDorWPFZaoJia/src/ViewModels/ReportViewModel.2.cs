@@ -58,9 +58,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // A second request for the same pair returns the cached instance without re-rendering.
             if (renderedReports.ContainsKey(gc.GcGuid + sel.ReportGuid))
             {
-                // pT0FOTGUSU records the template of the report last returned. Export and the
+                // _SelItem records the template of the report last returned. Export and the
                 // setup dialogs read it.
-                pT0FOTGUSU = sel;
+                _SelItem = sel;
                 report = renderedReports[gc.GcGuid + sel.ReportGuid];
                 return report;
             }
@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Add throws if the key already exists. The ContainsKey check above keeps this to the
             // first render of each pair.
             renderedReports.Add(gc.GcGuid + sel.ReportGuid, report);
-            pT0FOTGUSU = sel;
+            _SelItem = sel;
             return report;
         }
         /// <summary>
@@ -191,7 +191,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         string strReportName = string.Empty;
                         // The template name is added to the file name only when the shown report
                         // still belongs to the last loaded template.
-                        if (pT0FOTGUSU != null && this.reportView.sti.Report.ReportName == pT0FOTGUSU.ReportName) strReportName = pT0FOTGUSU.ReportName;
+                        if (_SelItem != null && this.reportView.sti.Report.ReportName == _SelItem.ReportName) strReportName = _SelItem.ReportName;
                         SaveFileDialog dlg = new SaveFileDialog
                         {
                             Title = title,
@@ -482,7 +482,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void PageSettings()
         {
-            ReportPageSetView view = new ReportPageSetView(this.reportView, this.pT0FOTGUSU);
+            ReportPageSetView view = new ReportPageSetView(this.reportView, this._SelItem);
             view.Owner = this.reportView;
             view.ShowDialog();
         }
@@ -491,7 +491,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void ColumnSettings()
         {
-            ReportColumnSetView view = new ReportColumnSetView(this.reportView, this.pT0FOTGUSU);
+            ReportColumnSetView view = new ReportColumnSetView(this.reportView, this._SelItem);
             view.Owner = this.reportView;
             view.ShowDialog();
         }

@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         // [指令]打开页面设置对话框
         public void ReportSettings()
         {
-            var dialog = new ReportSetView(reportView, pT0FOTGUSU);
+            var dialog = new ReportSetView(reportView, _SelItem);
             dialog.Owner = reportView;
             dialog.ShowDialog();
         }
@@ -34,7 +34,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             exportDialog = null;
             _reportlist = null;
             renderedReports = null;
-            pT0FOTGUSU = null;
+            _SelItem = null;
         }
 
         // [指令]清单层级选中

@@ -117,7 +117,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // When the report already has the custom-report status, the copy step is skipped
                 // and the existing file is opened for design.
-                if (pT0FOTGUSU.Note != Res.CZZT_GCYS) //如果是用户自定的不更改自定义报表内容
+                if (_SelItem.Note != Res.CZZT_GCYS) //如果是用户自定的不更改自定义报表内容
                 {
                     MessageBoxResult result = MessageBox.Show("Do you want to change side of the report?", "Tips", MessageBoxButton.YesNo, MessageBoxImage.Question);
                     if (result != MessageBoxResult.Yes)
@@ -141,12 +141,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     CreateCustomReport(selName);
                 }
                 Stimulsoft.Report.StiReport complexReport = new Stimulsoft.Report.StiReport();
-                complexReport.Load(DirHelper.DataDir + @"rpt\" + pT0FOTGUSU.ReportPath);
+                complexReport.Load(DirHelper.DataDir + @"rpt\" + _SelItem.ReportPath);
                 complexReport.Design();
 
                 //将重新生成
-                renderedReports.Remove(SelectedSection.PropertyInfo.GcGuid + pT0FOTGUSU.ReportGuid);
-                int SelIndex = _reportlist.IndexOf(pT0FOTGUSU);
+                renderedReports.Remove(SelectedSection.PropertyInfo.GcGuid + _SelItem.ReportGuid);
+                int SelIndex = _reportlist.IndexOf(_SelItem);
                 // The selection is cleared first and then set again so the grid raises a selection
                 // change even when the row is the same.
                 reportView.dg_report.Select(-1, reportView.dg_report.Selection.Column);
@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void CreateCustomReport(string selName)
         {
             string strZdyReportGuid = string.Empty;
-            string strInput = InputBox.ShowInputBox("Report Name:", "Tips", pT0FOTGUSU.ReportName);
+            string strInput = InputBox.ShowInputBox("Report Name:", "Tips", _SelItem.ReportName);
 
             string sFileAllReport = Path.Combine(DirHelper.DataDir, "AllReport.xml");
             XmlHelper xmlAllReport = new XmlHelper(sFileAllReport, false);
@@ -222,12 +222,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The name is placed into the XPath without quotes, so only names that parse as valid
             // XPath values will match.
             XmlElement xmlNodeAllReport = xmlAllReport.GetNode("//Project[@Name=" + selName + "]/ReportNode") as XmlElement;
-            XmlElement xmlNodePathRepot = xmlPathReport.GetNode("//Project[@Name=" + pT0FOTGUSU.ParentName + "]/Report[@ReportGuid=" + pT0FOTGUSU.ReportGuid + "]") as XmlElement;
+            XmlElement xmlNodePathRepot = xmlPathReport.GetNode("//Project[@Name=" + _SelItem.ParentName + "]/Report[@ReportGuid=" + _SelItem.ReportGuid + "]") as XmlElement;
 
             if (xmlNodeAllReport != null && xmlNodePathRepot != null)
             {
                 //新的“自定义报表模板html文件路径及文件名”(存入XML数据库的路径写法)
-                string strReportPath = DirHelper.DataDir+"rpt\\" + pT0FOTGUSU.ReportPath;
+                string strReportPath = DirHelper.DataDir+"rpt\\" + _SelItem.ReportPath;
 
                 // The timestamp is accurate to the millisecond, for example 20240131154530123, and
                 // serves both as the new file name and as the prefix of the new guid.
@@ -252,10 +252,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // The new guid is the timestamp joined by a dash to the source guid, which keeps
                 // it unique and still traceable to the template.
-                strZdyReportGuid = sDtPattern + "-" + pT0FOTGUSU.ReportGuid;
+                strZdyReportGuid = sDtPattern + "-" + _SelItem.ReportGuid;
 
                 xmlNodePathRepot.SetAttribute("ReportName", strInput);
-                xmlNodePathRepot.SetAttribute("Czzt", pT0FOTGUSU.Note);
+                xmlNodePathRepot.SetAttribute("Czzt", _SelItem.Note);
                 xmlNodePathRepot.SetAttribute("ReportPath", sAddPath);
                 xmlNodePathRepot.SetAttribute("ReportGuid", strZdyReportGuid);
 
@@ -276,7 +276,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // After the rebuild the current report switches to the new copy when one was
                 // created.
-                pT0FOTGUSU = _reportlist.FirstOrDefault(p => p.ReportGuid == strZdyReportGuid);
+                _SelItem = _reportlist.FirstOrDefault(p => p.ReportGuid == strZdyReportGuid);
             }
         }
 

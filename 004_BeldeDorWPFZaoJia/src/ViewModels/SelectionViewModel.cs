@@ -14,7 +14,6 @@ using System.Windows.Threading;
 
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Qdxm;
-using BeldeDor.WPF.ZaoJia.Parameters;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;

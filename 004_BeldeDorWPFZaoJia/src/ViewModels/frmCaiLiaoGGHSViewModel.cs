@@ -7,7 +7,6 @@ using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Common.Containers;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

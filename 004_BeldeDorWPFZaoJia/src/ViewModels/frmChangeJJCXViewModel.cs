@@ -5,7 +5,6 @@ using System.Linq;
 using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
 using Beldedor.CLPrice.Model;
-using Beldedor.CLPrice.Model.Collections;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;

@@ -5,7 +5,6 @@ using System.Xml;
 using Beldedor.Lock;
 using Caliburn.Micro;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Common.Views;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 namespace BeldeDor.WPF.ZaoJia.ViewModels

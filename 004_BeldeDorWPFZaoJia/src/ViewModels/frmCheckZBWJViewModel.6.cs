@@ -3,13 +3,9 @@
 using System;
 using System.Collections;
 using System.Xml;
-using BeldeDor.WPF.ZaoJia.ViewModels.MeetandGiveOut;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.CommonDataModel;
-using BeldeDor.WPF.ZaoJia.Models.Lock;
 using Caliburn.Micro;
 using System.Windows;
-using BeldeDor.WPF.ZaoJia.Helpers;
 using BeldeDor.WPF.ConvertData;
 using C1.WPF;
 using System.Windows.Controls;

@@ -6,15 +6,12 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.Common.Grid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Common;
 using Stimulsoft.Report;
 using Newtonsoft.Json;
 using Beldedor.CLPrice.Model;
-using BeldeDor.WPF.ZaoJia.Common.FilesHelper;
-using BeldeDor.WPF.ZaoJia.Common.StaticMethod;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

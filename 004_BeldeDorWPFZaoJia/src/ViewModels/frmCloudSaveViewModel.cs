@@ -140,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 double dblSize = 0;
                 foreach (var item in strFilePathArr)
                 {
-                    FileInfo fi = new FileInfo(item);
+                    System.IO.FileInfo fi = new System.IO.FileInfo(item);
                     dblSize += fi.Length / 1024d / 1024d;
                 }
                 double dblUpSize = ListFileInfo.Sum(h => h.DblSize);
@@ -240,7 +240,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             Index = ++count,
                             StrFileName = strpath,
                             StrFileFullName = strFullName,
-                            DblSize = (double)Math.Round((decimal)(new FileInfo(item).Length) / 1024 / 1024, 2)
+                            DblSize = (double)Math.Round((decimal)(new System.IO.FileInfo(item).Length) / 1024 / 1024, 2)
                         });
                     }));
                 }

@@ -1,8 +1,6 @@
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
 using System.Windows;
-using BeldeDor.Utility.Windows;
-using BeldeDor.WPF.ZaoJia.Common.UCWindows;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 { 

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.Views;
 using C1.WPF.FlexGrid;
-using BeldeDor.Utility.Windows;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 

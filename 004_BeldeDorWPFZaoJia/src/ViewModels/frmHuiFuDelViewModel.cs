@@ -54,7 +54,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //确定
             this.frmdelhuifu.btn_Ok.Click += new RoutedEventHandler(btn_Ok_Click);
             //设置表格样式
-            this.frmdelhuifu.dg_zhys.SetFgDefault(SelectionMode.RowRange);
+            this.frmdelhuifu.dg_zhys.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.RowRange);
             // The color is given as a packed ARGB integer; the second argument is passed through
             // to SptclCellFactory unchanged.
             this.frmdelhuifu.dg_zhys.CellFactory = new SptclCellFactory(System.Drawing.Color.FromArgb(10870527), 1);

@@ -4,7 +4,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using System.IO;
 using Microsoft.Win32;
 using System.Windows;
-using BeldeDor.WPF.ZaoJia.Utility;
 using System.Windows.Input;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;
 using System.Text.RegularExpressions;

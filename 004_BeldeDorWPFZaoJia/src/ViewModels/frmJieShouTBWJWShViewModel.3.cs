@@ -3,7 +3,6 @@ using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.GcZtb;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.UserControls;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;
 using System;
 using System.Collections.Generic;

@@ -12,15 +12,10 @@ using Caliburn.Micro;
 using ActiproSoftware.Windows.Controls.Navigation;
 using ActiproSoftware.Windows.Media;
 
-using BeldeDor.WPF.ZaoJia.Common.Utility;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GcInterface;
-using BeldeDor.WPF.ZaoJia.OpenData;
-using BeldeDor.WPF.ZaoJia.Common.Async;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Views.Tables;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.GcZtb;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;

@@ -11,7 +11,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using Microsoft.Win32;
 using System.Linq;
-using BeldeDor.WPF.ZaoJia.Common.DataBaseOpt;
 using Caliburn.Micro;
 using C1.WPF.Excel;
 using System.Data.SQLite;
@@ -25,12 +24,9 @@ using Stimulsoft.Base;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;
 using System.Security.Cryptography;
 using Stimulsoft.Report;
-using BeldeDor.WPF.ZaoJia.Common.AppConfigs;
 using Stimulsoft.Report.Export;
 using Beldedor.Lock;
-using BeldeDor.WPF.ZaoJia.IntefaceLibs;
 using C1.WPF.FlexGrid.Summaries;
-using BeldeDor.WPF.ZaoJia.Views.Zxys;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

@@ -16,7 +16,6 @@ using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.GcZtb;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;
-using BeldeDor.WPF.ZaoJia.Common.Common;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

@@ -18,12 +18,11 @@ using BeldeDor.WPF.ZaoJia.Views.Xmxx;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
-    public class frmJieShouZhBWJWShViewModel: ModelBase
+    public partial class frmJieShouZhBWJWShViewModel: ModelBase
     {
        
 
 
-        public ObservableCollection<ZaoJia_Property_Xz> DwgcList { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static XmProject_Data JieShouHFZbFile(string StrFilePath, List<ZaoJia_Property_Xz> DwgcList, string StrArea, bool IsCal = true)

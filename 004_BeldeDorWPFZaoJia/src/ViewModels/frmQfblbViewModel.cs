@@ -4,12 +4,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.GongDanFx;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Views.Controls;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
-using BeldeDor.WPF.ZaoJia.Views.Gce;
-using BeldeDor.WPF.ZaoJia.Views.Utility;
 using C1.WPF.FlexGrid;
 
 

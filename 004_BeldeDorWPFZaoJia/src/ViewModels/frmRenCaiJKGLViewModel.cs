@@ -681,7 +681,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 					if (dataTable2.Rows.Count > 0)
 					{
 						var connection_sqlite = dbhelper.connection_sqlite.BeginTransaction();
-						foreach (DataRow dataRow in dataTable2.Rows)
+						foreach (System.Data.DataRow dataRow in dataTable2.Rows)
 						{
 						    num++;
 						    string cmdText = "INSERT INTO ZaoJia_De_S VALUES((SELECT Max(imp_mx_id) FROM ZaoJia_De_S) + 1,'" + num + "','" + EscapeSql(dataRow["imp_mx_name"].ToString()) + "','" + EscapeSql(dataRow["imp_mx_specif"].ToString()) + "','" + EscapeSql(dataRow["imp_mx_unit"].ToString()) + "','" + EscapeSql(dataRow["imp_mx_price"].ToString()) + "',0,0,3,0,0,0,0,0)";

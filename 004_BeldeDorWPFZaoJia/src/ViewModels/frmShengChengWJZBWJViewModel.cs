@@ -8,7 +8,6 @@ using System.Data;
 using System.Windows.Input;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Macros;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;

@@ -10,7 +10,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using C1.WPF.FlexGrid;
 using System.ComponentModel;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Models;
 using BeldeDor.WPF.ZaoJia.Views.Inquiry;
 using BeldeDor.WPF.ZaoJia.Views.FeeRates;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;

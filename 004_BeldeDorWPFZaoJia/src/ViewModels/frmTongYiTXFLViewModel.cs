@@ -6,7 +6,6 @@ using System.Linq;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows;
-using BeldeDor.WPF.ZaoJia.Models.KC;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using C1.WPF.FlexGrid;

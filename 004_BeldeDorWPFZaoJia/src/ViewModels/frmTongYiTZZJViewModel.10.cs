@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Beldedor.CLPrice.Cl_Sjk;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
-using BeldeDor.WPF.ZaoJia.Models.Dgctzzj;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Dgctzzj;

@@ -10,11 +10,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.OtherFun.Log;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
-using BeldeDor.WPF.ZaoJia.ArchFramework;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.CommonScreens;
 using System.Runtime.CompilerServices;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels

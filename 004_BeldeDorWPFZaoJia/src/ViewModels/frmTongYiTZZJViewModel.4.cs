@@ -14,16 +14,12 @@ using System.Collections.ObjectModel;
 using BeldeDor.WPF.ZaoJia.Common;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ZaoJia.Helpers;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Docking;
-using Beldedor.Clprice.Common.Entitys.ZaoJia;
 using System.Data;
 using Newtonsoft.Json;
-using ZArx;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Views.Dgctzzj;
-using Beldedor.CLPrice.Model.Helpers;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 
 
@@ -31,8 +27,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class frmTongYiTZZJViewModel : ModelBase
     {
-        private List<RcjRecord> lockedRcjList;
-        public ObservableCollection<CostItemSummary> ListRcj { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<CostItem> FilterUnmatchedQuotas(List<CostItem> dezclist)

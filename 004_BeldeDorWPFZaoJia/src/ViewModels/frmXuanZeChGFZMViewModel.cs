@@ -1,6 +1,5 @@
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.DwgcData;
 using BeldeDor.WPF.ZaoJia.Views;
 using System;
 using System.Linq;

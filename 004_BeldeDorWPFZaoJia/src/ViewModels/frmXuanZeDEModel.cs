@@ -1,6 +1,5 @@
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Services;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

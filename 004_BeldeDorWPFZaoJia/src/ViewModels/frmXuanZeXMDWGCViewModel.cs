@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Zb;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Threading;

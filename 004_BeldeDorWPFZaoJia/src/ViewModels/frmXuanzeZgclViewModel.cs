@@ -1,6 +1,5 @@
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Utils;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;

@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
-using BeldeDor.WPF.ZaoJia.Models.SjXx;
 using BeldeDor.WPF.ZaoJia.Views;
 using System;
 using System.Collections.Generic;

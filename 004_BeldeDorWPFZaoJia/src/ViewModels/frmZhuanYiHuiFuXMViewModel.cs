@@ -15,7 +15,6 @@ using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
-using BeldeDor.WPF.ZaoJia.Models.Serialization;
 using BeldeDor.WPF.ZaoJia.Views.Func;
 using C1.WPF.FlexGrid;
 

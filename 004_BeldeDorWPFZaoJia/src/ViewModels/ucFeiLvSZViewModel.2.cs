@@ -12,7 +12,6 @@ using BeldeDor.WPF.ZaoJia.Views;
 using System.IO;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.ComponentModel.Composition;
-using BeldeDor.WPF.ZaoJia.BaseClass;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using ActiproSoftware.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.GcDatas;

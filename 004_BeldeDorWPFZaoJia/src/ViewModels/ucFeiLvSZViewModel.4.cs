@@ -8,7 +8,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GongLuModel;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using System.Reflection;
 using System.Globalization;

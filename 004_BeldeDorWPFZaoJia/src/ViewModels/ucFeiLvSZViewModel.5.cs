@@ -43,15 +43,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void OnGridSelectionChanged(object sender, CellRangeEventArgs e)
         {
-            // yAM6GloooF holds the last handled selection; repeated selection-changed events for
+            // _ChannelEditItem holds the last handled selection; repeated selection-changed events for
             // the same item return here and do not rebuild the detail panes.
-            if (JjcxList_Sel == yAM6GloooF)
+            if (JjcxList_Sel == _ChannelEditItem)
             {
                 return;
             }
             // Stored before the null check, so clearing the selection is also remembered and a
             // later reselect of the same item triggers a refresh.
-            yAM6GloooF = JjcxList_Sel;
+            _ChannelEditItem = JjcxList_Sel;
             if (JjcxList_Sel == null)
             {
                 return;

@@ -8,9 +8,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.Models.GcDatas;
     using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-    using BeldeDor.WPF.ZaoJia.Models.XmlDatas;
     using BeldeDor.WPF.ZaoJia.Views;
-    using BeldeDor.WPF.ZaoJia.Views.Yss;
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 
 using BeldeDor.WPF.ZaoJia;
-using BeldeDor.WPF.ZaoJia.Helpers;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
@@ -13,7 +12,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Models.XmProject;
 using BeldeDor.WPF.ZaoJia.Views;
 
 using ActiproSoftware.Windows.Extensions;

@@ -19,11 +19,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     /// </summary>
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
-        public ucFenBuFxView DistributionView;
-        private ucGongChengViewModel gongChengViewModel;
-        public ObservableCollection<CostItem3> ListZhys { get; set; }
-        public CostItem3 SelectedItem { get; set; }
-        public UndoRedoData cmd;
 
         /// <summary>
         /// 锁定清单子目
@@ -224,8 +219,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // context menu item, so a category of 3 checks both ButShewei3 and menuShewei3.
             SetSheweiChecked(SelectedItem.Fbcch);
         }
-
-        private UserDef_FontStyle distributionFont;
 
         public UserDef_FontStyle YssFont
         {

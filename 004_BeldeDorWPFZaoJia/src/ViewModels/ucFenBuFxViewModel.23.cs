@@ -14,19 +14,15 @@ using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Input.Commands;
 
 using C1.WPF.FlexGrid.Editor;
-using BeldeDor.WPF.ConvertData.Gclq;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Controls;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.UcProject;
 using Action = System.Action;
 using Caliburn.Micro;
 using C1.WPF.FlexGrid;
-using BeldeDor.WPF.ZaoJia.Resources;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 

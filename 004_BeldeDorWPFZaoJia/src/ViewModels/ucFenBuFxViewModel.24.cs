@@ -11,8 +11,6 @@ using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Data.Entities;
-using BeldeDor.WPF.ZaoJia.Data.Entities.Convert;
 using ActiproSoftware.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.Views;
 using Newtonsoft.Json;

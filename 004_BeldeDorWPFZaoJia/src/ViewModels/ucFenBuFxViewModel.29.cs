@@ -12,14 +12,12 @@ using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common;
 using C1.WPF.FlexGrid;
 using System.Xml.Serialization;
-using BeldeDor.WPF.ZaoJia.Common.HelperTools;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using Caliburn.Micro;
 using C1.WPF;
 using Microsoft.Win32;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
-using BeldeDor.WPF.ZaoJia.Common.XmlEntities;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows.Threading;
 
@@ -118,7 +116,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // strJSSYZFX is only set for a child row (Fbcch 0) with a parent, so only those
                 // rows get "1" replaced by the parent quantity before evaluation.
                 if (strJSSYZFX != "")
-                    strJSSJSB = ff5hToorPH(strJSSJSB, "1", strJSSYZFX);
+                    strJSSJSB = ReplaceCalcString(strJSSJSB, "1", strJSSYZFX);
                 CalExpression.Calcengine calJS = new CalExpression.Calcengine();
                 //解释公式
                 decgcl = GcFuctionHelper.GetGCLFormat(calJS.Evaluate(strJSSJSB), SelectedItem.Cgdw);

@@ -6,31 +6,15 @@ using System.Text.RegularExpressions;
 using Stimulsoft.Report;
 using System.Data;
 
-using CL.DataOperation;
-using CL.Public.Interface;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Common.ColGrid;
-using BeldeDor.WPF.ZaoJia.Common.Xml.SubTotal;
 using C1.WPF.FlexGrid.Cells;
-using BeldeDor.WPF.ZaoJia.Common.ChoseZhys.MenuCommand;
 using Caliburn.Micro;
-using BeldeDor.WPF.ZaoJia.Common.Command;
-using BeldeDor.WPF.ZaoJia.Common.Events;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.FlexGridExts;
-using BeldeDor.WPF.ZaoJia.Common.FlexGridExts.MouseSelectHepler;
-using BeldeDor.WPF.ZaoJia.Common.Interface;
-using BeldeDor.WPF.ZaoJia.Common.ChoseZhys.Interface;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.GcDatas.Interface;
-using BeldeDor.WPF.ZaoJia.Models.Types;
-using BeldeDor.WPF.ZaoJia.Workspace.ViewModels;
-using BeldeDor.WPF.ZaoJia.Common.Events.GridPriceChanged;
 using C1.WPF.FlexGrid.ColumnFilter;
-using BeldeDor.WPF.ZaoJia.FenBuFxDll;
 
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels

@@ -2,7 +2,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
-using BeldeDor.WPF.ZaoJia.Models.Utilities;
 using BeldeDor.WPF.ZaoJia.Views;
 using System;
 using System.Windows;

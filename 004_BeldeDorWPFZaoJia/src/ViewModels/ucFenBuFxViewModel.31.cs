@@ -343,16 +343,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 gongChengViewModel.DivisionAuxView.MobanGjView.dg_mb.Rows.Remove(gongChengViewModel.DivisionAuxView.MobanGjView.dg_mb.Rows[intRow]);
             }
         }
-
-        /// <summary>
-        /// 转义SQL文本中的单引号
-        /// </summary>
-        static string EscapeSqlText(string value)
-        {
-            // Doubling the quote keeps a value such as O'Brien inside the SQL literal; null passes
-            // through as null.
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
 
         #region 计算工程量

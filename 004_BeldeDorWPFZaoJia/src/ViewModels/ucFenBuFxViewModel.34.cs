@@ -3,11 +3,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 	using BeldeDor.WPF.ZaoJia.Common.Extensions;
 	using BeldeDor.WPF.ZaoJia.Common.Helpers;
 	using BeldeDor.WPF.ZaoJia.GcDatas;
-	using BeldeDor.WPF.ZaoJia.Interfaces.DockableContents;
 	using BeldeDor.WPF.ZaoJia.Models;
 	using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 	using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-	using BeldeDor.WPF.ZaoJia.Models.xmFile;
 	using BeldeDor.WPF.ZaoJia.Views;
 	using System;
 	using System.Collections.Generic;

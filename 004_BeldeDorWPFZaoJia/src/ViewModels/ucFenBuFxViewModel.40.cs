@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using BeldeDor.WPF.ZaoJia.Axml;
 using System.Windows;
 using C1.WPF;
 using System.Windows.Controls;
@@ -23,16 +22,12 @@ using BeldeDor.WPF.ZaoJia.GcZtb;
 
 using System.Data;
 using System.ComponentModel.Composition;
-using BeldeDor.WPF.ZaoJia.Models.DLTB;
-using BeldeDor.WPF.ZaoJia.Models.Attributes;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using Beldedor.CLPrice.Model;
 using ActiproSoftware.Windows.Controls.Editors.Primitives;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Service.Common;
 using C1.WPF.FlexGrid;
 using System.Linq.Expressions;
-using BeldeDor.WPF.ZaoJia.GcZtb.Thread;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

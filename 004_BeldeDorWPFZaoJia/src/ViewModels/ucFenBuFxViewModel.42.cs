@@ -8,11 +8,8 @@ using System.Linq;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows.Threading;
-using BeldeDor.WPF.ZaoJia.Views.SheBeiCaiJi;
 using System.Text;
 using Microsoft.Win32;
-using BeldeDor.WPF.ZaoJia.Views.EntryDialog;
-using BeldeDor.WPF.ZaoJia.Views.dialog;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 
 
@@ -20,9 +17,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
-        public void Dispose()
-        {
-        }
 
         private sealed partial class GroupCheckState
         {

@@ -5,30 +5,20 @@ using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 using Caliburn.Micro;
 using C1.WPF.FlexGrid;
-using BeldeDor.Lock;
 using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJia_SJ;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows;
 using Stimulsoft.Report;
 using System.Collections.Generic;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJia_ZS;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJia_GL;
-using BeldeDor.WPF.ZaoJia.Models.kuangjia;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJia_GZ;
 using BeldeDor.WPF.ZaoJia.Views.Qdxm;
-using BeldeDor.WPF.ZaoJia.ViewModels.Qdxm;
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
-        public ucFenBuFxView DistributionView;
-        private ucGongChengViewModel gongChengViewModel;
-        public BeldeDor.WPF.ZaoJia.Models.UndoRedos.UndoRedoData cmd;
 
         /// <summary>
         /// 应用定额换算信息

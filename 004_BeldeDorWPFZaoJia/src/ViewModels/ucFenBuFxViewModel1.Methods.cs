@@ -5,22 +5,13 @@ using System.Linq;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
-using BeldeDor.WPF.ZaoJia.Models.Importt.DanJia;
 using System.Windows;
-using EditContextHost;
-using BeldeDor.ZaoJia;
-using BeldeDor.WPF.ZaoJia.Models.Json.GangLu;
 using C1.WPF;
 using System.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.TuDean.Models;
-using BeldeDor.WPF.ZaoJia.Models.CeShis;
-using BeldeDor.WPF.ZaoJia.Jsons;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 using System.Globalization;
 using Newtonsoft.Json;
-using BeldeDor.WPF.ZaoJia.Models.Json;
-using BeldeDor.WPF.ZaoJia.Models.TsGangLu;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

@@ -18,7 +18,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     using BeldeDor.WPF.ZaoJia.Common.DllAPI;
     using BeldeDor.WPF.ZaoJia.Common.Extensions;
     using BeldeDor.WPF.ZaoJia.Common.Helpers;
-    using BeldeDor.WPF.ZaoJia.Common.Messages;
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
     using BeldeDor.WPF.ZaoJia.Views;
@@ -180,16 +179,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// The last tab index.
         /// </summary>
         private int lastTabIndex;
-
-        /// <summary>
-        /// Gets or sets the list qfid.
-        /// </summary>
-        public List<string> ListQfid { get; set; }
-
-        /// <summary>
-        /// Gets or sets the list demc.
-        /// </summary>
-        public ObservableCollection<string> ListDemc { get; set; }
 
         /// <summary>
         /// Gets or sets the list gzlx.

@@ -13,16 +13,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFuZhuViewModel : ModelBase, IDisposable
     {
-        /// <summary>
-        /// 对应的view
-        /// </summary>
-        public ucFuZhuView AuxiliaryView;
-        public ucGongChengViewModel ConstructionViewModel;
-        public ucFenBuFxViewModel DistributionViewModel;
-        /// <summary>
-        /// 当前清单条目
-        /// </summary>
-        public CostItem3 SelQdZhys { get; set; } 
 
         [MethodImpl(MethodImplOptions.NoInlining)]   
         public void QdtzMenuClick(Object sender, int intLx)
@@ -57,7 +47,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         MoveQdtzRowUp();   //上移
                         break;
                     case "qdxmdown":
-                        c4pPW1OPbkC();   //下移
+                        MoveQdtzDown();   //下移
                         break;
                     case "qdxmfuzhi":
                         qdtzFangda();   //放大
@@ -108,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         MoveQdtzRowUp();   //上移
                         break;
                     case "qdxmdown":
-                        c4pPW1OPbkC();   //下移
+                        MoveQdtzDown();   //下移
                         break;
                     case "gznradd":
                         gznrAdd();   //+

@@ -9,11 +9,8 @@ using System.Windows.Media;
 using Newtonsoft.Json;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Extention;
-using BeldeDor.WPF.ZaoJia.Models.Json;
 using Stimulsoft.Report;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Common.Helper;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 using BeldeDor.WPF.ZaoJia.Views;
 

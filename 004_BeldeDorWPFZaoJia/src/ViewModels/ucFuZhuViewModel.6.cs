@@ -4,8 +4,6 @@ using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Models.ZjTypes;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJiaMessages;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
@@ -17,10 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using ZaoJiaSoftModel.Jcgz_Model;
-using Beldedor.Lock.Enc;
 using System.Collections.ObjectModel;
-using BeldeDor.WPF.ZaoJia.Views.Jcgz;
 using Caliburn.Micro;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 
@@ -28,27 +23,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFuZhuViewModel : ModelBase, IDisposable
     {
-        /// <summary>
-        /// 屬性擴展----對應自定義對像ucFuZhuView
-        /// </summary>
-        public ucFuZhuView AuxiliaryView;
-        //工程量视图model
-        public ucGongChengViewModel ConstructionViewModel;
-        //分类细分VIEW
-        public ucFenBuFxViewModel DistributionViewModel;
 
 
-        private UserDef_FontStyle defaultFont;
 
         #region 工艺做法明细表 Add * Edit*  Delete*  Import_XML
-        /// <summary>
-        /// 构件属性单位列表
-        /// </summary>
-        public ObservableCollection<DwgjQdzy> GetAllDwgj { get; set; }
-        /// <summary>
-        /// 单位构件
-        /// </summary>
-        public ObservableCollection<DwgjQdzy> GetDwgj { get; set; }
 
         public void btncrbt_Click(object sender, ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs e)
         {

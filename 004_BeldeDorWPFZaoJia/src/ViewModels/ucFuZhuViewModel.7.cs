@@ -6,7 +6,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     using BeldeDor.WPF.ZaoJia.Common.Extensions;
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-    using BeldeDor.WPF.ZaoJia.ViewModels.UndoRedos;
     using BeldeDor.WPF.ZaoJia.Views;
     using BeldeDor.WPF.ZaoJia.Views.Fzxs;
     using System;

@@ -4,14 +4,12 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
-using BeldeDor.WPF.ZaoJia.Models.ZaoJiaDwgc;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
-using BeldeDor.WPF.ZaoJia.Models.MxhhAttributes;
 using BeldeDor.WPF.ZaoJia.Common;
 using System.Windows.Controls;
 
@@ -57,13 +55,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             get
             {
-                return i1UPPY7jTEh;
+                return qdtzList;
             }
             set
             {
-                if (i1UPPY7jTEh != value)
+                if (qdtzList != value)
                 {
-                    i1UPPY7jTEh = value;
+                    qdtzList = value;
                     OnPropertyChanged(StringTable.StringLookup.GetString(94100));
                 }
             }
@@ -72,13 +70,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             get
             {
-                return yOZPPS0ODFL;
+                return gznrList;
             }
             set
             {
-                if (yOZPPS0ODFL != value)
+                if (gznrList != value)
                 {
-                    yOZPPS0ODFL = value;
+                    gznrList = value;
                     OnPropertyChanged(StringTable.StringLookup.GetString(76974));
                 }
             }

@@ -7,7 +7,6 @@ using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using Caliburn.Micro;
-using BeldeDor.WPF.ZaoJia.Models.Rcjhz;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;

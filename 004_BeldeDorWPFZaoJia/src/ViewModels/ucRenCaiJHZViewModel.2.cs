@@ -4,7 +4,6 @@ using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Views;
-using MessageBoxHelper = BeldeDor.WPF.ZaoJia.Common.Helpers.MessageBoxHelper;
 using Caliburn.Micro;
 using C1.WPF.FlexGrid;
 using Newtonsoft.Json;
@@ -274,12 +273,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public ZaoJia_GC_ClZbysde ClZbysdeSel
         {
-            get { return t7OPIA49cGj; }
+            get { return clZbysdeCurrent; }
             set
             {
-                if (t7OPIA49cGj != value)
+                if (clZbysdeCurrent != value)
                 {
-                    t7OPIA49cGj = value;
+                    clZbysdeCurrent = value;
                     OnPropertyChanged("ClZbysdeSel");
                 }
             }

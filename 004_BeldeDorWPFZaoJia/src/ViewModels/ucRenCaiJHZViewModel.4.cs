@@ -1,6 +1,5 @@
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ZaoJia.Analysis.Hellper;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;

@@ -1,16 +1,10 @@
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using C1.WPF.FlexGrid;
-using BeldeDor.CLPrice.Model;
-using BeldeDor.Lock;
-using BeldeDor.Stimularsoft.Report;
 using BeldeDor.WPF.ConvertData;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Database;
 using BeldeDor.WPF.ZaoJia.GcDatas;
-using BeldeDor.WPF.ZaoJia.Helpers;
-using BeldeDor.WPF.ZaoJia.Helpers.SearchReplace;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Views;

@@ -8,7 +8,6 @@ using C1.WPF;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.BetterList;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia.Views;

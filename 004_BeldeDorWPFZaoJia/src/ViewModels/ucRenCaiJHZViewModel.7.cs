@@ -13,7 +13,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.ViewModels.Extensions;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 

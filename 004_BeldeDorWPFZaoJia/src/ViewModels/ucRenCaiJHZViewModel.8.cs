@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Views.Func;
 using System.Data;
-using BeldeDor.WPF.ZaoJia.Models.ColModels;
 using BeldeDor.WPF.ZaoJia.Views;
 using System.Windows.Controls;
 
@@ -17,7 +16,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucRenCaiJHZViewModel : ModelBase, IDisposable
     {
-        public bool bolUpdateZgJgcl;
 
         public void SelectDingE(DwgjRecord dataitem)
         {

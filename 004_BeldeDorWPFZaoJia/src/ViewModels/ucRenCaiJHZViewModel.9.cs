@@ -1,11 +1,9 @@
 using ActiproSoftware.Windows.Extensions;
 using C1.WPF.Excel;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ZaoJia.Entity;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Models.Xml;
 using BeldeDor.WPF.ZaoJia.Views.Func;
 using System;
 using System.Collections.Generic;

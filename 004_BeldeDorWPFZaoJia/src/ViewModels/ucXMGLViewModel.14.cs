@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             public static Func<_Property, bool> CachedShownFilter;
             public static Func<_Property, bool> CachedLbFourFilter;
             public static Func<_Property, bool> CachedLbFourReportFilter;
-            public static Func<FileInfo, DateTime> CachedCreationTimeSelector;
+            public static Func<System.IO.FileInfo, DateTime> CachedCreationTimeSelector;
             public static Func<gHsz, gHsz> CachedItemSelector;
             public static Func<gHsz, gHsz> CachedItemCopySelector;
             public static Func<ZaoJia_Property, bool> CachedPrintStageFilter;
@@ -160,7 +160,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return h.Lb == 4;
             }
 
-            internal DateTime GetCreationTime(FileInfo h)
+            internal DateTime GetCreationTime(System.IO.FileInfo h)
             {
                 // The creation time comes from the file system, and FileInfo may cache it once
                 // read.

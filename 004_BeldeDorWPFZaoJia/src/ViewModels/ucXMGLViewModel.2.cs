@@ -2,22 +2,16 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using BeldeDor.Utility;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Views;
 using Beldedor.CLPrice.Model;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.RCJControl;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using C1.WPF.FlexGrid;
-using BeldeDor.WPF.ZaoJia.Models.Thiscam.Constant;
-using BeldeDor.WPF.ZaoJia.RCJControl;
 using System.Globalization;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia;
-using BeldeDor.WPF.Utility;
-using BeldeDor.WPF.ZaoJia.Logic;
 using BeldeDor.WPF.ZaoJia;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels

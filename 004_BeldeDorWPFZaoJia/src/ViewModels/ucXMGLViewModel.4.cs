@@ -7,8 +7,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Dialog;
-using BeldeDor.WPF.ZaoJia.Resources;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
 using BeldeDor.WPF.ZaoJia.Views.Xmxx;

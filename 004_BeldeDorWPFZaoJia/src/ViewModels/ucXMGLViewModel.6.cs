@@ -253,7 +253,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels {
 			var dyInfoDir = new DirectoryInfo(pathHszDir);
 			var listhsz = new ObservableCollection<gHsz>();
 			// Newest files come first. Only files with the project extension are listed.
-			List<FileInfo> filesCllect = dyInfoDir.GetFiles(StringTable.StringLookup.GetString(142638) + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt).OrderByDescending(gccollect => gccollect.CreationTime).ToList();
+			List<System.IO.FileInfo> filesCllect = dyInfoDir.GetFiles(StringTable.StringLookup.GetString(142638) + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt).OrderByDescending(gccollect => gccollect.CreationTime).ToList();
 			for (var i = 0; i < filesCllect.Count; i++) {
 				var item = filesCllect[i];
 				var indexofxmlx = item.Name.LastIndexOf(StringTable.StringLookup.GetString(53600), StringComparison.Ordinal);

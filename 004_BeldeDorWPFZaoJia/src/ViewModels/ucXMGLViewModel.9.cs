@@ -1,4 +1,3 @@
-using BeldeDor.WPF.ZaoJia.CalCl;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.GongLu.Workbench.UserControls.Views;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using System.Data;
 using System.Windows.Controls;

@@ -6,8 +6,6 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.SyntaxEditor;
 using ActiproSoftware.Windows;
-using BeldeDor.WPF.ZaoJia.Commands;
-using BeldeDor.WPF.ZaoJia.Utilities;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using System.Windows.Forms;

@@ -9,7 +9,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using ActiproSoftware.Windows.Input;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using BeldeDor.WPF.ZaoJia.Common.Grids;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

@@ -18,8 +18,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using BeldeDor.WPF.ZaoJia.Views.DingE;
-using BeldeDor.WPF.ZaoJia.Views.JiJia;
-using BeldeDor.WPF.ZaoJia.Views.ShebeiZu;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             mainWindow = m;
 
             var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
-            FileInfo[] files = dir.GetFiles();
+            System.IO.FileInfo[] files = dir.GetFiles();
             List<string> str = (from h in files orderby h.CreationTime descending select h.Name).Select(item => item.Replace(".xmbackup", "@").Split('@')).Select(parts => parts[0]).ToList();
 
             // Distinct keeps the first occurrence of each project, so the list stays newest first
@@ -109,7 +109,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
                 // Only the exact file for the chosen project and time matches, always with the
                 // .xmbackup suffix.
-                FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@" + timelist.SelectedItem + ".xmbackup",
+                System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@" + timelist.SelectedItem + ".xmbackup",
                     SearchOption.TopDirectoryOnly);
                 // The file may have been removed after the lists were filled.
                 if (!files.Any())
@@ -165,7 +165,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void filelist_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
-            FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@*", SearchOption.TopDirectoryOnly);
+            System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@*", SearchOption.TopDirectoryOnly);
 
             List<string> str = (from h in files orderby h.CreationTime descending select h.Name).Select(item => item.Replace(".xmbackup", "@").Split('@')).Select(parts => parts[parts.Count() - 1].Substring(0, parts[parts.Count() - 1].Length - (Path.GetExtension(filelist.SelectedItem.ToString()).Length + 4))).ToList();
             // Times follow the newest-first order of the backup files.

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Data;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

@@ -12,10 +12,8 @@ using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using BeldeDor.WPF.ZaoJia.Models;
 using ActiproSoftware.Windows.Controls.PropertyGrid;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using BeldeDor.WPF.ZaoJia.Common.Grids;
 using BeldeDor.WPF.ZaoJia.Common.Controls;
 using C1.WPF;
-using BeldeDor.WPF.ZaoJia.Controls;
 using BeldeDor.WPF.ZaoJia.Views.Rcjhz;
 
 namespace BeldeDor.WPF.ZaoJia.Views

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Views.GCXXSZ;
 using BeldeDor.WPF.ZaoJia.Models;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using C1.WPF;

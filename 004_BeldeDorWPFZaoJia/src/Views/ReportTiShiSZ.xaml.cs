@@ -1,6 +1,3 @@
-using BeldeDor.WPF.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Controls;
-using BeldeDor.WPF.ZaoJia.Controls.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Views;
 using ActiproSoftware.Windows.Controls.Ribbon;
@@ -11,11 +8,9 @@ using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using BeldeDor.WPF.ZaoJia.Models.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using System.Data.SQLite;
-using BeldeDor.WPF.ZaoJia.Services;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
 namespace BeldeDor.WPF.ZaoJia.Views

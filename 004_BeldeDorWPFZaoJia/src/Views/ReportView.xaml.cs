@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using BeldeDor.WPF.ZaoJia.Common.Controls;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Framework;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Views.Report;
 using BeldeDor.WPF.ZaoJia.ViewModels;

@@ -1,5 +1,4 @@
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Extensions;
 using BeldeDor.WPF.ZaoJia.Reports;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using ActiproSoftware.Windows.Controls.Ribbon;

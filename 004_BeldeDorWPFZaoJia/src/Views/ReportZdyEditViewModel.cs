@@ -1,12 +1,7 @@
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Converters;
-using BeldeDor.WPF.ZaoJia.CsModel;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Extensions;
-using BeldeDor.WPF.ZaoJia.PieceClasses;
 using BeldeDor.WPF.ZaoJia.Reports;
-using BeldeDor.WPF.ZaoJia.Services;
 using C1.WPF.FlexGrid;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Common.Models;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using BeldeDor.WPF.ZaoJia.ViewModels;

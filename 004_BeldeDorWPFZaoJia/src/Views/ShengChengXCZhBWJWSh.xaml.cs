@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using xmg = BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
-using gs = BeldeDor.WPF.ZaoJia.Models.GlobalZaoJiaSub;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 

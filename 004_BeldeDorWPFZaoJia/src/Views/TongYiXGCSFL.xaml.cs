@@ -1,10 +1,4 @@
-using BeldeDor.WPF.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Controls;
-using BeldeDor.WPF.ZaoJia.Controls.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Extensions;
-using BeldeDor.WPF.ZaoJia.PieceClasses;
-using BeldeDor.WPF.ZaoJia.CsModel;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Common.Constants;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.Linq;
 using System.Windows;

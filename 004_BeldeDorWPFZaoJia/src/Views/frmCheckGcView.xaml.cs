@@ -1,13 +1,10 @@
 using BeldeDor.WPF.ZaoJia.Models;
-using Beldedor.CLPrice.Model.Cljg;
 using C1.WPF.FlexGrid;
 using C1.WPF.FlexGrid.Cells;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Services.Price;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using Caliburn.Micro;
-using BeldeDor.WPF.ZaoJia.Views.Gclbfx;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

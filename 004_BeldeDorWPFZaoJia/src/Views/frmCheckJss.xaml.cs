@@ -3,7 +3,6 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using Caliburn.Micro;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Services.Price;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 using System.Windows;

@@ -2,7 +2,6 @@ namespace BeldeDor.WPF.ZaoJia.Views
 {
     using C1.WPF.FlexGrid;
     using ActiproSoftware.Windows.Controls.Ribbon;
-    using BeldeDor.WPF.ZaoJia.Common.Global;
     using BeldeDor.WPF.ZaoJia.Models;
     using BeldeDor.WPF.ZaoJia.ViewModels;
     using System.Windows;

@@ -5,20 +5,15 @@ using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using FennoRia.ViewModels;
-using BeldeDor.CLJG.Models;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using BeldeDor.WPF.ZaoJia.Excel;
-using BeldeDor.Logging;
 using ActiproSoftware.Windows.Controls.Docking;
 using C1.WPF.FlexGrid.CellMargins;
-using BeldeDor.CLJG.TreeViewColumn;
 using BeldeDor.WPF.ZaoJia.Views.Rcjhz;
 using C1.Silverlight;
-using BeldeDor.CLJG.Utils;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

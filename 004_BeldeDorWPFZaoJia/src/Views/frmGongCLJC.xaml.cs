@@ -3,8 +3,6 @@ using C1.WPF.FlexGrid.CellFactories;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
 using FennoRia.ViewModels;
-using BeldeDor.Logging;
-using BeldeDor.CLJG.Models;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.ViewModels;
-using BeldeDor.Logging;
 using FennoRia.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,8 +9,6 @@ using BeldeDor.WPF.ZaoJia.Models;
 using ActiproSoftware.Windows.Controls.Docking;
 using System.ComponentModel.Composition.Hosting;
 using C1.WPF.FlexGrid.CellMargins;
-using BeldeDor.WPF.ZaoJia.Excel;
-using BeldeDor.CLJG.Models;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

@@ -3,7 +3,6 @@ using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
-using BeldeDor.Logging;
 using FennoRia.ViewModels;
 using System;
 using System.Windows;

@@ -2,7 +2,6 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
-using BeldeDor.Logging;
 using System.Windows;
 using System.Windows.Controls;
 

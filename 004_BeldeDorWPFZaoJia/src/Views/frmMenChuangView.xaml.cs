@@ -3,20 +3,15 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using C1.WPF.FlexGrid;
-using BeldeDor.Tools;
-using BeldeDor.WPF.ZaoJia.Utils;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using C1.WPF.PropertyGrid;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Galleries;
-using BeldeDor.WPF.ZaoJia.IRepository;
 using BeldeDor.WPF.ZaoJia.ViewModels;
-using System.Windows.Controls.DataVisualization.Charting;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.CLPrice.Model;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using C1.WPF.PropertyGrid;
-using BeldeDor.Tools;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Galleries;

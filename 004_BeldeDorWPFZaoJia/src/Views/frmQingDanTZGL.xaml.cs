@@ -6,14 +6,12 @@ using System.Windows;
 using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using C1.WPF.PropertyGrid;
-using BeldeDor.Tools;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Galleries;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ConvertData.CLPrice;
 
 namespace BeldeDor.WPF.ZaoJia.Views
 {

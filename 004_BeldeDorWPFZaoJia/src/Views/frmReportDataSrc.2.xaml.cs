@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls;
 using ActiproSoftware.Windows.Extensions;
 using ActiproSoftware.Windows.Themes;
-using CaiLiaoType;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Reports;
@@ -23,7 +22,6 @@ using System.Linq;
 using System.Xml;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
-using BeldeDor.WPF.ZaoJia.Common.Enums;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;

@@ -4,9 +4,7 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using System.Windows.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using SqliteOp = BeldeDor.WPF.ZaoJia.Common.Data.SqliteOp;
 using xmg = BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia;
-using gs = BeldeDor.WPF.ZaoJia.Models.GlobalZaoJiaSub;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Models;
 

@@ -15,7 +15,6 @@ using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
 using BeldeDor.WPF.ZaoJia.Views.ProjectViews;
 using System.Collections.ObjectModel;
 using C1.WPF.FlexGrid;
-using BeldeDor.WPF.ZaoJia.Models.SystemClass;
 namespace BeldeDor.WPF.ZaoJia.Views
 {
     /// <summary>

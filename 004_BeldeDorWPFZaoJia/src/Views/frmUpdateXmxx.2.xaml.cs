@@ -11,7 +11,6 @@ using ActiproSoftware.Windows.Controls.PropertyGrid.Primitives;
 using ActiproSoftware.Windows.Media;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
-using BeldeDor.WPF.ZaoJia.Models.DbDatas.Dto;
 using BeldeDor.WPF.ZaoJia.Views.Gcxx;
 
 namespace BeldeDor.WPF.ZaoJia.Views {

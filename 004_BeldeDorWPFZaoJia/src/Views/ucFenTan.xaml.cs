@@ -1,5 +1,4 @@
 using ActiproSoftware.Text.Reflection;
-using BeldeDor.WPF.ZaoJia.Data;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views;
 using Stimulsoft.Base.Localization;

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using BeldeDor.WPF.ConvertData.ClassData;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using Beldedor.CLPrice.Model;
 using System.Windows.Media.Animation;

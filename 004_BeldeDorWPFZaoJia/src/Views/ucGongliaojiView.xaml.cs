@@ -1,5 +1,4 @@
 using C1.WPF;
-using BeldeDor.WPF.ConvertData.ClassData;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,5 @@
 using C1.WPF.FlexGrid;
-using BeldeDor.WPF.ZaoJia.Common.Binary;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Type;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views.Rcjhz;
 using System;
@@ -39,7 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             cl = new ucRCJCLView(gongchengView);
             jx = new ucRCJJXView(gongchengView);
             jxcl = new ucRCJJXCLView(gongchengView);
-            LeftTree.SetFgDefault(SelectionMode.CellRange);
+            LeftTree.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.CellRange);
             rcjrg.Children.Add(rg);
             rcjcl.Children.Add(cl);
             rcjjx.Children.Add(jx);

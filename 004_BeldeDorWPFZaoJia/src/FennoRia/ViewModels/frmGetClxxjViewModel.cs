@@ -1,9 +1,5 @@
 using Caliburn.Micro;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ConvertData.CellFactory;
-using BeldeDor.WPF.ConvertData.RowFilter;
-using BeldeDor.WPF.ConvertData.Style;
-using BeldeDor.WPF.ConvertData.VerticalSpanFilter;
 using BeldeDor.WPF.ZaoJia;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
@@ -12,7 +8,6 @@ using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.ReportArrange.GongLu.ZhuBiaoZu;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Fzxs;
 using BeldeDor.WPF.ZaoJia.Views.Rcjhz;
@@ -31,8 +26,6 @@ using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
 using C1.WPF.FlexGrid.CellFactories;
 using Microsoft.Win32;
-using BeldedorCLDJ.ReportArrange;
-using BeldeDor.WPF.ZaoJia.ReportArrange;
 
 
 namespace FennoRia.ViewModels
@@ -302,7 +295,7 @@ namespace FennoRia.ViewModels
             try
             {
                 m_priceInfoView.Cursor = Cursors.Wait;
-                WaitingDlg.InitSplasher("正在下载...", 10.0, true);
+                BeldeDor.WPF.ZaoJia.WaitingDlg.InitSplasher("正在下载...", 10.0, true);
                 ClXxjMxList.Clear();
 
                 GuidePriceInfoTreeModelList.Clear();
@@ -338,19 +331,19 @@ namespace FennoRia.ViewModels
                 }
 
                 ShowTs(true);
-                WaitingDlg.ExitSplasher();
+                BeldeDor.WPF.ZaoJia.WaitingDlg.ExitSplasher();
 
-                ExpMessageBox.Show(m_priceInfoView, "下载指导价信息数据完成!", "提示", MessageBoxButton.OK, MessageBoxImage.Information, true);
+                BeldeDor.WPF.ZaoJia.ExpMessageBox.Show(m_priceInfoView, "下载指导价信息数据完成!", "提示", MessageBoxButton.OK, MessageBoxImage.Information, true);
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("指导价明细下载");
-                ExpMessageBox.Show(m_priceInfoView, "读取指导价信息数据出错:" + ex.Message + "详细信息请查看LOG文件!", "提示", MessageBoxButton.OK, MessageBoxImage.Information, true);
+                BeldeDor.WPF.ZaoJia.ExpMessageBox.Show(m_priceInfoView, "读取指导价信息数据出错:" + ex.Message + "详细信息请查看LOG文件!", "提示", MessageBoxButton.OK, MessageBoxImage.Information, true);
             }
             finally
             {
                 m_priceInfoView.Cursor = null;
-                WaitingDlg.ExitSplasher();
+                BeldeDor.WPF.ZaoJia.WaitingDlg.ExitSplasher();
             }
         }
         /// <summary>
@@ -652,7 +645,7 @@ namespace FennoRia.ViewModels
                 //读取地址
                 BeldeDorAPI.m_strWebAPIUrl = "";
                 {
-                    if (!App._keyNumList.Any())
+                    if (!BeldeDor.WPF.ZaoJia.App._keyNumList.Any())
                     {
                         m_priceInfoView.btnDown.IsEnabled = false;
                         MessageBox.Show("您的加密锁不支持检索定额,需要联系握奇更新政策!", "提示", MessageBoxButton.OK, MessageBoxImage.Information);

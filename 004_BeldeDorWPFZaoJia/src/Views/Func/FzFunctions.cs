@@ -1,6 +1,4 @@
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ZaoJia.Models.Func;
-using BeldeDor.WPF.ZaoJia.Views.Func.SubViews;
 using System;
 using System.Collections.Generic;
 using System.Linq;

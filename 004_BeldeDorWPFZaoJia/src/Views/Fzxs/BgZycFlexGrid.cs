@@ -1,5 +1,4 @@
 using C1.WPF.FlexGrid;
-using BeldeDor.WPF.ZaoJia.Common.Extensions.MessageBoxExtension;
 using BeldeDor.WPF.ZaoJia.Models;
 using System;
 using System.Windows;

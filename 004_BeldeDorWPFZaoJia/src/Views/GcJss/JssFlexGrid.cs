@@ -1,7 +1,6 @@
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Views.Func;
-using BeldeDor.WPF.ZaoJia.Views.SubViews.Qiao;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,11 +1,6 @@
-using BeldeDor.WPF.FileAndPath;
-using BeldeDor.WPF.ZaoJia.LoadDwgc;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-using BeldeDor.WPF.ZaoJia.Modes.Helpers;
 using BeldeDor.WPF.ZaoJia.Views.Func;
-using BeldeDor.WPF.ZaoJia.Views.GongLuHuanSuan;
-using BeldeDor.WPF.ZaoJia.Views.Tool.GongLuHuanSuan;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Beldedor.CLPrice.Model;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
-using BeldeDor.WPF.ZaoJia.Common.Json;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Views.Qdxm;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System;
-using Beldedor.CLPrice.Model.Common;
 
 namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
 {

@@ -1,12 +1,6 @@
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.GongLu.ViewModels;
-using BeldeDor.WPF.GongLu.ExcelImport;
-using BeldeDor.WPF.GongLu.Excels;
-using BeldeDor.WPF.ZaoJia.Services;
 using BeldeDor.WPF.ZaoJia.Reports;
-using BeldeDor.WPF.ZaoJia.Calculation;
-using BeldeDor.WPF.ZaoJia.Common.Data;
 using BeldeDor.WPF.ConvertData;
 using Beldedor.CLPrice.Model;
 
