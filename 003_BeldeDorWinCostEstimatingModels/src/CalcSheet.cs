@@ -1,12 +1,12 @@
 using System;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 暂估价实际表
     /// </summary>
     [Serializable]
-    public class CalcSheet : ModelBase, IKey
+    public class ZaoJia_GC_Cetzb : ModelBase, IKey
     {
 
         /// <summary>

@@ -1,14 +1,26 @@
 using System;
 using System.IO;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#else
 using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
 
-namespace BeldeDor.Win.CostEstimating.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     ///  定额子窗口数据
     /// </summary>
     [Serializable]
-    public class CostLineItem : ModelBase, IKey
+    public class ZaoJia_GC_Dezc : ModelBase, IKey
     {
 
         /// <summary>
@@ -16,7 +28,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// Left on them and WriteToStream never has to write a null. RcjID_pb starts at -1 and
         /// xishu at 1; SpecLB and EditFlag start at 0. ClID is the one string left null.
         /// </summary>
-        public CostLineItem()
+        public ZaoJia_GC_Dezc()
         {
             Bh = "";
             Mc = "";
@@ -100,11 +112,11 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// it, and the links have to be rebuilt by the caller.
         /// </summary>
         [NonSerialized]
-        private CostLineItem children;
+        private ZaoJia_GC_Dezc children;
         /// <summary>
         /// 子项目
         /// </summary>
-        public CostLineItem Children
+        public ZaoJia_GC_Dezc Children
         {
             get { return children; }
             set
@@ -208,11 +220,11 @@ namespace BeldeDor.Win.CostEstimating.Models
         }
 
         [NonSerialized]
-        private CostSummary deParent;
+        private ZaoJia_GC_Zhys deParent;
         /// <summary>
         /// 父亲
         /// </summary>
-        public CostSummary DeParent
+        public ZaoJia_GC_Zhys DeParent
         {
             get { return deParent; }
             set
@@ -299,9 +311,9 @@ namespace BeldeDor.Win.CostEstimating.Models
         [NonSerialized]
         private ulong _Key;
         [NonSerialized]
-        private CostLineItem _Forward;
+        private ZaoJia_GC_Dezc _Forward;
 
-        public CostLineItem Forward
+        public ZaoJia_GC_Dezc Forward
         {
             get { return _Forward; }
             set { _Forward = value; }
@@ -566,11 +578,11 @@ namespace BeldeDor.Win.CostEstimating.Models
         }
 
         [NonSerialized]
-        private CostLineItem next;
+        private ZaoJia_GC_Dezc next;
         /// <summary>
         /// 后继材料
         /// </summary>
-        public CostLineItem Next
+        public ZaoJia_GC_Dezc Next
         {
             get { return next; }
             set
@@ -598,11 +610,11 @@ namespace BeldeDor.Win.CostEstimating.Models
 
 
         [NonSerialized]
-        private CostLineItem pbParent;
+        private ZaoJia_GC_Dezc pbParent;
         /// <summary>
         /// 控制材料父亲
         /// </summary>
-        public CostLineItem PbParent
+        public ZaoJia_GC_Dezc PbParent
         {
             get { return pbParent; }
             set
@@ -943,7 +955,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// </summary>
         /// <param name="toWrite"></param>
         /// <param name="where"></param>
-        public static void WriteToStream(CostLineItem toWrite, Stream where)
+        public static void WriteToStream(ZaoJia_GC_Dezc toWrite, Stream where)
         {
             // The writer is not disposed, so the caller's stream stays open and positioned after
             // this record. Field order here must match ReadFromStream exactly, because the format
@@ -1008,7 +1020,7 @@ namespace BeldeDor.Win.CostEstimating.Models
             b.Write(toWrite.Csdj);
         }
 
-        public static CostLineItem ReadFromStream(Stream from, int intbanben)
+        public static ZaoJia_GC_Dezc ReadFromStream(Stream from, int intbanben)
         {
             try
             {
@@ -1017,7 +1029,7 @@ namespace BeldeDor.Win.CostEstimating.Models
                 // values.
                 BinaryReader b = new BinaryReader(from);
 
-                CostLineItem toReturn = new CostLineItem();
+                ZaoJia_GC_Dezc toReturn = new ZaoJia_GC_Dezc();
 
                 // The properties are assigned with DeParent still null, so the Dw and Mc setters
                 // do not push values to a parent while reading.

@@ -1,9 +1,17 @@
 using System;
 
-namespace BeldeDor.Win.CostEstimating.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     [Serializable]
-    public class CostPriceItem : ModelBase
+    public class ZaoJia_GC_Gcdlf : ModelBase
     {
         /// <summary>
         /// Sjxh is a decimal here, while it is a double in CostLineItem and a string in

@@ -1,18 +1,30 @@
 using System;
 
-namespace BeldeDor.Win.CostEstimating.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     ///单位汇总对象 
     ///</summary>
     [Serializable]
-    public class CostUnitSummary : ModelBase, IKey
+    public class ZaoJia_GC_Dwhz : ModelBase, IKey
     {
+#if ZAOJIADB
+        /// <summary>Remark of the comparison views on this row (e.g. "不存在" when the other side lacks it).</summary>
+        public string BzTemp { get; set; }
+#endif
         /// <summary>
         /// Xh is assigned twice, and the second assignment has no effect because the value is
         /// unchanged. Xmlb is not initialised here and starts as null.
         /// </summary>
-        public CostUnitSummary()
+        public ZaoJia_GC_Dwhz()
         {
             Xh = "";
             Sjxh = "";
@@ -233,7 +245,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// fields, Key and IsDel are ignored, so rows with different amounts can still compare
         /// equal. This is an overload, not an override of object.Equals.
         /// </summary>
-        public bool Equals(CostUnitSummary obj)
+        public bool Equals(ZaoJia_GC_Dwhz obj)
         {
             if (obj == null)
             {

@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 定额主材(DetailMaterial)描述:
     /// </summary>
-    public class DetailMaterial 
+    public class PriceEntry 
     {
         /// <summary>
         /// get|set:Code,定额(DetailMaterial)的编号属性

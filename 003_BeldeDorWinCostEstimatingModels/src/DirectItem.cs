@@ -2,12 +2,12 @@ using System.ComponentModel.DataAnnotations;
     
 
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 机械定额到机械(DirectItem)描述:
     /// </summary>
-    public class DirectItem
+    public class ZaoJia_De_Dxjx
     {
 
 

@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 安装费用定额(InstallFeeItem)描述:
     /// </summary>
-    public class InstallFeeItem : ModelBase
+    public class ZaoJia_De_AzFyjs : ModelBase
     {
 
 

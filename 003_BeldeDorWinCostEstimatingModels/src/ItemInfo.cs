@@ -1,6 +1,6 @@
 using System.Data.SQLite;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 工程信息表

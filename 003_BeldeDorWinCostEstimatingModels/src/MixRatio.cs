@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 混合料(MixRatio)描述:
     /// </summary>
-    public class MixRatio 
+    public class ConversionRatio 
     {
 		
         /// <summary>

@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 保温明细表(PackingDetail)描述:
     /// </summary>
-    public class PackingDetail
+    public class ZaoJia_De_BaoWenMx
     {
 
         /// <summary>

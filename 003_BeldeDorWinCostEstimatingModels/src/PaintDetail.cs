@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 油漆明细表(PaintDetail)描述:
     /// </summary>
-    public class PaintDetail
+    public class PipelineDetail
     {
 
         /// <summary>

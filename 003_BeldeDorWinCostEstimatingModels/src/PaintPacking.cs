@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 油漆保温(PaintPacking)描述:
     /// </summary>
-    public class PaintPacking
+    public class PipelineMessage
     {
 
         /// <summary>

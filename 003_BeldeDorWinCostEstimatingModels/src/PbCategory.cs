@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 配比类别(PbCategory)描述:
     /// </summary>
-    public class PbCategory 
+    public class QuotaCategory 
     {
 
 

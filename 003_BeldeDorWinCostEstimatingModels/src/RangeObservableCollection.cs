@@ -1,11 +1,11 @@
-using BeldeDor.Win.CostEstimating.Models;
+using BeldeDor.Win.ZaoJiaSJ.Models;
 
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 支持批量添加和批量移除的集合

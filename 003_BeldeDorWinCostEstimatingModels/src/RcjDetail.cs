@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 人材机对应表(参考格式)(RcjDetail)描述:
     /// </summary>
-    public class RcjDetail
+    public class ZaoJia_De_RcjMx
     {
 
 

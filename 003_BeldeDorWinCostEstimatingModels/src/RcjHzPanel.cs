@@ -1,16 +1,24 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.Win.CostEstimating.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 人材机汇总的工程
     /// </summary>
-    public class RcjHzPanel
+    public class RcjHz_UI
     {
         /// <summary>
         /// ListRcjTree is left null here and must be assigned before use.
         /// </summary>
-        public RcjHzPanel()
+        public RcjHz_UI()
         {
 
         }
@@ -18,7 +26,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// <summary>
         /// 工程类别对应级别
         /// </summary>
-        public List<RcjHzTreeNode> ListRcjTree;
+        public List<RcjHzTree_UI> ListRcjTree;
 
     }
 }

@@ -1,9 +1,17 @@
-namespace BeldeDor.Win.CostEstimating.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 人材机汇总界面列表
     /// </summary>
-    public class RcjHzTreeNode
+    public class RcjHzTree_UI
     {
         /// <summary>
         /// 类别
@@ -16,7 +24,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// <summary>
         /// 工程类别
         /// </summary>
-        public int RcjCategoryCode { get; set; }
+        public int RcjLb { get; set; }
         /// <summary>
         /// 是否可见
         /// </summary>

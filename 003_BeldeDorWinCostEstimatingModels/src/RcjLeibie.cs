@@ -1,11 +1,12 @@
 using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 
 using Microsoft.Win32;
 
 using System;
 using System.Collections.Generic;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     [Serializable]
     public class RcjLeibie : ModelBase, IDefGroupRow

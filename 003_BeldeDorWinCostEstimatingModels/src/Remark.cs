@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 备注(Remark)描述:
     /// </summary>
-    public class Remark : ModelBase
+    public class ZaoJia_De_Bz : ModelBase
     {
 
 

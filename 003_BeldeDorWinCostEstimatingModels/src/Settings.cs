@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor.Win.ZaoJia.Common.Models;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using Xml=BeldeDor.Win.ZaoJia.Common.Helpers.XmlHelper;
 using System.Drawing;
 using System.Data;
@@ -13,7 +13,7 @@ using System.IO;
 using System.Xml.Linq;
 using System.Xml;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 配置类
@@ -214,8 +214,8 @@ namespace BeldeDor.Win.CostEstimating.Models
                           {
                               Name = xelementMX.Attribute("Name").Value,
                               Markup = xelementMX.Attribute("Markup").Value,
-                              GB08 = xelementMX.Attribute("GB08").Value,
-                              GB13 = xelementMX.Attribute("GB13").Value
+                              CodeGb08 = xelementMX.Attribute("GB08").Value,
+                              CodeGb13 = xelementMX.Attribute("GB13").Value
 
                           }
                       ).ToList();
@@ -603,14 +603,14 @@ namespace BeldeDor.Win.CostEstimating.Models
                     GlobalZaoJia.gSet.UI.RcjHzUI.ListRcjTree = rcjhzxml.Elements()
                                                                    .Select(
                                                                        qtxmitem =>
-                                                                       new RcjHzTreeNode()
+                                                                       new RcjHzTree_UI()
                                                                        {
                                                                            Leibie =
                                                                                qtxmitem.Attribute("Leibie").Value,
                                                                            Lever =
                                                                                int.Parse(
                                                                                    qtxmitem.Attribute("Lever").Value),
-                                                                           RcjCategoryCode = int.Parse(
+                                                                           RcjLb = int.Parse(
                                                                                    qtxmitem.Attribute("RcjLb").Value),
                                                                            Visible =
                                                                                bool.Parse(

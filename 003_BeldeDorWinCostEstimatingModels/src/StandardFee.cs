@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 组价表_BZ辅(StandardFee)描述:
     /// </summary>
-    public class StandardFee
+    public class ZaoJia_De_Bzf
     {
 
 

@@ -1,14 +1,11 @@
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows;
 using System.Windows.Forms;
-using BeldeDor_Win_ZaoJia;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 人材机汇总 用于人材机汇总的辅助类
@@ -21,7 +18,7 @@ namespace BeldeDor.Win.CostEstimating.Models
         public ZaoJia_GC_Zgjclb Zgcl;
         public ZaoJia_GC_Zgjclb Jgcl;
         public ZaoJia_GC_Zgjclb Jpcl;
-        public CalcSheet Cecl;
+        public ZaoJia_GC_Cetzb Cecl;
         public ZaoJia_GC_Zstzb Zscl;
         public bool Change;
         public System.Text.StringBuilder StrbulBuilder;

@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 模板工机表(TemplateTool)描述:
     /// </summary>
-    public class TemplateTool : ModelBase
+    public class ZaoJia_GC_Mbgj : ModelBase
     {
 
 
@@ -22,6 +22,12 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// <summary>
         /// get|set:Debh,定额(TemplateTool)的定额编号属性
         /// </summary>
+        /// <summary>
+        /// The bill line the template is applied to, and the line it is linked with (a negative id
+        /// marks a link kept in reverse).
+        /// </summary>
+        public int Ysid { get; set; }
+        public int Ysid_gl { get; set; }
         public string Debh
         {
             get;

@@ -1,17 +1,17 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 定额统一工机(UnitPriceItem)描述:
     /// </summary>
-    public class UnitPriceItem
+    public class ZaoJia_De_Dwgj
     {
         /// <summary>
         /// SignId starts at -111 instead of 0, so code reading it can tell an item whose SignId was
         /// never assigned from one assigned 0.
         /// </summary>
-        public UnitPriceItem()
+        public ZaoJia_De_Dwgj()
         {
             // Object initializers and deserializers run after this constructor, so any SignId they
             // supply replaces -111.

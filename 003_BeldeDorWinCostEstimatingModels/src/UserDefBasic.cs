@@ -1,12 +1,9 @@
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor_Win_ZaoJia;
 using System.Windows.Forms;
 using System.Windows;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// A plain settings holder. It does not derive from ModelBase and raises no PropertyChanged, so

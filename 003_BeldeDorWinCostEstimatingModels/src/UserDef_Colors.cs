@@ -1,13 +1,10 @@
 using System.Windows;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor_Win_ZaoJia;
 using System.Drawing;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// Color is a struct, so every property starts as Color.Empty because nothing here assigns

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
-namespace BeldeDor.Win.CostEstimating.Models {
+namespace BeldeDor.Win.ZaoJiaSJ.Models {
     public class UserDef_Dog : ModelBase {
         private bool _isnet;
         private string _ip;

@@ -1,12 +1,9 @@
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 using System.Windows;
 using System.Windows.Forms;
-using BeldeDor_Win_ZaoJia;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     public class UserDef_Save : ModelBase
     {

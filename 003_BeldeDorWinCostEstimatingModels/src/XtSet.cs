@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor_Win_ZaoJia;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     public class XtSet
     {

@@ -3,13 +3,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor_Win_ZaoJia;
 
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     public class XtSet_DeData
     {

@@ -2,13 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ControlCommon;
-using BeldeDor.Win.ZaoJia.Common.BeldeDorEvent;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 using System.Xml.XPath;
-using BeldeDor_Win_ZaoJia;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// PublishDate, StdVersion, Title and IntSoft have private setters, and no constructor sets

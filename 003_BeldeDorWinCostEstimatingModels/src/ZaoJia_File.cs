@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     /// <summary>
     /// 二进制序列化类

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using BeldeDor.Win.CostEstimating.Models.DbDatas;
-using BeldeDor.Win.CostEstimating.Models.UndoRedos;
+using BeldeDor.Win.ZaoJiaSJ.Models.DbDatas;
+using BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos;
 
-namespace BeldeDor.Win.CostEstimating.Models
+namespace BeldeDor.Win.ZaoJiaSJ.Models
 {
     public interface ICalculate
     {
@@ -14,42 +14,42 @@ namespace BeldeDor.Win.CostEstimating.Models
         /// time, so changing one means rebuilding every caller.
         /// </summary>
         bool CalAll(string GcGuid, object FrmPgr = null, bool bolShowTiShi = true, bool bolUpdateProManager = true);
-        List<int> CalCsRate(string GcGuid, CostSummary Cs);
+        List<int> CalCsRate(string GcGuid, ZaoJia_GC_Zhys Cs);
         List<int> CalCsRate(string GcGuid, List<int> ListYsid);
         bool CalCsRate(string GcGuid, bool bolcalGcfy = true);
-        List<int> CalDingE(string GcGuid, CostSummary DingE);
+        List<int> CalDingE(string GcGuid, ZaoJia_GC_Zhys DingE);
         List<int> CalDingE(string GcGuid, List<int> ListYsid);
-        List<int> CalDingE(string GcGuid, List<CostSummary> ListZhys);
+        List<int> CalDingE(string GcGuid, List<ZaoJia_GC_Zhys> ListZhys);
         bool CalDingE(string GcGuid);
-        bool CalDingEValue(string GcGuid, CostSummary DingE);
+        bool CalDingEValue(string GcGuid, ZaoJia_GC_Zhys DingE);
         bool CalDingEValue(string GcGuid, List<int> ListYsid);
-        bool CalDingEValue(string GcGuid, List<CostSummary> ListZhys);
+        bool CalDingEValue(string GcGuid, List<ZaoJia_GC_Zhys> ListZhys);
         bool CalDingEValue(string GcGuid);
         bool CalDwhz(string GcGuid, bool SumData2Tree = true);
         List<int> CalFenBu(string GcGuid);
-        List<int> CalFenBu(string GcGuid, CostSummary Fb);        
-        bool CalFenBuValue(string GcGuid, CostSummary Fb);
+        List<int> CalFenBu(string GcGuid, ZaoJia_GC_Zhys Fb);        
+        bool CalFenBuValue(string GcGuid, ZaoJia_GC_Zhys Fb);
         bool CalGcxxSwitch(string GcGuid);
-        List<int> CalQingDan(string GcGuid, CostSummary Qd);
-        List<int> CalQingDan(string GcGuid, List<CostSummary> ListQd);
-        bool CalQingDanValue(string GcGuid, CostSummary Qd);
-        bool CalQingDanValue(string GcGuid, List<CostSummary> ListQd);
+        List<int> CalQingDan(string GcGuid, ZaoJia_GC_Zhys Qd);
+        List<int> CalQingDan(string GcGuid, List<ZaoJia_GC_Zhys> ListQd);
+        bool CalQingDanValue(string GcGuid, ZaoJia_GC_Zhys Qd);
+        bool CalQingDanValue(string GcGuid, List<ZaoJia_GC_Zhys> ListQd);
         bool CalQtxmSwitch(string GcGuid, int SelIndex = 0);
         bool CalRCJSl(string GcGuid, int IntYsid, decimal Desl = 0);
-        bool CalRCJSl(List<CostLineItem> ListDezc, decimal Desl = 0);
-        bool CalRCJSl(CostLineItem rcj, decimal Desl = 0);
-        bool CalRCJSl(List<CostLineItem> ListDezc);
+        bool CalRCJSl(List<ZaoJia_GC_Dezc> ListDezc, decimal Desl = 0);
+        bool CalRCJSl(ZaoJia_GC_Dezc rcj, decimal Desl = 0);
+        bool CalRCJSl(List<ZaoJia_GC_Dezc> ListDezc);
         bool CalTabSwitch(int PreviousTab, string GcGuid, List<int> ListQfid = null);
         void CheckFbfxZhhj(string GcGuid, bool NeedCheck);
         void SetProjectData(XmProject_Data xm);
         void UpdateDWGCZJ();
-        bool CalGcljss(string GcGuid, CostSummary zhysitem);
+        bool CalGcljss(string GcGuid, ZaoJia_GC_Zhys zhysitem);
         List<int> GetRcjRelateYsid(ZaoJia_Property dwgc);
-        bool CalRCJDezc(string GcGuid, List<CostLineItem> ListDezc);
+        bool CalRCJDezc(string GcGuid, List<ZaoJia_GC_Dezc> ListDezc);
         void JisuanZhysTempData(ZaoJia_Property dwgc);
         List<int> CalDingEValueList(string GcGuid, List<int> list);
-        List<int> CalQingDanValueList(string GcGuid,  CostSummary Qd);
-        List<int> CalFenBuValueList(string GcGuid,CostSummary Fb);
+        List<int> CalQingDanValueList(string GcGuid,  ZaoJia_GC_Zhys Qd);
+        List<int> CalFenBuValueList(string GcGuid,ZaoJia_GC_Zhys Fb);
         void JiSuanRgTZF(ZaoJia_Property dwgc, List<ZaoJia_GC_RcjHz> ListCsdercj, int intLx = 1, bool IsCalDesl = false);
         void JiSuanCLTZF(ZaoJia_Property dwgc, List<ZaoJia_GC_RcjHz> ListCsdercj, bool IsSlTz = false, int intLx = 1);
         void JiSuanJGCLTJF(ZaoJia_Property dwgc);

@@ -1,8 +1,9 @@
 using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 using System;
 using System.Windows.Forms;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     public class  ColSet : ModelBase
     {

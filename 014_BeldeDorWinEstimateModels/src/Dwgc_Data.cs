@@ -1,5 +1,9 @@
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor.Win.ZaoJia.Models.UndoRedos;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,10 +11,18 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 
-using BeldeDor.Win.ZaoJia.Common.Misc;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
+    using UndoRedos;
     [Serializable]
     public class Dwgc_Data : IDisposable
     {

@@ -1,6 +1,7 @@
 using System.Data.SQLite;
 using BeldeDor.Win.ZaoJia.Common;
-namespace BeldeDor.Win.Estimate.Models
+using BeldeDor.WPF.ZaoJia.Common;
+namespace BeldeDor.Win.ZaoJia.Models
 {
     namespace Report
     {

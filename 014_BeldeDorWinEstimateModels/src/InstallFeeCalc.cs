@@ -2,7 +2,15 @@ using System;
 
 using System.ComponentModel;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Installation fee setting: the rate is applied to a base named in CalcFormula, with separate

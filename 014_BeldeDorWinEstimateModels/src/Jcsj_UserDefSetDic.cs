@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     using System.ComponentModel.DataAnnotations;
     using System.Drawing;

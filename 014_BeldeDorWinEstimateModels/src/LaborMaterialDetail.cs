@@ -1,29 +1,37 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Labour or material price row. It carries three sets of tax-inclusive price, rate and trial
     /// price, each set kept separately.
     /// </summary>
-    public class LaborMaterialDetail
+    public class ZaoJia_De_RcjMx
     {
-        public string Department { get; set; }
+        public string DekID { get; set; }
 
-        public System.Int32 LaborId { get; set; }
+        public System.Int32 RcjID { get; set; }
 
         public System.Int32 MaterialId { get; set; }
 
-        public string CategoryCode { get; set; }
+        public string FlBh { get; set; }
 
-        public decimal UnitPrice { get; set; }
+        public decimal Dj { get; set; }
 
-        public string Unit { get; set; }
+        public string Dw { get; set; }
 
         public string FeeCode { get; set; }
 
-        public string Specification { get; set; }
+        public string Gg { get; set; }
 
         public string HintSource { get; set; }
 
@@ -32,25 +40,25 @@ namespace BeldeDor.Win.Estimate.Models
         /// </summary>
         public System.Boolean IsChaiFen { get; set; }
 
-        public System.Boolean IsPbItem { get; set; }
+        public System.Boolean IsPb { get; set; }
 
-        public string Path { get; set; }
+        public string Lj { get; set; }
 
-        public string Name { get; set; }
+        public string Mc { get; set; }
 
-        public System.Int32 PbCategory { get; set; }
+        public System.Int32 PbLb { get; set; }
 
-        public System.Int32 PerCategory { get; set; }
+        public System.Int32 PerLB { get; set; }
 
         public string RankCode { get; set; }
 
-        public System.Int32 LaborCategory { get; set; }
+        public System.Int32 RcjLb { get; set; }
 
-        public System.Int32 LaborCategoryDetail { get; set; }
+        public System.Int32 RcjLbMx { get; set; }
 
-        public System.Int32 ProductionFlag { get; set; }
+        public System.Int32 ScBj { get; set; }
 
-        public string ReferenceCode { get; set; }
+        public string Bm { get; set; }
 
         /// <summary>
         /// Quantities, AnnualQuota and Pipeline are held as strings, so any numeric use needs
@@ -62,27 +70,27 @@ namespace BeldeDor.Win.Estimate.Models
 
         public string Pipeline { get; set; }
 
-        public string UnitPriceCode { get; set; }
+        public string DjBh { get; set; }
 
         /// <summary>
         /// First price set; the 2 and 3 sets below follow the same layout.
         /// </summary>
-        public decimal TaxInclusivePrice { get; set; }
+        public decimal Hsdj { get; set; }
 
-        public decimal ActualRate { get; set; }
+        public decimal Sjfl { get; set; }
 
-        public decimal TrialPrice { get; set; }
+        public decimal Csdj { get; set; }
 
-        public decimal TaxInclusivePrice2 { get; set; }
+        public decimal Hsdj2 { get; set; }
 
-        public decimal ActualRate2 { get; set; }
+        public decimal Sjfl2 { get; set; }
 
-        public decimal TrialPrice2 { get; set; }
+        public decimal Csdj2 { get; set; }
 
-        public decimal TaxInclusivePrice3 { get; set; }
+        public decimal Hsdj3 { get; set; }
 
-        public decimal ActualRate3 { get; set; }
+        public decimal Sjfl3 { get; set; }
 
-        public decimal TrialPrice3 { get; set; }
+        public decimal Csdj3 { get; set; }
     }
 }

@@ -1,10 +1,18 @@
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
 	/// <summary>
 	/// Machinery rate row. BidUnitPrice is decimal, to avoid binary rounding in money sums, and
 	/// starts at zero when unset.
 	/// </summary>
-	public class MachineryRate
+	public class ZaoJia_De_Dxjx
 	{
 		private int entryId;
 
@@ -65,7 +73,7 @@ namespace BeldeDor.Win.Estimate.Models
 			set => bidUnitPrice = value;
 		}
 
-		public MachineryRate()
+		public ZaoJia_De_Dxjx()
 		{
 		}
 	}

@@ -1,10 +1,10 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
 	/// <summary>
 	/// One line of a standard rate book. Holds no logic, so any numeric field is read as zero and
 	/// any string as null until a caller sets it.
 	/// </summary>
-	public class QuotaItem
+	public class ZaoJia_De_Bzf
 	{
 		private string itemCode;
 
@@ -78,7 +78,7 @@ namespace BeldeDor.Win.Estimate.Models
 			set => subItemCode = value;
 		}
 
-		public QuotaItem()
+		public ZaoJia_De_Bzf()
 		{
 		}
 	}

@@ -1,16 +1,32 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Quota line item; only IsChoose and IsHasXz raise change notification, so bound views refresh
     /// only when those two change.
     /// </summary>
-    public class QuotaItem2 : ModelBase
+    [System.Serializable]
+    public class ZaoJia_GC_Mbgj : ModelBase
     {
-        public string Remark { get; set; }
+        public string Bz { get; set; }
 
+        public string DekID { get; set; }
+        /// <summary>
+        /// The bill line the template is applied to, and the line it is linked with (a negative id
+        /// marks a link kept in reverse).
+        /// </summary>
+        public int Ysid { get; set; }
+        public int Ysid_gl { get; set; }
         public string Debh { get; set; }
 
         public string Debh_hnt { get; set; }
@@ -21,17 +37,17 @@ namespace BeldeDor.Win.Estimate.Models
 
         public string QuotaCategoryCode { get; set; }
 
-        public System.Int32 ItemType { get; set; }
+        public System.Int32 Lx { get; set; }
 
-        public decimal Quantity { get; set; }
+        public decimal Sl { get; set; }
 
         public string Demc { get; set; }
 
-        public string Unit { get; set; }
+        public string Dw { get; set; }
 
-        public decimal UnitPrice { get; set; }
+        public decimal Dj { get; set; }
 
-        public System.Boolean IsSystem { get; set; }
+        public System.Boolean IsSys { get; set; }
 
         private bool _IsChoose;
 

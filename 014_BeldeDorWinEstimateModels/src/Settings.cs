@@ -1,5 +1,6 @@
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,15 @@ using System.IO;
 using System.Xml;
 
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 软件配置信息
@@ -88,8 +97,8 @@ namespace BeldeDor.Win.Estimate.Models
                 GlobalZaoJia.gSet.GcxxBm = xmlHelperMPS.XElement("GcxxType").Elements()
                     .Select(xelement => new XtSet_Gcxx
                     {
-                        Code = xelement.Attribute("Bh").Value,
-                        Name = xelement.Attribute("Mc").Value,
+                        Bh = xelement.Attribute("Bh").Value,
+                        Mc = xelement.Attribute("Mc").Value,
                         Description = xelement.Attribute("Description").Value,
                     }).ToList();
                 configFile = null;
@@ -592,7 +601,7 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 获取界面信息XML
         /// </summary>
-        private void GetUIInfo()
+        public void GetUIInfo()
         {
             try
             {
@@ -637,7 +646,7 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 获取版本号XML
         /// </summary>
-        private void GetVersionInfo()
+        public void GetVersionInfo()
         {
             try
             {
@@ -700,7 +709,7 @@ namespace BeldeDor.Win.Estimate.Models
                         continue;
                     }
                     //设置类型
-                    t.SetValue(propertyInfo, xNode.Attribute(AttrName).Value);
+                    EntityHelper.SetValue(t, propertyInfo, xNode.Attribute(AttrName).Value);
                 }
                 else
                 {
@@ -709,7 +718,7 @@ namespace BeldeDor.Win.Estimate.Models
                     // through SetValueDefault.
                     if (propertyInfo.GetGetMethod() == null)
                     {
-                        t.SetValueDefault(propertyInfo);
+                        EntityHelper.SetValueDefault(t, propertyInfo);
                     }
                 }
 
@@ -764,7 +773,7 @@ namespace BeldeDor.Win.Estimate.Models
                     .Select(xel => new UserDef_DwWsList
                     {
                         Name = xel.Attribute("Name").Value,
-                        WsLevel = int.Parse(xel.Attribute("ws").Value)
+                        ws = int.Parse(xel.Attribute("ws").Value)
                     }).ToList();
 
                 var qdxmColSetXml = xmlHelper.XElement("Qdxm").Element("ColSet");

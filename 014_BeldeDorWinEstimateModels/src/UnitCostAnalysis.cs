@@ -1,10 +1,18 @@
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
 	/// <summary>
 	/// Unit cost breakdown for one rate item. The cost parts and UnitPrice are stored separately,
 	/// and nothing here keeps UnitPrice equal to their sum, so each must be set on its own.
 	/// </summary>
-	public class UnitCostAnalysis
+	public class ZaoJia_De_Dwgj
 	{
 		private string standardCode;
 
@@ -65,7 +73,7 @@ namespace BeldeDor.Win.Estimate.Models
 
 		private string replacementName;
 
-		public string StandardCode
+		public string BzBh
 		{
 			get => standardCode;
 			set => standardCode = value;
@@ -77,19 +85,19 @@ namespace BeldeDor.Win.Estimate.Models
 			set => debh = value;
 		}
 
-		public decimal MaterialCost
+		public decimal DeClf
 		{
 			get => materialCost;
 			set => materialCost = value;
 		}
 
-		public decimal UnitPrice
+		public decimal DeDj
 		{
 			get => unitPrice;
 			set => unitPrice = value;
 		}
 
-		public decimal ManagementFee
+		public decimal DeGlf
 		{
 			get => managementFee;
 			set => managementFee = value;
@@ -101,19 +109,19 @@ namespace BeldeDor.Win.Estimate.Models
 			set => entryId = value;
 		}
 
-		public decimal MachineryCost
+		public decimal DeJxf
 		{
 			get => machineryCost;
 			set => machineryCost = value;
 		}
 
-		public string RecordKey
+		public string DekID
 		{
 			get => recordKey;
 			set => recordKey = value;
 		}
 
-		public decimal ProfitAmount
+		public decimal DeLr
 		{
 			get => profitAmount;
 			set => profitAmount = value;
@@ -125,13 +133,13 @@ namespace BeldeDor.Win.Estimate.Models
 			set => demc = value;
 		}
 
-		public decimal LaborCost
+		public decimal DeRgf
 		{
 			get => laborCost;
 			set => laborCost = value;
 		}
 
-		public string Unit
+		public string Dw
 		{
 			get => unit;
 			set => unit = value;
@@ -149,7 +157,7 @@ namespace BeldeDor.Win.Estimate.Models
 			set => workContentId = value;
 		}
 
-		public string WorkContent
+		public string Gznr
 		{
 			get => workContent;
 			set => workContent = value;
@@ -161,7 +169,7 @@ namespace BeldeDor.Win.Estimate.Models
 			set => hasGlde = value;
 		}
 
-		public bool HasTemplateRef
+		public bool HasMbGj
 		{
 			get => hasTemplateRef;
 			set => hasTemplateRef = value;
@@ -179,13 +187,13 @@ namespace BeldeDor.Win.Estimate.Models
 			set => zoneId = value;
 		}
 
-		public double SerialNo
+		public double Sjxh
 		{
 			get => serialNo;
 			set => serialNo = value;
 		}
 
-		public string ElementCode
+		public string Zjh
 		{
 			get => elementCode;
 			set => elementCode = value;
@@ -209,7 +217,7 @@ namespace BeldeDor.Win.Estimate.Models
 		/// <summary>
 		/// 综合系数。
 		/// </summary>
-		public int CombinationFactor
+		public int Zhxs
 		{
 			get => combinationFactor;
 			set => combinationFactor = value;
@@ -220,7 +228,7 @@ namespace BeldeDor.Win.Estimate.Models
 		/// whether a zone was assigned may compare against this value, so keep it when adding
 		/// constructors.
 		/// </summary>
-		public UnitCostAnalysis()
+		public ZaoJia_De_Dwgj()
 		{
 			ZoneId = -111;
 		}
@@ -231,7 +239,7 @@ namespace BeldeDor.Win.Estimate.Models
 			set => sizeLabel = value;
 		}
 
-		public string ReplacementName
+		public string Thmc
 		{
 			get => replacementName;
 			set => replacementName = value;

@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// Plain settings holder for one user's preferences. Every property is a bare get/set over its

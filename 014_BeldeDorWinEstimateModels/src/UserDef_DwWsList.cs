@@ -1,6 +1,6 @@
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     public class UserDef_DwWsList : ModelBase
     {
@@ -21,7 +21,7 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 小数位数
         /// </summary>
-        public int WsLevel
+        public int ws
         {
             get { return _ws; }
             set

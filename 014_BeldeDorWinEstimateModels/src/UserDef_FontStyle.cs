@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
 	/// <summary>
 	/// Font style record; each setter stores the value and raises a change for that property, even

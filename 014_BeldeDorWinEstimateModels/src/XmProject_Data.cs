@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using FileMgr;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// Deep copies go through serialization. DwgcPage, g_IsChange, Calculator and the two
@@ -21,7 +22,7 @@ namespace BeldeDor.Win.Estimate.Models
         public string m_name;//对应为XM 的title
         public bool gIsXmActive;
         [NonSerialized]
-        public Form DwgcPage;
+        public Form m_dwgcpage;
         [NonSerialized]
         public bool g_IsChange;
 
@@ -66,7 +67,7 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 导入的ZBQ类
         /// </summary>
-        public ICalculate Calculator;
+        public ICalculate cal;
 
         /// <summary>
         /// 造价对象
@@ -83,7 +84,7 @@ namespace BeldeDor.Win.Estimate.Models
             gActiveDwgc = null;
             IsXm = _isxm;
             SetInfo();
-            Calculator = null;
+            cal = null;
             m_fileinfo = new FileInfo();
         }
 

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Xml.XPath;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// 总类 系统设置
@@ -33,11 +34,11 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 工程信息列表
         /// </summary>
-        public List<XtSet_Gcxx> GcxxList;
+        public List<XtSet_Gcxx> Gcxx;
         /// <summary>
         /// 标底工程信息列表
         /// </summary>
-        public List<XtSet_Gcxx> GcxxBmList;
+        public List<XtSet_Gcxx> GcxxBm;
 
         /// <summary>
         /// Every field of this class is created here, so settings can be read right after
@@ -50,8 +51,8 @@ namespace BeldeDor.Win.Estimate.Models
             DeData = new XtSet_DeData();
             UI = new XtSet_UI();
             UserDef = new XtSet_UserDef();
-            GcxxList = new List<XtSet_Gcxx>();
-            GcxxBmList = new List<XtSet_Gcxx>();
+            Gcxx = new List<XtSet_Gcxx>();
+            GcxxBm = new List<XtSet_Gcxx>();
         }
     }
 }

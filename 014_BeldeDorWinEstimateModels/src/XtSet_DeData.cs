@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// 与定额相关的数据库数据
@@ -14,8 +14,8 @@ namespace BeldeDor.Win.Estimate.Models
         public List<JjcxBl> JjcxBlList;
         public List<JjcxFydm> JjcxFydmList;
         public List<DicRcjLbMx> RcjMxList;
-        public List<Gzlx> GzlxList;
-        public List<CsJsjc> CsJsjcList;
+        public List<Gzlx> LstGzlx;
+        public List<CsJsjc> listCsJsjc;
 
         private List<Jjff> _JjffList;
 
@@ -42,7 +42,7 @@ namespace BeldeDor.Win.Estimate.Models
                 new Jjff { eJjff = EnumJJFF.定额计价法 }
             };
             SsLsDeIdMap = new Dictionary<string, List<int>>();
-            CsJsjcList = new List<CsJsjc>();
+            listCsJsjc = new List<CsJsjc>();
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// 工程信息
@@ -8,15 +8,15 @@ namespace BeldeDor.Win.Estimate.Models
         /// <summary>
         /// 编号
         /// </summary>
-        public string Code { get; set; }
+        public string Bh { get; set; }
         /// <summary>
         /// 名称
         /// </summary>
-        public string Name { get; set; }
+        public string Mc { get; set; }
         /// <summary>
         /// 数值
         /// </summary>
-        public string Value { get; set; }
+        public string ShuZhi { get; set; }
 
         /// <summary>
         /// All four fields are plain text with no checks or change notification. Value stays a

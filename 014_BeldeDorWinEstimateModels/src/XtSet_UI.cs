@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     public class XtSet_UI
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// 独立设置类
@@ -10,10 +10,10 @@ namespace BeldeDor.Win.Estimate.Models
         public UserDefBasic Basic;
         public UserDef_Colors Colors;
         public UserDef_Fonts Fonts;
-        public UserDef_Dog Network;
+        public UserDef_Dog Dog;
         public UserDef_Save Save;
-        public List<UserDef_CyDwList> CyDwList;
-        public List<UserDef_DwWsList> DwWsList;
+        public List<UserDef_CyDwList> lstCydw;
+        public List<UserDef_DwWsList> lstDwWs;
         public List<ColSet> QdxmColSet;
         public List<ColSet> CsxmColSet;
         public List<ReportTip> ReportSetTips;
@@ -25,10 +25,10 @@ namespace BeldeDor.Win.Estimate.Models
         public XtSet_UserDef()
         {
             Basic = new UserDefBasic();
-            Network = new UserDef_Dog();
+            Dog = new UserDef_Dog();
             Save = new UserDef_Save();
-            CyDwList = new List<UserDef_CyDwList>();
-            DwWsList = new List<UserDef_DwWsList>();
+            lstCydw = new List<UserDef_CyDwList>();
+            lstDwWs = new List<UserDef_DwWsList>();
             QdxmColSet = new List<ColSet>();
             CsxmColSet = new List<ColSet>();
             ReportSetTips = new List<ReportTip>();

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
     /// <summary>
     /// 软件版本信息类

@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
 	/// <summary>
 	/// Tree node of the rate book. LevelNo gives its depth and SerialNo its order among siblings;
@@ -22,7 +22,7 @@ namespace BeldeDor.Win.Estimate.Models
 
 		private string elementName;
 
-		public string RecordKey
+		public string DekID
 		{
 			get => recordKey;
 			set => recordKey = value;
@@ -34,25 +34,25 @@ namespace BeldeDor.Win.Estimate.Models
 			set => debh = value;
 		}
 
-		public int LevelNo
+		public int Fbcch
 		{
 			get => levelNo;
 			set => levelNo = value;
 		}
 
-		public double SerialNo
+		public double Sjxh
 		{
 			get => serialNo;
 			set => serialNo = value;
 		}
 
-		public string ElementCode
+		public string Zjh
 		{
 			get => elementCode;
 			set => elementCode = value;
 		}
 
-		public string ElementName
+		public string ZjMc
 		{
 			get => elementName;
 			set => elementName = value;

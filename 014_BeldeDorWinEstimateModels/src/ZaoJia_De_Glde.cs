@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models
+namespace BeldeDor.Win.ZaoJia.Models
 {
 	/// <summary>
 	/// Link from one rate item to another. LinkOrder gives the order of several links, and

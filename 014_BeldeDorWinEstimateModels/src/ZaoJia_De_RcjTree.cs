@@ -1,7 +1,15 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Flattened tree row: ChildLevel gives depth and SequenceNo gives order, so rows need sorting

@@ -1,11 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BeldeDor.Win.ZaoJia.Models.UndoRedos;
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
+    using UndoRedos;
     [Serializable]
     public class ZaoJia_GC_HuanSuan
     {

@@ -1,7 +1,20 @@
 using System;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+#else
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.Win.Estimate.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 工程 经济措施

@@ -1,15 +1,28 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
-namespace BeldeDor.WPF.Estimation.Models
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// A row in an expandable amount tree. Parent, Width, IsVisible and IsExpand together drive
     /// indentation and collapse in the grid.
     /// </summary>
     [Serializable]
-    public class AmountItem : ModelBase, IDefGroupRow, IKey
+    public class ZaoJia_GC_Zlje : ModelBase, IDefGroupRow, IKey
     {
         /// <summary>
         /// Key is not serialized, so it reads 0 after a serialization round trip until it is
@@ -26,8 +39,8 @@ namespace BeldeDor.WPF.Estimation.Models
         private decimal _Je;
         private int _Xmlb = 0;
         private string _Bz;
-        private AmountItem _parent;
-        private List<AmountItem> _Items;
+        private ZaoJia_GC_Zlje _parent;
+        private List<ZaoJia_GC_Zlje> _Items;
         private int _width = 12;
         private bool _isexpand = true;
         private bool _isvisible = true;
@@ -121,7 +134,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public List<AmountItem> Items
+        public List<ZaoJia_GC_Zlje> Items
         {
             get
             {
@@ -189,7 +202,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public AmountItem Parent
+        public ZaoJia_GC_Zlje Parent
         {
             get { return _parent; }
             set
@@ -286,11 +299,11 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public AmountItem()
+        public ZaoJia_GC_Zlje()
         {
             // Jsgs starts as empty text here rather than null.
             Jsgs = "";
-            Items = new List<AmountItem>();
+            Items = new List<ZaoJia_GC_Zlje>();
         }
 
         /// <summary>
@@ -300,7 +313,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Expand(IDefGroupRow data, bool IsExpand)
         {
-            foreach (AmountItem item in (data as AmountItem).Items)
+            foreach (ZaoJia_GC_Zlje item in (data as ZaoJia_GC_Zlje).Items)
             {
                 if (!IsExpand)
                 {

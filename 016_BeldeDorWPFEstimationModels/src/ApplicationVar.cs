@@ -1,7 +1,12 @@
 using System.Collections.ObjectModel;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models {
+namespace BeldeDor.WPF.ZaoJia.Models {
     /// <summary>
     /// Holds application-wide state: the recycle bin, the common sub-category count and the program
     /// and database version numbers.

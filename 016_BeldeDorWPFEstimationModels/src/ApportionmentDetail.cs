@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;   
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable detail row; only the first seven values notify on change, the plain
@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (CodeStore != value)
                 {
                     CodeStore = value;
-                    OnPropertyChanged("Code");
+                    OnPropertyChanged("Bh");
                 }
             }
         }
@@ -49,7 +49,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (NameStore != value)
                 {
                     NameStore = value;
-                    OnPropertyChanged("Name");
+                    OnPropertyChanged("Mc");
                 }
             }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;   
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// 费摊
@@ -30,7 +30,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (CodeStore != value)
                 {
                     CodeStore = value;
-                    OnPropertyChanged("Code");
+                    OnPropertyChanged("Bh");
                 }
             }
         }
@@ -46,7 +46,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (NameStore != value)
                 {
                     NameStore = value;
-                    OnPropertyChanged("Name");
+                    OnPropertyChanged("Mc");
                 }
             }
         }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;   
 using System.Collections.ObjectModel;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable model; both collections start empty and IsValid starts true, so a new sheet is

@@ -1,13 +1,21 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Plain resource row without change notification. ItemId's field is not serialized, so after
     /// deserialization ItemId is null while every other value is kept.
     /// </summary>
     [Serializable]
-    public class BillResource
+    public class ZaoJia_GC_QdRcj
     {
         /// <summary>
         /// 清单ysid

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     public class Ccsinfo
     {
@@ -6,7 +6,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// Plain property bag; none of these setters raise change notification.
         /// </summary>
-        public string EquipmentCode { get; set; }
+        public string jxbh { get; set; }
         /// <summary>
         /// 定额税
         /// </summary>

@@ -1,11 +1,11 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
    /// <summary>
    /// Plain property bag with no change notification, so bound views do not refresh on edits.
    /// </summary>
    public class Chechuanshui
     {
-       public string DisplayName { get; set; }
+       public string Mc { get; set; }
        public string Markup { get; set; }
     }
 }

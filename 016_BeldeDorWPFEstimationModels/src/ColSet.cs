@@ -1,8 +1,13 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
   /// <summary>
   /// Column setting for a grid. Name, Key, IsSet and Visible notify bindings; Default does not.
@@ -54,7 +59,7 @@ namespace BeldeDor.WPF.Estimation.Models
        public string Name
        {
            get { return name; }
-           set { name = value; OnPropertyChanged("Name"); }
+           set { name = value; OnPropertyChanged("Mc"); }
        }
 
 

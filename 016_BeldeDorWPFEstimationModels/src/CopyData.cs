@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// 剪贴项
@@ -13,11 +13,11 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// Each map holds the copied items' list under its text key.
         /// </summary>
-        public Dictionary<string, List<CostItem2>> CopyZhys;
+        public Dictionary<string, List<ZaoJia_GC_Zhys>> CopyZhys;
 
-        public Dictionary<string, List<ResourceItem>> CopyDezc;
+        public Dictionary<string, List<ZaoJia_GC_Dezc>> CopyDezc;
 
-        public Dictionary<string, List<ProjectCalcDetail>> CopyGcljss;
+        public Dictionary<string, List<ZaoJia_GC_Gcljss>> CopyGcljss;
 
         /// <summary>
         /// 单位工程
@@ -27,9 +27,9 @@ namespace BeldeDor.WPF.Estimation.Models
         public CopyData()
         {
             // All four maps start empty rather than null, so callers can add lists straight away.
-            CopyZhys = new Dictionary<string, List<CostItem2>>();
-            CopyDezc = new Dictionary<string, List<ResourceItem>>();
-            CopyGcljss = new Dictionary<string, List<ProjectCalcDetail>>();
+            CopyZhys = new Dictionary<string, List<ZaoJia_GC_Zhys>>();
+            CopyDezc = new Dictionary<string, List<ZaoJia_GC_Dezc>>();
+            CopyGcljss = new Dictionary<string, List<ZaoJia_GC_Gcljss>>();
             CopyDwgc = new Dictionary<string, List<ZaoJia_Property>>();
         }
     }

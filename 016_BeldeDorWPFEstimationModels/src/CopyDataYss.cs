@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// 复制数据暂存
@@ -12,9 +12,9 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// Process-wide clipboard shared by every open project; contents persist until overwritten.
         /// </summary>
-        public static List<CostItem2> ListZhysCopy = null;
+        public static List<ZaoJia_GC_Zhys> ListZhysCopy = null;
         public static List<ZaoJia_GC_Qdtz> CopiedFeeItems = null;
-        public static List<ResourceItem> ListDezcCopy = null;
+        public static List<ZaoJia_GC_Dezc> ListDezcCopy = null;
         public static List<ZaoJia_GC_QdGznr> CopiedWorkContents = null;
         public static string strGcIndex = string.Empty;
         public static string strPathIndex = string.Empty;
@@ -22,7 +22,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// 判断剪切
         /// </summary>
         public static bool IsCut = false;
-        public static List<ProjectCalcDetail> LstCopyGclJss = null;
+        public static List<ZaoJia_GC_Gcljss> LstCopyGclJss = null;
 
         /// <summary>
         /// Runs once per process, so the lists start empty rather than null; code that sets them
@@ -30,11 +30,11 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         static CopyDataYss()
         {
-            ListDezcCopy = new List<ResourceItem>();
-            ListZhysCopy = new List<CostItem2>();
+            ListDezcCopy = new List<ZaoJia_GC_Dezc>();
+            ListZhysCopy = new List<ZaoJia_GC_Zhys>();
             CopiedFeeItems = new List<ZaoJia_GC_Qdtz>();
             CopiedWorkContents = new List<ZaoJia_GC_QdGznr>();
-            LstCopyGclJss = new List<ProjectCalcDetail>();
+            LstCopyGclJss = new List<ZaoJia_GC_Gcljss>();
             strGcIndex = string.Empty;
             strPathIndex = string.Empty;
             IsCut = false;

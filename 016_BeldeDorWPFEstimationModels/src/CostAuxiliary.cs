@@ -3,7 +3,15 @@ using System.ComponentModel.DataAnnotations;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// An auxiliary material on a freight leg. It mirrors CostMaterial without Weight and adds
@@ -58,7 +66,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (RawUnit != value)
                 {
                     RawUnit = value;
-                    this.OnPropertyChanged("Unit");
+                    this.OnPropertyChanged("Dw");
                 }
             }
         }
@@ -70,7 +78,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (RawQuantity != value)
                 {
                     RawQuantity = value;
-                    this.OnPropertyChanged("Quantity");
+                    this.OnPropertyChanged("Sl");
                 }
             }
         }

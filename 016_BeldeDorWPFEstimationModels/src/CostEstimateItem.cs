@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     [Serializable]
     public class CostEstimateItem : ModelBase, IKey
@@ -356,16 +356,16 @@ namespace BeldeDor.WPF.Estimation.Models
         /// getter gives back an empty list instead of null.
         /// </summary>
         [NonSerialized]
-        private List<ResourceItem> _ListRcj;
+        private List<ZaoJia_GC_Dezc> _ListRcj;
         /// <summary>
         /// 市场价清单定额默认的人材机
         /// </summary>
-        public List<ResourceItem> ListRcj
+        public List<ZaoJia_GC_Dezc> ListRcj
         {
             get
             {
                 if (_ListRcj == null)
-                    _ListRcj = new List<ResourceItem>();
+                    _ListRcj = new List<ZaoJia_GC_Dezc>();
                 return _ListRcj;
             }
             set { _ListRcj = value; }
@@ -678,9 +678,9 @@ namespace BeldeDor.WPF.Estimation.Models
         /// deserialization.
         /// </summary>
         [NonSerialized]
-        private CostItem2 _parent;
+        private ZaoJia_GC_Zhys _parent;
 
-        public CostItem2 Parent
+        public ZaoJia_GC_Zhys Parent
         {
             get { return this._parent; }
             set
@@ -691,8 +691,8 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
         [NonSerialized]
-        private Dictionary<CostItem2, string> _BShaJiangGl;
-        public Dictionary<CostItem2, string> BShaJiangGl
+        private Dictionary<ZaoJia_GC_Zhys, string> _BShaJiangGl;
+        public Dictionary<ZaoJia_GC_Zhys, string> BShaJiangGl
         {
             get { return _BShaJiangGl; }
             set
@@ -895,7 +895,7 @@ namespace BeldeDor.WPF.Estimation.Models
 
         public bool HasMbgj { get; set; }
         public decimal Hj_js { get; set; }
-        public Dictionary<CostItem2, decimal> Hntcg { get; set; }
+        public Dictionary<ZaoJia_GC_Zhys, decimal> Hntcg { get; set; }
         public Boolean Iszb { get; set; }
         /// <summary>
         /// 策划价是否已锁定
@@ -1066,22 +1066,22 @@ namespace BeldeDor.WPF.Estimation.Models
         /// other callers never get null from it.
         /// </summary>
         [NonSerialized]
-        private List<CostItem2> _Children;
-        public List<CostItem2> Children
+        private List<ZaoJia_GC_Zhys> _Children;
+        public List<ZaoJia_GC_Zhys> Children
         {
             get
             {
                 if (this._Children == null)
                 {
-                    this._Children = new List<CostItem2>();
+                    this._Children = new List<ZaoJia_GC_Zhys>();
                 }
                 return this._Children;
             }
             set { this._Children = value; }
         }
 
-        private ObservableCollection<ProjectCalcDetail> _ListGclJss;
-        public ObservableCollection<ProjectCalcDetail> ListGclJss
+        private ObservableCollection<ZaoJia_GC_Gcljss> _ListGclJss;
+        public ObservableCollection<ZaoJia_GC_Gcljss> ListGclJss
         {
             get { return _ListGclJss; }
             set
@@ -1300,7 +1300,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public int Zhxs { get; set; }
 
-        public List<CostItem2> Mbgjcg { get; set; }
+        public List<ZaoJia_GC_Zhys> Mbgjcg { get; set; }
         public decimal sjgcl_Qd { get; set; }
         /// <summary>
         /// 采购方式
@@ -1328,7 +1328,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
         private string _YgLb;
         [NonSerialized]
-        private List<CostItem2> _ShaJiangGl;
+        private List<ZaoJia_GC_Zhys> _ShaJiangGl;
         private bool _IsBengsong;
         private bool _IsShaJiang;
         private Boolean _IsSpt;
@@ -1371,28 +1371,28 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
         [NonSerialized]
-        private Dictionary<CostItem2, decimal> _ShuaYGl;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _ShuaYGl;
         /// <summary>
         /// 用于市场价存储措施费中的刷油和其它措施费
         /// </summary>
         [NonSerialized]
-        private List<CostItem2> _ShuaY;
+        private List<ZaoJia_GC_Zhys> _ShuaY;
 
         [NonSerialized]
-        private Dictionary<CostItem2, decimal> _Zhujb;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _Zhujb;
         [NonSerialized]
-        private Dictionary<CostItem2, decimal> _ZhujbGl;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _ZhujbGl;
         private string _Gcljss;
         /// <summary>
         /// 减免安装费标记
         /// </summary>
         [NonSerialized]
-        private List<CostItem2> _AzFyDe;
+        private List<ZaoJia_GC_Zhys> _AzFyDe;
         /// <summary>
         /// 减免安装费标记
         /// </summary>
         [NonSerialized]
-        private Dictionary<CostItem2, decimal> _AzDe;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _AzDe;
 
         public CostEstimateItem()
         {

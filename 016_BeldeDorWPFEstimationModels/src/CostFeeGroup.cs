@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     [Serializable]
     public class CostFeeGroup : ModelBase, IDefGroupRow
@@ -51,8 +56,8 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         
         }}
-        private CostItem2 _jqwz;
-        public CostItem2 ItemRef {
+        private ZaoJia_GC_Zhys _jqwz;
+        public ZaoJia_GC_Zhys ItemRef {
             get { return _jqwz; }
             // Notifies LocationText and StatusText because both read ItemRef.
             set { if (_jqwz != value) {

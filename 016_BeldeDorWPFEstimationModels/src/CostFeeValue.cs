@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SQLite;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     [Serializable]
     public class CostFeeValue : ModelBase
@@ -123,11 +123,11 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
 
-        private CostItem2 _jqwz;
+        private ZaoJia_GC_Zhys _jqwz;
         /// <summary>
         /// 取费属于综合单价中的位置
         /// </summary>
-        public CostItem2 jqwz
+        public ZaoJia_GC_Zhys jqwz
         {
             get { return this._jqwz; }
             set
@@ -159,7 +159,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <param name="lst"></param>
         /// <param name="azfy_de"></param>
         public static void GetValueFromDeAzfy(ref List<CostFeeValue> lst,
-            ZaoJia_De_AzFyjs azfy_de,CostItem2 jqwz ,ref int bm)
+            ZaoJia_De_AzFyjs azfy_de,ZaoJia_GC_Zhys jqwz ,ref int bm)
         {
             // Builds one value per non-empty ';' entry of ShuoMing, taking the i-th entry of every
             // other column. Each column needs at least as many entries as ShuoMing. The numeric

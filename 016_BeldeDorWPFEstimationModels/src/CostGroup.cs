@@ -3,7 +3,15 @@ using System.ComponentModel.DataAnnotations;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// One freight leg of a price record, holding its origin, transport mode, distance and rates,

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Plain rate entry with no change notification; Jsjc and Fl skip equal assignments. Key is not

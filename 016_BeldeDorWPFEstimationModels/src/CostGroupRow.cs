@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Tree row for the cost grid. Width, IsExpand and IsVisible drive the indented, collapsible
@@ -46,7 +51,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public string Code
         {
             get { return this._Bh; }
-            set { if (this._Bh != value) { this._Bh = value; this.OnPropertyChanged("Code"); } }
+            set { if (this._Bh != value) { this._Bh = value; this.OnPropertyChanged("Bh"); } }
         }
 
         private string _Mc;
@@ -63,7 +68,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 {
                     this._Mc = value;
                     this.property = value;//为了多文档修改
-                    this.OnPropertyChanged("Name");
+                    this.OnPropertyChanged("Mc");
                 }
             }
         }
@@ -75,7 +80,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public string Spec
         {
             get { return this._Gg; }
-            set { if (this._Gg != value) { this._Gg = value; this.OnPropertyChanged("Spec"); } }
+            set { if (this._Gg != value) { this._Gg = value; this.OnPropertyChanged("Gg"); } }
         }
 
         private string _Dw;
@@ -91,7 +96,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (this._Dw != value && value.Length <= 20)
                 {
                     this._Dw = value;
-                    this.OnPropertyChanged("Unit");
+                    this.OnPropertyChanged("Dw");
                 }
             }
         }
@@ -102,7 +107,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public decimal Quantity
         {
             get { return this._Sl; }
-            set { if (this._Sl != value) { this._Sl = value; this.OnPropertyChanged("Quantity"); } }
+            set { if (this._Sl != value) { this._Sl = value; this.OnPropertyChanged("Sl"); } }
         }
         private decimal _Dj;
         /// <summary>
@@ -143,7 +148,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public string Remark
         {
             get { return this._Bz; }
-            set { if (this._Bz != value) { this._Bz = value; this.OnPropertyChanged("Remark"); } }
+            set { if (this._Bz != value) { this._Bz = value; this.OnPropertyChanged("Bz"); } }
         }
 
 

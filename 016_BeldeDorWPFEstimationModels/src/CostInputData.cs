@@ -2,16 +2,29 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Serializable input row; public backing fields are serialized directly, and each wrapping
     /// property raises a change only when the value differs.
     /// </summary>
     [Serializable]
-    public class CostInputData : ModelBase
+    public class ZaoJia_GC_Jxysj : ModelBase
     {
         #region 成员定义
         /// <summary>
@@ -78,12 +91,12 @@ namespace BeldeDor.WPF.Estimation.Models
         public string Code
         {
             get { return _Bh; }
-            set { if (_Bh != value) { _Bh = value; OnPropertyChanged("Code"); } }
+            set { if (_Bh != value) { _Bh = value; OnPropertyChanged("Bh"); } }
         }
         public string Name
         {
             get { return _Mc; }
-            set { if (_Mc != value) { _Mc = value; OnPropertyChanged("Name"); } }
+            set { if (_Mc != value) { _Mc = value; OnPropertyChanged("Mc"); } }
         }
         /// <summary>
         /// Decimal comparison is by value, so 1.0 and 1.00 count as equal and raise no event.

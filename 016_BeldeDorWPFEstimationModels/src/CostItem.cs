@@ -3,7 +3,15 @@ using System.ComponentModel.DataAnnotations;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Root of a price record: each CostItem owns its freight legs in ListYzf, and each leg owns
@@ -11,7 +19,7 @@ namespace BeldeDor.WPF.Estimation.Models
     /// persisted in one pass.
     /// </summary>
     [Serializable()]
-    public class CostItem : ModelBase
+    public class ZaoJia_GC_Clysj : ModelBase
     {
         #region
         /// <summary>
@@ -46,7 +54,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (RawCode != value)
                 {
                     RawCode = value;
-                    this.OnPropertyChanged("Code");
+                    this.OnPropertyChanged("Bh");
                 }
             }
         }
@@ -58,7 +66,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (RawName != value)
                 {
                     RawName = value;
-                    this.OnPropertyChanged("Name");
+                    this.OnPropertyChanged("Mc");
                 }
             }
         }
@@ -184,7 +192,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// read ListYzf at once. Deserialization bypasses this constructor, so the stored value
         /// comes from the serialized data instead.
         /// </summary>
-        public CostItem()
+        public ZaoJia_GC_Clysj()
         {
             this.ListYzf = new ObservableCollection<CostGroup>();
         }

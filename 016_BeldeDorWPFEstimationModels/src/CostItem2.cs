@@ -3,17 +3,32 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Text;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Collections.ObjectModel;
 using System.IO;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     [Serializable()]
-    public class CostItem2 : ModelBase, IKey, IDefGroupRow
+    public class ZaoJia_GC_Zhys : ModelBase, IKey, IDefGroupRow
     {
         [NonSerializedAttribute]
             private UInt64 _Key;
@@ -30,27 +45,27 @@ namespace BeldeDor.WPF.Estimation.Models
                 this._Key = value;
             }
         }
-        public CostItem2()
+        public ZaoJia_GC_Zhys()
         {
             _isexpand = true;
             _isvisible = true;
 
-            QdRcj = new List<BillResource>();
-            ListRcj = new List<ResourceItem>();
-            ListGclJss = new ObservableCollection<ProjectCalcDetail>();
-            Children = new List<CostItem2>();
-            Mbgjcg = new List<CostItem2>();
-            Hntcg = new Dictionary<CostItem2, decimal>();
-            ShaJiangGl = new List<CostItem2>();
-            BShaJiangGl = new Dictionary<CostItem2, string>();
-            ShuaY = new List<CostItem2>();
-            ShuaYGl = new Dictionary<CostItem2, decimal>();
-            AzFyDe = new List<CostItem2>();
-            AzDe = new Dictionary<CostItem2, decimal>();
-            Zhujb = new Dictionary<CostItem2, decimal>();
-            ZhujbGl = new Dictionary<CostItem2, decimal>();
+            QdRcj = new List<ZaoJia_GC_QdRcj>();
+            ListRcj = new List<ZaoJia_GC_Dezc>();
+            ListGclJss = new ObservableCollection<ZaoJia_GC_Gcljss>();
+            Children = new List<ZaoJia_GC_Zhys>();
+            Mbgjcg = new List<ZaoJia_GC_Zhys>();
+            Hntcg = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            ShaJiangGl = new List<ZaoJia_GC_Zhys>();
+            BShaJiangGl = new Dictionary<ZaoJia_GC_Zhys, string>();
+            ShuaY = new List<ZaoJia_GC_Zhys>();
+            ShuaYGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            AzFyDe = new List<ZaoJia_GC_Zhys>();
+            AzDe = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            Zhujb = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            ZhujbGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
 
-            PropertyInfo[] propertyInfos = typeof(CostItem2).GetProperties();
+            PropertyInfo[] propertyInfos = typeof(ZaoJia_GC_Zhys).GetProperties();
             foreach (PropertyInfo propertyInfo in propertyInfos.Where(o => o.DeclaringType == this.GetType()))
             {
                 try
@@ -80,24 +95,24 @@ namespace BeldeDor.WPF.Estimation.Models
 
         }
 
-        public CostItem2(int intlx)
+        public ZaoJia_GC_Zhys(int intlx)
         {
 
 
-            QdRcj = new List<BillResource>();
-            ListRcj = new List<ResourceItem>();
-            ListGclJss = new ObservableCollection<ProjectCalcDetail>();
-            Children = new List<CostItem2>();
-            Mbgjcg = new List<CostItem2>();
-            Hntcg = new Dictionary<CostItem2, decimal>();
-            ShaJiangGl = new List<CostItem2>();
-            BShaJiangGl = new Dictionary<CostItem2, string>();
-            ShuaY = new List<CostItem2>();
-            ShuaYGl = new Dictionary<CostItem2, decimal>();
-            AzFyDe = new List<CostItem2>();
-            AzDe = new Dictionary<CostItem2, decimal>();
-            Zhujb = new Dictionary<CostItem2, decimal>();
-            ZhujbGl = new Dictionary<CostItem2, decimal>();
+            QdRcj = new List<ZaoJia_GC_QdRcj>();
+            ListRcj = new List<ZaoJia_GC_Dezc>();
+            ListGclJss = new ObservableCollection<ZaoJia_GC_Gcljss>();
+            Children = new List<ZaoJia_GC_Zhys>();
+            Mbgjcg = new List<ZaoJia_GC_Zhys>();
+            Hntcg = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            ShaJiangGl = new List<ZaoJia_GC_Zhys>();
+            BShaJiangGl = new Dictionary<ZaoJia_GC_Zhys, string>();
+            ShuaY = new List<ZaoJia_GC_Zhys>();
+            ShuaYGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            AzFyDe = new List<ZaoJia_GC_Zhys>();
+            AzDe = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            Zhujb = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+            ZhujbGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
         }
 
 
@@ -374,7 +389,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public bool IsDj { get { return _IsDj; } set { if (value != _IsDj) { _IsDj = value; OnPropertyChanged("IsDj"); } } }
 
         public string _Code;
-        public string Code { get { return _Code; } set { if (_Code != value) { _Code = value; OnPropertyChanged("Code"); } } }
+        public string Code { get { return _Code; } set { if (_Code != value) { _Code = value; OnPropertyChanged("Bh"); } } }
         public string _Jsgs;
         public string Jsgs { get { return _Jsgs; } set { if (_Jsgs != value) { _Jsgs = value; OnPropertyChanged("Jsgs"); } } }
         public int _Jsxh;
@@ -393,7 +408,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// version check; inserting it anywhere else shifts every later field for files already
         /// saved.
         /// </summary>
-        public static void WriteToStream(CostItem2 toWrite, Stream where)
+        public static void WriteToStream(ZaoJia_GC_Zhys toWrite, Stream where)
         {
             BinaryWriter bw = new BinaryWriter(where);
             bw.Write(toWrite.Azlb);
@@ -526,7 +541,7 @@ namespace BeldeDor.WPF.Estimation.Models
             bw.Write(toWrite.ListGclJss.Count);
             foreach (var o in toWrite.ListGclJss)
             {
-                ProjectCalcDetail.WriteToStream(o, bw);
+                ZaoJia_GC_Gcljss.WriteToStream(o, bw);
             }
             // Everything from here on exists only in files of version 805 or later. ReadFromStream
             // returns before this point for older files.
@@ -618,7 +633,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// is logged and null is returned, so callers must check for null. The stream is left open
         /// and positioned after this record.
         /// </summary>
-        public static CostItem2 ReadFromStream(Stream from, int intbanben)
+        public static ZaoJia_GC_Zhys ReadFromStream(Stream from, int intbanben)
         {
             try
             {
@@ -627,7 +642,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 // reflection pass that sets strings to empty, and it does not set Zhxs = 1 or the
                 // 12 indent. Fields missing from an older file therefore stay null, 0 or false;
                 // QdtzEnable and IsDj, for example, come back false unless the file holds them.
-                CostItem2 zhys = new CostItem2(1);
+                ZaoJia_GC_Zhys zhys = new ZaoJia_GC_Zhys(1);
                 zhys.Azlb = br.ReadInt32();
                 // Bh is read before Fbcch, so Fbcch is still 0 here and the 80-character limit in
                 // the Bh setter applies. A longer stored code is silently not assigned.
@@ -755,7 +770,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 int count = br.ReadInt32();
                 for (int i = 0; i < count; i++)
                 {
-                    zhys.ListGclJss.Add(ProjectCalcDetail.ReadFromStream(br, intbanben));
+                    zhys.ListGclJss.Add(ZaoJia_GC_Gcljss.ReadFromStream(br, intbanben));
                 }
                 // These three checks all stop at the same point. Only files of version 805 or
                 // later hold the block below.
@@ -875,7 +890,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// read but not used. Any exception stops the loop silently and leaves the object partly
         /// filled.
         /// </summary>
-        private CostItem2(SerializationInfo info, StreamingContext stream)
+        private ZaoJia_GC_Zhys(SerializationInfo info, StreamingContext stream)
         {
             // These defaults are set first, so a stream that has no value for them still gives a
             // visible, expanded row with the base indent of 12.
@@ -937,11 +952,11 @@ namespace BeldeDor.WPF.Estimation.Models
         /// and each copied resource is pointed at the new item so it does not refer back to the
         /// original.
         /// </summary>
-        public CostItem2 Clone()
+        public ZaoJia_GC_Zhys Clone()
         {
-            CostItem2 z = EntityHelper.DeepCopyObjectWithSerializable<CostItem2>(this);
+            ZaoJia_GC_Zhys z = EntityHelper.DeepCopyObjectWithSerializable<ZaoJia_GC_Zhys>(this);
             //复制定额人材机
-            List<ResourceItem> ListCloneRcj = EntityHelper.DeepCopyObjectWithSerializable<List<ResourceItem>>(this.ListRcj);
+            List<ZaoJia_GC_Dezc> ListCloneRcj = EntityHelper.DeepCopyObjectWithSerializable<List<ZaoJia_GC_Dezc>>(this.ListRcj);
             z.ListRcj.AddRange(ListCloneRcj);
             ListCloneRcj.ForEach(o => o.DeParent = z);
             return z;
@@ -956,51 +971,51 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             if (QdRcj == null)
             {
-                QdRcj = new List<BillResource>();
+                QdRcj = new List<ZaoJia_GC_QdRcj>();
             }
             if (Children == null)
             {
-                Children = new List<CostItem2>();
+                Children = new List<ZaoJia_GC_Zhys>();
             }
             if (ListGclJss == null)
             {
-                ListGclJss = new ObservableCollection<ProjectCalcDetail>();
+                ListGclJss = new ObservableCollection<ZaoJia_GC_Gcljss>();
             }
             if (ShaJiangGl == null)
             {
-                ShaJiangGl = new List<CostItem2>();
+                ShaJiangGl = new List<ZaoJia_GC_Zhys>();
             }
             if (BShaJiangGl == null)
             {
-                BShaJiangGl = new Dictionary<CostItem2, string>();
+                BShaJiangGl = new Dictionary<ZaoJia_GC_Zhys, string>();
             }
             if (ShuaY == null)
             {
-                ShuaY = new List<CostItem2>();
+                ShuaY = new List<ZaoJia_GC_Zhys>();
             }
             if (ShuaYGl == null)
             {
-                ShuaYGl = new Dictionary<CostItem2, decimal>();
+                ShuaYGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
             }
             if (AzFyDe == null)
             {
-                AzFyDe = new List<CostItem2>();
+                AzFyDe = new List<ZaoJia_GC_Zhys>();
             }
             if (AzDe == null)
             {
-                AzDe = new Dictionary<CostItem2, decimal>();
+                AzDe = new Dictionary<ZaoJia_GC_Zhys, decimal>();
             }
             if (Zhujb == null)
             {
-                Zhujb = new Dictionary<CostItem2, decimal>();
+                Zhujb = new Dictionary<ZaoJia_GC_Zhys, decimal>();
             }
             if (ZhujbGl == null)
             {
-                ZhujbGl = new Dictionary<CostItem2, decimal>();
+                ZhujbGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
             }
         }
 
-        public List<BillResource> QdRcj { get; set; }
+        public List<ZaoJia_GC_QdRcj> QdRcj { get; set; }
 
 
         private int _EditFlag;
@@ -1110,7 +1125,7 @@ namespace BeldeDor.WPF.Estimation.Models
         #region 附件定义
         public string Qfjs { get; set; }
 
-        public List<CostItem2> AzFyDe
+        public List<ZaoJia_GC_Zhys> AzFyDe
         {
             get
             {
@@ -1124,7 +1139,7 @@ namespace BeldeDor.WPF.Estimation.Models
 
             }
         }
-        public Dictionary<CostItem2, decimal> AzDe
+        public Dictionary<ZaoJia_GC_Zhys, decimal> AzDe
         {
             get
             {
@@ -1137,7 +1152,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 this.OnPropertyChanged("AzDe");
             }
         }
-        public Dictionary<CostItem2, decimal> Zhujb
+        public Dictionary<ZaoJia_GC_Zhys, decimal> Zhujb
         {
             get
             {
@@ -1150,7 +1165,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 this.OnPropertyChanged("Zhujb");
             }
         }
-        public Dictionary<CostItem2, decimal> ZhujbGl
+        public Dictionary<ZaoJia_GC_Zhys, decimal> ZhujbGl
         {
             get
             {
@@ -1782,8 +1797,8 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 工程量计算列表
         /// </summary>
-        private ObservableCollection<ProjectCalcDetail> _ListGclJss;
-        public ObservableCollection<ProjectCalcDetail> ListGclJss
+        private ObservableCollection<ZaoJia_GC_Gcljss> _ListGclJss;
+        public ObservableCollection<ZaoJia_GC_Gcljss> ListGclJss
         {
             get { return _ListGclJss; }
             set { if (_ListGclJss != value) { _ListGclJss = value; OnPropertyChanged("ListGclJss"); } }
@@ -1895,11 +1910,11 @@ namespace BeldeDor.WPF.Estimation.Models
 
 
 
-        public List<CostItem2> ShaJiangGl { get { return _ShaJiangGl; } set { _ShaJiangGl = value; OnPropertyChanged("ShaJiangGl"); } }
-        public Dictionary<CostItem2, string> BShaJiangGl { get { return _BShaJiangGl; } set { _BShaJiangGl = value; OnPropertyChanged("BShaJiangGl"); } }
+        public List<ZaoJia_GC_Zhys> ShaJiangGl { get { return _ShaJiangGl; } set { _ShaJiangGl = value; OnPropertyChanged("ShaJiangGl"); } }
+        public Dictionary<ZaoJia_GC_Zhys, string> BShaJiangGl { get { return _BShaJiangGl; } set { _BShaJiangGl = value; OnPropertyChanged("BShaJiangGl"); } }
         public bool IsBengsong { get { return _IsBengsong; } set { _IsBengsong = value; OnPropertyChanged("IsBengsong"); } }
-        public List<CostItem2> ShuaY { get { return _ShuaY; } set { _ShuaY = value; OnPropertyChanged("ShuaY"); } }//匹配刷油
-        public Dictionary<CostItem2, decimal> ShuaYGl { get { return _ShuaYGl; } set { _ShuaYGl = value; OnPropertyChanged("ShuaYGl"); } } //匹配刷油
+        public List<ZaoJia_GC_Zhys> ShuaY { get { return _ShuaY; } set { _ShuaY = value; OnPropertyChanged("ShuaY"); } }//匹配刷油
+        public Dictionary<ZaoJia_GC_Zhys, decimal> ShuaYGl { get { return _ShuaYGl; } set { _ShuaYGl = value; OnPropertyChanged("ShuaYGl"); } } //匹配刷油
 
         private bool _IsShaJiang;
         /// <summary>
@@ -1907,23 +1922,23 @@ namespace BeldeDor.WPF.Estimation.Models
         /// constructors and in SetProperty, or it is null after a clone or after loading.
         /// </summary>
         [NonSerializedAttribute]
-        private List<CostItem2> _ShaJiangGl;// 配置砂浆
+        private List<ZaoJia_GC_Zhys> _ShaJiangGl;// 配置砂浆
         [NonSerializedAttribute]
-        private Dictionary<CostItem2, string> _BShaJiangGl;//背砂浆（配置砂浆计算成果）
+        private Dictionary<ZaoJia_GC_Zhys, string> _BShaJiangGl;//背砂浆（配置砂浆计算成果）
         private bool _IsBengsong;
 
         [NonSerializedAttribute]
-        private List<CostItem2> _ShuaY;
+        private List<ZaoJia_GC_Zhys> _ShuaY;
         [NonSerializedAttribute]
-        private Dictionary<CostItem2, decimal> _ShuaYGl;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _ShuaYGl;
         [NonSerializedAttribute]
-        private List<CostItem2> _AzFyDe;
+        private List<ZaoJia_GC_Zhys> _AzFyDe;
         [NonSerializedAttribute]
-        private Dictionary<CostItem2, decimal> _AzDe;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _AzDe;
         [NonSerializedAttribute]
-        private Dictionary<CostItem2, decimal> _Zhujb;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _Zhujb;
         [NonSerializedAttribute]
-        private Dictionary<CostItem2, decimal> _ZhujbGl;
+        private Dictionary<ZaoJia_GC_Zhys, decimal> _ZhujbGl;
         #endregion
         #region new
 
@@ -1939,10 +1954,10 @@ namespace BeldeDor.WPF.Estimation.Models
         /// tree must be rebuilt by whoever loads it.
         /// </summary>
         [NonSerialized]
-        private CostItem2 _parent;
+        private ZaoJia_GC_Zhys _parent;
 
         [NonSerialized]
-        private List<CostItem2> _Children;
+        private List<ZaoJia_GC_Zhys> _Children;
 
         /// <summary>
         /// Collapsing hides every descendant. Expanding shows only the direct children and recurses
@@ -1951,7 +1966,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Expand(IDefGroupRow data, bool IsExpand)//=====将当前子目的子目收缩隐藏
         {
-            foreach (var ss in ((CostItem2)data).Children)
+            foreach (var ss in ((ZaoJia_GC_Zhys)data).Children)
             {
                 if (!IsExpand)
                 {
@@ -1966,14 +1981,14 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
         #region new
-        public List<CostItem2> Mbgjcg { get; set; }
+        public List<ZaoJia_GC_Zhys> Mbgjcg { get; set; }
 
         /// <summary>
         /// Created on first read, so Children is never null even after deserialization or a clone.
         /// </summary>
-        public List<CostItem2> Children { get { if (_Children == null) { _Children = new List<CostItem2>(); } return _Children; } set { _Children = value; } }
+        public List<ZaoJia_GC_Zhys> Children { get { if (_Children == null) { _Children = new List<ZaoJia_GC_Zhys>(); } return _Children; } set { _Children = value; } }
 
-        public CostItem2 Parent { get { return this._parent; } set { if (value != _parent) { this._parent = value; OnPropertyChanged("Parent"); } } }
+        public ZaoJia_GC_Zhys Parent { get { return this._parent; } set { if (value != _parent) { this._parent = value; OnPropertyChanged("Parent"); } } }
 
         public bool HasMbgj { get; set; }
 
@@ -1986,12 +2001,12 @@ namespace BeldeDor.WPF.Estimation.Models
         public int RcjID;
 
         [NonSerialized]
-        private List<ResourceItem> _ListRcj;
+        private List<ZaoJia_GC_Dezc> _ListRcj;
         /// <summary>
         /// Created lazily for the same reason as Children, because the backing field is not
         /// serialized.
         /// </summary>
-        public List<ResourceItem> ListRcj { get { if (_ListRcj == null) { _ListRcj = new List<ResourceItem>(); } return _ListRcj; } set { _ListRcj = value; } }
+        public List<ZaoJia_GC_Dezc> ListRcj { get { if (_ListRcj == null) { _ListRcj = new List<ZaoJia_GC_Dezc>(); } return _ListRcj; } set { _ListRcj = value; } }
         #endregion
         public decimal KzjDj { get { return kzjDj; } set { if (value != kzjDj) { kzjDj = value; OnPropertyChanged("KzjDj"); } } }
         private decimal kzjDj;
@@ -2003,7 +2018,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public object property { get { return this.Bh; } set { this.Bh = value.ToString(); this.OnPropertyChanged("property"); } }
         public bool HasGlde { get; set; }
 
-        public Dictionary<CostItem2, decimal> Hntcg { get; set; }
+        public Dictionary<ZaoJia_GC_Zhys, decimal> Hntcg { get; set; }
 
       
         public string Jsjc { get { return _Jsjc; } set { if (_Jsjc != value) { _Jsjc = value; OnPropertyChanged("Jsjc"); } } }

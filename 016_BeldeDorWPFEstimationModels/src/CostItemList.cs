@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     [Serializable]
     public class CostItemList:ModelBase

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable record of one fee item. Key is not serialized, so a deserialized copy reads Key

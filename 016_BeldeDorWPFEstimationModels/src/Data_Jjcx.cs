@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Economic-index query data. QueryResultList drives the interface; QueryItems is the list that
@@ -19,11 +19,11 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 经济指标软件列表-界面获取数据
         /// </summary>
-        public ObservableCollection<ZaoJia_GC_JjcxList> QueryResultList;
+        public ObservableCollection<ZaoJia_GC_JjcxList> gJjcxList;
         /// <summary>
         /// 经济指标-保存用
         /// </summary>
-        public List<ZaoJia_GC_Jjcx> QueryItems;
+        public List<ZaoJia_GC_Jjcx> gJjcx;
         /// <summary>
         /// 分部分项项目数量类表
         /// </summary>
@@ -37,8 +37,8 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public Data_Jjcx()
         {
-            QueryResultList = new ObservableCollection<ZaoJia_GC_JjcxList>();
-            QueryItems = new List<ZaoJia_GC_Jjcx>();
+            gJjcxList = new ObservableCollection<ZaoJia_GC_JjcxList>();
+            gJjcx = new List<ZaoJia_GC_Jjcx>();
             QfList = new ObservableCollection<ZaoJia_GC_QfflList>();
             Listcsfl = new List<JjcxFl>();
         }
@@ -59,8 +59,8 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Dispose()
         {
-            QueryResultList = null;
-            QueryItems = null;
+            gJjcxList = null;
+            gJjcx = null;
             QfList = null;
             Listcsfl = null;
         }

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.ObjectModel;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Other-item tables, such as provisional sums, day labour and service fees. Every collection
@@ -11,28 +16,28 @@ namespace BeldeDor.WPF.Estimation.Models
     [Serializable]
     public class Data_Qtxm : IDisposable
     {
-        public ObservableCollection<ZaoJia_GC_Qtxm> OtherItemList; //其他项目
-        public ObservableCollection<ZaoJia_GC_Zlje> QualityAmountList;//暂列金额
-        public ObservableCollection<ZaoJia_GC_Zygczg> MainProjectList;//专业工程暂估
-        public ObservableCollection<ZaoJia_GC_Tsxmzg> SpecialItemList;//特殊项目暂估
-        public ObservableCollection<ZaoJia_GC_Jrg> DayLaborList;//计日工
-        public ObservableCollection<ZaoJia_GC_JrgFl> DayLaborRateList; //计日工 分类
-        public ObservableCollection<ZaoJia_GC_Zcbfwf> ServiceFeeList; //总承包服务费
-        public ObservableCollection<ZaoJia_GC_Spxcqz> ProductionWeightList;
+        public ObservableCollection<ZaoJia_GC_Qtxm> gDicQtxm; //其他项目
+        public ObservableCollection<ZaoJia_GC_Zlje> gDicZlje;//暂列金额
+        public ObservableCollection<ZaoJia_GC_Zygczg> gDicZygczg;//专业工程暂估
+        public ObservableCollection<ZaoJia_GC_Tsxmzg> gDicTsxmzg;//特殊项目暂估
+        public ObservableCollection<ZaoJia_GC_Jrg> gDicJrg;//计日工
+        public ObservableCollection<ZaoJia_GC_JrgFl> gDicJrgFl; //计日工 分类
+        public ObservableCollection<ZaoJia_GC_Zcbfwf> gDicZcbfwf; //总承包服务费
+        public ObservableCollection<ZaoJia_GC_Spxcqz> gDicSpxcqz;
 
         /// <summary>
         /// Every collection starts empty, so views can bind to them right away.
         /// </summary>
         public Data_Qtxm()
         {
-            OtherItemList = new ObservableCollection<ZaoJia_GC_Qtxm>();
-            QualityAmountList = new ObservableCollection<ZaoJia_GC_Zlje>();
-            MainProjectList = new ObservableCollection<ZaoJia_GC_Zygczg>();
-            SpecialItemList = new ObservableCollection<ZaoJia_GC_Tsxmzg>();
-            DayLaborList = new ObservableCollection<ZaoJia_GC_Jrg>();
-            ServiceFeeList = new ObservableCollection<ZaoJia_GC_Zcbfwf>();
-            ProductionWeightList = new ObservableCollection<ZaoJia_GC_Spxcqz>();
-            DayLaborRateList = new ObservableCollection<ZaoJia_GC_JrgFl>();
+            gDicQtxm = new ObservableCollection<ZaoJia_GC_Qtxm>();
+            gDicZlje = new ObservableCollection<ZaoJia_GC_Zlje>();
+            gDicZygczg = new ObservableCollection<ZaoJia_GC_Zygczg>();
+            gDicTsxmzg = new ObservableCollection<ZaoJia_GC_Tsxmzg>();
+            gDicJrg = new ObservableCollection<ZaoJia_GC_Jrg>();
+            gDicZcbfwf = new ObservableCollection<ZaoJia_GC_Zcbfwf>();
+            gDicSpxcqz = new ObservableCollection<ZaoJia_GC_Spxcqz>();
+            gDicJrgFl = new ObservableCollection<ZaoJia_GC_JrgFl>();
         }
         #region IDisposable 成员
 
@@ -42,13 +47,13 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Dispose()
         {
-            OtherItemList = null;
-            QualityAmountList = null;
-            MainProjectList = null;
-            SpecialItemList = null;
-            DayLaborList = null;
-            ServiceFeeList = null;
-            ProductionWeightList = null;
+            gDicQtxm = null;
+            gDicZlje = null;
+            gDicZygczg = null;
+            gDicTsxmzg = null;
+            gDicJrg = null;
+            gDicZcbfwf = null;
+            gDicSpxcqz = null;
         }
 
         #endregion

@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Main budget data. NonSerialized members such as DivisionItems, QuotaItems and gDicDelHuiFu
@@ -17,21 +22,21 @@ namespace BeldeDor.WPF.Estimation.Models
         /// 分部分项
         /// </summary>
         [NonSerialized]
-        public ObservableCollection<CostItem2> DivisionItems;
+        public ObservableCollection<ZaoJia_GC_Zhys> gDicFbfx;
         /// <summary>
         /// 安装费用明细
         /// </summary>
-        public ObservableCollection<ZaoJia_GC_LnAzfy> InstallFeeList;
+        public ObservableCollection<ZaoJia_GC_LnAzfy> gLnAzfy;
         public List<ZaoJia_GC_LnAzfyValue> gLnAzfyValue;
         /// <summary>
         /// 增加遗漏项目
         /// </summary>
-        public ObservableCollection<CostItem2> MainCostItems;
+        public ObservableCollection<ZaoJia_GC_Zhys> gDicZjCsxm;
         /// <summary>
         /// 钉死不可增删 安全文明措施费 措施项目总和 
         /// </summary>
-        public ObservableCollection<CostItem2> UnitCostItems;
-        public ObservableCollection<CostItem2> UnitFeeItems;
+        public ObservableCollection<ZaoJia_GC_Zhys> gDicDjCsxm;
+        public ObservableCollection<ZaoJia_GC_Zhys> UnitFeeItems;
 
 
 
@@ -42,12 +47,12 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 工程代理费
         /// </summary>
-        public ObservableCollection<ZaoJia_GC_Gcdlf> ProjectAgencyFeeList;
+        public ObservableCollection<ZaoJia_GC_Gcdlf> gDicGcDlf;
         /// <summary>
         /// 定额子册
         /// </summary>
         [NonSerialized]
-        public List<ResourceItem> QuotaItems;
+        public List<ZaoJia_GC_Dezc> gDicDezc;
 
         /// <summary>
         /// 换算成另外定额子目
@@ -56,32 +61,32 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 清单调整表
         /// </summary>
-        public List<ZaoJia_GC_Qdtz> FeeItems;
+        public List<ZaoJia_GC_Qdtz> gDicQdtz;
         /// <summary>
         ///  清单相对应子目工作内容表
         /// </summary>
-        public List<ZaoJia_GC_QdGznr> WorkContentItems;
+        public List<ZaoJia_GC_QdGznr> gDicQdGznr;
 
 
         /// <summary>
         /// 成果综合单价表--公路 铁路 清单自带
         /// </summary>
-        public List<ZaoJia_GC_Mbgj> TemplateItems;
+        public List<ZaoJia_GC_Mbgj> gDicMbGj;
         /// <summary>
         /// 清单人材机含量
         /// </summary>
-        public List<BillResource> LaborItems;
+        public List<ZaoJia_GC_QdRcj> gDicQdRcj;
 
         /// <summary>
         /// 工程量计算式
         /// </summary>
-        public List<ProjectCalcDetail> ProjectCalcList;
+        public List<ZaoJia_GC_Gcljss> gDicGcljss;
 
         /// <summary>
         /// 临时用
         /// 单价成果号的工程量
         /// </summary>
-        public List<ZaoJia_GC_MbgjSl> TemplateExtensionList;
+        public List<ZaoJia_GC_MbgjSl> gDicMbGjExt;
 
         /// <summary>
         /// 纯石方片石添加所需填方、可利用等信息
@@ -91,9 +96,9 @@ namespace BeldeDor.WPF.Estimation.Models
         /// 删除恢复项目粘贴到回收站功能
         /// </summary>
         [NonSerialized]
-        public List<CostItem2> gDicDelHuiFu;
+        public List<ZaoJia_GC_Zhys> gDicDelHuiFu;
 
-        public ObservableCollection<CostItem2> SafetyItems;
+        public ObservableCollection<ZaoJia_GC_Zhys> SafetyItems;
 
         public ObservableCollection<ApportionmentSheet> DetailItems;
         /// <summary>
@@ -103,25 +108,25 @@ namespace BeldeDor.WPF.Estimation.Models
         public Data_Zhys()
         {
 
-            TemplateExtensionList = new List<ZaoJia_GC_MbgjSl>();
-            DivisionItems = new RangeObservableCollection<CostItem2>();
-            MainCostItems = new RangeObservableCollection<CostItem2>();
-            UnitCostItems = new RangeObservableCollection<CostItem2>();
-            UnitFeeItems = new ObservableCollection<CostItem2>();
+            gDicMbGjExt = new List<ZaoJia_GC_MbgjSl>();
+            gDicFbfx = new RangeObservableCollection<ZaoJia_GC_Zhys>();
+            gDicZjCsxm = new RangeObservableCollection<ZaoJia_GC_Zhys>();
+            gDicDjCsxm = new RangeObservableCollection<ZaoJia_GC_Zhys>();
+            UnitFeeItems = new ObservableCollection<ZaoJia_GC_Zhys>();
 
-            QuotaItems = new List<ResourceItem>();
-            FeeItems = new List<ZaoJia_GC_Qdtz>();
-            WorkContentItems = new List<ZaoJia_GC_QdGznr>();
-            TemplateItems = new List<ZaoJia_GC_Mbgj>();
-            LaborItems = new List<BillResource>();
-            ProjectCalcList = new List<ProjectCalcDetail>();
+            gDicDezc = new List<ZaoJia_GC_Dezc>();
+            gDicQdtz = new List<ZaoJia_GC_Qdtz>();
+            gDicQdGznr = new List<ZaoJia_GC_QdGznr>();
+            gDicMbGj = new List<ZaoJia_GC_Mbgj>();
+            gDicQdRcj = new List<ZaoJia_GC_QdRcj>();
+            gDicGcljss = new List<ZaoJia_GC_Gcljss>();
             gDicHuanSuan = new ObservableCollection<ZaoJia_GC_HuanSuan>();
-            TemplateExtensionList = new List<ZaoJia_GC_MbgjSl>();
+            gDicMbGjExt = new List<ZaoJia_GC_MbgjSl>();
 
             gDicMcTable = new ObservableCollection<ZaoJia_GC_McTable>();
             ReplyTable = new List<QuotaMapping>();
-            gDicDelHuiFu = new List<CostItem2>();
-            SafetyItems = new ObservableCollection<CostItem2>();
+            gDicDelHuiFu = new List<ZaoJia_GC_Zhys>();
+            SafetyItems = new ObservableCollection<ZaoJia_GC_Zhys>();
             DetailItems = new ObservableCollection<ApportionmentSheet>();
         }
 
@@ -137,19 +142,19 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Dispose()
         {
-            DivisionItems = null;
-            MainCostItems = null;
-            UnitCostItems = null;
+            gDicFbfx = null;
+            gDicZjCsxm = null;
+            gDicDjCsxm = null;
             UnitFeeItems = null;
 
-            QuotaItems = null;
-            FeeItems = null;
-            WorkContentItems = null;
-            TemplateItems = null;
-            LaborItems = null;
-            ProjectCalcList = null;
+            gDicDezc = null;
+            gDicQdtz = null;
+            gDicQdGznr = null;
+            gDicMbGj = null;
+            gDicQdRcj = null;
+            gDicGcljss = null;
             gDicHuanSuan = null;
-            TemplateExtensionList = null;
+            gDicMbGjExt = null;
             DetailItems = null;
         }
 

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Maps a machine-shift name to the region used for its fees and to the fee rule key.
@@ -17,7 +17,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 取费标准
         /// </summary>
-        public string FeeRuleKey { get; set; }
+        public string Qdgf { get; set; }
 
     }
 }

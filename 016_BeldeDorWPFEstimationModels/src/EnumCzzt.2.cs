@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
   /// <summary>
   /// Zero-based and differs from EnumCZZT, so 投标 is 1 here but 2 there.

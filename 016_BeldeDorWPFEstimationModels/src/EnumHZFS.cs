@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Starts at 1, so default(EnumHZFS) is not a named summary method.

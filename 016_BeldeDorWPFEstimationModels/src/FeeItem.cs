@@ -1,5 +1,5 @@
 using System;
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
 [global::System.Serializable]
 public class FeeItem : ModelBase, IKey

@@ -1,6 +1,11 @@
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Fee rate row. Only FeeRate raises change notification; the other properties are plain.

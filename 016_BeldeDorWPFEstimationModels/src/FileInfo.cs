@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// 文件信息 保存最近存储文件的信息
     [Serializable]

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     //缺省费率制定方案
     public class FlbzList

@@ -1,6 +1,6 @@
 using System.Reflection;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     public class FormulaQuery
     {

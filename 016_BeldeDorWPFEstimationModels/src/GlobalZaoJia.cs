@@ -1,9 +1,22 @@
 using System.Collections.Generic;
+#if WPF
 using System.Windows;
 using ActiproSoftware.Windows.Controls.PropertyGrid;
 using C1.WPF.FlexGrid;
+#else
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 全局
@@ -12,9 +25,21 @@ namespace BeldeDor.WPF.Estimation.Models
     {
         public static XtSet gSet;
 
-        public static List<XmProject_Data> ProjectList;
+#if ZAOJIADB
+        // The WinForms program keeps its open files as comparison sets, each holding projects.
+        public static List<XmProject_Data_Compare> LstXm;
+        public static string infoTitle = "提示";
+        public static QyCloud g_QyCloud = new QyCloud();
+        public static decimal g_DecCel;
+#else
+        public static List<XmProject_Data> LstXm;
+#endif
 
+#if ZAOJIADB
+        private static XmProject_Data_Compare _gActiveXm;
+#else
         private static XmProject_Data _gActiveXm;
+#endif
 
         public static C1FlexGrid ActiveFlexGrid;
 
@@ -43,7 +68,11 @@ namespace BeldeDor.WPF.Estimation.Models
 
         public static string gPassword = string.Empty;
 
+#if ZAOJIADB
+        public static XmProject_Data_Compare gActiveXm
+#else
         public static XmProject_Data gActiveXm
+#endif
         {
             get { return _gActiveXm; }
 
@@ -69,7 +98,11 @@ namespace BeldeDor.WPF.Estimation.Models
             g_CopyDataDezc = new CopyData();
             g_CopyDataGcljss = new CopyData();
             g_CopyDataDwgc = new CopyData();
-            ProjectList = new List<XmProject_Data>();
+#if ZAOJIADB
+            LstXm = new List<XmProject_Data_Compare>();
+#else
+            LstXm = new List<XmProject_Data>();
+#endif
             ActiveFlexGrid = null;
             ActivePropertyGrid = null;
             PropertyGridEditing = false;

@@ -1,11 +1,17 @@
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Row of a cost tree shown as an indented grid. Indentation and visibility are pushed down
@@ -245,7 +251,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     // "property" is raised before "Name".
                     _Name = value;
                     this.property = value;
-                    OnPropertyChanged("Name");
+                    OnPropertyChanged("Mc");
                 }
             }
         }
@@ -339,7 +345,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         return;
                     }
                     _Code = value;
-                    OnPropertyChanged("Code");
+                    OnPropertyChanged("Bh");
                 }
             }
         }

@@ -1,6 +1,14 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Calculation engine for one project. Most overloads of a calculation return either the
@@ -16,30 +24,30 @@ namespace BeldeDor.WPF.Estimation.Models
          /// callers to be rebuilt.
          /// </summary>
          bool CalAll(string GcGuid, bool ShowProcess = false, bool bolShowTiShi = true);
-         List<int> CalCsRate(string GcGuid, CostItem2 Cs);
+         List<int> CalCsRate(string GcGuid, ZaoJia_GC_Zhys Cs);
          List<int> CalCsRate(string GcGuid, List<int> ListYsid);
          bool CalCsRate(string GcGuid, bool bolcalGcfy = true);
-         List<int> CalDingE(string GcGuid, CostItem2 DingE);
-         List<int> CalDingE(string GcGuid, List<CostItem2> ListZhys);
+         List<int> CalDingE(string GcGuid, ZaoJia_GC_Zhys DingE);
+         List<int> CalDingE(string GcGuid, List<ZaoJia_GC_Zhys> ListZhys);
          bool CalDingE(string GcGuid);
-         bool CalDingEValue(string GcGuid, CostItem2 DingE);
+         bool CalDingEValue(string GcGuid, ZaoJia_GC_Zhys DingE);
          bool CalDingEValue(string GcGuid, List<int> ListYsid);
-         bool CalDingEValue(string GcGuid, List<CostItem2> ListZhys);
+         bool CalDingEValue(string GcGuid, List<ZaoJia_GC_Zhys> ListZhys);
          bool CalDingEValue(string GcGuid);
          List<int> CalFenBu(string GcGuid);
-         List<int> CalFenBu(string GcGuid, CostItem2 Fb);
-         bool CalFenBuValue(string GcGuid, CostItem2 Fb);
+         List<int> CalFenBu(string GcGuid, ZaoJia_GC_Zhys Fb);
+         bool CalFenBuValue(string GcGuid, ZaoJia_GC_Zhys Fb);
         /// <summary>
         /// 重新计算该工程的 混合料，砼等信息是否被引用，用于页面开关
         /// </summary>
         /// <param name="GcGuid">工程guid</param>
          bool CalGcxxSwitch(string GcGuid);
-         List<int> CalQingDan(string GcGuid, CostItem2 Qd);
+         List<int> CalQingDan(string GcGuid, ZaoJia_GC_Zhys Qd);
          List<int> CalQingDan(string GcGuid, List<int> ListYsid);
-         List<int> CalQingDan(string GcGuid, List<CostItem2> ListQd);
+         List<int> CalQingDan(string GcGuid, List<ZaoJia_GC_Zhys> ListQd);
          bool CalQingDan(string GcGuid);
-         bool CalQingDanValue(string GcGuid, CostItem2 Qd);
-         bool CalQingDanValue(string GcGuid, List<CostItem2> ListQd);
+         bool CalQingDanValue(string GcGuid, ZaoJia_GC_Zhys Qd);
+         bool CalQingDanValue(string GcGuid, List<ZaoJia_GC_Zhys> ListQd);
          bool CalQingDanValue(string GcGuid);
         /// <summary>
         /// 根据工程修改其他项目开关和表格开关状态
@@ -52,12 +60,12 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
          bool CalRCJSl(string GcGuid, int IntYsid, decimal Desl = 0);
          /// <summary>
-         /// A call with only the list binds to CalRCJSl(List&lt;ResourceItem&gt;), not to this
+         /// A call with only the list binds to CalRCJSl(List&lt;ZaoJia_GC_Dezc&gt;), not to this
          /// overload with Desl defaulted to 0.
          /// </summary>
-         bool CalRCJSl(List<ResourceItem> ListDezc, decimal Desl = 0);
-         bool CalRCJSl(ResourceItem rcj, decimal Desl = 0);
-         bool CalRCJSl(List<ResourceItem> ListDezc);
+         bool CalRCJSl(List<ZaoJia_GC_Dezc> ListDezc, decimal Desl = 0);
+         bool CalRCJSl(ZaoJia_GC_Dezc rcj, decimal Desl = 0);
+         bool CalRCJSl(List<ZaoJia_GC_Dezc> ListDezc);
          #region 计算状态开关
          /// <summary>
          /// 计算状态开关
@@ -83,7 +91,7 @@ namespace BeldeDor.WPF.Estimation.Models
          /// <summary>
          /// 计算工程累计设数
          /// </summary>
-         bool CalGcljss(string GcGuid, CostItem2 zhysitem);
+         bool CalGcljss(string GcGuid, ZaoJia_GC_Zhys zhysitem);
          #endregion
 
          List<int> GetRcjRelateYsid(ZaoJia_Property dwgc);
@@ -92,11 +100,11 @@ namespace BeldeDor.WPF.Estimation.Models
          /// <summary>
          /// 计算定额
          /// </summary>
-         bool CalRCJDezc(string GcGuid, List<ResourceItem> ListDezc);
+         bool CalRCJDezc(string GcGuid, List<ZaoJia_GC_Dezc> ListDezc);
          /// <summary>
          /// 计算具体的机械或者配比费 --CalRCJDezc调用
          /// </summary>
-         decimal JisuanJxOrPbDej(List<ResourceItem> dezclist, int intlx,decimal decqtfl= 0);
+         decimal JisuanJxOrPbDej(List<ZaoJia_GC_Dezc> dezclist, int intlx,decimal decqtfl= 0);
 
          #endregion
 
@@ -107,20 +115,20 @@ namespace BeldeDor.WPF.Estimation.Models
          /// <param name="ListZhys">处理集合</param>
          /// <param name="ListZhysParent">总集合</param>
          /// <returns>成功返回true 失败返回false</returns>
-         bool FenXiSJXH(System.Collections.ObjectModel.ObservableCollection<CostItem2> ListZhys, List<CostItem2> ListZhysParent);
+         bool FenXiSJXH(System.Collections.ObjectModel.ObservableCollection<ZaoJia_GC_Zhys> ListZhys, List<ZaoJia_GC_Zhys> ListZhysParent);
 #endregion
          #region 计算机械使用费汇总
          /// <summary>
          /// 计算机械使用费汇总
          /// </summary>
-         ZaoJia_GC_RcjHz CalJxysj(ZaoJia_Property dwgc, CostInputData calJxysj);
+         ZaoJia_GC_RcjHz CalJxysj(ZaoJia_Property dwgc, ZaoJia_GC_Jxysj calJxysj);
          #endregion
 
          #region 计算材料使用费汇总
          /// <summary>
          /// 计算材料使用费汇总
          /// </summary>
-         ZaoJia_GC_RcjHz CalClYsj(ZaoJia_Property dwgc, CostItem calclYsj);
+         ZaoJia_GC_RcjHz CalClYsj(ZaoJia_Property dwgc, ZaoJia_GC_Clysj calclYsj);
          #endregion
          #endregion
 

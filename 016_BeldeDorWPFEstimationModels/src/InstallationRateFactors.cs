@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
 	/// <summary>
 	///  安装钢材综合费用

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// 清单工程量计算说明

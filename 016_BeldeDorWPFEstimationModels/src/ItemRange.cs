@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
 	/// <summary>
 	/// Nothing here requires RangeMin to be at most RangeMax.

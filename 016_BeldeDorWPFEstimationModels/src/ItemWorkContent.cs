@@ -1,18 +1,26 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 清单 工作内容
     /// </summary>
     [Serializable]
-    public class ItemWorkContent
+    public class ZaoJia_GC_QdGznr
     {
         /// <summary>
         /// WorkContent starts empty rather than null. The flags start false, and ParentSeq and Ysid
         /// start at 0.
         /// </summary>
-        public ItemWorkContent() { WorkContent = ""; }
+        public ZaoJia_GC_QdGznr() { Gznr = ""; }
         /// <summary>
         /// 序号
         /// </summary>
@@ -36,6 +44,6 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 工作内容
         /// </summary>
-        public string WorkContent { get; set; }
+        public string Gznr { get; set; }
     }
 }

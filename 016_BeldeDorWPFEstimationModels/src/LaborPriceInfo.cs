@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     //人工费市场价信息表(用于定额导入设置)
     public class LaborPriceInfo

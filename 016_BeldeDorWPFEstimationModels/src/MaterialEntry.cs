@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;   
 using System.Xml.Serialization;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable priced material row; text setters silently drop values longer than their limit
@@ -61,7 +61,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Bz != value && value.Length <= 255)
                 {
                     _Bz = value;
-                    base.OnPropertyChanged("Remark");
+                    base.OnPropertyChanged("Bz");
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Dw != value && value.Length <= 20)
                 {
                     _Dw = value;
-                    base.OnPropertyChanged("Unit");
+                    base.OnPropertyChanged("Dw");
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Sl != value)
                 {
                     _Sl = value;
-                    base.OnPropertyChanged("Quantity");
+                    base.OnPropertyChanged("Sl");
                 }
             }
         }

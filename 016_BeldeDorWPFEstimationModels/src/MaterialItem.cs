@@ -1,5 +1,5 @@
 using System;
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
 /// <summary>
 /// Material cost row. Hj is stored as set; nothing here derives it from Dj and Sl.

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Material list entry. String getters turn null into an empty string, so readers never see
@@ -148,7 +148,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         return;
                     }
                     _Unit = value;
-                    OnPropertyChanged("Unit");
+                    OnPropertyChanged("Dw");
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         return;
                     }
                     _Name = value;
-                    OnPropertyChanged("Name");
+                    OnPropertyChanged("Mc");
                 }
             }
         }
@@ -276,7 +276,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Quantity != value)
                 {
                     _Quantity = value;
-                    OnPropertyChanged("Quantity");
+                    OnPropertyChanged("Sl");
                 }
             }
         }
@@ -303,7 +303,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         return;
                     }
                     _Code = value;
-                    OnPropertyChanged("Code");
+                    OnPropertyChanged("Bh");
                 }
             }
         }

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
 	/// <summary>
 	/// 型材主材费用
@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.Estimation.Models
 						return;
 
 					_Code = value;
-					OnPropertyChanged("Code");
+					OnPropertyChanged("Bh");
 				}
 			}
 		}
@@ -103,7 +103,7 @@ namespace BeldeDor.WPF.Estimation.Models
 						return;
 
 					_Name = value;
-					OnPropertyChanged("Name");
+					OnPropertyChanged("Mc");
 				}
 			}
 		}
@@ -160,7 +160,7 @@ namespace BeldeDor.WPF.Estimation.Models
 						return;
 
 					_Unit = value;
-					OnPropertyChanged("Unit");
+					OnPropertyChanged("Dw");
 				}
 			}
 		}
@@ -200,7 +200,7 @@ namespace BeldeDor.WPF.Estimation.Models
 				if (_Quantity != value)
 				{
 					_Quantity = value;
-					OnPropertyChanged("Quantity");
+					OnPropertyChanged("Sl");
 				}
 			}
 		}
@@ -351,7 +351,7 @@ namespace BeldeDor.WPF.Estimation.Models
 						return;
 
 					_Remark = value;
-					OnPropertyChanged("Remark");
+					OnPropertyChanged("Bz");
 				}
 			}
 		}

@@ -1,4 +1,12 @@
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     public class MubanList
     {
@@ -7,7 +15,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 地德卡规则编号
         /// </summary>
-        public string TemplateId { get; set; }
+        public string DekId { get; set; }
 
         /// <summary>
         /// 地区标识
@@ -23,16 +31,16 @@ namespace BeldeDor.WPF.Estimation.Models
         /// PricingMethod, ZyMark and PricingBasis are free text with no default, so each is null
         /// until assigned.
         /// </summary>
-        public string PricingMethod { get; set; }
+        public string Jjff { get; set; }
 
         /// <summary>
         /// 模板名称
         /// </summary>
-        public string DisplayName { get; set; }
+        public string Mc { get; set; }
 
         public string ZyMark { get; set; }
 
-        public string PricingBasis { get; set; }
+        public string Jjyj { get; set; }
 
         #endregion Properties
     }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Wraps a list of other items, which starts empty so the view can bind at once.

@@ -1,12 +1,12 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Pipeline insulation data for one QuotaKey. It holds the pipeline rate, its name and unit,
     /// and the related codes.
     /// </summary>
-    public class PipelineInsulation
+    public class PipelineMessage
     {
-        public PipelineInsulation() { }
+        public PipelineMessage() { }
         public string QuotaKey { get; set; }
         public string InsulationType { get; set; }
         public bool NeedYouQi { get; set; }

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Pairs a cost code with its display name, and both start as null.

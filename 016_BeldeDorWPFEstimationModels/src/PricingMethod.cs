@@ -1,13 +1,21 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 计价方法
     /// </summary>
-    public class PricingMethod
+    public class Jjff
     {
-        public EnumJJFF pricingMethodType;
+        public EnumJJFF eJjff;
 
         /// <summary>
         /// 计价程序
@@ -27,23 +35,23 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 计算方法
         /// </summary>
-        public List<TaxMethod> JsffList;
+        public List<Jsff> JsffList;
 
         /// <summary>
         /// JsffList is assigned twice; the second assignment replaces the first empty list.
         /// </summary>
-        public PricingMethod()
+        public Jjff()
         {
             this.JjcxList = new List<Jjcx>();
             this.CsDqList = new List<CsDq>();
             this.GclxdyList = new List<Gclxdy>();
-            this.JsffList = new List<TaxMethod>();
+            this.JsffList = new List<Jsff>();
 
             // Every new pricing method starts with exactly two tax methods, simplified VAT first
             // and general VAT second.
-            this.JsffList = new List<TaxMethod>() { 
-            new TaxMethod(){taxMethodType= EnumJSFF.增值税简易计税},
-            new TaxMethod(){taxMethodType= EnumJSFF.增值税一般计税}
+            this.JsffList = new List<Jsff>() { 
+            new Jsff(){eJsff= EnumJSFF.增值税简易计税},
+            new Jsff(){eJsff= EnumJSFF.增值税一般计税}
             };
         }
     }

@@ -2,14 +2,28 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
 using System.IO;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
 [global::System.Serializable]
-public class ProjectCalcDetail : ModelBase, IDefGroupRow
+public class ZaoJia_GC_Gcljss : ModelBase, IDefGroupRow
 {
 private string _Bh;
 private string _Wz;
@@ -20,7 +34,7 @@ private decimal _Xtsl;
 private decimal _Sl;
 private bool _IsCaogao;
 private bool _IsBt;
-private ProjectCalcDetail _parent;
+private ZaoJia_GC_Gcljss _parent;
 private int _width;
 private bool _isexpand;
 private bool _isvisible;
@@ -50,7 +64,7 @@ OnPropertyChanged("Bh");
 }
 }
 }
-public List<ProjectCalcDetail> Children
+public List<ZaoJia_GC_Gcljss> Children
 {
 get;
 set;
@@ -189,7 +203,7 @@ OnPropertyChanged("Mc");
 /// <summary>
 /// Visibility follows the new parent's expanded state at the moment of attaching.
 /// </summary>
-public ProjectCalcDetail Parent
+public ZaoJia_GC_Gcljss Parent
 {
 get
 {
@@ -309,15 +323,15 @@ OnPropertyChanged("Xtsl");
 /// Reflection sets string properties to "" only when the instance is exactly ProjectCalcDetail;
 /// setter exceptions are swallowed.
 /// </summary>
-public ProjectCalcDetail()
+public ZaoJia_GC_Gcljss()
 {
 _width = 12;
 _isexpand = true;
 _isvisible = true;
 this.Color = "";
 this.IsLock = false;
-Children = new List<ProjectCalcDetail>();
-PropertyInfo[] ps = typeof(ProjectCalcDetail).GetProperties();
+Children = new List<ZaoJia_GC_Gcljss>();
+PropertyInfo[] ps = typeof(ZaoJia_GC_Gcljss).GetProperties();
 foreach (PropertyInfo item in ps.Where(o => o.DeclaringType == this.GetType()))
 {
 try
@@ -428,7 +442,7 @@ OnPropertyChanged("IsLock");
 /// </summary>
 public void Expand(IDefGroupRow data, bool IsExpand)
 {
-foreach (ProjectCalcDetail item in (data as ProjectCalcDetail).Children)
+foreach (ZaoJia_GC_Gcljss item in (data as ZaoJia_GC_Gcljss).Children)
 {
 if (!IsExpand)
 {
@@ -446,7 +460,7 @@ Expand(item, item.IsExpand);
 /// Field order must match ReadFromStream exactly. Null strings are written as empty, and children
 /// are not written, only their count.
 /// </summary>
-public static void WriteToStream(ProjectCalcDetail toWrite, BinaryWriter writer)
+public static void WriteToStream(ZaoJia_GC_Gcljss toWrite, BinaryWriter writer)
 {
 writer.Write(toWrite.Ysid);
 writer.Write(toWrite.Bh ?? String.Empty);
@@ -469,9 +483,9 @@ writer.Write(toWrite.IsJiSuan);
 writer.Write(toWrite.Color ?? String.Empty);
 writer.Write(toWrite.IsLock);
 }
-public static ProjectCalcDetail ReadFromStream(BinaryReader reader, int intbanben)
+public static ZaoJia_GC_Gcljss ReadFromStream(BinaryReader reader, int intbanben)
 {
-ProjectCalcDetail readValue = new ProjectCalcDetail();
+ZaoJia_GC_Gcljss readValue = new ZaoJia_GC_Gcljss();
 readValue.Ysid = reader.ReadInt32();
 readValue.Bh = reader.ReadString();
 readValue.Count = reader.ReadInt32();

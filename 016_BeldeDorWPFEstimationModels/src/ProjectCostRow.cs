@@ -1,13 +1,23 @@
 using System;
+#if WPF
 using C1.WPF.FlexGrid;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 差额投资表
     /// </summary>
     [Serializable]
-    public class ProjectCostRow : ModelBase, IKey
+    public class ZaoJia_GC_Cetzb : ModelBase, IKey
     {
         /// <summary>
         /// Not serialized, so after a round trip through serialization the key is back at 0 and has
@@ -21,7 +31,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 序号
         /// </summary>
-        public string SequenceNo 
+        public string Xh 
         {
             // Never returns null. An unset value reads as an empty string.
             get { return (_SequenceNo == null) ? string.Empty : _SequenceNo; } 
@@ -32,7 +42,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if(_SequenceNo != value && value.Length <= 20)
                 {
                     _SequenceNo = value; 
-                    OnPropertyChanged("SequenceNo"); 
+                    OnPropertyChanged("Xh"); 
                 }   
             } 
         }
@@ -41,7 +51,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 编号
         /// </summary>
-        public string Code 
+        public string Bh 
         {
             get { return _Code; } 
             // Like every setter here, this raises a notification only when the value actually
@@ -51,7 +61,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Code != value)
                 {
                     _Code = value; 
-                    OnPropertyChanged("Code");
+                    OnPropertyChanged("Bh");
                 }
             }
         }
@@ -60,7 +70,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 名称
         /// </summary>
-        public string Name 
+        public string Mc 
         { 
             get { return _Name; }
             set
@@ -68,7 +78,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Name != value)
                 {
                     _Name = value;
-                    OnPropertyChanged("Name");
+                    OnPropertyChanged("Mc");
                 }
             }
         }
@@ -77,7 +87,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 规格
         /// </summary>
-        public string Spec 
+        public string Gg 
         {
             get { return _Spec; } 
             set
@@ -85,7 +95,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Spec != value)
                 {
                     _Spec = value; 
-                    OnPropertyChanged("Spec");
+                    OnPropertyChanged("Gg");
                 }
             }
         }
@@ -94,7 +104,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 单位
         /// </summary>
-        public string Unit 
+        public string Dw 
         {
             get { return _Unit; } 
             set
@@ -102,7 +112,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Unit != value)
                 {
                     _Unit = value;
-                    OnPropertyChanged("Unit");
+                    OnPropertyChanged("Dw");
                 }
             }
         }
@@ -111,7 +121,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 数量
         /// </summary>
-        public decimal Quantity 
+        public decimal Sl 
         {
             get { return _Quantity; } 
             set
@@ -119,7 +129,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Quantity != value)
                 {
                     _Quantity = value;
-                    OnPropertyChanged("Quantity");
+                    OnPropertyChanged("Sl");
                 }
             }
         }
@@ -128,7 +138,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 投标单价
         /// </summary>
-        public decimal BidUnitPrice 
+        public decimal TbDj 
         {
             get { return _BidUnitPrice; } 
             set
@@ -136,7 +146,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_BidUnitPrice != value)
                 {
                     _BidUnitPrice = value;
-                    OnPropertyChanged("BidUnitPrice");
+                    OnPropertyChanged("TbDj");
                 }
             }
         }
@@ -145,7 +155,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 基准单价
         /// </summary>
-        public decimal BaseUnitPrice 
+        public decimal JzDj 
         {
             get { return _BaseUnitPrice; } 
             set
@@ -153,7 +163,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_BaseUnitPrice != value)
                 {
                     _BaseUnitPrice = value;
-                    OnPropertyChanged("BaseUnitPrice");
+                    OnPropertyChanged("JzDj");
                 }
             }
         }
@@ -193,7 +203,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 风险系数
         /// </summary>
-        public decimal RiskCoefficient 
+        public decimal Fxxs 
         {
             get { return _RiskCoefficient; } 
             set
@@ -201,7 +211,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_RiskCoefficient != value)
                 {
                     _RiskCoefficient = value;
-                    OnPropertyChanged("RiskCoefficient");
+                    OnPropertyChanged("Fxxs");
                 }
             }
         }
@@ -210,7 +220,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 备注
         /// </summary>
-        public string Remark 
+        public string Bz 
         {
             get { return _Remark; } 
             set
@@ -218,7 +228,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Remark != value)
                 {
                     _Remark = value;
-                    OnPropertyChanged("Remark");
+                    OnPropertyChanged("Bz");
                 }
             }
         }

@@ -1,5 +1,5 @@
 using System;
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Marked serializable so fee lines can be saved with the project by binary serialization.

@@ -1,10 +1,10 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// A specification entry for a rate, identified by QuotaId and QuotaKey, with its bid unit
     /// price.
     /// </summary>
-    public class QuotaItemSpec
+    public class ZaoJia_De_Dxjx
     {
         public int QuotaId {get;set;}
         public string QuotaKey {get;set;}

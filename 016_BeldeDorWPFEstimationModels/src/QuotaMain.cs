@@ -2,7 +2,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using System.Xml.Serialization;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// One row of imported standard-rate data. Properties in the hidden region are not shown in the

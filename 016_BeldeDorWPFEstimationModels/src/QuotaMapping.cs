@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;   
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable quota code mapping; it does not derive from ModelBase, so no property raises

@@ -1,9 +1,9 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// A mix category under one QuotaKey. Level and SortNo set its place in the list.
     /// </summary>
-    public class QuotaMixCategory
+    public class QuotaCategory
     {
         public string QuotaKey {get;set;}
         public string Category {get;set;}

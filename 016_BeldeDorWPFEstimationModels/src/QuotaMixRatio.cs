@@ -1,9 +1,9 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// One mix-ratio entry, linking a ratio and its material code to a rate.
     /// </summary>
-    public class QuotaMixRatio
+    public class ConversionRatio
     {
         public string Ratio { get; set; }
         public string RatioMaterialCode { get; set; }

@@ -1,10 +1,18 @@
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Only IsChoose and IsHasXz raise change notifications. Bound views do not see changes to the
     /// other properties.
     /// </summary>
-    public class QuotaTemplateItem : ModelBase
+    public class ZaoJia_GC_Mbgj : ModelBase
     {
         #region 属性
         public string Remark { get; set; }

@@ -1,13 +1,26 @@
 using System.Collections.Generic;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// A node in the rate tree shown as grouped grid rows. Visibility and expansion notify the
     /// view, and expanding or collapsing cascades through the descendants.
     /// </summary>
-    public class QuotaTreeNode : ModelBase, IDefGroupRow
+    public class ZaoJia_De_Dwgj : ModelBase, IDefGroupRow
     {
         #region   属性
         /// <summary>
@@ -19,8 +32,8 @@ namespace BeldeDor.WPF.Estimation.Models
             get { return Debh; }
             set { Debh = value.ToString(); OnPropertyChanged("property"); }
         }
-        private QuotaTreeNode _parent;
-        private List<QuotaTreeNode> _Children;
+        private ZaoJia_De_Dwgj _parent;
+        private List<ZaoJia_De_Dwgj> _Children;
         private int _width;
         /// <summary>
         /// Only a root node uses its stored width. Every other node is its parent's width plus 12
@@ -44,12 +57,12 @@ namespace BeldeDor.WPF.Estimation.Models
         /// Derived from Children, so assigning to it does nothing.
         /// </summary>
         public int Count { get { if (Children == null)return 0; else return Children.Count; } set { } }
-        public QuotaTreeNode Parent { get { return _parent; } set { if (value == _parent)return; else { _parent = value; OnPropertyChanged("Parent"); } } }
+        public ZaoJia_De_Dwgj Parent { get { return _parent; } set { if (value == _parent)return; else { _parent = value; OnPropertyChanged("Parent"); } } }
         /// <summary>
         /// Created on first read, so the getter never returns null, even after null has been
         /// assigned.
         /// </summary>
-        public List<QuotaTreeNode> Children { get { if (_Children == null) { _Children = new List<QuotaTreeNode>(); }return _Children; } set { _Children = value; } }
+        public List<ZaoJia_De_Dwgj> Children { get { if (_Children == null) { _Children = new List<ZaoJia_De_Dwgj>(); }return _Children; } set { _Children = value; } }
         private bool _isexpand;
         public bool IsVisible
         { 
@@ -94,7 +107,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <param name="IsExpand"></param>
         public void Expand(IDefGroupRow data,bool IsExpand)
         {
-            foreach (QuotaTreeNode c in (data as QuotaTreeNode).Children)
+            foreach (ZaoJia_De_Dwgj c in (data as ZaoJia_De_Dwgj).Children)
             {
                 if (IsExpand==false)
                 {
@@ -146,9 +159,9 @@ namespace BeldeDor.WPF.Estimation.Models
         /// New nodes start visible and expanded, so a freshly built tree shows every row until a
         /// node is collapsed.
         /// </summary>
-        public QuotaTreeNode()
+        public ZaoJia_De_Dwgj()
         {
-            Children = new List<QuotaTreeNode>();
+            Children = new List<ZaoJia_De_Dwgj>();
             QfId = -111;
             _isvisible = true;
             _isexpand = true;

@@ -1,6 +1,11 @@
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Region holds a plain auto property with no PropertyChanged, despite the ModelBase base

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
   /// <summary>
   /// Rate lookup row keyed by abbreviation and area; no change notification.

@@ -1,4 +1,12 @@
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     public class ReportTip : ModelBase
     {
@@ -18,6 +26,6 @@ namespace BeldeDor.WPF.Estimation.Models
             set { _IsSet = value; OnPropertyChanged("IsSet"); }
         }
 
-        public string Name { get { return name; } set { name = value; OnPropertyChanged("Name"); } }
+        public string Name { get { return name; } set { name = value; OnPropertyChanged("Mc"); } }
     }
 }

@@ -1,10 +1,18 @@
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// A resource row for a rate. It carries the same three parallel price sets as QuotaMain, plus
     /// UnitPriceCode and NetWeight.
     /// </summary>
-    public class ResourceDetail
+    public class ZaoJia_De_RcjMx
     {
         public string ResourceCode { get; set; }
         public int ResourceId { get; set; }

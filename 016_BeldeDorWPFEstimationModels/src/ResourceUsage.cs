@@ -2,7 +2,15 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// One labour, material or machine usage row under a material or auxiliary. Kind holds the
@@ -72,7 +80,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (RawUnit != value)
                 {
                     RawUnit = value;
-                    this.OnPropertyChanged("Unit");
+                    this.OnPropertyChanged("Dw");
                 }
             }
         }

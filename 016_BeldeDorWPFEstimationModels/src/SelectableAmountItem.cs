@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Pairs an AmountItem with a check state for selection lists. Both setters raise their
@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.Estimation.Models
     {
         private bool _isSel;
 
-        private AmountItem _zhys;
+        private ZaoJia_GC_Zlje _zhys;
         public SelectableAmountItem()
         {
 
@@ -26,7 +26,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public AmountItem Amount
+        public ZaoJia_GC_Zlje Amount
         {
             get { return _zhys; }
             set

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Pairs a WorkItem with a check state for selection lists. Both setters raise their
@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.Estimation.Models
     {
         private bool _isSel;
 
-        private WorkItem _zhys;
+        private ZaoJia_GC_Zygczg _zhys;
         public SelectableWorkItem()
         {
 
@@ -26,7 +26,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public WorkItem WorkItem
+        public ZaoJia_GC_Zygczg WorkItem
         {
             get { return _zhys; }
             set

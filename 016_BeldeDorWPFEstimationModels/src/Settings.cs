@@ -6,7 +6,7 @@ using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using System.Xml;
 using System.Xml.Linq;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// 读取配置文件时用到的类 Settings
@@ -165,7 +165,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 GlobalZaoJia.gSet.DeData.CcsList = xml.XElement("CcsList").Elements().
                     Select(xelementMX => new Chechuanshui
                     {
-                        Mc = xelementMX.Attribute("Name").Value,
+                        Mc = xelementMX.Attribute("Mc").Value,
                         Markup = xelementMX.Attribute("Markup").Value
                     }).ToList();
 
@@ -360,7 +360,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 GlobalZaoJia.gSet.DeData.JjcxDqList = xml.XElement("DiquList").Elements().
                     Select(xelementMX => new DqList
                     {
-                        Name = xelementMX.Attribute("Name").Value,
+                        Name = xelementMX.Attribute("Mc").Value,
                         Markup = xelementMX.Attribute("Markup").Value,
                         Qdgf = xelementMX.Attribute("Qdgf").Value
                     }).ToList();
@@ -413,10 +413,10 @@ namespace BeldeDor.WPF.Estimation.Models
                 GlobalZaoJia.gSet.DeData.ZyList = xml.XElement("ZyList").Elements().
                     Select(xelementMX => new ZyList
                     {
-                        Name = xelementMX.Attribute("Name").Value,
+                        Name = xelementMX.Attribute("Mc").Value,
                         Markup = xelementMX.Attribute("Markup").Value,
-                        GB08 = xelementMX.Attribute("GB08").Value,
-                        GB13 = xelementMX.Attribute("GB13").Value
+                        CodeGb08 = xelementMX.Attribute("GB08").Value,
+                        CodeGb13 = xelementMX.Attribute("GB13").Value
                     }).ToList();
 
                 GlobalZaoJia.gSet.DeData.MbList = xml.XElement("MbList").Elements().
@@ -495,7 +495,7 @@ namespace BeldeDor.WPF.Estimation.Models
                             continue;
                         // int.Parse throws on text that is not a number, and First throws when no
                         // pricing method has that number. Both end the program through the catch.
-                        Func<PricingMethod, bool> fuc = (o) => (int)o.pricingMethodType == int.Parse(itemmarkup);
+                        Func<Jjff, bool> fuc = (o) => (int)o.eJjff == int.Parse(itemmarkup);
                         // The same program list is parsed again for every method in Markup, so
                         // each method gets its own list objects. A later top-level element with
                         // the same method replaces the earlier list.
@@ -576,8 +576,8 @@ namespace BeldeDor.WPF.Estimation.Models
                                 // present, the target pricing method and tax method must both
                                 // exist, or First throws.
                                 if (xelementJjcxFlList != null)
-                                    lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
-                                        .JsffList.First(h => (int)h.taxMethodType == int.Parse(JsffMarkUp)).JjcxFlList =
+                                    lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
+                                        .JsffList.First(h => (int)h.eJsff == int.Parse(JsffMarkUp)).JjcxFlList =
                                         xelementJjcxFlList.Elements().Select(jjcxitem =>
                                         {
                                             JjcxFl item = new JjcxFl();
@@ -606,11 +606,11 @@ namespace BeldeDor.WPF.Estimation.Models
                                         ).ToList();
                                 XElement xelementGfFList = xelementJSFF.Element("GfFl");
                                 if (xelementGfFList != null)
-                                    lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
-                                        .JsffList.First(h => (int)h.taxMethodType == int.Parse(JsffMarkUp)).GfFlList =
+                                    lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
+                                        .JsffList.First(h => (int)h.eJsff == int.Parse(JsffMarkUp)).GfFlList =
                                         xelementGfFList.Elements().Select(xelementFL => new
                                         {
-                                            Key = xelementFL.Attribute("Name").Value,
+                                            Key = xelementFL.Attribute("Mc").Value,
                                             Value = xelementFL.Elements().Select(gffl => new GfFl()
                                             {
                                                 Gclx = gffl.Attribute("Gclx").Value,
@@ -627,8 +627,8 @@ namespace BeldeDor.WPF.Estimation.Models
 
                                 XElement xelementCsFList = xelementJSFF.Element("CsFl");
                                 if (xelementCsFList != null)
-                                    lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
-                                        .JsffList.First(h => (int)h.taxMethodType == int.Parse(JsffMarkUp)).CsFlList =
+                                    lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
+                                        .JsffList.First(h => (int)h.eJsff == int.Parse(JsffMarkUp)).CsFlList =
                                         xelementCsFList.Elements().Select(csfl => new CsFl()
                                         {
                                             Gclx = csfl.Attribute("Gclx").Value,
@@ -650,8 +650,8 @@ namespace BeldeDor.WPF.Estimation.Models
                         // pricing method, whatever the JSFF Markups list. That entry must exist in
                         // JsffList.
                         if (xelementFLbzInfo != null)
-                            lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
-                                   .JsffList.First(h => h.taxMethodType == EnumJSFF.增值税一般计税).PricingFeeCategories =
+                            lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
+                                   .JsffList.First(h => h.eJsff == EnumJSFF.增值税一般计税).PricingFeeCategories =
                                            xelementFLbzInfo.Elements().Select(xelementFL => new PricingFeeCategory()
                                            {
                                                CategoryName = xelementFL.Attribute("Mc").Value,
@@ -673,7 +673,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         // Optional project type map, stored on the pricing method itself rather
                         // than on a tax method.
                         if (xelementGcLxDy != null)
-                            lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
+                            lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
                                                 .GclxdyList = xelementGcLxDy.Elements().Select(xelementFl => new Gclxdy
                                                 {
                                                     Gclx = xelementFl.Attribute("Gclx").Value,
@@ -691,7 +691,7 @@ namespace BeldeDor.WPF.Estimation.Models
                         }
                         XElement xelementCsDqList = xElement.Element("CsDq");
                         if (xelementCsDqList != null)
-                            lstJjff.First(o => (int)o.pricingMethodType == int.Parse(itemmarkup))
+                            lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
                                 .CsDqList = xelementCsDqList.Elements().Select(csDqitem => new CsDq
                                 {
                                     Dq = csDqitem.Attribute("Dq").Value
@@ -753,7 +753,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     GlobalZaoJia.gSet.UI.QtxmUI.QtxmList = xelementQtx.Elements().
                         Select(qtxmitem => new QtxmList
                         {
-                            Name = qtxmitem.Attribute("Name").Value,
+                            Name = qtxmitem.Attribute("Mc").Value,
                             Cch = int.Parse(qtxmitem.Attribute("Cch").Value),
                             Visible = bool.Parse(qtxmitem.Attribute("Visible").Value)
                         }).ToList();
@@ -854,14 +854,14 @@ namespace BeldeDor.WPF.Estimation.Models
                 GlobalZaoJia.gSet.UserDef.lstCydw = xml.XElement("CyDwList").Elements().Select(
                     xel => new UserDef_CyDwList
                     {
-                        Name = xel.Attribute("Name").Value,
+                        Name = xel.Attribute("Mc").Value,
                     }).ToList();
 
                 //单位位数
                 GlobalZaoJia.gSet.UserDef.lstDwWs = xml.XElement("DwWsList").Elements().Select(
                    xel => new UserDef_DwWsList
                    {
-                       Name = xel.Attribute("Name").Value,
+                       Name = xel.Attribute("Mc").Value,
                        ws = int.Parse(xel.Attribute("ws").Value),
                    }).ToList();
 
@@ -873,7 +873,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     GlobalZaoJia.gSet.UserDef.QdxmColSet = xelement.Elements().Select(
                         xel => new ColSet
                         {
-                            Name = xel.Attribute("Name").Value,
+                            Name = xel.Attribute("Mc").Value,
                             Key = xel.Attribute("Key").Value,
                             IsSet = bool.Parse(xel.Attribute("IsSet").Value),
                             Visible = bool.Parse(xel.Attribute("Visible").Value),
@@ -888,7 +888,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     GlobalZaoJia.gSet.UserDef.ReportSetTips = reportEle.Elements().Select(
                     xel => new ReportTip
                     {
-                        Name = xel.Attribute("Name").Value,
+                        Name = xel.Attribute("Mc").Value,
                         IsSet = bool.Parse(xel.Attribute("IsSet").Value),
                         Default = bool.Parse(xel.Attribute("Default").Value),
                         Key = xel.Attribute("Key").Value,
@@ -901,7 +901,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     GlobalZaoJia.gSet.UserDef.CsxmColSet = xelementMX.Elements().Select(
                         xel => new ColSet
                         {
-                            Name = xel.Attribute("Name").Value,
+                            Name = xel.Attribute("Mc").Value,
                             Key = xel.Attribute("Key").Value,
                             IsSet = bool.Parse(xel.Attribute("IsSet").Value),
                             Visible = bool.Parse(xel.Attribute("Visible").Value),

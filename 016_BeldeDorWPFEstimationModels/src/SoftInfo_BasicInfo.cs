@@ -1,5 +1,4 @@
-using BeldeDor.WPF.Estimation.Models;
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Every property has a private setter, so values can only be assigned inside this class or by

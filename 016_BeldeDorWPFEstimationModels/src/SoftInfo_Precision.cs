@@ -1,6 +1,5 @@
-using BeldeDor.WPF.Estimation.Models;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Plain class without change notification, so a UI bound to these digit counts will not

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Text;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// One summary row that can nest child rows through ListRcjDetail, forming a tree of the same
@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public ZaoJia_GC_Zgjclb Zgcl;
         public ZaoJia_GC_Zgjclb Jgcl;
         public ZaoJia_GC_Zgjclb Jpcl;
-        public ProjectCostRow Cecl;
+        public ZaoJia_GC_Cetzb Cecl;
         public ZaoJia_GC_Zstzb Zscl;
 
         /// <summary>

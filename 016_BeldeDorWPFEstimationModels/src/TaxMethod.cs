@@ -1,17 +1,25 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 计费方法
     /// 建筑安装结合方法,分开计算方法
     /// </summary>
-    public class TaxMethod
+    public class Jsff
     {
         /// <summary>
         /// 计价方法的名称
         /// </summary>
-        public EnumJSFF taxMethodType;
+        public EnumJSFF eJsff;
 
         /// <summary>
         /// 基价程序费率列表
@@ -31,7 +39,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// All collections start empty so a new tax method can be filled without null checks.
         /// </summary>
-        public TaxMethod()
+        public Jsff()
         {
             this.CsFlList = new List<CsFl>();
             this.GfFlList = new Dictionary<string, List<GfFl>>();

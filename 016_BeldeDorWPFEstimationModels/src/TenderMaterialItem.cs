@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;   
 using System.Xml.Serialization;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable tender material row; length-limited setters drop values that are too long,
@@ -65,7 +65,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     if (value.Length <= 255)
                     {
                         _Bz = value;
-                        base.OnPropertyChanged("Remark");
+                        base.OnPropertyChanged("Bz");
                     }
                 }
             }
@@ -117,7 +117,7 @@ namespace BeldeDor.WPF.Estimation.Models
                     if (value.Length <= 20)
                     {
                         _Dw = value;
-                        base.OnPropertyChanged("Unit");
+                        base.OnPropertyChanged("Dw");
                     }
                 }
             }
@@ -205,7 +205,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Sl != value)
                 {
                     _Sl = value;
-                    base.OnPropertyChanged("Quantity");
+                    base.OnPropertyChanged("Sl");
                 }
             }
         }

@@ -1,6 +1,5 @@
-using BeldeDor.WPF.Estimation.Models;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Excel中的设置

@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Plain colour bag without ModelBase, so setting a property raises no change notification.

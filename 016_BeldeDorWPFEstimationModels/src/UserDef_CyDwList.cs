@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     public class UserDef_CyDwList : ModelBase
     {
@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.Estimation.Models
             {
                 _Name = value;
                 // Notifies on every set, even when the value is unchanged.
-                OnPropertyChanged("Name");
+                OnPropertyChanged("Mc");
             }
         }
     }

@@ -1,4 +1,12 @@
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Font settings; unlike CostInputData every setter notifies even when the value is unchanged.
@@ -8,7 +16,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public string Name
         {
             get { return _name; }
-            set { this._name = value; OnPropertyChanged("Name"); }
+            set { this._name = value; OnPropertyChanged("Mc"); }
         }
         /// <summary>
         /// Size is a float point size.

@@ -1,6 +1,5 @@
-using BeldeDor.WPF.Estimation.Models;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Either font may be null, since neither property is initialised here.

@@ -1,14 +1,27 @@
 using System;
 using System.Collections.Generic;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
-namespace BeldeDor.WPF.Estimation.Models
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// A row in an expandable work-item tree. It shares the indentation and visibility rules of
     /// AmountItem.
     /// </summary>
     [Serializable]
-    public class WorkItem : ModelBase, IDefGroupRow, IKey
+    public class ZaoJia_GC_Zygczg : ModelBase, IDefGroupRow, IKey
     {
         /// <summary>
         /// Key is not serialized, so it reads 0 after a serialization round trip.
@@ -23,8 +36,8 @@ namespace BeldeDor.WPF.Estimation.Models
         private decimal _Je;
         private int _Xmlb = 0;
         private string _Bz;
-        private WorkItem _parent;
-        private List<WorkItem> _Items;
+        private ZaoJia_GC_Zygczg _parent;
+        private List<ZaoJia_GC_Zygczg> _Items;
         private int _width = 12;
         private bool _isexpand = true;
         private bool _isvisible = true;
@@ -61,7 +74,7 @@ namespace BeldeDor.WPF.Estimation.Models
             set { }
         }
 
-        public string WorkContent
+        public string Gcnr
         {
             get { return _Gcnr; }
             set
@@ -69,7 +82,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (_Gcnr != value)
                 {
                     _Gcnr = value;
-                    OnPropertyChanged("WorkContent");
+                    OnPropertyChanged("Gcnr");
                 }
             }
         }
@@ -109,7 +122,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public List<WorkItem> Items
+        public List<ZaoJia_GC_Zygczg> Items
         {
             get
             {
@@ -178,7 +191,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public WorkItem Parent
+        public ZaoJia_GC_Zygczg Parent
         {
             get { return _parent; }
             set
@@ -331,7 +344,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 else
                 {
                     _Sl = value;
-                    OnPropertyChanged("Quantity");
+                    OnPropertyChanged("Sl");
                 }
             }
         }
@@ -339,9 +352,9 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// Jsgs is not initialised, so it starts null, unlike AmountItem.
         /// </summary>
-        public WorkItem()
+        public ZaoJia_GC_Zygczg()
         {
-            Items = new List<WorkItem>();
+            Items = new List<ZaoJia_GC_Zygczg>();
         }
 
         /// <summary>
@@ -350,7 +363,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// </summary>
         public void Expand(IDefGroupRow data, bool IsExpand)
         {
-            foreach (WorkItem item in (data as WorkItem).Items)
+            foreach (ZaoJia_GC_Zygczg item in (data as ZaoJia_GC_Zygczg).Items)
             {
                 if (!IsExpand)
                 {

@@ -1,13 +1,23 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
+#if WPF
 using System.Windows.Controls;
+#else
+using System.Windows.Forms;
+#endif
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable so Clone can deep-copy it. Members marked NonSerialized, including the two
@@ -84,7 +94,7 @@ public event ActiveXmEvent MyActiveXmEvent;
         public event SaveProjectEvent SaveXM;
 
         [NonSerialized] 
-        public ICalculate Calculator;
+        public ICalculate cal;
 
         private IEnumerable<ComposablePart> partsToAdd;
 
@@ -100,19 +110,19 @@ public event ActiveXmEvent MyActiveXmEvent;
             gActiveDwgc = null;
             IsXm = _isxm;
             SetInfo();
-            Calculator = null;
+            cal = null;
             this.m_fileinfo = new FileInfo();
         }
 
         public object Clone()
         {
-            // After the serialization copy, Category 3 items whose GcGuid matches at the same
+            // After the serialization copy, Lb 3 items whose GcGuid matches at the same
             // index get the original's three byte arrays by reference, not copies. Indexing the
             // original by i assumes both lists have the same length.
             var xm = EntityHelper.DeepCopyObjectWithSerializable(this);
             for (int i = 0; i < xm.gGcList.Count; i++)
             {
-                if (xm.gGcList[i].Category == 3)
+                if (xm.gGcList[i].Lb == 3)
                 {
                     if (xm.gGcList[i].GcGuid == gGcList[i].GcGuid)
                     {
@@ -131,7 +141,7 @@ public event ActiveXmEvent MyActiveXmEvent;
         /// </summary>
         public void Dispose()
         {
-            GlobalZaoJia.ProjectList.Remove(this);
+            GlobalZaoJia.LstXm.Remove(this);
             gActiveDwgc = null;
             RemoveCalculate();
         }
@@ -163,7 +173,9 @@ public event ActiveXmEvent MyActiveXmEvent;
         /// </summary>
         public void RemoveCalculate()
         {
+#if WPF
             MefHelper.RemovePart(partsToAdd);
+#endif
             MyActiveXmEvent = null;
             MyActiveDwgcEvent = null;
             this.SaveXM = null;

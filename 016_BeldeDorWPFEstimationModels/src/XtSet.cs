@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Public fields rather than properties, so nothing notifies when a section is replaced.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>  人材机汇总费计算公式表 YS_UPFRCJ </summary>
     public class AuxResourceQuantities

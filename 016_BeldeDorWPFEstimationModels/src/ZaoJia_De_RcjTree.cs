@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// A category node of the resource tree. ParentLevel and SortNo place it, and IsMix marks mix

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// The saved project file. The list starts empty, while Xmproject stays null until it is

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// The serialized data of one project, stored as separate byte arrays keyed by ProjectGuid.
@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.Estimation.Models
     public class ZaoJia_GC_Bytes
     {
         private string _GcGuid;
-        public string ProjectGuid
+        public string GcGuid
         {
             get { return _GcGuid; }
             set { _GcGuid = value; }

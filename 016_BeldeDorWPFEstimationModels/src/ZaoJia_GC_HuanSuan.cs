@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Data;
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
+    using UndoRedos;
 [global::System.Serializable]
 public class ZaoJia_GC_HuanSuan
 {
@@ -25,7 +25,7 @@ set;
 public List<HuanSuanModel> ListForSer;
 public string HuansuanSm { get;   set; }
 private ZaoJia_Property CurrentGc;
-public CostItem2 dezhys;
+public ZaoJia_GC_Zhys dezhys;
 public ZaoJia_GC_HuanSuan(ZaoJia_Property cur, string _HuansuanSm, DateTime _EditTime, int ysid)
 {
 ListForSer = new List<HuanSuanModel>();
@@ -35,7 +35,7 @@ EditTime = _EditTime;
 Ysid = ysid;
 }
 /// <summary>
-/// Groups undo entries into one record per budget id. Rcj and Zhys entries must carry ResourceItem
+/// Groups undo entries into one record per budget id. Rcj and Zhys entries must carry ZaoJia_GC_Dezc
 /// and CostItem2; other types fall to Ysid 0 and share one record.
 /// </summary>
 public static List<ZaoJia_GC_HuanSuan> GetHsList(List<UnReData> lst, ZaoJia_Property cur, string _HuansuanSm, DateTime _EditTime, HuanSuan hs)
@@ -45,8 +45,8 @@ ObservableCollection<ZaoJia_GC_HuanSuan> curhss = cur.dwgc_data.gZhys.gDicHuanSu
 foreach (UnReData item in lst)
 {
 int ysid = 0;
-if (item.Lx == ObjType.Rcj) ysid = (item.Proto as ResourceItem).Ysid;
-if (item.Lx == ObjType.Zhys) ysid = (item.Proto as CostItem2).Ysid;
+if (item.Lx == ObjType.Rcj) ysid = (item.Proto as ZaoJia_GC_Dezc).Ysid;
+if (item.Lx == ObjType.Zhys) ysid = (item.Proto as ZaoJia_GC_Zhys).Ysid;
 
 var h = huansuans.Where(s => s.Ysid == ysid).FirstOrDefault();
 if (h == null)

@@ -1,6 +1,14 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// One room measurement row. Every property except RowGuid notifies under its own name, and
@@ -72,7 +80,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (this._Gg != value)
                 {
                     this._Gg = value;
-                    this.OnPropertyChanged("Spec");
+                    this.OnPropertyChanged("Gg");
                 }
             }
         }
@@ -139,7 +147,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 if (this._Bz != value)
                 {
                     this._Bz = value;
-                    this.OnPropertyChanged("Remark");
+                    this.OnPropertyChanged("Bz");
                 }
             }
         }

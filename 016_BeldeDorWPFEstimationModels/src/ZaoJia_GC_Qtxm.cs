@@ -1,8 +1,21 @@
 using System;
 using System.Collections.Generic;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Other-cost tree row. _parent and _Items are serialized with the row, so serializing one row
@@ -11,6 +24,10 @@ namespace BeldeDor.WPF.Estimation.Models
     [Serializable()]
     public class ZaoJia_GC_Qtxm : ModelBase, IDefGroupRow, IKey
     {
+#if ZAOJIADB
+        /// <summary>Remark of the comparison views on this row (e.g. "不存在" when the other side lacks it).</summary>
+        public string BzTemp { get; set; }
+#endif
         #region Fields (2) 
 
         private bool _isexpand;

@@ -1,7 +1,19 @@
 using System;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#else
+using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Labour, material and machine summary row. Most setters raise a change only when the value
@@ -10,6 +22,10 @@ namespace BeldeDor.WPF.Estimation.Models
     [Serializable()]
     public class ZaoJia_GC_RcjHz : ModelBase
     {
+#if ZAOJIADB
+        /// <summary>Remark of the comparison views on this row (e.g. "不存在" when the other side lacks it).</summary>
+        public string BzTemp { get; set; }
+#endif
         #region Fields (37) 
         private string _PcSm;
         private decimal _JzDj;

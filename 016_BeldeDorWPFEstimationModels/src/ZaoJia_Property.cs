@@ -3,13 +3,28 @@ using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
-namespace BeldeDor.WPF.Estimation.Models
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
+    using UndoRedos;
     /// <summary>
-    /// A node in the project tree. Category 1 reads its settings from the "XMGK" group, 3 from
+    /// A node in the project tree. Lb 1 reads its settings from the "XMGK" group, 3 from
     /// "DWGC", and anything else, including the default 0, from "DXGC". Totals, fee rates and tax
     /// settings live here.
     /// </summary>
@@ -26,7 +41,7 @@ namespace BeldeDor.WPF.Estimation.Models
         private List<NoteEntry> _Zsm;
         private ZaoJia_Property _parent;
         private List<ZaoJia_Property> _Items;
-        public int Category = 0;
+        public int Lb = 0;
         private int _width = 12;
         private bool _isexpand = true;
         private bool _isvisible = true;
@@ -43,7 +58,7 @@ namespace BeldeDor.WPF.Estimation.Models
         [NonSerialized]
         public Dwgc_Data dwgc_data_js;
         [NonSerialized]
-        public UndoRedo UndoRedoManager;
+        public UndoRedo ur;
         [NonSerialized]
         public bool IsDwgcOpen;
         [NonSerialized]
@@ -54,15 +69,28 @@ namespace BeldeDor.WPF.Estimation.Models
         [NonSerialized]
         public byte[] serbyte_dezc;
         /// <summary>
-        /// OpHistory and DicProperty are serialized with the node, while UndoRedoManager is not.
+        /// OpHistory and DicProperty are serialized with the node, while ur is not.
         /// </summary>
         public List<string> OpHistory;
         [NonSerialized]
-        public ZaoJia_Property CostBackup;
+        public ZaoJia_Property zjbf;
         public string privateGuid;
         public Dictionary<string, List<_Property>> DicProperty;
+#if ZAOJIADB
 
-        public decimal SafetyCivilizationFee
+        // Working marks of the comparison views: the kind of tree node, the project type, the
+        // comparison side, the level and split shown, the matched information and a remark.
+        public string gClasstype { get; set; }
+        public string Xmlx { get; set; }
+        public string Ssbb { get; set; }
+        public string LevelShow { get; set; }
+        public string SpitFlag { get; set; }
+        public string PpInfo { get; set; }
+        public string BzTemp { get; set; }
+        public bool IsCheckValue { get; set; }
+#endif
+
+        public decimal Aqwm
         {
             get;
             set;
@@ -82,7 +110,7 @@ namespace BeldeDor.WPF.Estimation.Models
             set { }
         }
 
-        public decimal MeasureItemTotal
+        public decimal CsxmHj
         {
             get;
             set;
@@ -97,13 +125,13 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             get
             {
-                // Category values other than 1 and 3 fall into the last branch and return fixed
+                // Lb values other than 1 and 3 fall into the last branch and return fixed
                 // text.
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return this.GetValue("XMGK", "CZZT");
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return "单位工程参考项目操作状态";
                 }
@@ -116,7 +144,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         [Browsable(false)]
-        public decimal DirectCostTotal
+        public decimal Dfzj
         {
             get { return _Dfzj; }
             set
@@ -127,7 +155,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 else
                 {
                     _Dfzj = value;
-                    OnPropertyChanged("DirectCostTotal");
+                    OnPropertyChanged("Dfzj");
                 }
             }
         }
@@ -140,7 +168,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         [Browsable(false)]
-        public decimal DivisionItemTotal
+        public decimal FbfxHj
         {
             get;
             set;
@@ -155,7 +183,7 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public decimal RegulatoryFeeTotal
+        public decimal GfHj
         {
             get;
             set;
@@ -212,11 +240,11 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return "项目工程没有计价方法";
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     // GetValue returns null if the "DWGC" group or the "JJFF" entry is absent.
                     return this.GetValue("DWGC", "JJFF");
@@ -236,11 +264,11 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return this.GetValue("XMGK", "JSFF");
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return this.GetValue("DWGC", "JSFF");
                 }
@@ -255,11 +283,11 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return this.GetValue("XMGK", "YGZSLTZ");
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return "";
                 }
@@ -273,15 +301,15 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 定额专业代码
         /// </summary>
-        public string CurrentSpecialty
+        public string DQZY
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return "";
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return this.GetValue("DWGC", "ZY");
                 }
@@ -295,15 +323,15 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// 定额专业代码对应的定额ID
         /// </summary>
-        public string CurrentQuota
+        public string DQDE
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return "";
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return this.GetValue("DWGC", "DQDE");
                 }
@@ -315,18 +343,18 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         /// <summary>
-        /// The name always comes from DicProperty and depends on Category. It returns null if that
+        /// The name always comes from DicProperty and depends on Lb. It returns null if that
         /// entry is missing.
         /// </summary>
         public string Mc
         {
             get
             {
-                if (this.Category == 1)
+                if (this.Lb == 1)
                 {
                     return this.GetValue("XMGK", "XMMC");
                 }
-                else if (this.Category == 3)
+                else if (this.Lb == 3)
                 {
                     return this.GetValue("DWGC", "GCMC");
                 }
@@ -390,7 +418,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         [Browsable(false)]
-        public decimal OtherItemTotal
+        public decimal QtxmHj
         {
             get;
             set;
@@ -407,7 +435,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         [Browsable(false)]
-        public decimal TaxTotal
+        public decimal SjHj
         {
             get;
             set;
@@ -431,7 +459,7 @@ namespace BeldeDor.WPF.Estimation.Models
         }
 
         [Browsable(false)]
-        public decimal ProjectArea
+        public decimal Xmmj
         {
             get;
             set;
@@ -454,31 +482,31 @@ namespace BeldeDor.WPF.Estimation.Models
             }
         }
 
-        public decimal ProvisionalSum
+        public decimal Zlje
         {
             get;
             set;
         }
 
-        public decimal ItemAmount
+        public decimal Zgj
         {
             get;
             set;
         }
 
-        public decimal MainWorkTotal
+        public decimal Zygczgj
         {
             get;
             set;
         }
 
-        public decimal LaborSubtotal
+        public decimal JrgHj
         {
             get;
             set;
         }
 
-        public decimal ServiceFee
+        public decimal Zcbfwf
         {
             get;
             set;
@@ -523,7 +551,7 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <summary>
         /// Never returns null, because a missing list is created on first read.
         /// </summary>
-        public List<NoteEntry> Notes
+        public List<NoteEntry> Zsm
         {
             get
             {
@@ -536,7 +564,7 @@ namespace BeldeDor.WPF.Estimation.Models
             set { _Zsm = value; }
         }
 
-        public decimal TotalCost
+        public decimal Zzj
         {
             get { return _zzj; }
             set
@@ -555,14 +583,14 @@ namespace BeldeDor.WPF.Estimation.Models
                         decimal count = new decimal(0);
                         foreach (ZaoJia_Property item in this.Parent.Items)
                         {
-                            count = count + item.TotalCost;
+                            count = count + item.Zzj;
                         }
                         // Assigning through the property repeats the sum one level up, up to the
                         // root. It stops where a parent's total comes out unchanged.
-                        this.Parent.TotalCost = count;
+                        this.Parent.Zzj = count;
                     }
 
-                    OnPropertyChanged("TotalCost");
+                    OnPropertyChanged("Zzj");
                 }
             }
         }
@@ -571,7 +599,7 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             // Every construction gets fresh GUIDs for privateGuid and GcGuid. needser and IsInit
             // start true.
-            UndoRedoManager = new UndoRedo(this);
+            ur = new UndoRedo(this);
             this.privateGuid = System.Guid.NewGuid().ToString();
             this.GcGuid = System.Guid.NewGuid().ToString();
             this.Items = new List<ZaoJia_Property>();
@@ -694,7 +722,7 @@ namespace BeldeDor.WPF.Estimation.Models
             // the first one wins.
             if (DicProperty.ContainsKey(key))
             {
-                var p = DicProperty[key].Where(s => s.EntryCode == bm).FirstOrDefault();
+                var p = DicProperty[key].Where(s => s.Bm == bm).FirstOrDefault();
                 if (p != null)
                 {
                     return p.Value;
@@ -710,11 +738,11 @@ namespace BeldeDor.WPF.Estimation.Models
         /// <returns></returns>
         public static decimal GetZzj(ZaoJia_Property zaojia)
         {
-            // Category 3 nodes are leaves whose stored total is taken as is. Any other node is
+            // Lb 3 nodes are leaves whose stored total is taken as is. Any other node is
             // recomputed from its children and written back. A node with no children gets 0.
-            if (zaojia.Category == 3)
+            if (zaojia.Lb == 3)
             {
-                return zaojia.TotalCost;
+                return zaojia.Zzj;
             }
             else
             {
@@ -723,7 +751,7 @@ namespace BeldeDor.WPF.Estimation.Models
                 {
                     zzj = zzj + GetZzj(item);
                 }
-                zaojia.TotalCost = zzj;
+                zaojia.Zzj = zzj;
                 return zzj;
             }
         }
@@ -739,7 +767,7 @@ namespace BeldeDor.WPF.Estimation.Models
         {
             if (DicProperty.ContainsKey(key))
             {
-                var p = DicProperty[key].Where(s => s.EntryCode == bm).FirstOrDefault();
+                var p = DicProperty[key].Where(s => s.Bm == bm).FirstOrDefault();
                 if (p != null)
                 {
                     // These notifications fire before the value is written, so a handler reading

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace BeldeDor.WPF.Estimation.Models
+namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Same serializable rule as PriceQueryRate: a non-serializable property type would break it.

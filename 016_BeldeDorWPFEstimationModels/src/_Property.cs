@@ -1,6 +1,14 @@
 using System;
 
-namespace BeldeDor.WPF.Estimation.Models
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// One entry in ZaoJia_Property.DicProperty. It is looked up by EntryCode within a group key.
@@ -10,11 +18,11 @@ namespace BeldeDor.WPF.Estimation.Models
     {
         private string _Value;
 
-        public string EntryCode { get; set; }
+        public string Bm { get; set; }
 
-        public int? Category { get; set; }
+        public int? Lb { get; set; }
 
-        public string EntryName { get; set; }
+        public string Mc { get; set; }
 
         public string Value
         {
@@ -35,7 +43,7 @@ namespace BeldeDor.WPF.Estimation.Models
         public _Property()
         {
             // Category starts at 0 rather than null.
-            Category = 0;
+            Lb = 0;
         }
     }
 }

@@ -1,7 +1,15 @@
 using System;
 using System.Collections.Generic;
 
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// Holds copied rows grouped by a string key. Every dictionary is created in the constructor,

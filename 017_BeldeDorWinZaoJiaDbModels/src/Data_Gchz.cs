@@ -3,9 +3,18 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 using System.Reflection;
 
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 工程汇总数据

@@ -3,8 +3,17 @@ using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 工程综合终算
@@ -43,6 +52,10 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
         /// 工程栏目关系对照表
         /// </summary>
         public ObservableCollection<ZaoJia_GC_Gcdlf> gDicGcDlf;
+        /// <summary>
+        /// 换算记录
+        /// </summary>
+        public ObservableCollection<ZaoJia_GC_HuanSuan> gDicHuanSuan;
 
         #region (未使用的)二进制序列化字段
 
@@ -113,6 +126,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
 
             gDicMcTable = new ObservableCollection<ZaoJia_GC_McTable>();
             gDicGcDlf = new ObservableCollection<ZaoJia_GC_Gcdlf>();
+            gDicHuanSuan = new ObservableCollection<ZaoJia_GC_HuanSuan>();
 
             gDicDelHuiFu = new List<ZaoJia_GC_Zhys>();
         }

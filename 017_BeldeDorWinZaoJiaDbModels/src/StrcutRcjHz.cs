@@ -1,7 +1,15 @@
 using System.Collections.ObjectModel;
 using System.Text;
 
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     public class StrcutRcjHz:ModelBase
     {

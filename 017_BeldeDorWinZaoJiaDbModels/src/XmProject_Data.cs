@@ -1,8 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJiaDb.Common;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
+using BeldeDor.Win.ZaoJia.Common.Helpers;
 
 namespace BeldeDor.Win.ZaoJiaDb.Models
 {
@@ -49,7 +51,35 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
 
         public ZaoJia_Property gLastActiveDwgc;
         private ZaoJia_Property _gActiveDwgc;
+        /// <summary>
+        /// The active unit project. A change remembers the previous one in gLastActiveDwgc and raises
+        /// MyActiveXmEvent (and MyActiveDwgcEvent when GlobalZaoJia.g_IsShowDwgcOnXmPage is set).
+        /// </summary>
+        public ZaoJia_Property gActiveDwgc
+        {
+            get { return _gActiveDwgc; }
+            set
+            {
+                if (_gActiveDwgc == value) return;
+                gLastActiveDwgc = _gActiveDwgc;
+                _gActiveDwgc = value;
+                if (GlobalZaoJia.g_IsShowDwgcOnXmPage && value != null) OnActiveDwgc();
+                OnActiveXm();
+            }
+        }
+        public delegate void ActiveDwgcEvent();
+        public delegate void ActiveXmEvent(XmProject_Data xm);
+        [field: NonSerialized]
+        public event ActiveDwgcEvent MyActiveDwgcEvent;
+        [field: NonSerialized]
+        public event ActiveXmEvent MyActiveXmEvent;
         public string strTmpXMGuid;
+        /// <summary>
+        /// Kind and place of the project in its comparison set (the priced original has m_type 1 and
+        /// m_index 1).
+        /// </summary>
+        public int m_type;
+        public int m_index;
         public FileInfo m_fileinfo;
         [NonSerialized]
         public ICalculate cal;
@@ -120,6 +150,16 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
                 }
             );
         }
+        private void OnActiveDwgc()
+        {
+            if (this.MyActiveDwgcEvent != null) this.MyActiveDwgcEvent();
+        }
+
+        public void OnActiveXm()
+        {
+            if (this.MyActiveXmEvent != null) this.MyActiveXmEvent(this);
+        }
+
         void SetInfo()
         {
             this.strTmpXMGuid = Guid.NewGuid().ToString();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 
 namespace BeldeDor.Win.ZaoJiaDb.Models
 {
@@ -40,6 +41,12 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
         /// 其它项目,如审核信息
         /// </summary>
         public Dictionary<string, List<_Property>> DicProperty;
+        /// <summary>
+        /// The unit project being edited; a change made through UndoRedoData without a unit of its
+        /// own is recorded against it.
+        /// </summary>
+        [NonSerialized]
+        public ZaoJia_Property gActiveDwgc;
 
         public XmProject_Data_Compare()
         {

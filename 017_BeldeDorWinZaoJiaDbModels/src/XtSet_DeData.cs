@@ -1,9 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+#else
 using BeldeDor.Win.ZaoJiaDb.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models
+#else
+namespace BeldeDor.WPF.ZaoJia.Models
+#endif
 {
     /// <summary>
     /// 定额数据
@@ -46,6 +59,27 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
         /// 初审使用
         /// </summary>
         public List<CsJsjc> listCsJsjc;
+#if WPF
+        // The WPF program's settings read more of DeData.xml: vehicle taxes, labour prices, fee scales,
+        // regions, fee columns, pricing bases, rate notes and bill libraries.
+        public List<Chechuanshui> CcsList = new List<Chechuanshui>();
+        public List<Ccsinfo> CcsinfoList = new List<Ccsinfo>();
+        public List<LaborPriceInfo> RgjjList = new List<LaborPriceInfo>();
+        public List<LaborPriceAdjustmentInfo> RgjjKzList = new List<LaborPriceAdjustmentInfo>();
+        public List<DjYjdq> DjYjdqList = new List<DjYjdq>();
+        public List<ProjectFeeLine> SgcdjsfList = new List<ProjectFeeLine>();
+        public List<ProjectFeeLine> JsdwyzglfList = new List<ProjectFeeLine>();
+        public List<ProjectFeeLine> JsxmxxhfList = new List<ProjectFeeLine>();
+        public List<ProjectFeeLine> GcjlfList = new List<ProjectFeeLine>();
+        public List<ProjectFeeLine> SjwjscfList = new List<ProjectFeeLine>();
+        public List<JjcxFl> ListGdzhDy = new List<JjcxFl>();
+        public List<FeeTemplate> ListGdzhFl = new List<FeeTemplate>();
+        public List<DqList> JjcxDqList = new List<DqList>();
+        public List<Fyall> JjcxFyallList = new List<Fyall>();
+        public List<PricingBasisList> jjyjLists = new List<PricingBasisList>();
+        public List<FlbzList> JjcxFlbzList = new List<FlbzList>();
+        public List<QdList> QdList = new List<QdList>();
+#endif
         public XtSet_DeData()
         {
             this.ZyList = new List<ZyList>();

@@ -1,10 +1,19 @@
 using System.Reflection;
 
-namespace BeldeDor.Win.CostEstimating.Models.DbDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.DbDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.DbDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
+#endif
 {
     /// <summary>
-    /// Lazily creates one shared data-access object, loading the factory class by name from another
-    /// assembly so the implementation can change without recompiling callers.
+    /// Lazily creates one shared data-access object, loading the factory class by name from this model
+    /// assembly (each model assembly builds this file) so the implementation can change without
+    /// recompiling callers.
     /// </summary>
     public class DbEntrance
     {
@@ -16,8 +25,8 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             if (Global_DekData == null)
             {
                 string f_class ="NotEncryptionDb";
-                Assembly assembly = Assembly.Load("BeldeDor.Win.ZaoJiaSJ.Models");
-                IFactory factory = (IFactory)assembly.CreateInstance("BeldeDor.Win.CostEstimating.Models.DbDatas." + f_class);
+                Assembly assembly = typeof(DbEntrance).Assembly;
+                IFactory factory = (IFactory)assembly.CreateInstance(typeof(DbEntrance).Namespace + "." + f_class);
                 Global_DekData = factory.CreatDbEntity();
             }
             return Global_DekData;

@@ -1,12 +1,25 @@
  using System.Collections.Generic;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 
-namespace BeldeDor.Win.CostEstimating.Models.DbDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.DbDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.DbDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
+#endif
 {
     public class DekInfo
     {
-        public List<UnitPriceItem> list_De_Dwgj { get; set; }
-        public List<RcjDetail> list_De_RcjMx { get; set; }
+        public List<ZaoJia_De_Dwgj> list_De_Dwgj { get; set; }
+        public List<ZaoJia_De_RcjMx> list_De_RcjMx { get; set; }
         public List<ZaoJia_De_Detree> list_De_Detree { get; set; }
 
         public DBHelper dbhelper_DEK { get; set; }
@@ -17,8 +30,8 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         public DekInfo()
         {
-            list_De_Dwgj = new List<UnitPriceItem>();
-            list_De_RcjMx = new List<RcjDetail>();
+            list_De_Dwgj = new List<ZaoJia_De_Dwgj>();
+            list_De_RcjMx = new List<ZaoJia_De_RcjMx>();
             list_De_Detree = new List<ZaoJia_De_Detree>();
         }
     }

@@ -1,4 +1,5 @@
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,7 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace BeldeDor.Win.CostEstimating.Models.DbDatas
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
 {
     public class GcxxData
     {

@@ -5,10 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.Data.Common;
 using System.IO;
 
-namespace BeldeDor.Win.CostEstimating.Models.DbDatas
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
 {
     /// <summary>
     /// This reads and writes the rate, list and component SQLite libraries. A failure in the public
@@ -26,8 +27,8 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         private string m_StrGjk;
 
 
-        List<UnitPriceItem> list_De_Dwgj;
-        List<RcjDetail> list_De_RcjMx;
+        List<ZaoJia_De_Dwgj> list_De_Dwgj;
+        List<ZaoJia_De_RcjMx> list_De_RcjMx;
         List<ZaoJia_De_Detree> list_De_Detree;
 
         /// <summary>
@@ -41,8 +42,8 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <summary>
         /// 获取人材机后调用
         /// </summary>
-        public Action<List<RcjDetail>> AfterRcjMx { get; set; }
-        public Action<List<object>> ObjectsLoaded { get; set; }
+        public Action<List<ZaoJia_De_RcjMx>> AfterRcjMx { get; set; }
+        public Action<List<object>> demo { get; set; }
 
         /// <summary>
         /// 定额数据读写初始化
@@ -285,13 +286,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             }
         }
 
-        public List<UnitPriceItem> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
+        public List<ZaoJia_De_Dwgj> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<UnitPriceItem>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
                 if (isFind)
@@ -307,7 +308,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     }
                     else
                     {
-                        return new List<UnitPriceItem>();
+                        return new List<ZaoJia_De_Dwgj>();
                     }
 
                 }
@@ -317,7 +318,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     // The code is upper-cased before comparing, so this branch finds only items
                     // stored in upper case.
                     string str = @"SELECT  '" + DekID + @"' as DekID,Debh,Gclmc as Demc,Gclsjdj as ItemUnitPrice,Dw as Unit,ysdelbh as SubItemCode,BzBh,IsChaoGao,ZMLX as GroupType,Glde,Zhxs as CompositeRatio,[work] as WorkContent,Thmc as TypeName FROM jd_danweigj where Debh = " + "'" + EscapeSql(Debh.ToUpper()) + "'";
-                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<UnitPriceItem>();
+                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dwgj>();
 
 
                 }
@@ -325,17 +326,17 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDebh，原因：" + ex.Message);
-                return new List<UnitPriceItem>();
+                return new List<ZaoJia_De_Dwgj>();
             }
         }
 
-        public List<DirectItem> FindDxjx(string DekID, string jxbh)
+        public List<ZaoJia_De_Dxjx> FindDxjx(string DekID, string jxbh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<DirectItem>()
+                    return new List<ZaoJia_De_Dxjx>()
                     {
 
                     };
@@ -343,33 +344,33 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 // This matches every large machine whose DyJx column contains jxbh anywhere in it.
                 string str = "select '" + DekID + "' as DekID,Jxbh as MachineCode,DyJx as DynamicRule,Jxmc as MachineName,Dw as Unit,Tbdj as QuoteUnitPrice from JD_DaXingJX where Dyjx like " +
                                                                              "'%" + EscapeSql(jxbh) + "%'";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<DirectItem>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dxjx>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("FindDxjx，原因：" + ex.Message);
-                return new List<DirectItem>();
+                return new List<ZaoJia_De_Dxjx>();
             }
         }
-        public List<UnitPriceItem> GetAllDwgj(string DekID)
+        public List<ZaoJia_De_Dwgj> GetAllDwgj(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<UnitPriceItem>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
                 // The cached list is copied, so callers can change the result without touching the
                 // cache.
-                return new List<UnitPriceItem>(list_De_Dwgj);
+                return new List<ZaoJia_De_Dwgj>(list_De_Dwgj);
                
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDeid，原因：" + ex.Message);
-                return new List<UnitPriceItem>();
+                return new List<ZaoJia_De_Dwgj>();
             }
         }
 
@@ -410,31 +411,31 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <param name="strBzbh"></param>
-        public List<Remark> GetBz(string DekID, string strBzbh)
+        public List<ZaoJia_De_Bz> GetBz(string DekID, string strBzbh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<Remark>();
+                    return new List<ZaoJia_De_Bz>();
                 }
 
                 // An empty code list gives no remarks. Codes separated by ";" turn into one IN
                 // list, for example "A;B" becomes 'A','B'.
                 if (strBzbh == "")
                 {
-                    return new List<Remark>();
+                    return new List<ZaoJia_De_Bz>();
                 }
                 strBzbh = EscapeSql(strBzbh).Replace(";", "','");
                 strBzbh = "'" + strBzbh + "'";
                 string str = "select '" + DekID + "' as RecordId,bzbh as RemarkCode,sm as RemarkText,ThMc as TypeName from jd_beizhuzk where bzbh in(" + strBzbh + ")";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<Remark>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Bz>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetBz，原因：" + ex.Message);
-                return new List<Remark>();
+                return new List<ZaoJia_De_Bz>();
             }
         }
         /// <summary>
@@ -442,23 +443,23 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <param name="strBzbh"></param>
-        public List<StandardFee> GetBzf(string DekID, string strBzbh)
+        public List<ZaoJia_De_Bzf> GetBzf(string DekID, string strBzbh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<StandardFee>();
+                    return new List<ZaoJia_De_Bzf>();
                 }
                 string str= "select '"+DekID+"' as DekID, Bzbh as StandardCode,Bh as Code,Dw as Unit,Mc as Name,Lb as Category,Sl as Quantity,XBh as SubCode,Flag from JD_BeiZhuFK where bzbh='" + EscapeSql(strBzbh) + "'";
 
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<StandardFee>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Bzf>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetBzf，原因：" + ex.Message);
-                return new List<StandardFee>();
+                return new List<ZaoJia_De_Bzf>();
             }
         }
 
@@ -583,12 +584,12 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="strDeBh">定额编号</param>
         /// <param name="Dexs">定额页面的换算系数</param>
         /// <returns>人材机的列表</returns>
-        public List<CostLineItem> GetDezc(string DekID,string strDeBh, decimal Dexs, int rcjId = 1)
+        public List<ZaoJia_GC_Dezc> GetDezc(string DekID,string strDeBh, decimal Dexs, int rcjId = 1)
         {
             try
             {
-                List<CostLineItem> dezclist = new List<CostLineItem>();
-                List<DetailMaterial> ListDezcGJ = null;
+                List<ZaoJia_GC_Dezc> dezclist = new List<ZaoJia_GC_Dezc>();
+                List<PriceEntry> ListDezcGJ = null;
 
                 int RcjId_pb = rcjId;
 
@@ -665,7 +666,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                             di.IsChaiFen = false;
                         }
 
-                        foreach (CostLineItem item in lstDezcpb)
+                        foreach (ZaoJia_GC_Dezc item in lstDezcpb)
                         {
                             item.RcjID = RcjId_pb;
                             item.RcjID_pb = di.RcjID;
@@ -706,7 +707,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                                 {
                                     item.IsChaiFen = false;
                                 }
-                                foreach (CostLineItem tmpitem in lstDezcpbjx)
+                                foreach (ZaoJia_GC_Dezc tmpitem in lstDezcpbjx)
                                 {
                                     tmpitem.RcjID = RcjId_pb;
                                     tmpitem.RcjID_pb = item.RcjID;
@@ -772,7 +773,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezc，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
@@ -782,13 +783,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// recursion. rcjID advances once per row emitted, so after the call it holds the next free
         /// ID.
         /// </summary>
-        public List<CostLineItem> GetDezcFtzc(string DekID, string strDebh, decimal Dexs, ref int rcjID, int RcjId_Pb, FanShi fanshi)
+        public List<ZaoJia_GC_Dezc> GetDezcFtzc(string DekID, string strDebh, decimal Dexs, ref int rcjID, int RcjId_Pb, FanShi fanshi)
         {
             try
             {
-                List<CostLineItem> lstRslt = new List<CostLineItem>();
-                List<CostLineItem> lstDezc = new List<CostLineItem>();
-                List<DetailMaterial> ListDezcGujia = null;
+                List<ZaoJia_GC_Dezc> lstRslt = new List<ZaoJia_GC_Dezc>();
+                List<ZaoJia_GC_Dezc> lstDezc = new List<ZaoJia_GC_Dezc>();
+                List<PriceEntry> ListDezcGujia = null;
                 
 
                 lstDezc = GetDezcFromDebh(DekID, strDebh, ref ListDezcGujia);
@@ -816,7 +817,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                             di.IsChaiFen = false;
                         }
 
-                        foreach (CostLineItem item in lstDezcpb)
+                        foreach (ZaoJia_GC_Dezc item in lstDezcpb)
                         {
                             item.RcjID = rcjID;
                             item.RcjID_pb = di.RcjID;
@@ -845,7 +846,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     }
                 }
 
-                var lstFtzczm = new List<CostLineItem>();
+                var lstFtzczm = new List<ZaoJia_GC_Dezc>();
                 lstFtzczm = GetDezcFromFtzm(DekID, strDebh, ListDezcGujia);
 
                 foreach (var item in lstFtzczm)
@@ -871,7 +872,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFtzc，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
@@ -880,13 +881,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <param name="Zjh"></param>
-        public List<UnitPriceItem> GetDwgjs(string DekID, string Zjh)
+        public List<ZaoJia_De_Dwgj> GetDwgjs(string DekID, string Zjh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<UnitPriceItem>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
                 if (string.IsNullOrEmpty(Zjh))
@@ -903,7 +904,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message);
-                return new List<UnitPriceItem>();
+                return new List<ZaoJia_De_Dwgj>();
             }
         }
 
@@ -912,26 +913,26 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <param name="strDebh"></param>
-        public List<MixRatio> GetHhl(string DekID, string strDebh)
+        public List<ConversionRatio> GetHhl(string DekID, string strDebh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<MixRatio>();
+                    return new List<ConversionRatio>();
                 }
 
 
                 // Both sides are upper-cased, so the item-code match ignores case.
                 string str = "select Debh,Bl as Ratio,BlClBh as RatioMaterialCode from JD_HanHuiJS where UPPER(Debh) ='" + EscapeSql(strDebh.ToUpper()) + "'";
 
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<MixRatio>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ConversionRatio>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetHhl，原因：" + ex.Message);
-                return new List<MixRatio>();
+                return new List<ConversionRatio>();
             }
         }
 
@@ -942,25 +943,25 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="fymc"></param>
         /// <returns></returns>
-        public List<InstallFeeItem> GetLstAzfy(string DekID, string fymc)
+        public List<ZaoJia_De_AzFyjs> GetLstAzfy(string DekID, string fymc)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<InstallFeeItem>();
+                    return new List<ZaoJia_De_AzFyjs>();
                 }
 
                 string str = string.Empty;
 
                 str = "select  '" + DekID + "' as RecordId,id as Fyid,费用名称 as FeeName,ZhangJie,fch as SubItemCode,zmfw1 as RangeMin,zmfw2 as RangeMax,Jsjs as CalcFormula,Jsxs as CalcRatio,Rgxs as LabourRatio,Clxs as MaterialRatio,Jxxs as MachineRatio,ShuoMing from jd_AnZhuangFy where 费用名称 ='" + EscapeSql(fymc) + "'";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<InstallFeeItem>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_AzFyjs>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("FindDxjx，原因：" + ex.Message);
-                return new List<InstallFeeItem>();
+                return new List<ZaoJia_De_AzFyjs>();
             }
         }
 
@@ -968,25 +969,25 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 获取安装的其他主材
         /// </summary>
         /// <returns></returns>
-        public List<DetailMaterial> GetLstAzQTZC(string DekID, string Debh)
+        public List<PriceEntry> GetLstAzQTZC(string DekID, string Debh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<DetailMaterial>();
+                    return new List<PriceEntry>();
                 }
 
                 string str = string.Empty;
 
                 str = "select  '" + DekID + "' as DekID,clmc as Name,dw as Unit,shxs as UnitPrice from JD_QiTaZCB where UPPER(Debh)  ='" + EscapeSql(Debh.ToUpper()) + "' and isdew=1";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<DetailMaterial>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PriceEntry>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("FindAzQTZC，原因：" + ex.Message);
-                return new List<DetailMaterial>();
+                return new List<PriceEntry>();
             }
         }
         /// <summary>
@@ -996,13 +997,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="Debh_hnt">混合土定额编号</param>
         /// <param name="Lx">类型（1.砼，2.其他，3.混合）</param>
         /// <returns></returns>
-        public List<TemplateTool> GetMbGj(string DekID, string Debh_hnt, int Lx,bool bolDebh=false)
+        public List<ZaoJia_GC_Mbgj> GetMbGj(string DekID, string Debh_hnt, int Lx,bool bolDebh=false)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<TemplateTool>();
+                    return new List<ZaoJia_GC_Mbgj>();
                 }
                 string str = string.Empty;
                 // bolDebh switches the key from the concrete item (Debh) to the concrete-item code
@@ -1016,13 +1017,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     str = "select '" + DekID + "' as DekID, Debh,Demc,Dw as Unit,dj as UnitPrice,sl as Quantity,Debh_hnt,mbgjlx as ToolType,Bz as Remark,IsSys as IsSystem,IsChoose from jd_mobangjb where  UPPER(Debh_hnt) ='" + EscapeSql(Debh_hnt.ToUpper()) + "' and mbgjlx=" + Lx + " order by Sjxh";
                 }
 
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<TemplateTool>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_GC_Mbgj>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message);
-                return new List<TemplateTool>();
+                return new List<ZaoJia_GC_Mbgj>();
             }
         }
         /// <summary>
@@ -1031,25 +1032,25 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID">定额库Id</param>
         /// <param name="Lx">类型（1.砼，2.其他，3.混合）</param>
         /// <returns></returns>
-        public List<TemplateTool> GetMbGjbyLx(string DekID, int Lx)
+        public List<ZaoJia_GC_Mbgj> GetMbGjbyLx(string DekID, int Lx)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<TemplateTool>();
+                    return new List<ZaoJia_GC_Mbgj>();
                 }
                 string str = string.Empty;
 
                 str = "select '" + DekID + "' as DekID, Debh,Demc,Dw as Unit,dj as UnitPrice,sl as Quantity,Debh_hnt,mbgjlx as ToolType,Bz as Remark,IsSys as IsSystem,IsChoose from jd_mobangjb where  mbgjlx=" + Lx + " order by Sjxh";
 
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<TemplateTool>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_GC_Mbgj>();
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message);
-                return new List<TemplateTool>();
+                return new List<ZaoJia_GC_Mbgj>();
             }
         }
         /// <summary>
@@ -1057,14 +1058,14 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="bh"></param>
         /// <returns></returns>
-        public List<RcjDetail> GetMyCl_MemoryClMc(string Bh, string DekID = "")
+        public List<ZaoJia_De_RcjMx> GetMyCl_MemoryClMc(string Bh, string DekID = "")
         {
             try
             {
                 string strSql = "";
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
                 // The literal "所有材料" lists the whole replacement-material table, sorted by code.
                 if (Bh == "所有材料")
@@ -1075,14 +1076,14 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 {
                     strSql = @"select clbh as Code,clmc as Name,Dw as Unit,Dj as UnitPrice from JD_DiaoHuanCLK where clbh='" + EscapeSql(Bh) + "'";
                 }
-             return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<RcjDetail>();
+             return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
 
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMyCl_MemoryClMc，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
 
@@ -1142,13 +1143,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strDebh"></param>
         /// <returns></returns>
-        public List<CostSummary> GetCsQdByZmFancha(string Qdgf, string DekID, string strDebh,string strQdQZ)
+        public List<ZaoJia_GC_Zhys> GetCsQdByZmFancha(string Qdgf, string DekID, string strDebh,string strQdQZ)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
 
                 // Only list codes whose first six characters equal strQdQZ are kept. The
@@ -1158,7 +1159,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 DataTable dt = dbhelper_DEK.ExecuteDataTable(sql);
                 if (dt.Rows.Count == 0)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
                 string strwhere = "";
                 foreach (DataRow row in dt.Rows)
@@ -1169,7 +1170,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 // the two use separate connections.
                 if (ConnectQDK(Qdgf) == false)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
                 if (strwhere != "")
                 {
@@ -1179,35 +1180,35 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     sql = string.Empty;
                     sql = @"SELECT Qdbh as Bh,Xmmc as Mc,Dw,'' as Qdtz,'' as QdGznr
                           FROM jd_qingdanxm Where " + strwhere + "  order by xh";
-                    return dbhelper_QDK.ExecuteDataTable(sql).DatabTableToList<CostSummary>();
+                    return dbhelper_QDK.ExecuteDataTable(sql).DatabTableToList<ZaoJia_GC_Zhys>();
                 }
                 else
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetQdByZmFancha，原因：" + ex.Message);
-                return new List<CostSummary>();
+                return new List<ZaoJia_GC_Zhys>();
             }
         }
 
-        public List<CostSummary> GetQdByZmFancha(string Qdgf, string DekID, string strDebh)
+        public List<ZaoJia_GC_Zhys> GetQdByZmFancha(string Qdgf, string DekID, string strDebh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
 
                 string sql = "select distinct qdbh from JD_QingDanGL where UPPER(Debh)='" + EscapeSql(strDebh.ToUpper()) + "'";
                 DataTable dt = dbhelper_DEK.ExecuteDataTable(sql);
                 if (dt.Rows.Count == 0)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
                 string strwhere = "";
                 foreach (DataRow row in dt.Rows)
@@ -1216,7 +1217,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 }
                 if (ConnectQDK(Qdgf) == false)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
                 if (strwhere != "")
                 {
@@ -1224,18 +1225,18 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     sql = string.Empty;
                     sql = @"SELECT Qdbh as Bh,Xmmc as Mc,Dw,'' as Qdtz,'' as QdGznr
                           FROM jd_qingdanxm Where " + strwhere + "  order by xh";
-                    return dbhelper_QDK.ExecuteDataTable(sql).DatabTableToList<CostSummary>();
+                    return dbhelper_QDK.ExecuteDataTable(sql).DatabTableToList<ZaoJia_GC_Zhys>();
                 }
                 else
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetQdByZmFancha，原因：" + ex.Message);
-                return new List<CostSummary>();
+                return new List<ZaoJia_GC_Zhys>();
             }
         }
         /// <summary>
@@ -1430,14 +1431,14 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="Qdbh"></param>
         /// <param name="lstZy"></param>
         /// <param name="lstZyDwgj"></param>
-        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<UnitPriceItem> lstZyDwgj)
+        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<ZaoJia_De_Dwgj> lstZyDwgj)
         {
 
 
             try
             {
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<UnitPriceItem>();
+                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
 
                 if (ConnectDEK(DekID) == false)
                 {
@@ -1462,7 +1463,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
 
 
                 strsql = "select '" + DekID + "' as DekID,Debh ,Gclmc as Demc,Dw as Unit,gcljj as ItemUnitPrice,work as WorkContent from jd_qingdangl where qdbh='" + EscapeSql(Qdbh) + "' order by xh ";
-                lstZyDwgj = dbhelper_DEK.ExecuteDataTable(strsql).DatabTableToList<UnitPriceItem>();
+                lstZyDwgj = dbhelper_DEK.ExecuteDataTable(strsql).DatabTableToList<ZaoJia_De_Dwgj>();
 
 
             }
@@ -1470,7 +1471,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             {
 
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<UnitPriceItem>();
+                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
 
                 GlobalZaoJia.WriteLog("GetQdzy，原因：" + ex.Message);
             }
@@ -1484,20 +1485,20 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="Bm">人材机编码</param>
         /// <param name="RcjID"></param>
         /// <returns></returns>
-        public List<CostLineItem> GetRcjDezc(string DekID, string Bm, int RcjID = 1)
+        public List<ZaoJia_GC_Dezc> GetRcjDezc(string DekID, string Bm, int RcjID = 1)
         {
 
             try
             {
                 int scRcjId = RcjID;
 
-                List<CostLineItem> dezclist = new List<CostLineItem>();
+                List<ZaoJia_GC_Dezc> dezclist = new List<ZaoJia_GC_Dezc>();
                 if (ConnectDEK(DekID) == false)
                 {
                     return dezclist;
                 }
                 var item = GetRcjZm(DekID, Bm).FirstOrDefault();
-                CostLineItem itemDezc = new CostLineItem();
+                ZaoJia_GC_Dezc itemDezc = new ZaoJia_GC_Dezc();
                 if (item != null)
                 {
                     scRcjId++;
@@ -1536,13 +1537,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
 
 
                 scRcjId++;
-                List<CostLineItem> lstDezcpb = GetDezcFromPbOrJx(DekID, itemDezc.Bh, ((itemDezc.RcjLb == 3) ? PbOrJx.Jx : PbOrJx.Pb));
+                List<ZaoJia_GC_Dezc> lstDezcpb = GetDezcFromPbOrJx(DekID, itemDezc.Bh, ((itemDezc.RcjLb == 3) ? PbOrJx.Jx : PbOrJx.Pb));
                 if (lstDezcpb.Count == 0)
                 {
                     itemDezc.IsChaiFen = false;
                 }
 
-                foreach (CostLineItem tmpitem in lstDezcpb)
+                foreach (ZaoJia_GC_Dezc tmpitem in lstDezcpb)
                 {
                     tmpitem.RcjID = scRcjId;
                     tmpitem.RcjID_pb = itemDezc.RcjID;
@@ -1579,7 +1580,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                         {
                             tmpitem.IsChaiFen = false;
                         }
-                        foreach (CostLineItem moreitem in lstDezcpbjx)
+                        foreach (ZaoJia_GC_Dezc moreitem in lstDezcpbjx)
                         {
                             moreitem.RcjID = scRcjId;
                             moreitem.RcjID_pb = tmpitem.RcjID;
@@ -1623,7 +1624,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetRcjDezc，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
@@ -1633,13 +1634,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Bm"></param>
         /// <returns></returns>
-        public List<RcjDetail> GetRcjZm(string DekID, string Bm)
+        public List<ZaoJia_De_RcjMx> GetRcjZm(string DekID, string Bm)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
 
                 string str = string.Empty;
@@ -1672,14 +1673,14 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 }
                 else
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetRcjZm，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
 
@@ -1745,11 +1746,11 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="MyClDw"></param>
         /// <param name="MyClDj"></param>
         /// <returns></returns>
-        public RcjDetail InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
+        public ZaoJia_De_RcjMx InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
         {
             try
             {
-                RcjDetail item = null;
+                ZaoJia_De_RcjMx item = null;
 
                 if (ConnectDEK(DekID) == false)
                 {
@@ -1773,7 +1774,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     return null;
                 }
                 str = "select clbh as Code,clmc as Name,Dj as UnitPrice from JD_DiaoHuanCLK where clbh='" + EscapeSql(MyClBm) + "' and clmc='" + EscapeSql(MyClMc) + "'";
-                item = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<RcjDetail>().FirstOrDefault();
+                item = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_RcjMx>().FirstOrDefault();
 
 
                 return item;
@@ -1816,10 +1817,10 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <summary>
         /// 从定额库获取所有的人材机并组装
         /// </summary>
-        private List<RcjDetail> GetDeRcjMx(string StrDekID)
+        private List<ZaoJia_De_RcjMx> GetDeRcjMx(string StrDekID)
         {
 
-            List<RcjDetail> lst = new List<RcjDetail>();
+            List<ZaoJia_De_RcjMx> lst = new List<ZaoJia_De_RcjMx>();
 
             if (string.IsNullOrEmpty(StrDekID))
             {
@@ -1865,13 +1866,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             }
 
 
-            lst = DtCL.DatabTableToList<RcjDetail>();
+            lst = DtCL.DatabTableToList<ZaoJia_De_RcjMx>();
 
             return lst;
         }
-        public List<RcjDetail> GetTSCl(string StrDekID, string StrScBh)
+        public List<ZaoJia_De_RcjMx> GetTSCl(string StrDekID, string StrScBh)
         {
-            List<RcjDetail> lst = new List<RcjDetail>();
+            List<ZaoJia_De_RcjMx> lst = new List<ZaoJia_De_RcjMx>();
             try
             {
 
@@ -1888,7 +1889,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     string str = "select clbh as Code,clmc as Name,jldw as Unit,ysjg as UnitPrice,2 as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3  from jd_cailiaok where scbh='" + EscapeSql(StrScBh) + "' and jldw in('t','吨','T','m3','kg','Kg','KG','kG','公斤')";
 
                     DataTable Dt = dbhelper_DEK.ExecuteDataTable(str);
-                    lst = Dt.DatabTableToList<RcjDetail>();
+                    lst = Dt.DatabTableToList<ZaoJia_De_RcjMx>();
                     return lst;
                 }
                 return lst;
@@ -1907,48 +1908,48 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
 
         #region 获取自己定额库里面的人工材料机械和配比  每新开一个定额库都需要重新到定额库查询
 
-        private List<UnitPriceItem> GetDeDwgj(string StrDekID)
+        private List<ZaoJia_De_Dwgj> GetDeDwgj(string StrDekID)
         {
             string str = string.Format(@"SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as ItemUnitPrice,Dw as Unit,ysdelbh as SubItemCode,IsChaoGao,ZMLX as GroupType,[work] as WorkContent FROM jd_danweigj order by id", StrDekID);
 
-            return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<UnitPriceItem>();
+            return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dwgj>();
         }
 
         /// <summary>
         /// 获取估价值
         /// </summary>
-        private List<DetailMaterial> GetDezcFromDebh_GuJia(string strDebh)
+        private List<PriceEntry> GetDezcFromDebh_GuJia(string strDebh)
         {
             // An empty item code returns no rows without touching the database.
             if (string.IsNullOrEmpty(strDebh))
             {
-                return new List<DetailMaterial>();
+                return new List<PriceEntry>();
             }
-            List<DetailMaterial> lstDezcgj = new List<DetailMaterial>();
+            List<PriceEntry> lstDezcgj = new List<PriceEntry>();
             //日工
             DataTable Dt = null;
             // Labour rows come from jd_gujiarg joined to the material table. Their quantity is rgr
             // and RcjLb is fixed at 1.
             string str = "select aa.debh as ItemCode,bb.clbh as Code,bb.clmc as Name,bb.jldw as Unit,bb.YSJG as UnitPrice,aa.rgr as Quantity,1 as RcjLb,0 as RcjLbMx,0 as PbLb,aa.IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3 from jd_gujiarg aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid where aa.debh='" + EscapeSql(strDebh.ToUpper()) + "'";
 
-            lstDezcgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<DetailMaterial>());
+            lstDezcgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PriceEntry>());
 
 
-            List<DetailMaterial> Lst = new List<DetailMaterial>();
+            List<PriceEntry> Lst = new List<PriceEntry>();
             //配比
             str = "select aa.id as ClkID, aa.debh as ItemCode,bb.pbbh as Code,bb.pbmc as Name,bb.dw as Unit,bb.pbdj as UnitPrice,aa.sl as Quantity,2 as RcjLb,0 as RcjLbMx,chaifenstyle as PbLb,IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3 from jd_gujiacl aa inner join jd_peibi bb on aa.rcjid=bb.rcjid  where aa.debh='" + EscapeSql(strDebh.ToUpper()) + "' and aa.chaifenstyle=1";
             Dt = dbhelper_DEK.ExecuteDataTable(str);
-            Lst.AddRange(Dt.DatabTableToList<DetailMaterial>());
+            Lst.AddRange(Dt.DatabTableToList<PriceEntry>());
 
             //材料
             str = "select aa.id as ClkID, aa.debh as ItemCode,bb.clbh as Code,bb.clmc as Name,bb.jldw as Unit,bb.YSJG as UnitPrice,aa.sl as Quantity,2 as RcjLb,aa.RcjLbMx as RcjLbMx,chaifenstyle as PbLb,IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3 from jd_gujiacl aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid  where aa.debh='" + EscapeSql(strDebh.ToUpper()) + "' and aa.chaifenstyle=0";
             Dt = dbhelper_DEK.ExecuteDataTable(str);
-            Lst.AddRange(Dt.DatabTableToList<DetailMaterial>());
+            Lst.AddRange(Dt.DatabTableToList<PriceEntry>());
 
             //手动配比机械转换
             str = "select aa.id as ClkID, aa.debh as ItemCode,bb.debh as Code,bb.GCLMC as Name,bb.dw as Unit,bb.GCLJJ as UnitPrice,aa.sl as Quantity,2 as RcjLb,0 as RcjLbMx,chaifenstyle as PbLb,IsChaiFen from jd_gujiacl aa inner join jd_danweigj bb on aa.rcjid=bb.deid  where aa.debh='" + EscapeSql(strDebh.ToUpper()) + "' and aa.chaifenstyle=3";
             Dt = dbhelper_DEK.ExecuteDataTable(str);
-            List<DetailMaterial> msdezclist = Dt.DatabTableToList<DetailMaterial>();
+            List<PriceEntry> msdezclist = Dt.DatabTableToList<PriceEntry>();
             if (msdezclist.Any())
             {
                 foreach (var item in msdezclist)
@@ -1971,7 +1972,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             //机械
             str = "select aa.debh as ItemCode,bb.jxbh as Code,bb.jxmc as Name,bb.Dw as Unit,bb.tbdj as UnitPrice,aa.sl as Quantity,3 as RcjLb,0 as RcjLbMx,0 as PbLb,aa.IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3  from jd_gujiajx aa inner join jd_jixiek bb on aa.rcjid=bb.rcjid where aa.debh='" + EscapeSql(strDebh.ToUpper()) + "' ";
             Dt = dbhelper_DEK.ExecuteDataTable(str);
-            lstDezcgj.AddRange(Dt.DatabTableToList<DetailMaterial>());
+            lstDezcgj.AddRange(Dt.DatabTableToList<PriceEntry>());
 
             return lstDezcgj;
         }
@@ -1988,11 +1989,11 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="strrcjbm">配比或机械编号</param>
         /// <param name="pbOrJx">配比或机械</param>
         /// <returns></returns>
-        private List<DetailMaterial> GetDezcFromDek_PbOrJx(string strrcjbm, PbOrJx pbOrJx)
+        private List<PriceEntry> GetDezcFromDek_PbOrJx(string strrcjbm, PbOrJx pbOrJx)
         {
             if (string.IsNullOrEmpty(strrcjbm))
             {
-                return new List<DetailMaterial>();
+                return new List<PriceEntry>();
             }
             string sql = string.Empty;
             if (pbOrJx==PbOrJx.Pb)
@@ -2010,12 +2011,12 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
               
 
             }
-            return dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<DetailMaterial>();
+            return dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<PriceEntry>();
         }
 
-        private List<RcjDetail> GetRcjFromRgClJx(string strdekId, string strRcjbh)
+        private List<ZaoJia_De_RcjMx> GetRcjFromRgClJx(string strdekId, string strRcjbh)
         {
-            List<RcjDetail> lst=new List<RcjDetail>();
+            List<ZaoJia_De_RcjMx> lst=new List<ZaoJia_De_RcjMx>();
             if (string.IsNullOrEmpty(strdekId) || string.IsNullOrEmpty(strRcjbh))
             {
                 return lst;
@@ -2055,7 +2056,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             }
 
      
-            lst = DtRg.DatabTableToList<RcjDetail>();
+            lst = DtRg.DatabTableToList<ZaoJia_De_RcjMx>();
             
             // The AfterRcjMx callback sees the list before it is returned and may change those
             // same row objects.
@@ -2083,16 +2084,16 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="DeBh">定额编号</param>
         /// <param name="ListDezc">翻转组成</param>
-        private List<CostLineItem> GetDezcFromDebh(string StrDekID, string DeBh, ref List<DetailMaterial> ListDezc)
+        private List<ZaoJia_GC_Dezc> GetDezcFromDebh(string StrDekID, string DeBh, ref List<PriceEntry> ListDezc)
         {
             try
             {
                 if (ConnectDEK(StrDekID) == false)
                 {
-                    return new List<CostLineItem>();
+                    return new List<ZaoJia_GC_Dezc>();
                 }
                 decimal Sort = 0;
-                List<CostLineItem> tmpListDezc = new List<CostLineItem>();
+                List<ZaoJia_GC_Dezc> tmpListDezc = new List<ZaoJia_GC_Dezc>();
 
                  var listdezcgj = GetDezcFromDebh_GuJia(DeBh);
                  // Every estimate row whose PbLb is not 3 stays in this item's direct composition.
@@ -2106,11 +2107,11 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 // expanded separately and never counted twice.
                 ListDezc = listdezcgj.Except(cldezcgjlist).ToList();
 
-                foreach (DetailMaterial item in cldezcgjlist)
+                foreach (PriceEntry item in cldezcgjlist)
                 {
                     #region
 
-                    CostLineItem itemTmp = new CostLineItem()
+                    ZaoJia_GC_Dezc itemTmp = new ZaoJia_GC_Dezc()
                     {
                         Bh = item.Code,
                         Desl = item.Quantity,
@@ -2148,28 +2149,28 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFromDebh，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
         /// <summary>
         /// 获得定额库里面的翻转值
         /// </summary>
-        private List<CostLineItem> GetDezcFromFtzm(string strDekID, string strDeBh, List<DetailMaterial> lstDezcFt)
+        private List<ZaoJia_GC_Dezc> GetDezcFromFtzm(string strDekID, string strDeBh, List<PriceEntry> lstDezcFt)
         {
             try
             {
-                List<CostLineItem> Ltmp = new List<CostLineItem>();
+                List<ZaoJia_GC_Dezc> Ltmp = new List<ZaoJia_GC_Dezc>();
 
                 if (lstDezcFt != null)
                 {
-                    foreach (DetailMaterial dc in lstDezcFt)
+                    foreach (PriceEntry dc in lstDezcFt)
                     {
                         // Each reversed row becomes a CostLineItem with Desl, Bzqsl and Sl all set
                         // from the stored quantity. Unlike the other mappers, ScBj and FlBh are
                         // carried across as well. A null list gives an empty result rather than an
                         // exception.
-                        CostLineItem item = new CostLineItem()
+                        ZaoJia_GC_Dezc item = new ZaoJia_GC_Dezc()
                         {
                             Bh = dc.Code,
                             Desl = dc.Quantity,
@@ -2211,7 +2212,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDeRcj_Ft，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
@@ -2219,12 +2220,12 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 根据配比或者机械编号获取定额组成
         /// </summary>
         /// <param name="strrcjbh">配比或者机械编号</param>
-        private List<CostLineItem> GetDezcFromPbOrJx(string StrDekID, string strrcjbh, PbOrJx enumpbjx)
+        private List<ZaoJia_GC_Dezc> GetDezcFromPbOrJx(string StrDekID, string strrcjbh, PbOrJx enumpbjx)
         {
             try
             {
 
-                List<CostLineItem> Ltmp = new List<CostLineItem>();
+                List<ZaoJia_GC_Dezc> Ltmp = new List<ZaoJia_GC_Dezc>();
                 // If the library cannot be opened, the result is an empty list, not an error.
                 if (ConnectDEK(StrDekID))
                 {
@@ -2236,9 +2237,9 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             
                     var lstPeibiZj = GetDezcFromDek_PbOrJx(strrcjbh, enumpbjx);
 
-                    foreach (DetailMaterial di in lstPeibiZj)
+                    foreach (PriceEntry di in lstPeibiZj)
                     {
-                        CostLineItem item = new CostLineItem()
+                        ZaoJia_GC_Dezc item = new ZaoJia_GC_Dezc()
                         {
                             Bh = di.Code,
                             Desl = di.Quantity,
@@ -2289,7 +2290,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFromPbOrJx，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
             }
         }
 
@@ -2297,15 +2298,15 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 获取配比类型
         /// </summary>
         /// <returns></returns>
-        public List<PbCategory> PbLbShow()
+        public List<QuotaCategory> PbLbShow()
         {
             try
             {
-                List<PbCategory> tmpOl = new List<PbCategory>();
+                List<QuotaCategory> tmpOl = new List<QuotaCategory>();
 
             // This reads from whichever rate library is currently open; it does not connect first.
             string strPbMc = "select pblbh as Category,flmc as Name,fbcch as LevelIndex from jd_peibiflb order by xh";
-            tmpOl = dbhelper_DEK.ExecuteDataTable(strPbMc).DatabTableToList<PbCategory>();
+            tmpOl = dbhelper_DEK.ExecuteDataTable(strPbMc).DatabTableToList<QuotaCategory>();
                 return tmpOl;
                 
             }
@@ -2314,7 +2315,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 GlobalZaoJia.WriteLog("PbLbShow，原因：" + ex.Message);
 
 
-                return new List<PbCategory>();
+                return new List<QuotaCategory>();
 
             }
 
@@ -2325,13 +2326,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="Pbbh">配比的编号</param>
         /// <returns></returns>
-        public List<RcjDetail> PbMx(string DekID, string Pbbh = "")
+        public List<ZaoJia_De_RcjMx> PbMx(string DekID, string Pbbh = "")
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
                 
                 if (string.IsNullOrEmpty(Pbbh))
@@ -2339,12 +2340,12 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     // With no mix code, every mix is returned, sorted by its code read as an
                     // integer.
                     string str = "select '" + DekID + "' as DekID, pbbh as Code,pbmc as Name,Dw as Unit,pbgg as Specification,pbdj as UnitPrice,2 as RcjLb,0 as RcjLbMx,1 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3 from jd_Peibi order by CAST(pbbh as int)";
-                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<RcjDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 else
                 {
                     string str = "select '" + DekID + "' as DekID, pbbh as Code,pbmc as Name,Dw as Unit,pbgg as Specification,pbdj as UnitPrice,2 as RcjLb,0 as RcjLbMx,1 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3 from jd_Peibi where pbbh='" + EscapeSql(Pbbh) + "' order by id";
-                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<RcjDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
 
 
@@ -2352,7 +2353,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
 
         }
@@ -2362,17 +2363,17 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 获取定额库的材料清单
         /// </summary>
         /// <returns></returns>
-        public List<RcjDetail> ClMx(string DekID)
+        public List<ZaoJia_De_RcjMx> ClMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
 
                 string str = "select '" + DekID + "' as DekID,Rcjid as RcjId, clbh as Code,clmc as Name,jldw as Unit,ysjg as UnitPrice,RcjLb as RcjLb,RcjLbMx as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,cllbh as FlBh from jd_cailiaok order by id";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<RcjDetail>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_RcjMx>();
 
 
 
@@ -2381,7 +2382,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
 
         }
@@ -2390,17 +2391,17 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 获取定额库的机械清单
         /// </summary>
         /// <returns></returns>
-        public List<RcjDetail> JxMx(string DekID)
+        public List<ZaoJia_De_RcjMx> JxMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
 
                 string str = "select '" + DekID + "' as DekID,Rcjid as RcjId, jxbh as Code,jxmc as Name,Dw as Unit,tbdj as UnitPrice,3 as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3 from jd_jixiek order by id";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<RcjDetail>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_RcjMx>();
 
 
 
@@ -2408,7 +2409,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
 
         }
@@ -2438,7 +2439,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
 
                 // This returns mcxz, the modified name, and an empty string when it is missing or
                 // null.
-                var listdemc = dbhelper_DEK.ExecuteDataTable(strMc).DatabTableToList<UnitPriceItem>().Select(dwgj => dwgj.Demc).ToList();
+                var listdemc = dbhelper_DEK.ExecuteDataTable(strMc).DatabTableToList<ZaoJia_De_Dwgj>().Select(dwgj => dwgj.Demc).ToList();
 
                 if (listdemc.Any())
                 {
@@ -2469,7 +2470,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="StrQdbm"></param>
         /// <returns></returns>
-        public CostSummary GetQdFromQdk(string QdGf, string StrQdbm, int IsCs)
+        public ZaoJia_GC_Zhys GetQdFromQdk(string QdGf, string StrQdbm, int IsCs)
         {
             try
             {
@@ -2482,7 +2483,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 string strSql = @"SELECT 0 as QdID,Qdbh as Bh,Xmmc as Mc,Xmmc as Zhmc,Dw as Dw,qdjsgz as QdJsgz,gznr as QdGznr,xmtz as Qdtz
                             FROM jd_qingdanxm Where cs = " + IsCs + @" Order By xh asc";
 
-               var lstQdk= dbhelper_QDK.ExecuteDataTable(strSql).DatabTableToList<CostSummary>();
+               var lstQdk= dbhelper_QDK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_GC_Zhys>();
 
 
 
@@ -2504,35 +2505,35 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="debh"></param>
         /// <returns></returns>
-        public List<RcjDetail> GetDePb(string DekID, string debh)
+        public List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<RcjDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
 
-                List<RcjDetail> pbl = new List<RcjDetail>();
+                List<ZaoJia_De_RcjMx> pbl = new List<ZaoJia_De_RcjMx>();
 
                 // The first query gets mixes used directly by the item. The second gets materials
                 // of the item whose code is also a mix code, so one code can appear twice.
                 string sql = "select '" + DekID + "' as DekID, bb.pbbh as Code,bb.pbmc as Name,bb.dw as Unit from JD_GuJiaCL aa inner join JD_PeiBi bb on aa.rcjid=bb.rcjid where aa.debh='" + EscapeSql(debh.ToUpper()) + "' and aa.chaifenstyle=1";
 
-                pbl = dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<RcjDetail>();
+                pbl = dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<ZaoJia_De_RcjMx>();
 
              
 
                 sql = " select '" + DekID + "' as DekID, dd.pbbh as Code,cc.clmc as Name,cc.jldw as Unit from (select bb.clbh,bb.clmc,bb.jldw from JD_GuJiaCL aa inner join JD_cailiaok bb on aa.rcjid=bb.rcjid where aa.debh='" + EscapeSql(debh.ToUpper()) + "' ) cc inner join jd_peibi dd on cc.clbh=dd.pbbh";
 
-                pbl.AddRange(dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<RcjDetail>());
+                pbl.AddRange(dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<ZaoJia_De_RcjMx>());
 
                 return pbl;
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDePb，原因：" + ex.Message);
-                return new List<RcjDetail>();
+                return new List<ZaoJia_De_RcjMx>();
 
             }
         }
@@ -2542,19 +2543,19 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// </summary>
         /// <param name="debh"></param>
         /// <returns></returns>
-        public List<CostLineItem> GetDeZhuCai(string DekID, string debh)
+        public List<ZaoJia_GC_Dezc> GetDeZhuCai(string DekID, string debh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<CostLineItem>();
+                    return new List<ZaoJia_GC_Dezc>();
                 }
 
                 // Only the material rows with RcjLbMx 1 or 2 are returned, as main materials.
                 string sql = "select  bb.clbh as Bh,bb.clmc as Mc,bb.jldw as Dw,bb.YSJG as Dej,aa.sl as Sl,2 as RcjLb,aa.RcjLbMx as RcjLbMx,chaifenstyle as PbLb,IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3 from jd_gujiacl aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid  where aa.debh='" + EscapeSql(debh.ToUpper()) + "' and aa.rcjlbmx in (1,2) ";
 
-                var Lst = dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<CostLineItem>();
+                var Lst = dbhelper_DEK.ExecuteDataTable(sql).DatabTableToList<ZaoJia_GC_Dezc>();
 
                 return Lst;
 
@@ -2563,7 +2564,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             {
 
                 GlobalZaoJia.WriteLog("GetDeZhuCai，原因：" + ex.Message);
-                return new List<CostLineItem>();
+                return new List<ZaoJia_GC_Dezc>();
 
             }
         }
@@ -2595,70 +2596,70 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 return new List<ZaoJia_De_AzZzFy>();
             }
         }
-        public List<PaintPacking> GetAllAzYouQiBw(string DekID)
+        public List<PipelineMessage> GetAllAzYouQiBw(string DekID)
         {
             try
             {
 
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<PaintPacking>();
+                    return new List<PipelineMessage>();
                 }
-                List<PaintPacking> lst = new List<PaintPacking>();
+                List<PipelineMessage> lst = new List<PipelineMessage>();
 
                 string str = "select '" + DekID + "' as DekID,BaoWenLx as PackingType,NeedYouQi,GuanDaoDe,GuanDaoMc,Dw as Unit,ChuXiuDe as ExitPoint,FirYouQiDe as FirstPaintPoint,SecYouQiDe,GongChengZj,GuanDaoWj from JD_YouQiBaoWen ";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PaintPacking>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PipelineMessage>();
 
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetAllAzYouQiBw，原因：" + ex.Message);
-                return new List<PaintPacking>();
+                return new List<PipelineMessage>();
             }
         }
-        public List<PaintDetail> GetAllAzYouQiMx(string DekID)
+        public List<PipelineDetail> GetAllAzYouQiMx(string DekID)
         {
             try
             {
 
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<PaintDetail>();
+                    return new List<PipelineDetail>();
                 }
-                List<PaintDetail> lst = new List<PaintDetail>();
+                List<PipelineDetail> lst = new List<PipelineDetail>();
 
                 string str = "select '" + DekID + "' as DekID,YongChu,YqLx as PaintType,YqBh1 as PaintCode1,YqBh2 as PaintCode2,Demc,Sl1 as Quantity1,Sl2 as Quantity2 from JD_YouQiMXB ";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PaintDetail>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PipelineDetail>();
 
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetAllAzYouQiMx，原因：" + ex.Message);
-                return new List<PaintDetail>();
+                return new List<PipelineDetail>();
             }
         }
-        public List<PackingDetail> GetAllAzBaoWenMx(string DekID)
+        public List<ZaoJia_De_BaoWenMx> GetAllAzBaoWenMx(string DekID)
         {
             try
             {
 
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<PackingDetail>();
+                    return new List<ZaoJia_De_BaoWenMx>();
                 }
-                List<PackingDetail> lst = new List<PackingDetail>();
+                List<ZaoJia_De_BaoWenMx> lst = new List<ZaoJia_De_BaoWenMx>();
 
                 string str = "select '" + DekID + "' as RecordId,ZhiJing,BaoWenLx as PackingType,Debh,Demc,Dw as Unit,HouDu1 as ThicknessMin,HouDu2 as ThicknessMax,Sl as Quantity from JD_BaoWenMXB order by baowenlx ";
-                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PackingDetail>();
+                return dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_BaoWenMx>();
 
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetAllAzBaoWenMx，原因：" + ex.Message);
-                return new List<PackingDetail>();
+                return new List<ZaoJia_De_BaoWenMx>();
             }
         }
 
@@ -2755,9 +2756,9 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strRcjbh"></param>
         /// <returns></returns>
-        public List<RcjDetail> GetPbFromPbk(string DekID, string strRcjbh)
+        public List<ZaoJia_De_RcjMx> GetPbFromPbk(string DekID, string strRcjbh)
         {
-            List<RcjDetail> lst = new List<RcjDetail>();
+            List<ZaoJia_De_RcjMx> lst = new List<ZaoJia_De_RcjMx>();
             if (string.IsNullOrEmpty(DekID) || string.IsNullOrEmpty(strRcjbh))
             {
                 return lst;
@@ -2770,7 +2771,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                     string str = "select  aa.pbbh as Code,aa.pbmc as Name,aa.Dw as Unit,aa.pbdj as UnitPrice,aa.bh as UnitPriceCode,2 as RcjLb,0 as RcjLbMx,1 as PbLb,aa.Hsdj,aa.Sjfl,aa.Csdj,aa.Hsdj2,aa.Sjfl2,aa.Csdj2,aa.Hsdj3,aa.Sjfl3,aa.Csdj3  from jd_peibi aa where aa.pbbh='" + EscapeSql(strRcjbh) + "'";
                     DataTable Dt = dbhelper_DEK.ExecuteDataTable(str);
 
-                    lst = Dt.DatabTableToList<RcjDetail>();
+                    lst = Dt.DatabTableToList<ZaoJia_De_RcjMx>();
                     return lst;
                 }
             }
@@ -2787,18 +2788,18 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strGjz"></param>
         /// <returns></returns>
-        public List<UnitPriceItem> GetDwgjFromRcj(string DekID, string strGjz)
+        public List<ZaoJia_De_Dwgj> GetDwgjFromRcj(string DekID, string strGjz)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<UnitPriceItem>();
+                    return new List<ZaoJia_De_Dwgj>();
 
                 }
                 if (string.IsNullOrEmpty(strGjz))
                 {
-                    return new List<UnitPriceItem>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
 
@@ -2806,16 +2807,16 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
                 // converted item. An item can appear once per path.
                 string str = string.Format(@"SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as ItemUnitPrice,Dw as Unit,ysdelbh as SubItemCode,IsChaoGao,ZMLX as GroupType FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid where bb.clmc like'%{1}%' and aa.chaifenstyle=0 ) order by id", DekID, EscapeSql(strGjz));
 
-                var LstDwgj = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<UnitPriceItem>();
+                var LstDwgj = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dwgj>();
 
 
                 str = string.Format(@"SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as ItemUnitPrice,Dw as Unit,ysdelbh as SubItemCode,IsChaoGao,ZMLX as GroupType FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_peibi bb on aa.rcjid=bb.rcjid where bb.pbmc like'%{1}%' and aa.chaifenstyle=1) order by id", DekID, EscapeSql(strGjz));
 
-                LstDwgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<UnitPriceItem>());
+                LstDwgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dwgj>());
 
                 str = string.Format(@"SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as ItemUnitPrice,Dw as Unit,ysdelbh as SubItemCode,IsChaoGao,ZMLX as GroupType FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_danweigj bb on aa.rcjid=bb.deid where bb.Gclmc like'%{1}%' and aa.chaifenstyle=3 ) order by id", DekID, EscapeSql(strGjz));
 
-                LstDwgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<UnitPriceItem>());
+                LstDwgj.AddRange(dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<ZaoJia_De_Dwgj>());
 
                 return LstDwgj;
 
@@ -2823,7 +2824,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message);
-                return new List<UnitPriceItem>();
+                return new List<ZaoJia_De_Dwgj>();
             }
         }
 
@@ -2889,13 +2890,13 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         }
 
 
-        public List<CostSummary> GetTxgspara_formula_defines(string part_name)
+        public List<ZaoJia_GC_Zhys> GetTxgspara_formula_defines(string part_name)
         {
             try
             {
                 if (ConnectGJK() == false)
                 {
-                    return new List<CostSummary>();
+                    return new List<ZaoJia_GC_Zhys>();
                 }
                 string strSql = string.Empty;
 
@@ -2903,14 +2904,14 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
 
                 strSql = "select Name as Zhmc,formula as Jsjc,generated_formula as Mc,result as Yssl,explain as Bz from part_formula_defines where part_name='" + EscapeSql(part_name) + "' order by order_num";
 
-                return dbhelper_GJK.ExecuteDataTable(strSql).DatabTableToList<CostSummary>();
+                return dbhelper_GJK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_GC_Zhys>();
 
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetTxgspara_formula_defines，原因：" + ex.Message);
-                return new List<CostSummary>();
+                return new List<ZaoJia_GC_Zhys>();
             }
         }
 
@@ -2957,20 +2958,20 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
         /// 获取油漆调幅
         /// </summary>
         /// <returns></returns>
-        public List<PaintDetail> GetYouQiTF(string DekID, string strDebh)
+        public List<PipelineDetail> GetYouQiTF(string DekID, string strDebh)
         {
             try
             {
                 if (ConnectDEK(DekID) == false)
                 {
-                    return new List<PaintDetail>();
+                    return new List<PipelineDetail>();
 
                 }
 
 
                 string str = "SELECT  '" + DekID + "' as DekID,DEBH as PaintCode1, GangCalSL as Quantity1 FROM JD_YouQiTF WHERE DEBH='" + EscapeSql(strDebh) + "'";
 
-                var lsdwgj = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PaintDetail>();
+                var lsdwgj = dbhelper_DEK.ExecuteDataTable(str).DatabTableToList<PipelineDetail>();
 
                 return lsdwgj;
 
@@ -2978,7 +2979,7 @@ namespace BeldeDor.Win.CostEstimating.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetYouQiTF，原因：" + ex.Message);
-                return new List<PaintDetail>();
+                return new List<PipelineDetail>();
             }
         }
         public bool SetSqlExecute_Trans(string DekID, List<string> ListSql)

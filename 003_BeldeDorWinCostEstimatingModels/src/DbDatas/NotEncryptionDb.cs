@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.DbDatas
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
 {
     /// <summary>
     /// Factory used by DbEntrance to supply the unencrypted database implementation.

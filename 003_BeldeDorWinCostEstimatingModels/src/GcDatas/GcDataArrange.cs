@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJia.Common.ComBasic;
-using BeldeDor.Win.CostEstimating.Models.UndoRedos;
+using BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 
 
-namespace BeldeDor.Win.CostEstimating.Models.GcDatas
+namespace BeldeDor.Win.ZaoJiaSJ.Models.GcDatas
 {
     public class GcDataArrange
     {
@@ -20,7 +19,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         {
             // The links are cleared first so that a rebuild does not leave stale children from an
             // earlier pass.
-            foreach (CostSummary item in zaojia_property.dwgc_data.gZhys.gDicFbfx)
+            foreach (ZaoJia_GC_Zhys item in zaojia_property.dwgc_data.gZhys.gDicFbfx)
             {
                 item.Parent = null;
                 item.Children.Clear();
@@ -36,7 +35,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         {
             // Union removes the same item appearing in two lists, so no item is cleared twice.
             var resultall = zaojia_property.dwgc_data.gZhys.gDicFbfx.Union(zaojia_property.dwgc_data.gZhys.gDicZjCsxm).Union(zaojia_property.dwgc_data.gZhys.gDicDjCsxm);
-            foreach (CostSummary item in resultall)
+            foreach (ZaoJia_GC_Zhys item in resultall)
             {
                 item.Parent = null;
                 item.Children.Clear();
@@ -49,9 +48,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// 初始化造价文件相关项目的ParentAndChildren
         /// </summary>
         /// <param name="ListZhys"></param>
-        public static void ChuliParentAndChildren(ObservableCollection<CostSummary> ListZhys)
+        public static void ChuliParentAndChildren(ObservableCollection<ZaoJia_GC_Zhys> ListZhys)
         {
-            foreach (CostSummary item in ListZhys)
+            foreach (ZaoJia_GC_Zhys item in ListZhys)
             {
                 item.Parent = null;
                 item.Children.Clear();
@@ -120,9 +119,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="zaojia_property"></param>
         /// <param name="zhys"></param>
-        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, CostSummary zhys)
+        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ZaoJia_GC_Zhys zhys)
         {
-            List<CostSummary> ListZhys = new List<CostSummary>();
+            List<ZaoJia_GC_Zhys> ListZhys = new List<ZaoJia_GC_Zhys>();
             ListZhys.Add(zhys);
             ChuliDezc(xmpro, zaojia_property, ListZhys);
         }
@@ -132,35 +131,35 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="zaojia_property"></param>
         /// <param name="ListZhys"></param>
-        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<CostSummary> ListZhys)
+        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             InitialDezcParentAndChildren(zaojia_property, ListZhys);
 
             List<int> ListYsid = new List<int>();
             ListYsid = ListZhys.Select(h => h.Ysid).ToList();
 
-            List<CostLineItem> ListDezc = zaojia_property.dwgc_data.gZhys.gDicDezc.Where(h => ListYsid.Contains(h.Ysid)).ToList();
+            List<ZaoJia_GC_Dezc> ListDezc = zaojia_property.dwgc_data.gZhys.gDicDezc.Where(h => ListYsid.Contains(h.Ysid)).ToList();
 
-            List<CostLineItem> listdezc = ListDezc.ToList();
+            List<ZaoJia_GC_Dezc> listdezc = ListDezc.ToList();
             GcDataArrange.SummarizeRcjHz(xmpro, zaojia_property, listdezc, true);
         }
         /// <summary>
         /// 初始化定额得相关关系
         /// </summary>
         /// <param name="ListZhys"></param>
-        public static void InitialDezcParentAndChildren(ZaoJia_Property zaojia_property, List<CostSummary> ListZhys)
+        public static void InitialDezcParentAndChildren(ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             List<int> ListYsid = new List<int>();
             ListYsid = ListZhys.Select(h => h.Ysid).ToList();
 
-            List<CostLineItem> ListDezc = zaojia_property.dwgc_data.gZhys.gDicDezc.Where(h => ListYsid.Contains(h.Ysid)).ToList();
+            List<ZaoJia_GC_Dezc> ListDezc = zaojia_property.dwgc_data.gZhys.gDicDezc.Where(h => ListYsid.Contains(h.Ysid)).ToList();
 
-            foreach (CostSummary item in ListZhys)
+            foreach (ZaoJia_GC_Zhys item in ListZhys)
             {
                 item.ListRcj.Clear();
             }
 
-            foreach (CostLineItem item in ListDezc)
+            foreach (ZaoJia_GC_Dezc item in ListDezc)
             {
                 item.DeParent = null;
                 item.PbParent = null;
@@ -210,15 +209,15 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                 }
             }
 
-            CostLineItem prop = null;
-            foreach (CostSummary item in ListZhys)
+            ZaoJia_GC_Dezc prop = null;
+            foreach (ZaoJia_GC_Zhys item in ListZhys)
             {
                 if (item.ListRcj.Any())
                 {
                     // Top-level rows form one Forward/Next chain in list order per summary item.
                     // The chain resets between items.
-                    List<CostLineItem> query1 = item.ListRcj.Where(h => h.PbParent == null).ToList();
-                    foreach (CostLineItem prop1 in query1)
+                    List<ZaoJia_GC_Dezc> query1 = item.ListRcj.Where(h => h.PbParent == null).ToList();
+                    foreach (ZaoJia_GC_Dezc prop1 in query1)
                     {
                         prop1.Forward = prop;
                         if (prop != null)
@@ -229,8 +228,8 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                     }
                     prop = null;
 
-                    List<CostLineItem> query2 = item.ListRcj.Where(h => h.Children != null).ToList();
-                    foreach (CostLineItem itemtemp in query2)
+                    List<ZaoJia_GC_Dezc> query2 = item.ListRcj.Where(h => h.Children != null).ToList();
+                    foreach (ZaoJia_GC_Dezc itemtemp in query2)
                     {
                         // Each parent's children form their own chain, separate from the top-level
                         // chain. ListPb is a deferred query that is evaluated twice; the first
@@ -263,11 +262,11 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// </summary>
         /// <param name="zaojia_property"></param>
         /// <param name="ListZhys"></param>
-        public static void ChuliFbfxData(ZaoJia_Property zaojia_property, List<CostSummary> ListZhys)
+        public static void ChuliFbfxData(ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             List<int> ListYsid = new List<int>();
             ListYsid = ListZhys.Select(h => h.Ysid).ToList();
-            foreach (CostSummary item in ListZhys)
+            foreach (ZaoJia_GC_Zhys item in ListZhys)
             {
                 item.QdRcj.Clear();
             }
@@ -295,7 +294,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="dwgc"></param>
         /// <param name="listDezc"></param>
-        public static void SummarizeRcjHz(XmProject_Data xmpro, ZaoJia_Property dwgc, List<CostLineItem> listDezc, bool InitialDezcYgz = true)
+        public static void SummarizeRcjHz(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc, bool InitialDezcYgz = true)
         {
             if (InitialDezcYgz)
             {
@@ -319,7 +318,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Dw = item.result.Key.Dw,
                         Dej = item.result.Key.Dej,
                         Xxj = item.result.Key.Xxj,
-                        Dj_Tb = item.result.Key.Dj_Tb,
+                        TbDj = item.result.Key.Dj_Tb,
                         RcjLb = 1
                     };
                     dwgc.dwgc_data.gGchz.gDicRcjHz.Add(entity);
@@ -341,7 +340,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Dw = result.Dw,
                         Dej = result.Dej,
                         Xxj = result.Xxj,
-                        Dj_Tb = result.Dj_Tb,
+                        TbDj = result.Dj_Tb,
                         RcjLb = result.RcjLb
                     };
                     dwgc.dwgc_data.gGchz.gDicRcjHz.Add(entity);
@@ -366,7 +365,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = item.result.Key.Hsdj,
                         Sjfl = item.result.Key.Sjfl,
                         Csdj = item.result.Key.Csdj,
-                        Dj_Tb = item.result.Key.Dj_Tb,
+                        TbDj = item.result.Key.Dj_Tb,
                         RcjLb = 2,
                         RcjLbMx = item.result.Key.RcjLbMx,
                         IsZycl = true
@@ -390,7 +389,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = result.Hsdj,
                         Sjfl = result.Sjfl,
                         Csdj = result.Csdj,
-                        Dj_Tb = result.Dj_Tb,
+                        TbDj = result.Dj_Tb,
                         RcjLb = result.RcjLb,
                         RcjLbMx = result.RcjLbMx,
                         IsZycl = true
@@ -417,7 +416,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = item.result.Key.Hsdj,
                         Sjfl = item.result.Key.Sjfl,
                         Csdj = item.result.Key.Csdj,
-                        Dj_Tb = item.result.Key.Dj_Tb,
+                        TbDj = item.result.Key.Dj_Tb,
                         IsChaiFen = item.result.Key.IsChaiFen,
                         RcjLb = 3,
                         RcjLbMx = 0
@@ -444,7 +443,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = item.result.Key.Hsdj,
                         Sjfl = item.result.Key.Sjfl,
                         Csdj = item.result.Key.Csdj,
-                        Dj_Tb = item.result.Key.Dj_Tb,
+                        TbDj = item.result.Key.Dj_Tb,
                         IsChaiFen = item.result.Key.IsChaiFen,
                         RcjLb = 3,
                         RcjLbMx = 0
@@ -470,7 +469,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = result.Hsdj,
                         Sjfl = result.Sjfl,
                         Csdj = result.Csdj,
-                        Dj_Tb = result.Dj_Tb,
+                        TbDj = result.Dj_Tb,
                         IsChaiFen = result.IsChaiFen,
                         RcjLb = result.RcjLb,
                         RcjLbMx = result.RcjLbMx
@@ -496,7 +495,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = result.Hsdj,
                         Sjfl = result.Sjfl,
                         Csdj = result.Csdj,
-                        Dj_Tb = result.Dj_Tb,
+                        TbDj = result.Dj_Tb,
                         RcjLb = result.RcjLb,
                         RcjLbMx = result.RcjLbMx,
                         IsChaiFen = result.IsChaiFen
@@ -523,7 +522,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = item.result.Key.Hsdj,
                         Sjfl = item.result.Key.Sjfl,
                         Csdj = item.result.Key.Csdj,
-                        Dj_Tb = item.result.Key.Dj_Tb,
+                        TbDj = item.result.Key.Dj_Tb,
                         IsChaiFen = false,
                         RcjLb = 3,
                         RcjLbMx = item.result.Key.RcjLbMx
@@ -549,7 +548,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         Hsdj = result.Hsdj,
                         Sjfl = result.Sjfl,
                         Csdj = result.Csdj,
-                        Dj_Tb = result.Dj_Tb,
+                        TbDj = result.Dj_Tb,
                         IsChaiFen = false,
                         RcjLb = result.RcjLb,
                         RcjLbMx = result.RcjLbMx
@@ -562,7 +561,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// 初始化定额实际费率问题，要不然后面可能会使用到没有初始化该值，导致软件后续出现问题
         /// </summary>
         /// <param name="listDezc"></param>
-        public static void InitialYgzDj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<CostLineItem> listDezc)
+        public static void InitialYgzDj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc)
         {
             // Line items whose matching summary row exists and whose Hsdj is zero are excluded
             // from initialisation below. This leaves their prices to be taken from the summary.
@@ -572,7 +571,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                                select new { c1 = dezc, c2 = r };
             var queryNext = querydezcxxj.Where(a => a.c1.Hsdj == decimal.Zero).ToList();
             var ListDezcNext = queryNext.Select(h => h.c1).ToList();
-            List<CostLineItem> ListForDezc = listDezc.ToList();
+            List<ZaoJia_GC_Dezc> ListForDezc = listDezc.ToList();
             ListForDezc = ListForDezc.Except(ListDezcNext).ToList();
             // Only unpriced rows are initialised. Rows where PbLb is 3 and IsChaiFen is set are
             // skipped.
@@ -652,9 +651,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="zaojia_property"></param>
         /// <param name="Dezc"></param>
-        public static void UpdateRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, CostLineItem Dezc)
+        public static void UpdateRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ZaoJia_GC_Dezc Dezc)
         {
-            List<CostLineItem> listDezc = new List<CostLineItem>();
+            List<ZaoJia_GC_Dezc> listDezc = new List<ZaoJia_GC_Dezc>();
             listDezc.Add(Dezc);
             GcDataArrange.SummarizeRcjHz(xmpro,zaojia_property,listDezc,true);
         }
@@ -664,7 +663,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="zaojia_property"></param>
         /// <param name="listDezc"></param>
-        public static void UpdateRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property  zaojia_property, List<CostLineItem> listDezc, bool InitialDezcYgz = true)
+        public static void UpdateRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property  zaojia_property, List<ZaoJia_GC_Dezc> listDezc, bool InitialDezcYgz = true)
         {
             GcDataArrange.SummarizeRcjHz(xmpro, zaojia_property, listDezc, InitialDezcYgz);
 
@@ -675,9 +674,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="zaojia_property"></param>
         /// <param name="Dezc"></param>
         /// <param name="cmd"></param>
-        public static void UpdateRcjHzXxjFromDezc(ZaoJia_Property zaojia_property, CostLineItem Dezc, UndoRedoRcjHz cmd)
+        public static void UpdateRcjHzXxjFromDezc(ZaoJia_Property zaojia_property, ZaoJia_GC_Dezc Dezc, UndoRedoRcjHz cmd)
         {
-            List<CostLineItem> listDezc = new List<CostLineItem>();
+            List<ZaoJia_GC_Dezc> listDezc = new List<ZaoJia_GC_Dezc>();
             listDezc.Add(Dezc);
             UpdateRcjXxj(zaojia_property, listDezc,cmd );
         }
@@ -690,7 +689,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="dwgc"></param>
         /// <param name="listDezc"></param>
         /// <param name="cmd"></param>
-        private static void UpdateRcjXxj(ZaoJia_Property dwgc, List<CostLineItem> listDezc, UndoRedoRcjHz cmd)
+        private static void UpdateRcjXxj(ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc, UndoRedoRcjHz cmd)
         {
             // Percentage units are excluded, as are rows with RcjLbMx 12. The lookup key here also
             // includes IsChaiFen, unlike the keys used in SummarizeRcjHz for labour and materials.
@@ -994,7 +993,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="dwgc">单位工程</param>
         /// <param name="Dezc">人材机</param>
         /// <returns>bool</returns>
-        public static bool IsExistRcjHz(ZaoJia_Property dwgc, CostLineItem Dezc)
+        public static bool IsExistRcjHz(ZaoJia_Property dwgc, ZaoJia_GC_Dezc Dezc)
         {
             ZaoJia_GC_RcjHz rcjhz = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(h => h.Bh == Dezc.Bh && h.Mc == Dezc.Mc && h.Dw == Dezc.Dw && h.Dej == Dezc.Dej && h.RcjLbMx == Dezc.RcjLbMx && h.IsChaiFen == Dezc.IsChaiFen && h.RcjLb == Dezc.RcjLb);
 
@@ -1071,7 +1070,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// 初始化单个定额实际费率
         /// </summary>
         /// <param name="item"></param>
-        public static void InitialYgzDezcSjfl(XmProject_Data xmpro, CostLineItem item)
+        public static void InitialYgzDezcSjfl(XmProject_Data xmpro, ZaoJia_GC_Dezc item)
         {
             string strYGZSLTZ = xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ");
             InitialYgzDezcSjfl_Src(strYGZSLTZ, item);
@@ -1133,7 +1132,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// 初始化单个定额实际费率
         /// </summary>
         /// <param name="item"></param>
-        public static void InitialYgzDezcSjfl_Src(string strYGZSLTZ, CostLineItem item)
+        public static void InitialYgzDezcSjfl_Src(string strYGZSLTZ, ZaoJia_GC_Dezc item)
         {
             decimal ZCFeiLv = new decimal(13);
             decimal FLJ_Cl = new decimal(6);
@@ -1214,7 +1213,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="dwgc"></param>
         /// <param name="dezc"></param>
-        public static void UpdateOneDezcYgzdj(XmProject_Data xmpro, ZaoJia_Property dwgc, CostLineItem dezc, int intLx)
+        public static void UpdateOneDezcYgzdj(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Dezc dezc, int intLx)
         {
             UpdateOneDezcYgzdj_Two(xmpro, dwgc, dezc, intLx);
         }
@@ -1222,7 +1221,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// 清空定额的信息价、除税单价和含税单价
         /// </summary>
         /// <param name="dezc"></param>
-        public static void ResetDezcPrices(CostLineItem dezc)
+        public static void ResetDezcPrices(ZaoJia_GC_Dezc dezc)
         {
             dezc.Xxj = decimal.Zero;
             dezc.Hsdj = decimal.Zero;
@@ -1244,7 +1243,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// </summary>
         /// <param name="dezc"></param>
         /// <param name="intLx">当为0时查找实际费率，1查找实际费率</param>
-        public static void UpdateDezcYgzDej(string strJsff, string strYgzsltz, CostLineItem dezc, int intLx)
+        public static void UpdateDezcYgzDej(string strJsff, string strYgzsltz, ZaoJia_GC_Dezc dezc, int intLx)
         {
             string strZzssl = strYgzsltz;
             if (intLx == 1)
@@ -1417,7 +1416,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="dwgc"></param>
         /// <param name="listdezc"></param>
-        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<CostLineItem> listdezc, bool IsUpdateXxj = true)
+        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listdezc, bool IsUpdateXxj = true)
         {
             if (dwgc == null) return;
             if (IsUpdateXxj)
@@ -1489,7 +1488,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="xmpro"></param>
         /// <param name="dwgc"></param>
         /// <param name="RcjMx"></param>
-        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, RcjDetail RcjMx)
+        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_De_RcjMx RcjMx)
         {
             if (dwgc == null) return;
             if (RcjMx == null) return;
@@ -1533,7 +1532,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="dwgc"></param>
         /// <param name="dezc"></param>
         /// <param name="intLx">intlx为0表示正向转换不调整Sjfl,为1表示调整Xxj不调整Hsdj,为2表示调整Hsdj不调整Xxj </param>
-        public static void UpdateOneDezcYgzdj_Two(XmProject_Data xmpro, ZaoJia_Property dwgc, CostLineItem dezc, int intLx)
+        public static void UpdateOneDezcYgzdj_Two(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Dezc dezc, int intLx)
         {
 
             string strYgzsltz = xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ");
@@ -1987,13 +1986,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <param name="dwgc"></param>
         /// <param name="ListDezc"></param>
         /// <param name="ListRcjhz"></param>
-        public static void UpdateYgzZzsSlDejAndXxj_Two(XmProject_Data xmpro, string strZzssl_Old, ZaoJia_Property dwgc, List<CostLineItem> ListDezc, List<ZaoJia_GC_RcjHz> ListRcjhz)
+        public static void UpdateYgzZzsSlDejAndXxj_Two(XmProject_Data xmpro, string strZzssl_Old, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> ListDezc, List<ZaoJia_GC_RcjHz> ListRcjhz)
         {
 
             string strYgzsltz = xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ");
             bool IsCalJf = xmpro.gGcList[0].GetValue("XMGK", "JSFF") == EnumJSFF.增值税一般计税.GetHashCode().ToString();
             decimal decSjfl = new decimal(0);
-            foreach (CostLineItem item in ListDezc)
+            foreach (ZaoJia_GC_Dezc item in ListDezc)
             {
                 // Labour rows (RcjLb 1) carry no rate and are skipped.
                 if (item.RcjLb == 1) continue;
@@ -2202,7 +2201,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// </summary>
         /// <param name="dezc"></param>
         /// <param name="strZzssl"></param>
-        private static void CalHsdjDezcFromDek(CostLineItem dezc, string strZzssl)
+        private static void CalHsdjDezcFromDek(ZaoJia_GC_Dezc dezc, string strZzssl)
         {
             if (dezc.RcjLb == 2)
             {
@@ -2218,7 +2217,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// </summary>
         /// <param name="dezc"></param>
         /// <param name="strZzssl"></param>
-        private static void CalHsdjDezcFromDek(RcjDetail dezc, string strZzssl)
+        private static void CalHsdjDezcFromDek(ZaoJia_De_RcjMx dezc, string strZzssl)
         {
             if (dezc.RcjLb == 2)
             {

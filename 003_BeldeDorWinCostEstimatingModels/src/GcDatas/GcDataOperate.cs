@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BeldeDor.Win.CostEstimating.Models.UndoRedos;
-using BeldeDor.Win.CostEstimating.Models.DbDatas;
+using BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos;
+using BeldeDor.Win.ZaoJiaSJ.Models.DbDatas;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 using System.Windows.Forms;
 
-namespace BeldeDor.Win.CostEstimating.Models.GcDatas
+namespace BeldeDor.Win.ZaoJiaSJ.Models.GcDatas
 {
     public class GcDataOperate
     {
@@ -20,13 +20,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// work-content rows are recorded for undo. Any exception gives false, and the removals
         /// made before it stay in place.
         /// </summary>
-        public bool ShanChuDYJL_wgcl(ZaoJia_Property dwgc, CostSummary zhys, UndoRedoData cmd = null)
+        public bool ShanChuDYJL_wgcl(ZaoJia_Property dwgc, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             try
             {
                 int intYsid = zhys.Ysid;
                 //定额子目
-                List<CostLineItem> listdezc = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == intYsid).ToList();
+                List<ZaoJia_GC_Dezc> listdezc = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == intYsid).ToList();
                 listdezc.ForEach(s => dwgc.dwgc_data.gZhys.gDicDezc.Remove(s));
                 //管理费率
                 List<ZaoJia_GC_Mbgj> gjlist = dwgc.dwgc_data.gZhys.gDicMbGj.Where(h => h.Ysid == intYsid || Math.Abs(h.Ysid_gl) == intYsid).ToList();
@@ -64,13 +64,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             }
         }
 
-        public bool ShanChuDYJL(ZaoJia_Property dwgc, CostSummary zhys, UndoRedoData cmd = null)
+        public bool ShanChuDYJL(ZaoJia_Property dwgc, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             try
             {
                 int intYsid = zhys.Ysid;
                 //定额子目
-                List<CostLineItem> listdezc = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == intYsid).ToList();
+                List<ZaoJia_GC_Dezc> listdezc = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == intYsid).ToList();
                 listdezc.ForEach(s => dwgc.dwgc_data.gZhys.gDicDezc.Remove(s));
                 //管理费率
                 List<ZaoJia_GC_Mbgj> gjlist = dwgc.dwgc_data.gZhys.gDicMbGj.Where(h => h.Ysid == intYsid || Math.Abs(h.Ysid_gl) == intYsid).ToList();
@@ -112,13 +112,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息
         /// </summary>
-        public void JiaRuGJRGCLJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
+        public void JiaRuGJRGCLJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
         {
             //有可能根据清单加入定额，在这里重新生成的定额id
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
 
             SetYgzDej(xmpro, dwgc, resultdwgj);
-            foreach (CostLineItem c in resultdwgj)
+            foreach (ZaoJia_GC_Dezc c in resultdwgj)
             {
                 c.Ysid = zhys.Ysid;
             }
@@ -126,7 +126,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             dwgc.dwgc_data.gZhys.gDicDezc.AddRange(resultdwgj);
             //将加工费情况和机械组价中 加入的设备调整费、脚手架修理及摊销费 设置为
             var temp = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid&&(h.SpecLB==1||h.SpecLB==2||h.SpecLB==11||h.SpecLB==12||h.SpecLB==21||h.SpecLB==22 || h.SpecLB == 23));
-            foreach (CostLineItem item in temp)
+            foreach (ZaoJia_GC_Dezc item in temp)
             {
                 item.Ysid_Gl = item.Ysid;
             }
@@ -134,7 +134,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             //处理定额
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
 
-            foreach (CostLineItem xres in resultdwgj)
+            foreach (ZaoJia_GC_Dezc xres in resultdwgj)
             {
                 // Only after ChuliDezc does the coefficient scale the quantity and the
                 // pre-adjustment quantity. Percent-unit rows, RcjLbMx 1 and 2 rows, and child rows
@@ -158,9 +158,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             }
         }
         //设置争分专项类别
-        void SetJccJx(List<CostLineItem> resultdwgj)
+        void SetJccJx(List<ZaoJia_GC_Dezc> resultdwgj)
         {
-            foreach (CostLineItem item in resultdwgj)
+            foreach (ZaoJia_GC_Dezc item in resultdwgj)
             {
                 if (item.RcjLb == 1 && item.Bh == "0000FE")
                 {
@@ -206,13 +206,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         }
 
         //加入工料机信息（含主材）
-        public void JiaRuGJRGCLJXHasZC(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
+        public void JiaRuGJRGCLJXHasZC(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
         {
             //有可能根据清单加入定额，在这里重新生成的定额id
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
 
             SetYgzDej(xmpro, dwgc, resultdwgj);
-            foreach (CostLineItem c in resultdwgj)
+            foreach (ZaoJia_GC_Dezc c in resultdwgj)
             {
                 c.Ysid = zhys.Ysid;
             }
@@ -220,7 +220,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             dwgc.dwgc_data.gZhys.gDicDezc.AddRange(resultdwgj);
             //将加工费情况和机械组价中 加入的设备调整费、脚手架修理及摊销费 设置为
             var temp = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid && (h.SpecLB == 1 || h.SpecLB == 2 || h.SpecLB == 11 || h.SpecLB == 12 || h.SpecLB == 21 || h.SpecLB == 22 || h.SpecLB==23));
-            foreach (CostLineItem item in temp)
+            foreach (ZaoJia_GC_Dezc item in temp)
             {
                 item.Ysid_Gl = item.Ysid;
             }
@@ -228,7 +228,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             //处理定额
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
 
-            foreach (CostLineItem xres in resultdwgj)
+            foreach (ZaoJia_GC_Dezc xres in resultdwgj)
             {
                 // Unlike the method above, this version does not exclude RcjLbMx 1 and 2, so those
                 // rows are also scaled by the coefficient.
@@ -244,7 +244,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 加入材料（2012.11.14已重新梳理——完成）
         // </summary>
-        public void JiaRuCL(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, UndoRedoData cmd = null, RcjDetail dercjmx = null)
+        public void JiaRuCL(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null, ZaoJia_De_RcjMx dercjmx = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -254,10 +254,10 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             }
             if (dercjmx == null)
             {
-                List<CostLineItem> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+                List<ZaoJia_GC_Dezc> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
                 SetYgzDej(xmpro, dwgc, resultxm);
-                foreach (CostLineItem c in resultxm)
+                foreach (ZaoJia_GC_Dezc c in resultxm)
                 {
                     c.Ysid = zhys.Ysid;
                     if (!(c.IsFu))
@@ -267,7 +267,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             }
             else
             {
-                CostLineItem dercj = new CostLineItem();
+                ZaoJia_GC_Dezc dercj = new ZaoJia_GC_Dezc();
                 dercj.RcjID = maxrcjid;
                 dercj.Ysid = zhys.Ysid;
                 dercj.Bh = dercjmx.Code;
@@ -293,7 +293,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 加入机械（2012.11.14已重新梳理——完成）
         // </summary>
-        public void JiaRuJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, UndoRedoData cmd = null)
+        public void JiaRuJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -301,10 +301,10 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             SetYgzDej(xmpro, dwgc, resultxm);
-            foreach (CostLineItem c in resultxm)
+            foreach (ZaoJia_GC_Dezc c in resultxm)
             {
                 c.Ysid = zhys.Ysid;
                 // Quantity is forced to 1 only on main machinery rows (RcjLbMx 0) that are not
@@ -322,7 +322,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 加入人工
         // </summary>
-        public void JiaRuRG(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, UndoRedoData cmd = null)
+        public void JiaRuRG(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -330,10 +330,10 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             SetYgzDej(xmpro, dwgc, resultxm);
-            foreach (CostLineItem c in resultxm)
+            foreach (ZaoJia_GC_Dezc c in resultxm)
             {
                 c.Ysid = zhys.Ysid;
                 if (!(c.IsFu))
@@ -346,7 +346,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
 
         #endregion jiarurengong
         #region jiaru可调定额
-        public void JiaRuPB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, UndoRedoData cmd = null)
+        public void JiaRuPB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -354,10 +354,10 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             SetYgzDej(xmpro, dwgc, resultxm);
-            foreach (CostLineItem c in resultxm)
+            foreach (ZaoJia_GC_Dezc c in resultxm)
             {
                 c.Ysid = zhys.Ysid;
                 // Only the row whose code equals the requested code gets quantity 1. The other
@@ -375,7 +375,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 加入机械（停置台班费）（2012.11.14已重新梳理——完成）
         // </summary>
-        public void JiaRuJX_Idle(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, UndoRedoData cmd = null)
+        public void JiaRuJX_Idle(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -383,15 +383,15 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultxm = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             SetYgzDej(xmpro, dwgc, resultxm);
 
             // Only machinery rows are kept, plus machinery detail rows measured in working days or
             // named as depreciation or other-material charges. Main machinery rows get quantity 1
             // and a name suffix marking them as idle charges.
-            List<CostLineItem> resultxmtemp = resultxm.Where(h => (h.RcjLb == 3 && h.RcjLbMx == 0) || (h.RcjLb == 3 && h.RcjLbMx != 0 && (h.Dw == "工日" || h.Mc.IndexOf("折旧费") >= 0 || h.Mc.IndexOf("其他材料费") >= 0))).ToList();
-            foreach (CostLineItem c in resultxmtemp)
+            List<ZaoJia_GC_Dezc> resultxmtemp = resultxm.Where(h => (h.RcjLb == 3 && h.RcjLbMx == 0) || (h.RcjLb == 3 && h.RcjLbMx != 0 && (h.Dw == "工日" || h.Mc.IndexOf("折旧费") >= 0 || h.Mc.IndexOf("其他材料费") >= 0))).ToList();
+            foreach (ZaoJia_GC_Dezc c in resultxmtemp)
             {
                 c.Ysid = zhys.Ysid;
                 if (c.RcjLbMx == 0 && !(c.IsFu))
@@ -408,7 +408,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工程量工料机信息(浮动标准)(2012.11.14已重新梳理——完成)
         /// </summary>
-        public void JiaRuGJRGCLJX_FHZM(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
+        public void JiaRuGJRGCLJX_FHZM(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, decimal DblXiShu = 1m, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             // The next ID here comes from the item's rows in the list itself rather than from
@@ -421,9 +421,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             }
             // Percent-unit rows are dropped before the rows are added, so none of them reach the
             // list.
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid).Where(h => h.Dw != "%" && h.Dw != "％").ToList();
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid).Where(h => h.Dw != "%" && h.Dw != "％").ToList();
             SetYgzDej(xmpro, dwgc, resultdwgj);
-            foreach (CostLineItem c in resultdwgj)
+            foreach (ZaoJia_GC_Dezc c in resultdwgj)
             {
                 c.Ysid = zhys.Ysid;
             }
@@ -431,7 +431,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
 
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
 
-            foreach (CostLineItem xres in resultdwgj)
+            foreach (ZaoJia_GC_Dezc xres in resultdwgj)
             {
                 if (xres.Dw != "%" && xres.Dw != "％" && xres.PbParent == null)
                 {
@@ -446,7 +446,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入复合子目工料机
         /// </summary>
-        public void JiaRuFTRGCLJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public void JiaRuFTRGCLJX(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -454,9 +454,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid);
             SetYgzDej(xmpro, dwgc, resultdwgj);
-            foreach (CostLineItem c in resultdwgj)
+            foreach (ZaoJia_GC_Dezc c in resultdwgj)
             {
                 c.Ysid = zhys.Ysid;
                 // Rows that have no parent ID from the library are attached to dezc. Rows that
@@ -481,7 +481,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         }
 
         //处理复合子目中 带分摊材料的
-        private void ChuLiFTCL(ZaoJia_Property dwgc, string strDekID, List<CostLineItem> listftrcj, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        private void ChuLiFTCL(ZaoJia_Property dwgc, string strDekID, List<ZaoJia_GC_Dezc> listftrcj, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
             //需要计入分摊材料子目调整含量
             foreach (var items in listftrcj.Where(h => h.Bh.IndexOf("-") >= 0).ToList())
@@ -493,7 +493,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                 var list = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == items.Ysid && h.RcjID_pb == items.RcjID).ToList();
                 if (list.Any())
                 {
-                    foreach (CostLineItem it in list)
+                    foreach (ZaoJia_GC_Dezc it in list)
                     {
                         // The multiplication happens once per call. Running this again on rows
                         // already moved would scale them a second time.
@@ -518,9 +518,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 分摊垂脚子目(2012.11.14已重新梳理——完成)
         // </summary>
-        public bool ShanChuDYJL_GJCL(XmProject_Data xmpro, ZaoJia_Property dwgc, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public bool ShanChuDYJL_GJCL(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
-            List<CostLineItem> listzidongd = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid && (h.PbParent == dezc)).ToList();
+            List<ZaoJia_GC_Dezc> listzidongd = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid && (h.PbParent == dezc)).ToList();
             // Returns early when there are no child rows, which also ends the recursion and skips
             // the recalculation.
             if (!listzidongd.Any())
@@ -547,9 +547,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 分摊垂脚子目(2012.11.14已重新梳理——完成)
         // </summary>
-        public bool ShanChuDYJL_GJJX(XmProject_Data xmpro, ZaoJia_Property dwgc, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public bool ShanChuDYJL_GJJX(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
-            List<CostLineItem> listzidongd = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid && (h.PbParent == dezc)).ToList();
+            List<ZaoJia_GC_Dezc> listzidongd = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == zhys.Ysid && (h.PbParent == dezc)).ToList();
 
             if (cmd != null)
             {
@@ -565,7 +565,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息(工程分摊垂脚子目(浮动标准))
         /// </summary>
-        public void JiaRuGJJXF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public void JiaRuGJJXF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -573,13 +573,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             if (!resultdwgj.Any())
                 return;
             SetYgzDej(xmpro, dwgc, resultdwgj);
             //不计入垂脚
-            foreach (CostLineItem c in resultdwgj.Where(h => h.RcjLbMx != 0))
+            foreach (ZaoJia_GC_Dezc c in resultdwgj.Where(h => h.RcjLbMx != 0))
             {
                 c.Ysid = zhys.Ysid;
                 c.RcjID_pb = dezc.RcjID;
@@ -599,13 +599,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         // <summary>
         // 工料机分摊垂脚子目(2012.11.14已重新梳理)
         // </summary>
-        public void JiaRuGJJXF_ZTB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, List<CostLineItem> listdezc)
+        public void JiaRuGJJXF_ZTB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, List<ZaoJia_GC_Dezc> listdezc)
         {
 
             var temp1 = from dezc in listdezc group dezc by new { dezc.Bh } into g select new { key = g.Key, listdercj = g.ToList() };
             foreach (var item in temp1.ToList())
             {
-                List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, item.key.Bh, 1);
+                List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, item.key.Bh, 1);
                 if (!resultdwgj.Any())
                     continue;
                 SetYgzDej(xmpro, dwgc, resultdwgj);
@@ -613,7 +613,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                 {
                     // A fresh deep copy is made for each parent, so parents that share a code
                     // never share row objects.
-                    List<CostLineItem> listnew = EntityHelper.DeepCopyObjectWithSerializable(resultdwgj.Where(h => h.RcjLbMx != 0).ToList());
+                    List<ZaoJia_GC_Dezc> listnew = EntityHelper.DeepCopyObjectWithSerializable(resultdwgj.Where(h => h.RcjLbMx != 0).ToList());
                     // Any earlier apportioned children of this parent are removed first, so
                     // running this again replaces them instead of adding duplicates.
                     dwgc.dwgc_data.gZhys.gDicDezc.RemoveAll(h => h.PbParent == dezc);
@@ -653,7 +653,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息(工程分摊垂脚取费)(复合子目单价及非复合子目)
         /// </summary>
-        public void JiaRuGJPBF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public void JiaRuGJPBF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -661,13 +661,13 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
             if (resultdwgj.Any())
             {
                 SetYgzDej(xmpro, dwgc, resultdwgj);
                 // The row with PbLb 1 is not added itself. It only carries its PbLb and IsChaiFen
                 // flags onto the parent line.
-                CostLineItem czhikou = resultdwgj.FirstOrDefault(h => h.PbLb == 1);
+                ZaoJia_GC_Dezc czhikou = resultdwgj.FirstOrDefault(h => h.PbLb == 1);
                 if (czhikou != null)
                 {
                     dezc.PbLb = czhikou.PbLb;
@@ -694,7 +694,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息(工程分摊垂脚取费)(复合子目人材机)
         /// </summary>
-        public void JiaRuFTPBF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public void JiaRuFTPBF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
             int maxrcjid = 1;
             //有可能是空的
@@ -702,11 +702,11 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
             if (resultdwgj.Any())
             {
                 SetYgzDej(xmpro, dwgc, resultdwgj);
-                CostLineItem czhikou = resultdwgj.FirstOrDefault(h => h.PbLb == 1);
+                ZaoJia_GC_Dezc czhikou = resultdwgj.FirstOrDefault(h => h.PbLb == 1);
                 if (czhikou != null)
                 {
                     dezc.PbLb = czhikou.PbLb;
@@ -733,7 +733,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 机械进场费分摊垂脚子目(工程指标)
         /// </summary>
-        public void JiaRuFTJXF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, CostSummary zhys, CostLineItem dezc, UndoRedoData cmd = null)
+        public void JiaRuFTJXF(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, ZaoJia_GC_Dezc dezc, UndoRedoData cmd = null)
         {
 
             int maxrcjid = 1;
@@ -742,7 +742,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
             {
                 maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
             }
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, maxrcjid);
 
             if (resultdwgj.Any())
             {
@@ -769,7 +769,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 非权威取价车间子目
         /// </summary>
-        public void JiaRuChaoGaoRCJ(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys, List<int> listYSID, UndoRedoData cmd = null)
+        public void JiaRuChaoGaoRCJ(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, List<int> listYSID, UndoRedoData cmd = null)
         {
             try
             {
@@ -779,7 +779,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                 {
                     maxrcjid = zhys.ListRcj.Select(h => h.RcjID).Max() + 1;
                 }
-                List<CostLineItem> temp = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid);
+                List<ZaoJia_GC_Dezc> temp = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, maxrcjid);
 
                 // The existing labour (RcjLb 1) and machinery (RcjLb 3) rows of this item are
                 // cleared only when at least one target Ysid is given. With an empty list, nothing
@@ -801,7 +801,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
                         // Material rows (RcjLb 2) and rows that already belong to a parent are
                         // left out. Each target Ysid gets its own deep copy, tagged with Ysid_Gl
                         // and unit "%".
-                        List<CostLineItem> listnew = EntityHelper.DeepCopyObjectWithSerializable(temp.Where(h => h.RcjLb != 2 && !(h.RcjID_pb > 0)).ToList());
+                        List<ZaoJia_GC_Dezc> listnew = EntityHelper.DeepCopyObjectWithSerializable(temp.Where(h => h.RcjLb != 2 && !(h.RcjID_pb > 0)).ToList());
                         foreach (var c in listnew)
                         {
                             // maxrcjid is incremented before it is used, so the first new ID is
@@ -845,9 +845,9 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息
         /// </summary>
-        public void ZiMuFuZhi(ZaoJia_Property dwgc, List<CostLineItem> listdezc)
+        public void ZiMuFuZhi(ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listdezc)
         {
-            foreach (CostLineItem item in listdezc)
+            foreach (ZaoJia_GC_Dezc item in listdezc)
             {
                 // Clears the link to another item before the rows are added.
                 item.Ysid_Gl = 0;
@@ -859,20 +859,20 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 加入工料机信息(2017.07.30)
         /// </summary>
-        public void JiaRuGJRGCLJX_ZTB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, CostSummary zhys)
+        public void JiaRuGJRGCLJX_ZTB(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys)
         {
             //有可能根据清单加入定额，在这里重新生成的定额id
-            List<CostLineItem> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
+            List<ZaoJia_GC_Dezc> resultdwgj = DbEntrance.getInstance().GetDezc(strDekID, strDebh, 1, 1);
 
             SetYgzDej(xmpro, dwgc, resultdwgj);
-            foreach (CostLineItem c in resultdwgj)
+            foreach (ZaoJia_GC_Dezc c in resultdwgj)
             {
                 c.Ysid = zhys.Ysid;
             }
             SetJccJx(resultdwgj);
             dwgc.dwgc_data.gZhys.gDicDezc.AddRange(resultdwgj);
 
-            foreach (CostLineItem xres in resultdwgj)
+            foreach (ZaoJia_GC_Dezc xres in resultdwgj)
             {
                 if (xres.Dw != "%" && xres.Dw != "％" && xres.RcjLbMx != 1 && xres.RcjLbMx != 2 && !(xres.RcjID_pb > 0))
                 {
@@ -885,11 +885,11 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
         /// <summary>
         /// 按综合单价加入费用项
         /// </summary>
-        public void JiaRuGJR_DLF(XmProject_Data xmpro, ZaoJia_Property dwgc, CostSummary zhys, UndoRedoData cmd = null)
+        public void JiaRuGJR_DLF(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null)
         {
             // A single line worth 1 yuan times the composite unit price, so this item's total
             // equals Zhdj.
-            CostLineItem dezc = new CostLineItem();
+            ZaoJia_GC_Dezc dezc = new ZaoJia_GC_Dezc();
             dezc.Ysid = zhys.Ysid;
             dezc.Bh = zhys.Bh;
             dezc.Mc = zhys.Mc;
@@ -906,7 +906,7 @@ namespace BeldeDor.Win.CostEstimating.Models.GcDatas
 
         #endregion 跟进数据加载
         //默认设置人材机单价为异常值单价
-        private void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<CostLineItem> listdezc)
+        private void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listdezc)
         {
             // With no project part there is nothing to price against, so the rows keep their
             // library prices.

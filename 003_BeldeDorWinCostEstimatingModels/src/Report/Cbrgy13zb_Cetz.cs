@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 承包人工一览表-2009新增-建设工程造价鉴定意见书-差额综合单价变更前

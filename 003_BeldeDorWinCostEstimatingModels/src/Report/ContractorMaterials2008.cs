@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 承包人材料一览表（2008新增）

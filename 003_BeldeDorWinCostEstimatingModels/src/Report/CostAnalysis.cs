@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 三师成本测算分析

@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 2012版

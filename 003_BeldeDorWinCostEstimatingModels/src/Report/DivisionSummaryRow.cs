@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// One row of the division summary report; it holds values only.

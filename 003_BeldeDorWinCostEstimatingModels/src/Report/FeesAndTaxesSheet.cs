@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     public class FeesAndTaxesSheet<T>:ReportBase<T>
     {

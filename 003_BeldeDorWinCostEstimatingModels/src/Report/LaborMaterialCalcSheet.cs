@@ -1,5 +1,5 @@
-using BeldeDor.Win.CostEstimating.Models;
-namespace BeldeDor.Win.CostEstimating.Models.Report
+using BeldeDor.Win.ZaoJiaSJ.Models;
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 工料机差异分析信息

@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// One price row for a labour, material or machine item. Every price and quantity is decimal,

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace BeldeDor.Win.CostEstimating.Models.Report
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 报表数据基类

@@ -1,5 +1,5 @@
-using BeldeDor.Win.CostEstimating.Models;
-namespace BeldeDor.Win.CostEstimating.Models.Report
+using BeldeDor.Win.ZaoJiaSJ.Models;
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
 {
     /// <summary>
     /// 单位工程造价汇总表-内江版

@@ -1,6 +1,6 @@
 using System;
 
-namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
 {
     public interface UndoRedoICommand : IDisposable
     {
@@ -42,6 +42,6 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         /// Error is -1, which makes Zhys 0 and the default.
         /// </summary>
         Error = -1, Zhys, Rcj, Qdtz, Gznr, Gcljss, JjcxList, JjcxMx, Qtxm, Zlje, Zygczg, Jrg, JrgFl, Zcbfwf, Spxcqz, Tsxmzg, RcjHz, 
-        Zgjclb, Cetz, Zstz, DwHz, Hsxx, Jgclb
+        Zgjclb, Cetz, Zstz, DwHz, Hsxx, Jgclb, Rcjhz, Rcj_Sl, Rcj_Fbfx_Sl, zm_fbfx_sl
     }
 }

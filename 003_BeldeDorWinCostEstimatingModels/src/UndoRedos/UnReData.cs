@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 
-namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
 {
     /// <summary>
     /// 撤销重做数据
@@ -22,12 +22,12 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         {
             this.Proto = _Proto;
             this.Op = _Op;
-            this.Kind = GetType(Proto);
+            this.Lx = GetType(Proto);
             this.CurrentGc = GlobalZaoJia.gActiveXm.gActiveDwgc;
             this.index = -1;
             this.CalcNeed = NeedCal.None;
             this.Quote = GetKey(Proto);
-            if (this.Op != Operate.Delete)
+            if (this.Op != Operate.Del)
             {
                 this.OldClone = DeepCopy(Proto);
             }
@@ -40,12 +40,12 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         {
             this.Proto = _Proto;
             this.Op = _Op;
-            this.Kind = GetType(Proto);
+            this.Lx = GetType(Proto);
             this.CurrentGc = _CurrentGc;
             this.index = -1;
             this.CalcNeed = NeedCal.None;
             this.Quote = GetKey(Proto);
-            if (this.Op != Operate.Delete)
+            if (this.Op != Operate.Del)
             {
                 this.OldClone = DeepCopy(Proto);
             }
@@ -57,7 +57,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         public UnReData(object _Proto, ObjType tp, bool islist, List<string> boundname, Operate _Op, NeedCal nc = NeedCal.None)
         {
             this.Proto = _Proto;
-            this.Kind = tp;
+            this.Lx = tp;
             this.IsList = islist;
             this.BoundName = boundname;
             this.Op = _Op;
@@ -71,7 +71,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
             {
                 this.Quote = GetKey(Proto);
             }
-            if (this.Op != Operate.Delete)
+            if (this.Op != Operate.Del)
             {
                 this.OldClone = DeepCopy(Proto);
             }
@@ -84,10 +84,10 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         private object DeepCopy(object obj)
         {
             object copyObj = null;
-            switch (this.Kind)
+            switch (this.Lx)
             {
                 case ObjType.Zhys:
-                    CostSummary zhys = obj as CostSummary;
+                    ZaoJia_GC_Zhys zhys = obj as ZaoJia_GC_Zhys;
                     // A summary that is in none of the three summary lists gives no snapshot, so
                     // OldClone or NewClone stays null.
                     if (!this.CurrentGc.dwgc_data.gZhys.gDicFbfx.Contains(zhys)
@@ -96,62 +96,62 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                     {
                         return null;
                     }
-                    copyObj = EntityHelper.DeepCopyObject(obj as CostSummary);
+                    copyObj = EntityHelper.DeepCopyObject(obj as ZaoJia_GC_Zhys);
                     // For ChangeAll the cost lines are the same objects in a new list, so undo
                     // restores membership and order but not the lines' own fields.
                     if (this.Op == Operate.ChangeAll)
                     {
-                        (copyObj as CostSummary).ListRcj = new List<CostLineItem>();
-                        (copyObj as CostSummary).ListRcj.AddRange(zhys.ListRcj);
+                        (copyObj as ZaoJia_GC_Zhys).ListRcj = new List<ZaoJia_GC_Dezc>();
+                        (copyObj as ZaoJia_GC_Zhys).ListRcj.AddRange(zhys.ListRcj);
                     }
 
 
-                    (copyObj as CostSummary).ShaJiangGl = new List<CostSummary>();
-                    (copyObj as CostSummary).BShaJiangGl = new Dictionary<CostSummary, string>();
-                    (copyObj as CostSummary).Mbgjcg = new List<CostSummary>();
-                    (copyObj as CostSummary).Hntcg = new Dictionary<CostSummary, decimal>();
-                    (copyObj as CostSummary).ListGclJss = EntityHelper.DeepCopyObjectWithSerializable<ObservableCollection<ZaoJia_GC_Gcljss>>(zhys.ListGclJss);
+                    (copyObj as ZaoJia_GC_Zhys).ShaJiangGl = new List<ZaoJia_GC_Zhys>();
+                    (copyObj as ZaoJia_GC_Zhys).BShaJiangGl = new Dictionary<ZaoJia_GC_Zhys, string>();
+                    (copyObj as ZaoJia_GC_Zhys).Mbgjcg = new List<ZaoJia_GC_Zhys>();
+                    (copyObj as ZaoJia_GC_Zhys).Hntcg = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+                    (copyObj as ZaoJia_GC_Zhys).ListGclJss = EntityHelper.DeepCopyObjectWithSerializable<ObservableCollection<ZaoJia_GC_Gcljss>>(zhys.ListGclJss);
 
 
 
-                    (copyObj as CostSummary).ShaJiangGl.AddRange(zhys.ShaJiangGl);
+                    (copyObj as ZaoJia_GC_Zhys).ShaJiangGl.AddRange(zhys.ShaJiangGl);
                     // The linked summary lists and dictionaries are rebuilt from the original's
                     // entries, so the copy points at the same live summaries rather than at copies
                     // of them.
                     foreach (var item in zhys.BShaJiangGl)
                     {
-                        (copyObj as CostSummary).BShaJiangGl.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).BShaJiangGl.Add(item.Key, item.Value);
                     }
-                    (copyObj as CostSummary).ShuaY = new List<CostSummary>();
-                    (copyObj as CostSummary).ShuaYGl = new Dictionary<CostSummary, decimal>();
+                    (copyObj as ZaoJia_GC_Zhys).ShuaY = new List<ZaoJia_GC_Zhys>();
+                    (copyObj as ZaoJia_GC_Zhys).ShuaYGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
 
-                    (copyObj as CostSummary).ShuaY.AddRange(zhys.ShuaY);
+                    (copyObj as ZaoJia_GC_Zhys).ShuaY.AddRange(zhys.ShuaY);
                     foreach (var item in zhys.ShuaYGl)
                     {
-                        (copyObj as CostSummary).ShuaYGl.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).ShuaYGl.Add(item.Key, item.Value);
                     }
-                    (copyObj as CostSummary).AzFyDe = new List<CostSummary>();
-                    (copyObj as CostSummary).AzDe = new Dictionary<CostSummary, decimal>();
+                    (copyObj as ZaoJia_GC_Zhys).AzFyDe = new List<ZaoJia_GC_Zhys>();
+                    (copyObj as ZaoJia_GC_Zhys).AzDe = new Dictionary<ZaoJia_GC_Zhys, decimal>();
                   
-                    (copyObj as CostSummary).AzFyDe.AddRange(zhys.AzFyDe);
+                    (copyObj as ZaoJia_GC_Zhys).AzFyDe.AddRange(zhys.AzFyDe);
                     foreach (var item in zhys.AzDe)
                     {
-                        (copyObj as CostSummary).AzDe.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).AzDe.Add(item.Key, item.Value);
                     }
-                    (copyObj as CostSummary).Zhujb = new Dictionary<CostSummary, decimal>();
-                    (copyObj as CostSummary).ZhujbGl = new Dictionary<CostSummary, decimal>();
+                    (copyObj as ZaoJia_GC_Zhys).Zhujb = new Dictionary<ZaoJia_GC_Zhys, decimal>();
+                    (copyObj as ZaoJia_GC_Zhys).ZhujbGl = new Dictionary<ZaoJia_GC_Zhys, decimal>();
                     foreach (var item in zhys.Zhujb)
                     {
-                        (copyObj as CostSummary).Zhujb.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).Zhujb.Add(item.Key, item.Value);
                     }
                     foreach (var item in zhys.ZhujbGl)
                     {
-                        (copyObj as CostSummary).ZhujbGl.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).ZhujbGl.Add(item.Key, item.Value);
                     }
-                    (copyObj as CostSummary).Mbgjcg.AddRange(zhys.Mbgjcg);
+                    (copyObj as ZaoJia_GC_Zhys).Mbgjcg.AddRange(zhys.Mbgjcg);
                     foreach (var item in zhys.Hntcg)
                     {
-                        (copyObj as CostSummary).Hntcg.Add(item.Key, item.Value);
+                        (copyObj as ZaoJia_GC_Zhys).Hntcg.Add(item.Key, item.Value);
                     }
                     if (obj is IKey)
                     {
@@ -160,7 +160,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                     }
                     return copyObj;
                 case ObjType.Rcj:
-                    CostLineItem prot= EntityHelper.DeepCopyObject(obj as CostLineItem);
+                    ZaoJia_GC_Dezc prot= EntityHelper.DeepCopyObject(obj as ZaoJia_GC_Dezc);
                     // The copied cost line is cut loose from its parent, neighbours and children
                     // so the snapshot does not carry the live tree.
                     prot.DeParent = null; prot.Forward = null; prot.Next = null; prot.PbParent = null; prot.Children = null;
@@ -244,11 +244,11 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                
                 (obj as IKey).Key = Dwgc_Data.iKey++;
             }
-            switch (this.Kind)
+            switch (this.Lx)
             {
                 case ObjType.Zhys:
-                    CostSummary zhys = obj as CostSummary;
-                    ObservableCollection<CostSummary> col;
+                    ZaoJia_GC_Zhys zhys = obj as ZaoJia_GC_Zhys;
+                    ObservableCollection<ZaoJia_GC_Zhys> col;
 
                     // List choice by Qdlb: 0 picks gDicFbfx, 1 picks gDicDjCsxm, any other value
                     // picks gDicZjCsxm.
@@ -274,8 +274,8 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                     }
                     return key;
                 case ObjType.Rcj:
-                    CostLineItem dezc = obj as CostLineItem;
-                    CostSummary pz = dezc.DeParent;
+                    ZaoJia_GC_Dezc dezc = obj as ZaoJia_GC_Dezc;
+                    ZaoJia_GC_Zhys pz = dezc.DeParent;
                     // Cost lines are anchored by the RcjID of the line before them inside the
                     // parent summary; the first line gets 0.
                     pos = pz.ListRcj.IndexOf(dezc);
@@ -444,7 +444,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                     key = (ulong)this.CurrentGc.dwgc_data.gGchz.gDicRcjHz.IndexOf(rcjhz);
                     return key;
                 case ObjType.DwHz:
-                    CostUnitSummary dwHzb = obj as CostUnitSummary;
+                    ZaoJia_GC_Dwhz dwHzb = obj as ZaoJia_GC_Dwhz;
                     pos = (this.CurrentGc.dwgc_data.gGchz.gDicDwhz.IndexOf(dwHzb));
                     if (pos != 0)
                     {
@@ -492,7 +492,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                     }
                     return key;
                 case ObjType.Cetz:
-                    CalcSheet cetzb = obj as CalcSheet;
+                    ZaoJia_GC_Cetzb cetzb = obj as ZaoJia_GC_Cetzb;
                     pos = (this.CurrentGc.dwgc_data.gGchz.gCetzb.IndexOf(cetzb));
                     if (pos != 0)
                     {
@@ -525,7 +525,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
             string name = obj.GetType().Name;
             switch (name)
             {
-                case "CostSummary":
+                case "ZaoJia_GC_Zhys":
                     return ObjType.Zhys;                
                 case "CostLineItem":
                     return ObjType.Rcj;
@@ -584,8 +584,8 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         public object OldClone;
         public object NewClone;
         public Operate Op;
-        public ObjType Kind;
-        public HuanSuan Exchange;
+        public ObjType Lx;
+        public HuanSuan Hs;
         public NeedCal CalcNeed;
         [NonSerialized]
         public ZaoJia_Property CurrentGc;

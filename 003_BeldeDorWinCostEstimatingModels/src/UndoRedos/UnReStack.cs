@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 
-namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
 {
     /// <summary>
     /// Stack kept as a collection whose top is index 0, so bound views list the newest entry first.

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Diagnostics;
 
-namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
 {
     [Serializable]
     public class UndoRedo
@@ -74,11 +74,11 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                 {
                     // IndexOf gives -1 if the first summary row is not in gDicFbfx. The log line
                     // then reads "fbfx行号：-1".
-                    index = CurrentGc.dwgc_data.gZhys.gDicFbfx.IndexOf(first.Proto as CostSummary);
+                    index = CurrentGc.dwgc_data.gZhys.gDicFbfx.IndexOf(first.Proto as ZaoJia_GC_Zhys);
                     ext = " fbfx行号：" + index;
                 }
-                ext += " zhys编号：" + String.Join(",", lz.Select(s => (s.Proto as CostSummary).Bh));
-                ext += " rcj编号：" + String.Join(",", (cmd as UndoRedoData).GetTypeList(ObjType.Rcj).Select(s => (s.Proto as CostLineItem).Bh));
+                ext += " zhys编号：" + String.Join(",", lz.Select(s => (s.Proto as ZaoJia_GC_Zhys).Bh));
+                ext += " rcj编号：" + String.Join(",", (cmd as UndoRedoData).GetTypeList(ObjType.Rcj).Select(s => (s.Proto as ZaoJia_GC_Dezc).Bh));
             }
 
             StringBuilder sb = new StringBuilder(c.dt.ToString() + " " + name + ext);
@@ -339,12 +339,12 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         {
             // Only summary rows with Fbcch equal to 0 also record their Mbgjcg and Hntcg rows as
             // changed. Those related rows are added without their own DoExtraBefore pass.
-            if (data.Kind == ObjType.Zhys)//超运距其他属性都变化为0了（包括mbgjcg），所以不用判断是否为0
+            if (data.Lx == ObjType.Zhys)//超运距其他属性都变化为0了（包括mbgjcg），所以不用判断是否为0
             {
-                CostSummary zhys = data.Proto as CostSummary;
+                ZaoJia_GC_Zhys zhys = data.Proto as ZaoJia_GC_Zhys;
                 if (zhys.Fbcch == 0)
                 {
-                    foreach (CostSummary mbgjcg in zhys.Mbgjcg)
+                    foreach (ZaoJia_GC_Zhys mbgjcg in zhys.Mbgjcg)
                     {
                         UnReData dat = new UnReData(mbgjcg, Operate.Change);
                         dat.CalcNeed = NeedCal.Parent;
@@ -450,7 +450,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
         /// <param name="tp"></param>
         public List<UnReData> GetTypeList(ObjType tp)
         {
-            return m_DataList.Where(s => s.Kind == tp).ToList();
+            return m_DataList.Where(s => s.Lx == tp).ToList();
         }
 
         int count;//撤消恢复的数据个数
@@ -473,7 +473,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                 {
                     foreach (UnReData datazc in m_DataList.Where(s =>
                     {
-                        if (s.HasClg || s.Kind != data.Kind)
+                        if (s.HasClg || s.Lx != data.Lx)
                             return false;
                         if (s.Quote == (data.Proto as IKey).Key)
                             return true;
@@ -493,7 +493,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
                 {
                     foreach (UnReData datazc in m_DataList.Where(s =>
                     {
-                        if (s.HasClg || s.Kind != data.Kind)
+                        if (s.HasClg || s.Lx != data.Lx)
                             return false;
                         if (s.Quote == (data.Proto as IKey).Key)
                             return true;
@@ -513,7 +513,7 @@ namespace BeldeDor.Win.CostEstimating.Models.UndoRedos
             {
                 foreach (UnReData datazc in m_DataList.Where(s =>
                 {
-                    if (s.HasClg || s.Kind != data.Kind)
+                    if (s.HasClg || s.Lx != data.Lx)
                         return false;
 
                     if (s.Quote == (data.Proto as IKey).Key)

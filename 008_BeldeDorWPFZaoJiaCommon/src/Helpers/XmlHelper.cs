@@ -621,9 +621,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             T objT = (T)Activator.CreateInstance(typeof(T));
 
             PropertyInfo[] properties = typeof(T).GetProperties();
-            foreach (PropertyInfo propertyInfo in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+            foreach (PropertyInfo propertyInfo in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
             {
-                // First throws if any non-Entity property has no attribute with exactly its name.
+                // First throws if any property not declared by ModelBase has no attribute with exactly its name.
                 // The element must carry one attribute for each property.
                 EntityHelper.SetValue<T>(objT, propertyInfo, xNode.Attributes().First(
                     att => att.Name == propertyInfo.Name).Value);

@@ -5,8 +5,22 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections.ObjectModel;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
+using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 
-namespace BeldeDor.Win.Estimate.Models.DbDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.DbDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.DbDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
+#endif
 {
     /// <summary>
     /// 工程信息库操作
@@ -16,7 +30,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <summary>
         /// 数据库帮助类
         /// </summary>
-        private BeldeDor.Win.ZaoJia.Common.Helpers.DBHelper dbhelperGcxx;
+        private DBHelper dbhelperGcxx;
 
         /// <summary>
         /// 初始化
@@ -27,14 +41,14 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
             // call on this instance throws.
             try
             {
-                string filename = Path.Combine(BeldeDor.Win.ZaoJia.Common.Helpers.DirHelper.RootDir, "Data\\公用\\Gcxx.db");
+                string filename = Path.Combine(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir, "Data\\公用\\Gcxx.db");
                 if (!File.Exists(filename))
                 {
                     MessageBox.Show("工程信息文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
-                    dbhelperGcxx = new BeldeDor.Win.ZaoJia.Common.Helpers.DBHelper("Data Source=" + filename, BeldeDor.Win.ZaoJia.Common.Helpers.DBHelper.ProviderType.SQLite);
+                    dbhelperGcxx = new DBHelper("Data Source=" + filename, DBHelper.ProviderType.SQLite);
                     dbhelperGcxx.OpenConn();
                 }
             }

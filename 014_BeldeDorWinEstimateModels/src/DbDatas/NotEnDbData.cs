@@ -1,7 +1,14 @@
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
 using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor.Win.ZaoJia.Common.McDataSource;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,7 +17,15 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.SQLite;
 
-namespace BeldeDor.Win.Estimate.Models.DbDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.DbDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.DbDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
+#endif
 {
     /// <summary>
     /// 非Ent系统接口新建数据工作类
@@ -54,12 +69,12 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <summary>
         /// 定额单位构价
         /// </summary>
-        private List<UnitCostAnalysis> list_De_Dwgj;
+        private List<ZaoJia_De_Dwgj> list_De_Dwgj;
 
         /// <summary>
         /// 人材机明细表
         /// </summary>
-        private List<LaborMaterialDetail> list_De_RcjMx;
+        private List<ZaoJia_De_RcjMx> list_De_RcjMx;
 
         /// <summary>
         /// 人材机树形结构
@@ -77,20 +92,20 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <summary>
         /// 获取人材机明细后的回调
         /// </summary>
-        Action<List<LaborMaterialDetail>> dx;
+        Action<List<ZaoJia_De_RcjMx>> dx;
 
         Action<List<object>> dy;
 
         /// <summary>
         /// 获取人材机明细后的回调
         /// </summary>
-        public Action<List<LaborMaterialDetail>> AfterRcjMx
+        public Action<List<ZaoJia_De_RcjMx>> AfterRcjMx
         {
             get { return dx; }
             set { dx = value; }
         }
 
-        public Action<List<object>> AfterRcjObjects
+        public Action<List<object>> demo
         {
             get { return dy; }
             set { dy = value; }
@@ -138,7 +153,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Debh"></param>
         /// <returns></returns>
-        public List<UnitCostAnalysis> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
+        public List<ZaoJia_De_Dwgj> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
         {
             try
             {
@@ -151,11 +166,11 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                         var findh = list_De_Dwgj.FirstOrDefault(h => h.Debh.ToUpper() == Debh.ToUpper());
                         if (findh != null)
                         {
-                            return GetDwgjs(DekID, findh.ElementCode);
+                            return GetDwgjs(DekID, findh.Zjh);
                         }
                         else
                         {
-                            return new List<UnitCostAnalysis>();
+                            return new List<ZaoJia_De_Dwgj>();
                         }
                     }
                     else
@@ -163,19 +178,19 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                         // Only the argument is uppercased. The column is compared as stored, so a
                         // lower-case code in the file will not match.
                         string strSql = "SELECT  '" + SqlText(DekID) + "' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,BzBh,IsChaoGao,ZMLX,Glde,Zhxs,[work] as Gznr,Thmc FROM jd_danweigj where Debh = '" + SqlText(Debh.ToUpper()) + "'";
-                        return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>();
+                        return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>();
                     }
                 }
                 else
                 {
-                    return new List<UnitCostAnalysis>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDebh，原因：" + ex.Message.ToString());
-                return new List<UnitCostAnalysis>();
+                return new List<ZaoJia_De_Dwgj>();
             }
 
         }
@@ -185,24 +200,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="jxbh"></param>
         /// <returns></returns>
-        public List<MachineryRate> FindDxjx(string DekID, string jxbh)
+        public List<ZaoJia_De_Dxjx> FindDxjx(string DekID, string jxbh)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     var strSql = "select '" + SqlText(DekID) + "' as DekID,Jxbh,DyJx,Jxmc,Dw,Tbdj from JD_DaXingJX where Dyjx like '%" + SqlText(jxbh) + "%'";
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<MachineryRate>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dxjx>();
                 }
                 else
                 {
-                    return new List<MachineryRate>();
+                    return new List<ZaoJia_De_Dxjx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("FindDxjx，原因：" + ex.Message.ToString());
-                return new List<MachineryRate>();
+                return new List<ZaoJia_De_Dxjx>();
             }
 
         }
@@ -211,24 +226,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <returns></returns>
-        public List<UnitCostAnalysis> GetAllDwgj(string DekID)
+        public List<ZaoJia_De_Dwgj> GetAllDwgj(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     // Returns a copy, so callers can change the list without touching the cache.
-                    return new List<UnitCostAnalysis>(list_De_Dwgj);
+                    return new List<ZaoJia_De_Dwgj>(list_De_Dwgj);
                 }
                 else
                 {
-                    return new List<UnitCostAnalysis>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDeid，原因：" + ex.Message.ToString());
-                return new List<UnitCostAnalysis>();
+                return new List<ZaoJia_De_Dwgj>();
             }
 
         }
@@ -246,10 +261,10 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                 if (ConnectDEK(DekID))
                 {
                     //在list_De_Dwgj里查找是否有该Debh,有则取其章节号
-                    var tmp = list_De_Dwgj.FirstOrDefault(h => h.RecordKey == DekID && String.Equals(h.Debh, debh, StringComparison.CurrentCultureIgnoreCase));
+                    var tmp = list_De_Dwgj.FirstOrDefault(h => h.DekID == DekID && String.Equals(h.Debh, debh, StringComparison.CurrentCultureIgnoreCase));
                     if (tmp != null)
                     {
-                        findh = tmp.ElementCode;
+                        findh = tmp.Zjh;
                     }
 
                 }
@@ -305,24 +320,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strBzbh"></param>
         /// <returns></returns>
-        public List<QuotaItem> GetBzf(string DekID, string strBzbh)
+        public List<ZaoJia_De_Bzf> GetBzf(string DekID, string strBzbh)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     var strSql = "select '" + SqlText(DekID) + "' as DekID, Bzbh,Bh,Dw,Mc,Lb,Sl,XBh,Flag from JD_BeiZhuFK where bzbh='" + SqlText(strBzbh) + "'";
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<QuotaItem>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Bzf>();
                 }
                 else
                 {
-                    return new List<QuotaItem>();
+                    return new List<ZaoJia_De_Bzf>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetBzf，原因：" + ex.Message.ToString());
-                return new List<QuotaItem>();
+                return new List<ZaoJia_De_Bzf>();
             }
         }
         /// <summary>
@@ -433,7 +448,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Zjh"></param>
         /// <returns></returns>
-        public List<UnitCostAnalysis> GetDwgjs(string DekID, string Zjh)
+        public List<ZaoJia_De_Dwgj> GetDwgjs(string DekID, string Zjh)
         {
             try
             {
@@ -446,18 +461,18 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                         return list_De_Dwgj.ToList();
                     }
                     //根据Zjh从list_De_Dwgj里查出所有单位工价
-                    return list_De_Dwgj.Where(h => h.ElementCode == Zjh).ToList();
+                    return list_De_Dwgj.Where(h => h.Zjh == Zjh).ToList();
                 }
                 else
                 {
-                    return new List<UnitCostAnalysis>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message.ToString());
-                return new List<UnitCostAnalysis>();
+                return new List<ZaoJia_De_Dwgj>();
             }
 
         }
@@ -547,7 +562,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="Debh"></param>
         /// <returns></returns>
-        public List<QuotaItem2> GetMbGj(string DekID, string Debh_hnt, int Lx, bool bolDebh = false)
+        public List<ZaoJia_GC_Mbgj> GetMbGj(string DekID, string Debh_hnt, int Lx, bool bolDebh = false)
         {
             try
             {
@@ -563,17 +578,17 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                         strSql = "select '" + SqlText(DekID) + "' as DekID, Debh,Demc,Dw,dj,sl,Debh_hnt,mbgjlx as Lx,Bz,IsSys,IsChoose from jd_mobangjb where  UPPER(Debh_hnt) ='" + SqlText(Debh_hnt.ToUpper()) + "' and Lx=" + Lx + " order by Sjxh";
                     }
 
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<QuotaItem2>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_GC_Mbgj>();
                 }
                 else
                 {
-                    return new List<QuotaItem2>();
+                    return new List<ZaoJia_GC_Mbgj>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message.ToString());
-                return new List<QuotaItem2>();
+                return new List<ZaoJia_GC_Mbgj>();
             }
 
         }
@@ -582,7 +597,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="Debh"></param>
         /// <returns></returns>
-        public List<QuotaItem2> GetMbGjbyLx(string DekID, int Lx)
+        public List<ZaoJia_GC_Mbgj> GetMbGjbyLx(string DekID, int Lx)
         {
             try
             {
@@ -590,17 +605,17 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                 {
                     var strSql = string.Empty;
                     strSql = "select '" + SqlText(DekID) + "' as DekID, Debh,Demc,Dw,dj,sl,Debh_hnt,mbgjlx as Lx,Bz,IsSys,IsChoose from jd_mobangjb where  Lx=" + Lx + " order by Sjxh";
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<QuotaItem2>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_GC_Mbgj>();
                 }
                 else
                 {
-                    return new List<QuotaItem2>();
+                    return new List<ZaoJia_GC_Mbgj>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message.ToString());
-                return new List<QuotaItem2>();
+                return new List<ZaoJia_GC_Mbgj>();
             }
 
         }
@@ -610,7 +625,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Bm"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> GetMyCl_MemoryClMc(string Bh, string DekID = "")
+        public List<ZaoJia_De_RcjMx> GetMyCl_MemoryClMc(string Bh, string DekID = "")
         {
             try
             {
@@ -627,28 +642,28 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     {
                         strSql = "select clbh as Bm,clmc as Mc,Dw,Dj from JD_DiaoHuanCLK where clbh='" + SqlText(Bh) + "'";
                     }
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 else
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMyCl_MemoryClMc，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
         /// <summary>
         /// 新增甲料替换材料，已存在时返回该材料
         /// </summary>
         /// <returns></returns>
-        public LaborMaterialDetail InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
+        public ZaoJia_De_RcjMx InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
         {
             try
             {
-                LaborMaterialDetail myCl = null;
+                ZaoJia_De_RcjMx myCl = null;
                 if (ConnectDEK(DekID))
                 {
                     var strSql = "select count(*) from JD_DiaoHuanCLK where clbh='" + SqlText(MyClBm) + "' and clmc='" + SqlText(MyClMc) + "'";
@@ -665,7 +680,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                         return null;
                     }
                     strSql = "select clbh as Bm,clmc as Mc,Dj from JD_DiaoHuanCLK where clbh='" + SqlText(MyClBm) + "' and clmc='" + SqlText(MyClMc) + "'";
-                    myCl = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>().FirstOrDefault();
+                    myCl = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>().FirstOrDefault();
                 }
                 else
                 {
@@ -1069,14 +1084,14 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Qdbh"></param>
         /// <returns></returns>
-        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<UnitCostAnalysis> lstZyDwgj)
+        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<ZaoJia_De_Dwgj> lstZyDwgj)
         {
             try
             {
                 // Both out lists are assigned before any early return or exception, as C#
                 // requires.
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<UnitCostAnalysis>();
+                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
                 if (ConnectDEK(DekID))
                 {
                     // A bill code shorter than nine characters returns both lists empty.
@@ -1097,13 +1112,13 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     var strSql = "select distinct [work] as Gznr from jd_qingdangl where qdbh='" + SqlText(Qdbh) + "' order by xh ";
                     lstZy = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_Qd_Qdzy>();
                     strSql = "select '" + SqlText(DekID) + "' as DekID,Debh ,Gclmc as Demc,Dw,gcljj as DeDj,work as Gznr from jd_qingdangl where qdbh='" + SqlText(Qdbh) + "' order by xh ";
-                    lstZyDwgj = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>();
+                    lstZyDwgj = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>();
                 }
             }
             catch (Exception ex)
             {
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<UnitCostAnalysis>();
+                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
                 GlobalZaoJia.WriteLog("GetQdzy，原因：" + ex.Message.ToString());
             }
 
@@ -1494,7 +1509,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                 if (ConnectDEK(DekID))
                 {
                     // Returns an empty list when the code is not found in the library.
-                    LaborMaterialDetail rcjMx = GetRcjZm(DekID, Bm).FirstOrDefault();
+                    ZaoJia_De_RcjMx rcjMx = GetRcjZm(DekID, Bm).FirstOrDefault();
                     if (rcjMx == null)
                     {
                         return listDezc;
@@ -1503,24 +1518,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     ZaoJia_GC_Dezc gc = new ZaoJia_GC_Dezc
                     {
                         RcjID = rcjID,
-                        Bh = rcjMx.Department,
-                        Mc = rcjMx.Name,
-                        Dw = rcjMx.Unit,
-                        Dej = rcjMx.UnitPrice,
-                        Xxj = rcjMx.UnitPrice,
-                        Hsdj = rcjMx.TaxInclusivePrice,
-                        Sjfl = rcjMx.ActualRate,
-                        Csdj = rcjMx.TrialPrice,
-                        Hsdj2 = rcjMx.TaxInclusivePrice2,
-                        Sjfl2 = rcjMx.ActualRate2,
-                        Csdj2 = rcjMx.TrialPrice2,
-                        Hsdj3 = rcjMx.TaxInclusivePrice3,
-                        Sjfl3 = rcjMx.ActualRate3,
-                        Csdj3 = rcjMx.TrialPrice3,
+                        Bh = rcjMx.DekID,
+                        Mc = rcjMx.Mc,
+                        Dw = rcjMx.Dw,
+                        Dej = rcjMx.Dj,
+                        Xxj = rcjMx.Dj,
+                        Hsdj = rcjMx.Hsdj,
+                        Sjfl = rcjMx.Sjfl,
+                        Csdj = rcjMx.Csdj,
+                        Hsdj2 = rcjMx.Hsdj2,
+                        Sjfl2 = rcjMx.Sjfl2,
+                        Csdj2 = rcjMx.Csdj2,
+                        Hsdj3 = rcjMx.Hsdj3,
+                        Sjfl3 = rcjMx.Sjfl3,
+                        Csdj3 = rcjMx.Csdj3,
                         Sl = 0,
-                        PbLb = rcjMx.PbCategory,
-                        RcjLbMx = rcjMx.LaborCategoryDetail,
-                        RcjLb = rcjMx.LaborCategory,
+                        PbLb = rcjMx.PbLb,
+                        RcjLbMx = rcjMx.RcjLbMx,
+                        RcjLb = rcjMx.RcjLb,
                         IsChaiFen = true
                     };
                     listDezc.Add(gc);
@@ -1583,27 +1598,27 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Bm"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> GetRcjZm(string DekID, string Bm)
+        public List<ZaoJia_De_RcjMx> GetRcjZm(string DekID, string Bm)
         {
             try
             {
                 if (!ConnectDEK(DekID))
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
                 // The code is first checked against the cached resource list, ignoring case. Only
                 // if it is present are the three tables queried, and those queries match the code
                 // exactly.
-                if (list_De_RcjMx.Any(o => o.Department.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))
+                if (list_De_RcjMx.Any(o => o.DekID.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))
                 {
                     return GetRcjFromRgClJx(DekID, Bm);
                 }
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetRcjZm，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
         #endregion
@@ -1775,11 +1790,11 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="StrDekID"></param>
         /// <returns></returns>
-        private List<LaborMaterialDetail> GetDeRcjMx(string StrDekID)
+        private List<ZaoJia_De_RcjMx> GetDeRcjMx(string StrDekID)
         {
             if (string.IsNullOrEmpty(StrDekID))
             {
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
             var strSql = "select clbh as Bm,clmc as Mc,jldw as Dw,ysjg as Dj,RcjLb as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,cllbh as FlBh  from jd_cailiaok";
             DataTable dtRcj = dbhelper_DEK.ExecuteDataTable(strSql);
@@ -1811,19 +1826,19 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
             {
                 dtRcj = dtPart;
             }
-            return dtRcj.DatabTableToList<LaborMaterialDetail>();
+            return dtRcj.DatabTableToList<ZaoJia_De_RcjMx>();
         }
         /// <summary>
         /// 读取定额库里的所有单位工价
         /// </summary>
         /// <param name="StrDekID"></param>
         /// <returns></returns>
-        private List<UnitCostAnalysis> GetDeDwgj(string StrDekID)
+        private List<ZaoJia_De_Dwgj> GetDeDwgj(string StrDekID)
         {
             // The order by id fixes the order of the cached unit costs, which is the order
             // GetDwgjs and GetAllDwgj return.
             var strSql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,IsChaoGao,ZMLX,[work] as Gznr FROM jd_danweigj order by id", SqlText(StrDekID));
-            return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>();
+            return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>();
         }
         /// <summary>
         /// 读取定额库里的定额树
@@ -1919,11 +1934,11 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="strdekId"></param>
         /// <param name="strRcjbh"></param>
         /// <returns></returns>
-        private List<LaborMaterialDetail> GetRcjFromRgClJx(string strdekId, string strRcjbh)
+        private List<ZaoJia_De_RcjMx> GetRcjFromRgClJx(string strdekId, string strRcjbh)
         {
             if (string.IsNullOrEmpty(strdekId) || string.IsNullOrEmpty(strRcjbh))
             {
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
             // The inner join keeps only mixes that have at least one component row. Grouping
             // collapses the duplicate rows the join produces.
@@ -1958,7 +1973,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
             {
                 dtRcj = dtPart;
             }
-            var lstRcj = dtRcj.DatabTableToList<LaborMaterialDetail>();
+            var lstRcj = dtRcj.DatabTableToList<ZaoJia_De_RcjMx>();
             // The callback sees every lookup made through GetRcjFromRgClJx, including those made
             // through GetRcjZm.
             if (AfterRcjMx != null)
@@ -2152,9 +2167,9 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="StrDekID"></param>
         /// <param name="StrScBh"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> GetTSCl(string StrDekID, string StrScBh)
+        public List<ZaoJia_De_RcjMx> GetTSCl(string StrDekID, string StrScBh)
         {
-            var lstCl = new List<LaborMaterialDetail>();
+            var lstCl = new List<ZaoJia_De_RcjMx>();
             try
             {
                 if (ConnectDEK(StrDekID))
@@ -2166,7 +2181,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     // Only materials in weight or volume units from this list are returned. The
                     // list repeats kg in several spellings because the comparison is exact.
                     var strSql = "select clbh as Bm,clmc as Mc,jldw as Dw,ysjg as Dj,2 as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,cllbh as FlBh  from jd_cailiaok where scbh='" + SqlText(StrScBh) + "' and dw in('t','吨','T','m3','kg','Kg','KG','kG','公斤')";
-                    lstCl = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    lstCl = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 return lstCl;
             }
@@ -2201,7 +2216,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Pbbh">为空时取所有配比</param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> PbMx(string DekID, string Pbbh = "")
+        public List<ZaoJia_De_RcjMx> PbMx(string DekID, string Pbbh = "")
         {
             try
             {
@@ -2218,17 +2233,17 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     {
                         strSql = "select '" + SqlText(DekID) + "' as DekID, pbbh as Bm,pbmc as Mc,Dw as Dw,pbgg as Gg,pbdj as Dj,2 as RcjLb,0 as RcjLbMx,1 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,pblbh as FlBh from jd_Peibi where pbbh='" + SqlText(Pbbh) + "' order by id";
                     }
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 else
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
         /// <summary>
@@ -2236,24 +2251,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> ClMx(string DekID)
+        public List<ZaoJia_De_RcjMx> ClMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     var strSql = "select '" + SqlText(DekID) + "' as DekID,Rcjid as RcjID, clbh as Bm,clmc as Mc,jldw as Dw,ysjg as Dj,RcjLb as RcjLb,RcjLbMx as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,cllbh as FlBh from jd_cailiaok order by id";
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 else
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
         /// <summary>
@@ -2261,24 +2276,24 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> JxMx(string DekID)
+        public List<ZaoJia_De_RcjMx> JxMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     var strSql = "select '" + SqlText(DekID) + "' as DekID,Rcjid as RcjID, jxbh as Bm,jxmc as Mc,Dw as Dw,tbdj as Dj,3 as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,jxlbh as FlBh from jd_jixiek order by id";
-                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                 }
                 else
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
 
@@ -2292,7 +2307,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     var strSql = "select mcxz as Demc from JD_DanweiGj where debh='" + SqlText(strDebh.ToUpper()) + "'";
                     // Returns the edited name of the first matching row. Returns "" when there is
                     // no match, the value is empty, or the query fails.
-                    var list = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>().Select(dwgj => dwgj.Demc).ToList();
+                    var list = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>().Select(dwgj => dwgj.Demc).ToList();
                     if (list.Any())
                     {
                         demc = list.FirstOrDefault();
@@ -2340,7 +2355,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="debh"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> GetDePb(string DekID, string debh)
+        public List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh)
         {
             try
             {
@@ -2349,20 +2364,20 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     // The first query returns the mixes used directly by the quota. The second
                     // returns mixes whose code equals a material code used by the quota.
                     var strSql = "select '" + SqlText(DekID) + "' as DekID, bb.pbbh as Bm,bb.pbmc as Mc,bb.dw as Dw from JD_GuJiaCL aa inner join JD_PeiBi bb on aa.rcjid=bb.rcjid where aa.debh='" + SqlText(debh.ToUpper()) + "' and aa.chaifenstyle=1";
-                    var dt_De_RcjMx = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>();
+                    var dt_De_RcjMx = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>();
                     strSql = " select '" + SqlText(DekID) + "' as DekID, dd.pbbh as Bm,cc.clmc as Mc,cc.jldw as Dw from (select bb.clbh,bb.clmc,bb.jldw from JD_GuJiaCL aa inner join JD_cailiaok bb on aa.rcjid=bb.rcjid where aa.debh='" + SqlText(debh.ToUpper()) + "' ) cc inner join jd_peibi dd on cc.clbh=dd.pbbh";
-                    dt_De_RcjMx.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<LaborMaterialDetail>());
+                    dt_De_RcjMx.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_RcjMx>());
                     return dt_De_RcjMx;
                 }
                 else
                 {
-                    return new List<LaborMaterialDetail>();
+                    return new List<ZaoJia_De_RcjMx>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDePb，原因：" + ex.Message.ToString());
-                return new List<LaborMaterialDetail>();
+                return new List<ZaoJia_De_RcjMx>();
             }
         }
         /// <summary>
@@ -2641,9 +2656,9 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="Qdbh"></param>
         /// <returns></returns>
-        public List<LaborMaterialDetail> GetPbFromPbk(string DekID, string strRcjbh)
+        public List<ZaoJia_De_RcjMx> GetPbFromPbk(string DekID, string strRcjbh)
         {
-            var lstrtn = new List<LaborMaterialDetail>();
+            var lstrtn = new List<ZaoJia_De_RcjMx>();
             if (string.IsNullOrEmpty(DekID) || string.IsNullOrEmpty(strRcjbh)) return lstrtn;
             try
             {
@@ -2651,7 +2666,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                 {
                     string strSql = "select  aa.pbbh as Bm,aa.pbmc as Mc,aa.Dw as Dw,aa.pbdj as Dj,aa.bh as DjBh,2 as RcjLb,0 as RcjLbMx,1 as PbLb,aa.Hsdj,aa.Sjfl,aa.Csdj,aa.Hsdj2,aa.Sjfl2,aa.Csdj2,aa.Hsdj3,aa.Sjfl3,aa.Csdj3  from jd_peibi aa where aa.pbbh='" + SqlText(strRcjbh) + "'";
                     DataTable dt_mx = dbhelper_DEK.ExecuteDataTable(strSql);
-                    lstrtn = dt_mx.DatabTableToList<LaborMaterialDetail>();
+                    lstrtn = dt_mx.DatabTableToList<ZaoJia_De_RcjMx>();
                     return lstrtn;
                 }
             }
@@ -2668,7 +2683,7 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strGjz"></param>
         /// <returns></returns>
-        public List<UnitCostAnalysis> GetDwgjFromRcj(string DekID, string strGjz)
+        public List<ZaoJia_De_Dwgj> GetDwgjFromRcj(string DekID, string strGjz)
         {
             try
             {
@@ -2677,30 +2692,30 @@ namespace BeldeDor.Win.Estimate.Models.DbDatas
                     // An empty keyword returns nothing rather than every quota.
                     if (string.IsNullOrEmpty(strGjz))
                     {
-                        return new List<UnitCostAnalysis>();
+                        return new List<ZaoJia_De_Dwgj>();
                     }
                     //所有材料
                     string strSql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,IsChaoGao,ZMLX FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid where bb.clmc like'%{1}%' and aa.chaifenstyle=0 ) order by id", SqlText(DekID), SqlText(strGjz));
-                    var dt_de_dwgj = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>();
+                    var dt_de_dwgj = dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>();
                     //配比
                     strSql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,IsChaoGao,ZMLX FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_peibi bb on aa.rcjid=bb.rcjid where bb.pbmc like'%{1}%' and aa.chaifenstyle=1) order by id", SqlText(DekID), SqlText(strGjz));
-                    dt_de_dwgj.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>());
+                    dt_de_dwgj.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>());
                     //基础定额
                     strSql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,IsChaoGao,ZMLX FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_danweigj bb on aa.rcjid=bb.deid where bb.Gclmc like'%{1}%' and aa.chaifenstyle=3 ) order by id", SqlText(DekID), SqlText(strGjz));
-                    dt_de_dwgj.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<UnitCostAnalysis>());
+                    dt_de_dwgj.AddRange(dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<ZaoJia_De_Dwgj>());
 
                     return dt_de_dwgj;
                 }
                 else
                 {
-                    return new List<UnitCostAnalysis>();
+                    return new List<ZaoJia_De_Dwgj>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message.ToString());
-                return new List<UnitCostAnalysis>();
+                return new List<ZaoJia_De_Dwgj>();
             }
         }
 

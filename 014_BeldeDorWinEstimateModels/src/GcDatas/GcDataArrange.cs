@@ -5,11 +5,24 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Data;
 
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#else
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.Estimate.Models;
+using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
 
-namespace BeldeDor.Win.Estimate.Models.GcDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.GcDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.GcDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.GcDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
+#endif
 {
     /// <summary>
     /// 【造价软件专用类】工程数据整理方式汇总
@@ -1699,7 +1712,7 @@ namespace BeldeDor.Win.Estimate.Models.GcDatas
             }
             #endregion
         }
-        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, LaborMaterialDetail RcjMx)
+        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_De_RcjMx RcjMx)
         {
             if (dwgc == null) return;
             if (RcjMx == null) return;
@@ -1709,23 +1722,23 @@ namespace BeldeDor.Win.Estimate.Models.GcDatas
             {
                 // The set-3 or set-2 values replace the working values. With any other rule value,
                 // the current values stay as they are.
-                RcjMx.UnitPrice = RcjMx.TaxInclusivePrice3;
-                RcjMx.TaxInclusivePrice = RcjMx.TaxInclusivePrice3;
-                RcjMx.ActualRate = RcjMx.ActualRate3;
-                RcjMx.TrialPrice = RcjMx.TrialPrice3;
+                RcjMx.Dj = RcjMx.Hsdj3;
+                RcjMx.Hsdj = RcjMx.Hsdj3;
+                RcjMx.Sjfl = RcjMx.Sjfl3;
+                RcjMx.Csdj = RcjMx.Csdj3;
             }
             else if (xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ") == "2018年5月1日后")
             {
-                RcjMx.UnitPrice = RcjMx.TaxInclusivePrice2;
-                RcjMx.TaxInclusivePrice = RcjMx.TaxInclusivePrice2;
-                RcjMx.ActualRate = RcjMx.ActualRate2;
-                RcjMx.TrialPrice = RcjMx.TrialPrice2;
+                RcjMx.Dj = RcjMx.Hsdj2;
+                RcjMx.Hsdj = RcjMx.Hsdj2;
+                RcjMx.Sjfl = RcjMx.Sjfl2;
+                RcjMx.Csdj = RcjMx.Csdj2;
             }
             else
             {
-                RcjMx.TaxInclusivePrice = RcjMx.TaxInclusivePrice;
-                RcjMx.ActualRate = RcjMx.ActualRate;
-                RcjMx.TrialPrice = RcjMx.TrialPrice;
+                RcjMx.Hsdj = RcjMx.Hsdj;
+                RcjMx.Sjfl = RcjMx.Sjfl;
+                RcjMx.Csdj = RcjMx.Csdj;
             }
 
             // 修正 默认序列 基价赋值
@@ -1733,11 +1746,11 @@ namespace BeldeDor.Win.Estimate.Models.GcDatas
             {
                 // UnitPrice always ends up as TrialPrice under 增值税一般计税, and as TaxInclusivePrice
                 // otherwise.
-                RcjMx.UnitPrice = RcjMx.TrialPrice;
+                RcjMx.Dj = RcjMx.Csdj;
             }
             else     // 经典计税
             {
-                RcjMx.UnitPrice = RcjMx.TaxInclusivePrice;
+                RcjMx.Dj = RcjMx.Hsdj;
             }
         }
         #endregion

@@ -1,17 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BeldeDor.Win.ZaoJia.Common.Entities;
-using BeldeDor.Win.ZaoJia.Common.Enums;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
 using BeldeDor.Win.ZaoJia.Common.Helpers;
-using BeldeDor.Win.ZaoJia.Common.Manager;
-using BeldeDor.Win.ZaoJia.Common.Strings;
-using BeldeDor.Win.Estimate.Models.DbDatas;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 using System.Windows.Forms;
-using BeldeDor.Win.Estimate.Models.UndoRedos;
 
-namespace BeldeDor.Win.Estimate.Models.GcDatas
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.GcDatas
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.GcDatas
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.GcDatas
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
+#endif
 {
+    using DbDatas;
+    using UndoRedos;
     /// <summary>
     /// 工程文档显示及计算相关操作类
     /// </summary>
@@ -204,7 +213,7 @@ namespace BeldeDor.Win.Estimate.Models.GcDatas
             }
         }
         
-        public void JiaRuCL(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null, LaborMaterialDetail dercjmx = null)
+        public void JiaRuCL(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strClbh, ZaoJia_GC_Zhys zhys, UndoRedoData cmd = null, ZaoJia_De_RcjMx dercjmx = null)
         {
             // The new id is one past the largest RcjID in the item's ListRcj, or 1 when the list
             // is empty.
@@ -232,18 +241,18 @@ namespace BeldeDor.Win.Estimate.Models.GcDatas
                 dezc = new ZaoJia_GC_Dezc();
                 dezc.RcjID = intMaxId;
                 dezc.Ysid = zhys.Ysid;
-                dezc.Bh = dercjmx.Department;
-                dezc.Mc = dercjmx.Name;
-                dezc.Dw = dercjmx.Unit;
-                dezc.Dej = dercjmx.UnitPrice;
-                dezc.Xxj = dercjmx.UnitPrice;
-                dezc.Hsdj = dercjmx.TaxInclusivePrice;
-                dezc.Csdj = dercjmx.TrialPrice;
-                dezc.Sjfl = dercjmx.ActualRate;
+                dezc.Bh = dercjmx.DekID;
+                dezc.Mc = dercjmx.Mc;
+                dezc.Dw = dercjmx.Dw;
+                dezc.Dej = dercjmx.Dj;
+                dezc.Xxj = dercjmx.Dj;
+                dezc.Hsdj = dercjmx.Hsdj;
+                dezc.Csdj = dercjmx.Csdj;
+                dezc.Sjfl = dercjmx.Sjfl;
                 dezc.Desl = 0;
                 dezc.PbLb = 0;
-                dezc.RcjLbMx = dercjmx.LaborCategoryDetail;
-                dezc.RcjLb = dercjmx.LaborCategory;
+                dezc.RcjLbMx = dercjmx.RcjLbMx;
+                dezc.RcjLb = dercjmx.RcjLb;
                 // A manually built row takes its fields from dercjmx, starts with a standard
                 // quantity (Desl) of 0, and gets a quantity of 1 unless it is a child part.
                 if (!dezc.IsFu) dezc.Sl = 1;

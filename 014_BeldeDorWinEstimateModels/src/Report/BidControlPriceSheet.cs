@@ -1,4 +1,12 @@
-namespace BeldeDor.Win.Estimate.Models.Report
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.Report
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.Report
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
 	/// <summary>
 	/// Bid control price sheet for one tender section and up to ten sub-projects. Each sub-project

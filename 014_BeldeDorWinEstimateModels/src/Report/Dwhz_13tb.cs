@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models.Report
+namespace BeldeDor.Win.ZaoJia.Models.Report
 {
 	/// <summary>
 	/// Adds nothing to ReportBase. The distinct type identifies this report.

@@ -1,6 +1,7 @@
 using C1.Win.C1FlexGrid; 
 using BeldeDor.Win.ZaoJia.Common;
-namespace BeldeDor.Win.Estimate.Models.Report
+using BeldeDor.WPF.ZaoJia.Common;
+namespace BeldeDor.Win.ZaoJia.Models.Report
 {
 	/// <summary>
 	/// Adds nothing to ReportBase. The distinct type identifies this report.

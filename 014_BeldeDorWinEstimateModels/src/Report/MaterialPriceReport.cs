@@ -1,4 +1,4 @@
-namespace BeldeDor.Win.Estimate.Models.Report
+namespace BeldeDor.Win.ZaoJia.Models.Report
 {
     /// <summary>
     /// Adds no members; all behaviour and row typing come from ReportBase&lt;T&gt;.

@@ -1,4 +1,12 @@
-namespace BeldeDor.Win.Estimate.Models.Report
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.Report
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.Report
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
     /// <summary>
     /// One report row laid out as up to eight side-by-side column groups. Group 1 uses unsuffixed

@@ -1,7 +1,20 @@
 using System.Collections.Generic;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+#else
 using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.Win.Estimate.Models.Report
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.Report
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.Report
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
 	/// <summary>
 	/// Common container for a report. It holds the rows, project info and subtotals. All three

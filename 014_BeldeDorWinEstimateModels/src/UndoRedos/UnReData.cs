@@ -1,11 +1,23 @@
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#else
 using BeldeDor.Win.ZaoJia.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BeldeDor.Win.Estimate.Models;
 using System.Collections.ObjectModel;
 
-namespace BeldeDor.Win.Estimate.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// 撤销/重做中的用到的具体数据
@@ -24,10 +36,10 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         /// </summary>
         public object OldClone;
         public object NewClone;
-        public Operate Operation;
+        public Operate Op;
 
-        public ObjType Kind;
-        public HuanSuan Conversion;
+        public ObjType Lx;
+        public HuanSuan Hs;
         public NeedCal Calculation = NeedCal.None;//重算结果
         /// <summary>
         /// 当前工程属性
@@ -71,11 +83,11 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         public UnReData(object _Proto, Operate _Op)
         {
             Proto = _Proto;
-            Operation = _Op;
+            Op = _Op;
             // Kind depends only on the exact runtime type name, so a subclass of a known model
             // type gets ObjType.Error, and GetKey and DeepCopy then fall to their default
             // branches.
-            this.Kind = GetType(this.Proto);
+            this.Lx = GetType(this.Proto);
             CurrentGc = GlobalZaoJia.gActiveXm.gActiveDwgc;
             index = -1;
             // Quote records the neighbour position before the edit. GetKey may also give the item,
@@ -84,7 +96,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             //找出Quote
             Quote = GetKey(Proto);
             //赋初值
-            if (Operation >= Operate.Change)
+            if (Op >= Operate.Change)
                 OldClone = DeepCopy(Proto);
         }
         /// <summary>
@@ -94,15 +106,15 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         public UnReData(object _Proto, Operate _Op, ZaoJia_Property _CurrentGc)
         {
             Proto = _Proto;
-            Operation = _Op;
-            this.Kind = GetType(this.Proto);
+            Op = _Op;
+            this.Lx = GetType(this.Proto);
             CurrentGc = _CurrentGc;
             index = -1;
             Calculation = NeedCal.None;
             //找出Quote
             Quote = GetKey(Proto);
             //赋初值
-            if (Operation >= Operate.Change)
+            if (Op >= Operate.Change)
                 OldClone = DeepCopy(Proto);
         }
         /// <summary>
@@ -113,10 +125,10 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         public UnReData(object _Proto,ObjType tp,bool islist,List<string> boundname, Operate _Op, NeedCal nc = NeedCal.None)
         {
             Proto = _Proto;
-            Kind = tp;
+            Lx = tp;
             IsList = islist;
             BoundName = boundname;
-            Operation = _Op;
+            Op = _Op;
             CurrentGc = GlobalZaoJia.gActiveXm.gActiveDwgc;
             index = -1;
             RecalcMode = nc;
@@ -125,7 +137,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             if (!islist)
                 Quote = GetKey(Proto); //列表不给值
             //赋初值
-            if (Operation >= Operate.Change)
+            if (Op >= Operate.Change)
                 OldClone = DeepCopy(Proto);
         }
         #endregion
@@ -141,7 +153,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             // from the original, so a snapshot can be matched back to the live item. Branches for
             // Hsxx and unlisted kinds return null.
             object oClone = null;
-            switch (Kind)
+            switch (Lx)
             {
                 case ObjType.Zhys:
                     ZaoJia_GC_Zhys zhys = obj as ZaoJia_GC_Zhys;
@@ -154,7 +166,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                     // For ChangeAll only, the snapshot holds its own list of the same Dezc
                     // objects, so a later add or remove on the live ListRcj does not change the
                     // snapshot. The Dezc items themselves are shared, not copied.
-                    if (this.Operation == Operate.ChangeAll)
+                    if (this.Op == Operate.ChangeAll)
                     {
                         (oClone as ZaoJia_GC_Zhys).ListRcj = new List<ZaoJia_GC_Dezc>();
                         (oClone as ZaoJia_GC_Zhys).ListRcj.AddRange(zhys.ListRcj);
@@ -270,7 +282,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             {
                 (obj as IKey).Key = Dwgc_Data.iKey++;
             }
-            switch (this.Kind)
+            switch (this.Lx)
             {
                 case ObjType.Zhys:
                     var zhysItem = obj as ZaoJia_GC_Zhys;
@@ -643,7 +655,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         {
             // Only the first call records the after state. Later pushes that reach the same entry
             // keep the earliest NewClone, so one undo step covers the result of the first change.
-            switch (Operation)
+            switch (Op)
             {
                 case Operate.Change:
                 case Operate.ChangeAll:

@@ -3,7 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 
-namespace BeldeDor.Win.Estimate.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// 一个专用于栈操作的集合

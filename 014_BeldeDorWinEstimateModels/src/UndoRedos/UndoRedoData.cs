@@ -3,9 +3,22 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
+#if WPF
+using BeldeDor.WPF.ZaoJia.Common;
+#else
 using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.Win.Estimate.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// Records one undoable step as a list of item changes, replayed in list order for redo and in
@@ -65,7 +78,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                     object[] items = obj as object[];
                     foreach (object item in items)
                     {
-                        if (m_DataList.FirstOrDefault(s => s.Proto.Equals(item) && s.Operation == op) == null)
+                        if (m_DataList.FirstOrDefault(s => s.Proto.Equals(item) && s.Op == op) == null)
                         {
                             UnReData data = new UnReData(item, op, CurrentGc);
                             m_DataList.Add(data);
@@ -80,7 +93,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                 }
                 else
                 {
-                    if (m_DataList.FirstOrDefault(s => s.Proto.Equals(obj) && s.Operation == op) == null)
+                    if (m_DataList.FirstOrDefault(s => s.Proto.Equals(obj) && s.Op == op) == null)
                     {
                         UnReData data = new UnReData(obj, op, CurrentGc);
                         m_DataList.Add(data);
@@ -109,7 +122,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             {
                 m_First = data;
             }
-            CalPC(data, data.Proto, data.Operation, nc);
+            CalPC(data, data.Proto, data.Op, nc);
         }
 
         /// <summary>
@@ -149,7 +162,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
         /// </summary>
         public void DoExtraBefore(UnReData data, object[] lst = null)
         {
-            if (data.Kind != ObjType.Zhys)
+            if (data.Lx != ObjType.Zhys)
             {
                 return;
             }
@@ -161,7 +174,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             foreach (ZaoJia_GC_Zhys child in zhys.Mbgjcg)
             {
                 UnReData childData = new UnReData(child, Operate.Change) { Calculation = NeedCal.Parent };
-                if (m_DataList.FirstOrDefault(s => s.Proto.Equals(child) && s.Operation == childData.Operation) == null)
+                if (m_DataList.FirstOrDefault(s => s.Proto.Equals(child) && s.Op == childData.Op) == null)
                 {
                     m_DataList.Add(childData);
                 }
@@ -169,7 +182,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             foreach (KeyValuePair<ZaoJia_GC_Zhys, decimal> entry in zhys.Hntcg)
             {
                 UnReData entryData = new UnReData(entry.Key, Operate.Change) { Calculation = NeedCal.Parent };
-                if (m_DataList.FirstOrDefault(s => s.Proto.Equals(entry.Key) && s.Operation == entryData.Operation) == null)
+                if (m_DataList.FirstOrDefault(s => s.Proto.Equals(entry.Key) && s.Op == entryData.Op) == null)
                 {
                     m_DataList.Add(entryData);
                 }
@@ -187,7 +200,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                 UnReData moved = null;
                 for (int i = m_DataList.Count - 1; i >= 0; i--)
                 {
-                    if (m_DataList[i].Operation == Operate.Move)
+                    if (m_DataList[i].Op == Operate.Move)
                     {
                         moved = m_DataList[i];
                         break;
@@ -243,7 +256,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
 
         public List<UnReData> GetTypeList(ObjType tp)
         {
-            return m_DataList.Where(s => s.Kind == tp).ToList();
+            return m_DataList.Where(s => s.Lx == tp).ToList();
         }
 
         /// <summary>
@@ -264,9 +277,9 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                 // An Add is undone only after every unprocessed entry of the same kind whose Quote
                 // equals this item's Key has been undone. That way items quoting it are reverted
                 // before it disappears.
-                if (data.Operation == Operate.Add && data.Proto is IKey)
+                if (data.Op == Operate.Add && data.Proto is IKey)
                 {
-                    foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Kind == data.Kind && s.Quote == (data.Proto as IKey).Key))
+                    foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Lx == data.Lx && s.Quote == (data.Proto as IKey).Key))
                     {
                         RunData(item, unre);
                     }
@@ -277,9 +290,9 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             {
                 // The mirror of the undo rule: a Del is redone only after the entries quoting its
                 // Key have been redone.
-                if (data.Operation == Operate.Del && data.Proto is IKey)
+                if (data.Op == Operate.Del && data.Proto is IKey)
                 {
-                    foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Kind == data.Kind && s.Quote == (data.Proto as IKey).Key))
+                    foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Lx == data.Lx && s.Quote == (data.Proto as IKey).Key))
                     {
                         RunData(item, unre);
                     }
@@ -289,9 +302,9 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
             // Once a keyed item exists again (Add redone or Del undone), pending entries that
             // quote its key or share its Proto are processed straight away. The HasClg check keeps
             // each entry from being run twice in one pass.
-            if (data.HasClg && data.Proto is IKey && (unre && data.Operation == Operate.Add || !unre && data.Operation == Operate.Del))
+            if (data.HasClg && data.Proto is IKey && (unre && data.Op == Operate.Add || !unre && data.Op == Operate.Del))
             {
-                foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Kind == data.Kind && (s.Quote == (data.Proto as IKey).Key || data.Proto == s.Proto)))
+                foreach (UnReData item in m_DataList.Where(s => !s.HasClg && s.Lx == data.Lx && (s.Quote == (data.Proto as IKey).Key || data.Proto == s.Proto)))
                 {
                     RunData(item, unre);
                 }
@@ -454,7 +467,7 @@ namespace BeldeDor.Win.Estimate.Models.UndoRedos
                     object[] items = obj as object[];
                     foreach (object item in items)
                     {
-                        if (m_DataList.FirstOrDefault(s => s.Proto.Equals(item) && s.Operation == op) == null)
+                        if (m_DataList.FirstOrDefault(s => s.Proto.Equals(item) && s.Op == op) == null)
                         {
                             UnReData data = new UnReData(item, tp, false, boundname, op, nc);
                             m_DataList.Add(data);

@@ -1,7 +1,7 @@
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.Data.SQLite;
 using System.Windows;
-namespace BeldeDor.WPF.Estimation.Models.DbDatas
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 {
     /// <summary>
     /// 数据库选择入口
@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
                 string dllname = "NotEncryptionDb";
                 // The class name is fixed to the unencrypted factory; the namespace must match the
                 // type name in that assembly.
-                IFactory fac_dekdata = (IFactory)System.Reflection.Assembly.Load("BeldeDor.WPF.ZaoJia.Models").CreateInstance("BeldeDor.WPF.Estimation.Models.DbDatas." + dllname);
+                IFactory fac_dekdata = (IFactory)System.Reflection.Assembly.Load("BeldeDor.WPF.ZaoJia.Models").CreateInstance("BeldeDor.WPF.ZaoJia.Models.DbDatas." + dllname);
                 Global_DekData = fac_dekdata.CreatDbEntity();
             }
             return Global_DekData;

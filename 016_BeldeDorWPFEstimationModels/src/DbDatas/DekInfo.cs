@@ -4,7 +4,7 @@ using BeldeDor.Common.Entity;
 using BeldeDor.Common.Utilitys;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 
-namespace BeldeDor.WPF.Estimation.Models.DbDatas
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 {
     /// <summary>
     /// Holds the rate-book data loaded for use. The three lists start empty, never null, but their
@@ -12,8 +12,8 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
     /// </summary>
     public class DekInfo
     {
-        public List<QuotaTreeNode> m_list_De_Dwgj { get; set; }
-        public List<ResourceDetail> m_list_De_RcjMx { get; set; }
+        public List<ZaoJia_De_Dwgj> m_list_De_Dwgj { get; set; }
+        public List<ZaoJia_De_RcjMx> m_list_De_RcjMx { get; set; }
         public List<ZaoJia_De_Detree> m_list_De_Detree { get; set; }
         /// <summary>
         /// Not set by the constructor, so it stays null until a caller assigns it.
@@ -22,8 +22,8 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
 
         public DekInfo()
         {
-            m_list_De_Dwgj = new List<QuotaTreeNode>();
-            m_list_De_RcjMx = new List<ResourceDetail>();
+            m_list_De_Dwgj = new List<ZaoJia_De_Dwgj>();
+            m_list_De_RcjMx = new List<ZaoJia_De_RcjMx>();
             m_list_De_Detree = new List<ZaoJia_De_Detree>();
         }
     }

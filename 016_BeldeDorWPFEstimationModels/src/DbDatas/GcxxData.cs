@@ -7,7 +7,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Windows;
-namespace BeldeDor.WPF.Estimation.Models.DbDatas
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 {
     /// <summary>
     /// 工程信息数据库操作类

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models.DbDatas
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 {
     /// <summary>
     /// Factory for the unencrypted data access, created by name through reflection in DbEntrance.

@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models.DbDatas
+namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 {
     public enum PbOrJx
     {

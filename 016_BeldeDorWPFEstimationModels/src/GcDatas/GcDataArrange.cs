@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace BeldeDor.WPF.Estimation.Models.GcDatas
+namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
 {
     public class GcDataArrange
     {
@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         public static void ChuliParentAndChildrenFbFx(ZaoJia_Property zaojia_property)
         {
 
-            foreach (CostItem2 itemzhys in zaojia_property.dwgc_data.gZhys.gDicFbfx)
+            foreach (ZaoJia_GC_Zhys itemzhys in zaojia_property.dwgc_data.gZhys.gDicFbfx)
             {
                 itemzhys.Parent = null;
                 itemzhys.Children.Clear();
@@ -30,8 +30,8 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         {
             // Union drops an item that appears in more than one of the three lists, so it is reset
             // only once.
-            IEnumerable<CostItem2> listC = zaojia_property.dwgc_data.gZhys.gDicFbfx.Union(zaojia_property.dwgc_data.gZhys.gDicZjCsxm).Union(zaojia_property.dwgc_data.gZhys.gDicDjCsxm);
-            foreach (CostItem2 itemzhys in listC)
+            IEnumerable<ZaoJia_GC_Zhys> listC = zaojia_property.dwgc_data.gZhys.gDicFbfx.Union(zaojia_property.dwgc_data.gZhys.gDicZjCsxm).Union(zaojia_property.dwgc_data.gZhys.gDicDjCsxm);
+            foreach (ZaoJia_GC_Zhys itemzhys in listC)
             {
                 itemzhys.Parent = null;
                 itemzhys.Children.Clear();
@@ -45,9 +45,9 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 重设已知设备父子关系
         /// </summary>
-        public static void ChuliParentAndChildren(System.Collections.ObjectModel.ObservableCollection<CostItem2> ListZhys)
+        public static void ChuliParentAndChildren(System.Collections.ObjectModel.ObservableCollection<ZaoJia_GC_Zhys> ListZhys)
         {
-            foreach (CostItem2 itemzhys in ListZhys)
+            foreach (ZaoJia_GC_Zhys itemzhys in ListZhys)
             {
                 itemzhys.Parent = null;
                 itemzhys.Children.Clear();
@@ -107,9 +107,9 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据zhys中分配 定额的资源内容，更新汇总表资源的工日机具和材料数量
         /// </summary>
-        public static void ChuliDezc(XmProject_Data xmpro,ZaoJia_Property zaojia_property,CostItem2 zhys)
+        public static void ChuliDezc(XmProject_Data xmpro,ZaoJia_Property zaojia_property,ZaoJia_GC_Zhys zhys)
         {
-            List<CostItem2> ListZhys = new List<CostItem2>();
+            List<ZaoJia_GC_Zhys> ListZhys = new List<ZaoJia_GC_Zhys>();
             ListZhys.Add(zhys);
             ChuliDezc(xmpro, zaojia_property, ListZhys);
         }
@@ -117,7 +117,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据zhys中分配定额的资源内容，更新汇总表资源的工日机具和材料数量,材料单价
         /// </summary>
-        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<CostItem2> ListZhys)
+        public static void ChuliDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             // The links must be rebuilt first, because SummaryRcjHz filters on PbParent, Children
             // and IsChaiFen.
@@ -126,28 +126,28 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             ListYsid = (from h in ListZhys select h.Ysid).ToList();//转换成科技ID列表
             // Only quota resources whose Ysid belongs to one of the given bill items are
             // summarised. Items of other bill items are not touched.
-            List<ResourceItem> Source = (from h in zaojia_property.dwgc_data.gZhys.gDicDezc where ListYsid.Contains(h.Ysid) select h).ToList();//找到Ysid相同的记录
-            List<ResourceItem> SourceP = (from source in Source select source ).ToList();
+            List<ZaoJia_GC_Dezc> Source = (from h in zaojia_property.dwgc_data.gZhys.gDicDezc where ListYsid.Contains(h.Ysid) select h).ToList();//找到Ysid相同的记录
+            List<ZaoJia_GC_Dezc> SourceP = (from source in Source select source ).ToList();
             SummaryRcjHz(xmpro, zaojia_property, SourceP);
         }
 
         /// <summary>
         /// 设置分配定额父子关系v2
         /// </summary>
-        public static void InitialDezcParentAndChildren(ZaoJia_Property zaojia_property, List<CostItem2> ListZhys)
+        public static void InitialDezcParentAndChildren(ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             List<int> ListYsid = new List<int>();
             ListYsid = (from h in ListZhys select h.Ysid).ToList();//转换成已知设备编码
-            List<ResourceItem> Source = (from h in zaojia_property.dwgc_data.gZhys.gDicDezc where ListYsid.Contains(h.Ysid) select h).ToList();//找到Ysid相同的记录
+            List<ZaoJia_GC_Dezc> Source = (from h in zaojia_property.dwgc_data.gZhys.gDicDezc where ListYsid.Contains(h.Ysid) select h).ToList();//找到Ysid相同的记录
 
             //初始化分配定额父子关系
-            foreach (CostItem2 itemyszb in ListZhys)
+            foreach (ZaoJia_GC_Zhys itemyszb in ListZhys)
             {
                 // ListRcj is cleared before refilling. Without this, repeated calls would add the
                 // same resources again.
                 itemyszb.ListRcj.Clear();//用于生成工料机汇总表
             }
-            foreach (ResourceItem itemDezc in Source)
+            foreach (ZaoJia_GC_Dezc itemDezc in Source)
             {
                 // All link fields are reset before rebuilding. Otherwise links from an earlier
                 // arrangement would survive for items that are no longer paired.
@@ -177,7 +177,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                 foreach (var itemSource in SourceJoinIds)
                 {
                     itemSource.c2.ListRcj.AddRange(itemSource.listdercj);
-                    foreach (ResourceItem itemrcj in itemSource.c2.ListRcj)
+                    foreach (ZaoJia_GC_Dezc itemrcj in itemSource.c2.ListRcj)
                     {
                         itemrcj.DeParent = itemSource.c2;
                     }
@@ -212,16 +212,16 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                 }
             }
             //根据父子记录设置前后代关系
-            ResourceItem itemtempForward = null;
-            foreach (CostItem2 itemyszb in ListZhys)
+            ZaoJia_GC_Dezc itemtempForward = null;
+            foreach (ZaoJia_GC_Zhys itemyszb in ListZhys)
             {
                 if (itemyszb.ListRcj.Any())
                 {
                     // Top-level resources of one bill item are chained through Forward/Next in
                     // list order. The chain is restarted for each bill item, so chains never cross
                     // bill items.
-                    List<ResourceItem> ListrcbyPF = itemyszb.ListRcj.Where(h => h.PbParent == null).ToList();//父的定额
-                    foreach (ResourceItem itemrcj in ListrcbyPF)
+                    List<ZaoJia_GC_Dezc> ListrcbyPF = itemyszb.ListRcj.Where(h => h.PbParent == null).ToList();//父的定额
+                    foreach (ZaoJia_GC_Dezc itemrcj in ListrcbyPF)
                     {
                         itemrcj.Forward = itemtempForward;
                         if (itemtempForward != null)
@@ -231,19 +231,19 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                         itemtempForward = itemrcj;
                     }
                     itemtempForward = null;
-                    List<ResourceItem> ListrcPFByPP = itemyszb.ListRcj.Where(h => h.Children != null).ToList();//找父职
-                    foreach(ResourceItem itemtemp in ListrcPFByPP)
+                    List<ZaoJia_GC_Dezc> ListrcPFByPP = itemyszb.ListRcj.Where(h => h.Children != null).ToList();//找父职
+                    foreach(ZaoJia_GC_Dezc itemtemp in ListrcPFByPP)
                     {
                         // This query is lazy and runs twice: once to clear the links, once to
                         // relink. It gives the same items both times because it filters only on
                         // PbParent, which the loops do not change.
-                        IEnumerable<ResourceItem> Listrcbyfromzf = itemyszb.ListRcj.Where(h => h.PbParent == itemtemp);
-                        foreach (ResourceItem itemzffu in Listrcbyfromzf)
+                        IEnumerable<ZaoJia_GC_Dezc> Listrcbyfromzf = itemyszb.ListRcj.Where(h => h.PbParent == itemtemp);
+                        foreach (ZaoJia_GC_Dezc itemzffu in Listrcbyfromzf)
                         {
                             itemzffu.Forward = null;
                             itemzffu.Next = null;
                         }
-                        foreach (ResourceItem itemzffu in Listrcbyfromzf)
+                        foreach (ZaoJia_GC_Dezc itemzffu in Listrcbyfromzf)
                         {
                             // Children of one parent form their own chain, separate from the
                             // top-level chain and from other parents' chains.
@@ -261,7 +261,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             }
         }
         #region 处理分部分项对应的人材机定额
-        public static void ChuliFbfxData(ZaoJia_Property zaojia_property, List<CostItem2> ListZhys)
+        public static void ChuliFbfxData(ZaoJia_Property zaojia_property, List<ZaoJia_GC_Zhys> ListZhys)
         {
             List<int> ListYsid = new List<int>();
             ListYsid = (from h in ListZhys select h.Ysid).ToList();//转换成科技ID列表
@@ -269,7 +269,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             var groupsingle = zaojia_property.dwgc_data.gZhys.gDicQdRcj.GroupBy(dezc => new { dezc.Ysid }).Select(g => new { key = g.Key, listqdrcj = g.ToList() }).ToList(); ;
 
             //清空数据
-            foreach (CostItem2 itemyszb in ListZhys)
+            foreach (ZaoJia_GC_Zhys itemyszb in ListZhys)
             {
                 itemyszb.QdRcj.Clear();//用于生成工料机汇总表
             }
@@ -298,7 +298,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 操作定额资源汇总表
         /// </summary>
-        public static void SummaryRcjHz(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ResourceItem> listDezc,bool InitialDezcYgz=true)
+        public static void SummaryRcjHz(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc,bool InitialDezcYgz=true)
         {
             #region 计算预估值部分
             if (InitialDezcYgz)
@@ -575,7 +575,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// </summary>
         /// <param name="dwgc">单位工程</param>
         /// <param name="listDezc">分配定额列表</param>
-        public static void InitialYgzDj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ResourceItem> listDezc)
+        public static void InitialYgzDj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc)
         {
 
             // The join uses anonymous-type equality over six fields. A zero-price item is left out
@@ -591,7 +591,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             temp2 = temp2.Except(temp1).ToList();
 
             // Items with PbLb 3 that are split keep a zero price here.
-            foreach (ResourceItem item in temp2.Where(h=>h.Hsdj==0 && (!(h.PbLb==3 && h.IsChaiFen==true))))
+            foreach (ZaoJia_GC_Dezc item in temp2.Where(h=>h.Hsdj==0 && (!(h.PbLb==3 && h.IsChaiFen==true))))
             {
                 if (item.RcjLb == 1)
                 {
@@ -657,7 +657,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             }
 
             //更新税费数据
-            foreach (ResourceItem item in temp2.Where(h=> h.Sjfl != 0 && h.Hsdj==h.Csdj && h.Hsdj!=0 && !(h.IsChaiFen==true)))
+            foreach (ZaoJia_GC_Dezc item in temp2.Where(h=> h.Sjfl != 0 && h.Hsdj==h.Csdj && h.Hsdj!=0 && !(h.IsChaiFen==true)))
             {
                 UpdateOneDezcYgzdj(xmpro, dwgc, item, 1);
             }
@@ -668,9 +668,9 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据分配定额内容更新分配定额相关汇总资源数据（现信价，含税单价等）
         /// </summary>
-        public static void TZRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ResourceItem Dezc)
+        public static void TZRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ZaoJia_GC_Dezc Dezc)
         {
-            List<ResourceItem> listDezc = new List<ResourceItem>();
+            List<ZaoJia_GC_Dezc> listDezc = new List<ZaoJia_GC_Dezc>();
             listDezc.Add(Dezc);
             SummaryRcjHz(xmpro, zaojia_property, listDezc);
         }
@@ -678,7 +678,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据分配定额内容更新分配定额相关汇总资源数据（现信价，含税单价等）
         /// </summary>
-        public static void TZRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<ResourceItem> listDezc,bool InitialDezcYgz=true)
+        public static void TZRcjHzFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, List<ZaoJia_GC_Dezc> listDezc,bool InitialDezcYgz=true)
         {
             SummaryRcjHz(xmpro, zaojia_property, listDezc, InitialDezcYgz);
         }
@@ -686,15 +686,15 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据分配定额中现信价和含税单价的修改来更新人材机汇总表
         /// </summary>
-        public static void UpdateRcjHzXxjFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ResourceItem Dezc, BeldeDor.WPF.Estimation.Models.UndoRedos.UndoRedoRcjHz cmd)
+        public static void UpdateRcjHzXxjFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ZaoJia_GC_Dezc Dezc, BeldeDor.WPF.ZaoJia.Models.UndoRedos.UndoRedoRcjHz cmd)
         {
-            List<ResourceItem> listDezc = new List<ResourceItem>();
+            List<ZaoJia_GC_Dezc> listDezc = new List<ZaoJia_GC_Dezc>();
             listDezc.Add(Dezc);
             UpdateRcjXxj(xmpro, zaojia_property, listDezc,cmd);
         }
 
-        private static void UpdateRcjXxj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ResourceItem> listDezc,
-            BeldeDor.WPF.Estimation.Models.UndoRedos.UndoRedoRcjHz cmd)
+        private static void UpdateRcjXxj(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listDezc,
+            BeldeDor.WPF.ZaoJia.Models.UndoRedos.UndoRedoRcjHz cmd)
         {
             // Percent-unit rows are skipped in both ASCII and full-width form, as is sub-category
             // 12. The match key here includes RcjLbMx and IsChaiFen, unlike TZRcjHzFromRcj.
@@ -728,7 +728,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                     {
                         // The snapshot is taken before the assignments below, so undo restores the
                         // previous prices. Cbffl is changed but is not in the recorded list.
-                        cmd.AddData(BeldeDor.WPF.Estimation.Models.UndoRedos.ObjType.RcjHz, rcjhz, false, new List<string> { "Xxj", "Csdj", "Hsdj", "Sjfl" }, BeldeDor.WPF.Estimation.Models.UndoRedos.Operate.Change, BeldeDor.WPF.Estimation.Models.UndoRedos.NeedCal.ParentAndChild);
+                        cmd.AddData(BeldeDor.WPF.ZaoJia.Models.UndoRedos.ObjType.RcjHz, rcjhz, false, new List<string> { "Xxj", "Csdj", "Hsdj", "Sjfl" }, BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Change, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.ParentAndChild);
 
                     }
                     rcjhz.Xxj = result.Xxj;
@@ -911,15 +911,15 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 重设计算明细的父子关系
         /// </summary>
-        public static void ResetChildAndParent(System.Collections.ObjectModel.ObservableCollection<ProjectCalcDetail> _ListGcljss)
+        public static void ResetChildAndParent(System.Collections.ObjectModel.ObservableCollection<ZaoJia_GC_Gcljss> _ListGcljss)
         {
-            ProjectCalcDetail h1 = null,h2=null,h3=null;
-            foreach (ProjectCalcDetail item1 in _ListGcljss)
+            ZaoJia_GC_Gcljss h1 = null,h2=null,h3=null;
+            foreach (ZaoJia_GC_Gcljss item1 in _ListGcljss)
             {
                 item1.Parent = null;
                 item1.Children.Clear();
             }
-            foreach (ProjectCalcDetail item1 in _ListGcljss)
+            foreach (ZaoJia_GC_Gcljss item1 in _ListGcljss)
             {
                 // The same rule applies with Cch as the level: the nearest earlier parent of a
                 // higher level is used.
@@ -959,15 +959,15 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 重设定额章节的父子关系
         /// </summary>
-        public static void ResetChildAndParentOldDe(System.Collections.ObjectModel.ObservableCollection<QuotaTreeNode> _ListGcljss)
+        public static void ResetChildAndParentOldDe(System.Collections.ObjectModel.ObservableCollection<ZaoJia_De_Dwgj> _ListGcljss)
         {
-            QuotaTreeNode h1 = null, h2 = null, h3 = null, h4 = null, h5 = null, h6 = null, h7 = null;
-            foreach (QuotaTreeNode item1 in _ListGcljss)
+            ZaoJia_De_Dwgj h1 = null, h2 = null, h3 = null, h4 = null, h5 = null, h6 = null, h7 = null;
+            foreach (ZaoJia_De_Dwgj item1 in _ListGcljss)
             {
                 item1.Parent = null;
                 item1.Children.Clear();
             }
-            foreach (QuotaTreeNode item1 in _ListGcljss)
+            foreach (ZaoJia_De_Dwgj item1 in _ListGcljss)
             {
                 // Each level clears all deeper cursors. A node attaches to the nearest open
                 // ancestor, skipping missing levels. Example: a level 4 node directly after a
@@ -1132,7 +1132,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 判断RcjHz中是否存在与Dezc相当的记录
         /// </summary>
-        public static bool IsExistRcjHz(ZaoJia_Property dwgc, ResourceItem Dezc)
+        public static bool IsExistRcjHz(ZaoJia_Property dwgc, ZaoJia_GC_Dezc Dezc)
         {
             // The identity is seven fields, including RcjLbMx and IsChaiFen. This is the same key
             // UpdateRcjXxj uses.
@@ -1147,7 +1147,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 实时将人材机Rcjhz记录同步到汇总信息中
         /// </summary>
-        public static void TZRcjHzFromRcj(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_RcjHz rcjhzNew, bool NeedForce,BeldeDor.WPF.Estimation.Models.UndoRedos.UndoRedoRcjHz cmd=null)
+        public static void TZRcjHzFromRcj(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_RcjHz rcjhzNew, bool NeedForce,BeldeDor.WPF.ZaoJia.Models.UndoRedos.UndoRedoRcjHz cmd=null)
         {
             // This mutates the caller's rcjhzNew first: Csdj or Hsdj is set from Xxj and the other
             // prices are re-derived. Only after that are its values copied into the matching
@@ -1168,7 +1168,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                     {
                         if (cmd != null)
                         {
-                            cmd.AddData(BeldeDor.WPF.Estimation.Models.UndoRedos.ObjType.RcjHz, item, false, new List<string> { "Xxj", "Csdj", "Hsdj","Sjfl" }, BeldeDor.WPF.Estimation.Models.UndoRedos.Operate.Change, BeldeDor.WPF.Estimation.Models.UndoRedos.NeedCal.ParentAndChild);
+                            cmd.AddData(BeldeDor.WPF.ZaoJia.Models.UndoRedos.ObjType.RcjHz, item, false, new List<string> { "Xxj", "Csdj", "Hsdj","Sjfl" }, BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Change, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.ParentAndChild);
                         }
                         item.Xxj = rcjhzNew.Xxj;
                         // Undo data is recorded before the fields change, so the snapshot holds
@@ -1205,7 +1205,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 初始化定额的税率
         /// </summary>
-        public static void InitialYgzDezcSjfl(XmProject_Data xmpro,ResourceItem item)
+        public static void InitialYgzDezcSjfl(XmProject_Data xmpro,ZaoJia_GC_Dezc item)
         {
         }
 
@@ -1245,7 +1245,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据修改的现信价更新单个分配定额应估值对应的单价。
         /// </summary>
-        public static void UpdateOneDezcYgzdj(XmProject_Data xmpro, ZaoJia_Property dwgc, ResourceItem dezc, int intLx)
+        public static void UpdateOneDezcYgzdj(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Dezc dezc, int intLx)
         {
             UpdateOneDezcYgzdj_Two(xmpro, dwgc, dezc, intLx);
         }
@@ -1253,7 +1253,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 初化Dezc的数值
         /// </summary>
-        public static void InitialDezcXxjCsjHsj(ResourceItem dezc)
+        public static void InitialDezcXxjCsjHsj(ZaoJia_GC_Dezc dezc)
         {
             // All three prices are cleared together, so InitialYgzDj will treat this item as
             // unpriced.
@@ -1265,7 +1265,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 根据de文件，更新sv文件中的数据
         /// </summary>
-        public static void UpdateDeRcjFromDek(XmProject_Data xmpro, ResourceDetail rcjhzitem, int intLx = 0)
+        public static void UpdateDeRcjFromDek(XmProject_Data xmpro, ZaoJia_De_RcjMx rcjhzitem, int intLx = 0)
         {
             switch (intLx)
             {
@@ -1381,7 +1381,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// <summary>
         /// 设置分配定额预估值中的单价字段
         /// </summary>
-        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ResourceItem> listdezc,bool IsUpdateXxj=true)
+        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, List<ZaoJia_GC_Dezc> listdezc,bool IsUpdateXxj=true)
         {
             if (dwgc == null) return;
 
@@ -1392,7 +1392,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                 // setting. Only when IsUpdateXxj is true are the working prices replaced.
                 if (xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ") == EnumSgwj.财税2019年39号.GetHashCode().ToString())//综合
                 {
-                    foreach (ResourceItem item in listdezc)
+                    foreach (ZaoJia_GC_Dezc item in listdezc)
                     {
                         item.Hsdj = item.Hsdj3;
                         item.Sjfl = item.Sjfl3;
@@ -1401,7 +1401,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                 }
                 else if (xmpro.gGcList[0].GetValue("XMGK", "YGZSLTZ") == EnumSgwj.财税2018年32号.GetHashCode().ToString())//2018年税率
                 {
-                    foreach (ResourceItem item in listdezc)
+                    foreach (ZaoJia_GC_Dezc item in listdezc)
                     {
                         item.Hsdj = item.Hsdj2;
                         item.Sjfl = item.Sjfl2;
@@ -1410,7 +1410,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
                 }
                 else//软件税率
                 {
-                    foreach (ResourceItem item in listdezc)
+                    foreach (ZaoJia_GC_Dezc item in listdezc)
                     {
                         item.Hsdj = item.Hsdj;
                         item.Sjfl = item.Sjfl;
@@ -1422,21 +1422,21 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
             // price.
             if (xmpro.gGcList[0].GetValue("XMGK", "JSFF") == EnumJSFF.增值税一般计税.GetHashCode().ToString())
             {
-                foreach (ResourceItem item in listdezc)
+                foreach (ZaoJia_GC_Dezc item in listdezc)
                 {
                     item.Dej = item.Csdj;
                 }
             }
             else
             {
-                foreach (ResourceItem item in listdezc)
+                foreach (ZaoJia_GC_Dezc item in listdezc)
                 {
                     item.Dej = item.Hsdj;
                 }
             }
         }
 
-        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, ResourceDetail RcjMx)
+        public static void SetYgzDej(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_De_RcjMx RcjMx)
         {
             if (dwgc == null) return;
             if (RcjMx == null) return;
@@ -1506,7 +1506,7 @@ namespace BeldeDor.WPF.Estimation.Models.GcDatas
         /// 根据定额中修改的Hsdj或Cshdj或Xxj字段更新依赖的其它两个字段。
         /// </summary>
         /// <param name="intLx">0：更新了现信价，1：更新了含税单价，2：更新了除税单价</param>
-        public static void UpdateOneDezcYgzdj_Two(XmProject_Data xmpro, ZaoJia_Property dwgc, ResourceItem dezc, int intLx)
+        public static void UpdateOneDezcYgzdj_Two(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_Dezc dezc, int intLx)
         {
             // Type 0 (Xxj edited) is turned into a type 2 or type 1 edit, depending on the
             // project's VAT method, so the switch below does the actual conversion. Labour (RcjLb

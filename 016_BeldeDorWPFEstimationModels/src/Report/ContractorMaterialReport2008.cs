@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-namespace BeldeDor.WPF.Estimation.Models.Report
+namespace BeldeDor.WPF.ZaoJia.Models.Report
 {
     /// <summary>
     /// Adds no members and relies on ReportBase&lt;T&gt; for its content.

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-namespace BeldeDor.WPF.Estimation.Models.Report
+namespace BeldeDor.WPF.ZaoJia.Models.Report
 {
     /// <summary>
     /// 项目汇总

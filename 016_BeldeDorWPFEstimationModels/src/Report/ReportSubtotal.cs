@@ -1,4 +1,4 @@
-namespace BeldeDor.WPF.Estimation.Models.Report
+namespace BeldeDor.WPF.ZaoJia.Models.Report
 {
     /// <summary>
     /// 合计行

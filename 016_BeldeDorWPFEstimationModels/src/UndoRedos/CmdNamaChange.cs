@@ -1,10 +1,24 @@
 using System;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
+#if WPF
 using System.Windows;
-using System.Runtime.Serialization;
 using System.Windows.Controls;
-using BeldeDor.WPF.ZaoJia.Common.DataServices;
-namespace BeldeDor.WPF.Estimation.Models.UndoRedos
+#endif
+using System.Runtime.Serialization;
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// One undo-stack entry: the command, its display name and change text, and the local time it
@@ -13,12 +27,12 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
     [Serializable]
     public class CmdNamaChange : ModelBase
     {
-        public UndoRedoICommand Command; public string change; string _back;
+        public UndoRedoICommand ur; public string change; string _back;
         public string back { get { return _back; } set { _back = value; OnPropertyChanged("back"); } }
-        public string name { get; set; } public DateTime Timestamp;
+        public string name { get; set; } public DateTime dt;
         public CmdNamaChange(UndoRedoICommand _ur, string _name, string _change)
         {
-            back = "White"; Command = _ur; name = _name; change = _change; Timestamp = DateTime.Now;
+            back = "White"; ur = _ur; name = _name; change = _change; dt = DateTime.Now;
 
         }
         /// <summary>

@@ -1,4 +1,12 @@
-namespace BeldeDor.WPF.Estimation.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// 操作类型

@@ -2,10 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 using System.Runtime.Serialization;
 using System.Diagnostics;
-namespace BeldeDor.WPF.Estimation.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// 可撤消的命令
@@ -16,7 +29,7 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
         public UnReStack<CmdNamaChange> _UndoStack ;
         public UnReStack<CmdNamaChange> _RedoStack ;
         public ZaoJia_Property CurrentGc;
-        public static Functions Functions;
+        public static Functions m_fun;
         [NonSerialized]
         public Stopwatch stopwatch ;
 
@@ -61,15 +74,15 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
                 if (cl != null)
                 {
                     // IndexOf gives -1 when the first Zhys row is no longer in gDicFbfx.
-                    ind = CurrentGc.dwgc_data.gZhys.gDicFbfx.IndexOf(cl.Proto as CostItem2);
+                    ind = CurrentGc.dwgc_data.gZhys.gDicFbfx.IndexOf(cl.Proto as ZaoJia_GC_Zhys);
                     add = " fbfx行号：" + ind;
                 }
-                add = add+ " zhys编号：" + string.Join(",", ls.Select(s => (s.Proto as CostItem2).Bh));
-                add = add+ " rcj编号：" + string.Join(",", (cmd as UndoRedoData).GetTypeList(ObjType.Rcj).Select(s => (s.Proto as ResourceItem).Bh));
+                add = add+ " zhys编号：" + string.Join(",", ls.Select(s => (s.Proto as ZaoJia_GC_Zhys).Bh));
+                add = add+ " rcj编号：" + string.Join(",", (cmd as UndoRedoData).GetTypeList(ObjType.Rcj).Select(s => (s.Proto as ZaoJia_GC_Dezc).Bh));
 
 
             }
-            StringBuilder nopeg = new StringBuilder(m.Timestamp.ToString()+" " + name + add);
+            StringBuilder nopeg = new StringBuilder(m.dt.ToString()+" " + name + add);
             // Removes one line before adding, so the log holds at most 1001 lines.
             if (CurrentGc.OpHistory.Count > 1000)
             {
@@ -86,7 +99,7 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
             // records only. The results join the same group as Add records.
             if (hs != HuanSuan.None)
             {
-                var ls = ZaoJia_GC_HuanSuan.GetHsList(hs == HuanSuan.BzHs ? uc.GetTypeList(ObjType.Rcj).Union(uc.GetTypeList(ObjType.Zhys)).ToList() : uc.GetTypeList(ObjType.Rcj), CurrentGc, m.change, m.Timestamp, hs);
+                var ls = ZaoJia_GC_HuanSuan.GetHsList(hs == HuanSuan.BzHs ? uc.GetTypeList(ObjType.Rcj).Union(uc.GetTypeList(ObjType.Zhys)).ToList() : uc.GetTypeList(ObjType.Rcj), CurrentGc, m.change, m.dt, hs);
                 uc.AddData(ls.ToArray(), Operate.Add, true);
             }
             // Pending records are used once: marked BzHs, added to this group, then cleared.
@@ -129,11 +142,11 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
                 else
                 {
                     CmdNamaChange TempCmd = _UndoStack.Pop();
-                    TempCmd.Command.UnExecute();
+                    TempCmd.ur.UnExecute();
                     _RedoStack.Push(TempCmd);
-                    if (i == levels&&TempCmd.Command is UndoRedoData)
+                    if (i == levels&&TempCmd.ur is UndoRedoData)
                     {
-                        Functions.DoFlush((TempCmd.Command as UndoRedoData).m_First, false);
+                        m_fun.DoFlush((TempCmd.ur as UndoRedoData).m_First, false);
                     }
                     
                 }
@@ -158,11 +171,11 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
                 else
                 {
                     CmdNamaChange TempCmd = _RedoStack.Pop();
-                    TempCmd.Command.Execute();
+                    TempCmd.ur.Execute();
                     _UndoStack.Push(TempCmd);
-                    if (i == levels && TempCmd.Command is UndoRedoData )
+                    if (i == levels && TempCmd.ur is UndoRedoData )
                     {
-                        Functions.DoFlush((TempCmd.Command as UndoRedoData).m_First, false);
+                        m_fun.DoFlush((TempCmd.ur as UndoRedoData).m_First, false);
                     }
 
                 }

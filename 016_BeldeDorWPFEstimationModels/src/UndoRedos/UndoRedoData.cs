@@ -3,9 +3,22 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+#if WPF
 using BeldeDor.WPF.ZaoJia.Common;
+#else
+using BeldeDor.Win.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common;
+#endif
 
-namespace BeldeDor.WPF.Estimation.Models.UndoRedos
+#if ZAOJIADB
+namespace BeldeDor.Win.ZaoJiaDb.Models.UndoRedos
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.UndoRedos
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
+#endif
 {
     /// <summary>
     /// A group of record changes that are undone or redone as one step. m_First is the first record
@@ -134,7 +147,7 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
                 case ObjType.Gznr://工作内容调整不调整工程量设置
                     break;
                 case ObjType.Gcljss:
-                    AddData((obj as ProjectCalcDetail).Parent, Operate.Change, false, NeedCal.Parent);
+                    AddData((obj as ZaoJia_GC_Gcljss).Parent, Operate.Change, false, NeedCal.Parent);
                     break;
             }
         }
@@ -154,7 +167,7 @@ namespace BeldeDor.WPF.Estimation.Models.UndoRedos
         {
             if (data.Lx == ObjType.Zhys)
             {
-                var p = data.Proto as CostItem2;
+                var p = data.Proto as ZaoJia_GC_Zhys;
                 if (p.Fbcch == 0)
                 {
                     foreach (var db4 in p.Mbgjcg)

@@ -1,4 +1,12 @@
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models.Report
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.Report
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
     /// <summary>
     /// 单方统计

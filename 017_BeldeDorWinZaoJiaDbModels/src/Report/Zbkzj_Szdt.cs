@@ -1,4 +1,12 @@
+#if ZAOJIADB
 namespace BeldeDor.Win.ZaoJiaDb.Models.Report
+#elif ZAOJIA
+namespace BeldeDor.Win.ZaoJia.Models.Report
+#elif ZAOJIASJ
+namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
     /// <summary>
     /// Up to ten sub-projects are held as numbered properties Gc1 to Gc10, not as a collection,

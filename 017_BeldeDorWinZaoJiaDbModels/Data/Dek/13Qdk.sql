@@ -1,0 +1,10 @@
+-- Bill-of-quantities library (2013 list standard): the items and their features.
+CREATE TABLE jd_qingdanxm (id INTEGER PRIMARY KEY, xh INTEGER, qdbh TEXT, xmmc TEXT, dw TEXT, fbcch INTEGER, cs INTEGER,
+  qdjsgz TEXT, fz TEXT);
+INSERT INTO jd_qingdanxm VALUES (1, 1, '01', '房屋建筑与装饰工程', '', 1, 0, '', '');
+INSERT INTO jd_qingdanxm VALUES (2, 2, '0101', '土石方工程', '', 2, 0, '', '');
+INSERT INTO jd_qingdanxm VALUES (3, 3, '010101002', '挖一般土方', 'm3', 5, 0, '按设计图示尺寸以体积计算', '土壤类别、挖土深度');
+INSERT INTO jd_qingdanxm VALUES (4, 4, '011701001', '综合脚手架', 'm2', 5, 1, '按建筑面积计算', '');
+CREATE TABLE jd_qingdanxmms (id INTEGER PRIMARY KEY, qdbh TEXT, xmtz TEXT, xmms TEXT, b1 TEXT);
+INSERT INTO jd_qingdanxmms VALUES (1, '010101002', '土壤类别', '一类土', '');
+INSERT INTO jd_qingdanxmms VALUES (2, '010101002', '挖土深度', '2m以内', '');
