@@ -6,21 +6,46 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+#if WINFORMS
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+#else
+using DialogResult = System.Windows.MessageBoxResult;
+using MessageBox = System.Windows.MessageBox;
+using MessageBoxButtons = System.Windows.MessageBoxButton;
+using MessageBoxIcon = System.Windows.MessageBoxImage;
+#endif
 using BeldeDor.WPF.ZaoJia.Common.Encrypt;
+#if WINFORMS
 using BeldeDor.Win.ZaoJia.Common.Extensions;
+#else
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
+#endif
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml;
 using System.Xml.Schema;
 
+// WPF build (no WINFORMS): the WPF common's HardwareInfo, as 004 names it.
+#if WINFORMS
 namespace BeldeDor.Win.ZaoJia.Common
+#else
+namespace BeldeDor.WPF.ZaoJia.Common
+#endif
 {
     /// <summary>
     /// 其它
     /// </summary>
+#if WINFORMS
     public class ClsQiTa
+#else
+    public class HardwareInfo
+#endif
     {
+        /// <summary>
+        /// The bill kind (Qdlb) of a project bill item: 1 (项目清单), 0 being a measure bill.
+        /// </summary>
+        public const int IsQingdan = 1;
+
         #region 硬件相关函数...端口列表 CPU编码 TCP连接 硬盘编码
         /// <summary>
         /// 获到主机的本地名字
@@ -279,10 +304,12 @@ namespace BeldeDor.Win.ZaoJia.Common
         /// </summary>
         /// <param name="fg">需设置的表格</param>
         /// <param name="selecionmode">定义框选区域</param>
+#if WINFORMS
         public static void SetGridDefault(C1FlexGrid fg, SelectionModeEnum selecionmode = SelectionModeEnum.Row)
         {
             fg.SetGridDefault(selecionmode);
         }
+#endif
         /// <summary>
         /// 获取上一级文件夹路径
         /// </summary>

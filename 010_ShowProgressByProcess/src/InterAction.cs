@@ -1,3 +1,4 @@
+using ShowProgressByProcesss = BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using System;
 
 namespace ShowProgressByProcess

@@ -7,7 +7,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 费摊
     /// </summary>
     [Serializable()]
-    public class ApportionmentItem : ModelBase
+    public class ZaoJia_GC_FtY : ModelBase
     {
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// never null-listed or invalid by default.
     /// </summary>
     [Serializable()]
-    public class ApportionmentSheet : ModelBase
+    public class ZaoJia_GC_Ftmx : ModelBase
     {    
         /// <summary>
         /// Public backing field; writing it directly skips the FentanFs change notification.
@@ -24,12 +24,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// Holds the source items for this sheet.
         /// </summary>
-        private ObservableCollection<ApportionmentItem> _ListFty;
+        private ObservableCollection<ZaoJia_GC_FtY> _ListFty;
 
         /// <summary>
         /// Holds the detail rows for this sheet.
         /// </summary>
-        private ObservableCollection<ApportionmentDetail> _ListFtMb;
+        private ObservableCollection<ZaoJia_GC_FtMb> _ListFtMb;
         /// <summary>
         /// 费摊方式来源
         /// </summary>
@@ -59,7 +59,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
 
-        public ObservableCollection<ApportionmentItem> ListFty
+        public ObservableCollection<ZaoJia_GC_FtY> ListFty
         {
             get { return _ListFty; }
             set 
@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
 
-        public ObservableCollection<ApportionmentDetail> ListFtMb
+        public ObservableCollection<ZaoJia_GC_FtMb> ListFtMb
         {
             get { return _ListFtMb; }
             set 
@@ -93,10 +93,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// Setting through the properties here raises change notifications during construction,
         /// before anyone can be listening.
         /// </summary>
-        public ApportionmentSheet()
+        public ZaoJia_GC_Ftmx()
         {
-            ListFty = new ObservableCollection<ApportionmentItem>();
-            ListFtMb = new ObservableCollection<ApportionmentDetail>();
+            ListFty = new ObservableCollection<ZaoJia_GC_FtY>();
+            ListFtMb = new ObservableCollection<ZaoJia_GC_FtMb>();
             // Goes through the property so the backing field and notification stay in step.
             IsValid = true;
         }

@@ -11,8 +11,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     /// <summary>
-    /// Plain resource row without change notification. ItemId's field is not serialized, so after
-    /// deserialization ItemId is null while every other value is kept.
+    /// Plain resource row without change notification. ClID's field is not serialized, so after
+    /// deserialization ClID is null while every other value is kept.
     /// </summary>
     [Serializable]
     public class ZaoJia_GC_QdRcj
@@ -21,43 +21,47 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 清单ysid
         /// </summary>
         public int Ysid { get; set; }
-        public int LaborMaterialType { get; set; }
-        public int LaborMaterialSubType { get; set; }
+        public int RcjLb { get; set; }
+        public int RcjLbMx { get; set; }
         public bool IsSelected { get; set; }
 
-        public string Name { get; set; }
+        public string Mc { get; set; }
 
-        public string Spec { get; set; }
+        public string Gg { get; set; }
 
-        public string Code { get; set; }
+        public string Bh { get; set; }
 
         [NonSerialized]
         private string clID;
-        public string ItemId
+        public string ClID
         {
             get { return clID; }
             // Assigning the same value returns early.
             set { if (value == clID) return; clID = value; }
         }
 
-        public string Unit { get; set; }
+        public string Dw { get; set; }
 
-        public decimal Quantity { get; set; }
+        public decimal Sl { get; set; }
 
-        public decimal UnitPrice { get; set; }
+        public decimal Dej { get; set; }
 
-        public decimal UnitTotal { get; set; }
+        public decimal Xxj { get; set; }
 
-        public decimal BaseAmount { get; set; }
+        public decimal DeHj { get; set; }
 
-        public decimal TotalAmount { get; set; }
+        public decimal XHj { get; set; }
 
-        public bool IsMainMaterial { get; set; }
+        public bool IsZycl { get; set; }
 
         public bool IsSupplied { get; set; }
 
         public bool IsMarketPrice { get; set; }
 
         public bool IsPriceBased { get; set; }
+
+        public bool IsZg { get; set; }
+
+        public bool IsLock { get; set; }
     }
 }

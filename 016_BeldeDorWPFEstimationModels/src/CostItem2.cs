@@ -2010,6 +2010,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         #endregion
         public decimal KzjDj { get { return kzjDj; } set { if (value != kzjDj) { kzjDj = value; OnPropertyChanged("KzjDj"); } } }
         private decimal kzjDj;
+        /// <summary>控制价比率: how far Zhdj lies from KzjDj, in percent.</summary>
+        public decimal KzjBl { get { return kzjBl; } set { if (value != kzjBl) { kzjBl = value; OnPropertyChanged("KzjBl"); } } }
+        private decimal kzjBl;
 
         /// <summary>
         /// Alias for Bh. Setting it goes through the Bh setter and its length rule, and a null

@@ -23,9 +23,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public ObservableCollection<ZaoJia_GC_Zgjclb> gDicZgjcl;//主材数据库列表
         public ObservableCollection<ZaoJia_GC_Cetzb> gCetzb; //测定统计表数组
         public ObservableCollection<ZaoJia_GC_Jgclb> gDicJgcl;//甲供设备数据库列表
-        public ObservableCollection<MaterialEntry> ProcessedPartList;//甲配设备数据库列表
-        public ObservableCollection<MaterialPriceRecord> ProcessMachineryList;//甲供机械费
-        public ObservableCollection<TenderMaterialItem> PreparationList; //招标税额、外购税期
+        public ObservableCollection<ZaoJia_GC_Jpclb> gDicJpcl;//甲配设备数据库列表
+        public ObservableCollection<MaterialPriceRecord> gDicJgjx;//甲供机械费
+        public ObservableCollection<ZaoJia_GC_Zbss> gDicZbSs; //招标税额、外购税期
 
         public ObservableCollection<ZaoJia_GC_Zstzb> gZstzb; // 增税测定统计
         public Dictionary<String, ZaoJia_GC_Qfblb> gDicQfbl; //取费级数费率
@@ -34,6 +34,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 人材机汇总
         /// </summary>
         public List<ZaoJia_GC_RcjHz> gDicRcjHz;
+        /// <summary>
+        /// 锁定的人材机 (rows whose price the user locked)
+        /// </summary>
+        public List<ZaoJia_GC_RcjHz> gDicRcjLock;
         /// <summary>
         /// NonSerialized subtotal collections are not written out. After binary deserialization
         /// they are null, because the constructor does not run, and must be rebuilt from
@@ -87,8 +91,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 三级网建设费
         /// </summary>
         public List<ProjectFeeLine> SjwjscfList;
-        public ObservableCollection<ZaoJia_GC_Clysj> MaterialOrderList;
-        public ObservableCollection<ZaoJia_GC_Jxysj> MachineOrderList;
+        public ObservableCollection<ZaoJia_GC_Clysj> gDicClysj;
+        public ObservableCollection<ZaoJia_GC_Jxysj> gDicJxysj;
 
         /// <summary>
         /// Creates every collection empty so bindings and loops never see null on a new instance.
@@ -99,10 +103,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gCetzb = new ObservableCollection<ZaoJia_GC_Cetzb>();
 
             gDicJgcl = new ObservableCollection<ZaoJia_GC_Jgclb>();
-            ProcessedPartList = new ObservableCollection<MaterialEntry>();
+            gDicJpcl = new ObservableCollection<ZaoJia_GC_Jpclb>();
             gDicQfbl = new Dictionary<string, ZaoJia_GC_Qfblb>();
             gDicDwhz = new ObservableCollection<ZaoJia_GC_Dwhz>();
             gDicRcjHz = new List<ZaoJia_GC_RcjHz>();
+            gDicRcjLock = new List<ZaoJia_GC_RcjHz>();
             gCetzb = new ObservableCollection<ZaoJia_GC_Cetzb>();
             gZstzb = new ObservableCollection<ZaoJia_GC_Zstzb>();
 
@@ -119,10 +124,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gDicZsHz = new ObservableCollection<ZaoJia_GC_RcjHz>();
             gDicJxHz = new ObservableCollection<ZaoJia_GC_RcjHz>();
             gDicJxfHz = new ObservableCollection<ZaoJia_GC_RcjHz>();
-            ProcessMachineryList = new ObservableCollection<MaterialPriceRecord>();
-            PreparationList = new ObservableCollection<TenderMaterialItem>();
-            MaterialOrderList = new ObservableCollection<ZaoJia_GC_Clysj>();
-            MachineOrderList = new ObservableCollection<ZaoJia_GC_Jxysj>();
+            gDicJgjx = new ObservableCollection<MaterialPriceRecord>();
+            gDicZbSs = new ObservableCollection<ZaoJia_GC_Zbss>();
+            gDicClysj = new ObservableCollection<ZaoJia_GC_Clysj>();
+            gDicJxysj = new ObservableCollection<ZaoJia_GC_Jxysj>();
             SgcdjsfList = new List<ProjectFeeLine>();
             JsdwyzglfList = new List<ProjectFeeLine>();
             ProjectConsumableFeeList = new List<ProjectFeeLine>();
@@ -160,10 +165,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gDicZsHz = null;
             gDicJxHz = null;
             gDicJxfHz = null;
-            ProcessMachineryList = null;
-            PreparationList = null;
-            MaterialOrderList = null;
-            MachineOrderList = null;
+            gDicJgjx = null;
+            gDicZbSs = null;
+            gDicClysj = null;
+            gDicJxysj = null;
         }
 
         #endregion

@@ -98,9 +98,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         [NonSerialized]
         public List<ZaoJia_GC_Zhys> gDicDelHuiFu;
 
-        public ObservableCollection<ZaoJia_GC_Zhys> SafetyItems;
+        public ObservableCollection<ZaoJia_GC_Zhys> gDicAqwmCs;
 
-        public ObservableCollection<ApportionmentSheet> DetailItems;
+        public ObservableCollection<ZaoJia_GC_Ftmx> gDicFtmx;
         /// <summary>
         /// The item lists are created as RangeObservableCollection but are exposed as
         /// ObservableCollection, so callers only see the base type.
@@ -126,8 +126,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gDicMcTable = new ObservableCollection<ZaoJia_GC_McTable>();
             ReplyTable = new List<QuotaMapping>();
             gDicDelHuiFu = new List<ZaoJia_GC_Zhys>();
-            SafetyItems = new ObservableCollection<ZaoJia_GC_Zhys>();
-            DetailItems = new ObservableCollection<ApportionmentSheet>();
+            gDicAqwmCs = new ObservableCollection<ZaoJia_GC_Zhys>();
+            gDicFtmx = new ObservableCollection<ZaoJia_GC_Ftmx>();
         }
 
         private Data_Zhys(SerializationInfo info, StreamingContext stream)
@@ -155,7 +155,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gDicGcljss = null;
             gDicHuanSuan = null;
             gDicMbGjExt = null;
-            DetailItems = null;
+            gDicFtmx = null;
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// and getters never return null.
     /// </summary>
     [Serializable()]
-    public class MaterialEntry : ModelBase, IKey
+    public class ZaoJia_GC_Jpclb : ModelBase, IKey
     {
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 
 
         string _Xh;
-        public string SerialNumber
+        public string Xh
         {
             // A null store reads as empty, so bindings never see null.
             get { return (_Xh == null) ? string.Empty : _Xh; }
@@ -31,13 +31,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Xh != value && value.Length <= 20)
                 {
                     _Xh = value;
-                    base.OnPropertyChanged("SerialNumber");
+                    base.OnPropertyChanged("Xh");
                 }
             }
         }
         string _Bh;
        
-        public string MaterialCode
+        public string Bh
         {
             get { return (_Bh == null) ? string.Empty : _Bh; }
             set
@@ -45,18 +45,18 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Bh != value && value.Length <= 20)
                 {
                      _Bh = value;
-                    base.OnPropertyChanged("MaterialCode");
+                    base.OnPropertyChanged("Bh");
                 }
             }
         }
 
         string _Bz;
-        public string Remark
+        public string Bz
         {
             get { return (_Bz == null) ? string.Empty : _Bz; }
             set
             {
-                // Remark, Specification and MaterialName accept up to 255 characters; longer input
+                // Bz, Gg and Mc accept up to 255 characters; longer input
                 // leaves the old value in place.
                 if (_Bz != value && value.Length <= 255)
                 {
@@ -66,7 +66,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         decimal _Dj;
-        public decimal UnitPrice
+        public decimal Dj
         {
             get { return _Dj; }
             set
@@ -74,12 +74,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Dj != value)
                 {
                     _Dj = value;
-                    base.OnPropertyChanged("UnitPrice");
+                    base.OnPropertyChanged("Dj");
                 }
             }
         }
         string _Dw;
-        public string Unit
+        public string Dw
         {
             get { return (_Dw == null) ? string.Empty : _Dw; }
             set
@@ -92,7 +92,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         string _Gg;
-        public string Specification
+        public string Gg
         {
             get { return (_Gg == null) ? string.Empty : _Gg; }
             set
@@ -100,16 +100,16 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Gg != value && value.Length <= 255)
                 {
                     _Gg = value;
-                    base.OnPropertyChanged("Specification");
+                    base.OnPropertyChanged("Gg");
                 }
             }
         }
         decimal _Hj;
         /// <summary>
-        /// Stored independently; never computed from UnitPrice and Quantity here, so callers keep
+        /// Stored independently; never computed from Dj and Sl here, so callers keep
         /// it consistent.
         /// </summary>
-        public decimal TotalPrice
+        public decimal Hj
         {
             get { return _Hj; }
             set
@@ -117,12 +117,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Hj != value)
                 {
                     _Hj = value;
-                    base.OnPropertyChanged("TotalPrice");
+                    base.OnPropertyChanged("Hj");
                 }
             }
         }
         string _Mc;
-        public string MaterialName
+        public string Mc
         {
             get { return (_Mc == null) ? string.Empty : _Mc; }
             set
@@ -130,12 +130,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Mc != value && value.Length <= 255)
                 {
                     _Mc = value;                  
-                    base.OnPropertyChanged("MaterialName");
+                    base.OnPropertyChanged("Mc");
                 }
             }
         }
         decimal _Sl;
-        public decimal Quantity
+        public decimal Sl
         {
             get { return _Sl; }
             set

@@ -6,10 +6,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// Serializable tender material row; length-limited setters drop values that are too long,
-    /// while Origin, Supplier, Pinpai and QualityGrade accept any length.
+    /// while Cd, Gys, Pinpai and Zldj accept any length.
     /// </summary>
     [Serializable()]
-    public class TenderMaterialItem : ModelBase, IKey
+    public class ZaoJia_GC_Zbss : ModelBase, IKey
     {
         /// <summary>
         /// NonSerialized, so the key resets to 0 after deserialization.
@@ -19,7 +19,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 
 
         string _Xh;
-        public string SerialNumber
+        public string Xh
         {
             get { return (_Xh == null) ? String.Empty : _Xh; }
             set
@@ -32,13 +32,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     if (value.Length <= 20)
                     {
                         _Xh = value;
-                        base.OnPropertyChanged("SerialNumber");
+                        base.OnPropertyChanged("Xh");
                     }
                 }
             }
         }
         string _Bh;
-        public string MaterialCode
+        public string Bh
         {
             get { return (_Bh == null) ? String.Empty : _Bh; }
             set
@@ -48,14 +48,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     if (value.Length <= 20)
                     {
                          _Bh = value;
-                        base.OnPropertyChanged("MaterialCode");
+                        base.OnPropertyChanged("Bh");
                     }
                 }
             }
         }
 
         string _Bz;
-        public string Remark
+        public string Bz
         {
             get { return (_Bz == null) ? String.Empty : _Bz; }
             set
@@ -71,7 +71,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         string _Cd;
-        public string Origin
+        public string Cd
         {
             get { return (_Cd == null) ? String.Empty : _Cd; }
             set
@@ -80,7 +80,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Cd != value)
                 {
                     _Cd = value;
-                    base.OnPropertyChanged("Origin");
+                    base.OnPropertyChanged("Cd");
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsProvisional { get; set; }
         public bool IsTenderMaterial { get; set; }
         decimal _Dj;
-        public decimal UnitPrice
+        public decimal Dj
         {
             get { return _Dj; }
             set
@@ -102,12 +102,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Dj != value)
                 {
                     _Dj = value;
-                    base.OnPropertyChanged("UnitPrice");
+                    base.OnPropertyChanged("Dj");
                 }
             }
         }
         string _Dw;
-        public string Unit
+        public string Dw
         {
             get { return (_Dw == null) ? String.Empty : _Dw; }
             set
@@ -123,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         string _Gg;
-        public string Specification
+        public string Gg
         {
             get { return (_Gg == null) ? String.Empty : _Gg; }
             set
@@ -133,13 +133,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     if (value.Length <= 255)
                     {
                         _Gg = value;
-                        base.OnPropertyChanged("Specification");
+                        base.OnPropertyChanged("Gg");
                     }
                 }
             }
         }
         string _Gys;
-        public string Supplier
+        public string Gys
         {
             get { return (_Gys == null) ? String.Empty : _Gys; }
             set
@@ -147,15 +147,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Gys != value)
                 {
                     _Gys = value;
-                    base.OnPropertyChanged("Supplier");
+                    base.OnPropertyChanged("Gys");
                 }
             }
         }
         decimal _Hj;
         /// <summary>
-        /// Stored value only; not derived from UnitPrice times Quantity or from the bid values.
+        /// Stored value only; not derived from Dj times Sl or from the bid values.
         /// </summary>
-        public decimal TotalPrice
+        public decimal Hj
         {
             get { return _Hj; }
             set
@@ -163,12 +163,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Hj != value)
                 {
                     _Hj = value;
-                    base.OnPropertyChanged("TotalPrice");
+                    base.OnPropertyChanged("Hj");
                 }
             }
         }
         string _Mc;
-        public string MaterialName
+        public string Mc
         {
             get { return (_Mc == null) ? String.Empty : _Mc; }
             set
@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     if (value.Length <= 255)
                     {
                         _Mc = value;
-                        base.OnPropertyChanged("MaterialName");
+                        base.OnPropertyChanged("Mc");
                     }
                 }
             }
@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         decimal _Sl;
-        public decimal Quantity
+        public decimal Sl
         {
             get { return _Sl; }
             set
@@ -210,12 +210,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         /// <summary>
-        /// Bid price and quantity are kept apart from UnitPrice and Quantity and do not notify.
+        /// Bid price and quantity are kept apart from Dj and Sl and do not notify.
         /// </summary>
         public decimal BidUnitPrice { get; set; }
         public decimal BidQuantity { get; set; }
         string _Zldj;
-        public string QualityGrade
+        public string Zldj
         {
             get { return (_Zldj == null) ? String.Empty : _Zldj; }
             set
@@ -223,7 +223,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Zldj != value)
                 {
                     _Zldj = value;
-                    base.OnPropertyChanged("QualityGrade");
+                    base.OnPropertyChanged("Zldj");
                 }
             }
         }

@@ -732,6 +732,24 @@ namespace BeldeDor.WPF.ZaoJia.Models
         }
 
         /// <summary>
+        /// 得到工程信息 by entry code alone: the first entry with that code in any group, else null.
+        /// </summary>
+        public string GetValue(string bm)
+        {
+            var p = DicProperty.Values.SelectMany(s => s).FirstOrDefault(s => s.Bm == bm);
+            return p?.Value;
+        }
+
+        /// <summary>
+        /// 保存工程信息 by entry code alone: writes the first entry with that code in any group.
+        /// </summary>
+        public bool SetValue(string bm, string value)
+        {
+            var key = DicProperty.Where(d => d.Value.Any(s => s.Bm == bm)).Select(d => d.Key).FirstOrDefault();
+            return SetValue(key ?? "", bm, value);
+        }
+
+        /// <summary>
         /// 得到最终的总造价
         /// </summary>
         /// <param name="zaojia"></param>

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 
+#if ZAOJIASJ
 namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
     /// <summary>
     /// 打印数据包

@@ -1,4 +1,8 @@
+#if ZAOJIASJ
 namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
+#else
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+#endif
 {
     /// <summary>
     /// 总合价信息

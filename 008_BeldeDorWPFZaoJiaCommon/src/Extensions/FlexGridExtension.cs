@@ -9,9 +9,9 @@ using C1.WPF.FlexGrid;
 
 namespace BeldeDor.WPF.ZaoJia.Common.Extensions
 {
-    public class FlexGridExtension
+    public static class FlexGridExtension
     {
-        public static int FindRow(C1FlexGrid flex, string text, int startRow, string colname, bool wrap, bool FullMatch)
+        public static int FindRow(this C1FlexGrid flex, string text, int startRow, string colname, bool wrap, bool FullMatch)
         {
             int rows = flex.Rows.Count;
             // With wrap on, tries reaches rows, so the start row is checked again last; for 5 rows
@@ -41,7 +41,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             return -1;
         }
 
-        public static void SetFgDefault(C1FlexGrid fg, SelectionMode sm = SelectionMode.Row)
+        public static void SetFgDefault(this C1FlexGrid fg, SelectionMode sm = SelectionMode.Row)
         {
             fg.SelectionMode = sm;
             fg.HeadersVisibility = HeadersVisibility.Column;
@@ -81,7 +81,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         }
         #endregion
 
-        public static void SetFgDefaultShowNum(C1FlexGrid fg, SelectionMode sm = SelectionMode.Row)
+        public static void SetFgDefaultShowNum(this C1FlexGrid fg, SelectionMode sm = SelectionMode.Row)
         {
             fg.SelectionMode = sm;
             fg.GridLinesVisibility = GridLinesVisibility.Both;
@@ -106,7 +106,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             fg.PreviewKeyDown += fg_KeyDown;
         }
 
-        public static void AutoSizeRow(C1FlexGrid fg, Row row)
+        public static void AutoSizeRow(this C1FlexGrid fg, Row row)
         {
             List<Column> columns = new List<Column>();
             // Only visible columns with wrapping are measured; with none, the max height stays 0
@@ -116,7 +116,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             AutoSizeRow(fg, row, columns);
         }
 
-        public static void AutoSizeRow(C1FlexGrid fg, int rowIndex)
+        public static void AutoSizeRow(this C1FlexGrid fg, int rowIndex)
         {
             if (rowIndex < 0 || rowIndex >= fg.Rows.Count)
                 return;
@@ -127,7 +127,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             AutoSizeRow(fg, fg.Rows[rowIndex], columns);
         }
 
-        public static void AutoSizeRows(C1FlexGrid fg, int startRow, int endRow)
+        public static void AutoSizeRows(this C1FlexGrid fg, int startRow, int endRow)
         {
             List<Column> columns = new List<Column>();
             fg.Columns.Where(col => col.Visible && col.TextWrapping == true).ForEach(o => columns.Add(o));
@@ -137,7 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
                 AutoSizeRow(fg, fg.Rows[i], columns);
         }
 
-        public static void AutoSizeRows(C1FlexGrid fg, IEnumerable<Row> lstRow)
+        public static void AutoSizeRows(this C1FlexGrid fg, IEnumerable<Row> lstRow)
         {
             List<Column> columns = new List<Column>();
             fg.Columns.Where(col => col.Visible && col.TextWrapping == true).ForEach(o => columns.Add(o));
@@ -146,7 +146,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
                 AutoSizeRow(fg, row, columns);
         }
 
-        public static void AutoSizeRows(C1FlexGrid fg)
+        public static void AutoSizeRows(this C1FlexGrid fg)
         {
             AutoSizeRows(fg, fg.Rows);
         }
@@ -199,7 +199,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="e"></param>
         /// <param name="fgrid"></param>
-        public static void MouseRightSelectRow(MouseButtonEventArgs e, C1FlexGrid fgrid)
+        public static void MouseRightSelectRow(this MouseButtonEventArgs e, C1FlexGrid fgrid)
         {
             //首先选择Flexgrid中被右击的行
             try
@@ -252,7 +252,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// <param name="fg"></param>
         /// <param name="row"></param>
         /// <param name="isCollapsed"></param>
-        public static void GroupRowCollapsed(C1FlexGrid fg, int row, bool isCollapsed)
+        public static void GroupRowCollapsed(this C1FlexGrid fg, int row, bool isCollapsed)
         {
             // The row at index row and every row above it must be a GroupRow, or the cast yields
             // null and the call fails.
@@ -280,7 +280,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="FgZGCL">商品询价表格数据集</param>
         /// <param name="FGCL">商品预报价表格数据集</param>
-        public static void BiaoJiZGJCL(C1FlexGrid FgZGCL, C1FlexGrid FGCL, bool bolCbrzycl = false)
+        public static void BiaoJiZGJCL(this C1FlexGrid FgZGCL, C1FlexGrid FGCL, bool bolCbrzycl = false)
         {
             // Every row is reset first so rows that no longer match lose their bold.
             for (int i = 0; i < FGCL.Rows.Count; i++)//初始化表格行字体为正常字体
@@ -366,7 +366,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         #endregion
 
 
-        public static void AutoSizeRows(C1FlexGrid fg, IEnumerable<Row> lstRow, int IntExtra)
+        public static void AutoSizeRows(this C1FlexGrid fg, IEnumerable<Row> lstRow, int IntExtra)
         {
             List<Column> columns = new List<Column>();
             fg.Columns.Where(col => col.Visible && col.TextWrapping == true).ForEach(o => columns.Add(o));
@@ -409,7 +409,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             }
         }
 
-        public static void ScrollIntoView(C1FlexGrid c1FlexGrid, int intRow, int intCol, bool bolBz = true)
+        public static void ScrollIntoView(this C1FlexGrid c1FlexGrid, int intRow, int intCol, bool bolBz = true)
         {
             // A row index outside the grid is ignored.
             if (c1FlexGrid.Rows.Count <= intRow) return;

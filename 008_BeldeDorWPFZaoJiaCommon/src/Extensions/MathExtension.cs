@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace BeldeDor.WPF.ZaoJia.Common.Extensions
 {
-    public class MathExtension
+    public static class MathExtension
     {
         #region 金额大写
         /// <summary>
@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="money"></param>
         /// <returns></returns>
-        public static string ConvertToChinese(string money)
+        public static string ConvertToChinese(this string money)
         {
             if (string.IsNullOrEmpty(money))
             {
@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="strNumber">要转换的数字串，最多13位的正整数</param>
         /// <returns></returns>
-        public static string GetChineseString(string strNumber)
+        public static string GetChineseString(this string strNumber)
         {
             // Non-digit input, including signs and decimals, is returned unchanged.
             if (IsInt(strNumber) == false) return strNumber;
@@ -211,7 +211,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// 去除小数点后面的零
         /// </summary>
         /// <returns></returns>
-        public string RemoveTailZero(decimal b)
+        public static string RemoveTailZero(decimal b)
         {
             // For example, 1.2500 gives "1.25" and 2.00 gives "2". Text with no decimal point is
             // returned as it is.
@@ -235,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// <param name="v">值</param>
         /// <param name="x">保留小数个数</param>
         /// <returns></returns>
-        public static decimal Round(decimal v, int x)
+        public static decimal Round(this decimal v, int x)
         {
             // A negative precision returns the value unchanged.
             if (x < 0)
@@ -293,7 +293,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="StrIn">字符串</param>
         /// <returns></returns>
-        public static int StringToInt(string StrIn)
+        public static int StringToInt(this string StrIn)
         {
             // On parse failure TryParse leaves the default, so invalid text yields 0.
             int.TryParse(StrIn, out var result);
@@ -306,7 +306,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="StrIn">字符串</param>
         /// <returns></returns>
-        public static double StringToDouble(string StrIn)
+        public static double StringToDouble(this string StrIn)
         {
             double.TryParse(StrIn, out var result);
             return result;
@@ -318,7 +318,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// </summary>
         /// <param name="StrIn">字符串</param>
         /// <returns></returns>
-        public static decimal StringToDecimal(string StrIn)
+        public static decimal StringToDecimal(this string StrIn)
         {
             decimal.TryParse(StrIn, out var result);
             return result;
@@ -326,7 +326,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         #endregion
 
         #region 字符串类型转换为bool
-        public static bool StringToBool(string StrIn)
+        public static bool StringToBool(this string StrIn)
         {
             // Anything other than "true" or "false" (case-insensitive) yields false.
             bool.TryParse(StrIn, out var result);

@@ -298,5 +298,12 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
                     strBuild.Replace(C.ToString(), String.Empty);
                return strBuild.ToString();
           }
+
+          /// <summary>
+          /// Whether the text holds value; no text (null) holds nothing.
+          /// </summary>
+          public static Boolean StrContains(this String sSource, String value) {
+               return sSource != null && sSource.Contains(value);
+          }
      }
 }

@@ -7,7 +7,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 {
     public class XceedZipHelper
     {
-        public XceedZipLib.XceedZip zip;
+        public XceedZipLib.XceedZip zip = new XceedZipLib.XceedZip();
         private string _sComment;
         public void zip_ZipComment(ref string sComment)//压缩注释
         {

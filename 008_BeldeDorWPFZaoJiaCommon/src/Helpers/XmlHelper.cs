@@ -170,9 +170,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             foreach (var item in lstItem)
             {
                 XmlElement element = doc.CreateElement(ElementName);
-                // Properties declared on a type named Entity are left out of every mapping in this
+                // Properties declared by the models' base ModelBase are left out of every mapping in this
                 // class. Only the model's own properties are written or read.
-                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     // Read-only properties are skipped, so the output only holds values that
                     // XmlToList can set again.
@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             foreach (XmlNode item in xNode.ChildNodes)
             {
                 T objT = (T)Activator.CreateInstance(typeof(T));
-                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     foreach (XmlAttribute att in item.Attributes)
                     {
@@ -451,7 +451,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             foreach (var item in lst)
             {
                 XmlElement element = doc.CreateElement(ElementName);
-                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     XmlAttribute att = doc.CreateAttribute(p.Name);
                     // All public properties are written here, including read-only ones, and each
@@ -472,7 +472,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         {
             XmlElement element = (XmlElement)pNode;
             PropertyInfo[] properties = typeof(T).GetProperties();
-            foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+            foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
             {
                 // An existing attribute with the same name is overwritten, so repeated calls leave
                 // one attribute for each property.
@@ -488,7 +488,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         public void PropSavetoElements<T>(XmlNode pNode, T Prop, string AttrName = "value")
         {
             PropertyInfo[] properties = typeof(T).GetProperties();
-            foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+            foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
             {
                 // Each property gets its own child element, reused if it already exists or created
                 // in pNode's own document. For example, a property Rate with value 0.5 becomes
@@ -534,7 +534,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             foreach (XElement Node in xNodes)
             {
                 T objT = (T)Activator.CreateInstance(typeof(T));
-                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     foreach (XAttribute att in Node.Attributes())
                     {
@@ -562,7 +562,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             foreach (XElement Node in xNodes)
             {
                 T objT = (T)Activator.CreateInstance(typeof(T));
-                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("Entity")))
+                foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     foreach (XAttribute att in Node.Attributes())
                     {
