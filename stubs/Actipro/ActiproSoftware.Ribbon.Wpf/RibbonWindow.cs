@@ -6,5 +6,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
 {
     public class RibbonWindow : Window
     {
+        /// <summary>The application name shown in the window's caption beside the document title.</summary>
+        public string ApplicationName { get; set; }
     }
 }
