@@ -22,11 +22,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 string ZhYsStr = string.Empty;
                 // The check result from the first registered entry's Zybj decides whether the
                 // limit below applies.
-                if (GlobalZaoJia.gSet.DeData.DeList.Any(DelegateCache.Instance.IsRegisteredDeList))
+                if (GlobalZaoJia.gSet.DeData.DeList.Any(DelegateCache.Instance.IsListRegistered))
                 {
-                    ZhYsStr = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(DelegateCache.Instance.IsDeListRegistered).Zybj;
+                    ZhYsStr = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(DelegateCache.Instance.IsListRegistered).Zybj;
                 }
-                decimal dectotal = Prop.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.IsNoBranch).Select(DelegateCache.Instance.ComputeZhdjCost).Sum();
+                decimal dectotal = Prop.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.IsFbcchZeroE).Select(DelegateCache.Instance.ComputeZhdjValue).Sum();
                 // When that value is empty and the total is over 100000, a flag is set and a
                 // warning is added, and no fees are worked out.
                 if (ZhYsStr == "" && dectotal > 100000)
@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 // Cost items and measure items are merged before summing leaf rows only, so parent
                 // rows are not counted twice.
-                dectotal = Prop.dwgc_data.gZhys.gDicFbfx.Union(Prop.dwgc_data.gZhys.gDicDjCsxm).Where(DelegateCache.Instance.IsLeafItem).Select(DelegateCache.Instance.ComputeZgrSjgcl).Sum();
+                dectotal = Prop.dwgc_data.gZhys.gDicFbfx.Union(Prop.dwgc_data.gZhys.gDicDjCsxm).Where(DelegateCache.Instance.IsFbcchZeroE).Select(DelegateCache.Instance.ComputeZgrSjgcl).Sum();
 
                 Prop.dwgc_data.gGchz.gDicQfbl[StringTable.StringLookup.GetString(168724)].Blsz = dectotal;
                 // Rows of gDicZgjcl are paired with gDicQdRcj by key; every matched resource in

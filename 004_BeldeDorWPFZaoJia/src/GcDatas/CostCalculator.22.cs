@@ -80,16 +80,16 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         }
                     }
                 }
-                listtemp2 = listdezc.Where(DelegateCache.Instance.IsSplittable).ToList();
+                listtemp2 = listdezc.Where(DelegateCache.Instance.IsRcjOtherOrChaiFen).ToList();
                 if (listtemp2.Any())
                 {
                     var listAll = listtemp2.Join(dwgc.dwgc_data.gGchz.gDicRcjHz,
-                            DelegateCache.Instance.ToItemIdentity,
-                            DelegateCache.Instance.ToItemIdentityHz,
-                            DelegateCache.Instance.PairItems)
-                        .Where(DelegateCache.Instance.HasValidUnits)
-                        .Select(DelegateCache.Instance.ToPricedItem).ToList();
-                    var listrcjhz = listAll.Select(DelegateCache.Instance.GetDezc).Distinct().ToList();
+                            DelegateCache.Instance.ProjectDezcKey,
+                            DelegateCache.Instance.ProjectRcjKey,
+                            DelegateCache.Instance.PairDezcRcj)
+                        .Where(DelegateCache.Instance.HasRegularDw)
+                        .Select(DelegateCache.Instance.BuildRcjValues).ToList();
+                    var listrcjhz = listAll.Select(DelegateCache.Instance.GetDezcFromValues).Distinct().ToList();
                     // When every matched item appears once, it can be written directly; otherwise
                     // an item joined to several summary rows would be written once per row, so the
                     // else branch keeps only the first match per item.
@@ -140,19 +140,19 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 // Group totals are taken after the resource-summary pass above, so parent items
                 // below are priced from child prices that have already been refreshed.
-                var listgroup = listdezc.Where(DelegateCache.Instance.HasParent)
-                    .GroupBy(DelegateCache.Instance.ToParentGroup)
-                    .Select(DelegateCache.Instance.SumGroupTotals2)
+                var listgroup = listdezc.Where(DelegateCache.Instance.HasPbParent)
+                    .GroupBy(DelegateCache.Instance.WrapPbParent)
+                    .Select(DelegateCache.Instance.SumGroupTotals)
                     .ToList();
                 // Level-2 parent items take their prices from the summed totals of their children,
                 // keyed by item and parent key.
-                listtemp2 = listdezc.Where(DelegateCache.Instance.IsChaiMitaZa2Pb1).ToList();
+                listtemp2 = listdezc.Where(DelegateCache.Instance.IsTypeTwoSplitOne).ToList();
                 if (listtemp2.Any())
                 {
                     var listAll = listtemp2.Join(listgroup,
-                        DelegateCache.Instance.ToItemKey,
-                        DelegateCache.Instance.ParentKeyOfTotals,
-                        DelegateCache.Instance.ToItemTotals).ToList();
+                        DelegateCache.Instance.WrapDezc,
+                        DelegateCache.Instance.WrapGroupParent,
+                        DelegateCache.Instance.PairDezcGroup).ToList();
                     if (listAll.Any())
                     {
                         foreach (var item in listAll)
@@ -164,13 +164,13 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         }
                     }
                 }
-                listtemp2 = listdezc.Where(DelegateCache.Instance.IsChaiMitaZa3).ToList();
+                listtemp2 = listdezc.Where(DelegateCache.Instance.IsTypeThreeSplit).ToList();
                 if (listtemp2.Any())
                 {
                     var listAll = listtemp2.Join(listgroup,
-                        DelegateCache.Instance.ToItemKeyForChaiFen,
-                        DelegateCache.Instance.ParentKeyOfChaiFenTotals,
-                        DelegateCache.Instance.ToItemTotalsForChaiFen).ToList();
+                        DelegateCache.Instance.WrapDezcForSplit,
+                        DelegateCache.Instance.WrapGroupParentForSplit,
+                        DelegateCache.Instance.PairDezcGroupForSplit).ToList();
                     if (listAll.Any())
                     {
                         foreach (var item in listAll)
@@ -183,14 +183,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     }
                     // A second pass applies only when a matching level-3 summary row exists; it
                     // overwrites the group-based prices just set for those items.
-                    if (dwgc.dwgc_data.gGchz.gDicRcjHz.Any(DelegateCache.Instance.IsJsLevel3Hz))
+                    if (dwgc.dwgc_data.gGchz.gDicRcjHz.Any(DelegateCache.Instance.IsJsTypeThree))
                     {
                         var listAllC = listtemp2.Join(dwgc.dwgc_data.gGchz.gDicRcjHz,
-                                DelegateCache.Instance.ToItemIdentityCopy,
-                                DelegateCache.Instance.ToItemIdentityHzCopy,
-                                DelegateCache.Instance.PairItemsCopy)
-                            .Where(DelegateCache.Instance.IsJsLevel3Pair)
-                            .Select(DelegateCache.Instance.ToPricedItemJs).ToList();
+                                DelegateCache.Instance.ProjectDezcKeyAlt,
+                                DelegateCache.Instance.ProjectRcjKeyAlt,
+                                DelegateCache.Instance.PairDezcRcjAlt)
+                            .Where(DelegateCache.Instance.IsJsTypeThreeInPair)
+                            .Select(DelegateCache.Instance.BuildRcjValuesAlt).ToList();
                         if (listAllC.Any())
                         {
                             foreach (var item in listAllC)
@@ -206,22 +206,22 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 // Items are ordered by Ysid, then by GetSjxh3 descending, so parents of the same
                 // element are handled in a fixed order and the run repeats exactly.
-                listtemp2 = listdezc.Where(DelegateCache.Instance.IsChaiMitaZa2Pb3)
-                    .OrderBy(DelegateCache.Instance.GetYsid2)
-                    .ThenByDescending(DelegateCache.Instance.GetSjxh3).ToList();
+                listtemp2 = listdezc.Where(DelegateCache.Instance.IsTypeThreeSplitTwoPbThree)
+                    .OrderBy(DelegateCache.Instance.GetYsid)
+                    .ThenByDescending(DelegateCache.Instance.GetSjxh2).ToList();
                 if (listtemp2.Any())
                 {
                     var parentScope = new ParentListScope { Listtemp2 = listtemp2 };
                     // Only children whose parent is in this ordered list are summed, so these
                     // totals stay separate from listgroup.
                     var listgroup_temp = listdezc.Where(parentScope.HasParentInList)
-                        .GroupBy(DelegateCache.Instance.ToParentGroupCopy)
-                        .Select(DelegateCache.Instance.ToGroupSum)
+                        .GroupBy(DelegateCache.Instance.WrapPbParentAlt)
+                        .Select(DelegateCache.Instance.SumGroupXhj)
                         .ToList();
                     var listAll = listtemp2.Join(listgroup_temp,
-                        DelegateCache.Instance.ToItemKeyCopy,
-                        DelegateCache.Instance.ParentKeyOfGroupSum,
-                        DelegateCache.Instance.ToItemAmount).ToList();
+                        DelegateCache.Instance.WrapDezcAlt,
+                        DelegateCache.Instance.WrapGroupKeyParent,
+                        DelegateCache.Instance.PairDezcXhj).ToList();
                     if (listAll.Any())
                     {
                         foreach (var item in listAll)
@@ -234,14 +234,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             item.c1.XHj = (item.c1.Xxj * item.c1.Sjsl).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCXhj);
                         }
                     }
-                    if (dwgc.dwgc_data.gGchz.gDicRcjHz.Any(DelegateCache.Instance.IsJsLevel3HzCopy))
+                    if (dwgc.dwgc_data.gGchz.gDicRcjHz.Any(DelegateCache.Instance.IsJsTypeThreeAlt))
                     {
                         var listAllC = listtemp2.Join(dwgc.dwgc_data.gGchz.gDicRcjHz,
-                                DelegateCache.Instance.ToItemIdentityCopy2,
-                                DelegateCache.Instance.ToItemIdentityHzCopy2,
-                                DelegateCache.Instance.PairItemsCopy2)
-                            .Where(DelegateCache.Instance.IsJsLevel3PairCopy)
-                            .Select(DelegateCache.Instance.ToPricedItemCopy).ToList();
+                                DelegateCache.Instance.ProjectDezcKeyAltTwo,
+                                DelegateCache.Instance.ProjectRcjKeyAltTwo,
+                                DelegateCache.Instance.PairDezcRcjAltTwo)
+                            .Where(DelegateCache.Instance.IsJsTypeThreePairAlt)
+                            .Select(DelegateCache.Instance.BuildRcjValuesAltTwo).ToList();
                         if (listAllC.Any())
                         {
                             foreach (var item in listAllC)

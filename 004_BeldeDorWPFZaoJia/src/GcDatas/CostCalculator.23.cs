@@ -160,9 +160,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             pScope.ListYsid = ListYsid;
             try
             {
-                // Rows selected by HasDeParentFbcch2 are removed before the selection by ListYsid,
+                // Rows selected by HasDeParentFbcch are removed before the selection by ListYsid,
                 // so removed rows never get flags.
-                List<CostItem> ListRemove = pScope.dwgc.dwgc_data.gZhys.gDicDezc.Where(DelegateCache.Instance.HasDeParentFbcch2).ToList();
+                List<CostItem> ListRemove = pScope.dwgc.dwgc_data.gZhys.gDicDezc.Where(DelegateCache.Instance.HasDeParentFbcch).ToList();
                 ListRemove.ForEach(pScope.RemoveDezc);
                 List<CostItem> ListData = pScope.dwgc.dwgc_data.gZhys.gDicDezc.Where(pScope.ContainsDezcYsid).ToList();
                 // Flags are cleared first so a flag that no longer applies does not survive; the

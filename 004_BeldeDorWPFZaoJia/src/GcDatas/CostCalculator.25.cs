@@ -81,7 +81,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     GlobalZaoJia.WriteLog("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。"); GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                Msg = CalFanben(dwgc, false, ListYsid);
+                Msg = CalcDezcPrices(dwgc, false, ListYsid);
                 if (Msg != "")
                 {
                     MessageBox.Show("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);

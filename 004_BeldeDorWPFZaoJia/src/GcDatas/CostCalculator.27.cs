@@ -147,7 +147,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             {
                 CheckDuplicateSequences(qd);
                 ValidateGcEntries(qd);
-                string resultMsg = CheckJFJsj(qd);
+                string resultMsg = FixBlankCodeRows(qd);
                 // The locked-labour text is passed up unchanged so that CalTabSwitch can switch to
                 // a full recalculation instead of showing it as an error.
                 if (resultMsg == StringTable.StringLookup.GetString(167586))

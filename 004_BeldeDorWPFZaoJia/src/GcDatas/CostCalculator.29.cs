@@ -150,6 +150,26 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             return FenXiSJXH_Two(ListJsgs, ListCode);
         }
 
+        /// <summary>
+        /// The same treatment as AnalyzeSequenceNumbers gives its top items, one level down and on:
+        /// every leaf below gets one synthetic child carrying its own Ysid, once per Ysid.
+        /// </summary>
+        private void InitAllChild(IEnumerable<CostItem3> children, List<CostItem3> ListZhysTemp)
+        {
+            foreach (CostItem3 a in children)
+            {
+                if (a.Children.Any())
+                {
+                    InitAllChild(a.Children, ListZhysTemp);
+                }
+                else if (ListZhysTemp.FirstOrDefault(p => p.ParentYsid == a.Ysid) == null)
+                {
+                    a.Children.Add(new CostItem3() { Ysid = a.Ysid, Jsjc = a.Ysid.ToString() });
+                    ListZhysTemp.Add(new CostItem3() { ParentYsid = a.Ysid });
+                }
+            }
+        }
+
         public bool FenXiSJXH_Two(List<CostItem3> fbJsgsList, List<string> ListCode)
         {
             foreach (CostItem3 item in fbJsgsList)

@@ -9,6 +9,26 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 	{
 		private sealed partial class DelegateCache
 		{
+			// The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+			public static readonly DelegateCache Instance = new DelegateCache();
+			public static Func<ZaoJia_GC_Mbgj, decimal> AmountSelector;
+			public static Func<ZaoJia_GC_Mbgj, decimal> AmountSelector2;
+			public static Func<CostItem3, bool> CachedLambda002;
+			public static Func<CostItem3, bool> CachedLambda003;
+			public static Func<CostItem3, bool> CachedLambda030;
+			public static Func<CostItem3, bool> CachedLambda036;
+			public static Func<CostItem, decimal> CachedLambda081;
+			public static Func<CostItem, decimal> CachedLambda082;
+			public static Func<CostItem, decimal> CachedLambda083;
+			public static Func<CostItem, decimal> ChaiFenSubtotalOfItem;
+			public static Func<CostItem, decimal> ChaiFenSubtotalOfItemByParent;
+			public static Func<GroupSum2<GroupKey<string, string, string, decimal, decimal, int, int, int>, decimal>, decimal> SubtotalOfGroup;
+			public static Func<CostItem, decimal> SubtotalOfItem;
+			public static Func<CostItem, decimal> SubtotalOfItemByParent;
+			public static Func<GroupSum2<GroupKey<string, string, string, decimal, decimal, int, int, int>, decimal>, decimal> SubtotalOfSubGroup;
+			public static Func<CostItem, decimal> XhjValueSelector;
+			public static Func<CostItem3, bool> ZeroChildChecker;
+			public static Func<CostItem3, bool> ZeroChildMatcher;
 			internal bool IsListRegistered(DeList h)
 			{
 				return h.IsRegistered;

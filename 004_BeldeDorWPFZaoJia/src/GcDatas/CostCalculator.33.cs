@@ -373,6 +373,16 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // This tests the RcjRecord's quantity, not the CostItem's.
                 return a.c1.Sl == decimal.Zero;
             }
+
+            internal Holder<RcjRecord> WrapRcjHzSelector(ItemPair<RcjRecord, CostItem> a)
+            {
+                return new Holder<RcjRecord>(a.c1);
+            }
+
+            internal RcjRecord UnwrapRcjHz(Holder<RcjRecord> h)
+            {
+                return h.Item1;
+            }
         }
     }
 }

@@ -9,6 +9,20 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
     {
         private sealed partial class DelegateCache
         {
+            /// <summary>
+            /// Provisional amount of a bill row: its Zgr times its quantity, rounded per row to the
+            /// PreDeGLJ precision like the other per-row amounts below.
+            /// </summary>
+            internal decimal ComputeZgrSjgcl(CostItem3 h) => MathExtension.Round(h.Zgr * h.Sjgcl, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+
+            /// <summary>
+            /// Provisional-material rows and bill resources pair on price, code, name and unit, the
+            /// fields the bill-resource flagging of CostCalculator.24 joins on.
+            /// </summary>
+            internal CodeKey<decimal, string, string, string> CreateZgjclbNameRecord(GcZgjclRecord c1) => new CodeKey<decimal, string, string, string>(c1.Dej, c1.Bh, c1.Mc, c1.Dw);
+
+            internal CodeKey<decimal, string, string, string> CreateQdRcjPriceRecord(CostQdRcjItem c2) => new CodeKey<decimal, string, string, string>(c2.Dej, c2.Bh, c2.Mc, c2.Dw);
+
             internal ItemPair<GcZgjclRecord, CostQdRcjItem> NewPair(GcZgjclRecord c1, CostQdRcjItem c2) => new ItemPair<GcZgjclRecord, CostQdRcjItem>(c1, c2);
 
             /// <summary>
@@ -267,6 +281,39 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             internal LockKey<decimal, string, string, string, bool, int, int> ToTupleRcjHzB(RcjRecord c2) => new LockKey<decimal, string, string, string, bool, int, int>(c2.Dej, c2.Bh, c2.Mc, c2.Dw, c2.IsChaiFen, c2.RcjLb, c2.RcjLbMx);
 
             internal DezcLink<RcjRecord> WrapRcjHzB(CostItem c1, RcjRecord c2) => new DezcLink<RcjRecord>(c2);
+
+            // The delegates of ApplyDezcFlags (CostCalculator.23): quota lines are paired with the provisional
+            // and client-supplied material lists on price, code, name and unit, and with the locked summary rows
+            // on code, name, unit, price, category and sub-category, the keys the bill-resource flagging of
+            // CostCalculator.24 uses. Materials (category 2) and the material parts of machines (category 3
+            // with a sub-category) carry the provisional and supplied flags.
+            internal bool IsLevel2Or3WithMx(CostItem dezc) => dezc.RcjLb == 2 || (dezc.RcjLb == 3 && dezc.RcjLbMx != 0);
+
+            internal CodeKey<decimal, string, string, string> ToItemEntryZgjclb(GcZgjclRecord c1) => new CodeKey<decimal, string, string, string>(c1.Dej, c1.Bh, c1.Mc, c1.Dw);
+
+            internal CodeKey<decimal, string, string, string> ToItemEntryDezc(CostItem c2) => new CodeKey<decimal, string, string, string>(c2.Dej, c2.Bh, c2.Mc, c2.Dw);
+
+            internal ItemPair<GcZgjclRecord, CostItem> PairZgjclbDezc(GcZgjclRecord c1, CostItem c2) => new ItemPair<GcZgjclRecord, CostItem>(c1, c2);
+
+            internal bool IsLevel2Pair(ItemPair<GcZgjclRecord, CostItem> pair) => pair.c2.RcjLb == 2;
+
+            internal DezcLink<CostItem> ToSourceDezc(ItemPair<GcZgjclRecord, CostItem> pair) => new DezcLink<CostItem>(pair.c2);
+
+            internal CodeKey<decimal, string, string, string> ToItemRefJgclb(EmployerMaterialItem c1) => new CodeKey<decimal, string, string, string>(c1.Dej, c1.Bh, c1.Mc, c1.Dw);
+
+            internal CodeKey<decimal, string, string, string> ToItemRefDezc(CostItem c2) => new CodeKey<decimal, string, string, string>(c2.Dej, c2.Bh, c2.Mc, c2.Dw);
+
+            internal ItemPair<EmployerMaterialItem, CostItem> PairJgclbDezc(EmployerMaterialItem c1, CostItem c2) => new ItemPair<EmployerMaterialItem, CostItem>(c1, c2);
+
+            internal bool IsLevel2Or3PairJgclb(ItemPair<EmployerMaterialItem, CostItem> pair) => pair.c2.RcjLb == 2 || (pair.c2.RcjLb == 3 && pair.c2.RcjLbMx != 0);
+
+            internal DezcLink<CostItem> ToSourceDezcJgclb(ItemPair<EmployerMaterialItem, CostItem> pair) => new DezcLink<CostItem>(pair.c2);
+
+            internal RcjJoinKey<string, string, string, decimal, int, int> ToLockKeyRcjHz(RcjRecord c1) => new RcjJoinKey<string, string, string, decimal, int, int>(c1.Bh, c1.Mc, c1.Dw, c1.Dej, c1.RcjLb, c1.RcjLbMx);
+
+            internal RcjJoinKey<string, string, string, decimal, int, int> ToLockKeyDezc(CostItem c2) => new RcjJoinKey<string, string, string, decimal, int, int>(c2.Bh, c2.Mc, c2.Dw, c2.Dej, c2.RcjLb, c2.RcjLbMx);
+
+            internal ItemPair<RcjRecord, CostItem> PairRcjHzDezc(RcjRecord c1, CostItem c2) => new ItemPair<RcjRecord, CostItem>(c1, c2);
         }
     }
 }

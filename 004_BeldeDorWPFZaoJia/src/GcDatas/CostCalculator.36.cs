@@ -9,6 +9,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
     {
         private sealed partial class CalcRequest
         {
+            public CostCalculator Owner;
+            public string GcGuid;
+            public List<int> ListYsid;
+
             internal bool MatchesPropertyGuid(ZaoJia_Property h)
             {
                 // Matching is by exact ordinal string equality on GcGuid. A null GcGuid on both
@@ -197,14 +201,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // AddRange appends the ysids without removing duplicates. A node reached from two
                 // sources adds its ysid twice. Contains-based filters are unaffected by the
                 // repeats.
-                listYsid.AddRange(GuidFilter.Owner.GetDescendants(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidSort));
+                listYsid.AddRange(GuidFilter.Owner.GetDescendants(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidB));
             }
 
             internal void AddDescendantYsids(CostItem3 s)
             {
                 // Despite the method name, this adds the ysids of GetAncestors. It reads each one
-                // through GetYsidGroup, while AddChildYsids uses GetYsidSort.
-                listYsid.AddRange(GuidFilter.Owner.GetAncestors(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidGroup));
+                // through GetYsidC, while AddChildYsids uses GetYsidB.
+                listYsid.AddRange(GuidFilter.Owner.GetAncestors(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidC));
             }
         }
 

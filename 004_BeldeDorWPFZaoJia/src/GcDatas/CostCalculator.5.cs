@@ -12,6 +12,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
     public partial class CostCalculator : ICalculate
     {
         /// <summary>
+        /// A line of a split quota belongs to the split root whose line it hangs under (PbParent).
+        /// </summary>
+        private static bool IsChildOf(CostItem root, CostItem item) => item.PbParent == root;
+
+        /// <summary>
         /// 计算单位、分部全部造价
         /// </summary>
         /// <param name="property"></param>
@@ -188,7 +193,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         itemfd.IsChaiFen = false;
                     }
                 }
-                var listcf = ListSelDezcs.Where(IsChaiFenWithChildren).ToList();
+                var listcf = ListSelDezcs.Where(DelegateCache.Instance.IsChaiFenWithChildren).ToList();
                 if (listcf.Any())
                 {
                     foreach (var itemcf in listcf)
@@ -199,7 +204,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         itemcf.DeHj = 0;
                     }
                 }
-                var listcf3 = ListSelDezcs.Where(IsChaiFenRcj3Leaf).ToList();
+                var listcf3 = ListSelDezcs.Where(DelegateCache.Instance.IsChaiFenRcj3Leaf).ToList();
                 if (listcf3.Any())
                 {
                     foreach (var itemcf3 in listcf3)
@@ -211,7 +216,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // within each group. Sjxh was renumbered just above, so each group runs from the
                 // last line in list order back to the first. Changing the sort changes the order
                 // in which RollUpAmount is applied.
-                var listhz = ListSelDezcs.Where(HasParentOrChildren).OrderBy(GetDezcYsid).ThenByDescending((x) => x.Sjxh).ToList();
+                var listhz = ListSelDezcs.Where(DelegateCache.Instance.HasParentOrChildren).OrderBy(DelegateCache.Instance.GetDezcYsid).ThenByDescending((x) => x.Sjxh).ToList();
                 if (listhz.Any())
                 {
                     foreach (var itemhz in listhz)
@@ -219,7 +224,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         RollUpAmount(itemhz, false);
                     }
                 }
-                var listHzDe = ListSelDezcs.Where(NeedsDezcAdjust).ToList();
+                var listHzDe = ListSelDezcs.Where(DelegateCache.Instance.NeedsDezcAdjust).ToList();
                 if (listHzDe.Any())
                 {
                     // 8.汇总定额
@@ -258,7 +263,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 #endregion 定额直接费
                 #region 拆分定额汇总
-                var listRoot = ListSelDezcs.Where(IsRootChaiFen).ToList();
+                var listRoot = ListSelDezcs.Where(DelegateCache.Instance.IsRootChaiFen).ToList();
                 if (listRoot.Any())
                 {
                     foreach (var itemRoot in listRoot)
@@ -301,7 +306,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // Percentage-of-parent lines. The base is the parent's Rgjj after all the roll-ups
                 // above, so this block must stay after them. Example: Rgjj 200 and Sjsl 5 give
                 // DeHj 200 * 5 / 100 = 10, and Rgjj becomes 210.
-                var listsldj = ListSelDezcs.Where(IsSpecRcj1Root).ToList();
+                var listsldj = ListSelDezcs.Where(DelegateCache.Instance.IsSpecRcj1Root).ToList();
                 if (listsldj.Any())
                 {
                     var listParent = listsldj.Select((x) => x.DeParent).Distinct().ToList();
@@ -320,7 +325,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     }
                 }
                 // Same percentage rule as above, based on and added back to the parent's Fcjj.
-                var listsldj2 = ListSelDezcs.Where(IsSpecRcj2Root).ToList();
+                var listsldj2 = ListSelDezcs.Where(DelegateCache.Instance.IsSpecRcj2Root).ToList();
                 if (listsldj2.Any())
                 {
                     var listParent = listsldj2.Select((x) => x.DeParent).Distinct().ToList();
@@ -337,7 +342,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     }
                 }
                 // Same percentage rule as above, based on and added back to the parent's Jxjj.
-                var listsldj3 = ListSelDezcs.Where(IsSpecRcj3Root).ToList();
+                var listsldj3 = ListSelDezcs.Where(DelegateCache.Instance.IsSpecRcj3Root).ToList();
                 if (listsldj3.Any())
                 {
                     var listParent = listsldj3.Select((x) => x.DeParent).Distinct().ToList();
@@ -355,7 +360,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 #endregion
                 #region 定额按指标计算基价
-                var listrg = ListSelDezcs.Where(IsSpecRcj1Match).ToList();
+                var listrg = ListSelDezcs.Where(DelegateCache.Instance.IsSpecRcj1Match).ToList();
                 if (listrg.Any())
                 {
                     // Union drops elements that are equal by default equality, so an item in more

@@ -279,7 +279,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // becomes the return value; an empty string means every step finished.
                 CheckDuplicateSequences(_gc);
                 ValidateGcEntries(_gc);
-                PrepareGcItems(_gc);
+                FixBlankCodeRows(_gc);
                 ValidateGcData(_gc);
                 MergeParentChildData(_gc);
                 SyncRcjLockedItems(_gc);
@@ -295,7 +295,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             // Only sub-item rows and unit-priced measure rows are checked here; fixed-total
             // measure rows are left out.
             var listzhys = _gc.dwgc_data.gZhys.gDicFbfx.Union(_gc.dwgc_data.gZhys.gDicDjCsxm);
-            var listparent = listzhys.Where(HasBothChildKinds).ToList();
+            var listparent = listzhys.Where(DelegateCache.Instance.HasBothChildKinds).ToList();
             if (listparent.Any())
             {
                 UndoRedoData undoData = CreateUndoRedoData();
@@ -303,7 +303,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 {
                     // FirstOrDefault yields null when no child matches, so reading Fbcch throws;
                     // HasBothChildKinds is expected to guarantee a match.
-                    ResetBlankEntry(_gc, item.Children[0], item.Children.FirstOrDefault(HasNonZeroCodeItem).Fbcch);
+                    ResetBlankEntry(_gc, item.Children[0], item.Children.FirstOrDefault(DelegateCache.Instance.HasNonZeroCodeItem).Fbcch);
                     // Each parent is recorded before ChuliParentAndChildrenZhys rewrites it, so
                     // undo returns the rows to their state before tidying.
                     if (undoData != null) undoData.AddData(item, Operate.Update, false, NeedCal.NoNeed);

@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             }
             else
             {
-                ExpMessageBox.Show(null, szTempFile, "提示");
+                ExpMessageBox.Show(null, szTempFile, "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 return false;
             }
 

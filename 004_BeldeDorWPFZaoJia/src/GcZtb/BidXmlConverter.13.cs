@@ -321,6 +321,48 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 return new ItemPair<RcjRecord, CostItem>(c1, c2);
             }
+
+            // The material-quantity passes of the bid writer: labour (1) and material (2) lines without a parent or
+            // children are grouped by ClID and price and their Sjsl summed, the other unsplit labour and material
+            // lines are written one by one; machine lines (3, no sub-category) are grouped when they are roots and
+            // written one by one when they hang under a parent, split and unsplit lines apart; lines in the two
+            // special units form the last pass. The classification is the one CostCalculator.34 uses for the same lines.
+            internal bool IsTopLevelLeaf(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;
+
+            internal bool IsLevelOneNeedsSplit(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+            internal bool IsLevelTwoLeaf(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;
+
+            internal bool IsLevelTwoParentOrSplit(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+            internal bool IsSplitLeafWithAmount(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.IsChaiFen;
+
+            internal bool IsNonSplitLeaf(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && !dezc.IsChaiFen;
+
+            internal bool IsSplitChildLeaf(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && dezc.IsChaiFen;
+
+            internal bool IsNonSplitChildLeaf(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && !dezc.IsChaiFen;
+
+            internal GroupKey3<string, decimal, decimal> ToDezcKey(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> ToDezcKeyForSum(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> ToDezcKeyWithSplit(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> ToDezcKeyWithFlag(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> ToSjslGroupSum(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> ToSjslGroupSumTwo(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> ToSplitGroupSum(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> ToNonSplitGroupSum(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            // The default fee-rate flag of the pricing-method list (UpdateFlAboutYgzFl_ZTB).
+            internal bool HasMrqf(CheckedList c1) => c1.Mrqf;
+
+            internal bool IsMrqfSet(CheckedList c1) => c1.Mrqf;
         }
 
     }

@@ -45,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         private bool ExtendedMode;                //是否扩展Insert节点以及insert节点下的信息
         private bool CreateDataRows;
 
-        private System.Collections.Generic.List<BeldeDor.WPF.ZaoJia.Models.RcjRecord> LaborMaterialSummaries = new System.Collections.Generic.List<BeldeDor.WPF.ZaoJia.Models.RcjRecord>();
+        private System.Collections.Generic.List<RcjRecord> LaborMaterialSummaries = new System.Collections.Generic.List<RcjRecord>();
         private string m_strmac = "";
         private bool IsReadOnlyMode=false;
         private int ExportStep = 1;

@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 获取单位工程投标报价用到的所有数据
         /// </summary>
-        private void AppendSummaryNodes(XmlDocument xmlDoc, XmlElement targetparentnode, ZuoJia.CostItem3 zhys)
+        private void AppendSummaryNodes(XmlDocument xmlDoc, XmlElement targetparentnode, CostItem3 zhys)
         {
             // Every Rclj entry from all the passes below goes under this one Rcljgzs node, and the
             // node is appended even when no entry qualifies. The passes are not deduplicated, so
@@ -46,7 +46,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // These rows take their quantity from ComputeQuantity with tag 2, which ignores
             // DeParent.Sjgcl at the top of the chain.
             var _Rcljgz = zhys.ListRcj.Where(DelegateCache.Instance.IsLevelOneNeedsSplit);
-            foreach (ZuoJia.CostItem item in _Rcljgz)
+            foreach (CostItem item in _Rcljgz)
             {
                 if (item.ClID == "假偬" || item.ClID == "") { continue; }
                 decimal sl = ComputeQuantity(item, 2);
@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // ComputeLeafQuantity is used here, so a row only counts when every split parent above
             // it has PbLb 3.
             _Rcljgz = zhys.ListRcj.Where(DelegateCache.Instance.IsLevelTwoParentOrSplit);
-            foreach (ZuoJia.CostItem item in _Rcljgz)
+            foreach (CostItem item in _Rcljgz)
             {
                 if (item.ClID == "假偬" || item.ClID == "") { continue; }
                 decimal sl = ComputeLeafQuantity(item, 2);
@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 rcljNode.SetAttribute("Sl", string.Format("{0:f2}", item.sl));
             }
             _Rcljgz = zhys.ListRcj.Where(DelegateCache.Instance.IsSplitChildLeaf);
-            foreach (ZuoJia.CostItem item in _Rcljgz)
+            foreach (CostItem item in _Rcljgz)
             {
                 if (item.ClID == "假偬" || item.ClID == "") { continue; }
                 decimal sl = ComputeQuantity(item, 2);
@@ -124,7 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             }
 
             _Rcljgz = zhys.ListRcj.Where(DelegateCache.Instance.IsNonSplitChildLeaf);
-            foreach (ZuoJia.CostItem item in _Rcljgz)
+            foreach (CostItem item in _Rcljgz)
             {
                 if (item.ClID == "假偬" || item.ClID == "") { continue; }
                 decimal sl = ComputeQuantity(item, 2);
@@ -137,7 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
             // The filter tests Sjsl, but the written Sl is XHj, so a row with nonzero Sjsl and
             // zero XHj still yields an entry of "0.00".
-            foreach (ZuoJia.CostItem item in zhys.ListRcj.Where(DelegateCache.Instance.IsExcludedDw))
+            foreach (CostItem item in zhys.ListRcj.Where(DelegateCache.Instance.IsDezcWdOrSpecial))
             {
                 if (item.ClID == "假偬" || item.ClID == "" || item.Sjsl == 0)
                 {
@@ -154,7 +154,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 获取实际数量
         /// </summary>
-        private decimal ComputeQuantity(ZuoJia.CostItem Base, int tag = 1)
+        private decimal ComputeQuantity(CostItem Base, int tag = 1)
         {
             decimal sl = 0;
             if (Base.PbParent == null)
@@ -186,7 +186,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 新获取实际数量
         /// </summary>
-        private decimal ComputeLeafQuantity(ZuoJia.CostItem Base, int tag = 1)
+        private decimal ComputeLeafQuantity(CostItem Base, int tag = 1)
         {
             decimal sl = 0;
             if (Base.PbParent == null)

@@ -285,6 +285,39 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
       /// </summary>
       internal GroupKey3<string, decimal, decimal> ToAmountPair(CostItem dezc) =>
         new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+      // The material-quantity passes of the bid writer: labour (1) and material (2) lines without a parent or
+      // children are grouped by ClID and price and their Sjsl summed, the other unsplit labour and material
+      // lines are written one by one; machine lines (3, no sub-category) are grouped when they are roots and
+      // written one by one when they hang under a parent, split and unsplit lines apart; lines in the two
+      // special units form the last pass. The classification is the one CostCalculator.34 uses for the same lines.
+      internal bool IsTypeOneRootItem(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+      internal bool IsTypeTwoLeaf(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;
+
+      internal bool IsTypeTwoParentItem(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+      internal bool IsSplitRootWithAmount(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.IsChaiFen;
+
+      internal bool IsUnsplitRoot(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && !dezc.IsChaiFen;
+
+      internal bool IsSplitChild(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && dezc.IsChaiFen;
+
+      internal bool IsUnsplitChild(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && !dezc.IsChaiFen;
+
+      internal GroupKey3<string, decimal, decimal> MakeBasicKey(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+      internal GroupKey3<string, decimal, decimal> CreateSplitKeyForAmount(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+      internal GroupKey3<string, decimal, decimal> CreateSplitKeyForRoot(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+      internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumSjslByKeyOne(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+      internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumSjslByKeyTwo(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+      internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumSjslByKeyThree(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+      internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumSjslByKeyFour(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
     }
   }
 }

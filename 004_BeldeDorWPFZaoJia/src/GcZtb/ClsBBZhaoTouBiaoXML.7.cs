@@ -105,7 +105,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 AppendMaterial(doc, listNode, rcj.ClID, quantity);
             }
 
-            foreach (CostItem rcj in item.ListRcj.Where(DelegateCache.Instance.IsExcludedDw))
+            foreach (CostItem rcj in item.ListRcj.Where(DelegateCache.Instance.IsDwSpecial))
             {
                 // Rows are filtered on Sjsl being zero, but the value written is XHj.
                 if (IsEmptyMaterialId(rcj.ClID) || rcj.Sjsl == decimal.Zero)

@@ -321,5 +321,61 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 return false;
             }
         }
+
+        /// <summary>
+        /// The delegates the writers above pass to Where, GroupBy and Select, one shared instance.
+        /// </summary>
+        private sealed partial class DelegateCache
+        {
+            public static readonly DelegateCache Instance = new DelegateCache();
+
+            // The material-quantity passes of the bid writer: labour (1) and material (2) lines without a parent or
+            // children are grouped by ClID and price and their Sjsl summed, the other unsplit labour and material
+            // lines are written one by one; machine lines (3, no sub-category) are grouped when they are roots and
+            // written one by one when they hang under a parent, split and unsplit lines apart; lines in the two
+            // special units form the last pass. The classification is the one CostCalculator.34 uses for the same lines.
+            internal bool IsLeafLevelOne(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;
+
+            internal bool IsLevelOneContainer(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+            internal bool IsLevelTwoLeaf(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;
+
+            internal bool IsLevelTwoContainer(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
+
+            internal bool IsLevelThreeRootChaiFen(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.IsChaiFen;
+
+            internal bool IsLevelThreeRootNonChaiFen(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && !dezc.IsChaiFen;
+
+            internal bool IsLevelThreeChildChaiFen(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && dezc.IsChaiFen;
+
+            internal bool IsLevelThreeChildNonChaiFen(CostItem dezc) => dezc.RcjLb == 3 && dezc.RcjLbMx == 0 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent != null && !dezc.IsChaiFen;
+
+            internal bool IsDwExcluded(CostItem dezc) => dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182);
+
+            internal GroupKey3<string, decimal, decimal> CreateClIdAmountKey(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> CreateClIdAmountKeyAlt(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> CreateClIdChaiFenKey(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupKey3<string, decimal, decimal> CreateClIdChaiFenKeyAlt(CostItem dezc) => new GroupKey3<string, decimal, decimal>(dezc.ClID, dezc.Dej, dezc.Xxj);
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumClIdAmountGroup(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumClIdAmountGroupAlt(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumChaiFenGroup(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            internal GroupSum2<GroupKey3<string, decimal, decimal>, decimal> SumChaiFenGroupAlt(IGrouping<GroupKey3<string, decimal, decimal>, CostItem> g) => new GroupSum2<GroupKey3<string, decimal, decimal>, decimal>(g.Key, g.Sum(h => h.Sjsl));
+
+            /// <summary>
+            /// The fee items of the Jcfy element: the Xmlb-marked item and the three listed fee codes,
+            /// the rows AppendPropertyTree gives a Bzlb of their own.
+            /// </summary>
+            internal bool IsCodeInReportSet(CostItem3 h) => h.Xmlb == StringTable.StringLookup.GetString(19158)
+                || h.Code == StringTable.StringLookup.GetString(150846)
+                || h.Code == StringTable.StringLookup.GetString(150854)
+                || h.Code == StringTable.StringLookup.GetString(150862);
+        }
     }
 }

@@ -32,9 +32,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             rptGcInfo.Xmmc = projectData.gGcList[0].Mc;
             qdandcsxm.GcInfo.Add(rptGcInfo);
 
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> hgList = new List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            List<CostItem3> hgList = new List<CostItem3>();
 
-            BeldeDor.WPF.ZaoJia.Models.CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
+            CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
             if (dxgc != null)
             {
                 // Only the first node with Fbcch 1 is walked. Items under it show their parent's
@@ -44,7 +44,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             List<GclQddj> listQd = new List<GclQddj>();
 
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> zhuanYeList = xmb.dwgc_data.gZhys.gDicFbfx.Where(a => (a.Fbcch == 0)).ToList();
+            List<CostItem3> zhuanYeList = xmb.dwgc_data.gZhys.gDicFbfx.Where(a => (a.Fbcch == 0)).ToList();
             int xh = 1;
             // Flattens the items of every allocation entry with Mb 1 into one sequence, matched
             // below by FtXh against Fbcxh.
@@ -124,9 +124,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             rptGcInfo.Xmmc = projectData.gGcList[0].Mc;
             qdandcsxm.GcInfo.Add(rptGcInfo);
 
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> hgList = new List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            List<CostItem3> hgList = new List<CostItem3>();
 
-            BeldeDor.WPF.ZaoJia.Models.CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
+            CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
             if (dxgc != null)
             {
                 CollectAllDescendants(dxgc, hgList);
@@ -135,7 +135,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             }
 
             List<Gcxmdjgcfx> listQd = new List<Gcxmdjgcfx>();
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> licaiedQdlist = GetFentanQd(hgList);
+            List<CostItem3> licaiedQdlist = GetFentanQd(hgList);
             // Items picked for allocation are left out of the listing.
             if (licaiedQdlist.Any()) hgList = hgList.Except(licaiedQdlist).ToList();
             foreach (var item in hgList)
@@ -177,10 +177,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             qdandcsxm.GcInfo.Add(rptGcInfo);
 
             List<BeldeDor.WPF.ZaoJia.Models.Report.Gcxmdjgcfx> hgList = new List<BeldeDor.WPF.ZaoJia.Models.Report.Gcxmdjgcfx>();
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> qdlist = xmb.dwgc_data.gZhys.gDicFbfx.Where(a => (a.Fbcch == 3)).ToList();
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> licaiedQdlist = GetFentanQd(qdlist);
+            List<CostItem3> qdlist = xmb.dwgc_data.gZhys.gDicFbfx.Where(a => (a.Fbcch == 3)).ToList();
+            List<CostItem3> licaiedQdlist = GetFentanQd(qdlist);
             if (licaiedQdlist.Any()) qdlist = qdlist.Except(licaiedQdlist).ToList();
-            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 item in qdlist)
+            foreach (CostItem3 item in qdlist)
             {
                 BeldeDor.WPF.ZaoJia.Models.Report.Gcxmdjgcfx gsQd = new BeldeDor.WPF.ZaoJia.Models.Report.Gcxmdjgcfx();
                 gsQd.Mc = item.Mc;
@@ -217,9 +217,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             rptGcInfo.Xmmc = projectData.gGcList[0].Mc;
             qdandcsxm.GcInfo.Add(rptGcInfo);
 
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> hgList = new List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            List<CostItem3> hgList = new List<CostItem3>();
 
-            BeldeDor.WPF.ZaoJia.Models.CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
+            CostItem3 dxgc = xmb.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => (a.Fbcch == 1));
             if (dxgc != null)
             {
                 CollectAllDescendants(dxgc, hgList);
@@ -231,7 +231,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             List<Gcxmdjgcfx> listQd = new List<Gcxmdjgcfx>();
             int xh = 1;
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> licaiedQdlist = GetFentanQd(hgList);
+            List<CostItem3> licaiedQdlist = GetFentanQd(hgList);
             if (licaiedQdlist.Any()) hgList = hgList.Except(licaiedQdlist).ToList();
             foreach (var item in hgList)
             {
@@ -268,20 +268,20 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         /// Turns the report catalogue into a numbered table of contents. Entries whose name, or
         /// whose group's name, contains 审查 or 预结算 are dropped.
         /// </summary>
-        private ListAndMeasureReport<BeldeDor.WPF.ZaoJia.Models.CostItem3> BuildTreeEntryReport(ZaoJia_Property xmb, string sgdName)
+        private ListAndMeasureReport<CostItem3> BuildTreeEntryReport(ZaoJia_Property xmb, string sgdName)
         {
-            var result = new ListAndMeasureReport<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            var result = new ListAndMeasureReport<CostItem3>();
             RptGcInfo rptGcInfo = new RptGcInfo();
             rptGcInfo.Dwgcmc = xmb.GetValue("DWGCMC");
             rptGcInfo.Xmmc = projectData.gGcList[0].Mc;
             result.GcInfo.Add(rptGcInfo);
 
-            var tempList = new List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            var tempList = new List<CostItem3>();
             ObservableCollection<ReportModel> reportTree = GetReportTree();
             var i = 1;
             foreach (var report in reportTree)
             {
-                var qd = new BeldeDor.WPF.ZaoJia.Models.CostItem3();
+                var qd = new CostItem3();
                 if (report.ReportName.Contains("审查") || report.ReportName.Contains("预结算"))
                     continue;
                 else

@@ -11,7 +11,7 @@ using Stimulsoft.Report;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportData : DataAccess.ReportBase<StiReport>
+    public partial class ReportData : DataAccess.IReportBuilder<StiReport>
     {
         /// <summary>
         /// Builds the cost-estimate report for one project. Each qualifying bill item gets a

@@ -13,6 +13,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     {
         private sealed partial class ColumnWidthCalculator
         {
+            public StiPage page;
+            public double sumwidth;
+            public ReportData owner;
+
             internal double ComputeScaledWidth2(Hashtable h)
             {
                 // Scales a stored column width so all columns together fill the page: page width

@@ -10,7 +10,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     /// <summary>
     /// 报表数据源类
     /// </summary>
-    public partial class ReportData : DataAccess.ReportBase<StiReport>
+    public partial class ReportData : DataAccess.IReportBuilder<StiReport>
     {
         private sealed partial class ItemFilter
         {

@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     /// <summary>
     /// Linq复杂分组统计的报告数据（汇总表）
     /// </summary>
-    public partial class ReportData : ReportBase<StiReport>
+    public partial class ReportData : DataAccess.IReportBuilder<StiReport>
     {
         /// <summary>
         /// Builds the whole summary-table report from the column template named by cls.ReportPath.

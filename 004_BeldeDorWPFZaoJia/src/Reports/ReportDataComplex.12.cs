@@ -9,7 +9,7 @@ using BeldeDor.WPF.ZaoJia.Models.Report;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-	public partial class ReportDataComplex : ReportBase<PrintData>
+	public partial class ReportDataComplex : IReportBuilder<PrintData>
 	{
 		//建筑安装工程费用
 		private List<ReportRow> BuildReportRows(ZaoJia_Property iSheet, RptGcInfo reportGcInfo, ReportModel iReportModel)

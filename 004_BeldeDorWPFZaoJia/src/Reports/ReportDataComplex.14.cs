@@ -10,10 +10,25 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     using System.Text;
     using System.Windows;
 
-    public partial class ReportDataComplex : ReportBase<PrintData>
+    public partial class ReportDataComplex : DataAccess.IReportBuilder<PrintData>
     {
         private sealed partial class PredicateCache
         {
+            // The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+            public static readonly PredicateCache Instance = new PredicateCache();
+            public static Func<ZaoJia_GC_ClYzf, bool> ClYzfFilter01;
+            public static Func<ZaoJia_GC_ClYzf, bool> ClYzfFilter02;
+            public static Func<CostItem, decimal> DezcAmountSelector;
+            public static Func<CostItem3, bool> EmptyChildPredicate;
+            public static Func<CostItem3, bool> ZeroFbcchPredicate;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateEight;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateFive;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateFour;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateSeven;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateSix;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateThree;
+            public static Func<CostItem3, bool> ZeroFbcchPredicateTwo;
+            public static Func<CostItem3, bool> ZeroFbcchWherePredicate;
             /// <summary>
             /// Lazily builds the zero-Fbcch child test once and keeps it in EmptyChildPredicate, so
             /// later calls reuse the same delegate instead of allocating a new one each time.

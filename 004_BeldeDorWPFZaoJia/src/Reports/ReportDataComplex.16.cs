@@ -16,7 +16,7 @@ using DataAccess;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportDataComplex : ReportBase<PrintData>
+    public partial class ReportDataComplex : IReportBuilder<PrintData>
     {
         private sealed partial class PriceFilter
         {

@@ -13,7 +13,7 @@ using BeldeDor.WPF.ZaoJia.Views;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportDataComplex : ReportBase<PrintData>
+    public partial class ReportDataComplex : DataAccess.IReportBuilder<PrintData>
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private System.Collections.Generic.List<BeldeDor.WPF.ZaoJia.Models.Report.Qddbb> BuildComparisonReport(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property property, BeldeDor.WPF.ZaoJia.Models.Report.RptGcInfo gcInfo, ReportModel model)
@@ -25,7 +25,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             // 创建报表数据对象
             var zjwjbcde = new Zjwjbcde();
 
-            var dwgcs = projectData.gGcList.Where(PredicateCache.Instance.IsLb3Property).ToList();
+            var dwgcs = projectData.gGcList.Where(PredicateCache.Instance.IsLbThree).ToList();
             state.dwgcMcList = new List<string>();
             // The unit project being reported is left out of the choices, so it can't be compared
             // with itself.
@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             // The dates and parties below come from the first unit project that matches this
             // predicate. The completion entry instead reads from the property passed in.
-            var firstgc = projectData.gGcList.FirstOrDefault(PredicateCache.Instance.IsLb3PropertyItem);
+            var firstgc = projectData.gGcList.FirstOrDefault(PredicateCache.Instance.IsLbThreeAlt);
             var ocl = property.dwgc_data.gJjcx.QfList;
 
             #region 填充签章文件

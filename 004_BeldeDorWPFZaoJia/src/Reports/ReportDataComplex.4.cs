@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportDataComplex : ReportBase<PrintData>
+    public partial class ReportDataComplex : IReportBuilder<PrintData>
     {
         /// <summary>
         /// 报表数据需要特殊处理 like pp> wz > T1

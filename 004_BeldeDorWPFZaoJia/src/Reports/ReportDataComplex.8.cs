@@ -10,7 +10,7 @@ using StringTable;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportDataComplex : DataAccess.ReportBase<PrintData>
+    public partial class ReportDataComplex : DataAccess.IReportBuilder<PrintData>
     {
         private List<RcjRecord> GetRcjhzList(ZaoJia_Property property, RptGcInfo gcInfo, ReportModel reportModel)
         {            

@@ -11,7 +11,7 @@ using BeldeDor.WPF.ZaoJia.Models;
 
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
-    public partial class ReportDataComplex : DataAccess.ReportBase<PrintData>
+    public partial class ReportDataComplex : DataAccess.IReportBuilder<PrintData>
     {
         #region 预算单GGF调用方法 
         /// <summary>

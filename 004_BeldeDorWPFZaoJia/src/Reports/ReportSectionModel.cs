@@ -62,6 +62,8 @@ public class ReportSectionModel : BeldeDor.WPF.ZaoJia.Models.ModelBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         set { tips  = value;OnPropertyChanged("Tips"); }
     }
+    /// <summary>The unit project this section reports on; the report code names it Dwgc.</summary>
+    public BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property Dwgc => PropertyInfo;
     public BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property PropertyInfo
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -184,7 +184,7 @@ public class ReportSet
         set => isDate = value;
     }
 
-    public bool IsSignatureShown
+    public bool IsQianzi
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => isSignatureShown;
@@ -192,7 +192,7 @@ public class ReportSet
         set => isSignatureShown = value;
     }
 
-    public bool IsPreparerShown
+    public bool IsBzr
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => isPreparerShown;
@@ -200,7 +200,7 @@ public class ReportSet
         set => isPreparerShown = value;
     }
 
-    public bool IsReviewerShown
+    public bool IsFhr
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => isReviewerShown;

@@ -924,7 +924,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // For a mix, its old child lines are removed and the new mix's children
                         // added, all recorded in the same undo record.
                         this._currentDialog.gongchengView.vm.gcdataoperrate.ShanChuDYJL_GJCL(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _zhys, dezc, _undoR);
-                        this._currentDialog.gongchengView.vm.gcdataoperrate.JiaRuFTPBF(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _strDEK, StrBianHao, _zhys, dezc, _undoR);
+                        this._currentDialog.gongchengView.vm.gcdataoperrate.AddSplitPbItems(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _strDEK, StrBianHao, _zhys, dezc, _undoR);
                     }
                     else
                     {
@@ -990,7 +990,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The old machinery child lines are removed and the new ones added, recorded in the
             // same undo record.
             this._currentDialog.gongchengView.vm.gcdataoperrate.ShanChuDYJL_GJJX(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _zhys, dezc, _undoR);
-            this._currentDialog.gongchengView.vm.gcdataoperrate.JiaRuFTJXF(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _strDEK, StrBianHao, _zhys, dezc, _undoR);
+            this._currentDialog.gongchengView.vm.gcdataoperrate.AddSplitJxItems(_currentDialog.gongchengView.vm.xmProject_Data, _currentDialog.gongchengView.vm.Dwgc_property, _strDEK, StrBianHao, _zhys, dezc, _undoR);
             RefreshListClmc(dezc);
             return true;
         }

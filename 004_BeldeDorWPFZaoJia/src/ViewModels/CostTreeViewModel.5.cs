@@ -10,7 +10,7 @@ using BeldeDor.WPF.ZaoJia.Common;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Views;
-using BeldeDor.WPF.ZaoJia.Views.Xmplhsrcj;
+using BeldeDor.WPF.ZaoJia.Views.ProjectViews;
 using System.Windows.Controls;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using System.Collections.ObjectModel;
@@ -175,8 +175,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             break;
                     }
                 }
-                // RwGHktMWAs is set even when no item matched.
-                this.RwGHktMWAs = true;
+                // hasChanges is set even when no item matched.
+                this.hasChanges = true;
             }
             catch (Exception ex)
             {
@@ -200,7 +200,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch (tabitem.Header.ToString())
             {
                 case "人工汇总":
-                    // No leaves every price untouched and returns before RwGHktMWAs is set. Yes
+                    // No leaves every price untouched and returns before hasChanges is set. Yes
                     // sets Xxj to Dej first, then pushes the new Xxj through UpdateRcjXxj into the
                     // first tree node's project.
                     if (System.Windows.MessageBox.Show("询价、信息价的修改是否仅针对本文档的价格取值，而不会影响造价文件的价格（其他同人材机汇总表、分部分项、组价表等）？", "智算工程造价软件", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) { return; }
@@ -234,12 +234,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, item1.RcjHz, 0);
                     }
                     break;
-                // An unknown tab header asks nothing and changes no price, but RwGHktMWAs is still
+                // An unknown tab header asks nothing and changes no price, but hasChanges is still
                 // set.
                 default:
                     break;
             }
-            this.RwGHktMWAs = true;
+            this.hasChanges = true;
         }
         private void btnrcjfb_Click(object sender, RoutedEventArgs e)
         {

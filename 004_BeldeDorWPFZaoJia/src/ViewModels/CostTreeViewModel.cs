@@ -110,9 +110,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             view.dg_jxcl.MouseRightButtonDown += new MouseButtonEventHandler(RightClickSelectRow);
             //绑定回车键
             view.dg_cl.PreviewKeyDown += new KeyEventHandler(HandleEnterKeyNavigation);
-            view.CmdSee.Click += OnShowRcjListClick;
+            view.CmdSee.Click += btnrcjfb_Click;
             //其他工程
-            view.CmdQTGC.Click += OnOpenProjectClick;
+            view.CmdQTGC.Click += UpdateBtnClick;
             view.CmdApply.Click += new RoutedEventHandler(OnSyncClick);
             //还原所有数据
             view.btnHuifu.Click += OnRestoreClick;

@@ -13,6 +13,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         private sealed partial class BackupFileFilters
         {
+            // The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+            public static readonly BackupFileFilters Instance = new BackupFileFilters();
+            public static Func<CostItem3, bool> ZhysFilterFour;
             internal bool IsCalculated(ZaoJia_Property zaoJiaProperty)
             {
                 // A missing dwgc_data counts as not calculated instead of throwing.

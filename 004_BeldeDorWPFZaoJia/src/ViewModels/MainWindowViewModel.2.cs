@@ -274,7 +274,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     ucXMGLView ucXM = OperateView.GetUcXmglView(xmprojectdata);
                     if (ucXM != null)
                     {
-                        gc = ucXM.vm.SelXm;
+                        gc = ucXM.vm.SelectedProject;
                     }
                     //至此单位工程文件已经保存,剩下保存项目文件
                     List<ZaoJia_Property> DwgcList = xmprojectdata.gGcList.ToList<ZaoJia_Property>();
@@ -320,7 +320,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // selection captured before the swap is restored here.
                     if (gc != null)
                     {
-                        ucXM.vm.SelXm = gc;
+                        ucXM.vm.SelectedProject = gc;
                     }
 
                 }

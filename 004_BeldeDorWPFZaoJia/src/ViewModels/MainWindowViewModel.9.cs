@@ -283,7 +283,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // returned instead of searching.
             if (frmQdTyzjViewModel.G_ListZjFiles == null)
                 return null;
-            return frmQdTyzjViewModel.G_ListZjFiles.FirstOrDefault(h => h.FilePath == strFilePathNew);
+            return frmQdTyzjViewModel.G_ListZjFiles.FirstOrDefault(h => h.FileNew == strFilePathNew);
         }
 
         /// <summary>

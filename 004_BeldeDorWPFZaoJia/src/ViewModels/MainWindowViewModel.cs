@@ -474,7 +474,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 xmprojectdata.m_dwgcpage = ucXM;
 
                                 ucXM.vm.SetDwgcEvent(xmprojectdata.gGcList[2]);
-                                ucXM.vm.HideQdzj();
+                                ucXM.vm.HideSummaryTabs();
                             }
 
 

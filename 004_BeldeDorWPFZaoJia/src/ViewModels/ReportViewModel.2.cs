@@ -143,8 +143,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <param name="lx"></param>
         public void ExportReport(int type, int lx)
         {
-            List<ReportSectionModel> sections = reportSectionList.Where(p => p.IsSelected).ToList();
-            var reporttits = _reportlist.Where(t => t.IsSelected).ToList();
+            List<ReportSectionModel> sections = reportSectionList.Where(p => p.IsChecked).ToList();
+            var reporttits = _reportlist.Where(t => t.IsChecked).ToList();
             // isReady acts as a one-shot skip. When it was set by an earlier call, this call only
             // clears it and returns without exporting.
             if (isReady)
@@ -238,7 +238,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // Single-section export always uses only the current section, whatever
                         // sections are ticked.
                         sections = new List<ReportSectionModel> { SelectedSection };
-                        OutBookAll(sections, reporttits, 2, type, lx, dlg2.FileName);
+                        ExportToFileHasGCNeed(sections, reporttits, 2, type, lx, dlg2.FileName);
                     }
                     break;
                 case 2:
@@ -263,7 +263,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     };
                     if (dlg3.ShowDialog() == true && dlg3.FileName != "")
                     {
-                        OutBookAll(sections, reporttits, 2, type, lx, dlg3.FileName);
+                        ExportToFileHasGCNeed(sections, reporttits, 2, type, lx, dlg3.FileName);
                     }
                     break;
                 case 3:
@@ -276,7 +276,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
                     if (folderBrowserDialog.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK) && folderBrowserDialog.SelectedPath != "")
                     {
-                        OutBookAll(sections, reporttits, 2, type, lx, folderBrowserDialog.SelectedPath);
+                        ExportToFileHasGCNeed(sections, reporttits, 2, type, lx, folderBrowserDialog.SelectedPath);
                     }
                     break;
                 case 4:
@@ -289,7 +289,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
                     if (folderBrowserDialog1.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK) && folderBrowserDialog1.SelectedPath != "")
                     {
-                        OutBookAll(sections, reporttits, 2, type, lx, folderBrowserDialog1.SelectedPath);
+                        ExportToFileHasGCNeed(sections, reporttits, 2, type, lx, folderBrowserDialog1.SelectedPath);
                     }
                     break;
                 case 5:
@@ -302,7 +302,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var folderBrowserDialog2 = new System.Windows.Forms.FolderBrowserDialog();
                     if (folderBrowserDialog2.ShowDialog().Equals(System.Windows.Forms.DialogResult.OK) && folderBrowserDialog2.SelectedPath != "")
                     {
-                        OutBookAll(sections, reporttits, 2, type, lx, folderBrowserDialog2.SelectedPath);
+                        ExportToFileHasGCNeed(sections, reporttits, 2, type, lx, folderBrowserDialog2.SelectedPath);
                     }
                     break;
             }
@@ -453,7 +453,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <returns></returns>
         private bool HasReportsForSection(ReportSectionModel a)
         {
-            var reporttits = _reportlist.Where(t => t.IsSelected).ToList();
+            var reporttits = _reportlist.Where(t => t.IsChecked).ToList();
             if (reporttits.Any(b =>
             {
                 return IsDirectChildReport(a, b);

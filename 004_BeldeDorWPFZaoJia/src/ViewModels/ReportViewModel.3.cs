@@ -416,7 +416,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             reportView.BtnOddPages.IsChecked = false;
             reportView.BtnEvenPages.IsChecked = false;
 
-            // This report is loaded and cleared but not passed on below. GenerateRpt works from
+            // This report is loaded and cleared but not passed on below. ExportToFileHasGCNeed works from
             // the section and group lists.
             var mrt = new StiReport();
             mrt.LoadDocument(System.IO.Path.Combine(DirHelper.DataDir, "Report.mrt"));
@@ -429,7 +429,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             List<ReportSectionModel> xmlist = new List<ReportSectionModel>() { SelectedSection };
 
             // 递归生成报告
-            GenerateRpt(xmlist, cldlist, 1, 0, 0, "");
+            ExportToFileHasGCNeed(xmlist, cldlist, 1, 0, 0, "");
         }
 
         // 展示进度条

@@ -42,8 +42,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 rpt.LoadDocument(System.IO.Path.Combine(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir, @"NoReport.mdc"));
                 rpt.RenderedPages.Clear();
 
-                List<ReportSectionModel> SelectGCs = reportSectionList.Where(ff => ff.IsSelect == true).ToList();
-                List<ReportModel> SelectReports = _reportlist.Where(ff => ff.IsSelect == true).ToList();
+                List<ReportSectionModel> SelectGCs = reportSectionList.Where(ff => ff.IsChecked == true).ToList();
+                List<ReportModel> SelectReports = _reportlist.Where(ff => ff.IsChecked == true).ToList();
                 //未选中工程
                 if (!SelectGCs.Any())
                 {
@@ -214,6 +214,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
         /// <summary>
+        /// Builds the one document of the finished sections and shows, exports or prints it (FinishContext).
+        /// </summary>
+        private void ExportFuncSave(List<ReportSectionModel> exportlistGC_NeedAll, int intlx, int intfileType, int intExportlx, string strFilePath)
+        {
+            new FinishContext { exportlistGC_NeedAll = exportlistGC_NeedAll, Owner = this, intlx = intlx, intfileType = intfileType, intExportlx = intExportlx, strFilePath = strFilePath }.ComposeReport();
+        }
+
+        /// <summary>
         /// 全部单项生成报表后，在界面线程上完成导出
         /// </summary>
         /// <param name="exportlistGC_NeedAll"></param>
@@ -273,7 +281,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 case 1:
                 case 2:
-                    ExportResourcesByType(report, stiExportFormat, path);
+                    ConvertreportTopath(report, stiExportFormat, path);
                     break;
                 case 3:
                 case 4:
@@ -321,7 +329,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         // culture.
                                         fileName = savPath + "\\" + nItem1.Text + string.Format("_{0}", DateTime.Now) + fileNameExtension;
                                     }
-                                    ExportResourcesByType(needPdfSave, stiExportFormat, fileName);
+                                    ConvertreportTopath(needPdfSave, stiExportFormat, fileName);
                                 }
                             }
                         }
@@ -361,7 +369,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 fileName = newFilePathExzyglExt + "\\" + sheetName.GetInvalidPath() + string.Format("_{0}", DateTime.Now) + fileNameExtension;
                             }
-                            ExportResourcesByType(exportResourceExt, stiExportFormat, fileName);
+                            ConvertreportTopath(exportResourceExt, stiExportFormat, fileName);
                         }
                     }
                     break;
@@ -441,7 +449,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             int intNum = 0;
             // Sum over the sections of the reports each can show. For example, 3 sections showing
             // 4, 4 and 2 reports give 10.
-            ListGc.ForEach(ff => intNum = intNum + ListReport.Where(rr => InGcHasReportCanShow(ff, rr)).Count());
+            ListGc.ForEach(ff => intNum = intNum + ListReport.Where(rr => IsDirectChildReport(ff, rr)).Count());
             return intNum;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

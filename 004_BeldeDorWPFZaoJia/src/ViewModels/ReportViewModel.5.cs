@@ -92,7 +92,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // The selected section is wrapped in a one-item list so the same batch routine serves
             // one project or many.
-            PrintBaseExcuteOnly2(RsList, reports, 3, 0, 0, "");
+            ExportToFileHasGCNeed(RsList, reports, 3, 0, 0, "");
         }
 
 
@@ -113,7 +113,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // Only checked sections are printed, and the project check runs before the report
                 // check.
-                List<ReportSectionModel> selectSList = reportSectionList.Where(it => it.IsCheck).ToList();
+                List<ReportSectionModel> selectSList = reportSectionList.Where(it => it.IsChecked).ToList();
                 List<ReportModel> reports = _reportlist.Where(it => it.Note != "停用").ToList();
 
                 if (!selectSList.Any())
@@ -128,7 +128,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return;
                 }
 
-                PrintBaseExcuteOnly2(selectSList, reports, 3, 0, 0, "");
+                ExportToFileHasGCNeed(selectSList, reports, 3, 0, 0, "");
             }
             catch (Exception msg)
             {

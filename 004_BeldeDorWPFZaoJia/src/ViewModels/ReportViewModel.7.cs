@@ -19,6 +19,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         private sealed partial class DelegateCache
         {
+            // The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+            public static readonly DelegateCache Instance = new DelegateCache();
+            public static Func<ReportSectionModel, bool> SectionFilterG;
             /// <summary>
             /// Used as a predicate over sections; a section counts as done only after its rendered
             /// report has been built and the flag set.
@@ -232,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     context.ViewModel.RenderSection(itemGC, context.exportlistBB);
                     if (DelegateCache.SectionFilterG == null)
                     {
-                        DelegateCache.SectionFilterG = new Func<ReportSectionModel, bool>(DelegateCache.Instance.HasCreatedReportAlt);
+                        DelegateCache.SectionFilterG = new Func<ReportSectionModel, bool>(DelegateCache.Instance.SectionHasCreatedAgain);
                     }
                     if (context.exportlistGC_NeedAll.All(DelegateCache.SectionFilterG))
                     {

@@ -59,6 +59,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public Dictionary<string, StiReport> renderedReports = new Dictionary<string, StiReport>();
 
         private ReportModel _SelItem;
+        // The report last shown, as the refresh, rename and enable commands name it.
+        private ReportModel selreport => _SelItem;
         //报表导出界面
         private ReportExportDialog exportDialog;
 

@@ -123,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (_sjSgf.gongchengView.vm.fbfx != null)
             {
                 _sjSgf.gongchengView.vm.fbfx.vm.StrHasShow = "";
-                _sjSgf.gongchengView.vm.fbfx.vm.TabHSXuanZe();
+                _sjSgf.gongchengView.vm.fbfx.vm.RefreshActiveTab();
             }
             MessageBox.Show(StringTable.StringLookup.GetString(60674), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk);
             _sjSgf.CmdApply.IsEnabled = true;
@@ -473,7 +473,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (_sjSgf.gongchengView.vm.fbfx != null)
             {
                 _sjSgf.gongchengView.vm.fbfx.vm.StrHasShow = "";
-                _sjSgf.gongchengView.vm.fbfx.vm.TabHSXuanZe();
+                _sjSgf.gongchengView.vm.fbfx.vm.RefreshActiveTab();
             }
             MessageBox.Show(StringTable.StringLookup.GetString(61206), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk);
             _sjSgf.CmdApply.IsEnabled = true;

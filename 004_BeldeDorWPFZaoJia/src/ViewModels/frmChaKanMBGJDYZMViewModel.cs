@@ -72,6 +72,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         bool isdelgcl = false;
        
         public bool Confirmed;
+        // The names the list view model uses for the same values.
+        public bool BolDanDuDE { get => IsSingle; set => IsSingle = value; }
+        public decimal DblGLXS { get => Coefficient; set => Coefficient = value; }
+        public bool BolOk => Confirmed;
         public frmChaKanMBGJDYZMViewModel(frmChaKanMBGJDYZM _ckbmgj)
         {
             // -1 matches no grid row, so the first selection change always fills the lower grid.

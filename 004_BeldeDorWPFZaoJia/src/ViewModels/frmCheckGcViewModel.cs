@@ -302,7 +302,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         return;
                     }
-                    frmxmgl.vm.SelXm = zaoJiaProperty;
+                    frmxmgl.vm.SelectedProject = zaoJiaProperty;
                     frmxmgl.vm.OpenOneDwgc();
 
                     frmgv = OperateView.GetGongChengView(xmpro, zaoJiaProperty);

@@ -172,18 +172,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 SelTreeItem = ListCheckTree[0];
             }
-            // Level 0 splits the findings by whether errType is blank. Levels 1 and 2 are filtered
+            // Level 0 splits the findings by whether errLb is blank. Levels 1 and 2 are filtered
             // by the selected node through the matcher and add callbacks.
             ListJcxm.Clear();
             if (SelTreeItem.Level == 0)
             {
                 if (SelTreeItem.Label == "测试项")
                 {
-                    ListJcxm.AddRange(ListAllJcxm.Where(w => w.errType.IsNotWhiteSpace()));
+                    ListJcxm.AddRange(ListAllJcxm.Where(w => w.errLb.IsNotWhiteSpace()));
                 }
                 else
                 {
-                    ListJcxm.AddRange(ListAllJcxm.Where(w => w.errType.IsWhiteSpace()));
+                    ListJcxm.AddRange(ListAllJcxm.Where(w => w.errLb.IsWhiteSpace()));
                 }
             }
             if (SelTreeItem.Level == 1)

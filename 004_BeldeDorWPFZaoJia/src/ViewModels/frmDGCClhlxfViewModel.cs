@@ -945,7 +945,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (xmItem != null) xm_pro = xmItem;
                     else
                     {
-                        if (!GcOpenSave.DeserializeXmProject(strpath, out xm_pro))
+                        if (!GcOpenSave.DeserializeXmProject(strpath, ref xm_pro))
                         {
                             MessageBox.Show("反序列化项目出现错误，打开失败！", "询问", MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);

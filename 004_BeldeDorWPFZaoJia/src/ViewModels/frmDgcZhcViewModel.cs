@@ -5,7 +5,7 @@ using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
-using BeldeDor.WPF.ZaoJia.Views.Xmplhsrcj;
+using BeldeDor.WPF.ZaoJia.Views.ProjectViews;
 using C1.WPF.FlexGrid;
 using Microsoft.Win32;
 using System;

@@ -233,7 +233,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // dialog; the recalculation and undo entry below run only when it
                             // returns true.
                             if (_frmDzck.gongchengView.vm.fbfx.vm.ShuaXinYSS(_frmDzck.TxtTiHuan.Text.Trim(),
-                                _frmDzck.gongchengView.vm.fbfx.dg_zhys.Selection.Row))
+                                _frmDzck.gongchengView.vm.fbfx.dg_zhys.Selection.Row, true))
                             {
                                 // Re-selects the item in this dialog, as the code replacement can
                                 // leave SelZhys holding a different object.

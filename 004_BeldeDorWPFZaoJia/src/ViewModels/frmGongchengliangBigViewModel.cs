@@ -1114,7 +1114,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The selection is copied to the compact sheet first, because CutJss there acts on its
             // own selected rows.
             SetSelectedRow(_frmgongchengliangbigview.ucfuzhuvm.ucfuzhuview.GongchengliangView.dg_Jss, _frmgongchengliangbigview.dg_Jss);
-            _frmgongchengliangbigview.ucfuzhuvm.CutJss();
+            _frmgongchengliangbigview.ucfuzhuvm.CutItems();
         }
 
         //复制

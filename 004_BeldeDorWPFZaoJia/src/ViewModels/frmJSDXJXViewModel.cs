@@ -174,7 +174,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 }
                                 // The library item with the machine's code is added under the new
                                 // cost item with a quantity of 1.
-                                frmObj.gongchengView.vm.gcdataoperrate.JiaRuGJRGCLJX(
+                                frmObj.gongchengView.vm.gcdataoperrate.AddGjItemsFromDb(
                                     frmObj.gongchengView.vm.xmProject_Data,
                                     frmObj.gongchengView.vm.Dwgc_property,
                                     dekid,
@@ -216,7 +216,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         dekid = shanghaiDek.DekId;
                                     }
                                 }
-                                frmObj.gongchengView.vm.gcdataoperrate.JiaRuGJRGCLJX(
+                                frmObj.gongchengView.vm.gcdataoperrate.AddGjItemsFromDb(
                                     frmObj.gongchengView.vm.xmProject_Data,
                                     frmObj.gongchengView.vm.Dwgc_property,
                                     dekid,
@@ -273,7 +273,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         dekid = shanghaiDek.DekId;
                                     }
                                 }
-                                frmObj.gongchengView.vm.gcdataoperrate.JiaRuGJRGCLJX(
+                                frmObj.gongchengView.vm.gcdataoperrate.AddGjItemsFromDb(
                                     frmObj.gongchengView.vm.xmProject_Data,
                                     frmObj.gongchengView.vm.Dwgc_property,
                                     dekid,
@@ -315,7 +315,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         dekid = shanghaiDek.DekId;
                                     }
                                 }
-                                frmObj.gongchengView.vm.gcdataoperrate.JiaRuGJRGCLJX(
+                                frmObj.gongchengView.vm.gcdataoperrate.AddGjItemsFromDb(
                                     frmObj.gongchengView.vm.xmProject_Data,
                                     frmObj.gongchengView.vm.Dwgc_property,
                                     dekid,

@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string muban = DirHelper.DataDir + @"Xmxx\待提取文件\配置文件.cost";
 
             XmProject_Data xmData = null;
-            if (!GcOpenSave.DeserializeXmProject(muban, out xmData, true, true))
+            if (!GcOpenSave.DeserializeXmProject(muban, ref xmData, true, true))
                 return null;
 
             XmlDocument docXml = new XmlDocument();
@@ -174,7 +174,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 					}
 
 					XmProject_Data xmDataTemp = null;
-					if (!GcOpenSave.DeserializeXmProject(strMuBanPath, out xmDataTemp, true, true))
+					if (!GcOpenSave.DeserializeXmProject(strMuBanPath, ref xmDataTemp, true, true))
 					{
 						return null;
 					}

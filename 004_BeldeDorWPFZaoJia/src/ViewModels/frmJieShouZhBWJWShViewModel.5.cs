@@ -31,7 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             XmProject_Data m_XmProject_Data = null;
             // A template that fails to load aborts the import before anything is written to
             // StrFilePath.
-            if (!GcOpenSave.DeserializeXmProject(str_MuBan, out m_XmProject_Data,true,true)) return null;
+            if (!GcOpenSave.DeserializeXmProject(str_MuBan, ref m_XmProject_Data,true,true)) return null;
             m_XmProject_Data.m_path = "";
             if (m_XmProject_Data.gGcList.Any(p => p.Lb == (int)EnumMenu.CommonMenu.cirgouzaowu))
             {
@@ -131,7 +131,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     XmProject_Data m_tempXmProject_Data = null;
                     // Any failure inside the loop returns null without saving the project. Unit
                     // projects handled earlier may already have been serialized by SerializeDWGC.
-                    if (!GcOpenSave.DeserializeXmProject(mhfcfile, out m_tempXmProject_Data, true,true)) return null;
+                    if (!GcOpenSave.DeserializeXmProject(mhfcfile, ref m_tempXmProject_Data, true,true)) return null;
 
                     if (!GcOpenSave.DeserializeDWGC(m_tempXmProject_Data.gGcList[2], false, false, true)) return null;
                     m_tempXmProject_Data.m_fileinfo.CreateTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);

@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string StrGys = DirHelper.DataDir + "\\Mb\\福州市建设工程专用(A)\\ZAOJIA\\供应商组织.zaojia";
             // Stays null when loading fails, and the method then returns null before touching it.
             XmProject_Data XmProjectResult = null;
-            if (!GcOpenSave.DeserializeXmProject(StrGys, out XmProjectResult, true, true, false))
+            if (!GcOpenSave.DeserializeXmProject(StrGys, ref XmProjectResult, true, true, false))
             {
                 return null;
             }
@@ -230,7 +230,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
 
                     XmProject_Data XmProjectcg = null;
-                    if (!GcOpenSave.DeserializeXmProject(MbPath, out XmProjectcg, true, true, false))
+                    if (!GcOpenSave.DeserializeXmProject(MbPath, ref XmProjectcg, true, true, false))
                     {
                         return null;
                     }

@@ -403,11 +403,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // 清空控件内工程量后重新生成
                     if (this.frmmenchuangview.ucfuzhuvm.ucfuzhuview.intLx == 1)
                     {
-                        // Removing "gongchengliang" from StrHasShow makes TabHSXuanZe rebuild the
+                        // Removing "gongchengliang" from StrHasShow makes RefreshActiveTab rebuild the
                         // quantity panel instead of keeping the cached one.
                         this.frmmenchuangview.fbfxvm.StrHasShow=
         this.frmmenchuangview.fbfxvm.StrHasShow.Replace("gongchengliang", "");
-                        this.frmmenchuangview.fbfxvm.TabHSXuanZe();   
+                        this.frmmenchuangview.fbfxvm.RefreshActiveTab();   
                     }
                 }
             }
@@ -538,7 +538,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 if (zhys.Fbcch == 0)
                 {
-                    this.frmmenchuangview.fbfxvm.XiuGaiXGZMGCL(zhys.Ysid, zhys.Yssl, zhys.Bh,false, true);
+                    this.frmmenchuangview.fbfxvm.UpdateGclByYsid(zhys.Ysid, zhys.Yssl, zhys.Bh,false, true);
                 }
                 
             }

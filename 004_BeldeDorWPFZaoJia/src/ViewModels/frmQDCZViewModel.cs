@@ -1035,7 +1035,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // The marker phrase is removed so that work content shows again once it
                         // has been copied in.
                         ucFenbufx.vm.StrHasShow = ucFenbufx.vm.StrHasShow.Replace("QdGznr清单项目工作内容不要显示，其他均显示！", "");
-                        ucFenbufx.vm.XianShiQDTZ();
+                        ucFenbufx.vm.ShowQdtzNotes();
                     }
 
                     //删除当前清单下原有的子目
@@ -1247,7 +1247,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             targetQd.QdJsgz = QdJsgz;
 
                             ucFenbufx.vm.StrHasShow = ucFenbufx.vm.StrHasShow.Replace("QdGznr清单项目工作内容不要显示，其他均显示！", "");
-                            ucFenbufx.vm.XianShiQDTZ();
+                            ucFenbufx.vm.ShowQdtzNotes();
                         }
 
                         //删除被复制清单下原有的子目

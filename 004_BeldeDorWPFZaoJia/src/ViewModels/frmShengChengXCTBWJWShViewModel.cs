@@ -577,7 +577,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (sameImport != null) xmProjectData = sameImport;
                 else
                 {
-                    if (!GcOpenSave.DeserializeXmProject(openFileDialog.FileName, out xmProjectData, false, true, false))
+                    if (!GcOpenSave.DeserializeXmProject(openFileDialog.FileName, ref xmProjectData, false, true, false))
                     {
                         MessageBox.Show("文件类型错误或者格式有错误！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;

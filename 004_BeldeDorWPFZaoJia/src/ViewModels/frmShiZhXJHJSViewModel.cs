@@ -169,7 +169,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         odl.Lrfl = _ZhysXz[i].Data.Lrfl;
                         _frm.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Insert(orXh, odl);
                         // 加入准入矿山换算定额
-                        _frm.gongchengView.vm.gcdataoperrate.JiaRuGJRGCLJX(_frm.gongchengView.vm.xmProject_Data, _frm.gongchengView.vm.Dwgc_property,
+                        _frm.gongchengView.vm.gcdataoperrate.AddGjItemsFromDb(_frm.gongchengView.vm.xmProject_Data, _frm.gongchengView.vm.Dwgc_property,
                             gDeXh, _frm.SearchBox.Text, odl, decimal.One);
                         //撤销
                         StateToSave.AddData(odl, Operate.AddZhData);

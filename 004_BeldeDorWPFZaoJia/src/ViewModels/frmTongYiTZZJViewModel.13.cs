@@ -16,6 +16,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         private sealed partial class DelegateCache
         {
+            // The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+            public static readonly DelegateCache Instance = new DelegateCache();
+            public static Func<RcjRecord, decimal> CachedDelegate291;
             internal JoinResult<string, string, string, decimal, int, int> SnapshotRcj(RcjRecord rcj)
             {
                 // The six fields are copied in a fixed order: code, name, unit, Dej, RcjLb,

@@ -260,7 +260,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             else
             {
                 amountTwo = ShowQwzj;
-                amountOne = ListGczj[0].Xbj;
+                amountOne = ListGczj[0].AdjustedPrice;
                 // Uniform ratio: 1 minus the price gap (amountOne minus amountTwo), divided by the
                 // adjustable total and scaled by a, rounded to 7 places. With amountOne 1,200,000,
                 // amountTwo 1,100,000, num 500,000 and a = 1, the ratio is 1 - 100,000 / 500,000 =

@@ -14,7 +14,7 @@ using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.OperateViews;
 using BeldeDor.WPF.ZaoJia.Views;
 using BeldeDor.WPF.ZaoJia.Views.Dropdowns;
-using BeldeDor.WPF.ZaoJia.Views.Xmplhsrcj;
+using BeldeDor.WPF.ZaoJia.Views.ProjectViews;
 
 namespace BeldeDor.WPF.ZaoJia.ViewModels
 {

@@ -30,6 +30,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
         }
+        // The chosen labour rate, as the summary views read it.
+        public KzGroupInfo mRgf => SelectedItem;
         public KzGroupInfo SelectedItem
         {
             get { return _rgf; }

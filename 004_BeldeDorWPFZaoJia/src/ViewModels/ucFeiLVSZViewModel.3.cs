@@ -339,7 +339,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string strGclb = b;
 
             // The matching category is looked up but not used.
-            var flItem = FlCategoryItems.FirstOrDefault(v => v.Qfid == intQfid && v.Lb == strGclb);
+            var flItem = FlCategoryItems.FirstOrDefault(v => v.Qfid == intQfid && v.Label == strGclb);
         }
         #endregion
 

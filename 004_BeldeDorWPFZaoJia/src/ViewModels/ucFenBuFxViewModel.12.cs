@@ -9,6 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     using BeldeDor.WPF.ZaoJia.Models.GcDatas;
     using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
     using BeldeDor.WPF.ZaoJia.Views;
+    using BeldeDor.WPF.ZaoJia.Views.FlexGrid2;
     using Microsoft.Win32;
     using System;
     using System.Collections.Generic;
@@ -476,7 +477,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 bool bolProgress = true;
 
-                if (bolProgress) WaitingDlg.InitSplasher("装饰成本元素区", 10, isopengif: true);
+                if (bolProgress) WaitingDlg.InitSplasher("装饰成本元素区", 10, IsIndeter: true);
                 this.gongChengViewModel.DivisionAuxView = new ucFuZhuView(this.gongChengViewModel.ProjectForm, 1);
                 this.gongChengViewModel.BillOfQuantitiesView = new ucQingDanView(this.gongChengViewModel.ProjectForm, 1);
                 this.gongChengViewModel.QuotaView = new ucDingEView(this.gongChengViewModel.ProjectForm, 1);

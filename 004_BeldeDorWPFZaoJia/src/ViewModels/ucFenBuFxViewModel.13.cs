@@ -174,7 +174,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
               {
                   return;
               }
-              if (!GcDatas.GcDataArrange.IsDeFileExist(currentDeFile.DekId))
+              if (!Models.GcDatas.GcDataArrange.IsDeFileExist(currentDeFile.DekId))
               {
                   return;
               }
@@ -190,18 +190,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
               // The dialog caption is built from the row's code, name, unit and price, joined by
               // one shared separator string.
               frmzimu.vm.StrMC = ListZhys[DistributionView.dg_zhys.Selection.Row].Bh + StringTable.StringLookup.GetString(18458) + ListZhys[DistributionView.dg_zhys.Selection.Row].Zhmc + StringTable.StringLookup.GetString(18458) + ListZhys[DistributionView.dg_zhys.Selection.Row].Dw + StringTable.StringLookup.GetString(18458) + ListZhys[DistributionView.dg_zhys.Selection.Row].Zhdj;
-              frmzimu.vm.StrZMBH = HardwareInfo.MingChengChuLi(ListZhys[DistributionView.dg_zhys.Selection.Row].Bh);
+              frmzimu.vm.ZiMuCode = HardwareInfo.MingChengChuLi(ListZhys[DistributionView.dg_zhys.Selection.Row].Bh);
               frmzimu.vm.strDekid = currentDeFile.DekId;
               frmzimu.Owner = gongChengViewModel.main;
               frmzimu.ShowDialog();
               //如果计算到了，则保存
-              if (frmzimu.vm.strQDBH != "")
+              if (frmzimu.vm.SelectedQdCode != "")
               {
                   cmd = new UndoRedoData();
                   //增加一行空的
                   XinZengJL_YSS(DistributionView.dg_zhys.Selection.Row, 0);
                   //再用
-                  ShuaXinYSS(frmzimu.vm.strQDBH, DistributionView.dg_zhys.Selection.Row, false, "");
+                  ShuaXinYSS(frmzimu.vm.SelectedQdCode, DistributionView.dg_zhys.Selection.Row, false, "");
                   // The new state is captured only after both the insert and the refill, so one
                   // undo step reverts the whole insertion.
                   cmd.SaveNewState();

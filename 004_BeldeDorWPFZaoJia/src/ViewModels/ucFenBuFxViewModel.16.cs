@@ -45,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
       frmDingEMCGL frm = new frmDingEMCGL();
       frm.StrDEBH = HardwareInfo.MingChengChuLi(SelectedItem.Bh);
       frm.strDekid = strDekid;   //定额库Guid
-      frm.Owner = (MainWindow)gongChengViewModel.main;
+      frm.Owner = (MainWindowView)gongChengViewModel.main;
       frm.ShowDialog();
       // The name list is reloaded after the dialog, since the editor may have changed the names.
       RefreshDemcList(SelectedItem);

@@ -235,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // already carry the new Ysids.
                 gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicQdtz.AddRange(oldQdtz);
                 gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicQdGznr.AddRange(oldQdGznr);
-                gongChengViewModel.gcdataoperrate.ZiMuFuZhi(gongChengViewModel.Dwgc_property, oldDezc);
+                gongChengViewModel.gcdataoperrate.ResetYsidGlAndAdd(gongChengViewModel.Dwgc_property, oldDezc);
                 GcDataArrange.ChuliDezc(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, olditem.Where(r => r.Fbcch == 0).ToList());
                 GcDataArrange.ChuliParentAndChildrenFbFx(gongChengViewModel.Dwgc_property);
                 olditem.ForEach(ExpandAncestors);

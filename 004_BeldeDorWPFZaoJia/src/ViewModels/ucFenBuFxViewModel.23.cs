@@ -384,7 +384,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     dezc.RcjLbMx = 0;
                     dezc.IsChaiFen = true;
                     dezc.PbLb = 3;
-                    gongChengViewModel.gcdataoperrate.JiaRuFTRGCLJX(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
+                    gongChengViewModel.gcdataoperrate.AddSplitGjItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
                 }
                 return true;
             }
@@ -430,7 +430,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     dezc.Desl = 0;
                     dezc.Bzqsl = dezc.Sl;
                     gongChengViewModel.gcdataoperrate.ShanChuDYJL_GJCL(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, SelectedItem, dezc, cmd);
-                    gongChengViewModel.gcdataoperrate.JiaRuGJPBF(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
+                    gongChengViewModel.gcdataoperrate.AddGjPbItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
                 }
                 else
                 {
@@ -506,7 +506,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             dezc.IsChaiFen = true;
             GcDataInitial.InitialSpecLbCl(dezc);
             gongChengViewModel.gcdataoperrate.ShanChuDYJL_GJJX(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, SelectedItem, dezc, cmd);
-            gongChengViewModel.gcdataoperrate.JiaRuGJJXF(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
+            gongChengViewModel.gcdataoperrate.AddGjLinkedItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekID, StrBianHao, SelectedItem, dezc, cmd);
             LoadMaterialNames(dezc);
             return true;
         }

@@ -117,7 +117,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // rows get "1" replaced by the parent quantity before evaluation.
                 if (strJSSYZFX != "")
                     strJSSJSB = ReplaceCalcString(strJSSJSB, "1", strJSSYZFX);
-                CalExpression.Calcengine calJS = new CalExpression.Calcengine();
+                Common.CalExpression.Calcengine calJS = new Common.CalExpression.Calcengine();
                 //解释公式
                 decgcl = GcFuctionHelper.GetGCLFormat(calJS.Evaluate(strJSSJSB), SelectedItem.Cgdw);
                 // Formatting to a string with the invariant culture keeps "." as the decimal

@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     // The norm's resources are loaded even when no norm library matches id. In
                     // that case the row keeps only the values left by the clear.
-                    gongChengViewModel.gcdataoperrate.JiaRuGJRGCLJX(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,dedwgj.Debh,gj,xishu1,cmd);
+                    gongChengViewModel.gcdataoperrate.AddGjItemsFromDb(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,dedwgj.Debh,gj,xishu1,cmd);
                     // This only runs when the norm load left the quantity at zero, so a quantity
                     // the load already set is never overwritten.
                     if (gj.Cysl==0)
@@ -151,7 +151,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             gj.Qfid = dw == null ? 0 : dw.Qfid;
                             SetFL_FromQfid(gj);
                         }
-                        gongChengViewModel.gcdataoperrate.JiaRuCL(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd,rcjdx);
+                        gongChengViewModel.gcdataoperrate.AddMaterialItem(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd,rcjdx);
                     }
                 }
 
@@ -188,7 +188,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             SetFL_FromQfid(gj);
                         }
 
-                        gongChengViewModel.gcdataoperrate.JiaRuJX(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
+                        gongChengViewModel.gcdataoperrate.AddJxItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
                     }
                 }
 
@@ -224,7 +224,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             gj.Qfid = dw == null ? 0 : dw.Qfid;
                             SetFL_FromQfid(gj);
                         }
-                        gongChengViewModel.gcdataoperrate.JiaRuPB(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
+                        gongChengViewModel.gcdataoperrate.AddPbItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
                     }
                 }
 
@@ -265,7 +265,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             gj.Qfid = dw == null ? 0 : dw.Qfid;
                             SetFL_FromQfid(gj);
                         }
-                        gongChengViewModel.gcdataoperrate.JiaRuRG(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
+                        gongChengViewModel.gcdataoperrate.AddRgItems(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,rcjdx.Bm, gj,cmd);
                     }
                 }
                     break;
@@ -371,7 +371,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     // The HasZC loader is the only step that differs from the plain norm case
                     // above.
-                    gongChengViewModel.gcdataoperrate.JiaRuGJRGCLJXHasZC(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,dedwgj.Debh, gj, xishu1, cmd);
+                    gongChengViewModel.gcdataoperrate.AddGjItemsWithZc(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, id1,dedwgj.Debh, gj, xishu1, cmd);
 
                     // Zero-quantity inheritance works the same way as in the plain norm case: the
                     // parent's quantity, or 1 for an IsBzj parent, and only when units match.

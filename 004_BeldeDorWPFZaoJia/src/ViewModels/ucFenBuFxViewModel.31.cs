@@ -20,6 +20,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     /// </summary>
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
+        // The prompt texts stand in the application resources (App.xaml).
+        private object FindResource(object resourceKey) => Application.Current.FindResource(resourceKey);
+
         #region 界面右上侧----模板工料
         /// <summary>
         /// 选中模板双击，根据选中的子目行,添加模板分析或者分部分项数据

@@ -19,9 +19,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// Recursively sets Gzlx on every descendant. When an undo record is active, each child is
         /// registered before it is modified, so the undo record holds its prior value.
         /// </summary>
-        private void SetChildrenGzlx(BeldeDor.WPF.ZaoJia.Models.CostItem3 ZaoJia_GC_ZhysChild, string strGzlx)
+        private void SetChildrenGzlx(CostItem3 ZaoJia_GC_ZhysChild, string strGzlx)
         {
-            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zaoJia_GC_Zhys in ZaoJia_GC_ZhysChild.Children)
+            foreach (CostItem3 zaoJia_GC_Zhys in ZaoJia_GC_ZhysChild.Children)
             {
                 if (this.cmd != null)
                 {
@@ -56,7 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 if ((colindex != -1))
                 {
-                    var rv = (dg_zhys.Rows[rowindex].DataItem as BeldeDor.WPF.ZaoJia.Models.CostItem3);
+                    var rv = (dg_zhys.Rows[rowindex].DataItem as CostItem3);
                     string colname = dg_zhys.Columns[colindex].BoundPropertyName;
                     switch (colname)
                     {
@@ -89,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             objform.ShowDialog();
             if ((objform.m_BolOK == true))
             {
-                List<BeldeDor.WPF.ZaoJia.Models.CostItem3> listZhys = new List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+                List<CostItem3> listZhys = new List<CostItem3>();
                 if (objform.m_IsAllFw)
                 {
                     // Only rows with Fbcch equal to 0 take part, in both the all-items and
@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    listZhys = DistributionView.dg_zhys.SelectedItems.Cast<BeldeDor.WPF.ZaoJia.Models.CostItem3>().Where(o => o.Fbcch == 0).ToList();
+                    listZhys = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(o => o.Fbcch == 0).ToList();
                 }
                 if ((listZhys.Count == 0))
                 {
@@ -110,7 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 this.cmd.AddData(listZhys.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Modify, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
                 bool blGl = false;
                 decimal decGlxs = 1M;
-                foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 objZhys in listZhys)
+                foreach (CostItem3 objZhys in listZhys)
                 {
                     // Items whose unit is one of these two values are never given a ratio
                     // expression.
@@ -205,8 +205,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // Searches all three collections for records carrying the given Ysid. Removal
             // afterwards touches only gDicFbfx and gDicDjCsxm.
-            IEnumerable<BeldeDor.WPF.ZaoJia.Models.CostItem3> listZhys = gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Union(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicZjCsxm).Union(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm);
-            List<BeldeDor.WPF.ZaoJia.Models.CostItem3> listXiangMu = listZhys.Where(objZhys => (objZhys.Ysid == intYsid)).ToList();
+            IEnumerable<CostItem3> listZhys = gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Union(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicZjCsxm).Union(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm);
+            List<CostItem3> listXiangMu = listZhys.Where(objZhys => (objZhys.Ysid == intYsid)).ToList();
             if (listXiangMu.Any())
             {
                 // The delete is recorded on the current undo record only when one already exists;
@@ -215,7 +215,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     cmd.AddData(listXiangMu.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Delete, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
                 }
-                foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 objZhys in listXiangMu)
+                foreach (CostItem3 objZhys in listXiangMu)
                 {
                     // Linked records are removed through the shared operation before the items
                     // leave the collections.
@@ -407,14 +407,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void DingEHuiFu()
         {
             if (this.SelectedItem == null) return;
-            var listZhysAll = DistributionView.dg_zhys.SelectedItems.Cast<BeldeDor.WPF.ZaoJia.Models.CostItem3>().Where(o => o.Bh != "" && o.Fbcch == 0).ToList();
+            var listZhysAll = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(o => o.Bh != "" && o.Fbcch == 0).ToList();
 
-            System.Collections.Generic.List<BeldeDor.WPF.ZaoJia.Models.CostItem3> listZhys = new System.Collections.Generic.List<BeldeDor.WPF.ZaoJia.Models.CostItem3>();
+            System.Collections.Generic.List<CostItem3> listZhys = new System.Collections.Generic.List<CostItem3>();
             // The undo record is built over every candidate row, including rows later skipped for
             // a missing library.
             cmd = new UndoRedoData(listZhysAll.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Replace, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
             string strDEKID = string.Empty;
-            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zys in listZhysAll)
+            foreach (CostItem3 zys in listZhysAll)
             {
                 if ((IsEmptyRowOfYss(zys) == false))
                 {
@@ -451,20 +451,20 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
             cmd = new UndoRedoData();
-            var listZhys = DistributionView.dg_zhys.SelectedItems.Cast<BeldeDor.WPF.ZaoJia.Models.CostItem3>().Where(o => o.IsFbfx).ToList();
+            var listZhys = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(o => o.IsFbfx).ToList();
 
             cmd.AddData(listZhys.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Modify, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
             List<int> listYsid;
             if (listZhys.Count > 1)
             {
-                foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys1 in listZhys)
+                foreach (CostItem3 zhys1 in listZhys)
                 {
                     if (GcDataInitial.IsLittleQd(zhys1, false))
                     {
                         cmd.AddData(zhys1.Children.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Modify, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
                         if (zhys1.IsBzj)
                         {
-                            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys2 in zhys1.Children)
+                            foreach (CostItem3 zhys2 in zhys1.Children)
                             {
                                 // When the parent is currently in per-unit mode, multiply each
                                 // child's per-unit quantity by the parent quantity to get a total;
@@ -475,7 +475,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                         else if (zhys1.Yssl != 0M)
                         {
-                            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys2 in zhys1.Children)
+                            foreach (CostItem3 zhys2 in zhys1.Children)
                             {
                                 // Example: parent Yssl 4, child Yssl 10 gives a child per-unit
                                 // Yssl of 2.5; toggling back multiplies 2.5 by 4 to restore 10,
@@ -493,14 +493,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {
-                foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 _zhys in listZhys)
+                foreach (CostItem3 _zhys in listZhys)
                 {
                     if (GcDataInitial.IsLittleQd(_zhys, false))
                     {
                         cmd.AddData(_zhys.Children.ToArray(), BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Modify, true, BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.No);
                         if (_zhys.IsBzj)
                         {
-                            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys2 in _zhys.Children)
+                            foreach (CostItem3 zhys2 in _zhys.Children)
                             {
                                 zhys2.Yssl *= zhys2.Parent.Yssl;
                                 zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
@@ -508,7 +508,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                         else if (_zhys.Yssl != 0M)
                         {
-                            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys2 in _zhys.Children)
+                            foreach (CostItem3 zhys2 in _zhys.Children)
                             {
                                 zhys2.Yssl /= zhys2.Parent.Yssl;
                                 zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
@@ -523,7 +523,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Collect every affected Ysid, the item's own recalculated ids plus its children's ids
             // when it is IsLittleQd, so CalDingEValue refreshes all of them in one pass.
             listYsid = new List<int>();
-            foreach (BeldeDor.WPF.ZaoJia.Models.CostItem3 zhys in listZhys)
+            foreach (CostItem3 zhys in listZhys)
             {
                 listYsid.AddRange(this.gongChengViewModel.xmProject_Data.cal.CalDingE(this.gongChengViewModel.Dwgc_property.GcGuid, zhys));
                 if (GcDataInitial.IsLittleQd(zhys, false))

@@ -498,7 +498,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                 }
                 //添加工作输入
-                gongChengViewModel.gcdataoperrate.JiaRuGJRGCLJX_FHZM(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekid, arrWrk[i], SelectedItem, BeldeDor.WPF.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(wrk[i]), cmd);
+                gongChengViewModel.gcdataoperrate.AddGjItemsWithFactor(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, strDekid, arrWrk[i], SelectedItem, BeldeDor.WPF.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(wrk[i]), cmd);
                 if (isFirstFind)
                 {
                     strNewMc = strNewMc.Replace("●", "");

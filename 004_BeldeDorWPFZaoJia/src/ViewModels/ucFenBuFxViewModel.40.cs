@@ -88,12 +88,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             frmHuiFuDel frm = new frmHuiFuDel(DistributionView.gongchengView);
             frm.Owner = gongChengViewModel.main;
             frm.ShowDialog();
-            if (frm.m_bolOk && frm.vm.ZhysXz.Any(m => m.IsCheck))
+            if (frm.m_bolOk && frm.vm.ZhysXz.Any(m => m.IsSelected))
             {
                 cmd = new UndoRedoData();
                 List<CostItem3> list = new List<CostItem3>();
                 List<int> intYsidlist = new List<int>();
-                foreach (DropdownItem item in frm.vm.ZhysXz.Where(m => m.IsCheck))
+                foreach (DropdownItem item in frm.vm.ZhysXz.Where(m => m.IsSelected))
                 {
                     // The condition does not use the rcj element itself. An item with an empty
                     // ListRcj always passes.

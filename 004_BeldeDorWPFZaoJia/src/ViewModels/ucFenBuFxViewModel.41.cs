@@ -25,6 +25,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         private sealed partial class DelegateCache
         {
+            // The one instance whose methods the callers pass as delegates, and the delegates cached on first use.
+            public static readonly DelegateCache Instance = new DelegateCache();
+            public static Func<ProjectQuantityItem, bool> GclJssAllEmpty;
+            public static Func<ProjectQuantityItem, bool> GclJssAnyFilled;
+            public static Func<CostItem3, decimal> SjgclSumByKeySelector;
+            public static Func<CostItem3, decimal> SjgclSumSelector;
+            public static Func<CostItem3, decimal> ZhxsWeightedSjgclByKeySelector;
+            public static Func<CostItem3, decimal> ZhxsWeightedSjgclSelector;
             internal bool IsFbcchZero(CostItem3 h)
             {
                 return h.Fbcch == 0;

@@ -20,6 +20,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private sealed partial class GroupCheckState
         {
+            public GroupSummary<GroupKey6<string, string, decimal>, decimal, decimal> itemmb2;
+
             internal bool IsKeyMatch(CostItem3 h)
             {
                 // A row matches only when all six conditions hold: the two looked-up strings, an

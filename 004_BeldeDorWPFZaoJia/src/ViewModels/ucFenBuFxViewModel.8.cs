@@ -97,7 +97,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //无子项
                 return;
             }
-            gongChengViewModel.DivisionAuxView.vm.ShowGLJByLX();
+            gongChengViewModel.DivisionAuxView.vm.FilterRowsByType();
             //初次显示定位于第一条
             if (gongChengViewModel.DivisionAuxView.vm.GetDezc.Count>0)
                 gongChengViewModel.DivisionAuxView.GongliaojiView.dg_djzc.Select(0,gongChengViewModel.DivisionAuxView.GongliaojiView.dg_djzc.Columns["Sl"].Index);

@@ -17,6 +17,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
+        // This piece names the unit project, its project and the auxiliary view as the owning view model holds them.
+        private ZaoJia_Property Dwgc_property => gongChengViewModel.Dwgc_property;
+        private XmProject_Data xmProject_Data => gongChengViewModel.xmProject_Data;
+        private Views.ucFuZhuView ucfbfxfz => gongChengViewModel.DivisionAuxView;
+
         #region 施加备注系数
         /// <summary>
         /// 施加备注系数

@@ -32,7 +32,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     using KeyboardDevice = System.Windows.Input.KeyboardDevice;
     using MessageBox = System.Windows.MessageBox;
     using Window = System.Windows.Window;
-    using CostItem3 = BeldeDor.WPF.ZaoJia.Models.CostItem3;
+    using CostItem3 = CostItem3;
 
 
     /// <summary>
@@ -44,6 +44,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// The distribution view.
         /// </summary>
         public ucFenBuFxView DistributionView;
+        // The names the sub-views and dialogs use for the same view and current row.
+        public ucFenBuFxView fbfxview => DistributionView;
+        public CostItem3 SelZhys { get => SelectedItem; set => SelectedItem = value; }
 
         /// <summary>
         /// The project view model.

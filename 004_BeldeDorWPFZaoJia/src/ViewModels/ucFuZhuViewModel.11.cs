@@ -514,7 +514,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Models.Settings.getInstance().SaveConfigUserDefBasicSingle("isShowJssxtsl");
 
         }
-        public BeldeDor.WPF.ZaoJia.Models.ProjectQuantityItem SelectedCostItem
+        public ProjectQuantityItem SelectedCostItem
         {
             get { return gcljssItem; }
             set

@@ -206,7 +206,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // than filled in place.
             if (AuxiliaryView.PeihebiView.dg_pbfl[AuxiliaryView.PeihebiView.dg_pbfl.Selection.Row, "PMc"].ToString() == "全部")
             {
-                GetLPb = new ObservableCollection<BeldeDor.WPF.ZaoJia.Models.DeRcjDetail>(GetAllPb);
+                GetLPb = new ObservableCollection<DeRcjDetail>(GetAllPb);
             }
             else
             {
@@ -228,7 +228,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     string[] strlb = StrLbh.Split(';');
                     for (int i = 0; i < strlb.Length; i++)
                     {
-                        foreach (BeldeDor.WPF.ZaoJia.Models.DeRcjDetail t in GetAllPb.Where(t => t.Pdm.IndexOf(strlb[i]) == 0))
+                        foreach (DeRcjDetail t in GetAllPb.Where(t => t.Pdm.IndexOf(strlb[i]) == 0))
                         {
                             GetLPb.Add(t);
                         }

@@ -398,7 +398,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {
-                GetDwgj = GetAllDwgj.Where(Gznr => Gznr.Gznrmc.Equals(StrGznr)).ToObservableCollection();
+                GetDwgj = GetAllDwgj.Where(Gznr => Gznr.Content.Equals(StrGznr)).ToObservableCollection();
             }
         }
         #region  用户自定义单位工程字体

@@ -244,14 +244,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.pZIPPAR01Lj;
+                return this.clmcNames;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (this.pZIPPAR01Lj != value)
+                if (this.clmcNames != value)
                 {
-                    this.pZIPPAR01Lj = value;
+                    this.clmcNames = value;
                     base.OnPropertyChanged(BeldeDor.WPF.ZaoJia.Common.YanMao.Base(0xa808f93a2c420L, 0x10));
                 }
             }
@@ -403,7 +403,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // position afterwards.
                 int row = this.AuxiliaryView.GongliaojiView.dg_djzc.Selection.Row;
                 this.DistributionViewModel.cmd = new UndoRedoData();
-                BeldeDor.WPF.ZaoJia.Models.CostItem selDjzc = this.SelectedItem;
+                CostItem selDjzc = this.SelectedItem;
                 this.DistributionViewModel.XinZengJL_GJCL(this.SelectedItem);
                 this.DistributionViewModel.StrHasShow = "";
                 this.DistributionViewModel.XianShiGJCL();
@@ -434,7 +434,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 int row = this.AuxiliaryView.GongliaojiView.dg_djzc.Selection.Row;
                 this.DistributionViewModel.cmd = new UndoRedoData();
-                BeldeDor.WPF.ZaoJia.Models.CostItem selDjzc = this.SelectedItem;
+                CostItem selDjzc = this.SelectedItem;
                 // Only 1 selects the true variant. Any other value takes the false branch.
                 if (intlx == 1)
                 {
@@ -517,7 +517,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // after it, keeping the parent first in the list.
                 if (this.SelectedItem.PbLb != 3)
                 {
-                    list.AddRange(this.GetDezc.Where<BeldeDor.WPF.ZaoJia.Models.CostItem>(this.IsChildOfSelDjzc));
+                    list.AddRange(this.GetDezc.Where<CostItem>(this.IsChildOfSelDjzc));
                 }
                 BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia.g_CopyDataDezc.CopyDezc.Add(key, list);
             }
@@ -556,7 +556,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 return;
             }
-            BeldeDor.WPF.ZaoJia.Models.CostItem dataItem = this.AuxiliaryView.GongliaojiView.dg_djzc.Rows[row].DataItem as BeldeDor.WPF.ZaoJia.Models.CostItem;
+            CostItem dataItem = this.AuxiliaryView.GongliaojiView.dg_djzc.Rows[row].DataItem as CostItem;
             if (dataItem == null)
             {
                 return;
@@ -624,7 +624,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 return;
             }
-            BeldeDor.WPF.ZaoJia.Models.CostItem dataItem = this.AuxiliaryView.GongliaojiView.dg_djzc.Rows[row].DataItem as BeldeDor.WPF.ZaoJia.Models.CostItem;
+            CostItem dataItem = this.AuxiliaryView.GongliaojiView.dg_djzc.Rows[row].DataItem as CostItem;
             if (dataItem == null)
             {
                 return;

@@ -25,6 +25,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public ucGongChengViewModel ConstructionViewModel;
         public ucFenBuFxViewModel DistributionViewModel;
         public bool BolXianShi;
+        // The names the quantity and door-window dialogs use for the same view, view model and current line.
+        public ucFuZhuView ucfuzhuview => AuxiliaryView;
+        public ucFenBuFxViewModel fbfxvm => DistributionViewModel;
+        public CostItem SelDjzc { get => SelectedItem; set => SelectedItem = value; }
 
         private ObservableCollection<DeBzItem> bzItems;
         private ObservableCollection<ZaoJia_De_RcjTree> pbflTreeItems;
@@ -127,7 +131,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             AuxiliaryView.GongchengliangView.dg_Jss.BeginningEdit += new EventHandler<CellEditEventArgs>(dg_Jss_BeginningEdit);
             AuxiliaryView.GongchengliangView.dg_Jss.CellEditEnded += new EventHandler<CellEditEventArgs>(dg_Jss_CellEditEnded);
             AuxiliaryView.GongchengliangView.dg_Jss.PreviewKeyDown += dg_Jss_PreviewKeyDown;
-            AuxiliaryView.GongchengliangView.dg_Jss.SelectionChanged += new EventHandler<CellRangeEventArgs>(dg_Jss_SelectionChanged);
+            AuxiliaryView.GongchengliangView.dg_Jss.SelectionChanged += new EventHandler<CellRangeEventArgs>(Grid_SelectionChanged);
             AuxiliaryView.GongchengliangView.tsbpaste.Click += new System.EventHandler<ExecuteRoutedEventArgs>(tsbPaste_Click);
             AuxiliaryView.GongchengliangView.btnmcb.Click += new System.EventHandler<ExecuteRoutedEventArgs>(this.btnmcb_Click);
             AuxiliaryView.BeizhuView.dg_Bzxz.DoubleClick += new MouseButtonEventHandler(BeizhuDoubleClick);

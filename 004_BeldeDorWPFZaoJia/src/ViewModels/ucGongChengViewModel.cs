@@ -42,6 +42,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public MainWindowView main;
         public ucGongChengView ProjectForm;
         public GcDataOperate gcdataoperrate;
+        // The short names the dialogs and sub-views use for the same views.
+        public ucFenBuFxView fbfx => DivisionAnalysisView;
+        public ucRenCaiJHZView rcjhz => LaborMaterialSummaryView;
+        public ucFuZhuView ucfbfxfz => DivisionAuxView;
+        public ucQingDanView fbfxqdview => BillOfQuantitiesView;
+        public ucDingEView fbfxdeview => QuotaView;
+        public ucGongChengView frm2013gc => ProjectForm;
         #endregion
 
         private object[] Forms;
@@ -206,7 +213,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch (PreviousTab)
             {
                 case 0:
-                    ProjectInfoView.vm.BaoCunGCXXBL();
+                    ProjectInfoView.vm.SaveGcxxValues();
                     break;
                 case 1:
                     RateSettingsView.vm.UnLoadForm();
@@ -490,7 +497,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             c1FlexGrid.AutoSizeRow(c1FlexGrid.Selection.Row);
                         }
                         this.ProjectForm.vm.DivisionAnalysisView.vm.StrHasShow = "";
-                        this.ProjectForm.vm.DivisionAnalysisView.vm.TabHSXuanZe();
+                        this.ProjectForm.vm.DivisionAnalysisView.vm.RefreshActiveTab();
                     }
                     break;
                 case ObjType.Dezc:
@@ -515,7 +522,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             Dwgc_property.dwgc_data.gDicIsCal = true;
                             this.ProjectForm.vm.DivisionAnalysisView.vm.StrHasShow = "";
-                            this.ProjectForm.vm.DivisionAnalysisView.vm.TabHSXuanZe();
+                            this.ProjectForm.vm.DivisionAnalysisView.vm.RefreshActiveTab();
                             if (this.ProjectForm.vm.DivisionAuxView.vm.GetDezc.IndexOf(dezc) >= 0)
                             {
                                 this.ProjectForm.vm.DivisionAuxView.vm.SelDjzc = dezc;
@@ -553,7 +560,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             Dwgc_property.dwgc_data.gDicIsCal = true;
                             this.ProjectForm.vm.DivisionAnalysisView.vm.StrHasShow = "";
-                            this.ProjectForm.vm.DivisionAnalysisView.vm.TabHSXuanZe();                    
+                            this.ProjectForm.vm.DivisionAnalysisView.vm.RefreshActiveTab();                    
                             if (this.ProjectForm.vm.DivisionAuxView.vm.ListQdtz.IndexOf(qdtz) >= 0)
                             {
                                 this.ProjectForm.vm.DivisionAuxView.vm.SelQdtz = qdtz;
@@ -590,7 +597,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             Dwgc_property.dwgc_data.gDicIsCal = true;
                             this.ProjectForm.vm.DivisionAnalysisView.vm.StrHasShow = "";
-                            this.ProjectForm.vm.DivisionAnalysisView.vm.TabHSXuanZe();                 
+                            this.ProjectForm.vm.DivisionAnalysisView.vm.RefreshActiveTab();                 
                             if (this.ProjectForm.vm.DivisionAuxView.vm.ListGznr.IndexOf(gznr) >= 0)
                             {
                                 this.ProjectForm.vm.DivisionAuxView.vm.SelQdGznr = gznr;

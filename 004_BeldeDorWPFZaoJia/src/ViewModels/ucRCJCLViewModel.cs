@@ -928,14 +928,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		/// </summary>
 		public void XFRcjHl_Sel()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.XFRcjHl_Sel();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.ApplyRcjCoefficient();
 		}
 		/// <summary>
 		/// 汇总人材机
 		/// </summary>
 		public void SumRcjXx()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.SumRcjXx();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.ShowSumTotals();
 		}
 		/// <summary>
 		/// 切换专用消耗
@@ -946,7 +946,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		}
 		public void QieHuanZc()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.QieHuanZc();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.ToggleCategoryOne();
 		}
 		public void QieHuanSb()
 		{
@@ -1022,7 +1022,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		}
 		public void RcjXxjTx_Czms()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.RcjXxjTx_Czms();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.RcjXxjTxDescription();
 		}
 		public void RcjUpdateFl()
 		{
@@ -1030,11 +1030,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		}
 		public void HuiFuSysSjfl()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.HuiFuSysSjfl();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.RestoreSystemClassification();
 		}
 		public void HuiFuSysDej()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.HuiFuSysDej();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.RestoreUnitPrices();
 		}
 		public void UpdateRcjWs()
 		{

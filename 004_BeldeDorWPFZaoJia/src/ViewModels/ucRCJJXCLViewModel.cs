@@ -429,7 +429,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void SelectRcjRecord()
         {
             // Delegates to the summary view model, which works on its own current selection.
-            rcjjxcl.gongchengView.vm.rcjhz.vm.XFRcjHl_Sel();
+            rcjjxcl.gongchengView.vm.rcjhz.vm.ApplyRcjCoefficient();
         }
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void SumRcjTotals()
         {
             // Delegates to the summary view model to total the selected items.
-            rcjjxcl.gongchengView.vm.rcjhz.vm.SumRcjXx();
+            rcjjxcl.gongchengView.vm.rcjhz.vm.ShowSumTotals();
         }
 
 

@@ -274,14 +274,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void XFRcjHl_Sel()
         {
-            View.gongchengView.vm.rcjhz.vm.XFRcjHl_Sel();
+            View.gongchengView.vm.rcjhz.vm.ApplyRcjCoefficient();
         }
         /// <summary>
         /// 汇总机械消耗量。
         /// </summary>
         public void SumRcjXx()
         {
-            View.gongchengView.vm.rcjhz.vm.SumRcjXx();
+            View.gongchengView.vm.rcjhz.vm.ShowSumTotals();
         }
         /// <summary>
         /// 机械组成中机械/辅材行的切换处理。
@@ -295,7 +295,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void QxJxJiSuan()
         {
-            View.gongchengView.vm.rcjhz.vm.QxJiSuanJx();
+            View.gongchengView.vm.rcjhz.vm.UnmarkSelectedAsJs();
         }
         /// <summary>
         /// 机械组成表中进入机械消耗量方式的计算过程。

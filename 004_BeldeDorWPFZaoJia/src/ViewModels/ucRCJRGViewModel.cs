@@ -195,14 +195,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void SelectXfRcjHl()
         {
-            _ucRcjRg.gongchengView.vm.rcjhz.vm.XFRcjHl_Sel();
+            _ucRcjRg.gongchengView.vm.rcjhz.vm.ApplyRcjCoefficient();
         }
         /// <summary>
         /// 统计人材机小计
         /// </summary>
         public void SumRcjXx()
         {
-            _ucRcjRg.gongchengView.vm.rcjhz.vm.SumRcjXx();            
+            _ucRcjRg.gongchengView.vm.rcjhz.vm.ShowSumTotals();            
         }
         /// <summary>
         /// 查看人工组定价文件

@@ -26,8 +26,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         #region Properity
         public List<string> ListChangeYsfs
         {
-            get { return BwGPInel1r0; }
-            set { BwGPInel1r0 = value; }
+            get { return changeYsfsList; }
+            set { changeYsfsList = value; }
         }
         /// <summary>
         /// 区分ID
@@ -146,8 +146,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public ObservableCollection<ZaoJia_GC_Clysj> ClYsjStore
         {
-            get { return a5BPIC0H9I0; }
-            set { a5BPIC0H9I0 = value; }
+            get { return clysjList; }
+            set { clysjList = value; }
         }
         public ObservableCollection<ZaoJia_GC_Clysj> ClYsjs
         {
@@ -290,12 +290,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public RenGongZdjXX LaborRateInfo
         {
-            get { return utSPIfla1bw; }
+            get { return _renGongZdjXx; }
             set
             {
-                if (utSPIfla1bw != value)
+                if (_renGongZdjXx != value)
                 {
-                    utSPIfla1bw = value;
+                    _renGongZdjXx = value;
                     // The notice is raised as "RgZdjXx", so a binding must use that name, not
                     // LaborRateInfo, to refresh.
                     OnPropertyChanged("RgZdjXx");

@@ -346,7 +346,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {
-                CalExpression.Calcengine calEngine = new CalExpression.Calcengine();
+                Common.CalExpression.Calcengine calEngine = new Common.CalExpression.Calcengine();
                 decXZ = calEngine.Evaluate(strVal);
             }
 

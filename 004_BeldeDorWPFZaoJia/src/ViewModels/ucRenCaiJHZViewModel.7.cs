@@ -103,7 +103,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {
-                CalExpression.Calcengine cal=new CalExpression.Calcengine();
+                Common.CalExpression.Calcengine cal=new Common.CalExpression.Calcengine();
                 gridRcjFl=cal.Evaluate(hs);
             }
             // A negative rate is rejected silently. Zero is allowed and sets the rate to 0 on

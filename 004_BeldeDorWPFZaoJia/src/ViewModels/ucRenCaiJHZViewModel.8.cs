@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Loads the norm's resource consumption at quantity 1 so that each Sl is a per-unit
             // consumption. It is then copied into both Dexh and Tzxh.
             List<CostItem> ListZc = DbEntrance.getInstance().GetDezc(dataitem.DekID, HardwareInfo.MingChengChuLi(dataitem.Debh), 1m, 1);
-            GcDatas.GcDataArrange.SetYgzDej(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, ListZc);
+            Models.GcDatas.GcDataArrange.SetYgzDej(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, ListZc);
             // Keeps only the resource categories 1, 10, 11, 13, 201 and 211 for the main-material
             // breakdown. Every other category is dropped.
             var reZcclSel = ListZc.Where(p => p.RcjLb == 1 || p.RcjLb == 10 || p.RcjLb == 11 || p.RcjLb == 13 || p.RcjLb == 201 || p.RcjLb == 211);

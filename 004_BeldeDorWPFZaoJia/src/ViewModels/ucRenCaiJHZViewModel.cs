@@ -38,6 +38,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private ZaoJia_GC_Jxysj jxysjCurrent;
         private RenGongZdjXX _renGongZdjXx;
         private frmChaKanRCJFB chaKanForm;
+        // The stores behind the summary lists of ucRenCaiJHZViewModel.2.
+        private List<string> changeYsfsList;
+        private List<string> cachedStringsB;
+        private ObservableCollection<RcjLeibie> rcjLeibieCache;
+        private ObservableCollection<ZaoJia_GC_ClYzf> clYzf;
+        private ObservableCollection<ZaoJia_GC_ClZcde> clZcde;
+        private ObservableCollection<ZaoJia_GC_ClZbysde> clZbysde;
+        private ObservableCollection<ZaoJia_GC_DeRcjXs> clDercjxs;
+        private ObservableCollection<ZaoJia_GC_Clysj> clysjList;
+        private ObservableCollection<ZaoJia_GC_Jxysj> jxysj2;
 
         public ObservableCollection<RcjRecord> ListRcj
         {

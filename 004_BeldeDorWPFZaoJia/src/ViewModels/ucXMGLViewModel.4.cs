@@ -712,8 +712,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (SelectedProject == null) return;
 
                 // 如果选中的行没有发生变化则返回
-                if (SelectedProject == oldSelXm) return;
-                oldSelXm = SelectedProject;
+                if (SelectedProject == lastSelectedProperty) return;
+                lastSelectedProperty = SelectedProject;
 
                 // Any exception from selectionsValidate is swallowed. A failed validation
                 // therefore never prevents the button update and the tab change that follow.

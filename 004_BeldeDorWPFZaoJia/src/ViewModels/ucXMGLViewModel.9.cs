@@ -259,7 +259,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (ListJxCl.Any())
                     SelJxCl = ListJxCl[0];
 
-                RefreshRcjView();
+                ApplyTreeSelection();
                 WaitingDlg.ExitSplasher();
             }
             catch (Exception ex)

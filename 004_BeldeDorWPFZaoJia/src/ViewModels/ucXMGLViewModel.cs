@@ -60,6 +60,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private bool isApplying = false;
 
+        // The stores behind the command properties and the material tree of ucXMGLViewModel.3/.4.
+        private System.Windows.Input.ICommand applyCommand;
+        private System.Windows.Input.ICommand cmdGetQtgc;
+        private System.Windows.Input.ICommand cmdQjgwj;
+        private System.Windows.Input.ICommand cmdSeeDe;
+        private System.Windows.Input.ICommand cmdXfjg;
+        private System.Windows.Input.ICommand cmdQuRgzdj;
+        private ObservableCollection<RcjLeibie> _rcjTree;
+
         private bool isDirty = false;
 
         private bool isApplyEnabled;
@@ -185,7 +194,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // so every handler has to cope with empty collections and with being raised during
             // construction.
             projectView.fgXMTree.DoubleClick += OnFlexGridMouseDown;
-            projectView.fgXMTree.SelectionChanged += fgXMTree_SelectionChanged;
+            projectView.fgXMTree.SelectionChanged += fgXMTree_SelectionChanging;
             projectView.fgXMTree.MouseRightButtonDown += OnTreeMouseRightDown;
             projectView.fgXMTree.BeginningEdit += BeginCellEdit;
             projectView.fgXMTree.CellEditEnding += ApplyCellValue;
@@ -202,7 +211,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             projectView.dg_rg.CellEditEnded += ValidateCellEdit;
             // dg_cl has two handlers: CellEditEnding rewrites the editor text before the value is
             // committed, and CellEditEnded then sees the numeric result.
-            projectView.dg_cl.CellEditEnded += Dg_rctqtf_CellEditEnded;
+            projectView.dg_cl.CellEditEnded += Sjfl_prcp_CellEditEnding;
             projectView.dg_jx.CellEditEnded += CommitLimitedCellEdit;
             projectView.dg_cl.CellEditEnding += OnClCellEditEnding;
             projectView.dg_jxcl.CellEditEnded += CommitCellEdit;

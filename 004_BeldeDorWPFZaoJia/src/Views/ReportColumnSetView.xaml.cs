@@ -238,12 +238,12 @@ namespace BeldeDor.WPF.ZaoJia.Views
         {
             // This removes the cached render for this project and report, so LoadReport builds the
             // report again from the saved layout.
-            if (_reportview.vm.SelXm.Dwgc != null)
-                _reportview.vm.renderedReports.Remove(_reportview.vm.SelXm.Dwgc.GcGuid + sel.ReportGuid);
+            if (_reportview.vm.SelectedSection.Dwgc != null)
+                _reportview.vm.renderedReports.Remove(_reportview.vm.SelectedSection.Dwgc.GcGuid + sel.ReportGuid);
             // The report is looked up again in the view's list by parent name and GUID, so the
             // preview uses that list's instance.
             ReportModel rp = _reportview.vm._reportlist.First(f => f.ParentName == _report.ParentName && f.ReportGuid == _report.ReportGuid);
-            _reportview.sti.Report = _reportview.vm.LoadReport(_reportview.vm.SelXm.Dwgc, rp, true);
+            _reportview.sti.Report = _reportview.vm.LoadReport(_reportview.vm.SelectedSection.Dwgc, rp, true);
         }
 
         /// <summary>

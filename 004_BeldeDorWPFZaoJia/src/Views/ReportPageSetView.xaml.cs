@@ -92,7 +92,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void Save_Param_Xml()
         {
-            string dir = System.IO.Path.Combine(DirHelper.DataDir, Properties.Resource.TBX_Param);
+            string dir = System.IO.Path.Combine(DirHelper.DataDir, Properties.Resources.TBX_Param);
             ReportXmlHelper xh = new ReportXmlHelper(dir,false);
 
             // The XPath is built from ParentName and ReportGuid, so both must be valid XML element
@@ -183,7 +183,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         // 根据选择的纸张改变所有表格的纸张大小和页面边距的值，并保存到配置文件中
         private void change_param_xml()
         {
-            string dir = System.IO.Path.Combine(DirHelper.DataDir, Properties.Resource.TBX_Param);
+            string dir = System.IO.Path.Combine(DirHelper.DataDir, Properties.Resources.TBX_Param);
             ReportXmlHelper xh = new ReportXmlHelper(dir,false);
             // Every second-level element under Params is taken as one report, so all reports in
             // all groups get the same size, orientation and margins.

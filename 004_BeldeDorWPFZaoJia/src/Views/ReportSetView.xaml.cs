@@ -478,12 +478,12 @@ namespace BeldeDor.WPF.ZaoJia.Views
         {
             // The cache key is the unit's GcGuid joined to the report guid. When no unit is
             // selected, nothing is removed from the cache.
-            if (_view.vm.SelXm.Dwgc != null)
-                _view.vm.renderedReports.Remove(_view.vm.SelXm.Dwgc.GcGuid + a.ReportGuid);
+            if (_view.vm.SelectedSection.Dwgc != null)
+                _view.vm.renderedReports.Remove(_view.vm.SelectedSection.Dwgc.GcGuid + a.ReportGuid);
             ReportModel t = _view.vm._reportlist.First(c => (c.ParentName == _report.ParentName && c.ReportGuid == _report.ReportGuid));
             // The last argument asks LoadReport to load afresh. Together with the cache removal
             // above, this makes the preview show the saved style immediately.
-            _view.sti.Report = _view.vm.LoadReport(_view.vm.SelXm.Dwgc, t, true);
+            _view.sti.Report = _view.vm.LoadReport(_view.vm.SelectedSection.Dwgc, t, true);
         }
     }
 }

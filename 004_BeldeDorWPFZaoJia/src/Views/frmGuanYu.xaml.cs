@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			this.txtfxdate.Text = "发布日期："+GlobalZaoJia.gSet.Version.PublishDate;
 			foreach (DeList item in GlobalZaoJia.gSet.DeData.DeList)
 			{
-				if (item.IsRegistered && GcDatas.GcDataArrange.IsDeFileExist(item.DekId))
+				if (item.IsRegistered && Models.GcDatas.GcDataArrange.IsDeFileExist(item.DekId))
 				{
 					// Each registered library whose quota file exists is appended, so the box
 					// accumulates every match in list order.

@@ -21,6 +21,12 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         public static string m_strZbTempPath = string.Empty;                 // 工程造价临时文件目录
         public static string m_strZbPath = string.Empty;                     // 打开费用文件的路径
+        // File-name suffixes and category captions of the bid file; hidden texts, each its own name (shared/PLAN.md, Hidden strings).
+        public const string m_strXMMC = "m_strXMMC";
+        public const string m_strXMMCKZJ = "m_strXMMCKZJ";
+        public const string m_strYiLei = "m_strYiLei";
+        public const string m_strErLei = "m_strErLei";
+        public const string m_strSanLei = "m_strSanLei";
         public BeldeDor.WPF.ZaoJia.Models.XmProject_Data XmProject;           //项目
         public bool IsKzjMode = false;                                       //是否是扩展级项目
         private string m_strDiqu = string.Empty;                             //地区信息

@@ -60,6 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         public ucHuansuanSMView HuanshSmView;
         public int viewKind;
+        public int intLx { get => viewKind; set => viewKind = value; }
         public ucFuZhuView()
         {
             InitializeComponent();

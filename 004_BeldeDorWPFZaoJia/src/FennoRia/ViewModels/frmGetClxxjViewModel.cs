@@ -51,7 +51,7 @@ namespace FennoRia.ViewModels
         /// <summary>
         /// 地区年度或季度集合
         /// </summary>
-        public List<Beldedor.CLPrice.Model.CL_PricePeriodModel> ListYearOrQs = new List<Beldedor.CLPrice.Model.CL_PricePeriodModel>();
+        public List<CL_PricePeriodModel> ListYearOrQs = new List<CL_PricePeriodModel>();
         /// <summary>
         /// 材料结合
         /// </summary>

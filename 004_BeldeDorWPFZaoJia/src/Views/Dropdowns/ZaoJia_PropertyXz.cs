@@ -141,6 +141,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
             CurrentProperty = new ZaoJia_Property();
         }
         private bool _isSel;
+        // The tree row check box; the adjustment dialogs read it as IsShow, the summary as IsChecked.
+        public bool IsShow => IsSelected;
+        public bool IsChecked => IsSelected;
         public bool IsSelected
         {
             get { return _isSel; }

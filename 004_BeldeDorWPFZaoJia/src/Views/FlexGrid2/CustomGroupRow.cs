@@ -128,7 +128,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.FlexGrid2
         private void OnBackColorChange(object a, EventArgs b)
         {
             // The handler expects the row's data item to be a CostItem3.
-            BeldeDor.WPF.ZaoJia.Models.CostItem3 gv = (a as CustomGroupRow).m_row.DataItem as BeldeDor.WPF.ZaoJia.Models.CostItem3;
+            CostItem3 gv = (a as CustomGroupRow).m_row.DataItem as CostItem3;
             if (!string.IsNullOrEmpty(gv.ZmColor))
             {
                 string colorName = gv.ZmColor;

@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.GcJss
                         var row = grid.Rows[rng.Row];
                         var col = grid.Columns[rng.Column];
                         CellStyle CellStyle = new CellStyle { };
-                        Models.ProjectQuantityItem gcljss = grid.Rows[rng.Row].DataItem as Models.ProjectQuantityItem;
+                        ProjectQuantityItem gcljss = grid.Rows[rng.Row].DataItem as ProjectQuantityItem;
                         // Rows without a ProjectQuantityItem, such as group rows, keep the default
                         // style.
                         if (gcljss == null)

@@ -27,7 +27,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.GcJss
             // Every wrapper is kept here so that Dispose can detach its handler; rows are never
             // removed from this list.
             m_LstCustomRow.Add(new CustomGroupRow(row));
-            Models.ProjectQuantityItem gcljss = (row as Row).DataItem as Models.ProjectQuantityItem;
+            ProjectQuantityItem gcljss = (row as Row).DataItem as ProjectQuantityItem;
             // Both outcomes return the same row; the call is made only for the colouring it
             // applies.
             if (BeldeDor.WPF.ZaoJia.OperateViews.OperateView.SetOneJssRowColor(gcljss, row))

@@ -13,6 +13,15 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 {
     public partial class UnReFunctions : Functions
     {
+        // The quota-line and bill-row tests FlushCalculations passes to Where and Select.
+        private static bool DezcHasParent(CostItem dezc) => dezc.DeParent != null;
+
+        private static CostItem3 GetDezcParent(CostItem dezc) => dezc.DeParent;
+
+        private static bool HasZeroFbcch(CostItem3 zhys) => zhys.Fbcch == 0;
+
+        private static bool HasNonZeroFbcch(CostItem3 zhys) => zhys.Fbcch != 0;
+
         #region 格式化方法
 
         [MethodImpl(MethodImplOptions.NoInlining)]

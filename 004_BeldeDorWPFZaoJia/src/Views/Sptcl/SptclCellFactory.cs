@@ -18,10 +18,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Sptcl
     /// </summary>
     public class SptclCellFactory : CellFactory
     {
-        public SptclCellFactory(string StrColumnName, int intLx)
+        public SptclCellFactory(object BoundPropertyName, int Config)
         {
-            this.ColumnName = StrColumnName;
-            this.intLx = intLx;
+            // Callers hand in a column name, a colour or the grid's previous factory; none is read here.
+            this.ColumnName = BoundPropertyName as string;
+            this.intLx = Config;
         }
         string ColumnName = "";
         int intLx = 1;

@@ -23,6 +23,13 @@ namespace BeldeDor.WPF.ZaoJia.Views.Xmxx
             Specialty = "";
             ZyMark = "";
         }
+        // The names the bid-file dialogs use for the same values.
+        public string Dwgcbh { get => UnitProjectCode; set => UnitProjectCode = value; }
+        public string Dwgcmc { get => UnitProjectName; set => UnitProjectName = value; }
+        public string Gcmc { get => ProjectName; set => ProjectName = value; }
+        public string Xh { get => SerialNo; set => SerialNo = value; }
+        public string Zy { get => Specialty; set => Specialty = value; }
+        public bool Ishav => IsSelected;
        /// <summary>
        /// Setters that compare before raising notify the view only on a real change; setting the
        /// same value raises nothing.

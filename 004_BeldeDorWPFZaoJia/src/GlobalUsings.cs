@@ -1,0 +1,49 @@
+// The names this program's files give the model classes of BeldeDor.WPF.ZaoJia.Models (016), each joined here
+// to the one model class it stands for (checked by the members the files read and by the lists they come from).
+global using CostItem3 = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Zhys;
+global using CostItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Dezc;
+global using RcjRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_RcjHz;
+global using CostItem2 = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Jjcx;
+global using ProjectQuantityItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Gcljss;
+global using DeRcjDetail = BeldeDor.WPF.ZaoJia.Models.ZaoJia_De_RcjMx;
+global using GcZgjclRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Zgjclb;
+global using CheckedList = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_JjcxList;
+global using EmployerMaterialItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Jgclb;
+global using CostJpclbItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Jpclb;
+global using ListItemEntry = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Qdtz;
+global using CostQdRcjItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_QdRcj;
+global using DwgjRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_De_Dwgj;
+global using WorkContentEntry = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_QdGznr;
+global using GcDwhzRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Dwhz;
+global using ContractorMaterialItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Cetzb;
+global using ServiceFeeItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Zcbfwf;
+global using ItemFilterEntry = BeldeDor.WPF.ZaoJia.Models.JjcxFl;
+global using ZaoJia_De_Mbgj = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Mbgj;
+global using CostReportLine = BeldeDor.WPF.ZaoJia.Models.Report.CalcSheetItem;
+global using DxjxRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_De_Dxjx;
+global using DeBzRecord = BeldeDor.WPF.ZaoJia.Models.ZaoJia_De_Bz;
+global using GroupInfo = BeldeDor.WPF.ZaoJia.Models.LaborPriceInfo;
+global using KzGroupInfo = BeldeDor.WPF.ZaoJia.Models.LaborPriceAdjustmentInfo;
+global using JsffRecord = BeldeDor.WPF.ZaoJia.Models.Jsff;
+global using JjffSetting = BeldeDor.WPF.ZaoJia.Models.Jjff;
+global using ItemFilterBcEntry = BeldeDor.WPF.ZaoJia.Models.PricingFeeCategory;
+global using JjyjList = BeldeDor.WPF.ZaoJia.Models.PricingBasisList;
+global using BindingEntry = BeldeDor.WPF.ZaoJia.Models.JjcxBl;
+global using ProvisionalSumItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Zstzb;
+global using Gcjsqtf = BeldeDor.WPF.ZaoJia.Models.ProjectFeeLine;
+global using ZaoJia_GC_Zsm = BeldeDor.WPF.ZaoJia.Models.NoteEntry;
+global using ZaoJia_GC_ClYzf = BeldeDor.WPF.ZaoJia.Models.CostGroup;
+global using ZaoJia_GC_ClZcde = BeldeDor.WPF.ZaoJia.Models.CostMaterial;
+global using ZaoJia_GC_ClZbysde = BeldeDor.WPF.ZaoJia.Models.CostAuxiliary;
+global using ZaoJia_GC_DeRcjXs = BeldeDor.WPF.ZaoJia.Models.ResourceUsage;
+global using ZaoJia_De_Hhl = BeldeDor.WPF.ZaoJia.Models.ConversionRatio;
+global using ZaoJia_GC_Jgjxb = BeldeDor.WPF.ZaoJia.Models.MaterialPriceRecord;
+global using ZaoJia_De_YouQiMX = BeldeDor.WPF.ZaoJia.Models.PipelineDetail;
+global using ZaoJia_De_YouQiBaoWen = BeldeDor.WPF.ZaoJia.Models.PipelineMessage;
+global using ZaoJia_De_Dezc = BeldeDor.WPF.ZaoJia.Models.PriceEntry;
+global using ReportDocument = BeldeDor.WPF.ZaoJia.Models.Report.RptHj;
+global using LineValue = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_LnAzfyValue;
+// The material price web API's period list and price rows (Views/Rcjhz/BeldeDorAPI.cs) are read into the price row
+// class of the material price view.
+global using CL_PricePeriodModel = FennoRia.ViewModels.CL_PeriodPriceModel;
+global using CL_PricePeriodDetailModel = FennoRia.ViewModels.CL_PeriodPriceModel;
