@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.Common
 #if WINFORMS
     public class ClsQiTa
 #else
-    public class HardwareInfo
+    public partial class HardwareInfo
 #endif
     {
         /// <summary>

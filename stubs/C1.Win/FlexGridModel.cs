@@ -43,6 +43,7 @@ namespace C1.Win.C1FlexGrid
         public int Width { get { return width ?? Base?.Width ?? 1; } set { width = value; owner.Changed(); } }
 
         internal void CopyFrom(CellBorder other) { color = other.color; width = other.width; }
+        internal void Clear() { color = null; width = null; }
     }
 
     /// <summary>How cells look. A property not set here is taken from the base style (Normal).</summary>
@@ -75,6 +76,14 @@ namespace C1.Win.C1FlexGrid
         public TextAlignEnum TextAlign { get { return textAlign ?? Base?.TextAlign ?? TextAlignEnum.GeneralCenter; } set { textAlign = value; Changed(); } }
         public bool WordWrap { get { return wordWrap ?? Base?.WordWrap ?? false; } set { wordWrap = value; Changed(); } }
         internal string Format { get { return format ?? Base?.Format; } }
+
+        /// <summary>Drops what this style sets itself: everything is taken from the base style again.</summary>
+        public void Clear()
+        {
+            backColor = foreColor = null; font = null; textAlign = null; wordWrap = null; format = null;
+            Border.Clear();
+            Changed();
+        }
 
         /// <summary>Takes the properties that the other style sets itself.</summary>
         private void MergeWith(CellStyle other)

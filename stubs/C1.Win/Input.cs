@@ -50,6 +50,7 @@ namespace C1.Win.C1Input
 
         public Type DataType { get; set; } = typeof(string);
         public bool TextDetached { get; set; }
+        public bool EmptyAsNull { get; set; }
         public VisualStyle VisualStyleBaseStyle { get; set; }
 
         public object Value

@@ -572,5 +572,6 @@ namespace C1.Win.C1Ribbon
     public class C1RibbonForm : Form
     {
         public VisualStyle VisualStyleHolder { get; set; }
+        public Color BackgroundColor { get { return BackColor; } set { BackColor = value; } }
     }
 }

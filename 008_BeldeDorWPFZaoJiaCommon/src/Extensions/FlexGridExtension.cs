@@ -11,7 +11,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
 {
     public static class FlexGridExtension
     {
-        public static int FindRow(this C1FlexGrid flex, string text, int startRow, string colname, bool wrap, bool FullMatch)
+        // Left out, wrap and FullMatch take what every other caller passes: no wrap, exact match.
+        public static int FindRow(this C1FlexGrid flex, string text, int startRow, string colname, bool wrap = false, bool FullMatch = true)
         {
             int rows = flex.Rows.Count;
             // With wrap on, tries reaches rows, so the start row is checked again last; for 5 rows

@@ -233,9 +233,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// 数值类型保留小数，四舍五入
         /// </summary>
         /// <param name="v">值</param>
-        /// <param name="x">保留小数个数</param>
+        /// <param name="x">保留小数个数 (two when not given, as the reports' amounts)</param>
         /// <returns></returns>
-        public static decimal Round(this decimal v, int x)
+        public static decimal Round(this decimal v, int x = 2)
         {
             // A negative precision returns the value unchanged.
             if (x < 0)

@@ -1,6 +1,7 @@
 // Stand-in for the layout containers of Actipro Docking for WPF (ActiproSoftware.Windows.Controls.Docking:
 // Workspace, StandardMdiHost, SplitContainer, ToolWindowContainer, StandardSwitcher). They
 // hold their children; the layout and the drawing are not rebuilt.
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -42,10 +43,10 @@ namespace ActiproSoftware.Windows.Controls.Docking
     /// <summary>Holds tool windows that share one place, one of them selected.</summary>
     public class ToolWindowContainer : ItemsControl
     {
-        /// <summary>Whether the container holds any window.</summary>
+        /// <summary>Whether the container holds any open window (a closed window leaves its container).</summary>
         public bool HasWindows
         {
-            get { return Items.Count > 0; }
+            get { return Items.OfType<DockingWindow>().Any(w => w.IsOpen); }
         }
     }
 

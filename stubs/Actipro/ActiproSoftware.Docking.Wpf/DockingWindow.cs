@@ -1,5 +1,5 @@
 // Stand-in for the docking windows of Actipro Docking for WPF (ActiproSoftware.Windows.Controls.Docking:
-// DockingWindow, DocumentWindow, ToolWindow, DockingWindowState). A window keeps its content, title,
+// DockingWindow, DocumentWindow, ToolWindow, DockingWindowState, Direction). A window keeps its content, title,
 // state and whether it is open; opening, closing and activating go through its dock site's events.
 using System.Windows;
 using System.Windows.Controls;
@@ -13,6 +13,12 @@ namespace ActiproSoftware.Windows.Controls.Docking
         Docked,
         AutoHide,
         Document,
+    }
+
+    /// <summary>Where a window is docked against a target: Content puts it into the target container.</summary>
+    public enum Direction
+    {
+        Content,
     }
 
     public class DockingWindow : ContentControl
@@ -122,6 +128,17 @@ namespace ActiproSoftware.Windows.Controls.Docking
         {
             State = OpenState;
             Open();
+        }
+
+        /// <summary>Docks the window into <paramref name="target"/> (a window container), moving it there from its old one.</summary>
+        public void Dock(FrameworkElement target, Direction direction)
+        {
+            if (target is ItemsControl container && !container.Items.Contains(this))
+            {
+                (LogicalTreeHelper.GetParent(this) as ItemsControl)?.Items.Remove(this);
+                container.Items.Add(this);
+            }
+            Dock();
         }
 
         public void AutoHide()

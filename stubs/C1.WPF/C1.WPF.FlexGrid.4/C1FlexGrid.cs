@@ -265,7 +265,10 @@ namespace C1.WPF.FlexGrid
         public void ScrollIntoView(int row, int column) { }
 
         /// <summary>Sizes rows to their content; nothing is measured here, so heights stay as set.</summary>
-        public void AutoSizeRows(int startRow, int endRow, double extraSpace) { }
+        public void AutoSizeRows(int startRow, int endRow, double extraSpace, bool allColumns = false) { }
+
+        /// <summary>Sizes one row to its content; nothing is measured here, so its height stays as set.</summary>
+        public void AutoSizeRow(int row, double extraSpace) { }
 
         protected virtual void OnResizedColumn(CellRangeEventArgs e) => ResizedColumn?.Invoke(this, e);
 

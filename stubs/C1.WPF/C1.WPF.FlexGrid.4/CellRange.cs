@@ -31,6 +31,7 @@ namespace C1.WPF.FlexGrid
         public bool IsValid => Row > -1 && Column > -1 && Row2 > -1 && Column2 > -1;
 
         public bool Contains(int row, int column) => ContainsRow(row) && ContainsColumn(column);
+        public bool Contains(CellRange range) => Contains(range.Row, range.Column) && Contains(range.Row2, range.Column2);
         public bool ContainsRow(int row) => row >= TopRow && row <= BottomRow;
         public bool ContainsColumn(int column) => column >= LeftColumn && column <= RightColumn;
 

@@ -7,12 +7,12 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 
 namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
 {
-    public class Button : ControlBase
+    public class Button : ButtonBase
     {
     }
 
     [ContentProperty("PopupContent")]
-    public class PopupButton : ControlBase
+    public class PopupButton : ButtonBase
     {
         public static readonly RoutedEvent PopupOpeningEvent =
             EventManager.RegisterRoutedEvent("PopupOpening", RoutingStrategy.Bubble, typeof(EventHandler<CancelRoutedEventArgs>), typeof(PopupButton));

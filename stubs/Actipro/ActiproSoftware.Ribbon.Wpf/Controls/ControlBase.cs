@@ -1,6 +1,7 @@
 // Stand-in for ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase (Actipro Ribbon for
 // WPF): the base of the ribbon's buttons. It is a WPF button whose Click is the ribbon's routed event
 // with ExecuteRoutedEventArgs; a click of the WPF button raises it. Label, image and check state are kept as values.
+// ButtonBase (same namespace) is the base that the ribbon's button types share.
 using System;
 using System.Windows;
 using System.Windows.Media;
@@ -51,5 +52,9 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives
             base.OnClick();
             RaiseEvent(new ExecuteRoutedEventArgs(ClickEvent, this, Command, CommandParameter));
         }
+    }
+
+    public abstract class ButtonBase : ControlBase
+    {
     }
 }

@@ -1,8 +1,17 @@
+// WPF build (no WINFORMS, compiled by the WPF common): only the hardware IDs, as part of its HardwareInfo.
+#if WINFORMS
 namespace BeldeDor.Win.ZaoJiaDb.Common
+#else
+namespace BeldeDor.WPF.ZaoJia.Common
+#endif
 {
+#if WINFORMS
     using C1.Win.C1FlexGrid;
+#endif
     using BeldeDor.WPF.ZaoJia.Common.Encrypt;
+#if WINFORMS
     using BeldeDor.Win.ZaoJia.Common.Extensions;
+#endif
     using System;
     using System.Diagnostics;
     using System.IO;
@@ -15,8 +24,13 @@ namespace BeldeDor.Win.ZaoJiaDb.Common
     using System.Xml.Schema;
 
 
+#if WINFORMS
     public class ClsQiTa
+#else
+    public partial class HardwareInfo
+#endif
     {
+#if WINFORMS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetMacAddressByWMI()
         {
@@ -143,6 +157,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Common
             }
         }
 
+#endif
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetHardDiskID()
         {
@@ -215,6 +230,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Common
             }
         }
 
+#if WINFORMS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool JiaoYanXML(string xmlFile, string schemaFile, ref string StrError)
         {
@@ -538,5 +554,6 @@ namespace BeldeDor.Win.ZaoJiaDb.Common
             double.TryParse(StrIn, out a);
             return a;
         }
+#endif
     }
 }
