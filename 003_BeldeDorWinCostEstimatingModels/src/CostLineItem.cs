@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     ///  定额子窗口数据
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_Dezc : ModelBase, IKey
+    public partial class ZaoJia_GC_Dezc : ModelBase, IKey
     {
 
         /// <summary>
@@ -1108,5 +1108,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 return null;
             }
         }
+
+        // Link fields that the bid-file and summary code of the WinForms program reads: the summary
+        // material's code (Rcj_id), the quota's code and number (Bm, Bj), the bill's code (Strfxbm).
+        public string Rcj_id { get; set; }
+        public string Strfxbm { get; set; }
+        public string Bm { get; set; }
+        public string Bj { get; set; }
+        public int ID { get; set; }
+        public bool IsMainBj { get; set; }
+        public bool BdgclFlag { get; set; }
     }
 }

@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     ///单位汇总对象 
     ///</summary>
     [Serializable]
-    public class ZaoJia_GC_Dwhz : ModelBase, IKey
+    public partial class ZaoJia_GC_Dwhz : ModelBase, IKey
     {
 #if ZAOJIADB
         /// <summary>Remark of the comparison views on this row (e.g. "不存在" when the other side lacks it).</summary>
@@ -299,5 +299,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 是否删除
         /// </summary>
         public bool IsDel { get; set; }
+
+        public string Dwhzid { get; set; }
+        public string Dwmc { get; set; }
+        public string Zmlb { get; set; }
+        public bool IsNoDispaly { get; set; }
+        /// <summary>The same as FyMc, under the name the bid-file check uses.</summary>
+        public string Jcdw { get { return FyMc; } set { FyMc = value; } }
     }
 }

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using BeldeDor.WPF.ZaoJia.Models;
 
 namespace BeldeDor.WPF.ZaoJia
@@ -84,6 +88,90 @@ namespace BeldeDor.WPF.ZaoJia
     public enum YouQiSL { 单 = 0, 双 = 1 }
 
     public enum YongChuLX { 出膨胀 = 1 }
+
+    /// <summary>The caption of an enum value: its Description attribute, else its name.</summary>
+    public static class EnumHelper
+    {
+        public static string GetDescription(Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var attribute = field == null ? null : (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+            return attribute == null ? value.ToString() : attribute.Description;
+        }
+
+        public static string Des(this Enum value) => GetDescription(value);
+    }
+
+    /// <summary>
+    /// Lookups of the program's hidden texts (language items, global resources, encoded literals). Their tables are
+    /// absent, so each hands back its key or argument as text (shared/PLAN.md, Hidden strings).
+    /// </summary>
+    public static class PMisc
+    {
+        public static string GetLangItemValue(string key) => key;
+    }
+
+    public static class ConstHelper
+    {
+        public static class StringHelper
+        {
+            public static string GetGlobalResourceValueString(string key, string resourceSet) => key;
+        }
+    }
+
+    public static class ZaoJiaLanguage
+    {
+        public static string GetText(ECode code) => code.ToString();
+    }
+
+    public static class Rstring
+    {
+        public static string get(string key) => key;
+    }
+
+    public static class EncodeHelper
+    {
+        public static string Decode(string text) => text;
+    }
+
+    public static class CharExtension
+    {
+        public static string _CharSX(string text) => text;
+    }
+
+    public static class ObjBase
+    {
+        public static string ToString(Enum value) => value.ToString();
+    }
+
+    public static class SE2
+    {
+        public static string Wcm() => "Wcm";
+        public static string Wcm2() => "Wcm2";
+        public static string Wcm3() => "Wcm3";
+        public static string Wcm4() => "Wcm4";
+        public static string Wcm5() => "Wcm5";
+    }
+
+    public static class VersionInfo
+    {
+        public static string GetOPWebServiceZhJH() => "GetOPWebServiceZhJH";
+    }
+
+    public static class IOHelper
+    {
+        public static void CheckOrCreateDir(string path)
+        {
+            if (!Directory.Exists(path)) Directory.CreateDirectory(path);
+        }
+    }
+
+    /// <summary>The dongle's number that the material price web service is asked with: the first key the licence
+    /// check found (App._keyNumList), else empty.</summary>
+    public static class Config
+    {
+        public static string LockSn => App._keyNumList.FirstOrDefault() ?? "";
+    }
 }
 
 namespace BeldeDor.WPF.ZaoJia.Language

@@ -87,7 +87,7 @@ namespace BeldeDor.Win.ZaoJia
                     ReleaseMemory();
                     break;
                 case "insert":
-                    InsertItem(2);
+                    OpenProjectCheck(2);
                     break;
                 case "delegq":
                     OpenBphCheck();

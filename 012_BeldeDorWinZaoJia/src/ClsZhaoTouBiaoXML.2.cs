@@ -4,7 +4,7 @@ using System.Xml;
 using System.Windows.Forms;
 using ActiproSoftware.Windows.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Models.GcDatas;
 namespace BeldeDor.Win.ZaoJia

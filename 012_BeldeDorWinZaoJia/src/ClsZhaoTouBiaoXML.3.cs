@@ -2,13 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Xml;
 using ActiproSoftware.Windows.Extensions;
-using Control_Conn;
-using BeldeDor.Utility.Extensions;
-using BeldeDor.Utility.String;
-using BeldeDor.ZaoJia.Models.Constructs;
-using BeldeDor.Win.ZaoJia.Extensions.Common.Extensions;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
-using BeldeDor.Win.ZaoJiaDb.Common.Helper;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Models.GcDatas;
 
@@ -79,8 +73,8 @@ namespace BeldeDor.Win.ZaoJia
                     csgc_Zhys.Zhxs = 1;
                     csgc_Zhys.Qdlb = 2;
                     csgc_Zhys.Bz = "";
-                    csgc_Zhys.Fl = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Fbfx.Attributes.GetNamedItem("费率").Value.ToString());
-                    csgc_Zhys.Zhhj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Fbfx.Attributes.GetNamedItem("金额").Value.ToString());
+                    csgc_Zhys.Fl = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Fbfx.Attributes.GetNamedItem("费率").Value.ToString());
+                    csgc_Zhys.Zhhj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Fbfx.Attributes.GetNamedItem("金额").Value.ToString());
                     csgc_Zhys.Jsjc = objNodeData_Fbfx.Attributes.GetNamedItem("计算基础").Value.ToString();
 
                     csgc_Zhys.Zmlb = objNodeData_Fbfx.Attributes.GetNamedItem("专业类别").Value;
@@ -130,8 +124,8 @@ namespace BeldeDor.Win.ZaoJia
                             csgch_Zhys.Zhxs = 1;
                             csgch_Zhys.Qdlb = 2;
                             csgch_Zhys.Bz = "";
-                            csgch_Zhys.Fl = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeC.Attributes.GetNamedItem("费率").Value.ToString());
-                            csgch_Zhys.Zhhj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeC.Attributes.GetNamedItem("金额").Value.ToString());
+                            csgch_Zhys.Fl = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeC.Attributes.GetNamedItem("费率").Value.ToString());
+                            csgch_Zhys.Zhhj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeC.Attributes.GetNamedItem("金额").Value.ToString());
                             csgch_Zhys.Jsjc = objNodeC.Attributes.GetNamedItem("计算基础").Value.ToString();
                             csgch_Zhys.Zmlb = objNodeC.Attributes.GetNamedItem("专业类别").Value;
                             csgch_Zhys.Fbcch = 7;
@@ -162,7 +156,7 @@ namespace BeldeDor.Win.ZaoJia
                             // A base that converts to 0, any other category starting with 子, or
                             // 临设工程 gets the default base. Which default applies depends on
                             // m_strJsfs.
-                            if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(zhysModel.Jsjc) == 0 ||
+                            if (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(zhysModel.Jsjc) == 0 ||
                                 zhysModel.Zmlb.StartsWith("子") || zhysModel.Zmlb == "临设工程")
                             {
                                 if (m_strJsfs == "子目") zhysModel.Jsjc = "NR1";
@@ -181,35 +175,35 @@ namespace BeldeDor.Win.ZaoJia
                     // A unit starting with %1 gets factor 10, and the prefix is stripped from the
                     // converted unit. For example, Dw "%1t" with Yssl 3 gives Zhxs 10, Cysl 30 and
                     // Cgdw "t".
-                    if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.StringExtension.Left(zhysModel.Dw, 2) == "%1")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 2) == "%1")
                     {
                         zhysModel.Zhxs = 10;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
                         zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 2);
                     }
 
-                    if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％十")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％十")
                     {
                         zhysModel.Zhxs = 10;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
                         zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 3);
                     }
 
-                    if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％百")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％百")
                     {
                         zhysModel.Zhxs = 100;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
                         zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 3);
                     }
 
-                    if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.StringExtension.Left(zhysModel.Dw, 4) == "％千")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 4) == "％千")
                     {
                         zhysModel.Zhxs = 1000;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
                         zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 4);
                     }
 
-                    if (BeldeDor.Win.ZaoJiaDb.Common.Extensions.StringExtension.Left(zhysModel.Dw, 5) == "％万元") //万元 单位
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 5) == "％万元") //万元 单位
                     {
                         zhysModel.Zhxs = 10000;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
@@ -288,12 +282,12 @@ namespace BeldeDor.Win.ZaoJia
                     csgc_Zhys.QdGznr = (objNodeData_Deb.Attributes.GetNamedItem("工作内容") == null) ? "" : objNodeData_Deb.Attributes.GetNamedItem("工作内容").Value.ToString();
                     csgc_Zhys.QdJsgz = objNodeData_Deb.Attributes.GetNamedItem("计算工作内容").Value.ToString();
                     csgc_Zhys.Dw = objNodeData_Deb.Attributes.GetNamedItem("单位").Value.ToString();
-                    csgc_Zhys.Yssl = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("工程量").Value.ToString());
-                    csgc_Zhys.Zhhj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("组合合价").Value.ToString());
-                    csgc_Zhys.Zhdj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("组合单价").Value.ToString());
+                    csgc_Zhys.Yssl = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("工程量").Value.ToString());
+                    csgc_Zhys.Zhhj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("组合合价").Value.ToString());
+                    csgc_Zhys.Zhdj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes.GetNamedItem("组合单价").Value.ToString());
                     // The indexer also returns null for a missing attribute, so a missing 综合单价
                     // throws like the GetNamedItem reads.
-                    csgc_Zhys.Zghj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes["综合单价"].Value.ToString());
+                    csgc_Zhys.Zghj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb.Attributes["综合单价"].Value.ToString());
                     csgc_Zhys.Zhxs = 1;
                     csgc_Zhys.Qdlb = 1;
                     dwgc.dwgc_data.gZhys.gDicDjCsxm.Add(csgc_Zhys);
@@ -315,25 +309,25 @@ namespace BeldeDor.Win.ZaoJia
                                 csgch_Zhys.Mc = objNodeData_Deb2.Attributes.GetNamedItem("名称").Value.ToString();
                                 csgch_Zhys.Zhmc = csgch_Zhys.Mc;
                                 csgch_Zhys.Dw = objNodeData_Deb2.Attributes.GetNamedItem("单位").Value.ToString();
-                                csgch_Zhys.Rgf = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("人工费").Value.ToString());
-                                csgch_Zhys.Jxf = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("机械费").Value.ToString());
-                                csgch_Zhys.Glf = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("管理费").Value.ToString());
-                                csgch_Zhys.Lr = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("利润").Value.ToString());
+                                csgch_Zhys.Rgf = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("人工费").Value.ToString());
+                                csgch_Zhys.Jxf = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("机械费").Value.ToString());
+                                csgch_Zhys.Glf = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("管理费").Value.ToString());
+                                csgch_Zhys.Lr = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("利润").Value.ToString());
                                 // The component's amount is read per unit of the parent item and
                                 // multiplied by the parent quantity. For example, 合价 12.5 under a
                                 // parent with 工程量 4 gives Zhhj 50. This relies on the parent's
                                 // Yssl being set first.
-                                csgch_Zhys.Zhhj = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("合价").Value.ToString())*csgc_Zhys.Yssl;
+                                csgch_Zhys.Zhhj = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("合价").Value.ToString())*csgc_Zhys.Yssl;
                                
                                 if (UseAltQuantity)
                                 {
                                     // Component quantity is also scaled by the parent quantity.
                                     // With UseAltQuantity set, it comes from 实际工程量 instead of 工程量.
-                                    csgch_Zhys.Yssl = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("实际工程量").Value.ToString()) * csgc_Zhys.Yssl;
+                                    csgch_Zhys.Yssl = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("实际工程量").Value.ToString()) * csgc_Zhys.Yssl;
                                 }
                                 else
                                 {
-                                    csgch_Zhys.Yssl = BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("工程量").Value.ToString()) * csgc_Zhys.Yssl;
+                                    csgch_Zhys.Yssl = BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(objNodeData_Deb2.Attributes.GetNamedItem("工程量").Value.ToString()) * csgc_Zhys.Yssl;
                                 }
                                 csgch_Zhys.Zhxs = 1;
                                 csgch_Zhys.Qdlb = 1;

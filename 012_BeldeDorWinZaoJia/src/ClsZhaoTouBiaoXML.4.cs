@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Xml;
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using System.Windows.Forms;
 using ActiproSoftware.Windows.Extensions;
 

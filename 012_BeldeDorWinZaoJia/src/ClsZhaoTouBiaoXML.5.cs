@@ -6,7 +6,7 @@ using BeldeDor.Win.ConvertDataDb;
 using System.Xml;
 using BeldeDor.Win.ZaoJiaDb.Common;
 using System.Linq;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System.Runtime.CompilerServices;
 

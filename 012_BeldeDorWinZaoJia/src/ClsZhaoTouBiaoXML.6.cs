@@ -1,7 +1,7 @@
 using ActiproSoftware.Windows.Extensions;
 using BeldeDor.Win.ZaoJiaDb;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
 using System.Linq;
@@ -134,13 +134,13 @@ namespace BeldeDor.Win.ZaoJia
                 // Each fee row is found by name, and each fybg_data child and its je attribute
                 // must exist. If any is missing, the exception goes to the catch below, and the
                 // rows already changed stay changed.
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "安全文明施工费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("aqwm_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "建设工程质量检测费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("sgry_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "安全培训费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("aqpx_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "工程定位复测费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gcdw_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "残（垃圾）土外运费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("ltwy_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "规费").Je = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.Zzj = (BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "安全文明施工费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("aqwm_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "建设工程质量检测费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("sgry_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "安全培训费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("aqpx_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "工程定位复测费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gcdw_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "残（垃圾）土外运费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("ltwy_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "规费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.Zzj = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
 
                 #endregion
 

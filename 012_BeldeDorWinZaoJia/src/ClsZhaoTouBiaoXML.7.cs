@@ -3,14 +3,11 @@ using System.Collections;
 using System.IO;
 using System.Xml;
 using System.Windows.Forms;
-using BeldeDor.Win.ZaoJia.Forms;
 using System.Collections.Generic;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using System.Linq;
-using BeldeDor.Win.ZaoJia.Models;
-using BeldeDor.Win.ZaoJia.Forms.JBYongJuan;
 
 namespace BeldeDor.Win.ZaoJia
 {
@@ -184,7 +181,7 @@ namespace BeldeDor.Win.ZaoJia
                 // Invalid Base64 throws FormatException, which the catch turns into a message and
                 // an empty result.
                 byte[] btyteArray = Convert.FromBase64String(s);
-                if (!BeldeDor.Win.ZaoJiaDb.Common.IO.SaveOpen.SaveFileOfBytes(_FilePath, btyteArray)) return "";
+                if (!BeldeDor.WPF.ZaoJia.Common.IO.SaveOpen.SaveFileOfBytes(_FilePath, btyteArray)) return "";
                 if (!File.Exists(_FilePath))
                     return "";
                 string _unZipPath = AppDomain.CurrentDomain.BaseDirectory + "\\T_LinShi\\" + Guid.NewGuid().ToString();

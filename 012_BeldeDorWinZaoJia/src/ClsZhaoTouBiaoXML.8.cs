@@ -1,6 +1,6 @@
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using System.Xml;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common;
 using BeldeDor.Win.ZaoJiaDb.Models;
 

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.WPF.ZaoJia.Models;
 using C1.Win.C1FlexGrid;
-using BeldeDor.Win.ZaoJia.Models;
 
 
 #endregion

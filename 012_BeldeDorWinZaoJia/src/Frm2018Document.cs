@@ -17,7 +17,7 @@ using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using BeldeDor.Win.ZaoJia.ProgressBar;
 using BeldeDor.Win.ZaoJia.Reports;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using Aspose.Cells;
 using C1.Win.C1Ribbon;
 namespace BeldeDor.Win.ZaoJia

@@ -8,7 +8,7 @@ using C1.Win.C1Ribbon;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using BeldeDor.Win.ZaoJia.Properties;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using Launcher;
@@ -173,7 +173,7 @@ namespace BeldeDor.Win.ZaoJia
             {
                 // "/select," opens the folder that holds the file with the file highlighted. Files
                 // that do not exist are skipped.
-                RWIniHelper.ShellExecute(IntPtr.Zero, "open", "explorer.exe", "/select," + strPath, "", RWIniHelper.ShowCommands.SHOWNORMAL);
+                RWIniHelper.ShellExecute(IntPtr.Zero, "open", "explorer.exe", "/select," + strPath, "", RWIniHelper.ShowCommands.SW_SHOWNORMAL);
             }
         }
 

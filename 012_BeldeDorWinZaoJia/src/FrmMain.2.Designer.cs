@@ -1561,5 +1561,13 @@ namespace BeldeDor.Win.ZaoJia
         }
 
         #endregion
+
+        private C1.Win.C1Ribbon.RibbonToggleButton rbtnPurOrder;
+        private C1.Win.C1Ribbon.RibbonButton rbtnContactAdd;
+        private C1.Win.C1Ribbon.RibbonButton rbtnPurOrderNew;
+        private C1.Win.C1Ribbon.RibbonGroup rgrpVStocks;
+        private C1.Win.C1Ribbon.RibbonButton txtMInput;
+        private C1.Win.C1Ribbon.RibbonLabel rlabel2;
+        private C1.Win.C1Ribbon.RibbonCheckBox chbtn1;
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System.IO;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -157,7 +157,7 @@ namespace BeldeDor.Win.ZaoJia
             string soureFlie = filepath.Left(filepath.Length - sourceFile.Length) + "Temp" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + sourceFile + (xmProjectData.IsXm ? GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt : GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt);
             // The original file is left untouched. The changes go only to the timestamped copy,
             // and the result of that save is returned.
-            return SaveFile(soureFlie, xmProjectData, bolSaveSoftRunParam: false, bolIsExit: false, bolSaveLink: false, bolIsCancel: true, bolSdSave: bolSdSave);
+            return SaveFile(soureFlie, xmProjectData, istishi: false, issaveas: false, isoldfile: false, isZdBf: true, isSdbf: bolSdSave);
 
         }
         /// <summary>
@@ -423,7 +423,7 @@ namespace BeldeDor.Win.ZaoJia
             cds.dwData = new IntPtr(100);
             cds.lpData = "";
             cds.cbData = 1;
-            SendMessageRefStruct(base.Handle, 274, 61536, ref cds);
+            SendMessage(base.Handle, 274, 61536, ref cds);
         }
         /// <summary>
         /// 当前工程改变时刷新

@@ -8,9 +8,9 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJia.GcDatas;
-using BeldeDor.Win.ZaoJiaDb.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using Beldedor.Lock;
 using System.Linq;
 using Launcher;
@@ -287,7 +287,7 @@ namespace BeldeDor.Win.ZaoJia
             }
             // Every unit project must carry the same Soft value as the default lock; a single
             // mismatch stops the check.
-            if (GlobalZaoJia.gActiveXm.ListXmpro.Any(it => it.m_fileinfo.Soft != GlobalZaoJia.gSet.UserDef.Dog.Default.IntSoft))
+            if (GlobalZaoJia.gActiveXm.ListXmpro.Any(it => it.m_fileinfo.Soft != GlobalZaoJia.gSet.Version.IntSoft))
             {
                 WinFormsMessageBox.Show("请打开北极星工程。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
@@ -459,7 +459,7 @@ namespace BeldeDor.Win.ZaoJia
                 string name = (c as C1.Win.C1Command.C1Command).Text;
                 // The caption is put on the clipboard first, so the simulated Ctrl+V that follows
                 // pastes it into whichever control has focus.
-                System.Windows.Clipboard.SetDataObject((object)name);
+                System.Windows.Forms.Clipboard.SetDataObject((object)name);
                 // The key order is Ctrl down, V down, V up, Ctrl up (flag 2 releases a key), which
                 // forms a single paste keystroke.
                 InterAction.keybd_event((byte)Keys.ControlKey, 0, 0, 0);

@@ -8,7 +8,7 @@ using C1.Win.C1Ribbon;
 using BeldeDor.Win.ConvertDataDb;
 using BeldeDor.Win.ZaoJia.Properties;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using Application = System.Windows.Forms.Application;
@@ -20,7 +20,7 @@ namespace BeldeDor.Win.ZaoJia
         #region private member
         private void OnRecentSplitButtonClick(object sender, EventArgs e)
         {
-            ExecuteRibbonCommand(RecentSplitButton.Name);
+            ExecuteCommand(RecentSplitButton.Name);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace BeldeDor.Win.ZaoJia
 		public List<string> GetListStr()
 		{
 			List<string> values = new List<string>();
-			values.Add(GetTextCheckValue(this.kIFxYAUthy));
+			values.Add(GetTextCheckValue(this.chbtn1));
 			values.Add(GetTextCheckValue(this.BackupCheck));
 			values.Add(GetTextCheckValue(this.SpellCheck));
 			values.Add(GetTextCheckValue(this.ShowStatusCheck));

@@ -13,7 +13,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BeldeDor.Win.ZaoJiaDb.Common.Encrypt;
+using BeldeDor.WPF.ZaoJia.Common.Encrypt;
 
 
 namespace BeldeDor.Win.ZaoJia
@@ -661,7 +661,7 @@ namespace BeldeDor.Win.ZaoJia
             // an error.
             try
             {
-                string copyFilePath = BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.DataDir + "Temp/";
+                string copyFilePath = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + "Temp/";
                 copyFilePath += fileName;
                 if (File.Exists(copyFilePath) && savedPath != copyFilePath)
                 {

@@ -4,9 +4,7 @@ using C1.Win.C1Ribbon;
 using C1.Win.C1Themes;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
-using BeldeDor.Win.ZaoJia.UnitProjectViews;
-using BeldeDor.Win.ZaoJia.Comm;
-using BeldeDor.Win.ZaoJiaDb.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
@@ -268,7 +266,7 @@ namespace BeldeDor.Win.ZaoJia
 					frmMain.RefreshMainPages(false);
 				}
 			}
-			this.RefreshPageShowInfo();
+			this.UpdateControlsState();
 		}
 
 		public void ShowSysSet(int intLx)
@@ -490,7 +488,7 @@ namespace BeldeDor.Win.ZaoJia
 		/// </summary>
 		public void InitXmproOpenInfo()
 		{
-			this.HideZbrgcysjCheck.Checked = false;
+			this.chbtn1.Checked = false;
 			this.BackupCheck.Checked = false;
 			this.SpellCheck.Checked = false;
 			this.ShowStatusCheck.Checked = false;
@@ -619,7 +617,7 @@ namespace BeldeDor.Win.ZaoJia
 
 		public void HideZbrgcysj()
 		{
-			this.HideZbrgcysjCheck.Checked = true;
+			this.chbtn1.Checked = true;
 		}
 
 		public void HideFlexGridCols()

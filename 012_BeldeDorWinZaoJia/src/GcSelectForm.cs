@@ -7,11 +7,11 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1Ribbon;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using Utils = BeldeDor.Win.ZaoJiaDb.Common.ClsQiTa;
-using DllAPI = BeldeDor.Win.ZaoJiaDb.Common.DllAPI.DllAPIHelp;
+using DllAPI = BeldeDor.WPF.ZaoJia.Common.DllAPI.DllAPIHelp;
 
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 namespace BeldeDor.Win.ZaoJia
 {
     public partial class GcSelectForm : C1RibbonForm

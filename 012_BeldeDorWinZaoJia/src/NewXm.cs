@@ -3,7 +3,7 @@ using C1.Win.C1FlexGrid;
 using BeldeDor.Win.ConvertDataDb.GcDatas;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Models.GcDatas;

@@ -150,11 +150,11 @@ namespace BeldeDor.Win.ZaoJia
         /// Fbfx_List, Csxm_List and Cszj_List all hold CostRecord. Only the choice of list keeps
         /// the three groups apart, so a record added to the wrong one still compiles.
         /// </summary>
-        public global::System.Collections.Generic.List<global::BeldeDor.Win.ZaoJiaDb.Models.CostRecord> Fbfx_List;
+        public global::System.Collections.Generic.List<CostRecord> Fbfx_List;
 
-        public global::System.Collections.Generic.List<global::BeldeDor.Win.ZaoJiaDb.Models.CostRecord> Csxm_List;
+        public global::System.Collections.Generic.List<CostRecord> Csxm_List;
 
-        public global::System.Collections.Generic.List<global::BeldeDor.Win.ZaoJiaDb.Models.CostRecord> Cszj_List;
+        public global::System.Collections.Generic.List<CostRecord> Cszj_List;
 
         public global::System.Collections.Generic.List<global::BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_GC_Qtxm> Qtxm_List;
 
@@ -189,13 +189,24 @@ namespace BeldeDor.Win.ZaoJia
             // Every list starts empty so callers can add items without a null check. The lists are
             // public fields, so any caller can still replace one later, including with null.
             this.ZaojiaProperty_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_Property>();
-            this.Fbfx_List = new global::System.Collections.Generic.List<global::BeldeDor.Win.ZaoJiaDb.Models.CostRecord>();
-            this.Csxm_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.CostRecord>();
-            this.Cszj_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.CostRecord>();
+            this.Fbfx_List = new global::System.Collections.Generic.List<CostRecord>();
+            this.Csxm_List = new System.Collections.Generic.List<CostRecord>();
+            this.Cszj_List = new System.Collections.Generic.List<CostRecord>();
             this.Qtxm_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_GC_Qtxm>();
             this.GcCl_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_GC_RcjHz>();
             this.GcDwhz_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_GC_Dwhz>();
             this.Dwgc_List = new System.Collections.Generic.List<BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_Property>();
+        }
+
+        /// <summary>
+        /// 文件类型 (xmlx) of the files of a comparison; CsType[1] is the main works. The texts
+        /// are hidden (shared/PLAN.md, Hidden strings): each is its own name.
+        /// </summary>
+        public static class Const
+        {
+            public static readonly string[] CsType = { "CsType0", "CsType1" };
+            public const string szJType = "szJType";
+            public const string szZjType = "szZjType";
         }
     }
 }

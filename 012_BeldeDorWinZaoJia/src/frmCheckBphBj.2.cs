@@ -33,7 +33,7 @@ namespace BeldeDor.Win.ZaoJia
             {
                 // In multi mode the whole ProjectSumA is the scale and nothing is deducted.
                 ProjectScale = ProjectSumA;
-                BaseUnitPrice = CompareProject.gGcList
+                BaseUnitPrice = CurrentProject.gGcList
                     .Where(DelegateCache.Instance.PropertyTypeOneMatchThird)
                     .Sum(p => DelegateCache.Instance.PropertyZzjValueAlt(p)) / ProjectScale;
             }
@@ -45,13 +45,13 @@ namespace BeldeDor.Win.ZaoJia
                 // division, a zero scale throws DivideByZeroException instead of yielding
                 // infinity.
                 ProjectScale = ProjectSumA - DeductionAmount - ChildAmountSum;
-                BaseUnitPrice = (CompareProject.gGcList
+                BaseUnitPrice = (CurrentProject.gGcList
                     .Where(DelegateCache.Instance.PropertyTypeOneMatchFourth)
                     .Sum(p => DelegateCache.Instance.PropertyZzjValueSecond(p))
-                    - CompareProject.gGcList
+                    - CurrentProject.gGcList
                     .Where(DelegateCache.Instance.PropertyTypeOneMatchFifth)
                     .Sum(p => DelegateCache.Instance.PropertyZgjValueAlt(p))
-                    - CompareProject.gGcList
+                    - CurrentProject.gGcList
                     .Where(DelegateCache.Instance.PropertyTypeOneMatchSixth)
                     .Sum(p => DelegateCache.Instance.PropertyZlJeValueAlt(p))) / ProjectScale;
             }
@@ -107,7 +107,7 @@ namespace BeldeDor.Win.ZaoJia
             {
                 AllItems.Add(new GcItem(item.c1.Xh, item.c1.Bh, item.c1.Mc,
                     StringTable.StringLookup.GetString(13072),
-                    StringTable.StringLookup.GetString(12268) + UpperLimitBox.Text + StringTable.StringLookup.GetString(2310),
+                    StringTable.StringLookup.GetString(12268) + ExtraValueBox.Text + StringTable.StringLookup.GetString(2310),
                     item.c1, 2, item.c2.Zhdj, item.c1.Zhdj,
                     Math.Round(ComputeValueRatio(item.c1, item.c2, MultiModeRadio.Checked) * 100m, 4),
                     Math.Round(BaseUnitPrice * 100m, 4),

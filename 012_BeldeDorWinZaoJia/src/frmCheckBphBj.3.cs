@@ -438,9 +438,9 @@ namespace BeldeDor.Win.ZaoJia
                             z.Mc = cnode.Attributes["名称"].Value; //名称
                             z.Qdtz = cnode.Attributes["清单特征"].Value; //清单特征
                             z.Dw = cnode.Attributes["单位"].Value; //单位
-                            z.Yssl = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value); //工程量
-                            z.Zhdj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value); //综合单价
-                            z.Zghj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
+                            z.Yssl = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value); //工程量
+                            z.Zhdj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value); //综合单价
+                            z.Zghj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
                             // Fbcch 5 marks line and other items. Qdlb 0, 1 and 2 separate line
                             // items, other items and measures.
                             z.Fbcch = 5; //明细层次
@@ -458,9 +458,9 @@ namespace BeldeDor.Win.ZaoJia
                         z.Mc = cnode.Attributes["名称"].Value; //名称
                         z.Qdtz = cnode.Attributes["清单特征"].Value; //清单特征
                         z.Dw = cnode.Attributes["单位"].Value; //单位
-                        z.Yssl = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value); //工程量
-                        z.Zhdj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value); //综合单价
-                        z.Zghj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
+                        z.Yssl = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value); //工程量
+                        z.Zhdj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value); //综合单价
+                        z.Zghj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
                         z.Fbcch = 5; //明细层次
                         z.Qdlb = 0;
                         tempList.Add(z);
@@ -489,7 +489,7 @@ namespace BeldeDor.Win.ZaoJia
                     z.Bh = cnode.Attributes["编号"].Value;
                     z.Mc = cnode.Attributes["名称"].Value;
                     // Measures carry only an amount, with no quantity or unit rate.
-                    z.Zhhj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["金额"].Value);
+                    z.Zhhj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["金额"].Value);
                     z.Zmlb = cnode.Attributes["代码"].Value;
                     z.Fbcch = 6;
                     // These three codes are placed at level 7, and every other measure at level 6.
@@ -530,9 +530,9 @@ namespace BeldeDor.Win.ZaoJia
                     z.Mc = cnode.Attributes["名称"].Value;
                     z.Qdtz = cnode.Attributes["清单特征"].Value;
                     z.Dw = cnode.Attributes["单位"].Value;
-                    z.Yssl = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value);
-                    z.Zhdj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value);
-                    z.Zghj = ZaoJiaDb.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
+                    z.Yssl = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["评标预算量"].Value);
+                    z.Zhdj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["综合单价"].Value);
+                    z.Zghj = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(cnode.Attributes["暂估价"].Value);
                     z.Fbcch = 5;
                     z.Qdlb = 1;
                     tempList.Add(z);

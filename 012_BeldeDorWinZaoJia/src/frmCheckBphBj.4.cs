@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Ribbon;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 
 #endregion
 
@@ -66,7 +66,7 @@ namespace BeldeDor.Win.ZaoJia
 			foreach (CheckRowItem item in list)
 			{
 				// All() on an empty AllItems is true, so with no items every level-1 row passes.
-				item.SetEnabled(AllItems.All((GcItem x) => x.Mc != item.Mc));
+				item.SetEnabled(AllItems.All((GcItem x) => x.GetKey() != item.Name));
 			}
 			int num = 0;
 			// Walk from the last row up to row 1, skipping the header row. Child rows sit below
@@ -117,9 +117,9 @@ namespace BeldeDor.Win.ZaoJia
 				{
 					List<string> selectedMcValues = (from @class in SummaryRows
 						where @class.GetLevel() == 1
-						select @class.Mc).ToList();
+						select @class.Name).ToList();
 					IEnumerable<GcItem> enumerable = from @class in AllItems
-						where selectedMcValues.Contains(@class.Mc)
+						where selectedMcValues.Contains(@class.GetKey())
 						select @class;
 					enumerable.ToList().ForEach((GcItem e) =>
 					{
@@ -128,7 +128,7 @@ namespace BeldeDor.Win.ZaoJia
 				}
 				if (SelectedRow.GetLevel() == 1)
 				{
-					AllItems.Where((GcItem b2) => b2.Mc == SelectedRow.Mc).ForEach(delegate(GcItem a2)
+					AllItems.Where((GcItem b2) => b2.GetKey() == SelectedRow.Name).ForEach(delegate(GcItem a2)
 					{
 						FilteredItems.Add(a2);
 					});

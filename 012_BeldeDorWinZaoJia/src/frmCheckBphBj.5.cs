@@ -4,10 +4,9 @@ namespace BeldeDor.Win.ZaoJia
     using C1.Win.C1FlexGrid.Util;
     using C1.Win.C1Input;
     using C1.Win.C1Ribbon;
-    using BeldeDor.Win.ZaoJia.Common.DllAPI;
-    using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+    using BeldeDor.WPF.ZaoJia.Common.DllAPI;
+    using BeldeDor.Win.ZaoJia.Common.Extensions;
     using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-    using BeldeDor.Win.ZaoJiaDb.Common.XML;
     using BeldeDor.Win.ZaoJiaDb.Models;
     using System;
     using System.Collections.Generic;
@@ -48,7 +47,7 @@ namespace BeldeDor.Win.ZaoJia
                 // The file name is the first section's name plus a string-table suffix, passed
                 // through GetInvalidPath. An empty gGcList throws here and is reported by the
                 // catch below.
-                new ExcelHelper().Save(this.DetailGrid, (this.CurrentProject.gGcList[0].Mc + StringTable.StringLookup.GetString(14014)).GetInvalidPath(), "对比报表", false);
+                new ExcelHelper().Save(this.DetailGrid, (this.CurrentProject.gGcList[0].Mc + StringTable.StringLookup.GetString(14014)).GetInvalidPath(), "对比报表");
             }
             catch (Exception exception)
             {
@@ -108,7 +107,7 @@ namespace BeldeDor.Win.ZaoJia
             // Booleans are written as bool.ToString() and read back through StringToBool.
             DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "CbTypeChecked", this.FirstOptionRadio.Checked.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
             DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "Rb_stbChecked", this.MultiModeRadio.Checked.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
-            DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "tb_variance.Text", this.K6Epul35Bc.Text.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
+            DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "tb_variance.Text", this.ExtraValueBox.Text.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
             DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "tb_addwell.Text", this.LowerLimitBox.Text.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
             DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "tb_nomoney.Text", this.TargetBox.Text.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
             DllAPIHelp.WritePrivateProfileString("InputSaveAsWhat", "tb_done.Text", this.RateBox.Text.ToString(), AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache\CheckBphBj.ini");
@@ -163,7 +162,7 @@ namespace BeldeDor.Win.ZaoJia
                     switch (str2)
                     {
                         case "tb_variance.Text":
-                            this.K6Epul35Bc.Text = str;
+                            this.ExtraValueBox.Text = str;
                             break;
                         case "tb_addwell.Text":
                             this.LowerLimitBox.Text = str;

@@ -11,8 +11,7 @@ using C1.Win.C1FlexGrid;
 using C1.Win.C1Ribbon;
 using BeldeDor.Win.ZaoJia.Common;
 using BeldeDor.Win.ZaoJia.GcDatas;
-using BeldeDor.Win.ZaoJia.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 
 namespace BeldeDor.Win.ZaoJia
@@ -22,7 +21,7 @@ namespace BeldeDor.Win.ZaoJia
         /// <summary>
         /// Stateless selectors and predicates over CostRecord pairs, grid rows and project items.
         /// </summary>
-        private sealed class DelegateCache
+        private sealed partial class DelegateCache
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal Pair<CostRecord, CostRecord> CreatePairFromRecords(CostRecord c1, CostRecord c2) => new Pair<CostRecord, CostRecord>(c1,
@@ -247,7 +246,7 @@ namespace BeldeDor.Win.ZaoJia
         /// In every pair c1 is the record being checked and c2 the one it is checked against. Only
         /// c2 decides whether a pair is eligible.
         /// </summary>
-        private sealed class CheckContext
+        private sealed partial class CheckContext
         {
             public string DrawingCode;
             public frmCheckBphBj Form;
@@ -276,7 +275,7 @@ namespace BeldeDor.Win.ZaoJia
                                                                        b.c2.Qdlb == 1) &&
                                                                       (b.c2.Bzbh == DrawingCode && b.c2.Fbcch == 5) && 
                                                                       Form.ComputeValueRatio(b.c1, b.c2, Form.MultiModeRadio.Checked) - Form.BaseUnitPrice >
-                                                                      Form.UpperLimitBox.Text.StringToDecimal() / 100;
+                                                                      Form.ExtraValueBox.Text.StringToDecimal() / 100;
 
             /// <summary>
             /// Narrower than the two filters above: c2's Qdlb must be 0, not 1. Pairs where c2's

@@ -3,7 +3,7 @@
 namespace BeldeDor.Win.ZaoJia
 {
     using C1.Win.C1Ribbon;
-    using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+    using BeldeDor.Win.ZaoJia.Common.Extensions;
     using BeldeDor.Win.ZaoJiaDb.Models;
     using System;
     using System.ComponentModel;
@@ -61,12 +61,12 @@ namespace BeldeDor.Win.ZaoJia
             internal bool HasNonZeroAmount(Pair<CostRecord, CostRecord> b)
             {
                 // The same test as HasNonZeroPendingAmount, but for Qdlb 0 instead of 1.
-                return (b.c2.Qdlb == 0) && (((b.c2.Bzbh == this.DrawingCode) && (b.c2.Fbcch == 5)) && (this.Form.EthnPW37H7(b.c1, b.c2) != 0M));
+                return (b.c2.Qdlb == 0) && (((b.c2.Bzbh == this.DrawingCode) && (b.c2.Fbcch == 5)) && (this.Form.CheckByCalculationResultDetail(b.c1, b.c2) != 0M));
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool HasNonZeroPendingAmount(Pair<CostRecord, CostRecord> b)
             {
-                return (b.c2.Qdlb == 1) && (((b.c2.Bzbh == this.DrawingCode) && (b.c2.Fbcch == 5)) && (this.Form.EthnPW37H7(b.c1, b.c2) != 0M));
+                return (b.c2.Qdlb == 1) && (((b.c2.Bzbh == this.DrawingCode) && (b.c2.Fbcch == 5)) && (this.Form.CheckByCalculationResultDetail(b.c1, b.c2) != 0M));
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void FillRecord(GcItem o)

@@ -843,5 +843,59 @@ namespace BeldeDor.Win.ZaoJia
             this.ResumeLayout(false);
 
         }
+
+        private C1.Win.C1SplitContainer.C1SplitContainer MainSplitter;
+        private C1.Win.C1SplitContainer.C1SplitterPanel LeftPanel;
+        private C1.Win.C1FlexGrid.C1FlexGrid LeftGrid;
+        private C1.Win.C1SplitContainer.C1SplitterPanel RightPanel;
+        private C1.Win.C1FlexGrid.C1FlexGrid DetailGrid;
+        private System.Windows.Forms.TextBox ValueBox;
+        private System.Windows.Forms.Panel ModePanel;
+        private C1.Win.C1Input.C1Label ProjectLabel;
+        private C1.Win.C1Input.C1Label ValueLabel;
+        private System.Windows.Forms.Panel FooterPanel;
+        private C1.Win.C1Input.C1Label MultiModeLabel;
+        private System.Windows.Forms.Panel MultiValuePanel;
+        private System.Windows.Forms.GroupBox GroupA;
+        private System.Windows.Forms.TextBox Ratio3Box;
+        private System.Windows.Forms.TextBox Ratio1Box;
+        private System.Windows.Forms.CheckBox FourthCheckBox;
+        private System.Windows.Forms.TextBox Ratio2Box;
+        private System.Windows.Forms.CheckBox FifthCheckBox;
+        private System.Windows.Forms.CheckBox OptionCheckBox6;
+        private System.Windows.Forms.GroupBox GroupB;
+        private System.Windows.Forms.TextBox Ratio5Box;
+        private System.Windows.Forms.TextBox Ratio4Box;
+        private System.Windows.Forms.CheckBox OptionCheckBox3;
+        private System.Windows.Forms.CheckBox FirstCheckBox;
+        private System.Windows.Forms.CheckBox OptionCheckBox2;
+        private System.Windows.Forms.Panel SingleValuePanel;
+        private System.Windows.Forms.TextBox ExtraValueBox;
+        private System.Windows.Forms.TextBox LowerLimitBox;
+        private System.Windows.Forms.TextBox RateBox;
+        private C1.Win.C1Input.C1Label RateLabel;
+        private C1.Win.C1Input.C1Label ModeLabel;
+        private C1.Win.C1Input.C1Label AmountLabel;
+        private C1.Win.C1Input.C1Label UnitLabel;
+        private System.Windows.Forms.TextBox TargetBox;
+        private C1.Win.C1Input.C1Label NoteLabel;
+        private C1.Win.C1Input.C1Label SingleModeLabel;
+        private C1.Win.C1Input.C1Label UpperLabel;
+        private C1.Win.C1Input.C1Label ResultLabel;
+        private System.Windows.Forms.PictureBox LogoPictureBox;
+        private System.Windows.Forms.PictureBox HelpPictureBox;
+        private C1.Win.C1Input.C1Label TotalLabel;
+        private C1.Win.C1Input.C1Label CompareLabel;
+        private C1.Win.C1Input.C1Button CloseButton;
+        private C1.Win.C1Input.C1Button SaveButton;
+        private C1.Win.C1Input.C1Button CompareButton;
+        private System.Windows.Forms.Panel ProjectPanel;
+        private System.Windows.Forms.GroupBox RuleGroupBox;
+        private System.Windows.Forms.RadioButton FirstOptionRadio;
+        private System.Windows.Forms.RadioButton MultiModeRadio;
+        private System.Windows.Forms.ComboBox ProjectComboBox;
+        private System.Windows.Forms.Label ProjectCaption;
+        private System.Windows.Forms.Panel OptionsPanel;
+        private C1.Win.C1Input.C1Label NameLabel;
     }
 }

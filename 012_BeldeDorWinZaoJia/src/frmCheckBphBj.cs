@@ -1,11 +1,9 @@
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.ImportExport;
-using BeldeDor.Win.ZaoJia.Classes;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.Properties;
-using BeldeDor.Win.ZaoJiaCommon.Classes;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
 using System.Collections.Generic;
@@ -34,7 +32,7 @@ namespace BeldeDor.Win.ZaoJia
                 // tortuosity data are skipped.
                 if (item.dwgc_data == null)
                 {
-                    var result = GcOpenSave.DeserializeDWGC(item, loadCross: false, loadTurtuosity: false, forceLoad: true);
+                    var result = GcOpenSave.DeserializeDWGC(item, false, false, true);
                     if (!result)
                     {
                         System.Windows.Forms.MessageBox.Show("数据错误，单位工程加载出错", "错误提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -148,7 +146,7 @@ namespace BeldeDor.Win.ZaoJia
                 {
                     new CheckRowItem("可用工日", 0, StringTable.StringLookup.GetString(12186)),
                     new CheckRowItem("人工费指标", 1, StringTable.StringLookup.GetString(12258)),
-                    new CheckRowItem("每工日人工费 ≥ " + K6Epul35Bc.Text + " 元", 1, StringTable.StringLookup.GetString(12336)),
+                    new CheckRowItem("每工日人工费 ≥ " + ExtraValueBox.Text + " 元", 1, StringTable.StringLookup.GetString(12336)),
                     new CheckRowItem("每工日人工费 ≤ " + LowerLimitBox.Text + " 元", 1, StringTable.StringLookup.GetString(12336)),
                     new CheckRowItem("每工日材料费 ≥ " + TargetBox.Text + " 元", 1, StringTable.StringLookup.GetString(12336)),
                     new CheckRowItem("每工日材料费 ≤ " + RateBox.Text + " 元", 1, StringTable.StringLookup.GetString(12336)),
@@ -256,7 +254,7 @@ namespace BeldeDor.Win.ZaoJia
             LogBuilder.Clear();
             foreach (ZaoJia_Property gc in main.gGcList.Where(item => item.IsCheckValue))
             {
-                DrCheckDwgc(gc);
+                CheckBph(gc);
             }
             ApplyCheckState();
             GcFuctionHelper.ReleaseMemory(false);

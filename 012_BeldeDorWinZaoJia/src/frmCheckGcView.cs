@@ -7,7 +7,7 @@ using BeldeDor.Win.ZaoJiaDb.Common;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Common.CalExpression;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using C1.Win.C1Ribbon;
@@ -540,7 +540,7 @@ namespace BeldeDor.Win.ZaoJia
                 ExcelHelper excelHelper = new ExcelHelper();
                 // Only the summary grid is exported; the file is named after the current project's
                 // first unit.
-                excelHelper.Save(gvzb, (xm.gGcList[0].Mc + "综合说明" + ".xls").GetInvalidPath(), "综合说明", false);
+                excelHelper.Save(gvzb, (xm.gGcList[0].Mc + "综合说明" + ".xls").GetInvalidPath(), "综合说明");
                 excelHelper = null;
             }
             catch (Exception ex)

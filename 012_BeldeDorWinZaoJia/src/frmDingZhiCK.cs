@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Text;
-using BeldeDor.Win.ZaoJia.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using C1.Win.C1Ribbon;
 

@@ -1,13 +1,14 @@
 namespace BeldeDor.Win.ZaoJia
 {
     using BeldeDor.Win.ZaoJia.Properties;
-    using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+    using BeldeDor.Win.ZaoJia.Common.Extensions;
     using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
     using BeldeDor.Win.ZaoJiaDb.Models;
     using System;
     using System.ComponentModel;
     using System.Drawing;
     using System.IO;
+    using FileInfo = System.IO.FileInfo;
     using System.Linq;
     using System.Windows.Forms;
 

@@ -18,12 +18,10 @@ using C1.Win.C1FlexGrid.Util;
 using BeldeDor.Win.ConvertDataDb.GcDatas;
 using BeldeDor.Win.ZaoJia;
 using BeldeDor.Win.ZaoJia.GcDatas;
-using BeldeDor.Win.ZaoJia.GzbDatas;
 using BeldeDor.Win.ZaoJia.Properties;
-using BeldeDor.Win.ZaoJiaDb.Common.Constants;
 
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 namespace BeldeDor.Win.ZaoJia
 {
     public class frmJieShouTBWJSL   

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using ActiproSoftware.Windows.Extensions;
 using BeldeDor.Win.ZaoJia.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 
 namespace BeldeDor.Win.ZaoJia
@@ -215,7 +215,7 @@ namespace BeldeDor.Win.ZaoJia
                 }
                 //打开模板文件。
                 string hz = System.IO.Path.GetExtension(lsZhaojia[0].FilePath);
-                var filePath = BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.DataDir + @"project\projectMb.zdb";
+                var filePath = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + @"project\projectMb.zdb";
                 
                 var projectObj = new XmProject_Data(true);
                 var IData = new BeldeDor.Win.ConvertDataDb.GcDatas.GcOpenSaveInterface();
@@ -306,7 +306,7 @@ namespace BeldeDor.Win.ZaoJia
                     {
                         dwcount++;
                         string projectPath = string.Empty;
-                        projectPath = BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.DataDir + @"project\projectMb.zdb";
+                        projectPath = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + @"project\projectMb.zdb";
                         BeldeDor.Win.ZaoJiaDb.Models.XmProject_Data dwProjectData  = null;
                         // Each unit project loads its own copy of the template, so every one gets
                         // a separate gGcList[2] with a new GcGuid rather than sharing one object.

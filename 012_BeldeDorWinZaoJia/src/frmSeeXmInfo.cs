@@ -6,9 +6,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.Win.ZaoJiaDb.Language;
 using System.Collections.ObjectModel;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common;
 
 namespace BeldeDor.Win.ZaoJia

@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     using UndoRedos;
     [Serializable]
-    public class Dwgc_Data : IDisposable
+    public partial class Dwgc_Data : IDisposable
     {
         /// <summary>
         /// 子项的指标是否做了修改

@@ -32,6 +32,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
 			Gcmc="";
 			Zzj="";
 			Bz="";
+			// A file made by this program carries its soft number (Config\Version.xml IntSoft).
+			Soft=GlobalZaoJia.gSet?.Version?.IntSoft ?? 0;
         }
 
 		public string File;
@@ -56,5 +58,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
             return "地区:" + Area + " 项目:" + IsXm + " 版本1:" + OriginalVersion + " 版本2:" + Version + " 版本3:" + FileVersion + " 时间1:" + CreateTime + " 时间2:" + SaveTime + " 工程名称:" + Gcmc;
         }
 
+		public int Soft;
     }
 }

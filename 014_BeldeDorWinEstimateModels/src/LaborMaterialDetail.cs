@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Labour or material price row. It carries three sets of tax-inclusive price, rate and trial
     /// price, each set kept separately.
     /// </summary>
-    public class ZaoJia_De_RcjMx
+    public partial class ZaoJia_De_RcjMx
     {
         public string DekID { get; set; }
 
@@ -92,5 +92,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal Sjfl3 { get; set; }
 
         public decimal Csdj3 { get; set; }
+
+        /// <summary>采保费率 (procurement and storage rate, percent).</summary>
+        public decimal Cbffl { get; set; }
     }
 }

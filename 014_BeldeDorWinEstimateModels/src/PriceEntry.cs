@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 	/// TrialPrice, then the same names with suffix 2 and 3. Any change to one set must be made to
 	/// all three, or they fall out of step.
 	/// </summary>
-	public class PriceEntry
+	public partial class PriceEntry
 	{
 		private string itemCode;
 

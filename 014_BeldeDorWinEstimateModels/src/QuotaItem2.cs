@@ -16,7 +16,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// only when those two change.
     /// </summary>
     [System.Serializable]
-    public class ZaoJia_GC_Mbgj : ModelBase
+    public partial class ZaoJia_GC_Mbgj : ModelBase
     {
         public string Bz { get; set; }
 

@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 	/// Unit cost breakdown for one rate item. The cost parts and UnitPrice are stored separately,
 	/// and nothing here keeps UnitPrice equal to their sum, so each must be set on its own.
 	/// </summary>
-	public class ZaoJia_De_Dwgj
+	public partial class ZaoJia_De_Dwgj
 	{
 		private string standardCode;
 

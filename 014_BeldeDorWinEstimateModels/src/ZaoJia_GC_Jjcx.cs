@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 工程 经济措施
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_Jjcx : IKey
+    public partial class ZaoJia_GC_Jjcx : IKey
     {
         /// <summary>
         /// Not serialized, so after deserialization Key reads 0 until it is assigned again.
@@ -84,5 +84,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 this.key = value;
             }
         }
+
+        /// <summary>The same as FyBh and FyMc, under the names some callers use.</summary>
+        public string Bh { get { return FyBh; } set { FyBh = value; } }
+        public string Mc { get { return FyMc; } set { FyMc = value; } }
     }
 }

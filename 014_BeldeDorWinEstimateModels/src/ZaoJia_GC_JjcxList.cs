@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 工程 经济措施
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_JjcxList : ModelBase
+    public partial class ZaoJia_GC_JjcxList : ModelBase
     {
         private bool mrqf;
         private bool _IsSelected;
@@ -100,5 +100,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
             Gclb = string.Empty;
             Mc = string.Empty;
         }
+
+        public int Fxm { get; set; }
+        public string Lbmc { get; set; }
+        /// <summary>The same as Mc, under the name some callers use.</summary>
+        public string Name { get { return Mc; } set { Mc = value; } }
     }
 }

@@ -8,7 +8,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// auto-properties below do not.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_FtMb : ModelBase
+    public partial class ZaoJia_GC_FtMb : ModelBase
     {
         /// <summary>
         /// Public store fields bypass notification when written directly.

@@ -7,7 +7,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 费摊
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_FtY : ModelBase
+    public partial class ZaoJia_GC_FtY : ModelBase
     {
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// never null-listed or invalid by default.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_Ftmx : ModelBase
+    public partial class ZaoJia_GC_Ftmx : ModelBase
     {    
         /// <summary>
         /// Public backing field; writing it directly skips the FentanFs change notification.

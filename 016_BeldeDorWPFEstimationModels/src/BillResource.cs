@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// deserialization ClID is null while every other value is kept.
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_QdRcj
+    public partial class ZaoJia_GC_QdRcj
     {
         /// <summary>
         /// 清单ysid

@@ -3,7 +3,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
    /// <summary>
    /// Plain property bag with no change notification, so bound views do not refresh on edits.
    /// </summary>
-   public class Chechuanshui
+   public partial class Chechuanshui
     {
        public string Mc { get; set; }
        public string Markup { get; set; }

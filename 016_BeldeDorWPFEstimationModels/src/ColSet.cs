@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
   /// <summary>
   /// Column setting for a grid. Name, Key, IsSet and Visible notify bindings; Default does not.
   /// </summary>
-  public class ColSet:ModelBase
+  public partial class ColSet:ModelBase
     {
       /// <summary>
       /// 列名

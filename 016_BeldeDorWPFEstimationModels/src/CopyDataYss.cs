@@ -13,15 +13,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// Process-wide clipboard shared by every open project; contents persist until overwritten.
         /// </summary>
         public static List<ZaoJia_GC_Zhys> ListZhysCopy = null;
-        public static List<ZaoJia_GC_Qdtz> CopiedFeeItems = null;
+        public static List<ZaoJia_GC_Qdtz> ListQdtzCopy = null;
         public static List<ZaoJia_GC_Dezc> ListDezcCopy = null;
-        public static List<ZaoJia_GC_QdGznr> CopiedWorkContents = null;
+        public static List<ZaoJia_GC_QdGznr> ListQdGznrCopy = null;
         public static string strGcIndex = string.Empty;
         public static string strPathIndex = string.Empty;
         /// <summary>
         /// 判断剪切
         /// </summary>
-        public static bool IsCut = false;
+        public static bool bolCut = false;
         public static List<ZaoJia_GC_Gcljss> LstCopyGclJss = null;
 
         /// <summary>
@@ -32,12 +32,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         {
             ListDezcCopy = new List<ZaoJia_GC_Dezc>();
             ListZhysCopy = new List<ZaoJia_GC_Zhys>();
-            CopiedFeeItems = new List<ZaoJia_GC_Qdtz>();
-            CopiedWorkContents = new List<ZaoJia_GC_QdGznr>();
+            ListQdtzCopy = new List<ZaoJia_GC_Qdtz>();
+            ListQdGznrCopy = new List<ZaoJia_GC_QdGznr>();
             LstCopyGclJss = new List<ZaoJia_GC_Gcljss>();
             strGcIndex = string.Empty;
             strPathIndex = string.Empty;
-            IsCut = false;
+            bolCut = false;
         }
     }
 }

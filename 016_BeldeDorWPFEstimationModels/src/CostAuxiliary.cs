@@ -18,7 +18,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// ActualPrice, which is stored separately from SupplyPrice and not derived from it.
     /// </summary>
     [Serializable()]
-    public class CostAuxiliary : ModelBase
+    public partial class CostAuxiliary : ModelBase
     {
 
         #region
@@ -58,7 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public string Unit
+        public string Dw
         {
             get { return RawUnit; }
             set
@@ -70,7 +70,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Quantity
+        public decimal Sl
         {
             get { return RawQuantity; }
             set
@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Loss
+        public decimal Fzsc
         {
             get { return RawLoss; }
             set
@@ -106,11 +106,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawLoss != value)
                 {
                     RawLoss = value;
-                    this.OnPropertyChanged("Loss");
+                    this.OnPropertyChanged("Fzsc");
                 }
             }
         }
-        public decimal SupplyPrice
+        public decimal Gysg
         {
             get { return RawSupplyPrice; }
             set
@@ -118,14 +118,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawSupplyPrice != value)
                 {
                     RawSupplyPrice = value;
-                    this.OnPropertyChanged("SupplyPrice");
+                    this.OnPropertyChanged("Gysg");
                 }
             }
         }
         /// <summary>
-        /// ActualPrice is set only from outside; changing SupplyPrice or Loss never updates it.
+        /// Sjyj is set only from outside; changing Gysg or Fzsc never updates it.
         /// </summary>
-        public decimal ActualPrice
+        public decimal Sjyj
         {
             get { return RawActualPrice; }
             set
@@ -133,7 +133,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawActualPrice != value)
                 {
                     RawActualPrice = value;
-                    this.OnPropertyChanged("ActualPrice");
+                    this.OnPropertyChanged("Sjyj");
                 }
             }
         }

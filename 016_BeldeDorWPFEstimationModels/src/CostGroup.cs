@@ -15,8 +15,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>
     /// One freight leg of a price record, holding its origin, transport mode, distance and rates,
-    /// handling and other fees, and a subtotal. Subtotal is a stored value and is never computed
-    /// here, so whoever changes the rates or fees must set it again or it goes stale.
+    /// handling and other fees, and the freight surcharge rate Yfzj. Nothing here computes one value
+    /// from the others.
     /// </summary>
     [Serializable()]
     public class CostGroup : ModelBase
@@ -36,7 +36,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal RawLaborRate;
         public decimal RawOtherFees;
         public decimal RawSubtotal;
-        public string Reference
+        public string Qqdd
         {
             get { return RawReference; }
             set
@@ -44,11 +44,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawReference != value)
                 {
                     RawReference = value;
-                    this.OnPropertyChanged("Reference");
+                    this.OnPropertyChanged("Qqdd");
                 }
             }
         }
-        public string TransportMode
+        public string Ysfs
         {
             get { return RawTransportMode; }
             set
@@ -58,11 +58,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (value != RawTransportMode)
                 {
                     RawTransportMode = value;
-                    this.OnPropertyChanged("TransportMode");
+                    this.OnPropertyChanged("Ysfs");
                 }
             }
         }
-        public decimal Weight
+        public decimal Qz
         {
             get { return RawWeight; }
             set
@@ -70,11 +70,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawWeight != value)
                 {
                     RawWeight = value;
-                    this.OnPropertyChanged("Weight");
+                    this.OnPropertyChanged("Qz");
                 }
             }
         }
-        public decimal MaterialPrice
+        public decimal ClYj
         {
             get { return RawMaterialPrice; }
             set
@@ -82,15 +82,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawMaterialPrice != value)
                 {
                     RawMaterialPrice = value;
-                    this.OnPropertyChanged("MaterialPrice");
+                    this.OnPropertyChanged("ClYj");
                 }
             }
         }
         /// <summary>
-        /// Freight, FreightRate, FreightDistance, Count, LaborRate and OtherFees are independent
-        /// values; changing one never updates another or Subtotal.
+        /// Yunfei, Yunjia, Yunju, Zxcs, Zxdj and Qtfy are independent
+        /// values; changing one never updates another or Yfzj.
         /// </summary>
-        public decimal Freight
+        public decimal Yunfei
         {
             get { return RawFreight; }
             set
@@ -98,11 +98,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawFreight != value)
                 {
                     RawFreight = value;
-                    this.OnPropertyChanged("Freight");
+                    this.OnPropertyChanged("Yunfei");
                 }
             }
         }
-        public decimal FreightRate
+        public decimal Yunjia
         {
             get { return RawFreightRate; }
             set
@@ -110,11 +110,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawFreightRate != value)
                 {
                     RawFreightRate = value;
-                    this.OnPropertyChanged("FreightRate");
+                    this.OnPropertyChanged("Yunjia");
                 }
             }
         }
-        public decimal FreightDistance
+        public decimal Yunju
         {
             get { return RawFreightDistance; }
             set
@@ -122,11 +122,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawFreightDistance != value)
                 {
                     RawFreightDistance = value;
-                    this.OnPropertyChanged("FreightDistance");
+                    this.OnPropertyChanged("Yunju");
                 }
             }
         }
-        public decimal Count
+        public decimal Zxcs
         {
             get { return RawCount; }
             set
@@ -134,11 +134,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawCount != value)
                 {
                     RawCount = value;
-                    this.OnPropertyChanged("Count");
+                    this.OnPropertyChanged("Zxcs");
                 }
             }
         }
-        public decimal LaborRate
+        public decimal Zxdj
         {
             get { return RawLaborRate; }
             set
@@ -146,11 +146,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawLaborRate != value)
                 {
                     RawLaborRate = value;
-                    this.OnPropertyChanged("LaborRate");
+                    this.OnPropertyChanged("Zxdj");
                 }
             }
         }
-        public decimal OtherFees
+        public decimal Qtfy
         {
             get { return RawOtherFees; }
             set
@@ -158,15 +158,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawOtherFees != value)
                 {
                     RawOtherFees = value;
-                    this.OnPropertyChanged("OtherFees");
+                    this.OnPropertyChanged("Qtfy");
                 }
             }
         }
         /// <summary>
-        /// Subtotal is only a holder. It notifies when set, but nothing in this class ties it to
-        /// the fields above.
+        /// Yfzj (运费增加, a percentage) is only a holder. It notifies when set, but nothing in this
+        /// class ties it to the fields above.
         /// </summary>
-        public decimal Subtotal
+        public decimal Yfzj
         {
             get { return RawSubtotal; }
             set
@@ -174,7 +174,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawSubtotal != value)
                 {
                     RawSubtotal = value;
-                    this.OnPropertyChanged("Subtotal");
+                    this.OnPropertyChanged("Yfzj");
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// property raises a change only when the value differs.
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_Jxysj : ModelBase
+    public partial class ZaoJia_GC_Jxysj : ModelBase
     {
         #region 成员定义
         /// <summary>
@@ -35,9 +35,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string _Mc;
         public decimal _Ysj;
         public decimal _Zjf;
-        /// <summary>
-        /// _ZjfXxj has no wrapping property here.
-        /// </summary>
         public decimal _ZjfXxj;
         public decimal _Dxlf;
         public decimal _Jcxlf;
@@ -63,37 +60,37 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// Subtotals are plain auto-properties and raise no change notification, so bound views do
         /// not refresh when they are set.
         /// </summary>
-        public decimal SubtotalDirectCost { get; set; }
-        public decimal SubtotalLaborFee { get; set; }
-        public decimal SubtotalBasicFee { get; set; }
-        public decimal SubtotalSafetyFee { get; set; }
-        public decimal SubtotalMachineryFee { get; set; }
-        public decimal SubtotalFuelFee { get; set; }
-        public decimal SubtotalCoalFee { get; set; }
-        public decimal SubtotalMainMaterial { get; set; }
-        public decimal SubtotalAuxMaterial { get; set; }
-        public decimal SubtotalOtherMaterial { get; set; }
-        public decimal SubtotalCoal { get; set; }
-        public decimal SubtotalElectricity { get; set; }
+        public decimal ZjfXxj { get; set; }
+        public decimal DxlfXxj { get; set; }
+        public decimal JcxlfXxj { get; set; }
+        public decimal AcfzxlfXxj { get; set; }
+        public decimal JxgXxj { get; set; }
+        public decimal TrqXxj { get; set; }
+        public decimal MqXxj { get; set; }
+        public decimal ZyXxj { get; set; }
+        public decimal QyXxj { get; set; }
+        public decimal CyXxj { get; set; }
+        public decimal MeiXxj { get; set; }
+        public decimal DianXxj { get; set; }
         public decimal ShuiXxj { get; set; }
         public decimal MuchaiXxj { get; set; }
         #endregion
 
         /// <summary>
-        /// Unit and UnitPrice raise no change notification either.
+        /// Dw and Dej raise no change notification either.
         /// </summary>
-        public string Unit { get; set; }
-        public decimal UnitPrice { get; set; }
+        public string Dw { get; set; }
+        public decimal Dej { get; set; }
 
         /// <summary>
         /// Setting the same code again raises no change event.
         /// </summary>
-        public string Code
+        public string Bh
         {
             get { return _Bh; }
             set { if (_Bh != value) { _Bh = value; OnPropertyChanged("Bh"); } }
         }
-        public string Name
+        public string Mc
         {
             get { return _Mc; }
             set { if (_Mc != value) { _Mc = value; OnPropertyChanged("Mc"); } }
@@ -101,75 +98,75 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// Decimal comparison is by value, so 1.0 and 1.00 count as equal and raise no event.
         /// </summary>
-        public decimal BudgetPrice
+        public decimal Ysj
         {
             get { return _Ysj; }
-            set { if (_Ysj != value) { _Ysj = value; OnPropertyChanged("BudgetPrice"); } }
+            set { if (_Ysj != value) { _Ysj = value; OnPropertyChanged("Ysj"); } }
         }
-        public decimal DirectCost
+        public decimal Zjf
         {
             get { return _Zjf; }
-            set { if (_Zjf != value) { _Zjf = value; OnPropertyChanged("DirectCost"); } }
+            set { if (_Zjf != value) { _Zjf = value; OnPropertyChanged("Zjf"); } }
         }
-        public decimal LaborFee
+        public decimal Dxlf
         {
             get { return _Dxlf; }
-            set { if (_Dxlf != value) { _Dxlf = value; OnPropertyChanged("LaborFee"); } }
+            set { if (_Dxlf != value) { _Dxlf = value; OnPropertyChanged("Dxlf"); } }
         }
-        public decimal BasicFee
+        public decimal Jcxlf
         {
             get { return _Jcxlf; }
-            set { if (_Jcxlf != value) { _Jcxlf = value; OnPropertyChanged("BasicFee"); } }
+            set { if (_Jcxlf != value) { _Jcxlf = value; OnPropertyChanged("Jcxlf"); } }
         }
-        public decimal SafetyFee
+        public decimal Acfzxlf
         {
             get { return _Acfzxlf; }
-            set { if (_Acfzxlf != value) { _Acfzxlf = value; OnPropertyChanged("SafetyFee"); } }
+            set { if (_Acfzxlf != value) { _Acfzxlf = value; OnPropertyChanged("Acfzxlf"); } }
         }
-        public decimal ExpenseAllowance
+        public decimal Bbfy
         {
             get { return _Bbfy; }
-            set { if (_Bbfy != value) { _Bbfy = value; OnPropertyChanged("ExpenseAllowance"); } }
+            set { if (_Bbfy != value) { _Bbfy = value; OnPropertyChanged("Bbfy"); } }
         }
-        public decimal AllowanceTotal
+        public decimal Bbhj
         {
             get { return _Bbhj; }
-            set { if (_Bbhj != value) { _Bbhj = value; OnPropertyChanged("AllowanceTotal"); } }
+            set { if (_Bbhj != value) { _Bbhj = value; OnPropertyChanged("Bbhj"); } }
         }
-        public decimal MachineryFee
+        public decimal Jxg
         {
             get { return _Jxg; }
-            set { if (_Jxg != value) { _Jxg = value; OnPropertyChanged("MachineryFee"); } }
+            set { if (_Jxg != value) { _Jxg = value; OnPropertyChanged("Jxg"); } }
         }
-        public decimal FuelFee
+        public decimal Trq
         {
             get { return _Trq; }
-            set { if (_Trq != value) { _Trq = value; OnPropertyChanged("FuelFee"); } }
+            set { if (_Trq != value) { _Trq = value; OnPropertyChanged("Trq"); } }
         }
-        public decimal CoalFee
+        public decimal Mq
         {
             get { return _Mq; }
-            set { if (_Mq != value) { _Mq = value; OnPropertyChanged("CoalFee"); } }
+            set { if (_Mq != value) { _Mq = value; OnPropertyChanged("Mq"); } }
         }
-        public decimal MainMaterial
+        public decimal Zy
         {
             get { return _Zy; }
-            set { if (_Zy != value) { _Zy = value; OnPropertyChanged("MainMaterial"); } }
+            set { if (_Zy != value) { _Zy = value; OnPropertyChanged("Zy"); } }
         }
-        public decimal AuxMaterial
+        public decimal Qy
         {
             get { return _Qy; }
-            set { if (_Qy != value) { _Qy = value; OnPropertyChanged("AuxMaterial"); } }
+            set { if (_Qy != value) { _Qy = value; OnPropertyChanged("Qy"); } }
         }
-        public decimal OtherMaterial
+        public decimal Cy
         {
             get { return _Cy; }
-            set { if (_Cy != value) { _Cy = value; OnPropertyChanged("OtherMaterial"); } }
+            set { if (_Cy != value) { _Cy = value; OnPropertyChanged("Cy"); } }
         }
-        public decimal Coal
+        public decimal Mei
         {
             get { return _Mei; }
-            set { if (_Mei != value) { _Mei = value; OnPropertyChanged("Coal"); } }
+            set { if (_Mei != value) { _Mei = value; OnPropertyChanged("Mei"); } }
         }
         /// <summary>
         /// Dian, Shui and Muchai keep their short field names as the public property names used in
@@ -193,15 +190,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// The event name must match the property name exactly or bindings will not refresh.
         /// </summary>
-        public decimal FuelFeeTransport
+        public decimal YlfCcs
         {
             get { return _YlfCcs; }
-            set { if (_YlfCcs != value) { _YlfCcs = value; OnPropertyChanged("FuelFeeTransport"); } }
+            set { if (_YlfCcs != value) { _YlfCcs = value; OnPropertyChanged("YlfCcs"); } }
         }
-        public decimal ExcavationTotal
+        public decimal KbHj
         {
             get { return _KbHj; }
-            set { if (_KbHj != value) { _KbHj = value; OnPropertyChanged("ExcavationTotal"); } }
+            set { if (_KbHj != value) { _KbHj = value; OnPropertyChanged("KbHj"); } }
         }
     }
 

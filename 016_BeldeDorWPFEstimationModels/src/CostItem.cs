@@ -19,15 +19,17 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// persisted in one pass.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_Clysj : ModelBase
+    public partial class ZaoJia_GC_Clysj : ModelBase
     {
         #region
         /// <summary>
-        /// Unit and UnitPrice are plain auto-properties and raise no change notification, so a
+        /// Dw and Dej are plain auto-properties and raise no change notification, so a
         /// bound screen will not refresh when they are set in code.
         /// </summary>
-        public string Unit { get; set; }
-        public decimal UnitPrice { get; set; }
+        public string Dw { get; set; }
+        public decimal Dej { get; set; }
+        /// <summary>Code (Bm) of the summary material whose price this record computes.</summary>
+        public string RcjClysj { get; set; }
         /// <summary>
         /// The backing fields are public; writing them directly skips OnPropertyChanged, so bound
         /// views keep showing the old value until some property raises an event.
@@ -46,7 +48,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// Each setter raises an event only when the value really changes, so assigning the same
         /// value again never causes a redundant refresh.
         /// </summary>
-        public string Code
+        public string Bh
         {
             get { return RawCode; }
             set
@@ -58,7 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public string Name
+        public string Mc
         {
             get { return RawName; }
             set
@@ -70,7 +72,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal BaseCost
+        public decimal Yj
         {
             get { return RawBaseCost; }
             set
@@ -78,11 +80,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawBaseCost != value)
                 {
                     RawBaseCost = value;
-                    this.OnPropertyChanged("BaseCost");
+                    this.OnPropertyChanged("Yj");
                 }
             }
         }
-        public decimal Price
+        public decimal Ysj
         {
             get { return RawPrice; }
             set
@@ -90,11 +92,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawPrice != value)
                 {
                     RawPrice = value;
-                    this.OnPropertyChanged("Price");
+                    this.OnPropertyChanged("Ysj");
                 }
             }
         }
-        public decimal UnitValue
+        public decimal Dwmz
         {
             get { return RawUnitValue; }
             set
@@ -102,7 +104,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawUnitValue != value)
                 {
                     RawUnitValue = value;
-                    this.OnPropertyChanged("UnitValue");
+                    this.OnPropertyChanged("Dwmz");
                 }
             }
         }
@@ -118,7 +120,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Surcharge
+        public decimal Yzf
         {
             get { return RawSurcharge; }
             set
@@ -126,11 +128,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawSurcharge != value)
                 {
                     RawSurcharge = value;
-                    this.OnPropertyChanged("Surcharge");
+                    this.OnPropertyChanged("Yzf");
                 }
             }
         }
-        public decimal ProcurementRate
+        public decimal Cgbgfl
         {
             get { return RawProcurementRate; }
             set
@@ -138,11 +140,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawProcurementRate != value)
                 {
                     RawProcurementRate = value;
-                    this.OnPropertyChanged("ProcurementRate");
+                    this.OnPropertyChanged("Cgbgfl");
                 }
             }
         }
-        public decimal Coefficient
+        public decimal Zxsh
         {
             get { return RawCoefficient; }
             set
@@ -150,11 +152,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawCoefficient != value)
                 {
                     RawCoefficient = value;
-                    this.OnPropertyChanged("Coefficient");
+                    this.OnPropertyChanged("Zxsh");
                 }
             }
         }
-        public decimal Advance
+        public decimal Hs
         {
             get { return RawAdvance; }
             set
@@ -162,7 +164,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawAdvance != value)
                 {
                     RawAdvance = value;
-                    this.OnPropertyChanged("Advance");
+                    this.OnPropertyChanged("Hs");
                 }
             }
         }

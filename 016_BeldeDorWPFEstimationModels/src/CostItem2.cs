@@ -28,7 +28,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     [Serializable()]
-    public class ZaoJia_GC_Zhys : ModelBase, IKey, IDefGroupRow
+    public partial class ZaoJia_GC_Zhys : ModelBase, IKey, IDefGroupRow
     {
         [NonSerializedAttribute]
             private UInt64 _Key;
@@ -2020,6 +2020,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// </summary>
         public object property { get { return this.Bh; } set { this.Bh = value.ToString(); this.OnPropertyChanged("property"); } }
         public bool HasGlde { get; set; }
+        /// <summary>暂估 / 甲供 / 主要材料 flags of the item (set by the MDB conversion).</summary>
+        public bool IsZg { get; set; }
+        public bool IsJg { get; set; }
+        public bool IsZycl { get; set; }
 
         public Dictionary<ZaoJia_GC_Zhys, decimal> Hntcg { get; set; }
 
@@ -2057,6 +2061,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string BzXs { get; set; }
         public string BzXz { get; set; }
         public decimal Gdwj { get; set; }
+
+        public decimal Blsz { get; set; }
+        public string CsXmMc { get; set; }
+        public string Da { get; set; }
+        public string Dl { get; set; }
+        public int Dlak { get; set; }
+        public string Zmmc { get; set; }
+        public string fb_strQdhy { get; set; } = "";
     }
 
 }

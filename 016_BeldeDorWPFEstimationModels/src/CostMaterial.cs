@@ -18,7 +18,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// behind it.
     /// </summary>
     [Serializable()]
-    public class CostMaterial : ModelBase
+    public partial class CostMaterial : ModelBase
     {
         #region
         /// <summary>
@@ -58,7 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public string Unit
+        public string Dw
         {
             get { return RawUnit; }
             set
@@ -70,7 +70,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Quantity
+        public decimal Sl
         {
             get { return RawQuantity; }
             set
@@ -82,7 +82,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Weight
+        public decimal Qz
         {
             get { return RawWeight; }
             set
@@ -90,7 +90,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawWeight != value)
                 {
                     RawWeight = value;
-                    this.OnPropertyChanged("Weight");
+                    this.OnPropertyChanged("Qz");
                 }
             }
         }
@@ -111,10 +111,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         /// <summary>
-        /// Loss and SupplyPrice are stored as entered; nothing here applies the loss to the
+        /// Fzsc and Gysg are stored as entered; nothing here applies the loss to the
         /// quantity or the price.
         /// </summary>
-        public decimal Loss
+        public decimal Fzsc
         {
             get { return RawLoss; }
             set
@@ -122,11 +122,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawLoss != value)
                 {
                     RawLoss = value;
-                    this.OnPropertyChanged("Loss");
+                    this.OnPropertyChanged("Fzsc");
                 }
             }
         }
-        public decimal SupplyPrice
+        public decimal Gysg
         {
             get { return RawSupplyPrice; }
             set
@@ -134,7 +134,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawSupplyPrice != value)
                 {
                     RawSupplyPrice = value;
-                    this.OnPropertyChanged("SupplyPrice");
+                    this.OnPropertyChanged("Gysg");
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 工程汇总
     /// </summary>
     [Serializable]
-    public class Data_Gchz : ModelBase, IDisposable
+    public partial class Data_Gchz : ModelBase, IDisposable
     {
         /// <summary>
         /// Fields are public and assigned in the constructor, so consumers can rely on them being

@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// gets saved.
     /// </summary>
     [Serializable]
-    public class Data_Jjcx : IDisposable
+    public partial class Data_Jjcx : IDisposable
     {
         /// <summary>
         /// 经济指标分类

@@ -16,7 +16,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// are not written out and must be rebuilt after loading.
     /// </summary>
     [Serializable]
-    public class Data_Zhys : IDisposable
+    public partial class Data_Zhys : IDisposable
     {
         /// <summary>
         /// 分部分项
@@ -91,7 +91,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 纯石方片石添加所需填方、可利用等信息
         /// </summary>
-        public List<QuotaMapping> ReplyTable;
+        public List<ZaoJia_GC_SptHf> gDicSptHfb;
         /// <summary>
         /// 删除恢复项目粘贴到回收站功能
         /// </summary>
@@ -124,7 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gDicMbGjExt = new List<ZaoJia_GC_MbgjSl>();
 
             gDicMcTable = new ObservableCollection<ZaoJia_GC_McTable>();
-            ReplyTable = new List<QuotaMapping>();
+            gDicSptHfb = new List<ZaoJia_GC_SptHf>();
             gDicDelHuiFu = new List<ZaoJia_GC_Zhys>();
             gDicAqwmCs = new ObservableCollection<ZaoJia_GC_Zhys>();
             gDicFtmx = new ObservableCollection<ZaoJia_GC_Ftmx>();

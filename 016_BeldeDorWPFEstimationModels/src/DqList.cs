@@ -3,7 +3,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// Maps a machine-shift name to the region used for its fees and to the fee rule key.
     /// </summary>
-    public class DqList
+    public partial class DqList
     {
         /// <summary>
         /// 机械台班名称

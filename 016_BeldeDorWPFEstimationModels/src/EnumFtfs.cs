@@ -20,6 +20,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 手动分摊
         /// </summary>
-        手动分摊 = 4
+        手动分摊 = 4,
+        // The names the callers use besides: the same value where the meaning is the same, else a value of its own.
+        按清单含税金额价格比重分摊 = 5,
+        人工分摊 = 手动分摊,
     }
 }

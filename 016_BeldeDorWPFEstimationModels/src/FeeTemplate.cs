@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// validation, so changes after binding are not shown in the view.
     /// </summary>
     [Serializable()]
-    public class FeeTemplate : ModelBase
+    public partial class FeeTemplate : ModelBase
     {
         /// <summary>
         /// Plain property; setting it raises no change notification.

@@ -29,11 +29,27 @@ namespace BeldeDor.WPF.ZaoJia.Models
         // The WinForms program keeps its open files as comparison sets, each holding projects.
         public static List<XmProject_Data_Compare> LstXm;
         public static string infoTitle = "提示";
-        public static QyCloud g_QyCloud = new QyCloud();
         public static decimal g_DecCel;
 #else
         public static List<XmProject_Data> LstXm;
+        // Names the WPF program reads besides: texts of its own (hidden strings: each its own name), the
+        // separator of multi-line cell texts, the bill-quantity-changed flag and the precision switch.
+        public static string MessageTitle = "";
+        public static string MenuType = "MenuType";
+        public static string zjHbtYse = "zjHbtYse";
+        public static string cc = "\r\n";
+        public static bool g_BolQdgclXg;
+        public static class stringLs
+        {
+            public const string CLDE_ZC_FZ = "CLDE_ZC_FZ";
+            public const string CLDE_ZC_GYJS = "CLDE_ZC_GYJS";
+        }
+        public static class gDataZCPlus
+        {
+            public static bool gIsMax30Precision;
+        }
 #endif
+        public static QyCloud g_QyCloud = new QyCloud();
 
 #if ZAOJIADB
         private static XmProject_Data_Compare _gActiveXm;

@@ -23,7 +23,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
          /// Default argument values are compiled into each caller, so changing them here needs
          /// callers to be rebuilt.
          /// </summary>
-         bool CalAll(string GcGuid, bool ShowProcess = false, bool bolShowTiShi = true);
+#if ZAOJIADB
+         bool CalAll(string GcGuid, object FrmPgr = null, bool bolShowTiShi = true, bool bolUpdateProManager = true);
+#else
+         bool CalAll(string GcGuid, bool isCommand = false, bool bolShowTiShi = true);
+#endif
          List<int> CalCsRate(string GcGuid, ZaoJia_GC_Zhys Cs);
          List<int> CalCsRate(string GcGuid, List<int> ListYsid);
          bool CalCsRate(string GcGuid, bool bolcalGcfy = true);

@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 清单 工作内容
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_QdGznr
+    public partial class ZaoJia_GC_QdGznr
     {
         /// <summary>
         /// WorkContent starts empty rather than null. The flags start false, and ParentSeq and Ysid

@@ -15,10 +15,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Serializable fee category holding its rate items; the item list starts empty.
     /// </summary>
     [Serializable]
-    public class PricingFeeCategory
+    public partial class PricingFeeCategory
     {
         public List<PricingFeeCategoryItem> jjcxFlBcItems { get; set; }
-        public string CategoryName { get; set; }
+        public string Mc { get; set; }
         public string Base { get; set; }
         public PricingFeeCategory()
         {
@@ -29,11 +29,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// One rate item of a category, with its rate, formula and detail text.
     /// </summary>
     [Serializable]
-    public class PricingFeeCategoryItem
+    public partial class PricingFeeCategoryItem
     {
-        public string ItemName { get; set; }
-        public decimal ItemRate { get; set; }
-        public string ItemFormula { get; set; }
-        public string ItemDetail { get; set; }
+        public string Mc { get; set; }
+        public decimal Fl { get; set; }
+        public string Fdz { get; set; }
+        public string Flxx { get; set; }
     }
 }

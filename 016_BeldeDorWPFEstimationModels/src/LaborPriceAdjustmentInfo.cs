@@ -3,7 +3,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// Labour fee by category for a named region setting.
     /// </summary>
-    public class LaborPriceAdjustmentInfo
+    public partial class LaborPriceAdjustmentInfo
     {
         //名称
         public string Name { get; set; }

@@ -1,7 +1,7 @@
 namespace BeldeDor.WPF.ZaoJia.Models
 {
     //人工费市场价信息表(用于定额导入设置)
-    public class LaborPriceInfo
+    public partial class LaborPriceInfo
     {
         //名称
         public string Name { get; set; }

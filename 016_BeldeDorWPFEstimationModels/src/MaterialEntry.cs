@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// and getters never return null.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_Jpclb : ModelBase, IKey
+    public partial class ZaoJia_GC_Jpclb : ModelBase, IKey
     {
 
         /// <summary>

@@ -101,6 +101,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+        /// <summary>The same, naming the property by an expression: OnPropertyChanged(() => Name).</summary>
+        protected void OnPropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> property)
+        {
+            this.OnPropertyChanged(((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
+        }
         /// <summary>
         /// Adding or replacing the message then notifying makes the binding re-read the indexer and
         /// show the error.

@@ -8,7 +8,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
 namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
-    public class MubanList
+    public partial class MubanList
     {
         #region Properties
 

@@ -3,7 +3,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// Pipeline detail for one QuotaKey, with two pipeline codes and their two quantities.
     /// </summary>
-    public class PipelineDetail
+    public partial class PipelineDetail
     {
         public PipelineDetail() { }
         public string YongChu { get; set; }

@@ -4,7 +4,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Pipeline insulation data for one QuotaKey. It holds the pipeline rate, its name and unit,
     /// and the related codes.
     /// </summary>
-    public class PipelineMessage
+    public partial class PipelineMessage
     {
         public PipelineMessage() { }
         public string QuotaKey { get; set; }

@@ -1,16 +1,18 @@
 namespace BeldeDor.WPF.ZaoJia.Models
 {
     //计价依据
-    public class PricingBasisList
+    public partial class PricingBasisList
     {
         //名称
-        public string BasisName { get; set; }
+        public string Mc { get; set; }
         //地区
-        public string Region { get; set; }
+        public string Dq { get; set; }
         //操作状态
-        public string OperationStatus { get; set; }
+        public string Czzt { get; set; }
         //基价依据
-        public string BasisText { get; set; }
+        public string Jjyj { get; set; }
+        //the same as Jjyj, under the name some callers use
+        public string Jiyj { get { return Jjyj; } set { Jjyj = value; } }
 
     }
 }

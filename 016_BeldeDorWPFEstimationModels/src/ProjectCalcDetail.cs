@@ -23,7 +23,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
 [global::System.Serializable]
-public class ZaoJia_GC_Gcljss : ModelBase, IDefGroupRow
+public partial class ZaoJia_GC_Gcljss : ModelBase, IDefGroupRow
 {
 private string _Bh;
 private string _Wz;

@@ -17,7 +17,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 差额投资表
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_Cetzb : ModelBase, IKey
+    public partial class ZaoJia_GC_Cetzb : ModelBase, IKey
     {
         /// <summary>
         /// Not serialized, so after a round trip through serialization the key is back at 0 and has

@@ -5,7 +5,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Marked serializable so fee lines can be saved with the project by binary serialization.
     /// </summary>
     [Serializable]
-    public class ProjectFeeLine
+    public partial class ProjectFeeLine
     {
         public decimal BaseAmount { get; set; }
         public decimal FeeRate { get; set; }

@@ -8,7 +8,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// change notification.
     /// </summary>
     [Serializable()]
-    public class QuotaMapping
+    public class ZaoJia_GC_SptHf
     {
         /// <summary>
         /// 要素Id
@@ -29,15 +29,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 系数1
         /// </summary>
-        public decimal ProportionPrimary { get; set; }
+        public decimal Bl1 { get; set; }
         /// <summary>
         /// 系数2
         /// </summary>
-        public decimal ProportionSecondary { get; set; }
+        public decimal Bl2 { get; set; }
         /// <summary>
         /// Empty public constructor; every value starts at its default of 0 or null.
         /// </summary>
-        public QuotaMapping()
+        public ZaoJia_GC_SptHf()
         {
         }
     }

@@ -3,7 +3,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// One mix-ratio entry, linking a ratio and its material code to a rate.
     /// </summary>
-    public class ConversionRatio
+    public partial class ConversionRatio
     {
         public string Ratio { get; set; }
         public string RatioMaterialCode { get; set; }

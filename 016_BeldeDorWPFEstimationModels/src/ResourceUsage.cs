@@ -29,10 +29,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal _Dexh;
         public decimal RawAdjustment;
         /// <summary>
-        /// Code is stored in _Debh but raises "Debh", so a binding on "Code" does not refresh when
+        /// Bh is stored in _Debh but raises "Debh", so a binding on "Bh" does not refresh when
         /// it changes.
         /// </summary>
-        public string Code
+        public string Bh
         {
             get { return _Debh; }
             set
@@ -45,9 +45,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         /// <summary>
-        /// Name raises "Demc" in the same way, so bindings on "Name" miss the change.
+        /// Mc raises "Demc" in the same way, so bindings on "Mc" miss the change.
         /// </summary>
-        public string Name
+        public string Mc
         {
             get { return _Demc; }
             set
@@ -60,7 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
 
-        public string Kind
+        public string Lx
         {
             get { return RawKind; }
             set
@@ -68,11 +68,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawKind != value)
                 {
                     RawKind = value;
-                    this.OnPropertyChanged("Kind");
+                    this.OnPropertyChanged("Lx");
                 }
             }
         }
-        public string Unit
+        public string Dw
         {
             get { return RawUnit; }
             set
@@ -84,7 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal UnitPrice
+        public decimal Csj
         {
             get { return RawUnitPrice; }
             set
@@ -92,11 +92,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawUnitPrice != value)
                 {
                     RawUnitPrice = value;
-                    this.OnPropertyChanged("UnitPrice");
+                    this.OnPropertyChanged("Csj");
                 }
             }
         }
-        public decimal BasePrice
+        public decimal Dej
         {
             get { return RawBasePrice; }
             set
@@ -104,12 +104,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawBasePrice != value)
                 {
                     RawBasePrice = value;
-                    this.OnPropertyChanged("BasePrice");
+                    this.OnPropertyChanged("Dej");
                 }
             }
         }
         /// <summary>
-        /// UnitPrice, BasePrice, Dexh and Adjustment are stored independently; none is computed
+        /// Csj, Dej, Dexh and Tzxh are stored independently; none is computed
         /// from the others here.
         /// </summary>
         public decimal Dexh
@@ -124,7 +124,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 }
             }
         }
-        public decimal Adjustment
+        /// <summary>主材编码: the same code as Bh, under the name the price calculation joins on.</summary>
+        public string Zcbm { get { return Bh; } set { Bh = value; } }
+
+        public decimal Tzxh
         {
             get { return RawAdjustment; }
             set
@@ -132,7 +135,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawAdjustment != value)
                 {
                     RawAdjustment = value;
-                    this.OnPropertyChanged("Adjustment");
+                    this.OnPropertyChanged("Tzxh");
                 }
             }
         }

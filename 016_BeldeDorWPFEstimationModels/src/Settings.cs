@@ -377,20 +377,20 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 GlobalZaoJia.gSet.DeData.jjyjLists = xml.XElement("JjyjList").Elements().
                     Select(xelementMX => new PricingBasisList
                     {
-                        BasisName = xelementMX.Attribute("Mc").Value,
-                        Region = xelementMX.Attribute("Dq").Value,
-                        OperationStatus = xelementMX.Attribute("czzt").Value,
-                        BasisText = xelementMX.Attribute("Jjyj").Value,
+                        Mc = xelementMX.Attribute("Mc").Value,
+                        Dq = xelementMX.Attribute("Dq").Value,
+                        Czzt = xelementMX.Attribute("czzt").Value,
+                        Jjyj = xelementMX.Attribute("Jjyj").Value,
                     }).ToList();
 
-                // ClassificationNames takes the Mc of every child element, in document order; a
+                // Mc takes the Mc of every child element, in document order; a
                 // child without Mc throws.
                 GlobalZaoJia.gSet.DeData.JjcxFlbzList = xml.XElement("FlbzList").Elements().
                         Select(xelementMX => new FlbzList
                         {
-                            PricingBasis = xelementMX.Attribute("Jjyj").Value,
-                            Markup = xelementMX.Attribute("Markup").Value,
-                            ClassificationNames = (from c1 in xelementMX.Elements() select c1).Select(h => h.Attribute("Mc").Value).ToList()
+                            Jjyj = xelementMX.Attribute("Jjyj").Value,
+                            Fy = xelementMX.Attribute("Markup").Value,
+                            Mc = (from c1 in xelementMX.Elements() select c1).Select(h => h.Attribute("Mc").Value).ToList()
                         }).ToList();
 
 
@@ -406,8 +406,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 GlobalZaoJia.gSet.DeData.QdList = xml.XElement("QdList").Elements().
                     Select(xelementMX => new QdList
                     {
-                        BillItemName = xelementMX.Attribute("QdkMc").Value,
-                        BillRegulation = xelementMX.Attribute("QdGf").Value,
+                        QdkMc = xelementMX.Attribute("QdkMc").Value,
+                        QdGf = xelementMX.Attribute("QdGf").Value,
                     }).ToList();
 
                 GlobalZaoJia.gSet.DeData.ZyList = xml.XElement("ZyList").Elements().
@@ -651,20 +651,20 @@ namespace BeldeDor.WPF.ZaoJia.Models
                         // JsffList.
                         if (xelementFLbzInfo != null)
                             lstJjff.First(o => (int)o.eJjff == int.Parse(itemmarkup))
-                                   .JsffList.First(h => h.eJsff == EnumJSFF.增值税一般计税).PricingFeeCategories =
+                                   .JsffList.First(h => h.eJsff == EnumJSFF.增值税一般计税).jjcxFlBcs =
                                            xelementFLbzInfo.Elements().Select(xelementFL => new PricingFeeCategory()
                                            {
-                                               CategoryName = xelementFL.Attribute("Mc").Value,
+                                               Mc = xelementFL.Attribute("Mc").Value,
                                                Base = xelementFL.Attribute("Base").Value,
                                                jjcxFlBcItems = xelementFL.Elements().Select(gffl => new PricingFeeCategoryItem()
                                                {
-                                                   ItemName = gffl.Attribute("Mc").Value,
-                                                   ItemRate =
+                                                   Mc = gffl.Attribute("Mc").Value,
+                                                   Fl =
                                                        decimal.Parse(gffl.Attribute("Fl").Value == "无"
                                                            ? "0"
                                                            : gffl.Attribute("Fl").Value),
-                                                   ItemFormula = gffl.Attribute("Fdz").Value,
-                                                   ItemDetail = gffl.Attribute("Flxx").Value,
+                                                   Fdz = gffl.Attribute("Fdz").Value,
+                                                   Flxx = gffl.Attribute("Flxx").Value,
                                                }).ToList()
                                            }
                                            ).ToList();

@@ -4,7 +4,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Every property has a private setter, so values can only be assigned inside this class or by
     /// reflection-based loaders; callers treat it as read-only.
     /// </summary>
-    public class SoftInfo_BasicInfo : ModelBase
+    public partial class SoftInfo_BasicInfo : ModelBase
     {
         public string Area{get; private set;}
         public string GcFileExt{get; private set;}

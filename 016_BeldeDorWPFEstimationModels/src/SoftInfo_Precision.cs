@@ -5,7 +5,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Plain class without change notification, so a UI bound to these digit counts will not
     /// refresh when a value is replaced.
     /// </summary>
-    public class SoftInfo_Precision
+    public partial class SoftInfo_Precision
     {
         public int PreDeGLJ { get; set; } //定额工料机汇总到小数位数
         public int PreZCDj { get; set; } //主材单价小数位数

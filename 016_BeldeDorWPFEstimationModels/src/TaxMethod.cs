@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 计费方法
     /// 建筑安装结合方法,分开计算方法
     /// </summary>
-    public class Jsff
+    public partial class Jsff
     {
         /// <summary>
         /// 计价方法的名称
@@ -35,7 +35,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 国家计价文件费率列表 key:对应Markup 表名
         /// </summary>
         public Dictionary<string, List<GfFl>> GfFlList;
-        public List<PricingFeeCategory> PricingFeeCategories;
+        public List<PricingFeeCategory> jjcxFlBcs;
+        // 组号 (ZH), 编号 (ID), 工程类别 (Gclb) and 专业类别 (zylb) of the tax method, as the system upgrade reads them.
+        public int ID;
+        public string ZH;
+        public string Gclb;
+        public int zylb;
         /// <summary>
         /// All collections start empty so a new tax method can be filled without null checks.
         /// </summary>
@@ -44,7 +49,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             this.CsFlList = new List<CsFl>();
             this.GfFlList = new Dictionary<string, List<GfFl>>();
             this.JjcxFlList = new List<JjcxFl>();
-            this.PricingFeeCategories = new List<PricingFeeCategory>();
+            this.jjcxFlBcs = new List<PricingFeeCategory>();
         }
     }
 }

@@ -42,6 +42,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public System.Windows.Media.Color ColorL6 { get; set; }
 
         public System.Windows.Media.Color ColorL7 { get; set; }
+
+        public System.Windows.Media.Color ColorL8 { get; set; }
         public System.Windows.Media.Color ColorLess { get; set; }
         public System.Windows.Media.Color ColorQtxmBt { get; set; }
         public System.Windows.Media.Color ColorQtxmMx { get; set; }

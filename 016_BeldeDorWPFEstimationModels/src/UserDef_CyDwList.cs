@@ -1,6 +1,6 @@
 namespace BeldeDor.WPF.ZaoJia.Models
 {
-    public class UserDef_CyDwList : ModelBase
+    public partial class UserDef_CyDwList : ModelBase
     {
         private string _Name;
 

@@ -8,14 +8,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
 
         private int _port;
 
-        public string Address
+        public string Ip
         {
             get { return _ip; }
 
             set
             {
                 _ip = value;
-                OnPropertyChanged("Address");
+                OnPropertyChanged("Ip");
             }
         }
 
@@ -42,7 +42,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         }
 
         /// <summary>
-        /// Equal only when the runtime type, IsNet, Address and Port all match. string.Equals is
+        /// Equal only when the runtime type, IsNet, Ip and Port all match. string.Equals is
         /// ordinal here, and two null addresses count as equal.
         /// </summary>
         public override bool Equals(object obj)
@@ -59,7 +59,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 return false;
             }
             UserDef_Dog o = (UserDef_Dog) obj;
-            if (!IsNet.Equals(o.IsNet) || !string.Equals(Address, o.Address))
+            if (!IsNet.Equals(o.IsNet) || !string.Equals(Ip, o.Ip))
             {
                 return false;
             }

@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// active-item events, come back at their defaults in a copy.
     /// </summary>
     [Serializable]
-    public class XmProject_Data : ModelBase, IDisposable, ICloneable
+    public partial class XmProject_Data : ModelBase, IDisposable, ICloneable
     {
         public delegate void ActiveDwgcEvent();
 

@@ -5,7 +5,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// 系统软件信息设置
     /// </summary>
-    public class XtSet_SoftInfo
+    public partial class XtSet_SoftInfo
     {
         /// <summary>
         /// 软件基本信息

@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 序号
         /// </summary>
-        public string SeqNo
+        public string Xh
         {
             get { return this._Xh; }
             set
@@ -31,7 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (this._Xh != value)
                 {
                     this._Xh = value;
-                    this.OnPropertyChanged("SeqNo");
+                    this.OnPropertyChanged("Xh");
                 }
             }
         }
@@ -39,7 +39,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 楼层号
         /// </summary>
-        public string LevelCode
+        public string Lch
         {
             get { return this._Lch; }
             set
@@ -47,7 +47,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (this._Lch != value)
                 {
                     this._Lch = value;
-                    this.OnPropertyChanged("LevelCode");
+                    this.OnPropertyChanged("Lch");
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 室间编号
         /// </summary>
-        public string ParentCode
+        public string Sjbh
         {
             get { return this._Sjbh; }
             set
@@ -64,7 +64,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 {
                     this._Sjbh = value;
 
-                    this.OnPropertyChanged("ParentCode");
+                    this.OnPropertyChanged("Sjbh");
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 规格
         /// </summary>
-        public string Spec
+        public string Gg
         {
             get { return this._Gg; }
             set
@@ -88,7 +88,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 计算公式
         /// </summary>
-        public string CalcFormula
+        public string Jsgs
         {
             get { return this._Jsgs; }
             set
@@ -96,7 +96,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (this._Jsgs != value)
                 {
                     this._Jsgs = value;
-                    this.OnPropertyChanged("CalcFormula");
+                    this.OnPropertyChanged("Jsgs");
                 }
             }
         }
@@ -104,9 +104,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 面积
         /// </summary>
-        public decimal Area
+        public decimal Mj
         {
-            // Area is stored as given. Nothing here evaluates CalcFormula, so the two agree only
+            // Mj is stored as given. Nothing here evaluates Jsgs, so the two agree only
             // if other code sets both.
             get { return this._Mj; }
             set
@@ -114,7 +114,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (this._Mj != value)
                 {
                     this._Mj = value;
-                    this.OnPropertyChanged("Area");
+                    this.OnPropertyChanged("Mj");
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// <summary>
         /// 备注
         /// </summary>
-        public string Remark
+        public string Bz
         {
             get { return this._Bz; }
             set

@@ -17,7 +17,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// and each raises only when the value actually changes.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_Qdtz : ModelBase
+    public partial class ZaoJia_GC_Qdtz : ModelBase
     {
         #region Fields (2) 
 

@@ -8,9 +8,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Serializable fee category entry; only SelectStr notifies on change.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_QfflList : ModelBase
+    public partial class ZaoJia_GC_QfflList : ModelBase
     {
-        public string CategoryName { get; set; }
+        public string Mc { get; set; }
 
         string _SelectStr;
         public string SelectStr
@@ -26,6 +26,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
         }
 
 
-        public string ExpenseCode { get; set; }
+        public string Fybh { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// differs; the exceptions are noted where they occur.
     /// </summary>
     [Serializable()]
-    public class ZaoJia_GC_RcjHz : ModelBase
+    public partial class ZaoJia_GC_RcjHz : ModelBase
     {
 #if ZAOJIADB
         /// <summary>Remark of the comparison views on this row (e.g. "不存在" when the other side lacks it).</summary>
@@ -784,5 +784,16 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         #endregion Methods 
+
+        // Link fields matching ZaoJia_GC_Dezc's Strfxbm, Bj, Bm, IsMainBj, BdgclFlag, ID (bid-file summaries).
+        public string Yspbm { get; set; }
+        public string Debj { get; set; }
+        public string Debm { get; set; }
+        public string Strbm { get; set; }
+        public bool IsMainBj { get; set; }
+        public bool BdgclFlag { get; set; }
+        public int ID { get; set; }
+        /// <summary>Name of the grid column that shows the row number.</summary>
+        public const string Property_Xh = "Xh";
     }
 }

@@ -29,7 +29,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// settings live here.
     /// </summary>
     [Serializable]
-    public class ZaoJia_Property : ModelBase, IDisposable, IDefGroupRow
+    public partial class ZaoJia_Property : ModelBase, IDisposable, IDefGroupRow
     {
         private string _GcGuid;
         private string _Mc;
@@ -810,5 +810,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             GlobalZaoJia.WriteLog("写入工程信息" + key + " " + bm + " " + value + " " + "错误");
             return false;
         }
+
+        /// <summary>明细类别 of the node (e.g. 单位工程).</summary>
+        public string Mxlb { get; set; }
     }
 }

@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// One entry in ZaoJia_Property.DicProperty. It is looked up by EntryCode within a group key.
     /// </summary>
     [Serializable]
-    public class _Property: ModelBase
+    public partial class _Property: ModelBase
     {
         private string _Value;
 

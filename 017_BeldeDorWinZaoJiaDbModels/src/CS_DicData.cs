@@ -85,6 +85,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         {
 
         }
+        public string ZylbStr { get; set; }
+        public string ZhXm { get; set; }
     }
 
     /// <summary>
@@ -102,7 +104,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// Plain holder that does not derive from ModelBase, so its values raise no change
     /// notification.
     /// </summary>
-    public class DicRcjLbMx
+    public partial class DicRcjLbMx
     {
         /// <summary>
         /// 人材机类别

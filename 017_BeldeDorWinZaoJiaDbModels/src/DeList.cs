@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     ///  当前定额特征（可能的数据）
     /// </summary>
-    public class DeList : ModelBase
+    public partial class DeList : ModelBase
     {
         /// <summary>
         /// 定额库别名
@@ -91,5 +91,16 @@ namespace BeldeDor.WPF.ZaoJia.Models
             // change notification is raised during construction.
             _Isxz = true;
         }
+        // Fields of the rate-book list that the system upgrade steps read.
+        public string DeDbName { get; set; }
+        public string DeVersion { get; set; }
+        public int type { get; set; }
+        public int DeCreateType { get; set; }
+        public bool DeOk { get; set; }
+        public string DeMark { get; set; }
+        public string DeExportType { get; set; }
+        public string DeGroupKey { get; set; }
+        public string DeKey { get; set; }
+        public string DeType { get; set; }
     }
 }

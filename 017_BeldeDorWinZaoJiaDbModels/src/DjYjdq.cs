@@ -10,7 +10,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     /// <summary>定额地区: a rate-book area note of the WPF program's settings (DyjBzInfo).</summary>
-    public class DjYjdq
+    public partial class DjYjdq
     {
         public string Mc { get; set; }
         public string Bz { get; set; }

@@ -18,5 +18,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string AqwmDy { get; set; }
         public string GfDy { get; set; }
         public string Zy { get; set; }
+        public string CsDyQt { get; set; }
+        public string ExceptQfid { get; set; }
     }
 }

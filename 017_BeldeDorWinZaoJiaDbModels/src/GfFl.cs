@@ -21,5 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsDuoFl { get; set; }
         public string CkFl { get; set; }
         public string Bz { get; set; }
+        public string ZylbStr { get; set; }
+        public string ZhXm { get; set; }
     }
 }

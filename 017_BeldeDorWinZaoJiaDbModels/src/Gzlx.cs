@@ -10,7 +10,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     /// <summary>工作类型 of one pricing method (Jjff is the markup of its parent element).</summary>
-    public class Gzlx
+    public partial class Gzlx
     {
         public string Jjff { get; set; }
         public string Mc { get; set; }

@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>计价程序: the fee program of one project type (Gclx, fee group Qfid, specialty Zyid, rate book DyDekId);
     /// its chapter ranges Zmfw are split into LstJjcxZmfw when the settings are read.</summary>
-    public class Jjcx
+    public partial class Jjcx
     {
         public string Gclx { get; set; }
         public int Qfid { get; set; }

@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>计价程序费率: the rate of one fee line of a project type under one tax method.</summary>
     [Serializable]
-    public class JjcxFl
+    public partial class JjcxFl
     {
         public int Qfid { get; set; }
         public string Gclx { get; set; }
@@ -30,5 +30,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public List<string> Fdz { get; set; }
         public string Flbz { get; set; }
 #endif
+        public string Jc { get; set; }
+        /// <summary>类别名称: the same as Lb, under the name some callers use.</summary>
+        public string LBMC { get { return Lb; } set { Lb = value; } }
+        public string Dl { get; set; }
+        /// <summary>费用代码 of the line (the WinForms program's name for it).</summary>
+        public string Dm { get; set; }
     }
 }

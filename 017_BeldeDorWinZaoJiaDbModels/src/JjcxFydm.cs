@@ -10,7 +10,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     /// <summary>计价程序费用代码: a fee code and its name, from DeData's JjcxFydm list.</summary>
-    public class JjcxFydm
+    public partial class JjcxFydm
     {
         public string Bh { get; set; }
         public string Mc { get; set; }

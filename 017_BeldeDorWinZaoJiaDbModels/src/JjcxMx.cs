@@ -10,7 +10,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
     /// <summary>One line of a fee program: number, fee code and name, basis, formula and rate.</summary>
-    public class JjcxMx
+    public partial class JjcxMx
     {
         public string Xh { get; set; }
         public string Fybh { get; set; }

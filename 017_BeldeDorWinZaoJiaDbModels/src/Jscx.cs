@@ -18,5 +18,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
     {
         public PropertyInfo Info { get; set; }
         public string Jsgs { get; set; }
+        public string Bhj { get; set; }
     }
 }

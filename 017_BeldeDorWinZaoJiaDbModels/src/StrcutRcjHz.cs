@@ -11,7 +11,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
 namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
-    public class StrcutRcjHz:ModelBase
+    public partial class StrcutRcjHz:ModelBase
     {
         public string GcGuid;
         private ZaoJia_GC_RcjHz _RcjHz  ;

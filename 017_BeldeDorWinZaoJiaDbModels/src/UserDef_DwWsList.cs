@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// 单位调整列表
     /// </summary>
-    public class UserDef_DwWsList : ModelBase
+    public partial class UserDef_DwWsList : ModelBase
     {
         private string _Name;
         private int _ws;

@@ -164,5 +164,17 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
         {
             this.strTmpXMGuid = Guid.NewGuid().ToString();
         }
+
+        // Group and entry codes of the project information (SetValue(key, bm, value)); hidden strings of the
+        // program, so each is its own name as text.
+        public static class I_GcSx
+        {
+            public const string Ibsb = "Ibsb";
+        }
+
+        public static class I_BsbSx
+        {
+            public const string IbSfTjFc = "IbSfTjFc";
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// Every field is a string, including ShuZhi, so even a numeric value is held as text.
     /// </summary>
-    public class XtSet_Gcxx
+    public partial class XtSet_Gcxx
     {
         /// <summary>
         /// 编号

@@ -8,7 +8,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
 namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
-    public class ZaoJia_De_BaoWenMx
+    public partial class ZaoJia_De_BaoWenMx
     {
         /// <summary>
         /// Every member keeps its default here: strings are null and numbers are 0.

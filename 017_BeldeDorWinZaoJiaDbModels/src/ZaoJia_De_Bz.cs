@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// 模板册说明
     /// </summary>
-    public class ZaoJia_De_Bz:ModelBase
+    public partial class ZaoJia_De_Bz:ModelBase
     {
         /// <summary>
         /// 备注编号

@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>
     /// 定额 章节表
     /// </summary>
-    public class ZaoJia_De_Detree:ModelBase
+    public partial class ZaoJia_De_Detree:ModelBase
     {
         /// <summary>
         /// 定额唯一标识

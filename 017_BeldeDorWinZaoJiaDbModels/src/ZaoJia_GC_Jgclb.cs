@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>甲供材料表: a material row supplied by the employer. It has the fields of every material price row.</summary>
     [Serializable]
-    public class ZaoJia_GC_Jgclb : MaterialPriceRecord
+    public partial class ZaoJia_GC_Jgclb : MaterialPriceRecord
     {
     }
 }

@@ -40,6 +40,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Sjxh { get; set; }
         public string Xh { get; set; }
         public string Mc { get; set; }
+        public string Bh { get; set; }
         public int cch { get; set; }
         public string Dw { get; set; }
         public decimal Sl { get; set; }

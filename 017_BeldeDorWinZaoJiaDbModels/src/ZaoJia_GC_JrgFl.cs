@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// 计日工费率: a rate row of the day-work fees: the fee group (Qfid), the basis (Jsjc) and the rate (Fl).
     /// </summary>
     [Serializable]
-    public class ZaoJia_GC_JrgFl : ModelBase, IDefGroupRow, IKey
+    public partial class ZaoJia_GC_JrgFl : ModelBase, IDefGroupRow, IKey
     {
         [NonSerialized]
         private ulong _Key;

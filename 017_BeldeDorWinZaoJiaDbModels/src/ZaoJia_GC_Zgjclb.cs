@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
 {
     /// <summary>暂估价材料表: a provisional-price material row of the unit project summary. It has the fields of every material price row.</summary>
     [Serializable]
-    public class ZaoJia_GC_Zgjclb : MaterialPriceRecord
+    public partial class ZaoJia_GC_Zgjclb : MaterialPriceRecord
     {
     }
 }

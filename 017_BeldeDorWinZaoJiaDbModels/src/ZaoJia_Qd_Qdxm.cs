@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     /// <summary>清单项目: a bill-of-quantities item of the list library (jd_qingdanxm): code, name, unit,
     /// chapter level, the list standard it comes from (QdGf) and its quantity rule (Jsgz).</summary>
     [Serializable]
-    public class ZaoJia_Qd_Qdxm
+    public partial class ZaoJia_Qd_Qdxm
     {
         public int QdID { get; set; }
         public string Qdbh { get; set; }

@@ -3,6 +3,7 @@ namespace ExpUpdateFile.ImportAlvorio {
     using System.Xml.Serialization;
     using System.ServiceModel;
     using System.CodeDom.Compiler;
+    using BeldeDor.Win.ZaoJia.ImportAlvorio;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -43,5 +44,9 @@ namespace ExpUpdateFile.ImportAlvorio {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/UploadFile", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormat(SupportFaults=true)]
         UploadFileResponse UploadFile(UploadFileRequest request);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/UploadFileElse", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormat(SupportFaults=true)]
+        UploadFileElseResponse UploadFileElse(UploadFileElseRequest request);
     }
 }

@@ -7,7 +7,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
     /// <summary>
     /// 总合价信息
     /// </summary>
-    public class RptHj
+    public partial class RptHj
     {
         /// <summary>
         /// 合计名称

@@ -82,14 +82,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
             // Gives up before any value is computed when the calculation order cannot be set up,
             // so no line is left half updated.
-            if (!AnalyzeSequenceNumbers(dwgc.dwgc_data.gZhys.gDicFbfx, ListZhysFeiKongHaoCharged))
+            if (!FenXiSJXH(dwgc.dwgc_data.gZhys.gDicFbfx, ListZhysFeiKongHaoCharged))
             {
                 MessageBox.Show(Filters.FenXi_Tip2, Filters.Tip, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return Filters.FenXi_Tip2;
             }
 
 
-            // Sorting by Jsxh relies on AnalyzeSequenceNumbers having just assigned the sequence
+            // Sorting by Jsxh relies on FenXiSJXH having just assigned the sequence
             // numbers.
             listZhys = listZhys.Except(ListZhysFeiKongHaoCharged).OrderBy(c => c.Jsxh).ToList();
 

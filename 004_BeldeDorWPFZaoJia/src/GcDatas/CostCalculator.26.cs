@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
     public partial class CostCalculator:ICalculate
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<int> CalculateDistribution(string GcGuid)
+        public List<int> CalFenBu(string GcGuid)
         {
             ZaoJia_Property tmpCurGc = null;
 
@@ -42,7 +42,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             foreach (var fbc in listYs4Gc.Where(fb => fb.Qdlb == 0&&fb.IsHuizong))
             {
                 ListYsid.AddRange(
-                    CalculateDistribution(GcGuid,fbc)
+                    CalFenBu(GcGuid,fbc)
                     );
             }
             // Ids can repeat because each expanded section brings in overlapping neighbours and
@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// </summary>
         /// <param name="Fb">分部编号，安该编号向前查找，至前一章头部，如该 编号为第一章，汇总到本章尾部</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<int> CalculateDistribution(string GcGuid, CostItem3 Fb)
+        public List<int> CalFenBu(string GcGuid, CostItem3 Fb)
         {
             try
             {
@@ -126,7 +126,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 // A failure inside the call returns an empty list. In that case numCheckCal is 0
                 // and CalDingEValue receives no ids.
-                ListYsid = CalculateDistribution(GcGuid, Fb);
+                ListYsid = CalFenBu(GcGuid, Fb);
 
                 var listYs4Gc = from c in tmpCurGc.dwgc_data.gZhys.gDicFbfx.Union(tmpCurGc.dwgc_data.gZhys.gDicZjCsxm)
                                     .Union(tmpCurGc.dwgc_data.gZhys.gDicDjCsxm)
@@ -237,7 +237,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     GcDataInitial.SetEditFlagErrorFirtHang(a);
                     return false;
                 }
-                strCheck = ProcessCost(a);
+                strCheck = CalCsfxm(a);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算汇总价时出现异常：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -356,31 +356,31 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool CalculateRcjQuantity(string GcGuid, int IntYsid, decimal Desl = 0)
+        public bool CalRCJSl(string GcGuid, int IntYsid, decimal Desl = 0)
         {            
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool CalculateRcjQuantity(List<CostItem> ListDezc,decimal Desl=0)
+        public bool CalRCJSl(List<CostItem> ListDezc,decimal Desl=0)
         {
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool CalculateRcjQuantity(CostItem rcj, decimal Desl=0)
+        public bool CalRCJSl(CostItem rcj, decimal Desl=0)
         {
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool CalculateRcjQuantity(List<CostItem> ListDezc)
+        public bool CalRCJSl(List<CostItem> ListDezc)
         {
             return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool CalculateRcjDezc(string GcGuid, List<CostItem> ListDezc)
+        public bool CalRCJDezc(string GcGuid, List<CostItem> ListDezc)
         {
             // Collects the distinct CostItem3 owners of the given items. Items whose DePe is not a
             // CostItem3 are skipped.

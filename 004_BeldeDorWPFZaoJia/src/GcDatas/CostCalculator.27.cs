@@ -28,9 +28,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             bool pSuccess = true;
             ZaoJia_Property qd = null;
             // An unknown GcGuid returns false without any message.
-            if (pData.gGcList.Where(e => e.GcGuid.EqualsString(GcGuid)).Any())
+            if (pData.gGcList.Where(e => e.GcGuid == GcGuid).Any())
             {
-                qd = pData.gGcList.Where(e => e.GcGuid.EqualsString(pGcGuid)).FirstOrDefault();
+                qd = pData.gGcList.Where(e => e.GcGuid == pGcGuid).FirstOrDefault();
                 if (qd == null)
                 {
                     return false;
@@ -372,9 +372,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             {
                 string resultMsg = string.Empty;
                 ZaoJia_Property qd = null;
-                if (pData.gGcList.Where(e => e.GcGuid.EqualsString(GcGuid)).Any())
+                if (pData.gGcList.Where(e => e.GcGuid == GcGuid).Any())
                 {
-                    qd = pData.gGcList.Where(e => e.GcGuid.EqualsString(GcGuid)).FirstOrDefault();
+                    qd = pData.gGcList.Where(e => e.GcGuid == GcGuid).FirstOrDefault();
                     if (qd == null)
                     {
                         return false;

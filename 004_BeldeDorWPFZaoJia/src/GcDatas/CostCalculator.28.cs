@@ -22,7 +22,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <param name="GcGuid">工程的GUID</param>
         /// <param name="zhysitem">当前组合</param>
         /// <returns>成功返回 true 失败返回 false</returns>
-        public bool CalculateGcljss(string GcGuid, CostItem3 zhysitem) //计算工程量计算式
+        public bool CalGcljss(string GcGuid, CostItem3 zhysitem) //计算工程量计算式
         {
             //先判断是否已从定额选取清单换算里发生量等于人工的调整
             if (zhysitem.Ysid_Gl != 0)
@@ -158,10 +158,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             rowitem.Jss = "  小计=" + s1_xj + "  ";
                         }
 
-                        rowitem.Jss = rowitem.Jss.RegStrReplaceEx(@"\[小计\]", "  小计=" + s1_xj + "  ");
-                        rowitem.Jss = rowitem.Jss.RegStrReplaceEx(@"\[小計\]", "  小计=" + s1_xj + "  ");
+                        rowitem.Jss = HardwareInfo.RegStrReplaceEx(rowitem.Jss, @"\[小计\]", "  小计=" + s1_xj + "  ");
+                        rowitem.Jss = HardwareInfo.RegStrReplaceEx(rowitem.Jss, @"\[小計\]", "  小计=" + s1_xj + "  ");
                         rowitem.Sl = ZaoJia.Common.Extensions.MathExtension.Round(g_CalEngine.EvaluateComplex(rowitem.Jss) * rowitem.Xtsl, 4);
-                        if (!rowitem.Jss.HasRegStrReplace(@"\[小計\]"))
+                        if (!HardwareInfo.HasRegStrReplace(rowitem.Jss, @"\[小計\]"))
                         {
                             MessageBox.Show("第" + (i + 1) + "行小计中的工程量，不是小计的数值，需要手动调整小计的部位类型", "温馨提示", MessageBoxButton.OK, MessageBoxImage.Information);
                         }
@@ -182,7 +182,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                 // the first row.
                                 if ((tempbl[jj].StringToInt() - 1) >= 0)
                                 {
-                                    ProjectQuantityItem temp11 = zhysitem.ListGclJss[(tempbl[jj]).StingToInt() - 1];
+                                    ProjectQuantityItem temp11 = zhysitem.ListGclJss[(tempbl[jj]).StringToInt() - 1];
                                     tempstr = tempstr.Replace("[引用" + tempbl[jj] + "引用", temp11.Sl.ToString());
                                 }
                             }

@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <summary>
         /// 计算机械或人材机的定额价
         /// </summary>
-        public decimal CalculatePerformanceCommission(List<CostItem> dezclist, int intlx, decimal decqtfl = 0)
+        public decimal JisuanJxOrPbDej(List<CostItem> dezclist, int intlx, decimal decqtfl = 0)
         {
             // Lines with RcjLb 4 or 6 are summed first, so that later roll-ups that read their Dej
             // see the totals. Children are found by a "[Ysid]" token inside Jsjc; a line with no
@@ -99,7 +99,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <summary>
         /// 根据公式计算
         /// </summary>
-        public bool AnalyzeSequenceNumbers(ObservableCollection<CostItem3> ListZhys, List<CostItem3> ListZhysHasParentCode)
+        public bool FenXiSJXH(ObservableCollection<CostItem3> ListZhys, List<CostItem3> ListZhysHasParentCode)
         {
             List<CostItem3> ListJsgs = null;
             List<CostItem3> fbJsgsList = ListZhys.Where(a => a.IsFbFx == 0).OrderBy(a => a.Xssx).ToList();
@@ -151,7 +151,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         }
 
         /// <summary>
-        /// The same treatment as AnalyzeSequenceNumbers gives its top items, one level down and on:
+        /// The same treatment as FenXiSJXH gives its top items, one level down and on:
         /// every leaf below gets one synthetic child carrying its own Ysid, once per Ysid.
         /// </summary>
         private void InitAllChild(IEnumerable<CostItem3> children, List<CostItem3> ListZhysTemp)

@@ -14,7 +14,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// Returns an empty string on success; any exception is caught and its message returned
         /// instead, so callers must test for a non-empty result rather than expect a throw.
         /// </summary>
-        string ICalculate.Calculate(ZaoJia_Property dwgc)
+        public string Calculate(ZaoJia_Property dwgc)
         {
             var scope = new CostScope();
             scope.Property = dwgc;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
@@ -322,6 +323,59 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 return "父子项数据已整理";
             }
             else return "";
+        }
+        /// <summary>
+        /// 计算措施费项目
+        /// Rate-priced measure items (gDicZjCsxm rows with a calculation base Jsjc) take their base
+        /// from the fee variables and coded rows through EvaluateFormula and the formula engine, and
+        /// the base times their rate in percent as their amount; the sections above them are then
+        /// summed again from their children, deepest first, for the fee step that follows.
+        /// </summary>
+        private string CalCsfxm(ZaoJia_Property _gc)
+        {
+            try
+            {
+                List<CostItem3> listcode = _gc.dwgc_data.gZhys.gDicFbfx.Union(_gc.dwgc_data.gZhys.gDicZjCsxm).Union(_gc.dwgc_data.gZhys.gDicDjCsxm).Where(DelegateCache.Instance.HasCodeB).ToList();
+                List<CostItem3> listcs = _gc.dwgc_data.gZhys.gDicZjCsxm.Where(p => p.Fbcch == 0 && !string.IsNullOrEmpty(p.Jsjc)).ToList();
+                bool bolTs = true;
+                foreach (CostItem3 cs in listcs)
+                {
+                    cs.Jsjs = MathExtension.Round(g_CalEngine.Evaluate(EvaluateFormula(cs.Jsjc, _gc.dwgc_data.gGchz.gDicQfbl, listcode, ref bolTs)), GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                    cs.Zhhj = MathExtension.Round(cs.Jsjs * cs.Fl / 100, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                    cs.Zhhj_Before = cs.Zhhj;
+                    cs.Zhdj = cs.Sjgcl == decimal.Zero ? cs.Zhhj : MathExtension.Round(cs.Zhhj / cs.Sjgcl, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                    UpdateDeviationRate(cs);
+                }
+                listcs.SelectMany(GetAncestors).Distinct().OrderByDescending(p => GetAncestors(p).Count).ToList().ForEach(CalculateParentPrice);
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+        /// <summary>
+        /// 计算后提示信息
+        /// After a full run, apportionment rows whose source or target amount no longer equals the
+        /// amount recorded when it was apportioned add one note to Warnings, which CalAll shows.
+        /// </summary>
+        private void SunCalMsg(string GcGuid)
+        {
+            CalRequest request = new CalRequest();
+            request.GcGuid = GcGuid;
+            if (!pData.gGcList.Where(request.MatchesGuid).Any()) return;
+            ZaoJia_Property gc = pData.gGcList.FirstOrDefault(request.MatchesGuidAlt);
+            if (gc == null || gc.dwgc_data.gZhys.gDicFtmx == null) return;
+            List<CostItem3> listzhys = gc.dwgc_data.gZhys.gDicFtmx.Where(DelegateCache.Instance.HasListFty).SelectMany(DelegateCache.Instance.GetListFty, DelegateCache.Instance.SelectFty)
+                .Join(gc.dwgc_data.gZhys.gDicFbfx, DelegateCache.Instance.ToYsidKey, DelegateCache.Instance.ZhysToYsidKey, DelegateCache.Instance.PairFtYWithZhys)
+                .Where(DelegateCache.Instance.IsJeMismatch).Select(DelegateCache.Instance.ClonePairFtY).Select(p => p.c2).ToList();
+            listzhys.AddRange(gc.dwgc_data.gZhys.gDicFtmx.Where(DelegateCache.Instance.HasListFtMb).SelectMany(DelegateCache.Instance.GetListFtMb, DelegateCache.Instance.SelectFtMb)
+                .Join(gc.dwgc_data.gZhys.gDicFbfx, DelegateCache.Instance.MbToYsidKey, DelegateCache.Instance.ZhysToYsidKeyForMb, DelegateCache.Instance.PairMbWithZhys)
+                .Where(DelegateCache.Instance.IsYsJeMismatch).Select(DelegateCache.Instance.ClonePairFtMb).Select(p => p.c2));
+            if (listzhys.Any())
+            {
+                Warnings.Add("分摊明细中，分摊项目的金额已改变,如：【" + listzhys[0].Mc + "】,请重新分摊。\n");
+            }
         }
         #endregion
     }

@@ -1173,7 +1173,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSoftNum(string strSoftNum)
         {
-            return Encrypt.Md5.MDString(strSoftNum).ToUpper();
+            return Common.Encrypt.Md5.MDString(strSoftNum).ToUpper();
         }
         #endregion
 

@@ -105,7 +105,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper hppZipSff = new BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper();
             // The helper reports through its out value: exactly "OK" means success, anything else
             // is the message to show.
-            hppZipSff.unZipFile(StrZipFile, StrDesFold, false, out szTempFile);
+            hppZipSff.unZipFile(StrZipFile, StrDesFold, false, ref szTempFile);
             if (szTempFile == "OK")
             {
                 return true;

@@ -126,9 +126,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         }
                         else
                         {
-                            // All other item categories with children are written by tOfP98qI9dp
+                            // All other item categories with children are written by CreatZc
                             // under the item's element.
-                            tOfP98qI9dp(Fbfx_Item, odc, oRself);
+                            CreatZc(Fbfx_Item, odc, oRself);
                         }
                     }
                 }

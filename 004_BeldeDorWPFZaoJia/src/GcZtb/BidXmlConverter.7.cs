@@ -211,7 +211,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // catalogue by item code and the XML resource list is not read at all.
             if (SkipRebuild && !String.IsNullOrEmpty(DefaultCatalogCode))
             {
-                TZqsPEa.AddGjItemsFromDb(XmProjectData, v_Data, DefaultCatalogCode, v_Zhys.Bh.MingChengChuLi(), v_Zhys, 1, null);
+                TZqsPEa.AddGjItemsFromDb(XmProjectData, v_Data, DefaultCatalogCode, HardwareInfo.MingChengChuLi(v_Zhys.Bh), v_Zhys, 1, null);
             }
             else
             {

@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         // Only import type 2 runs this check.
                         if (nType == 2)
-                            ChkZcsdwgj(dwgc, fyzxprivate);
+                            AddMatchingRcj(dwgc, fyzxprivate);
 
 
                         // Codes starting with "JR" are filed as bill items with an empty Zybj. All

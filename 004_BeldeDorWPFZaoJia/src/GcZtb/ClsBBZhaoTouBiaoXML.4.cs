@@ -44,7 +44,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // Throws if the document has no /UnitProject root carrying an SJId attribute.
             sourceID = doc.SelectSingleNode("/UnitProject").Attributes.GetNamedItem("SJId").Value;
             cl.SetAttribute("SourceContentID",
-                GetSourceContendID(sourceID, data.Qfid)); // 项目明细来源ID
+                ClsHFZhaoTouBiaoXML.MapQfidToText(sourceID, data.Qfid)); // 项目明细来源ID
             // Each cost component is written per unit by dividing the item total by
             // GetQuantityDivisor; when Sjgcl is zero the price is written as "0.00" instead of
             // dividing.
@@ -99,7 +99,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     de_a.SetAttribute("Sl", string.Format("{0:F3}", de.Yssl)); // 数量
                     de_a.SetAttribute("Dj", string.Format("{0:F2}", de.Zhdj)); // 单价
                     de_a.SetAttribute("Hj", string.Format("{0:F2}", de.Zhhj)); // 合价
-                    de_a.SetAttribute("SourceContentID", GetSourceContendID(sourceID, de.Qfid));
+                    de_a.SetAttribute("SourceContentID", ClsHFZhaoTouBiaoXML.MapQfidToText(sourceID, de.Qfid));
                     // Quota prices are written as the stored amounts with no divisor, unlike the
                     // item-level prices above. Labour and SubcontractingMaterialUnitPrice ignore
                     // Sjgcl, while the other components fall back to "0.00" when Sjgcl is zero.
@@ -164,7 +164,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         deIsZd = "1";
                     }
                     de_a.SetAttribute("IsPickup", deIsZd);
-                    AddXmXz(doc, de_a, de);
+                    AppendMaterialQuantities(doc, de_a, de);
                     zedrzcjs.AppendChild(de_a);
                 }
             }

@@ -45,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // document. Without it the lookup fails with a null reference. The value is read once
             // and reused for every detail row.
             string XmXX_QFCode = doc.SelectSingleNode(".//ProjectList_XZ").Attributes.GetNamedItem("varDefineArray").Value;
-            eDes.SetAttribute("BDGC_QD_BH", this.Md0PjdyaIT1(XmXX_QFCode, item.Qfid));
+            eDes.SetAttribute("BDGC_QD_BH", ClsHFZhaoTouBiaoXML.MapQfidToText(XmXX_QFCode, item.Qfid));
             
             // Each cost component is divided by the actual quantity to give a per-unit figure. For
             // example, Rgf 250 with Sjgcl 100 gives "2.5000". The divisor is 1 when Sjgcl is zero,
@@ -94,7 +94,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         eDE.SetAttribute("GCZL", String.Format("{0:f0}", itemDe.Yssl));//工程量
                         eDE.SetAttribute("ZD_DJ", String.Format("{0:f2}", itemDe.Zhdj));//单价
                         eDE.SetAttribute("ZD_HJ", String.Format("{0:f2}", itemDe.Zhhj));//合价
-                        eDE.SetAttribute("BDGC_QD_BH", this.Md0PjdyaIT1(XmXX_QFCode, itemDe.Qfid));
+                        eDE.SetAttribute("BDGC_QD_BH", ClsHFZhaoTouBiaoXML.MapQfidToText(XmXX_QFCode, itemDe.Qfid));
                         eDE.SetAttribute("HC3_XH", String.Format("{0:f4}", itemDe.Rgf));
                         // Most cost fields fall back to "0.00" when the child's actual quantity is
                         // zero. Rgf, Sbf and Zgf are always written.
@@ -207,9 +207,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 XmlElement eBiaoDuan = MainXML.CreateElement("GCGK");
 
-                // One ZD_XX node is written per unit whose IsChoice is "Y". Its child values are
+                // One ZD_XX node is written per selected unit (IsSelected). Its child values are
                 // fixed constants.
-                foreach (ZaoJia_Property_Xz itemDwgc in DwgcList.Where(c => c.IsChoice == "Y"))
+                foreach (ZaoJia_Property_Xz itemDwgc in DwgcList.Where(c => c.IsSelected))
                 {
                     XmlElement eXx = MainXML.CreateElement("ZD_XX");
 

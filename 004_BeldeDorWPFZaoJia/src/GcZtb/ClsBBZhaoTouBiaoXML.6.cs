@@ -29,14 +29,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     System.Windows.Forms.MessageBox.Show("请先确定生成编辑节点参数", "温馨提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     return false;
                 }
-                if (!CreateProject(ref MainXmL, ref rootXML, ref item, 1, dwgc))
+                if (!CreateDWGCXml(ref MainXmL, ref rootXML, ref item, 1, dwgc))
                     return false;
                 // Renumbering runs after the project node exists and before the summary and detail
                 // sections are written, so those sections see the new ClID values.
                 RebuildCostRows(dwgc);
-                if (!CreateAreaRcjHzLb2(ref MainXmL, ref item, dwgc, ""))
+                if (!CreatDQBZXml(ref MainXmL, ref item, dwgc, ""))
                     return false;
-                if (!CreateAreaGg(ref MainXmL, ref item, 1, dwgc))
+                if (!Write_XMX_FBF_CLQD_Data(ref MainXmL, ref item, 1, dwgc))
                     return false;
                 if (!AppendCostSummary(ref MainXmL, ref item, 1, dwgc))
                     return false;

@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // from this project's current data rather than from rows left by an earlier call
                 // on the same instance.
                 RebuildCostRows(dwgc);
-                if (CreateFYHZ(ref MainXmL, ref objXmlParent, 2, dwgc) == false)
+                if (Write_XMX_FBF_CLQD_Data(ref MainXmL, ref objXmlParent, 2, dwgc) == false)
                 {
                     return false;
                 }

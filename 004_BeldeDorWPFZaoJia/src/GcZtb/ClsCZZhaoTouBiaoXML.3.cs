@@ -365,6 +365,25 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             return ListqW;
         }
 
+        /// <summary>
+        /// 子项的费用列节点：各列按子项数量折成单价，并带上单位工程的类别 d（G416 的 Type）。
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private XmlElement BuildItemElement(XmlDocument a, CostItem3 b, List<string> CostList, string d)
+        {
+            XmlElement element = this.BuildCostElement(a, b, CostList, false);
+            element.SetAttribute("Type", d);
+            return element;
+        }
+
+        /// <summary>
+        /// 取数量除数，实际工程量为0时取1
+        /// </summary>
+        private decimal GetQuantityOrOne(CostItem3 item)
+        {
+            return item.Sjgcl == 0M ? 1M : item.Sjgcl;
+        }
+
         #endregion
     }
 }

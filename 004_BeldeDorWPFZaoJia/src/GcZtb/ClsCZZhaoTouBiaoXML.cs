@@ -48,6 +48,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         private int SequenceNumber = 1;
         private int Step = 1;
         private string DefaultTextValue = "";
+        // Element name of a bill line in the read tender (hidden: its own name).
+        private const string ProjectZhys = "ProjectZhys";
 
         /// <summary>
         /// _bolKzj and _bolCreatDezc set KzjMode and ShouldCreateDezc for the lifetime of the
@@ -206,6 +208,48 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 System.Windows.Forms.MessageBox.Show("获取取费信息出错了：" + e.Message + ";文件：" + UnitProjectNo + ";函数：QuFeiXX", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// 自定义数据：bAdd 为 true 时给节点加一个空的自定义数据子节点（附加电子表格）；各节点都传 false。
+        /// </summary>
+        private void CustomData(XmlDocument MainXmL, XmlElement node, bool bAdd)
+        {
+            if (bAdd)
+                node.AppendChild(MainXmL.CreateElement("CustomData"));
+        }
+
+        /// <summary>
+        /// 系统信息：生成文件的软件、网卡地址、锁号、文件类型和日期，加在根节点下
+        /// </summary>
+        public void SystemInfo(XmlDocument MainXmL, XmlNode rootNode)
+        {
+            XmlElement info = MainXmL.CreateElement("SystemInfo");
+            info.SetAttribute("UID", System.Guid.NewGuid().ToString());
+            info.SetAttribute("SoftName", StrSoftName);
+            info.SetAttribute("MacAddress", m_StrMacAddress);
+            info.SetAttribute("DogNum", m_StrDogNum);
+            info.SetAttribute("FileExt", m_strFileExt);
+            info.SetAttribute("Date", DateTime.Now.ToString("yyyy-MM-dd"));
+            rootNode.AppendChild(info);
+        }
+
+        /// <summary>
+        /// 编制依据：计价依据，及所用的招投标表格（ZtbList 各项的标题）
+        /// </summary>
+        public void CostBasis(XmlDocument MainXmL, XmlNode rootNode, string strJjyj, List<ZtbList> ztbList)
+        {
+            XmlElement basis = MainXmL.CreateElement("CostBasis");
+            basis.SetAttribute("UID", System.Guid.NewGuid().ToString());
+            basis.SetAttribute("Name", strJjyj);
+            foreach (ZtbList table in ztbList)
+            {
+                XmlElement item = MainXmL.CreateElement("CostBasisItem");
+                item.SetAttribute("UID", System.Guid.NewGuid().ToString());
+                item.SetAttribute("Name", table.Title);
+                basis.AppendChild(item);
+            }
+            rootNode.AppendChild(basis);
         }
     }
 }

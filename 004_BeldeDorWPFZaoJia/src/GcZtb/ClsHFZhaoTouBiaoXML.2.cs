@@ -85,7 +85,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (Item.Children.Count > 0)
                     {
                         // Sections of this one project category get a subtotal block. Every other
-                        // category is written by ChuLiFenBuFenXiangJson instead.
+                        // category is written by AddSimpleChildrenGLJL3 instead.
                         if (Item.Xmlb == StringLookup.GetString(19158))
                         {
                             xe4 = XmlD.CreateElement(StringLookup.GetString(87054));
@@ -141,7 +141,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         }
                         else
                         {
-                            ChuLiFenBuFenXiangJson(Item, XmlD, xe3);
+                            AddSimpleChildrenGLJL3(Item, XmlD, xe3);
                         }
                     }
                 }

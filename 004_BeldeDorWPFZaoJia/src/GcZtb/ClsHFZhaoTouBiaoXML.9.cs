@@ -252,7 +252,7 @@ private decimal CalculateGroupedAmount(CostItem item ,int mode =1){
                 }
                 if (nType == 1)
                 {
-                    if (!GenerateBudget(ref unitXmlNode, dwgc)) return false;
+                    if (!GetGcRcjHz(ref unitXmlNode, dwgc)) return false;
                 } //生成预算
                 // SkipRecalculation only skips rebuilding the lists. The calculation flag below is
                 // always set on success.

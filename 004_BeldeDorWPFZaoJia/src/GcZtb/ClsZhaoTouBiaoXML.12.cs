@@ -62,7 +62,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 XceedZipHelper r = new XceedZipHelper();
                 // Only the entry 921429.htzb is requested. When unzipping produces no directory,
                 // the archive is handed to the RAR routine instead.
-                r.UnZipFile(PathDirs, "921429.htzb", "", R_strFileDirs);
+                r.UnZipFile(PathDirs, "921429.htzb", R_strFileDirs, "");
                 if (Directory.Exists(R_strFileDirs) != true)
                 {
                     // The RAR fallback does not use a target directory whose path contains "@". It
@@ -161,7 +161,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 {
 
                     XceedZipHelper r = new XceedZipHelper();
-                    r.UnZipFile(PathDirs, "", "", R_strFileDirs);
+                    r.UnZipFile(PathDirs, "", R_strFileDirs, "");
                     // The archive must contain 000.pkzb. It is renamed to 131215154237.pkzb, the
                     // same fixed name GetZBFromXML2014 uses for control-price output.
                     if (File.Exists(R_strFileDirs + "\\000.pkzb") != true) return "";

@@ -177,7 +177,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // Summary items are rebuilt before the summary table and fee analysis are written,
                 // since CreateFYFXB reads gDicDwhz to fill fee numbers and names.
                 RebuildSummaryItems(dwgc);
-                if (!CreateDWGCHZB(ref MainXmL, ref xmlelem, dwgc))
+                if (!WriteDataToFile(ref MainXmL, ref xmlelem, dwgc))
                     return false;
                 if (!AppendPropertyTree(ref MainXmL, ref xmlelem, dwgc))
                     return false;

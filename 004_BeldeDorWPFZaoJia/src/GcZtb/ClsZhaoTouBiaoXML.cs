@@ -192,7 +192,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     return false;
                 }
 
-                if (!ImportUCJszzf(ref MainXmL, ref xeData, Dwgc))
+                if (!GetData(ref MainXmL, ref xeData, Dwgc))
                 {
                     return false;
                 }

@@ -48,7 +48,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // import does not duplicate them. Level 1, level 0 and level -1 entries stay and
                 // are matched or updated further down.
                 dwgc.dwgc_data.gZhys.gDicFbfx.RemoveAll(x => x.Fbcch >= 2);
-                RewriteDeKMLFromFBFX(DanWeiHuiZongXML, dwgc, 2);
+                LoadFeeItems(DanWeiHuiZongXML, dwgc, 2);
 
                 string ldwgcName = "";
                 string tzgcName = "";
@@ -370,7 +370,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (t.Fbcch == 0)
                     {
                         if (nType == 2)
-                            ReplaceDeKId(dwgc, t);
+                            AddMainMaterialDezc(dwgc, t);
                         // A code starting with "补充" marks a supplementary item. It is not bound to
                         // the project quota library and its specialty tag is cleared.
                         if (t.Bh.Left(2) == "补充")

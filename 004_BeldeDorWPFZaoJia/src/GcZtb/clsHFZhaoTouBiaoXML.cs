@@ -310,7 +310,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 根据取费编号返回费用类型代码
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string MapQfidToText(string text, int qfid)
+        internal static string MapQfidToText(string text, int qfid)
         {
             // A qfid missing from the cases leaves text unchanged, so the caller's value is
             // returned as the fallback. For example, MapQfidToText("x", 2) returns "x".
@@ -371,5 +371,15 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             return text;
         }
 
+        /// <summary>
+        /// The predicates the writers above pass to Where, one shared instance.
+        /// </summary>
+        private sealed class PredicateCache
+        {
+            public static readonly PredicateCache Instance = new PredicateCache();
+
+            // A fee line at 100 % is left out of the exported fee list, as in the other bid writers.
+            internal bool IsNotFullRate(CostItem2 h) => h.Fl != 100m;
+        }
     }
 }

@@ -20,6 +20,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         public int Level { get; set; }
 
+        // Set on the region chosen in frmZTBXzDq (OK), read by the generators' callers.
+        public bool IsCheck { get; set; }
+
     }
 
 

@@ -402,9 +402,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Every check runs even after an earlier one fails, so all problems for the section
             // are added to the error grid in one pass rather than stopping at the first.
             bool CheckResult = true;
-            if (!CheckProjectName(ref node))
+            if (!ValidateClassDataType(ref node))
                 CheckResult = false;
-            if (!CheckLandContractNo(ref node))
+            if (!CheckSectionClassContent(ref node))
                 CheckResult = false;
             if (!ValidateXmlNode(ref node))
                 CheckResult = false;
@@ -425,7 +425,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 CheckResult = false;
             if (!ValidateElementNodes(ref node))
                 CheckResult = false;
-            if (!CheckMachineryList(ref node))
+            if (!ValidateQuantityNodes(ref node))
                 CheckResult = false;
             if (!ValidateTotalAmount(ref node, dblOLD_CZHJ))
                 CheckResult = false;

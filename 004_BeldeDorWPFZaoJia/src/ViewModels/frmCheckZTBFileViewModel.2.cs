@@ -31,7 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // filter entry. The extension must appear in ztbFilters, because the matching entry's
             // Level is read directly. The Level picks the file format handled below, and a Level
             // with no case leaves list empty and currentProject unchanged.
-            int ZaoJiaswitch = ztbFilters.FirstOrDefault(f => f.Exts == strExten).Level;
+            int ZaoJiaswitch = ztbFilters.FirstOrDefault(f => f.ZbFilter == strExten).Level;
             switch (ZaoJiaswitch)
             {
                 case 1:
@@ -61,7 +61,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // division entry, 3 for a bid section entry. Entries are appended
                                 // in document order, so each level-2 entry comes before the
                                 // sections read after it.
-                                ZaoJia_Property_Xz ZaojiaTenderSection0 = GetFromZaojiaHFZTF(ProjID, tduanID, gclFilePath, gclFilePath, 2);
+                                ZaoJia_Property_Xz ZaojiaTenderSection0 = newProp(ProjID, tduanID, gclFilePath, gclFilePath, 2);
                                 list.Add(ZaojiaTenderSection0);
                             }
 
@@ -77,7 +77,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         string SectionID = BidSectionNode.Attributes["Obj_Uid_"].Value;
                                         string BidSectionID = BidSectionNode.Attributes["BidSectionID"].Value;
 
-                                        ZaoJia_Property_Xz ZaojiaTenderSection = GetFromZaojiaHFZTF(BidSectionID, SectionID, gclFilePath, gclFilePath, 3);
+                                        ZaoJia_Property_Xz ZaojiaTenderSection = newProp(BidSectionID, SectionID, gclFilePath, gclFilePath, 3);
                                         list.Add(ZaojiaTenderSection);
                                     }
                                 }
@@ -153,7 +153,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     // Here PROJ_ID is passed first and PROJ_UID second. The BB2023
                                     // branch passes them the other way round, so keep each
                                     // branch's order when editing.
-                                    ZaoJia_Property_Xz ZaojiaTenderSection = GetFromZaojiaHFZTF(ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, gclFilePath, gclFilePath, 2);
+                                    ZaoJia_Property_Xz ZaojiaTenderSection = newProp(ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, gclFilePath, gclFilePath, 2);
                                     list.Add(ZaojiaTenderSection);
 
                                     // Every child of PROJ_INFO is treated as a section without
@@ -163,7 +163,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     {
                                         //PROJSEC_INFO   
                                         SectionNode = ProjNode.ChildNodes.Item(j - 1);
-                                        ZaoJia_Property_Xz ZaojiaTenderBidSection = GetFromZaojiaHFZTF(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
+                                        ZaoJia_Property_Xz ZaojiaTenderBidSection = newProp(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
                                         list.Add(ZaojiaTenderBidSection);
                                     }
                                 }
@@ -237,7 +237,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // children of BIDDOC are skipped.
                                 if (SectionNode.Name == "PROJSEC_INFO")
                                 {
-                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = GetFromZaojiaHFZTF(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
+                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = newProp(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
                                     list.Add(ZaojiaTenderBidSection);
                                 }
                             }
@@ -292,14 +292,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             ProjNode = BidDocNode.ChildNodes.Item(i - 1);
                             if (ProjNode.Name == "PROJ_INFO")
                             {
-                                ZaoJia_Property_Xz ZaojiaTenderSection = GetFromZaojiaHFZTF(ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, gclFilePath, gclFilePath, 2);
+                                ZaoJia_Property_Xz ZaojiaTenderSection = newProp(ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, gclFilePath, gclFilePath, 2);
                                 list.Add(ZaojiaTenderSection);
 
                                 for (int j = 1; j <= ProjNode.ChildNodes.Count; j++)
                                 {
                                     //PROJSEC_INFO   
                                     SectionNode = ProjNode.ChildNodes.Item(j - 1);
-                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = GetFromZaojiaHFZTF(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
+                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = newProp(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
                                     list.Add(ZaojiaTenderBidSection);
                                 }
                             }
@@ -360,14 +360,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             ProjNode = BidDocNode.ChildNodes.Item(i - 1);
                             if (ProjNode.Name == "PROJ_INFO")
                             {
-                                ZaoJia_Property_Xz ZaojiaTenderSection = GetFromZaojiaHFZTF(ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, gclFilePath, gclFilePath, 2);
+                                ZaoJia_Property_Xz ZaojiaTenderSection = newProp(ProjNode.Attributes.GetNamedItem("PROJ_ID").Value, ProjNode.Attributes.GetNamedItem("PROJ_UID").Value, gclFilePath, gclFilePath, 2);
                                 list.Add(ZaojiaTenderSection);
 
                                 for (int j = 1; j <= ProjNode.ChildNodes.Count; j++)
                                 {
                                     //PROJSEC_INFO   
                                     SectionNode = ProjNode.ChildNodes.Item(j - 1);
-                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = GetFromZaojiaHFZTF(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
+                                    ZaoJia_Property_Xz ZaojiaTenderBidSection = newProp(SectionNode.Attributes.GetNamedItem("PROJSEC_UID").Value, SectionNode.Attributes.GetNamedItem("PROJSEC_ID").Value, gclFilePath, gclFilePath, 3);
                                     list.Add(ZaojiaTenderBidSection);
                                 }
                             }

@@ -207,7 +207,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Format level comes from the tender file's extension only; the bid file is assumed to
             // share it. An extension with no matching filter makes FirstOrDefault return null and
             // reading Level throws.
-            var ztbtype = ztbFilters.FirstOrDefault(s => s.Extension == strExten).Level;
+            var ztbtype = ztbFilters.FirstOrDefault(s => s.ZbFilter == strExten).Level;
             if (ztbtype == 1)
             {
                 CompareCheckFiles();
@@ -263,7 +263,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //单项工程名称
             string dbdwgcmc = string.Empty;
             var strExten = Path.GetExtension(a).ToLower();
-            var ztbtype = ztbFilters.FirstOrDefault(s => s.Extension == strExten).Level;
+            var ztbtype = ztbFilters.FirstOrDefault(s => s.ZbFilter == strExten).Level;
             if (ztbtype == 1)
             {
                 root = doc.SelectSingleNode("WASDocument");

@@ -19,7 +19,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     public class frmCloudSaveViewModel : INotifyPropertyChanged
     {
         private frmCloudSave _frmCloudSave;
-        private string strIP = "http://files.example/";
+        private string strIP = new Uri(UpYun.Folder).AbsoluteUri + "/";
         private double dblYfSize = GlobalZaoJia.gSet.UserDef.Basic.CloudSaveCapacity; //云存储账号最多可用的容量（单位：兆）
         private string _username;
         private string username

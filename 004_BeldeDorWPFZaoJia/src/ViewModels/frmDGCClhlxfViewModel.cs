@@ -352,7 +352,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     if (itemi.UnitProject.dwgc_data == null)
                     {
-                        if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, showMsg: false, RecentProject: true))
+                        if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, bolTishi: false))
                         {
                             return;
                         }
@@ -387,7 +387,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     //保存到本地文件
                     if (!itemi.UnitProject.IsDwgcOpen)
                     {
-                        GcOpenSave.SerializeDWGC(itemi.Xmpro,itemi.UnitProject, showMsg: false, ZhiChuCunGe:  true);
+                        GcOpenSave.SerializeDWGC(itemi.Xmpro,itemi.UnitProject, bolTishi: false);
                         itemi.UnitProject.dwgc_data?.Dispose();
                         itemi.UnitProject.dwgc_data = null;
                     }
@@ -480,7 +480,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     if (itemi.UnitProject.dwgc_data == null)
                     {
-                        if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, showMsg: false, RecentProject: true))
+                        if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, bolTishi: false))
                         {
                             return;
                         }
@@ -497,7 +497,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     //保存到本地文件
                     if (!itemi.UnitProject.IsDwgcOpen)
                     {
-                        GcOpenSave.SerializeDWGC(itemi.Xmpro,itemi.UnitProject, showMsg: false, ZhiChuCunGe:  true);
+                        GcOpenSave.SerializeDWGC(itemi.Xmpro,itemi.UnitProject, bolTishi: false);
                         itemi.UnitProject.dwgc_data?.Dispose();
                         itemi.UnitProject.dwgc_data = null;
                     }
@@ -743,7 +743,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (item.UnitProject.dwgc_data == null)
                         {
-                            if (!GcOpenSave.DeserializeDWGC(item.UnitProject, showMsg: false, RecentProject: true))
+                            if (!GcOpenSave.DeserializeDWGC(item.UnitProject, bolTishi: false))
                             {
                                 return;
                             }
@@ -984,7 +984,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         item.ur.Clear();
                     }
 
-                    GcOpenSave.SerializeDWGC(xmp,item, showMsg: false, ZhiChuCunGe:  true);
+                    GcOpenSave.SerializeDWGC(xmp,item, bolTishi: false);
                 }
 
                 ZaoJia_PropertyXz tmpt = new ZaoJia_PropertyXz();
@@ -1102,7 +1102,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     if (item.UnitProject.dwgc_data == null)
                     {
-                        if (!GcOpenSave.DeserializeDWGC(item.UnitProject, showMsg: false, RecentProject: true))
+                        if (!GcOpenSave.DeserializeDWGC(item.UnitProject, bolTishi: false))
                         {
                             MessageBox.Show("单位工程打开失败！", "询问", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             return;

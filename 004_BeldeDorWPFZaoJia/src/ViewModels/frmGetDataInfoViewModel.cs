@@ -145,7 +145,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     GetSelectDwgc(curxm, ref listsx);
                     totalCount =listsx.Count;
                     if (totalCount == 0) return;
-                    Wpf.Controls.WaitingDlg.InitSplasher("正在处理数据，请稍等……", 10);
+                    WaitingDlg.InitSplasher("正在处理数据，请稍等……", 10);
                     // Rounds the per-item step to a whole number before use, so 3 items give 86/3
                     // = 28.67, which becomes 29 and lands at 10+87 = 97. With more than 172 items
                     // the step rounds to 0 and the bar stays at 10.
@@ -185,7 +185,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                         }
                         else
-                            Wpf.Controls.WaitingDlg.SetProgress(ii);
+                            WaitingDlg.SetProgress(ii);
                     }
                 }
             }
@@ -199,7 +199,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // Runs on every exit path, including the early returns, so the splash window
                 // always closes and memory is released.
-                Wpf.Controls.WaitingDlg.ExitSplasher();
+                WaitingDlg.ExitSplasher();
                 GcFuctionHelper.ReleaseMemory(false);
             }
         }

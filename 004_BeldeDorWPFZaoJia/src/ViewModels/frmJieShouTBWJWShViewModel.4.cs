@@ -53,7 +53,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             ZaoJia_Property mZaoJiaPro = tXmData.gGcList[0];
 
             // An area with no matching filter leaves the bid number as in the template.
-            ZtbFilter fttbbh = GcFuctionHelper.GetZtbFilters().FirstOrDefault(e => e.Dwmc == StrArea);
+            ZtbFilter fttbbh = GcFuctionHelper.GetZtbFilters().FirstOrDefault(e => e.Keyword == StrArea);
             if (fttbbh != null)
             {
                 mZaoJiaPro.SetValue("工程信息", "投标编号", fttbbh.Keyword);

@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // DwgcList must hold at least one entry: its first item supplies both the bid filter
             // setting and the bid XML path for every section. If no known filter matches its
             // value, the template's filter is left as it is.
-            ZtbFilter FilterTemp = GcFuctionHelper.GetZtbFilters().FirstOrDefault(item => item.FilterValue == DwgcList[0].ZaoJiaProperty.GetValue(StringMb.PorpApplicationSetting, StringMb.PorpZtbfilter));
+            ZtbFilter FilterTemp = GcFuctionHelper.GetZtbFilters().FirstOrDefault(item => item.Keyword == DwgcList[0].ZaoJiaProperty.GetValue(StringMb.PorpApplicationSetting, StringMb.PorpZtbfilter));
             if (FilterTemp != null)
             {
                 XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpZtbfilter, FilterTemp.Keyword);

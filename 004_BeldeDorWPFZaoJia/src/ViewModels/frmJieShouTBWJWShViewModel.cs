@@ -121,7 +121,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 strFileSelPath = openFileDialog.FileName;
                 strTempFilePath = strFileSelPath;
 
-                ZtbFilter ztbFilter = filters.FirstOrDefault(x => x.Filter == Path.GetExtension(strFileSelPath).ToLower());
+                ZtbFilter ztbFilter = filters.FirstOrDefault(x => x.TbFilter == Path.GetExtension(strFileSelPath).ToLower());
                 // Unknown extensions give type 0, which no branch below handles, so strXsdPath
                 // stays empty and the user gets the format mismatch message.
                 bidType = ztbFilter == null ? 0 : ztbFilter.Level;

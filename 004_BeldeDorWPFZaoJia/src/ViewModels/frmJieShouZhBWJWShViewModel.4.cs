@@ -68,7 +68,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             ZaoJia_Property gcXmd = prodata.gGcList[0];
             // An unknown area code leaves the template's JSGC_CBFY value unchanged.
-            ZtbFilter zbf = GcFuctionHelper.GetZtbFilters().FirstOrDefault(p => p.Dm == StrArea);
+            ZtbFilter zbf = GcFuctionHelper.GetZtbFilters().FirstOrDefault(p => p.Keyword == StrArea);
             if (zbf != null)
             {
                 gcXmd.SetValue(EnumDataItem.BASEINFO, EnumDataItemValue.JSGC_CBFY, zbf.Keyword);

@@ -52,7 +52,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // the unit project itself.
             ZaoJia_Property gc = m_XmProject_Data.gGcList[0];
 
-            var ztbFilter = GcFuctionHelper.GetZtbFilters().FirstOrDefault(p => p.Type == VersionInfo.GetOPWebServiceZhJH());
+            var ztbFilter = GcFuctionHelper.GetZtbFilters().FirstOrDefault(p => p.Keyword == VersionInfo.GetOPWebServiceZhJH());
 
             if (ztbFilter != null)
             {

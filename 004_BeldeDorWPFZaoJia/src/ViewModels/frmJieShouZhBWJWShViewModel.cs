@@ -112,10 +112,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             strTempFilePath = strFilePath;
             strExtension = Path.GetExtension(strFilePath).ToLower();
 
-            // FirstOrDefault returns null when no filter's Value matches the extension, so reading
+            // FirstOrDefault returns null when no filter's ZbFilter matches the extension, so reading
             // Level then throws; only extensions offered by the dialog filter are expected to
             // reach here.
-            exportMode = filters.FirstOrDefault(m => strExtension.Equals(m.Value, StringComparison.OrdinalIgnoreCase)).Level;
+            exportMode = filters.FirstOrDefault(m => strExtension.Equals(m.ZbFilter, StringComparison.OrdinalIgnoreCase)).Level;
 
             String strXSDPath = String.Empty;
             if (exportMode == 1)

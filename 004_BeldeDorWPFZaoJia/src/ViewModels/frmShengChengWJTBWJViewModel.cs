@@ -688,6 +688,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 suohao = LockCheck.MoveAwayZeroText(suohao);
 
                 zaoJiaZtb.m_strFileExt = this._strFileExt;
+                zaoJiaZtb.m_StrMacAddress = MAC;
+                zaoJiaZtb.m_StrDogNum = suohao;
                
                 // These GUIDs are created once per document and shared by the nodes of every unit.
                 string sGUO_QF = Guid.NewGuid().ToString();

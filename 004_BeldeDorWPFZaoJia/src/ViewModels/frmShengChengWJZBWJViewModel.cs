@@ -328,11 +328,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         //人材机汇总
                         if (rootNode.SelectSingleNode("costCnt") == null)
                         {
-                            rootNode.AppendChild(creatRPTXML.BuildSummaryElement(strGongCheng, ref xmlDoc, item.ZaoJiaProperty));
+                            rootNode.AppendChild(creatRPTXML.BuildBidNode(strGongCheng, ref xmlDoc, item.ZaoJiaProperty, ClsCZZhaoTouBiaoXML.ZtbList));
                         }
                         else
                         {
-                            rootNode.InsertBefore(creatRPTXML.BuildSummaryElement(strGongCheng, ref xmlDoc, item.ZaoJiaProperty),rootNode.SelectSingleNode("costCnt"));
+                            rootNode.InsertBefore(creatRPTXML.BuildBidNode(strGongCheng, ref xmlDoc, item.ZaoJiaProperty, ClsCZZhaoTouBiaoXML.ZtbList),rootNode.SelectSingleNode("costCnt"));
                         }
 
                         //单位工程

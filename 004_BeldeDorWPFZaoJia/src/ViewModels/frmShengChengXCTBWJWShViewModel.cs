@@ -435,7 +435,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             string strCwxx = string.Empty;
             // A failed schema check does not stop loading unless the user answers No.
-            if (!HardwareInfo.JiaoYanXML(strZbWjTempPath, strZbWjXsdPath, out strCwxx))
+            if (!HardwareInfo.JiaoYanXML(strZbWjTempPath, strZbWjXsdPath, ref strCwxx))
             {
                 if (MessageBox.Show("\n" + strCwxx + "\n是否继续查找该目录下其他可继承文件？",
                     "提示", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) { return; }//如果没有正确的XSD文件则继续操作
@@ -918,7 +918,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         return;
                     }
                     string strCwxx = string.Empty;
-                    if (!HardwareInfo.JiaoYanXML(TBSelect, strZbWjXsdPath, out strCwxx))
+                    if (!HardwareInfo.JiaoYanXML(TBSelect, strZbWjXsdPath, ref strCwxx))
                     {
                         MessageBox.Show("文件" + strCwxx + "解析文件不匹配，无法继续下一步操作，请先检查该工程文件！", "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
                         return;

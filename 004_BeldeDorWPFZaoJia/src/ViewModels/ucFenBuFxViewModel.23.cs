@@ -317,7 +317,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 cmd.AddData(dezc, Operate.Modify, false, NeedCal.不重算);
             }
 
-            var temprcjmx = DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao).FirstOrDefault();
+            var temprcjmx = Models.DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao).FirstOrDefault();
             // Only entries with RcjLb 1 are accepted here.
             if (temprcjmx != null && temprcjmx.RcjLb == 1)
             {
@@ -368,7 +368,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // is found.
             if (StrBianHao.IndexOf("/", StringComparison.Ordinal) >= 0)
             {
-                var temppbmx = DbDatas.DbEntrance.getInstance().DwgjFromDebh(strDekID, StrBianHao, false).FirstOrDefault();
+                var temppbmx = Models.DbDatas.DbEntrance.getInstance().DwgjFromDebh(strDekID, StrBianHao, false).FirstOrDefault();
                 if (temppbmx != null)
                 {
                     // The old attached rows are deleted before the row's fields are overwritten
@@ -402,7 +402,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         StrBianHao = StrBianHao.Substring(2, StrBianHao.Length - 2);
                     }
                 }
-                var temprcjmxs = DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao);
+                var temprcjmxs = Models.DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao);
                 // Prefers an entry that is not PbLb 2, or that has no CaiLiaoDec. Otherwise it
                 // takes the first entry.
                 tmpRcjmx = temprcjmxs.FirstOrDefault(p => p.PbLb != 2 || p.CaiLiaoDec == null) ?? temprcjmxs.FirstOrDefault();
@@ -436,7 +436,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // For other entries, the item is renamed only if the code is also found in the
                     // mix library.
-                    var temprcjmx = DbDatas.DbEntrance.getInstance().GetPbFromPbk(strDekID, tmpRcjmx.Bm).FirstOrDefault();
+                    var temprcjmx = Models.DbDatas.DbEntrance.getInstance().GetPbFromPbk(strDekID, tmpRcjmx.Bm).FirstOrDefault();
                     if (temprcjmx != null)
                     {
                         SelectedItem.Zhmc = GcFuctionHelper.HuanMingCheng(SelectedItem.Zhmc, tmpRcjmx.Bm, temprcjmx);
@@ -487,7 +487,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // Returns false only when the machinery code is not in the library.
             if (GcDataArrange.IsDeFileExist(strDekID) == false) return true;
-            var temprcjmx = DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao).FirstOrDefault();
+            var temprcjmx = Models.DbDatas.DbEntrance.getInstance().GetRcjZm(strDekID, StrBianHao).FirstOrDefault();
             if (temprcjmx == null) return false;
             GcDataArrange.SetYgzDej(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, temprcjmx);
             dezc.Bh = temprcjmx.Bm;

@@ -103,6 +103,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void BtnOK_Click(object sender, RoutedEventArgs e)
         {
             getCombValue();
+            _ztbFilter.ForEach(f => f.IsCheck = f == combXzDq.SelectedItem);
             bolOk = true;
             this.Close();
         }

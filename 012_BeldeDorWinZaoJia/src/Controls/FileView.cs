@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJiaDb.Common;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.Index;
 using BeldeDor.Win.ZaoJia.Properties;
 using Launcher;
 

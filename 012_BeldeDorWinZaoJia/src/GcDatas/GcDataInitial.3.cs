@@ -17,7 +17,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         }
 
 		//替换公式中计算参数
-		public static string TiHuanGS_Jjcx(string StrGongShi, List<Jscx> listJscx, ZaoJiaDb.Models.CostRecord zhys)
+		public static string TiHuanGS_Jjcx(string StrGongShi, List<Jscx> listJscx, CostRecord zhys)
 		{
 			// The '=' is removed first so that a formula like "=JSCX_A.B" still leaves a token
 			// that matches the anchored pattern.

@@ -1,4 +1,3 @@
-using BeldeDor.Win.ZaoJia.Models;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
 using System.Collections.Generic;
@@ -40,21 +39,21 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             // allfb is lazy, so each later Where re-runs the Fbcch filter over the list. The Bh
             // filters in later passes see codes already rewritten by earlier passes, so reordering
             // the passes can change which rows they pick up.
-            var csxms = allfb.Where(DelegateCache.Instance.BhIsLongAndNotPrefixed);
+            var csxms = allfb.Where(DelegateCache.Instance.HasStandardBhCode);
 
 
             // GroupBy keeps source order inside each group, so new codes follow list order.
-            var groupcs = csxms.GroupBy(DelegateCache.Instance.BhFirst9Chars);
+            var groupcs = csxms.GroupBy(DelegateCache.Instance.GetBhPrefix9);
 
             foreach (var item in groupcs)
             {
-                if (item.Where(DelegateCache.Instance.ZybjIs2160C).Count() > 0)
+                if (item.Where(DelegateCache.Instance.IsZybjCode2160A).Count() > 0)
                 {
                     // Max throws InvalidOperationException if no row in the group matches this
                     // predicate.
-                    int maxcsbh = item.Where(DelegateCache.Instance.ZybjIs2160D).Max(DelegateCache.Instance.CodeSegmentAt9AsInt);
+                    int maxcsbh = item.Where(DelegateCache.Instance.IsZybjCode2160B).Max(DelegateCache.Instance.GetBhSerial9);
 
-                    var notbhs = item.Where(DelegateCache.Instance.ZybjNot2160B);
+                    var notbhs = item.Where(DelegateCache.Instance.IsZybjNotCode2160A);
                     foreach (var key in notbhs)
                     {
                         // Numbering continues after the highest existing code segment. With a
@@ -80,16 +79,16 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
 
 
-            var tsfkc = allfb.Where(DelegateCache.Instance.BhLongStartsWithPrefix60870);
-            var tsflg = tsfkc.GroupBy(DelegateCache.Instance.BhFirst10Chars);
+            var tsfkc = allfb.Where(DelegateCache.Instance.HasBhPrefixAlpha);
+            var tsflg = tsfkc.GroupBy(DelegateCache.Instance.GetBhPrefix10);
 
             foreach (var item in tsflg)
             {
-                if (item.Where(DelegateCache.Instance.ZybjIs2160E).Count() > 0)
+                if (item.Where(DelegateCache.Instance.IsZybjCode2160C).Count() > 0)
                 {
-                    int maxcsbh = item.Where(DelegateCache.Instance.ZybjIs2160F).Max(DelegateCache.Instance.CodeSegmentAt10AsInt);
+                    int maxcsbh = item.Where(DelegateCache.Instance.IsZybjCode2160D).Max(DelegateCache.Instance.GetBhSerial10);
 
-                    var notbhs = item.Where(DelegateCache.Instance.ZybjNot2160C);
+                    var notbhs = item.Where(DelegateCache.Instance.IsZybjOtherThan2160);
                     foreach (var key in notbhs)
                     {
                         maxcsbh++;
@@ -108,16 +107,16 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 }
             }
 
-            var qzkc = allfb.Where(DelegateCache.Instance.BhStartsWithPrefix174048);
-            var qzlg = qzkc.GroupBy(DelegateCache.Instance.BhFirst11Chars);
+            var qzkc = allfb.Where(DelegateCache.Instance.HasBhPrefixBeta);
+            var qzlg = qzkc.GroupBy(DelegateCache.Instance.GetBhPrefix11);
 
             foreach (var item in qzlg)
             {
-                if (item.Where(DelegateCache.Instance.ZybjIs2160G).Count() > 0)
+                if (item.Where(DelegateCache.Instance.IsZybjCode2160E).Count() > 0)
                 {
-                    int maxcsbh = item.Where(DelegateCache.Instance.ZybjIs2160H).Max(DelegateCache.Instance.CodeSegmentAt11AsInt);
+                    int maxcsbh = item.Where(DelegateCache.Instance.IsZybjCode2160F).Max(DelegateCache.Instance.GetBhSerial11);
 
-                    var notbhs = item.Where(DelegateCache.Instance.ZybjNot2160D);
+                    var notbhs = item.Where(DelegateCache.Instance.IsZybjNotCode2160B);
                     foreach (var key in notbhs)
                     {
                         maxcsbh++;
@@ -136,8 +135,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 }
             }
 
-            var zskc = allfb.Where(DelegateCache.Instance.BhShortContainsMarkerAt2);
-            var zslg = zskc.GroupBy(DelegateCache.Instance.BhFirst3Chars);
+            var zskc = allfb.Where(DelegateCache.Instance.HasShortBhMarkerAtIndex2);
+            var zslg = zskc.GroupBy(DelegateCache.Instance.GetBhPrefix3);
 
             foreach (var item in zslg)
             {

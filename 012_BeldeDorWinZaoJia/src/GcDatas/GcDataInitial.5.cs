@@ -82,7 +82,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             {
                 // Under list pricing the marker is restored on the same rows, except Fbcch 6 rows
                 // with Zmlb 1398.
-                foreach (CostRecord item in dwgc.dwgc_data.gZhys.gDicZjCsxm.Where(a => (a.Fbcch == 6 && a.Zmlb != 1398) || a.Fbcch == 7).ToList())
+                foreach (CostRecord item in dwgc.dwgc_data.gZhys.gDicZjCsxm.Where(a => (a.Fbcch == 6 && a.Zmlb != StringTable.StringLookup.GetString(1398)) || a.Fbcch == 7).ToList())
                 {
                     item.Jsjc = item.Jsjc.Replace("[]", "[振荡其中]");
                 }
@@ -94,7 +94,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 {
                     item.Jsyj = "STDHTJ_TAX";
                 }
-                ZaoJia_GC_Dwhz EndDwhz = dwgc.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(a => a.Xmlb == 1422);
+                ZaoJia_GC_Dwhz EndDwhz = dwgc.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(a => a.Xmlb == StringTable.StringLookup.GetString(1422));
                 if (EndDwhz != null)
                 {
                     EndDwhz.Jsyj = "STDHTJ_NOTAXRECALCULATE";
@@ -109,7 +109,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 {
                     item.Jsyj = "STDHTJ_ZERO";
                 }
-                ZjshjjCsxm = dwgc.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(a => a.Xmlb == 1422);
+                ZjshjjCsxm = dwgc.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(a => a.Xmlb == StringTable.StringLookup.GetString(1422));
                 if (ZjshjjCsxm != null)
                 {
                     ZjshjjCsxm.Jsyj = "STDHTJ_ZERORECALCULATE";
@@ -223,8 +223,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                                 join b in dwgc.dwgc_data.gZhys.gDicDezc.Where(GcFuctionHelper.IsNeedSum) on new { a = a.Yspbm, a.Debj, a.Debm, a.IsMainBj, a.BdgclFlag, a.ID } equals new
                                 {
                                     a = b.Strfxbm,
-                                    b.Bj,
-                                    b.Bm,
+                                    Debj = b.Bj,
+                                    Debm = b.Bm,
                                     b.IsMainBj,
                                     b.BdgclFlag,
                                     b.ID

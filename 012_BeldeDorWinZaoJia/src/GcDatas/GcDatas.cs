@@ -12,7 +12,7 @@ using BeldeDor.Win.ZaoJia.ProgressBar;
 using BeldeDor.Win.ZaoJia.Common;
 
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.IO;
+using BeldeDor.WPF.ZaoJia.Common.IO;
 
 using System.IO.Compression;
 using System.Diagnostics;
@@ -46,7 +46,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 
                 // The cast throws if the archive holds another type; the catch below turns that
                 // into a false return.
-                ZaoJia_File ZJFileObj = (ZaoJia_File)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfilePath);
+                ZaoJia_File ZJFileObj = (ZaoJia_File)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfilePath);
 
                 // The caller's reference is replaced here, so an exception in the loop below still
                 // leaves it pointing at the loaded project, without path or name set.
@@ -100,7 +100,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             try
             {
 
-                BeldeDor.WPF.ZaoJia.Models.ZaoJia_File ZJFileObj = (BeldeDor.WPF.ZaoJia.Models.ZaoJia_File)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfilePath);
+                BeldeDor.WPF.ZaoJia.Models.ZaoJia_File ZJFileObj = (BeldeDor.WPF.ZaoJia.Models.ZaoJia_File)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfilePath);
 
                 xmproject = ZJFileObj.Xmproject;
 
@@ -211,10 +211,10 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             // A new GUID per call keeps concurrent requests from sharing request or log files.
             string guid = Guid.NewGuid().ToString();
 
-            string StrLog = BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + "\\" + guid;
+            string StrLog = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + "\\" + guid;
             SaveOpen.SaveFileOfString(StrLog, StrZipFile + "," + StrUnZipFile);
 
-            Ex(BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + "\\" + "bin", guid + ".exe");
+            Ex(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + "\\" + "bin", guid + ".exe");
 
             // A log file beside the request file after the program exits is the only failure
             // signal; its text is shown to the user.
@@ -232,9 +232,9 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         {
             // The fallback below writes its request file under temp, so the folder must exist
             // first.
-            if (!Directory.Exists(BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + @"\temp"))
+            if (!Directory.Exists(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + @"\temp"))
             {
-                Directory.CreateDirectory(BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + @"\temp");
+                Directory.CreateDirectory(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + @"\temp");
             }
 
 
@@ -246,7 +246,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             string sErr = "";
 
 
-            BeldeDor.Win.ZaoJiaDb.Common.Helpers.SharpZipHelper helper = new BeldeDor.Win.ZaoJiaDb.Common.Helpers.SharpZipHelper();
+            BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper helper = new BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper();
             helper.unZipFile(StrZipFile, StrDesFold, false, ref sErr);
 
             // Success is recognised only by this exact message; any other text sends the work to
@@ -271,11 +271,11 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 
                     string guid = Guid.NewGuid().ToString();
 
-                    string StrLog = BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + "\\temp" + "\\" + guid;
+                    string StrLog = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + "\\temp" + "\\" + guid;
                     // Five comma-joined fields; BolOpenGC is written as True or False.
                     SaveOpen.SaveFileOfString(StrLog, StrZipFile + "," + StrUnZipFile + "," + StrComment + "," + StrDesFold + "," + BolOpenGC);
 
-                    Ex(BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.RootDir + "\\" + "bin", guid + ".exe");
+                    Ex(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir + "\\" + "bin", guid + ".exe");
 
                     if (File.Exists(StrLog + ".log"))
                     {

@@ -3,10 +3,9 @@ using System.Linq;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using BeldeDor.Win.ZaoJia.Models;
 using BeldeDor.Win.ZaoJia.Common;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using C1.Win.C1FlexGrid;
 using System;
@@ -14,7 +13,7 @@ using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Net;
-using BeldeDor.Win.ZaoJiaDb.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.Win.ZaoJia.OperateViews;
 
 namespace BeldeDor.Win.ZaoJia.GcDatas
@@ -22,7 +21,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
     /// <summary>
     /// 工程数据通用辅助方法
     /// </summary>
-    public class GcFuctionHelper
+    public static class GcFuctionHelper
     {
         /// <summary>
         /// 替换名称
@@ -711,7 +710,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         /// <returns></returns>
         /// <remarks></remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetChuliStr(string str1)
+        public static string GetChuliStr(this string str1)
         {
             // Only ASCII parentheses and "#" are removed; full-width brackets remain. For example,
             // "DN100 (#2)" becomes "DN100 2".
@@ -818,7 +817,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         /// <param name="intCzIndex"></param>
         /// <remarks></remarks>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ApplyColumnVisibility(C1FlexGrid c1FlexGrid1, string m_ReportName, List<fileinfo> _fileList, List<string> IsXs, int intCzIndex = 0)
+        public static void ApplyColumnVisibility(this C1FlexGrid c1FlexGrid1, string m_ReportName, List<fileinfo> _fileList, List<string> IsXs, int intCzIndex = 0)
         {
             try
             {

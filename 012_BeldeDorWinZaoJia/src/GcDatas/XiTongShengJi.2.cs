@@ -1,4 +1,4 @@
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
@@ -58,7 +58,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 DBHelper dBHelperZB = new DBHelper(providerType: DBHelper.ProviderType.SQLite);
                 // Nothing is upgraded when no guide library has this ZYBJ, and the success text is
                 // returned.
-                DeList deList = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(x => x.ZYBJ == strZybj);
+                DeList deList = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(x => x.Zybj == strZybj);
                 if (deList != null)
                 {
                     // From here on, filepath points at the guide library, not at the copy.

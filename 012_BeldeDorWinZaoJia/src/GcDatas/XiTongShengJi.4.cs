@@ -33,7 +33,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         foreach (var d in GlobalZaoJia.gSet.DeData.DeList.Where(x => x.type != (int)ProDataBll.BJLX.XiangMu))
         {
           var strSqls = new List<string>();
-          var DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
+          DBHelper DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
           // Null entries and rate books whose database file is missing are skipped silently and do
           // not count as errors.
           if (d == null)
@@ -90,7 +90,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         foreach (var d in GlobalZaoJia.gSet.DeData.DeList.Where(x => x.type != (int)ProDataBll.BJLX.XiangMu))
         {
           var strSqls = new List<string>();
-          var DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
+          DBHelper DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
           if (d == null)
             continue;
           string deDBFile = Path.Combine(DirHelper.DataDir, StringLookup.GetString(68548) + d.DeFilePath);
@@ -111,7 +111,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         foreach (var dw in GlobalZaoJia.gSet.DeData.DeList.Where(x => x.type == (int)ProDataBll.BJLX.XiangMu))
         {
           var strSqls = new List<string>();
-          var DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
+          DBHelper DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
           if (dw == null)
             continue;
           string deDBFile = Path.Combine(DirHelper.DataDir, StringLookup.GetString(68548) + dw.DeFilePath);
@@ -186,7 +186,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         foreach (var d in GlobalZaoJia.gSet.DeData.DeList.Where(x => x.type != (int)ProDataBll.BJLX.XiangMu))
         {
           var strSqls1 = new List<string>();
-          var DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
+          DBHelper DBHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
           if (d == null)
             continue;
           string deDBFile1 = Path.Combine(DirHelper.DataDir, StringLookup.GetString(68548) + d.DeFilePath);

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using BeldeDor.Win.ZaoJia.Models;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using System.IO;
 
 namespace BeldeDor.Win.ZaoJia.GcDatas

@@ -181,7 +181,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 }
                 if (sysUpdateVersion < 959)
                 {
-                    retStr = ZaoJiaSJ959();
+                    retStr = SetNormalColType();
                     if (retStr != "")
                     {
                         return retStr;
@@ -229,7 +229,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 }
                 if (sysUpdateVersion < 965)
                 {
-                    retStr = ZaoJiaSJ965();
+                    retStr = UpgradeTo965();
                     if (retStr != "")
                     {
                         return retStr;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System.IO;
 using System.Xml;
@@ -626,7 +626,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     sdgldb.CloseConn();
                 }
 
-                BeldeDor.Win.ZaoJiaDb.Common.Helpers.XmlHelper deDocConfigUserJCT = new BeldeDor.Win.ZaoJiaDb.Common.Helpers.XmlHelper(Path.Combine(DirHelper.DataDir, StringTable.StringLookup.GetString(23682)), false);
+                BeldeDor.Win.ZaoJia.Common.Helpers.XmlHelper deDocConfigUserJCT = new BeldeDor.Win.ZaoJia.Common.Helpers.XmlHelper(Path.Combine(DirHelper.DataDir, StringTable.StringLookup.GetString(23682)), false);
                 XmlElement userXmlJCT;
                 userXmlJCT = deDocConfigUserJCT.GetNode("config/user") as XmlElement;
                 if (userXmlJCT != null)

@@ -138,7 +138,7 @@ namespace BeldeDor.Win.ZaoJia.ImportAlvorio {
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class ImportAlvorioSoapClient : System.ServiceModel.ClientBase<BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap>, BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap {
+    public class ImportAlvorioSoapClient : System.ServiceModel.ClientBase<ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap>, ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap {
         
         public ImportAlvorioSoapClient() {
         }
@@ -172,14 +172,14 @@ namespace BeldeDor.Win.ZaoJia.ImportAlvorio {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataResponse BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap.DownLoadGc_Data(BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataRequest request) {
+        BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataResponse ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap.DownLoadGc_Data(BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataRequest request) {
             return base.Channel.DownLoadGc_Data(request);
         }
         
         public byte[] DownLoadGc_Data(string StrGuid) {
             BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataRequest inValue = new BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataRequest();
             inValue.StrGuid = StrGuid;
-            BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataResponse retVal = ((BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap)(this)).DownLoadGc_Data(inValue);
+            BeldeDor.Win.ZaoJia.ImportAlvorio.DownLoadGc_DataResponse retVal = ((ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap)(this)).DownLoadGc_Data(inValue);
             return retVal.DownLoadGc_DataResult;
         }
         
@@ -196,7 +196,7 @@ namespace BeldeDor.Win.ZaoJia.ImportAlvorio {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileResponse BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap.UploadFile(BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileRequest request) {
+        BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileResponse ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap.UploadFile(BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileRequest request) {
             return base.Channel.UploadFile(request);
         }
         
@@ -207,12 +207,12 @@ namespace BeldeDor.Win.ZaoJia.ImportAlvorio {
             inValue.StrData = StrData;
             inValue.ByteFile = ByteFile;
             inValue.strPassword = strPassword;
-            BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileResponse retVal = ((BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap)(this)).UploadFile(inValue);
+            BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileResponse retVal = ((ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap)(this)).UploadFile(inValue);
             return retVal.UploadFileResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseResponse BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap.UploadFileElse(BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseRequest request) {
+        BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseResponse ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap.UploadFileElse(BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseRequest request) {
             return base.Channel.UploadFileElse(request);
         }
         
@@ -223,7 +223,7 @@ namespace BeldeDor.Win.ZaoJia.ImportAlvorio {
             inValue.ByteFile = ByteFile;
             inValue.StrMD5 = StrMD5;
             inValue.strPassword = strPassword;
-            BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseResponse retVal = ((BeldeDor.Win.ZaoJia.ImportAlvorio.ImportAlvorioSoap)(this)).UploadFileElse(inValue);
+            BeldeDor.Win.ZaoJia.ImportAlvorio.UploadFileElseResponse retVal = ((ExpUpdateFile.ImportAlvorio.ImportAlvorioSoap)(this)).UploadFileElse(inValue);
             return retVal.UploadFileElseResult;
         }
     }

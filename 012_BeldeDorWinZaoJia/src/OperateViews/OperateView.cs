@@ -4,24 +4,20 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using BeldeDor.Win.ZaoJia.OperateViews.ExcelImport.ViwerData;
 using C1.Win.C1FlexGrid;
 using System.IO;
-using BeldeDor.Win.ZaoJia.Common.Property;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System.Runtime;
 using BeldeDor.Win.ZaoJia.Common;
 using System.Reflection;
 using System.Xml;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
-using BeldeDor.Win.ZaoJiaDb.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using BeldeDor.Win.ZaoJiaDb.Common;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using System.Collections.Specialized;
-using BeldeDor.Win.ZaoJia.Models;
 using BeldeDor.Win.ConvertDataDb;
 using C1.Win.C1Input;
-using BeldeDor.WPF.ZaoJia.Models;
 using C1.Win.C1Themes;
 
 namespace BeldeDor.Win.ZaoJia.OperateViews
@@ -31,6 +27,8 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
     /// </summary>
     public static class OperateView
     {
+        /// <summary>两工程合计行的名称 (hidden text: its own name)</summary>
+        public const string LIANG_GONG_CHENG = "LIANG_GONG_CHENG";
         public static bool m_IsNormalSetDPI ; //是否非高分屏
         /// <summary>
         /// Holds handle-plus-name keys of grids whose column widths have already been scaled.
@@ -572,7 +570,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// <param name="cellstyleFs"></param>
         /// <param name="styleZero"></param>
         /// <param name="styleZs"></param>
-        public static void SetStyleOneRowCol(C1.Win.C1FlexGrid.C1FlexGrid c1FlexGrid1, int rowduibi, string strGcIndex, C1.Win.C1FlexGrid.CellStyle cellstyleFs, C1.Win.C1FlexGrid.CellStyle styleZero, C1.Win.C1FlexGrid.CellStyle styleZs)
+        public static void SetStyleOneRowCol(this C1.Win.C1FlexGrid.C1FlexGrid c1FlexGrid1, int rowduibi, string strGcIndex, C1.Win.C1FlexGrid.CellStyle cellstyleFs, C1.Win.C1FlexGrid.CellStyle styleZero, C1.Win.C1FlexGrid.CellStyle styleZs)
         {
            var listcs= new string[] {"mnwCzsjb" + strGcIndex, "mnwBxsjb" + strGcIndex , "mnwYhsjb" + strGcIndex
             , "mnwArrCzsjb" + strGcIndex, "mnwArrBxsjb" + strGcIndex, "mnwArrYhsjb" + strGcIndex };
@@ -731,7 +729,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// <param name="c1FlexGrid1"></param>
         /// <param name="_fileList">主窗体关联的文件列表</param>
         /// <param name="strReportKey">gc 单位工程 ，汇总表</param>
-        public static void HuizhiGridBt(C1FlexGrid c1FlexGrid1, List<fileinfo> _fileList, string strReportKey, string strReportNameShow)
+        public static void HuizhiGridBt(this C1FlexGrid c1FlexGrid1, List<fileinfo> _fileList, string strReportKey, string strReportNameShow)
         {
             //先加载%差距小数
             GlobalZaoJia.g_DecCel = 15;//如果没有加载你比例，只让这个默认值
@@ -804,7 +802,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
             //得到表头行数
             int intRowsBt = listone.Select(h => h.Name.Split('|').Count()).Max();
             //得到表头字段
-            List<ColSet> listtittle = listone.Where(h => BeldeDor.Win.ZaoJiaDb.Common.Extensions.MathExtension.StringToInt(h.Key.Right(1)) <= listgc.Count
+            List<ColSet> listtittle = listone.Where(h => BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToInt(h.Key.Right(1)) <= listgc.Count
             && !h.Key.EndsWith("1")).ToList(); //去除所有基本栏判断
             // Only compare columns whose key ends in a digit no greater than the file count are
             // kept. With 3 files, keys ending in 2 and 3 stay and one ending in 4 is dropped. Keys
@@ -992,7 +990,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// 获取增减描述
         /// </summary>
         /// <param name="strXmlx"></param>
-        public static string GetAddDeleteFlag(string strXmlx)
+        public static string GetAddDeleteFlag(this string strXmlx)
         {
             switch (strXmlx)
             {
@@ -1031,7 +1029,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// 修改列 自定义数据栏 index 从0开始写入完整的下标
         /// </summary>
         /// <param name="c1FlexGrid1"></param>
-        public static void UpdateColsIndex(C1FlexGrid c1FlexGrid1)
+        public static void UpdateColsIndex(this C1FlexGrid c1FlexGrid1)
         {
             //设置第一列 省级批复项 居中
             c1FlexGrid1.Cols[0].TextAlign = TextAlignEnum.CenterCenter;
@@ -1079,7 +1077,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// <summary>
         /// 更新合计行为自动行
         /// </summary>
-        public static void UpdateHjRow(C1FlexGrid c1FlexGrid1, int lastrow)
+        public static void UpdateHjRow(this C1FlexGrid c1FlexGrid1, int lastrow)
         {
             c1FlexGrid1[lastrow, 1] = "合计";
             // The 合计 label spans column 1 through the last frozen column; column 0 is fixed.
@@ -1105,7 +1103,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
         /// <param name="c1FlexGrid1"></param>
         /// <param name="filepathname">为xlsx结尾的</param>
         /// <returns></returns>
-        public static bool SavetoExcel(C1.Win.C1FlexGrid.C1FlexGrid c1FlexGrid1, string filepathname)
+        public static bool SavetoExcel(this C1.Win.C1FlexGrid.C1FlexGrid c1FlexGrid1, string filepathname)
         {
             var oldfrozen = c1FlexGrid1.Cols.Frozen;//保存原有的gridfrozen值(因为Frozen值改变时，画面会立即刷新出来，所以需要在调用结束时把原有值置回)
 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 
 namespace BeldeDor.Win.ZaoJia.Reports

@@ -1,7 +1,7 @@
 using C1.Win.C1FlexGrid;
 using BeldeDor.Win.ZaoJia.GcDatas;
 using BeldeDor.Win.ZaoJia.OperateViews;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJia.OperateViews;
 using C1.Win.C1FlexGrid;
 using BeldeDor.Win.ZaoJiaDb.Models;
@@ -15,7 +15,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
     {
         private const string SummaryCategory = "SUMMARY_CATEGORY";
 
-        private OperateViews.Frm2018Document m_frmDocument = null;
+        private Frm2018Document m_frmDocument = null;
         private List<fileinfo> listform = new List<fileinfo>();
         public bool IsLoaded = false;
         private int startColIndex = 0;
@@ -25,7 +25,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
         /// 构造
         /// </summary>
         /// <param name="_frmDocument"></param>
-        public CostItemGrid(OperateViews.Frm2018Document _frmDocument)
+        public CostItemGrid(Frm2018Document _frmDocument)
         {
             InitializeComponent();
             this.m_frmDocument = _frmDocument;

@@ -1,6 +1,5 @@
 using BeldeDor.Win.ZaoJia.GcDatas;
-using BeldeDor.Win.ZaoJia.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using System;

@@ -35,13 +35,21 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 初始化
         /// </summary>
-        public GcxxData()
+        public GcxxData() : this("")
+        {
+        }
+
+        /// <summary>
+        /// 初始化 on the given database file; an empty name means the shipped Data\公用\Gcxx.db.
+        /// </summary>
+        public GcxxData(string filename)
         {
             // If the file is missing or opening fails, dbhelperGcxx stays null and every later
             // call on this instance throws.
             try
             {
-                string filename = Path.Combine(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir, "Data\\公用\\Gcxx.db");
+                if (string.IsNullOrEmpty(filename))
+                    filename = Path.Combine(BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.RootDir, "Data\\公用\\Gcxx.db");
                 if (!File.Exists(filename))
                 {
                     MessageBox.Show("工程信息文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);

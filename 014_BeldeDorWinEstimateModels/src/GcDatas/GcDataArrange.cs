@@ -27,8 +27,15 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
     /// <summary>
     /// 【造价软件专用类】工程数据整理方式汇总
     /// </summary>
-    public class GcDataArrange
+    public partial class GcDataArrange
     {
+        /// <summary>Which price changed, as the intLx of UpdateRcjXxj and UpdateOneDezcYgzdj: 0 消耗价, 1 含税价,
+        /// 2 除税价, 3 locate only.</summary>
+        public static class ProjectDataType
+        {
+            public const int Xxz = 0, Hsdj = 1, Csdj = 2, Wz = 3;
+        }
+
         #region 根据 依数id 分配 分部分项 的父级和子集
         /// <summary>
         /// 根据 依数id 分配 分部分项 的父级和子集
@@ -1354,6 +1361,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
         /// <summary>
         /// 【工料机】（无税费率） 赋值初始化税费率
         /// </summary>
+        public static void InitialYgzRcjHzSjfl(XmProject_Data xmpro, ZaoJia_GC_RcjHz item)
+        {
+            InitialYgzRcjHzSjfl(xmpro, null, item);
+        }
+
         public static void InitialYgzRcjHzSjfl(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_RcjHz item)
         {
             decimal Gc_Rcj = 13;

@@ -12,7 +12,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
     /// One summary row. It has no constructor, so Fbcch starts at 0, not at the -1 that
     /// CalcSheetItem uses. Code that mixes both types must not read 0 as "unset".
     /// </summary>
-    public class SummaryRow
+    public partial class SummaryRow
     {
         private string _xh;
 

@@ -40,7 +40,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
 
         public ObjType Lx;
         public HuanSuan Hs;
-        public NeedCal Calculation = NeedCal.None;//重算结果
+        public NeedCal nc = NeedCal.None;//重算结果
         /// <summary>
         /// 当前工程属性
         /// </summary>
@@ -63,7 +63,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
         /// <summary>
         /// 重算结果
         /// </summary>
-        public NeedCal RecalcMode = NeedCal.None;
+        public NeedCal ReCal = NeedCal.None;
         public ulong NewQuote=0;
         /// <summary>
         /// 迁移用
@@ -92,7 +92,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             index = -1;
             // Quote records the neighbour position before the edit. GetKey may also give the item,
             // and its previous neighbour, a fresh Key as a side effect.
-            Calculation = NeedCal.None;
+            nc = NeedCal.None;
             //找出Quote
             Quote = GetKey(Proto);
             //赋初值
@@ -110,7 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             this.Lx = GetType(this.Proto);
             CurrentGc = _CurrentGc;
             index = -1;
-            Calculation = NeedCal.None;
+            nc = NeedCal.None;
             //找出Quote
             Quote = GetKey(Proto);
             //赋初值
@@ -131,8 +131,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             Op = _Op;
             CurrentGc = GlobalZaoJia.gActiveXm.gActiveDwgc;
             index = -1;
-            RecalcMode = nc;
-            this.Calculation = nc;
+            ReCal = nc;
+            this.nc = nc;
             // A list has no single neighbour position, so Quote stays 0 for list changes.
             if (!islist)
                 Quote = GetKey(Proto); //列表不给值

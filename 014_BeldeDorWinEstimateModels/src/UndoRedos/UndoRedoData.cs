@@ -25,9 +25,9 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
     /// reverse for undo. Related items are pulled into the same step as they are added.
     /// </summary>
     [Serializable]
-    public class UndoRedoData : UndoRedoICommand, IDisposable
+    public partial class UndoRedoData : UndoRedoICommand, IDisposable
     {
-        private List<UnReData> m_DataList;
+        public List<UnReData> m_DataList;
         public UnReData m_First;
         private ZaoJia_Property CurrentGc;
         private int count;
@@ -135,10 +135,10 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             switch (UnReData.GetType(obj))
             {
                 case ObjType.Zhys:
-                    data.Calculation = nc;
+                    data.nc = nc;
                     break;
                 case ObjType.Rcj:
-                    data.Calculation = nc;
+                    data.nc = nc;
                     break;
                 case ObjType.Qdtz:
                 case ObjType.Gznr:
@@ -173,7 +173,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             }
             foreach (ZaoJia_GC_Zhys child in zhys.Mbgjcg)
             {
-                UnReData childData = new UnReData(child, Operate.Change) { Calculation = NeedCal.Parent };
+                UnReData childData = new UnReData(child, Operate.Change) { nc = NeedCal.Parent };
                 if (m_DataList.FirstOrDefault(s => s.Proto.Equals(child) && s.Op == childData.Op) == null)
                 {
                     m_DataList.Add(childData);
@@ -181,7 +181,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             }
             foreach (KeyValuePair<ZaoJia_GC_Zhys, decimal> entry in zhys.Hntcg)
             {
-                UnReData entryData = new UnReData(entry.Key, Operate.Change) { Calculation = NeedCal.Parent };
+                UnReData entryData = new UnReData(entry.Key, Operate.Change) { nc = NeedCal.Parent };
                 if (m_DataList.FirstOrDefault(s => s.Proto.Equals(entry.Key) && s.Op == entryData.Op) == null)
                 {
                     m_DataList.Add(entryData);
@@ -503,7 +503,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
             }
             // With ParentAndChild, one summary recalculation runs after all entries are applied
             // rather than once per entry.
-            if (m_First.RecalcMode == NeedCal.ParentAndChild)
+            if (m_First.ReCal == NeedCal.ParentAndChild)
             {
                 m_First.CurrentGc.dwgc_data.OnRcjhzChange(null, false, true, false, false, null);
             }
@@ -575,7 +575,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
                 data.Undo();
             }
             m_DataList.Reverse();
-            if (m_First.RecalcMode == NeedCal.ParentAndChild)
+            if (m_First.ReCal == NeedCal.ParentAndChild)
             {
                 m_First.CurrentGc.dwgc_data.OnRcjhzChange(null, false, true, false, false, null);
             }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Common;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
@@ -207,14 +208,14 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
                 {
 
                     //从二进制流转换为原数据类。
-                    zaojiaCurrent.dwgc_data = zaojiaCurrent.serbyte_dwgc_data == null ? null : (BeldeDor.Win.ZaoJia.Models.Dwgc_Data)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(zaojiaCurrent.serbyte_dwgc_data);
+                    zaojiaCurrent.dwgc_data = zaojiaCurrent.serbyte_dwgc_data == null ? null : (BeldeDor.Win.ZaoJia.Models.Dwgc_Data)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(zaojiaCurrent.serbyte_dwgc_data);
 
 
                     if (!JxDwgcData(zaojiaCurrent))
                     {
                         MessageBox.Show("打开单位工程：" + zaojiaCurrent.Mc + "数据出错，原因可能是数据文件已经损坏！", GlobalZaoJia.infoTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         var m_path = BeldeDor.Win.ZaoJia.Models.GlobalZaoJia.LstXm.FirstOrDefault(h => h.gGcList.Contains(zaojiaCurrent));
-                        if (m_path != null) File.Copy(m_path.m_path, BeldeDor.Win.ZaoJia.Common.Helpers.DirHelper.DataDir + "\\备份\\" + Guid.NewGuid().ToString() + "__" + m_path.m_name, true);//将当前文件进行备份，避免错误的加载的方法覆盖之前的文件                       
+                        if (m_path != null) File.Copy(m_path.m_path, BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + "\\备份\\" + Guid.NewGuid().ToString() + "__" + m_path.m_name, true);//将当前文件进行备份，避免错误的加载的方法覆盖之前的文件                       
                         if (zaojiaCurrent.dwgc_data != null)
                         {
                             zaojiaCurrent.dwgc_data.Dispose();
@@ -254,7 +255,7 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
                     {
                         MessageBox.Show("打开单位工程：" + zaojiaCurrent.Mc + "数据出错，原因可能是数据文件已经损坏！", GlobalZaoJia.infoTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         var m_path = BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia.LstXm.FirstOrDefault(h => h.gGcList.Contains(zaojiaCurrent));
-                        if (m_path != null) File.Copy(m_path.m_path, BeldeDor.Win.ZaoJia.Common.Helpers.DirHelper.DataDir + "\\备份\\" + Guid.NewGuid().ToString() + "__" + m_path.m_name, true);//将当前文件进行备份，避免错误的加载的方法覆盖之前的文件                       
+                        if (m_path != null) File.Copy(m_path.m_path, BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + "\\备份\\" + Guid.NewGuid().ToString() + "__" + m_path.m_name, true);//将当前文件进行备份，避免错误的加载的方法覆盖之前的文件                       
                         if (zaojiaCurrent.dwgc_data != null)
                         {
                             zaojiaCurrent.dwgc_data.Dispose();
@@ -357,9 +358,9 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
                 if (!isZdbf)
                 {
                     new_zaojia_file = null;
-                    new_zaojia_file = (ZaoJia_File)BeldeDor.Win.ZaoJiaDb.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfileNamestrfilePath);
+                    new_zaojia_file = (ZaoJia_File)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.LoadObjZipNoEncrypt(strfileNamestrfilePath);
 
-                    File.Copy(strfileNamestrfilePath, BeldeDor.Win.ZaoJiaDb.Common.Helpers.DirHelper.DataDir + "\\" + xmprojectdata_Compare.ListXmpro[0].m_name + "__" + Path.GetExtension(xmprojectdata_Compare.ListXmpro[0].m_name) + ".ftp", true);                                                
+                    File.Copy(strfileNamestrfilePath, BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper.DataDir + "\\" + xmprojectdata_Compare.ListXmpro[0].m_name + "__" + Path.GetExtension(xmprojectdata_Compare.ListXmpro[0].m_name) + ".ftp", true);                                                
                 }
                 File.Copy(strfileNamestrfilePath, strfilePath, true);
 
@@ -529,8 +530,8 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
 
             int src_filever = dwgc.dwgc_data.m_fileinfo.FileVersion;
             //分项分析和定额数组字节中反序列化
-            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
-            lstbyte_dezc = dwgc.serbyte_dezc == null ? null : (List<byte[]>)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
+            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstbyte_dezc = dwgc.serbyte_dezc == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (byte[] buff in lstbyte_fbfx)
             {
@@ -575,8 +576,8 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
 
             int src_filever = dwgc.dwgc_data.m_fileinfo.FileVersion;
             //分项分析和定额数组字节中反序列化
-            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
-            lstbyte_dezc = dwgc.serbyte_dezc == null ? null : (List<byte[]>)BeldeDor.Win.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
+            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstbyte_dezc = dwgc.serbyte_dezc == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (byte[] buff in lstbyte_fbfx)
             {

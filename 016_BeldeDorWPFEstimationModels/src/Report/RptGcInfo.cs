@@ -6,8 +6,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
     public class RptGcInfo
     {
         /// <summary>
-        /// Fields keep their short pinyin-style names while the public properties carry English
-        /// names, so a rename must touch both sides of each pair.
+        /// Each public property carries the pinyin name of its backing field.
         /// </summary>
         private string _xmmc;
         private string _dxgcmc;
@@ -97,118 +96,118 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         private decimal _Sjfl;
 
         /// <summary>
-        /// Compiler, Checker, CompilerUnit and CompileDate are the general signers, separate from
+        /// Bzr, Fhr, Bzdw and Bzrq are the general signers, separate from
         /// the bid, bid-control, tender and settlement ones below.
         /// </summary>
-        public string Compiler
+        public string Bzr
         {
             get { return _Bzr; }
             set { _Bzr = value; }
         }
-        public string Checker
+        public string Fhr
         {
             get { return _Fhr; }
             set { _Fhr = value; }
         }
-        public string CompilerUnit
+        public string Bzdw
         {
             get { return _Bzdw; }
             set { _Bzdw = value; }
         }
-        public string CompileDate
+        public string Bzrq
         {
             get { return _Bzrq; }
             set { _Bzrq = value; }
         }
 
-        public decimal ProfitRate
+        public decimal Lrfl
         {
             get { return _Lrfl; }
             set { _Lrfl = value; }
         }
 
-        public decimal TaxRate
+        public decimal Sjfl
         {
             get { return _Sjfl; }
             set { _Sjfl = value; }
         }
 
-        public string ItemName1
+        public string Mc1
         {
             get { return _Mc1; }
             set { _Mc1 = value; }
         }
-        public string ItemName2
+        public string Mc2
         {
             get { return _Mc2; }
             set { _Mc2 = value; }
         }
-        public string ItemName3
+        public string Mc3
         {
             get { return _Mc3; }
             set { _Mc3 = value; }
         }
-        public string ItemName4
+        public string Mc4
         {
             get { return _Mc4; }
             set { _Mc4 = value; }
         }
-        public string ItemName5
+        public string Mc5
         {
             get { return _Mc5; }
             set { _Mc5 = value; }
         }
-        public string ItemName6
+        public string Mc6
         {
             get { return _Mc6; }
             set { _Mc6 = value; }
         }
-        public string ItemName7
+        public string Mc7
         {
             get { return _Mc7; }
             set { _Mc7 = value; }
         }
-        public string ItemName8
+        public string Mc8
         {
             get { return _Mc8; }
             set { _Mc8 = value; }
         }
-        public string ItemName9
+        public string Mc9
         {
             get { return _Mc9; }
             set { _Mc9 = value; }
         }
-        public string ItemName10
+        public string Mc10
         {
             get { return _Mc10; }
             set { _Mc10 = value; }
         }
 
-        public string SignNumber
+        public string Qzzh
         {
             get { return _Qzzh; }
             set { _Qzzh = value; }
         }
 
-        public string BidCompilerUnit
+        public string Zb_Bzrdw
         {
             get { return _Zb_Bzrdw; }
             set { _Zb_Bzrdw = value; }
         }
         
-        public string ProjectName
+        public string Xmmc
         {
             get { return _xmmc; }
             set { _xmmc = value; }
         }
 
-        public string SingleProjectName
+        public string Dxgcmc
         {
             get { return _dxgcmc; }
             set { _dxgcmc = value; }
         }
 
-        public string UnitProjectName
+        public string Dwgcmc
         {
             get { return _dwgcmc; }
             set { _dwgcmc = value; }
@@ -220,14 +219,14 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
             set { _softInfo = value; }
         }
 
-        public string CertificateCode
+        public string Zsm
         {
             get { return _zsm; }
             set { _zsm = value; }
         }
 
         /// <summary>
-        /// Exposed under its field-style name, unlike most properties here, so renaming it changes
+        /// Exposed under its field-style name, like the others, so renaming it changes
         /// the public name that callers and bindings see.
         /// </summary>
         public string Zzj_Ucase
@@ -240,50 +239,50 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         /// <summary>
         /// Decimal fields start at zero when unset, so a zero area reads the same as a missing one.
         /// </summary>
-        public decimal ProjectArea
+        public decimal Xmmj
         {
             get { return _xmmj; }
             set { _xmmj = value; }
         }
 
         /// <summary>
-        /// TotalCost and TaxedTotal are set on their own; neither is worked out from the other or
+        /// Zzj and Sdzj are set on their own; neither is worked out from the other or
         /// from the rates.
         /// </summary>
-        public decimal TotalCost
+        public decimal Zzj
         {
             get { return _zzj; }
             set { _zzj = value; }
         }
 
-        public decimal TaxedTotal
+        public decimal Sdzj
         {
             get { return _Sdzj; }
             set { _Sdzj = value; }
         }
 
         /// <summary>
-        /// Stored as given; it is not worked out from ProjectArea and TotalCost here.
+        /// Stored as given; it is not worked out from Xmmj and Zzj here.
         /// </summary>
-        public decimal EconomicIndex
+        public decimal Jjzb
         {
             get { return _jjzb; }
             set { _jjzb = value; }
         }
 
-        public string BuildingUnit
+        public string Jsdw
         {
             get { return _jsdw; }
             set { _jsdw = value; }
         }
 
-        public string Status
+        public string Czzt
         {
             get { return _czzt; }
             set { _czzt = value; }
         }
 
-        public string ProjectNumber
+        public string Xmbh
         {
             get { return _xmbh; }
             set { _xmbh = value; }
@@ -293,13 +292,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         /// Bid, bid-control, tender and settlement each have their own set of signer fields;
         /// filling one set leaves the others empty.
         /// </summary>
-        public string BidPreparer
+        public string Zb_Zbr
         {
             get { return _Zb_Zbr; }
             set { _Zb_Zbr = value; }
         }
 
-        public string BidReviewer
+        public string Zb_Zxr
         {
             get { return _Zb_Zxr; }
             set { _Zb_Zxr = value; }
@@ -308,182 +307,182 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         /// <summary>
         /// Deputy fields hold a separate value and are not filled from the main signer.
         /// </summary>
-        public string BidPreparerDeputy
+        public string Zb_ZbrDb
         {
             get { return _Zb_ZbrDb; }
             set { _Zb_ZbrDb = value; }
         }
-        public string BidReviewerDeputy
+        public string Zb_ZxrDb
         {
             get { return _Zb_ZxrDb; }
             set { _Zb_ZxrDb = value; }
         }
-        public string BidCompiler
+        public string Zb_Bzr
         {
             get { return _Zb_Bzr; }
             set { _Zb_Bzr = value; }
         }
 
-        public string BidChecker
+        public string Zb_Fhr
         {
             get { return _Zb_Fhr; }
             set { _Zb_Fhr = value; }
         }
 
-        public string BidCompileDate
+        public string Zb_BzRq
         {
             get { return _Zb_BzRq; }
             set { _Zb_BzRq = value; }
         }
 
-        public string BidCheckDate
+        public string Zb_FhRq
         {
             get { return _Zb_FhRq; }
             set { _Zb_FhRq = value; }
         }
 
-        public string BidControlPreparer
+        public string Zbkz_Zbr
         {
             get { return _Zbkz_Zbr; }
             set { _Zbkz_Zbr = value; }
         }
 
-        public string BidControlReviewer
+        public string Zbkz_Zxr
         {
             get { return _Zbkz_Zxr; }
             set { _Zbkz_Zxr = value; }
         }
 
-        public string BidControlPreparerDeputy
+        public string Zbkz_ZbrDb
         {
             get { return _Zbkz_ZbrDb; }
             set { _Zbkz_ZbrDb = value; }
         }
 
-        public string BidControlReviewerDeputy
+        public string Zbkz_ZxrDb
         {
             get { return _Zbkz_ZxrDb; }
             set { _Zbkz_ZxrDb = value; }
         }
 
-        public string BidControlCompiler
+        public string Zbkz_Bzr
         {
             get { return _Zbkz_Bzr; }
             set { _Zbkz_Bzr = value; }
         }
 
-        public string BidControlChecker
+        public string Zbkz_Fhr
         {
             get { return _Zbkz_Fhr; }
             set { _Zbkz_Fhr = value; }
         }
 
-        public string BidControlCompileDate
+        public string Zbkz_BzRq
         {
             get { return _Zbkz_BzRq; }
             set { _Zbkz_BzRq = value; }
         }
 
-        public string BidControlCheckDate
+        public string Zbkz_FhRq
         {
             get { return _Zbkz_FhRq; }
             set { _Zbkz_FhRq = value; }
         }
 
-        public string TenderPreparer
+        public string Tb_Zbr
         {
             get { return _Tb_Zbr; }
             set { _Tb_Zbr = value; }
         }
 
-        public string Tenderer
+        public string Tbr
         {
             get { return _tbr; }
             set { _tbr = value; }
         }
 
-        public string TendererDeputy
+        public string TbrDb
         {
             get { return _tbrDb; }
             set { _tbrDb = value; }
         }
 
-        public string TenderCompiler
+        public string Tb_Bzr
         {
             get { return _tbBzr; }
             set { _tbBzr = value; }
         }
 
-        public string TenderCompileDate
+        public string Tb_BzRq
         {
             get { return _tbBzRq; }
             set { _tbBzRq = value; }
         }
 
         /// <summary>
-        /// Settlement bid amount is text, unlike TotalCost, so no numeric check or rounding
+        /// Settlement bid amount is text, unlike Zzj, so no numeric check or rounding
         /// applies.
         /// </summary>
-        public string SettlementBid
+        public string Js_Zbj
         {
             get { return _jsZbj; }
             set { _jsZbj = value; }
         }
 
         /// <summary>
-        /// Another field-style public name; its text form is not tied to SettlementBid.
+        /// Another field-style public name; its text form is not tied to Js_Zbj.
         /// </summary>
         public string Js_Zbj_Ucase
         {
             get { return _jsZbjUcase; }
             set { _jsZbjUcase = value; }
         }
-        public string SettlementIssuer
+        public string Js_Fbr
         {
             get { return _jsFbr; }
             set { _jsFbr = value; }
         }
-        public string SettlementIssuerDeputy
+        public string Js_FbrDb
         {
             get { return _jsFbrDb; }
             set { _jsFbrDb = value; }
         }
-        public string SettlementContractor
+        public string Js_Cbr
         {
             get { return _jsCbr; }
             set { _jsCbr = value; }
         }
-        public string SettlementContractorDeputy
+        public string Js_CbrDb
         {
             get { return _jsCbrDb; }
             set { _jsCbrDb = value; }
         }
-        public string SettlementReviewer
+        public string Js_Zxr
         {
             get { return _jsZxr; }
             set { _jsZxr = value; }
         }
-        public string SettlementReviewerDeputy
+        public string Js_ZxrDb
         {
             get { return _jsZxrDb; }
             set { _jsZxrDb = value; }
         }
-        public string SettlementCompiler
+        public string Js_Bzr
         {
             get { return _jsBzr; }
             set { _jsBzr = value; }
         }
-        public string SettlementApprover
+        public string Js_Fhr
         {
             get { return _jsHdr; }
             set { _jsHdr = value; }
         }
-        public string SettlementCompileDate
+        public string Js_BzRq
         {
             get { return _jsBzRq; }
             set { _jsBzRq = value; }
         }
-        public string SettlementApprovalDate
+        public string Js_FhRq
         {
             get { return _jsHqRq; }
             set { _jsHqRq = value; }
@@ -497,13 +496,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
             set { _IsEconomizePaper = value; }
         }
 
-        public string BidCertificate
+        public string Zb_Zsm
         {
             get { return _zbZsm; }
             set { _zbZsm = value; }
         }
 
-        public string BidControlCertificate
+        public string Zbkz_Zsm
         {
             get { return _zbkzZsm; }
             set { _zbkzZsm = value; }
@@ -513,19 +512,19 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         /// The tender check date sits with the tender certificate rather than with the other tender
         /// fields, but belongs to that same group.
         /// </summary>
-        public string TenderCheckDate
+        public string Tb_FhRq
         {
             get { return _tbFhRq; }
             set { _tbFhRq = value; }
         }
 
-        public string TenderCertificate
+        public string Tb_Zsm
         {
             get { return _tbZsm; }
             set { _tbZsm = value; }
         }
 
-        public string SettlementCertificate
+        public string Js_Zsm
         {
             get { return _jsZsm; }
             set { _jsZsm = value; }

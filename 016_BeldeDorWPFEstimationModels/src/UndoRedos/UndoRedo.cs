@@ -55,11 +55,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
         /// Returns null without pushing when the command holds no change. Pushing a new entry
         /// clears the redo stack.
         /// </summary>
-        public CmdNamaChange  InsertInUnDoRedo(UndoRedoICommand cmd, string name, string change,HuanSuan hs=HuanSuan.None)
+        public CmdNamaChange  InsertInUnDoRedo(UndoRedoICommand cmd, string Title, string Description = "",HuanSuan hs=HuanSuan.None)
         {
             //一个改变都没有
             if (cmd.GetCount() == 0) return null;
-            CmdNamaChange m = new CmdNamaChange(cmd, name, change);
+            CmdNamaChange m = new CmdNamaChange(cmd, Title, Description);
             _UndoStack.Push(m);
             _RedoStack.Clear();
             FlushStatus();
@@ -82,7 +82,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
 
 
             }
-            StringBuilder nopeg = new StringBuilder(m.dt.ToString()+" " + name + add);
+            StringBuilder nopeg = new StringBuilder(m.dt.ToString()+" " + Title + add);
             // Removes one line before adding, so the log holds at most 1001 lines.
             if (CurrentGc.OpHistory.Count > 1000)
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 
@@ -360,6 +361,41 @@ namespace BeldeDor.WPF.ZaoJia.Views.Func
 
                 }
 
+            }
+        }
+
+        // T、计算层次预算行的 工料机行关系
+        /// <summary>
+        /// 重建层次预算行下工料机行的关系：复制或反序列化来的工料机行不带 DeParent、Forward、Next、PbParent、Children
+        /// From index on, the lines whose RcjID_pb is pid get the row that owns the list as DeParent,
+        /// the line with RcjID pid as PbParent (none at the top), their siblings in list order as
+        /// Forward/Next (the first one is its parent's Children), and then their own lines one level
+        /// down. Lines that still know their row keep their live links.
+        /// </summary>
+        /// <param name="index">从第几行开始</param>
+        /// <param name="pid">上级工料机行的 RcjID，顶层为 0</param>
+        /// <param name="level">层次，顶层为 0</param>
+        /// <param name="isChild">是否为某一工料机行的下属行</param>
+        /// <param name="ListRcj">层次预算行的工料机行</param>
+        public void CalculateZhysLine(int index, int pid, int level, bool isChild, List<CostItem> ListRcj)
+        {
+            if (ListRcj == null || level > ListRcj.Count || (level == 0 && ListRcj.All(o => o.DeParent != null))) return;
+            CostItem parent = isChild ? ListRcj.FirstOrDefault(o => o.RcjID == pid) : null;
+            CostItem3 zhys = parent != null ? parent.DeParent : CurrentGC.dwgc_data.gZhys.gDicFbfx.Union(CurrentGC.dwgc_data.gZhys.gDicZjCsxm).Union(CurrentGC.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(o => o.ListRcj == ListRcj);
+            CostItem forward = null;
+            for (int i = index; i < ListRcj.Count; i++)
+            {
+                CostItem rcj = ListRcj[i];
+                if (rcj.RcjID_pb != pid) continue;
+                rcj.DeParent = zhys;
+                rcj.PbParent = parent;
+                rcj.Forward = forward;
+                rcj.Next = null;
+                rcj.Children = null;
+                if (forward != null) forward.Next = rcj;
+                else if (parent != null) parent.Children = rcj;
+                forward = rcj;
+                if (rcj.RcjID != 0 && rcj.RcjID != pid) CalculateZhysLine(i + 1, rcj.RcjID, level + 1, true, ListRcj);
             }
         }
     }

@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                         // Each entry's lines are recalculated and the parent/child links are
                         // rebuilt over the whole list. Removing or changing one entry can shift
                         // totals and levels for its neighbours.
-                        oldChildrens.ForEach(zhys => currentGc.CalculateZhysLine(0, 0, 0, false, zhys.ListRcj));
+                        oldChildrens.ForEach(zhys => new ZhysFunctions(currentGc).CalculateZhysLine(0, 0, 0, false, zhys.ListRcj));
                         Dwgc_Data.ResetChildAndParent(0, oldChildrens);
 
                         zhysList.Add(oldChildrens[num]);

@@ -1,6 +1,6 @@
 using System;
 using BeldeDor.Win.ZaoJiaDb.Models;
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 using System.Runtime.CompilerServices;
 namespace BeldeDor.Win.ZaoJia.Views.Fzxs
 {

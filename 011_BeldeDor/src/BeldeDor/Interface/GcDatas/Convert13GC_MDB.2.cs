@@ -8,7 +8,7 @@ namespace BeldeDor.Interface.GcDatas
     {
         private string LoadFbfxRecords(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property zaojia)
         {
-            BeldeDor.WPF.ZaoJia.Models.CostCategory dek = new BeldeDor.WPF.ZaoJia.Models.CostCategory();
+            CostCategory dek = new CostCategory();
             // The step counter restarts at zero for this load.
             currentStep = 0;
             // Only level-0 rows are read here, in FxId order, so the items are added in that
@@ -18,7 +18,7 @@ namespace BeldeDor.Interface.GcDatas
             {
                 foreach (System.Data.DataRow dr in dtFbfx.Rows)
                 {
-                    dek = new BeldeDor.WPF.ZaoJia.Models.CostCategory();
+                    dek = new CostCategory();
                     zaojia.dwgc_data.gZhys.gDicFbfx.Add(dek);
 
                     // int.Parse and ulong.Parse throw on a blank or DBNull field, because
@@ -142,14 +142,14 @@ namespace BeldeDor.Interface.GcDatas
             return "";
         }
 
-        private void PrepareZhys(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property zaojia, BeldeDor.WPF.ZaoJia.Models.CostCategory dek)
+        private void PrepareZhys(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property zaojia, CostCategory dek)
         {
 
         }
 
         private string LoadCsxmRecords(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property zaojia)
         {
-            BeldeDor.WPF.ZaoJia.Models.CostCategory dek = new BeldeDor.WPF.ZaoJia.Models.CostCategory();
+            CostCategory dek = new CostCategory();
             // Before the reload, entries are cleared unless their Fbcch is 0 or 5. Only those two
             // levels survive; everything else is rebuilt from the table below.
             zaojia.dwgc_data.gZhys.gDicDjCsxm.RemoveAll(x => x.Fbcch != 0 && x.Fbcch != 5);
@@ -158,7 +158,7 @@ namespace BeldeDor.Interface.GcDatas
             {
                 foreach (System.Data.DataRow dr in dtDek.Rows)
                 {
-                    dek = new BeldeDor.WPF.ZaoJia.Models.CostCategory();
+                    dek = new CostCategory();
                     zaojia.dwgc_data.gZhys.gDicDjCsxm.Add(dek);
 
                     dek.Fbcch = int.Parse(dr["FbCch"].ToString());
@@ -247,7 +247,7 @@ namespace BeldeDor.Interface.GcDatas
             {
                 foreach (System.Data.DataRow dr in dtClcsjg.Rows)
                 {
-                    dek = new BeldeDor.WPF.ZaoJia.Models.CostCategory();
+                    dek = new CostCategory();
                     zaojia.dwgc_data.gZhys.gDicZjCsxm.Add(dek);
 
                     dek.Fbcch = int.Parse(dr["FbCch"].ToString());

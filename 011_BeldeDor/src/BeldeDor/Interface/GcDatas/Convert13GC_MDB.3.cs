@@ -4,14 +4,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq.Expressions;
 using BeldeDor.WPF.ZaoJia.Models;
-using BeldeDor.WPF.ConvertData.Comm;
-using BeldeDor.WPF.ConvertData.FYAndClass;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using System.Data.OleDb;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using System.IO;
 using BeldeDor.WPF.ConvertData;
-using BeldeDor.WPF.ConvertData.ProjectDatas;
 using System.Xml.Linq;
 
 namespace BeldeDor.Interface.GcDatas

@@ -16,6 +16,10 @@ namespace BeldeDor.Interface.GcDatas
     {
         private sealed partial class GcConvertContext
         {
+            public Convert13GC_MDB Owner;
+            public string strZY;
+            public string strJJFF;
+
             internal bool MatchMuban(MubanList h)
             {
                 // A template applies only when the specialty, pricing method and region all match.

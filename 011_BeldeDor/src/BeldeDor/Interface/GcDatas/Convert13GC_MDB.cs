@@ -190,7 +190,7 @@ namespace BeldeDor.Interface.GcDatas
         /// Sets the Bz of the first 分部 entry tagged zyfxz, which is the main cost category, to the
         /// form leadingText/statusText[/2408 or /2409]. The return value is always empty.
         /// </summary>
-        private string GetSetIt(ZaoJia_Property property)
+        private string ChangeItemIndexFro13(ZaoJia_Property property)
         {
             var zys = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(item => item.Bz.StrContains("zyfxz"));
             // The previous Bz is replaced, not appended to. The marker the search relied on is

@@ -162,7 +162,7 @@ namespace BeldeDor.Interface.GcDatas
                 }
                 ZaoJia_Property zaoJia13 = null;
                 var muMbList =
-                    MbList.FirstOrDefault(e => e.Major == strZY && e.Method == strJJFF && e.BudgetDocType == "含量清单");
+                    MbList.FirstOrDefault(new GcConvertContext { Owner = this, strZY = strZY, strJJFF = strJJFF }.MatchMuban);
                 if (muMbList == null) return "该数据文件格式有问题，不能导入！";
                 var strFile = DirHelper.DataDir + muMbList.File;
 
@@ -262,7 +262,7 @@ namespace BeldeDor.Interface.GcDatas
                 strJJFF = "建筑工程";
                 ZaoJia_Property zaoJia13 = null;
                 var muMbList =
-                    MbList.FirstOrDefault(e => e.Major == strZY && e.Method == strJJFF && e.BudgetDocType == "含量清单");
+                    MbList.FirstOrDefault(new GcConvertContext { Owner = this, strZY = strZY, strJJFF = strJJFF }.MatchMuban);
                 if (muMbList == null) return "该数据文件格式有问题，不能导入！";
                 var strFile = DirHelper.DataDir + muMbList.File;
                 // The template is read into projectData itself by reference. Entries 0, 1 and 2
@@ -339,7 +339,7 @@ namespace BeldeDor.Interface.GcDatas
                 {
                     var xmlFile = Path.Combine(DirHelper.DataDir, @"导入导出\模板目录.xml");
                     var xml = new XmlHelper(xmlFile, false);
-                    MbList = xml.XElement("Root").Elements().Elements().Select(el => new MubanList().FromXelement(el)).ToList();
+                    MbList = xml.XElement("Root").Elements().Elements().Select(GroupingCache.Instance.ParseMubanList).ToList();
                     xml = null;
                 }
             }

@@ -7,12 +7,13 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 
-using BeldeDor.Win.ZaoJiaDb.Common.Extensions;
+using BeldeDor.Win.ZaoJia.Common.Extensions;
 
 using BeldeDor.Win.ZaoJiaDb.Models.GcDatas;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using BeldeDor.Win.ZaoJiaDb.Common.Helpers;
 using BeldeDor.Win.ZaoJia.GcDatas;
+using BeldeDor.Win.ZaoJia;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace BeldeDor.WPF.ZaoJia.Models
 {
-    public class ZtbList
+    public partial class ZtbList
     {
         public string Dq { get; set; }
         public string Title { get; set; }      

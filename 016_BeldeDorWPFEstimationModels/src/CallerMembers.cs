@@ -1,0 +1,1002 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+// Members the WPF program (004) reads on the model classes under its own names, where the models held none of that
+// name: plain values, or, where the model holds the value under another spelling (Bh/bh, Mc/Name, ...), a property
+// that reads and writes that one. Built in both 016 builds; each class is declared partial in its file.
+namespace BeldeDor.WPF.ZaoJia.Models
+{
+    public partial class ZaoJia_GC_Dezc
+    {
+        public string Df { get; set; }
+        public bool IsGfzc { get; set; }
+        public int Id { get { return ID; } set { ID = value; } }
+        public string RcjGlhGc { get; set; }
+        public bool IsZhicai { get; set; }
+        public int XMMXLB { get; set; }
+        public decimal Cbffl { get; set; }
+        public string LbFlag { get; set; }
+        public string RcjBh { get; set; }
+        public string RcjGlhGcHz { get; set; }
+        public int EDbj { get; set; }
+        public bool IsLsj { get; set; }
+        public int Lvx { get; set; }
+        public string Lx { get; set; }
+        public int PbZt { get; set; }
+        public string Zt { get; set; }
+        public string Name { get { return Mc; } set { Mc = value; } }
+        public string CalcJSFS { get; set; }
+        public decimal GLJ { get; set; }
+        public bool IsDczc { get; set; }
+        public string Nmxh { get; set; }
+        public int ParentYsidJx { get; set; }
+        public string FjID { get; set; }
+        public bool FromRcjSjsl { get; set; }
+        public bool IsFromChaiFenFenBuFenXianXiangMu { get; set; }
+        public bool IsFromDaPiao { get; set; }
+        public decimal Lzj { get; set; }
+        public ZaoJia_GC_Dezc Parent { get; set; }
+        public int Tsc { get; set; }
+        public bool 评标 { get; set; }
+        public bool blLbsd { get; set; }
+        public string Cllx { get; set; }
+        public string Code { get { return Bh; } set { Bh = value; } }
+        public string Dm { get; set; }
+        public string FwType { get; set; }
+        public bool IsUserFw { get; set; }
+        public string Jsjc { get; set; }
+        public int Lb { get; set; }
+        public string Mcgg { get; set; }
+        public int PId { get; set; }
+        public string RcjLbString { get; set; }
+        public bool SpRongLiang { get; set; }
+        public string Tbjbf { get; set; }
+        public string Wdh { get; set; }
+        public int XHz { get; set; }
+        public string XmSort { get; set; }
+        public string Bgsbl { get; set; }
+        public int ChaiMitaZa { get; set; }
+        public string DeBh { get; set; }
+        public string Dezbh { get; set; }
+        public decimal Dj { get; set; }
+        public string dwgcbh { get; set; }
+        public string dwnrbh { get; set; }
+        public int FID { get; set; }
+        public string Gcdwid { get; set; }
+        public string Gljz { get; set; }
+        public int InMc { get; set; }
+        public bool IsFyj { get; set; }
+        public bool IsGl { get; set; }
+        public bool IsJxf { get; set; }
+        public bool IsMenChuang { get; set; }
+        public bool IsSpec { get; set; }
+        public bool IsZhf { get; set; }
+        public string Jrf { get; set; }
+        public string Jrsl { get; set; }
+        public string JsgszhzDef { get; set; }
+        public string Mchglid { get; set; }
+        public string ParentBH { get; set; }
+        public int ParentYsid { get; set; }
+        public string PDSort { get; set; }
+        public ulong RcyKey { get; set; }
+        public string Sjf { get; set; }
+        public string Tbzcf { get; set; }
+        public string ZcXzwlxFlag { get; set; }
+        public string Zhmc { get; set; }
+        public bool 商务标 { get; set; }
+        public bool 技术标 { get; set; }
+        public string BdzyBh { get; set; }
+        public string ByFatherSysid { get; set; }
+        public string Cc { get; set; }
+        public List<string> clZhyFhxs { get; set; }
+        public string Cskz2 { get; set; }
+        public string Cskz3 { get; set; }
+        public int cskzcsid100 { get; set; }
+        public int cskzcsid11 { get; set; }
+        public int cskzcsid22 { get; set; }
+        public int cskzcsid33 { get; set; }
+        public int cskzcsid44 { get; set; }
+        public int cskzcsid55 { get; set; }
+        public int cskzcsid66 { get; set; }
+        public int cskzcsid77 { get; set; }
+        public int cskzcsid88 { get; set; }
+        public int cskzcsid99 { get; set; }
+        public string CSXMBH { get; set; }
+        public int csxmID1 { get; set; }
+        public int csxmID100 { get; set; }
+        public int csxmID11 { get; set; }
+        public int csxmID2 { get; set; }
+        public int csxmID22 { get; set; }
+        public int csxmID3 { get; set; }
+        public int csxmID33 { get; set; }
+        public int csxmID44 { get; set; }
+        public int csxmID55 { get; set; }
+        public int csxmID66 { get; set; }
+        public int csxmID77 { get; set; }
+        public int csxmID88 { get; set; }
+        public int csxmID99 { get; set; }
+        public object DePe { get; set; }
+        public string Dezclb { get; set; }
+        public string Dezno { get; set; }
+        public string DxId { get; set; }
+        public string Fbfxdm { get; set; }
+        public int fbfxID { get; set; }
+        public int Flags { get; set; }
+        public string Frcmc { get; set; }
+        public int Fwcj { get; set; }
+        public string Gclx { get; set; }
+        public string Gczdm { get; set; }
+        public string Ggxh { get { return GgXh; } set { GgXh = value; } }
+        public string GgXh { get; set; }
+        public int ID_YSQD { get; set; }
+        public string intType { get; set; }
+        public int IsDe { get; set; }
+        public bool IsHaveChaiFen { get; set; }
+        public bool Isqddj { get; set; }
+        public bool IsShouZiPipei { get; set; }
+        public bool IsSpXiangMu { get; set; }
+        public bool IsUserDY { get; set; }
+        public int Isxm { get; set; }
+        public bool IsYt { get; set; }
+        public bool IsZgYt { get; set; }
+        public string Jgsm { get; set; }
+        public string JSqMc { get; set; }
+        public string Level { get; set; }
+        public string ListAll { get; set; }
+        public decimal Lz { get; set; }
+        public int Ml { get; set; }
+        public decimal ParentSl { get; set; }
+        public string Pbm { get; set; }
+        public decimal Pbyt { get; set; }
+        public string PID { get; set; }
+        public int Prgc { get; set; }
+        public string RcClSysID { get; set; }
+        public string Rcdm { get; set; }
+        public string Rcdm1 { get; set; }
+        public int RcjZE { get; set; }
+        public string SDType { get; set; }
+        public int Slbdbhs { get; set; }
+        public string strBigType { get; set; }
+        public string strSmallType { get; set; }
+        public string Tbjqf { get; set; }
+        public string Tbjzc { get; set; }
+        public string Type { get; set; }
+        public string Xh { get; set; }
+        public string Xmmc { get; set; }
+        public int ysid { get { return Ysid; } set { Ysid = value; } }
+        public int Yspid { get; set; }
+        public int Zcxsh { get; set; }
+        public string Zgxxj { get; set; }
+        public decimal Zhsjfy { get; set; }
+        public string Zhys_PID { get; set; }
+        public decimal Zhysfy { get; set; }
+        public string Zybj { get; set; }
+        public bool 含量批量材料 { get; set; }
+        public decimal hj { get; set; }
+        public int rcj_lb { get; set; }
+        public int rcj_lb_mx { get; set; }
+        public decimal EDbsl { get; set; }
+        public decimal Sjgcl { get; set; }
+        public decimal Pbjz { get; set; }
+        public decimal Gczl { get; set; }
+        public decimal Jdj { get; set; }
+        public decimal SjElfge { get; set; }
+        public string Remark1 { get; set; }
+        public decimal 其它费用 { get; set; }
+        public decimal 单价 { get; set; }
+        public decimal 系数 { get; set; }
+        public decimal Rcf { get; set; }
+        public int Dez_Need { get; set; }
+        public string Dez_Code { get; set; }
+        public int Ysid_Parent { get; set; }
+        public string SysID { get; set; }
+        public string Fwjsj { get; set; }
+        public string Fwjsm { get; set; }
+        public decimal 利润 { get; set; }
+        public decimal 数量 { get; set; }
+        public decimal SlYs { get; set; }
+        public string Pid { get; set; }
+        public string Sjlx { get; set; }
+        public int YsID { get { return Ysid; } set { Ysid = value; } }
+        public bool IsSave { get; set; }
+        public decimal 税率 { get; set; }
+        public decimal Rgfy { get; set; }
+        public decimal Clfy { get; set; }
+        public decimal Jxfy { get; set; }
+        public decimal Hj { get; set; }
+        public decimal Jrhj { get; set; }
+    }
+    public partial class ZaoJia_GC_RcjHz
+    {
+        public int Id { get { return ID; } set { ID = value; } }
+        public string Dm { get; set; }
+        public string Lx { get; set; }
+        public int Rltj { get; set; }
+        public string Zt { get; set; }
+        public string JsBz { get; set; }
+        public string Gcdwid { get; set; }
+        public string Gljz { get; set; }
+        public string Mchglid { get; set; }
+        public string Gclb { get; set; }
+        public decimal Dj { get; set; }
+        public int FlagHz1 { get; set; }
+        public string Guid { get; set; }
+        public string JsgszhzDef { get; set; }
+        public string PDSort { get; set; }
+        public string Rcjbh { get; set; }
+        public bool Isqddj { get; set; }
+        public string RcjGlhGc { get; set; }
+        public string 类别 { get; set; }
+        public string Bgsbl { get; set; }
+        public string Bm { get; set; }
+        public string BWBH { get; set; }
+        public string dwid { get; set; }
+        public string FwType { get; set; }
+        public bool IsSubHj { get; set; }
+        public string Jrf { get; set; }
+        public string Jrsl { get; set; }
+        public string Name { get { return Mc; } set { Mc = value; } }
+        public string Sjf { get; set; }
+        public string xxmid { get; set; }
+        public int Ysid { get; set; }
+        public string ZjModel { get; set; }
+        public bool blLbsd { get; set; }
+        public string Code { get { return Bh; } set { Bh = value; } }
+        public decimal Hjbx { get; set; }
+        public decimal Hjje { get; set; }
+        public string Hsl { get; set; }
+        public bool IsUserFw { get; set; }
+        public string Tzdm { get; set; }
+        public string Wdh { get; set; }
+        public string Xhl { get; set; }
+        public string XmSort { get; set; }
+        public string bh { get { return Bh; } set { Bh = value; } }
+        public int Cllb { get; set; }
+        public decimal dej { get { return Dej; } set { Dej = value; } }
+        public string dw { get { return Dw; } set { Dw = value; } }
+        public string Fbfxdm { get; set; }
+        public int FlagHz { get; set; }
+        public string Frcmc { get; set; }
+        public string Gczdm { get; set; }
+        public string GetgclcXmjgbb { get; set; }
+        public string GetGclrcjbbforGclcsortQdcl { get; set; }
+        public string GetGclrcjbbforsortQdcl { get; set; }
+        public string GgXh { get; set; }
+        public string IElement { get; set; }
+        public bool IsZhh { get; set; }
+        public string mc { get { return Mc; } set { Mc = value; } }
+        public string Rcdm { get; set; }
+        public string RcjGlhGcHz { get; set; }
+        public string RCJLB { get { return RcjLb.ToString(); } set { RcjLb = Convert.ToInt32(value); } }
+        public string SeBh { get; set; }
+        public string SysID { get; set; }
+        public string UnitId { get; set; }
+        public string WElement { get; set; }
+        public string BjYs { get; set; }
+        public string BzjgHz { get; set; }
+        public string C2 { get; set; }
+        public string ClDM { get; set; }
+        public string ClName { get; set; }
+        public string ConvertDm { get; set; }
+        public string DePrice { get; set; }
+        public int DeZCID { get; set; }
+        public int Flg { get; set; }
+        public decimal GcHj { get; set; }
+        public string Gclx { get; set; }
+        public string Gglb { get; set; }
+        public string Ggxh { get { return GgXh; } set { GgXh = value; } }
+        public string Gjdm { get; set; }
+        public string Gjdm_Dyxs { get; set; }
+        public string Gjdm_Yh { get; set; }
+        public int GouCheng { get; set; }
+        public string HzysId { get; set; }
+        public string Ialb { get; set; }
+        public string intType { get; set; }
+        public bool IsGl { get; set; }
+        public bool IsLockZgJg { get; set; }
+        public bool IsShouZiPipei { get; set; }
+        public bool IsYongGong { get; set; }
+        public string Jgsm { get; set; }
+        public int Lb { get; set; }
+        public bool Lock_qf { get; set; }
+        public string Mjmc { get; set; }
+        public string rcj_lb { get; set; }
+        public string rcj_lb_mx { get; set; }
+        public string Rclx { get; set; }
+        public string strBigType { get; set; }
+        public string strSmallType { get; set; }
+        public string Type { get; set; }
+        public string Tzbz { get; set; }
+        public string WldmGc { get; set; }
+        public string WldmGcHz { get; set; }
+        public string xh { get; set; }
+        public string XxDePrice { get; set; }
+        public string Xxylx { get; set; }
+        public int ysid { get { return Ysid; } set { Ysid = value; } }
+        public decimal ZgHj { get; set; }
+        public ZaoJia_GC_RcjHz RcjHz { get; set; }
+        public decimal 合计市场价 { get; set; }
+        public decimal Rcf { get; set; }
+        public int JxCl { get; set; }
+        public string FzInput { get; set; }
+        public int RgCl { get; set; }
+        public string Clx { get; set; }
+        public string DfTag { get; set; }
+        public int MmXs { get; set; }
+        public int CzYl1 { get; set; }
+        public decimal 合计 { get; set; }
+        public decimal Hj { get; set; }
+        public decimal Jrhj { get; set; }
+        public bool Sfzg { get; set; }
+        public bool Sfjg { get; set; }
+        public string Zlb { get; set; }
+    }
+    public partial class ZaoJia_GC_Zhys
+    {
+        public int Id { get; set; }
+        public int ID { get; set; }
+        public string Flag { get; set; }
+        public decimal sjgcl_Qd { get; set; }
+        public string DeBh { get; set; }
+        public string Jjgc { get; set; }
+        public int Flg { get; set; }
+        public string ZimuType { get; set; }
+        public int Zhlb { get; set; }
+        public string Zhclgf { get; set; }
+        public string FbfxId { get; set; }
+        public string Version { get; set; }
+        public string Fbfxid { get { return FbfxId; } set { FbfxId = value; } }
+        public string GylcsxId { get; set; }
+        public string Hang { get; set; }
+        public bool IsBlank { get; set; }
+        public int IsFbFx { get; set; }
+        public int IsZty { get; set; }
+        public int JzYs { get; set; }
+        public int Level { get; set; }
+        public string Zylx { get; set; }
+        public string Caption { get; set; }
+        public string ClID { get { return CLID; } set { CLID = value; } }
+        public string CLID { get; set; }
+        public string FBGCLX { get; set; }
+        public int Ffid { get; set; }
+        public decimal Fy2 { get; set; }
+        public string gc_bh { get; set; }
+        public bool IsFb { get; set; }
+        public bool IsHuizong { get; set; }
+        public bool Isxm { get; set; }
+        public int JhzjLx { get; set; }
+        public string Order { get; set; }
+        public int ParentYsid { get; set; }
+        public string Pid { get; set; }
+        public string PID { get; set; }
+        public char Sblb { get; set; }
+        public int Sbsl { get; set; }
+        public string String1 { get; set; }
+        public string Xlh { get; set; }
+        public string Zhxh { get; set; }
+        public string ZhyId { get; set; }
+        public string Zhysid { get; set; }
+        public int AddSlByZxcs { get; set; }
+        public int Bdelete { get; set; }
+        public int Bh_IntType { get; set; }
+        public int Bit { get; set; }
+        public int Break { get; set; }
+        public int Cch_Ysid { get; set; }
+        public string Codecjfx { get; set; }
+        public int Cxh { get; set; }
+        public string DataType { get; set; }
+        public string Dezbh { get; set; }
+        public string dwmeidm { get; set; }
+        public string DxId { get; set; }
+        public string Fbcxh { get; set; }
+        public string Fbfid { get; set; }
+        public string Fbfx { get; set; }
+        public string FbfxBh { get; set; }
+        public string FlCMID { get; set; }
+        public string Flid { get; set; }
+        public decimal Gcl { get; set; }
+        public string Gclpx { get; set; }
+        public string gOllZys { get; set; }
+        public int id { get { return Id; } set { Id = value; } }
+        public bool IsCalAddMaterials { get; set; }
+        public bool IsCb { get; set; }
+        public bool IsComp { get; set; }
+        public bool IsCsf { get; set; }
+        public bool IsDelYgf { get; set; }
+        public bool IsDlf { get; set; }
+        public bool IsFbfx { get { return IsFbFx != 0; } set { IsFbFx = value ? 1 : 0; } }
+        public bool IsHj { get; set; }
+        public bool IsIncludeYgf { get; set; }
+        public bool IsSelected { get; set; }
+        public bool IsUseLowestPrice { get; set; }
+        public bool IsUseLowestTaxPrice { get; set; }
+        public bool IsUseZjPriority { get; set; }
+        public bool IsYss { get; set; }
+        public bool IsZjzdf { get; set; }
+        public int JjCsxm { get; set; }
+        public decimal? Jrclf { get; set; }
+        public decimal? Jrf { get; set; }
+        public decimal? Jrjxjsf { get; set; }
+        public decimal? Jrrgf { get; set; }
+        public decimal? Jrrgjsf { get; set; }
+        public string MingCheng { get; set; }
+        public string Rcs { get; set; }
+        public decimal? Rz { get; set; }
+        public decimal? Sb { get; set; }
+        public bool Sfdf { get; set; }
+        public decimal Sl { get; set; }
+        public string Sxh { get; set; }
+        public string TagData { get; set; }
+        public decimal? Tscl { get; set; }
+        public decimal? Tszc { get; set; }
+        public int Tx { get; set; }
+        public string XmLxCode { get; set; }
+        public string XssFbfxxh { get; set; }
+        public string Xuhao { get; set; }
+        public int ysid { get { return Ysid; } set { Ysid = value; } }
+        public int Ysid_Parent { get; set; }
+        public string Zhys { get; set; }
+        public int Zjzdf { get; set; }
+        public decimal Hsf { get; set; }
+        public string Xssx { get; set; }
+        public string Xssxs { get; set; }
+        public string Dwmc { get; set; }
+        public string Ppxh { get; set; }
+    }
+    public partial class ZaoJia_GC_Jjcx
+    {
+        public string Dm { get; set; }
+        public string Cxid { get; set; }
+        public string Code { get { return Bh; } set { Bh = value; } }
+        public string Param { get; set; }
+        public string String1 { get; set; }
+        public string Gclb { get; set; }
+        public string Type { get; set; }
+        public string Xmmc { get; set; }
+        public string Fym { get; set; }
+        public bool IsUpdateFl { get; set; }
+        public string Paixu { get; set; }
+        public string Fbfid { get; set; }
+        public string FbfxBh { get; set; }
+        public string Fl_sf { get; set; }
+        public string Flbh { get; set; }
+        public string Flid { get; set; }
+        public string Fybh { get { return FyBh; } set { FyBh = value; } }
+        public string Guid { get; set; }
+        public bool IsSelected { get; set; }
+        public List<int> Listjjcxindex { get; set; }
+        public string Mingxi { get; set; }
+        public string Name { get { return Mc; } set { Mc = value; } }
+        public string Pid { get; set; }
+        public string xuhao { get; set; }
+        public decimal TzSumRoundx { get; set; }
+    }
+    public partial class ZaoJia_Property
+    {
+        public string Guid { get; set; }
+        public string gc_dwg_type { get; set; }
+        public string Ysid { get; set; }
+        public decimal Bl { get; set; }
+        public string GcName { get; set; }
+        public string GcqdName { get; set; }
+        public bool IsDelete { get; set; }
+        public string Lx { get; set; }
+        public System.Guid ParentId { get; set; }
+        public string Rgzdj { get; set; }
+        public string s_GcGuid { get; set; }
+        public string tabguid { get; set; }
+        public string compareSscbhy { get; set; }
+        public string CpGuid { get; set; }
+        public string Dwgcbh { get; set; }
+        public string Dwgclx { get; set; }
+        public string Gcdjb { get; set; }
+        public int GcLx { get; set; }
+        public string gcxx { get; set; }
+        public string GguGuid { get; set; }
+        public string Id { get; set; }
+        public string SeqGuid { get; set; }
+        public int xmtype { get; set; }
+        public string Zmc { get; set; }
+    }
+    public partial class ZaoJia_GC_JjcxList
+    {
+        public string Dm { get; set; }
+        public int Id { get; set; }
+        public string Tgdm { get; set; }
+        public string Listjjcxindex { get; set; }
+        public string _Jbxzlb { get; set; }
+        public string _Jjcx { get; set; }
+        public string Dfid { get; set; }
+        public string Fid { get; set; }
+        public decimal Fl { get; set; }
+        public string Guid { get; set; }
+        public int JjffID { get; set; }
+        public string JjlxId { get; set; }
+        public string Qflb { get; set; }
+        public string Nr { get; set; }
+        public string _Jbxzbh { get; set; }
+    }
+    public partial class ZaoJia_De_Dwgj
+    {
+        public int QfID { get; set; }
+        public int ZMLX { get; set; }
+        public bool IsExpand { get; set; }
+        public int Cch { get; set; }
+        public string Bh { get; set; }
+        public ZaoJia_De_Dwgj Parent { get; set; }
+        public string Thsl { get; set; }
+        public string Children { get; set; }
+        public string Zyh { get; set; }
+        public string DeID { get; set; }
+        public string Dwgjbh { get; set; }
+        public string Name { get; set; }
+        public decimal Qtffl { get; set; }
+    }
+    public partial class ZaoJia_GC_Mbgj
+    {
+        public decimal Gcl { get; set; }
+        public decimal Xs { get; set; }
+        public int Ysid_Gl { get { return Ysid_gl; } set { Ysid_gl = value; } }
+        public string DyQd { get; set; }
+        public int Xh { get; set; }
+        public string Ysfxid { get; set; }
+        public int Ysid_Gcl { get; set; }
+        public int Zhlb { get; set; }
+        public string ZhysOrExpGl { get; set; }
+        public string Ej1zysid { get; set; }
+        public string Yjzysid { get; set; }
+        public string Ysid_hang { get; set; }
+        public string ZhysMapSfid { get; set; }
+        public int Fkid { get; set; }
+        public int Fkid0 { get; set; }
+        public int Fzhdid { get; set; }
+    }
+    public partial class ZaoJia_GC_Zgjclb
+    {
+        public bool IsSb { get; set; }
+        public decimal TbDj { get; set; }
+        public decimal Dej { get; set; }
+        public string Id { get; set; }
+        public bool ifUsed { get; set; }
+        public bool IsJg { get; set; }
+        public string LstDm { get; set; }
+        public string bh { get { return Bh; } set { Bh = value; } }
+        public decimal dj { get { return Dj; } set { Dj = value; } }
+        public string dw { get { return Dw; } set { Dw = value; } }
+        public string LstDe { get; set; }
+        public string mc { get { return Mc; } set { Mc = value; } }
+        public string RcjSysID { get; set; }
+        public decimal sl { get { return Sl; } set { Sl = value; } }
+    }
+    public partial class ZaoJia_GC_QdRcj
+    {
+        public bool IsJg { get; set; }
+        public string Bgsbl { get; set; }
+        public int Id { get; set; }
+        public bool Isxz { get; set; }
+        public bool IsZcj { get; set; }
+        public string Jrf { get; set; }
+        public string Jrsl { get; set; }
+        public string Sjf { get; set; }
+        public string Xxm { get; set; }
+        public decimal DeGclSl { get; set; }
+        public string Fbfxdm { get; set; }
+        public int FlagFz { get; set; }
+        public int FlagHz { get; set; }
+        public string GgXh { get; set; }
+        public bool IsClf { get; set; }
+        public bool IsRgf { get; set; }
+        public bool IsZb { get; set; }
+        public int Lb { get; set; }
+        public string Mcgg { get; set; }
+        public string Name { get { return Mc; } set { Mc = value; } }
+        public string ParentRcj { get; set; }
+        public string RcjBh { get; set; }
+        public string RcjDm { get; set; }
+        public string SDType { get; set; }
+        public string Xh { get; set; }
+        public decimal Jrhj { get; set; }
+        public decimal Hj { get; set; }
+        public string Tzbz { get; set; }
+    }
+    public partial class ZaoJia_GC_FtMb
+    {
+        public decimal FtBl { get; set; }
+        public decimal YsJe { get; set; }
+        public decimal Bchj { get; set; }
+        public decimal FtJe { get; set; }
+        public decimal Yssl { get; set; }
+        public decimal Zj { get; set; }
+        public decimal Zhje { get; set; }
+        public string Bh { get; set; }
+        public string Mc { get; set; }
+        public decimal Zhdj { get; set; }
+        public decimal Ftje { get; set; }
+    }
+    public partial class StrcutRcjHz
+    {
+        public string Mc { get; set; }
+        public decimal Sl { get; set; }
+        public decimal Dj { get; set; }
+        public int BasePrice { get; set; }
+        public string Bh { get; set; }
+        public bool c3 { get; set; }
+        public string DfTag { get; set; }
+        public bool IsBhs { get; set; }
+        public string SeBh { get; set; }
+        public decimal Xxj { get; set; }
+        public string Dw { get; set; }
+        public decimal Dej { get; set; }
+        public string LbMx { get; set; }
+        public bool IsChaiFen { get; set; }
+        public decimal Hsdj { get; set; }
+        public decimal Csdj { get; set; }
+        public decimal Sjfl { get; set; }
+        public decimal Cbffl { get; set; }
+    }
+    public partial class DeList
+    {
+        public string BaoWen { get; set; }
+        public string Debh { get; set; }
+        public string Demc { get; set; }
+        public int Did { get; set; }
+        public string Dm { get; set; }
+        public string Dwdm { get; set; }
+        public string Fh { get; set; }
+        public string FilePath { get; set; }
+        public string Gljd { get; set; }
+        public string Id { get { return ID; } set { ID = value; } }
+        public string ID { get; set; }
+        public string InputCodes { get; set; }
+        public string Jb { get; set; }
+        public string XmGuid { get; set; }
+        public int zhi { get; set; }
+        public string Ztmczwgs { get; set; }
+    }
+    public partial class ZaoJia_GC_JrgFl
+    {
+        public string Name { get { return Mc; } set { Mc = value; } }
+    }
+    public partial class Data_Jjcx
+    {
+        public bool gBoolJjcxfl { get; set; }
+    }
+    public partial class Dwgc_Data
+    {
+        public string dwgc_guid { get; set; }
+    }
+    public partial class PipelineDetail
+    {
+        public string YqLx { get; set; }
+        public int Sl1 { get; set; }
+        public int Sl2 { get; set; }
+        public string YqBh1 { get; set; }
+        public string YqBh2 { get; set; }
+    }
+    public partial class LaborPriceInfo
+    {
+        public decimal Rg1 { get; set; }
+        public string Mc { get; set; }
+        public string Dj { get; set; }
+        public string Rgmc { get; set; }
+        public string Guid { get; set; }
+        public string RGJJG { get; set; }
+    }
+    public partial class ZaoJia_GC_Clysj
+    {
+        public string BWBH { get; set; }
+        public string dwid { get; set; }
+        public int ID { get; set; }
+        public string xxmid { get; set; }
+        public bool SfZcje { get; set; }
+        public bool SfZffycl { get; set; }
+        public bool SfZffyjs { get; set; }
+        public bool SfZfsbf { get; set; }
+    }
+    public partial class ZaoJia_GC_Jpclb
+    {
+        public string DeBh { get; set; }
+        public string Bm { get; set; }
+        public string Clxh { get; set; }
+        public string Jsdwid { get; set; }
+        public string Rcjglz { get; set; }
+        public string ZgcBh { get; set; }
+        public int JgCl { get; set; }
+        public int ZclJFh { get; set; }
+    }
+    public partial class JjcxFl
+    {
+        public string Sszhh { get; set; }
+        public int Cslx { get; set; }
+        public string Cspz { get; set; }
+        public string Dw { get; set; }
+        public string Dwmc { get; set; }
+        public string Flid { get; set; }
+        public string FyDm { get; set; }
+        public string Sm { get; set; }
+        public string Zhh { get; set; }
+        public string FyName { get; set; }
+        public string XsName { get; set; }
+    }
+    public partial class Jsff
+    {
+        public string Gcmc { get; set; }
+        public string Bz { get; set; }
+        public string FyDm { get; set; }
+    }
+    public partial class ZaoJia_GC_Ftmx
+    {
+        public bool IsYzx { get; set; }
+        public string Ft_Type { get; set; }
+        public int Mb { get; set; }
+        public ObservableCollection<ZaoJia_GC_FtMb> ListFtmb { get { return ListFtMb; } set { ListFtMb = value; } }
+        public ObservableCollection<ZaoJia_GC_FtY> ListFtY { get { return ListFty; } set { ListFty = value; } }
+        public string Items { get; set; }
+    }
+    public partial class ZaoJia_GC_Jxysj
+    {
+        public string BWBH { get; set; }
+        public string dwid { get; set; }
+        public int ID { get; set; }
+        public string xxmid { get; set; }
+        public string RcjJxysj { get; set; }
+        public string ZyJxysj { get; set; }
+    }
+    public partial class ZaoJia_GC_Jgclb
+    {
+        public decimal Dej { get; set; }
+        public string LstDm { get; set; }
+        public string bh { get { return Bh; } set { Bh = value; } }
+        public decimal dj { get { return Dj; } set { Dj = value; } }
+        public string dw { get { return Dw; } set { Dw = value; } }
+        public string LstDe { get; set; }
+        public string mc { get { return Mc; } set { Mc = value; } }
+        public decimal sl { get { return Sl; } set { Sl = value; } }
+    }
+    public partial class LaborPriceAdjustmentInfo
+    {
+        public decimal Rgf { get; set; }
+        public string Mc { get; set; }
+        public string dj { get; set; }
+        public string Rgmc { get; set; }
+        public string Zzguid { get; set; }
+    }
+    public partial class MubanList
+    {
+        public string Name { get { return Mc; } set { Mc = value; } }
+        public string Dm { get; set; }
+        public string Id { get; set; }
+        public string List { get; set; }
+        public string No { get; set; }
+        public string OemCode { get; set; }
+        public string StrDwgclx { get; set; }
+    }
+    public partial class ZaoJia_GC_FtY
+    {
+        public decimal Je { get; set; }
+        public string Bh { get; set; }
+        public string Mc { get; set; }
+    }
+    public partial class ZaoJia_GC_Gcljss
+    {
+        public string Jstj { get; set; }
+        public string Frui { get; set; }
+        public decimal Jgcl { get; set; }
+    }
+    public partial class ZtbList
+    {
+        public string Data { get; set; }
+        public string Catalog { get; set; }
+        public string ID { get; set; }
+        public string File { get; set; }
+        public string FeeList { get; set; }
+    }
+    public partial class PipelineMessage
+    {
+        public string BaoWenLx { get; set; }
+        public string BaoWenDylm { get; set; }
+    }
+    public partial class ProjectFeeLine
+    {
+        public decimal Js { get; set; }
+        public decimal Fl { get; set; }
+        public decimal Je { get; set; }
+    }
+    public partial class ZaoJia_GC_QfflList
+    {
+        public string Fvz { get; set; }
+        public string Khxishu { get; set; }
+        public string Bm { get; set; }
+        public int Xid { get; set; }
+    }
+    public partial class SoftInfo_BasicInfo
+    {
+        public string NameTrail { get; set; }
+        public string NameTrail1 { get; set; }
+        public string NameTrail2 { get; set; }
+    }
+    public partial class XmProject_Data
+    {
+        public string Code { get; set; }
+        public string FileName { get; set; }
+        public string gActiveDwgcGuid { get; set; }
+        public string GgudefGuid { get; set; }
+        public string XmFile { get; set; }
+        public string Xmmc { get; set; }
+    }
+    public partial class ConversionRatio
+    {
+        public string Bl { get; set; }
+        public string BlClBh { get; set; }
+    }
+    public partial class CostMaterial
+    {
+        public int _Jjcx { get; set; }
+        public string DekID { get; set; }
+    }
+    public partial class Data_Gchz
+    {
+        public List<ProjectFeeLine> JsxmxxhfList { get; set; }
+        public decimal SumDwgcInfomationZZC { get; set; }
+    }
+    public partial class ZaoJia_De_RcjMx
+    {
+        public string CaiLiaoDec { get; set; }
+        public string Lbh { get; set; }
+        public decimal Mz { get; set; }
+        public string Pdm { get; set; }
+    }
+    public partial class _Property
+    {
+        public bool CanEdit { get; set; }
+        public string StrIsVisable { get; set; }
+    }
+    public partial class PriceEntry
+    {
+        public decimal Dj { get; set; }
+        public string Dw { get; set; }
+        public string Mc { get; set; }
+    }
+    public partial class SoftInfo_Precision
+    {
+        public int PreZGCsdj { get; set; }
+        public int PreZGHsdj { get; set; }
+        public int PreZGXxj { get; set; }
+    }
+    public partial class ZaoJia_GC_QdGznr
+    {
+        public int QdYsid { get; set; }
+        public int ysid { get { return Ysid; } set { Ysid = value; } }
+    }
+    public partial class ZaoJia_GC_Qdtz
+    {
+        public int QdYsid { get; set; }
+        public int ysid { get { return Ysid; } set { Ysid = value; } }
+    }
+    public partial class ZaoJia_Qd_Qdxm
+    {
+        public string Code { get; set; }
+    }
+    public partial class ColSet
+    {
+        public string Field { get; set; }
+        public string Header { get; set; }
+    }
+    public partial class Data_Zhys
+    {
+        public string gDicZhys { get; set; }
+    }
+    public partial class DjYjdq
+    {
+        public string JjCxId { get; set; }
+    }
+    public partial class JjcxMx
+    {
+        public string Cspz { get; set; }
+    }
+    public partial class XtSet_Gcxx
+    {
+        public string PropertyName { get; set; }
+    }
+    public partial class XtSet_SoftInfo
+    {
+        public string Ini { get; set; }
+    }
+    public partial class ZaoJia_GC_Cetzb
+    {
+        public string Id { get; set; }
+    }
+    public partial class Chechuanshui
+    {
+        public string CCSMC { get; set; }
+    }
+    public partial class CostAuxiliary
+    {
+        public string DekID { get; set; }
+    }
+    public partial class DicRcjLbMx
+    {
+        public bool BolValid { get; set; }
+        public string ShowIndex { get; set; }
+    }
+    public partial class DqList
+    {
+        public bool NotShow { get; set; }
+    }
+    public partial class FeeTemplate
+    {
+        public int Qfid { get; set; }
+    }
+    public partial class Jjcx
+    {
+        public string ZjjcxId { get; set; }
+    }
+    public partial class JjcxFydm
+    {
+        public string Dwmc { get; set; }
+    }
+    public partial class PricingBasisList
+    {
+        public string Name { get { return Mc; } set { Mc = value; } }
+    }
+    public partial class UserDef_CyDwList
+    {
+        public string Dw1 { get; set; }
+    }
+    public partial class UserDef_DwWsList
+    {
+        public string dwgz { get; set; }
+    }
+    public partial class ZaoJia_De_BaoWenMx
+    {
+        public string BaoWenSm { get; set; }
+    }
+    public partial class ZaoJia_De_Bz
+    {
+        public string BzMc { get; set; }
+    }
+    public partial class ZaoJia_De_Detree
+    {
+        public string Zyh { get; set; }
+    }
+    public partial class FlbzList
+    {
+        public string Markup { get; set; }
+    }
+    public partial class PricingFeeCategory
+    {
+        public string Qf { get; set; }
+    }
+}
+namespace BeldeDor.WPF.ZaoJia.Models.Report
+{
+    public partial class SummaryRow
+    {
+        public decimal Dwje1 { get; set; }
+        public decimal Dwje2 { get; set; }
+        public decimal Dwje3 { get; set; }
+        public decimal Dwje4 { get; set; }
+        public decimal Dwje5 { get; set; }
+        public decimal Dwje6 { get; set; }
+        public decimal Dwje7 { get; set; }
+        public decimal Dwje8 { get; set; }
+        public decimal Hj { get; set; }
+        public string Mc { get; set; }
+        public string Xc { get; set; }
+        public string Zc { get; set; }
+    }
+    public partial class RptHj
+    {
+        public decimal Jxfhj { get; set; }
+        public decimal Clfhj { get; set; }
+        public decimal Hjhj { get; set; }
+        public decimal Jjfhj { get; set; }
+        public decimal Lrhj { get; set; }
+        public decimal Qtgcfhj { get; set; }
+        public decimal Rgfhj { get; set; }
+        public decimal Sjhj { get; set; }
+        public decimal Zjfhj { get; set; }
+        public decimal Zjgcfhj { get; set; }
+    }
+}
