@@ -20,26 +20,33 @@ namespace BeldeDor.Win.ZaoJia
         private void ExecuteCommand(string command)
         {
             // The key is lowercased before matching and the labels are compared ordinally, so only
-            // a label written entirely in lowercase can match. A null command throws here.
+            // a label written entirely in lowercase can match. A null command throws here. Each
+            // ribbon and application-menu item sends its Tag, else its Name (GetCommandKey); the
+            // lowercased key of each item stands beside the command its text names.
             switch (command.ToLower())
             {
                 case "mew":
+                case "btnmsys":
                     NewDw();
                     break;
                 case "open":
+                case "btnopen":
                     OpenFile();
                     break;
                 case "póe":
+                case "btnopenbk":
                     ImportBackup();
                     break;
                 case "sale":
                     SaveFile(0);
                     break;
                 case "sali":
+                case "rspmsaveall":
                     SaveAllFile();
                     break;
                 case "sauy":
                 case "sayy":
+                case "btnsaveas":
                     SaveFile(1);
                     break;
                 case "5ebw":
@@ -49,35 +56,47 @@ namespace BeldeDor.Win.ZaoJia
                     OpenGuidWindow();
                     break;
                 case "set":
+                case "settingsbutton":
                     // The "set" key opens the help target rather than the system settings dialog;
                     // those are the xtsz keys below.
                     OpenHelpTarget("设置");
                     break;
                 case "REse":
+                case "filterclearbutton":
                     rbtnClear_AppItem_Click();
                     break;
                 case "fm去":
+                case "closewindowbutton":
+                case "btnmquit":
                     CloseForm();
                     break;
                 case "ele":
                     this.NewXm();
                     break;
                 case "qn0":
+                case "comparebutton":
+                case "newprojectbutton":
                     NewDw();
                     break;
                 case "60q":
+                case "openbutton":
+                case "openprojectbutton":
                     OpenFile();
                     break;
                 case "pg0":
+                case "printresultbutton":
                     ImportBackup();
                     break;
                 case "sane":
+                case "filterallbutton":
+                case "saveprojectbutton":
                     SaveFile(0);
                     break;
                 case "saqg":
                     SaveAllFile();
                     break;
                 case "sayg":
+                case "filterchangedbutton":
                     SaveFile(1);
                     break;
                 case "create":
@@ -87,12 +106,15 @@ namespace BeldeDor.Win.ZaoJia
                     ReleaseMemory();
                     break;
                 case "insert":
+                case "chartbutton9":
                     OpenProjectCheck(2);
                     break;
                 case "delegq":
                     OpenBphCheck();
                     break;
                 case "q0jg":
+                case "exportbutton":
+                case "rbtnexport":
                     ExportActiveExcel(1);
                     break;
                 case "q0ng":
@@ -111,9 +133,11 @@ namespace BeldeDor.Win.ZaoJia
                     MoveActiveUp();
                     break;
                 case "chg3":
+                case "spuchb":
                     ShowAllActive();
                     break;
                 case "chg1":
+                case "rchbtnsty":
                     // Both checks are set before the sort call and always to opposite values. chg1
                     // selects large icons and chg2 selects the ruler.
                     LargeIconsCheck.Checked = true;
@@ -121,12 +145,26 @@ namespace BeldeDor.Win.ZaoJia
                     SetActiveGcmcSort();
                     break;
                 case "chg2":
+                case "rchbtnprice":
                     LargeIconsCheck.Checked = false;
                     ShowRulerCheck.Checked = true;
                     SetActiveGcmcSort();
                     break;
                 case "setup":
                 case "mode":
+                case "chbtn1":
+                case "chbtn2":
+                case "chbtn3":
+                case "chbtn4":
+                case "confirmexitcheck":
+                case "compactmodecheck":
+                case "debugcheck":
+                case "light":
+                case "dark":
+                case "blue":
+                case "green":
+                case "款号下方":
+                case "颜色列右侧":
                     HideFlexGridCols();
                     break;
                 case "change1":
@@ -170,6 +208,7 @@ namespace BeldeDor.Win.ZaoJia
                     this.LayoutMdi(MdiLayout.TileHorizontal);
                     break;
                 case "wLmf3":
+                case "rbtnvertical":
                     this.LayoutMdi(MdiLayout.TileVertical);
                     break;
                 case "zcgk1":
@@ -185,6 +224,7 @@ namespace BeldeDor.Win.ZaoJia
                     ResetOpenInfoConfig();
                     break;
                 case "xtsz1":
+                case "displaybutton":
                     // Settings pages are zero-based, one less than the key suffix. For example,
                     // xtsz3 opens page 2.
                     ShowSysSet(0);
@@ -193,6 +233,8 @@ namespace BeldeDor.Win.ZaoJia
                     ShowSysSet(1);
                     break;
                 case "xtsz3":
+                case "colorbutton":
+                case "fontbutton":
                     ShowSysSet(2);
                     break;
                 case "xtsz4":
@@ -240,12 +282,14 @@ namespace BeldeDor.Win.ZaoJia
                     OpenRootProgram();
                     break;
                 case "otm":
+                case "rbtcnot":
                     ShowTechSupport();
                     break;
                 case "ok":
                     OpenCommonTool();
                     break;
                 case "l":
+                case "rbtnabout":
                     ShowAboutBox();
                     break;
                 case "y":
@@ -258,6 +302,7 @@ namespace BeldeDor.Win.ZaoJia
                     ConfirmCloudLogout();
                     break;
                 case "help1":
+                case "rbtnhelp":
                     ShowWebHelp();
                     break;
                 default:

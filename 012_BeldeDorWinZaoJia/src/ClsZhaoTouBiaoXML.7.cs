@@ -181,6 +181,7 @@ namespace BeldeDor.Win.ZaoJia
                 // Invalid Base64 throws FormatException, which the catch turns into a message and
                 // an empty result.
                 byte[] btyteArray = Convert.FromBase64String(s);
+                Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "\\T_LinShi");
                 if (!BeldeDor.WPF.ZaoJia.Common.IO.SaveOpen.SaveFileOfBytes(_FilePath, btyteArray)) return "";
                 if (!File.Exists(_FilePath))
                     return "";

@@ -113,7 +113,7 @@ namespace BeldeDor.Win.ZaoJia
             this.m_isUpdateFbfxCsxm = false;
 
             //颜色分类
-            this.listYssColorText.Add("建设其它费;ColorJsqtf");
+            this.listYssColorText.Add("建设其它费;ColorMbGj");
 
 
             //注册事件
@@ -314,6 +314,14 @@ namespace BeldeDor.Win.ZaoJia
             //******************************************************
             //分部分项的显示项目设置
             XianShiJsqtfProjProc<ColSet>(m_fgLeftIndex, lstQdxm, XianShiJsqtfOneRow);
+
+            //颜色列表: the five levels (and 建设其它费) from the current colours, as SetMoRen and RefreshColors index them
+            this.ListColor = new List<YssColor>();
+            CreateColorModel(this.ListColor, "ColorL");
+            this.ListFontColor = new List<YssColor>();
+            CreateColorModel(this.ListFontColor, "ColorFontL", false);
+            SetColor();
+            RefreshColors();
 
 
  

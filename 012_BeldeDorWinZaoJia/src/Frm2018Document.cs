@@ -54,17 +54,17 @@ namespace BeldeDor.Win.ZaoJia
 
         private CostItemGrid Frmcsxm = null;
 
-        private CostComparisonGrid Frmqtxm = new CostComparisonGrid();
+        private CostComparisonGrid Frmqtxm = new CostComparisonGrid() { Name = StringTable.StringLookup.GetString(2790) };
 
         /// <summary>
         /// The constructor text is the same string the current-report export compares with the
         /// shown control's Name.
         /// </summary>
-        private CostSummaryGrid FrmGccl_dr = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("5Lq65bel")));
+        private CostSummaryGrid FrmGccl_dr = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("5Lq65bel"))) { Tag = "xwyc" };
 
-        private CostSummaryGrid FrmGccl_zc = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("6L2m5Yqg")));
+        private CostSummaryGrid FrmGccl_zc = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("6L2m5Yqg"))) { Tag = "jzyc" };
 
-        private CostSummaryGrid FrmGccl_jxsb = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("5py65oaw")));
+        private CostSummaryGrid FrmGccl_jxsb = new CostSummaryGrid(Encoding.UTF8.GetString(Convert.FromBase64String("5py65oaw"))) { Tag = "czyc" };
 
         private CostSheetControl Frmcszj = null;
         private UnitProjectDetailView FrmDwgcdbg = null;
@@ -116,12 +116,12 @@ namespace BeldeDor.Win.ZaoJia
             this.InitializeComponent();
             main = _main;
             xmProject_Data = _xmpro;
-            this.FrmDwgcdbg = new UnitProjectDetailView(this);
-            this.frmFbfxqd = new FbfxView(this);
-            this.Frmcsxm = new CostItemGrid(this);
-            this.Frmcszj = new CostSheetControl(this);
-            this.Frmgczj_dr = new CostGridControl(this, Encoding.UTF8.GetString(Convert.FromBase64String("5oiQ5p6c5L6b")));
-            this.Frmgczj_zim = new CostGridControl(this, Encoding.UTF8.GetString(Convert.FromBase64String("54us56uL")));
+            this.FrmDwgcdbg = new UnitProjectDetailView(this) { Name = StringTable.StringLookup.GetString(10238) };
+            this.frmFbfxqd = new FbfxView(this) { Name = Encoding.UTF8.GetString(Convert.FromBase64String("Q3RsV2luZGxnZnFkIC0gMDE=")) };
+            this.Frmcsxm = new CostItemGrid(this) { Name = StringTable.StringLookup.GetString(10214) };
+            this.Frmcszj = new CostSheetControl(this) { Name = StringTable.StringLookup.GetString(10226) };
+            this.Frmgczj_dr = new CostGridControl(this) { Name = Encoding.UTF8.GetString(Convert.FromBase64String("5oiQ5p6c5L6b")) };
+            this.Frmgczj_zim = new CostGridControl(this, "Xmzj") { Name = Encoding.UTF8.GetString(Convert.FromBase64String("54us56uL")) };
             OperateView.SetFormIco(this);
             OperateView.SetFormControlsStyle(this);
             // Sendfilelist and ShowPlane call the views in subscription order, and every load goes

@@ -90,6 +90,7 @@ namespace BeldeDor.Win.ZaoJia
                     string ExtName = Path.GetExtension(xmpro.m_path).ToUpper();
                     switch (ExtName)
                     {
+                        case ".SJE":
                         case ".GC"://单位工程
                             if (issaveas == 1)
                             {
@@ -755,9 +756,9 @@ namespace BeldeDor.Win.ZaoJia
                 //打开文件
                 if (!string.IsNullOrEmpty(frm.m_strFilePath))
                 {
-                    // "newps" is not a path. It asks for OpenFile() without a path. An empty value
-                    // opens nothing.
-                    if (frm.m_strFilePath == "newps")
+                    // "OPEN" is not a path: the start page's open button asks for OpenFile() without
+                    // a path. An empty value opens nothing.
+                    if (frm.m_strFilePath == "OPEN")
                     {
                         OpenFile();
                     }

@@ -416,9 +416,8 @@ namespace BeldeDor.Win.ZaoJia
 
                     string strValue = "广联达-算量系统|广联达-钢筋抽样计算 2008|广联达-钢筋抽样计算 2010|";
                     strValue += "上网查定额价|造价网官网|北极星技术支持网|截图HTML|截图JPG|鲁班-BIM算量|网上电子交易";
-                    for (int i = 0; i < strValue.Length; i++)
+                    foreach (string strname in strValue.Split('|'))
                     {
-                        string strname = strValue.Substring(i, 1);
                         AddShortcutCommand(MainToolBar, strname);
                     }
 

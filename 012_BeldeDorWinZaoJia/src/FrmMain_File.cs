@@ -400,10 +400,9 @@ namespace BeldeDor.Win.ZaoJia
         /// </summary>
         public void UpdateBackup(string filename)
         {
-            var di1 = new DirectoryInfo(DirHelper.DataDir + "Bak");
+            var di1 = Directory.CreateDirectory(DirHelper.DataDir + "Bak");
             // Counts every file in Bak whose name starts with the given name, so backups of a
-            // project whose name extends this one are counted too. GetFiles throws
-            // DirectoryNotFoundException if Bak does not exist.
+            // project whose name extends this one are counted too. Bak is created when missing.
             var fileInfo = di1.GetFiles(filename + "*", SearchOption.TopDirectoryOnly).Where(w => w != null).ToList();
             // With BackupNum 5 and five files present, the oldest goes and the new backup makes
             // five again. If the setting was lowered, only one oldest group is removed per tick.
@@ -472,7 +471,7 @@ namespace BeldeDor.Win.ZaoJia
 
                 UpdateBackup(oldname);
 
-                string targetPath = DirHelper.DataDir + "Bak";
+                string targetPath = DirHelper.DataDir + "Bak/";
 
 
 

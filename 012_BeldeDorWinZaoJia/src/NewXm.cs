@@ -1695,7 +1695,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // imageListFile
             // 
-            this.imageListFile.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringLookup.GetString(31560));
+            this.imageListFile.Images.Add(new Bitmap(16, 16)); // the file icon: a blank placeholder, as the program's other images
             this.imageListFile.TransparentColor = Color.Red;
             this.imageListFile.Images.SetKeyName(0, StringTable.StringLookup.GetString(30412));
             // 

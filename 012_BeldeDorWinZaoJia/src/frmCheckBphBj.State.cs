@@ -71,8 +71,8 @@ namespace BeldeDor.Win.ZaoJia
         }
 
         /// <summary>
-        /// 载入: lists the project's 标段 in ProjectComboBox, restores the last options and shows
-        /// the check of the current one.
+        /// 载入: lists the project's 标段 in ProjectComboBox, restores the last options, reads the bid
+        /// file and shows the check of the current one.
         /// </summary>
         private void LoadCompareData(object sender, EventArgs e)
         {
@@ -82,6 +82,8 @@ namespace BeldeDor.Win.ZaoJia
                 ProjectComboBox.Items.Add(ProjectCaptionText(data));
             }
             LoadSettings();
+            // The bid file to check against is asked for first; cancelled, the check runs without one.
+            ImportProjectFile();
             if (CurrentProject != null)
             {
                 ProjectComboBox.Text = ProjectCaptionText(CurrentProject);

@@ -10,6 +10,7 @@ namespace BeldeDor.Win.ZaoJia
     using System.IO;
     using FileInfo = System.IO.FileInfo;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using System.Windows.Forms;
 
     public class RecentFile
@@ -22,6 +23,11 @@ namespace BeldeDor.Win.ZaoJia
     public class frmImportBackup : C1.Win.C1Ribbon.C1RibbonForm
     {
         private FrmMain mainForm;
+        /// <summary>
+        /// A backup of the backup timer (FrmMain.OnBackupTimerTick) in DataDir\Bak:
+        /// &lt;project name&gt;.&lt;yyyy-MM-dd-HH-mm-ss&gt;.&lt;project extension&gt;.bak.
+        /// </summary>
+        private static readonly Regex BackupName = new Regex(@"^(.+)\.(\d{4}(?:-\d\d){5})\.(.*)\.bak$");
         public string m_strFilePath;
         private IContainer components;
         private GroupBox grpFiles;
@@ -46,21 +52,18 @@ namespace BeldeDor.Win.ZaoJia
 
         private void frmImportBackup_Load(object sender, EventArgs e)
         {
-            // Backup file names carry the project name before their first '@'. Every stored backup
-            // is read from the Backup folder under the data directory.
-            DirectoryInfo info = new DirectoryInfo(DirHelper.DataDir + "Backup");
+            // Backup file names carry the project name before their time stamp. Every stored backup
+            // is read from the Bak folder under the data directory.
+            DirectoryInfo info = Directory.CreateDirectory(DirHelper.DataDir + "Bak");
             var source = from h in info.GetFiles()
-                where h.Name.Contains("@ZJ")
+                where BackupName.IsMatch(h.Name)
                 select h;
             // Newest first, so Distinct, which keeps first occurrences, lists projects by their
             // latest backup.
             var list = (from h in source
                 orderby h.CreationTime descending
                 select h.Name).ToList<string>();
-            // Replacing "@ZJ" with "@@" before splitting keeps any text after the marker out of
-            // the project name.
-            var list2 = (from item in (from item in list select item.Replace("@ZJ", "@@").Split(new char[] {'@'}))
-                select item[0]).ToList<string>();
+            var list2 = (from item in list select BackupName.Match(item).Groups[1].Value).ToList<string>();
             this.lstFiles.DataSource = (from h in list2 select h).Distinct<string>().ToList<string>();
             if (this.lstFiles.Items.Count > 0)
             {
@@ -76,15 +79,13 @@ namespace BeldeDor.Win.ZaoJia
 
         private void lstFiles_SelectedIndexChanged(object sender, EventArgs e)
         {
-            DirectoryInfo info = new DirectoryInfo(DirHelper.DataDir + "Backup");
-            FileInfo[] fileInfos = info.GetFiles(this.lstFiles.SelectedItem.ToString() + "*.zj$");
+            DirectoryInfo info = new DirectoryInfo(DirHelper.DataDir + "Bak");
+            FileInfo[] fileInfos = info.GetFiles(this.lstFiles.SelectedItem.ToString() + ".*.bak");
             var list = (from h in fileInfos
                 orderby h.CreationTime descending
                 select h.Name).ToList<string>();
-            // Each shown date is the last '@' segment minus its final 9 characters. For example, a
-            // 14-character segment shows its first 5.
-            var list2 = (from item in (from item in list select item.Replace("@@", "@").Split(new char[] {'@'}))
-                select item[item.Length - 1].Substring(0, item[item.Length - 1].Length - 9)).ToList<string>();
+            // Each shown date is the backup's time stamp.
+            var list2 = (from item in list select BackupName.Match(item).Groups[2].Value).ToList<string>();
             this.lstDates.DataSource = list2;
             if (this.lstDates.Items.Count > 0)
             {
@@ -95,9 +96,9 @@ namespace BeldeDor.Win.ZaoJia
         private void btnOtherLocation_Click(object sender, EventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog {
-                InitialDirectory = DirHelper.DataDir + "Backup",
+                InitialDirectory = DirHelper.DataDir + "Bak",
                 FileName = "",
-                Filter = "备份文件(*.zj$)|*.zj$",
+                Filter = "备份文件(*.bak)|*.bak",
                 Multiselect = false,
                 RestoreDirectory = true
             };
@@ -108,24 +109,13 @@ namespace BeldeDor.Win.ZaoJia
             {
                 string fileName = dialog.FileName;
                 string str2 = Path.GetFileName(fileName);
-                // Drops the 4-character ".zj$" extension to get the name stem.
-                str2 = str2.Substring(0, str2.Length - 4);
                 dialog.Dispose();
                 dialog = null;
-                // The suggested project name is the text before the last "@ZJ", then before the
-                // last "@HJ", and finally the whole stem.
-                string left = str2.Left(str2.LastIndexOf("@ZJ"));
-                if (string.IsNullOrEmpty(left))
-                {
-                    left = str2.Left(str2.LastIndexOf("@HJ"));
-                }
-                if (string.IsNullOrEmpty(left))
-                {
-                    left = str2;
-                }
-                // The 4 characters before the extension hold the type tag. A path ending
-                // "ZJ$@.zj$" gives "ZJ$@".
-                string str4 = fileName.Substring(fileName.Length - 8, 4);
+                // The suggested project name is the text before the time stamp, else the whole name.
+                Match match = BackupName.Match(str2);
+                string left = match.Success ? match.Groups[1].Value : str2;
+                // The project extension before ".bak" tells the type of the backup.
+                string str4 = match.Groups[3].Value;
                 if (this.SaveBackupAs(fileName, left, str4))
                 {
                     base.Close();
@@ -149,15 +139,15 @@ namespace BeldeDor.Win.ZaoJia
             // been saved.
             if (this.lstFiles.SelectedIndex >= 0 && this.lstDates.SelectedIndex >= 0)
             {
-                DirectoryInfo info = new DirectoryInfo(DirHelper.DataDir + "Backup");
-                FileInfo[] fileInfos = info.GetFiles(this.lstFiles.SelectedItem.ToString() + "@@" + this.lstDates.SelectedItem.ToString() + ".zj$");
+                DirectoryInfo info = new DirectoryInfo(DirHelper.DataDir + "Bak");
+                FileInfo[] fileInfos = info.GetFiles(this.lstFiles.SelectedItem.ToString() + "." + this.lstDates.SelectedItem.ToString() + ".*.bak");
                 if (!fileInfos.Any<FileInfo>())
                 {
                     MessageBox.Show("对不起，没有找到此备份文件！", Resources.SFTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
                 string fullName = fileInfos.First<FileInfo>().FullName;
-                string str2 = fullName.Substring(fullName.Length - 8, 4);
+                string str2 = BackupName.Match(Path.GetFileName(fullName)).Groups[3].Value;
                 if (!this.SaveBackupAs(fullName, this.lstFiles.SelectedItem.ToString(), str2))
                 {
                     return;
@@ -181,9 +171,9 @@ namespace BeldeDor.Win.ZaoJia
                 FileName = defaultName
             };
             string str = fileType;
-            // Only the "ZJ$@" tag is accepted. Any other tag is rejected before the save dialog
-            // opens.
-            if (str == "ZJ$@")
+            // Only a backup of a project file (GcFileExt) is accepted. Any other type is rejected
+            // before the save dialog opens.
+            if (str == GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt)
             {
                 dialog.Filter = "清单成本文件(*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
             }

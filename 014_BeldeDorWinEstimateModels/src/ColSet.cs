@@ -57,6 +57,9 @@ namespace BeldeDor.Win.ZaoJia.Models
             }
         }
 
+        /// <summary>The report (grid) whose columns this entry sets; read from the settings like the others.</summary>
+        public string ReportName { get; set; }
+
         public event EventHandler VisibleChanged{add { _VisibleChanged += value; } remove { _VisibleChanged -= value; }}
         
 

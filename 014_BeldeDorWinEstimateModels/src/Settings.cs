@@ -787,7 +787,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
                             Key = xel.Attribute("Key").Value,
                             IsSet = Boolean.Parse(xel.Attribute("IsSet").Value),
                             Visible = Boolean.Parse(xel.Attribute("Visible").Value),
-                            Default = Boolean.Parse(xel.Attribute("Default").Value)
+                            Default = Boolean.Parse(xel.Attribute("Default").Value),
+                            ReportName = xel.Attribute("ReportName")?.Value ?? ""
                         }).ToList();
                 var ReportTipXml = xmlHelper.XElement("ReportTips").Element("ReportTip");
                 if (ReportTipXml != null)
@@ -808,7 +809,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
                         Key = xel.Attribute("Key").Value,
                         IsSet = Boolean.Parse(xel.Attribute("IsSet").Value),
                         Visible = Boolean.Parse(xel.Attribute("Visible").Value),
-                        Default = Boolean.Parse(xel.Attribute("Default").Value)
+                        Default = Boolean.Parse(xel.Attribute("Default").Value),
+                        ReportName = xel.Attribute("ReportName")?.Value ?? ""
                     }).ToList();
 
                 GlobalZaoJia.gSet.UserDef.Dog = xmlHelper.ElementsToProp<UserDef_Dog>(xmlHelper.XElement("Dog"));

@@ -68,6 +68,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
        /// </summary>
        public bool Default { get; set; }
 
+       /// <summary>The report (grid) whose columns this entry sets.</summary>
+       public string ReportName { get; set; }
+
        public event EventHandler VisibleChanged;
        private bool visible;
        /// <summary>

@@ -17,7 +17,7 @@ namespace Models.Tests
             var book = Assert.Single(set.DeData.DeList);
             Assert.Equal("01", book.DekId);
             Assert.True(book.Isxz);
-            Assert.Equal(".ZaoJiaGc", set.SoftInfo.BasicInfo.GcFileExt);
+            Assert.Equal("SJE", set.SoftInfo.BasicInfo.GcFileExt);
             Assert.Equal(3, set.UserDef.lstDwWs.First(d => d.Name == "m3").ws);
             Assert.Equal(4, set.UI.QtxmUI.QtxmList.Count);
         }

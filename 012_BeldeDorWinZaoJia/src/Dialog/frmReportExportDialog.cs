@@ -50,18 +50,35 @@ namespace BeldeDor.Win.ZaoJia.Dialog
 
         public void CloseMe()
         {
+            closeRequested = true;
             RunOnUi(Close);
         }
 
+        private volatile bool closeRequested;
+
+        /// <summary>A close asked for before the window was up (a short export) is done once it shows.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (closeRequested)
+            {
+                Close();
+            }
+        }
+
+        /// <summary>
+        /// Until the dialog's thread has created its window nothing can be invoked on it: an update
+        /// is then skipped, and a close waits for OnShown.
+        /// </summary>
         private void RunOnUi(Action action)
         {
-            if (InvokeRequired)
-            {
-                Invoke(action);
-            }
-            else
+            if (!InvokeRequired)
             {
                 action();
+            }
+            else if (IsHandleCreated && !IsDisposed)
+            {
+                Invoke(action);
             }
         }
     }

@@ -251,7 +251,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 
             // Success is recognised only by this exact message; any other text sends the work to
             // the external program.
-            if (sErr == "操作完成！")
+            if (sErr == "解压成功")
             {
                 return true;
             }

@@ -802,11 +802,11 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
             //得到表头行数
             int intRowsBt = listone.Select(h => h.Name.Split('|').Count()).Max();
             //得到表头字段
-            List<ColSet> listtittle = listone.Where(h => BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToInt(h.Key.Right(1)) <= listgc.Count
+            List<ColSet> listtittle = listone.Where(h => (!h.Name.Contains("文件名") || BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToInt(h.Key.Right(1)) <= listgc.Count)
             && !h.Key.EndsWith("1")).ToList(); //去除所有基本栏判断
-            // Only compare columns whose key ends in a digit no greater than the file count are
-            // kept. With 3 files, keys ending in 2 and 3 stay and one ending in 4 is dropped. Keys
-            // ending in "1" are the base columns.
+            // A per-file column (its header names the file, "文件名") is kept only when its key ends
+            // in a digit no greater than the file count: with 3 files, keys ending in 2 and 3 stay
+            // and one ending in 4 is dropped. Keys ending in "1" are the base columns.
             SetJbgcBt(c1FlexGrid1, _fileList, listtittle, intRowsBt, strReportKey);
             //合并表头及数据行
             MergeAllBtRowsCols(c1FlexGrid1, intRowsBt);

@@ -68,8 +68,8 @@ namespace BeldeDor.Win.ZaoJia.Reports
         void HzStyle()
         {
             string xmltitle = string.Empty;
-            // The header layout depends on the control name; other names pass an empty layout.
-            switch (this.Name)
+            // The header layout depends on the category code in Tag; other codes pass an empty layout.
+            switch (this.Tag)
             {
                 case "xwyc":
                     xmltitle = c1FlexGrid1_resx.GcclXwHzHeadStyle;
@@ -103,8 +103,8 @@ namespace BeldeDor.Win.ZaoJia.Reports
         List<ZaoJia_GC_RcjHz> GetHzData(fileinfo file)
         {
             if (file.ZaojiaProperty == null) return new List<ZaoJia_GC_RcjHz>();
-            // The control name selects the category, and any other name gives no rows.
-            switch (this.Name)
+            // The category code in Tag (set by Frm2018Document) selects the rows; any other gives none.
+            switch (this.Tag)
             {
                 case "xwyc":
                      // Only items of this grid's category with non-zero quantity, largest total
@@ -479,7 +479,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
                     // zero-quantity items are excluded; for czyc only items with RcjLbMx 0 count.
                     this.c1FlexGrid1[lie, "Mc"] = "合计";
                     decimal BZ = 0;
-                    switch (Name)
+                    switch (Tag)
                     {
                         case "xwyc":
                             BZ = this.GetHzData(c).Where(h => h.RcjLb == 1).Sum(h => h.XHj);
@@ -515,7 +515,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
                     int hs = filelist.IndexOf(c) + 1;
                     string name = hs.ToString();
                     decimal zj = 0;
-                    switch (Name)
+                    switch (Tag)
                     {
                         case "xwyc":
                             zj = this.GetHzData(c).Where(h => h.RcjLb == 1).Sum(h => h.XHj);

@@ -693,7 +693,8 @@ namespace BeldeDor.Win.ZaoJia.Reports
                 int cyt1 = 6;//筛选起始行
                 string GcFbfxDataTableCol = "";
                 //先是区分是哪个文件夹
-                string[] seltj = sel.Split(new char[] { '|' });
+                // frmDingZhiCK joins the query's fields with '.'.
+                string[] seltj = sel.Split(new char[] { '.' });
                 foreach (var b in tzfiles)
                 {
                     if (!b.xmcz)

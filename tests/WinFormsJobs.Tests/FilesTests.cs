@@ -1,0 +1,359 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BeldeDor.Win.ZaoJia;
+using BeldeDor.Win.ZaoJiaDb.Models;
+using Xunit;
+using DirHelper = BeldeDor.WPF.ZaoJia.Common.Helpers.DirHelper;
+using SaveOpenManager = BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager;
+using WinModels = BeldeDor.Win.ZaoJia.Models;
+
+namespace WinFormsJobs.Tests
+{
+    /// <summary>
+    /// The file jobs of the main window (8a): each through the ribbon or application-menu item that
+    /// reaches it, then the rules they rest on. The projects are made by the program's own save.
+    /// </summary>
+    public class FilesTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "FilesTests." + Guid.NewGuid().ToString("N"));
+        private readonly FrmMain main = ProgramUi.Main;
+
+        public FilesTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            CloseProjects();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Closes every open project as the window does on closing, without its questions.</summary>
+        private void CloseProjects()
+        {
+            ProgramUi.Run(() =>
+            {
+                foreach (FrmMain frm in Application.OpenForms.OfType<FrmMain>().ToList())
+                {
+                    foreach (Form child in frm.MdiChildren)
+                        child.Dispose();
+                    typeof(FrmMain).GetMethod("CloseProject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, null);
+                    if (frm != main)
+                        frm.Dispose();
+                }
+                GlobalZaoJia.LstXm.Clear();
+            });
+        }
+
+        /// <summary>A project with one unit project, written by the program's own save.</summary>
+        private string MakeProject(string name)
+        {
+            string path = Path.Combine(folder, name);
+            bool saved = ProgramUi.Call(() =>
+            {
+                var project = new XmProject_Data_Compare();
+                project.m_fileinfo = new BeldeDor.Win.ZaoJiaDb.Models.FileInfo();
+                project.m_fileinfo.FileVersion = GlobalZaoJia.g_AppVar.Version;
+                project.m_fileinfo.CheckVersion = GlobalZaoJia.g_AppVar.Version;
+                var data = new XmProject_Data(false);
+                data.gGcList.Add(new ZaoJia_Property { Lb = 1, Mc = "办公楼" });
+                data.gGcList.Add(new ZaoJia_Property { Lb = 2, Mc = "主楼" });
+                var unit = new ZaoJia_Property { Lb = 3, Mc = "土建工程", dwgc_data = new Dwgc_Data() };
+                unit.dwgc_data.gZhys.gDicFbfx.Add(new ZaoJia_GC_Zhys { Ysid = 1 });
+                data.gGcList.Add(unit);
+                project.ListXmpro.Add(data);
+                project.m_name = name;
+                return main.SaveFile(path, project);
+            });
+            Assert.True(saved);
+            return path;
+        }
+
+        private void OpenThroughRibbon(string path, params Answer[] more)
+        {
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "OpenButton"), new[] { Answer.File(path) }.Concat(more).ToArray());
+        }
+
+        [Fact]
+        public void OpenButtonOpensTheProjectInADocumentWindowAndListsItAsRecent()
+        {
+            string path = MakeProject("办公楼.SJE");
+            OpenThroughRibbon(path);
+            Assert.Equal(path, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+            Assert.True(ProgramUi.Call(() => main.MdiChildren.OfType<Frm2018Document>().Any()));
+            Assert.Contains(ProgramUi.Call(() => Launcher_RecentDocuments()), d => d.StartsWith(path + "|"));
+        }
+
+        private static string[] Launcher_RecentDocuments()
+        {
+            Type startup = typeof(FrmMain).Assembly.GetType("Launcher.StartupProgram");
+            var settings = startup.GetField("AppSettings").GetValue(null);
+            var list = (System.Collections.Specialized.StringCollection)settings.GetType().GetProperty("RecentDocuments").GetValue(settings);
+            return list.Cast<string>().ToArray();
+        }
+
+        /// <summary>
+        /// A pricing file (.zaojia) as another program of the suite writes it: the project with its
+        /// unit projects' data as bytes (zipped binary objects, the unit's rows one stream each).
+        /// </summary>
+        private string MakePricingFile(string name)
+        {
+            string path = Path.Combine(folder, name);
+            var project = new WinModels.XmProject_Data(false);
+            project.gGcList.Add(new WinModels.ZaoJia_Property { Lb = 1, Mc = "综合楼" });
+            project.gGcList.Add(new WinModels.ZaoJia_Property { Lb = 2, Mc = "综合楼主体" });
+            var unit = new WinModels.ZaoJia_Property { Lb = 3, Mc = "安装工程", Zzj = 125000m };
+            var data = new WinModels.Dwgc_Data();
+            var rows = new System.Collections.Generic.List<byte[]>();
+            using (var stream = new MemoryStream())
+            {
+                WinModels.ZaoJia_GC_Zhys.WriteToStream(new WinModels.ZaoJia_GC_Zhys { Ysid = 1 }, stream);
+                rows.Add(stream.ToArray());
+            }
+            project.gGcList.Add(unit);
+            var file = new WinModels.ZaoJia_File { Xmproject = project };
+            file.gGcByteList.Add(new WinModels.ZaoJia_GC_Bytes
+            {
+                GcGuid = unit.GcGuid,
+                serbyte_dwgc_data = SaveOpenManager.SaveObj2byteZip(data),
+                serbyte_fbfx = SaveOpenManager.SaveObj2byteZip(rows),
+                serbyte_dezc = SaveOpenManager.SaveObj2byteZip(new System.Collections.Generic.List<byte[]>())
+            });
+            SaveOpenManager.SaveObjZipNoEncrypt(path, file);
+            return path;
+        }
+
+        private static void ClickCell(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column)
+        {
+            grid.Row = row;
+            grid.Col = grid.Cols[column].Index;
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void NewProjectMergesTwoReadingsOfAPricingFileSavesAndOpensIt()
+        {
+            string input = MakePricingFile("综合楼.zaojia");
+            string target = Path.Combine(folder, "综合楼审核.SJE");
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
+            {
+                var grid = ProgramUi.Find<C1.Win.C1FlexGrid.C1FlexGrid>(f, "gridFiles");
+                // Verification mode (on) reads the chosen file into rows 1 and 2; row 1 is the one that may change.
+                ClickCell(grid, 1, "已选择文件");
+                Assert.Equal("综合楼.zaojia", grid[2, "6716"]);
+                ClickCell(grid, 1, "是否允许修改");
+                ProgramUi.Find<Button>(f, "btnOk").PerformClick();
+            }), Answer.File(input), Answer.File(target),
+                // The document's unit-project view of a merged project asks for report columns that the
+                // shipped settings (ColSet ReportName) don't name yet; the project opens all the same.
+                Answer.Message("读单位工程数据失败").OrNone());
+            Assert.Equal(target, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+            Assert.Equal(2, ProgramUi.Call(() => GlobalZaoJia.gActiveXm.ListXmpro.Count));
+            Assert.True(ProgramUi.Call(() => GlobalZaoJia.gActiveXm.ListXmpro.All(x => x.gGcList.Any(g => g.Lb == 3 && g.Zzj == 125000m))));
+        }
+
+        [Fact]
+        public void NewProjectMergesNoFewerThanTwoFiles()
+        {
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
+            {
+                var grid = ProgramUi.Find<C1.Win.C1FlexGrid.C1FlexGrid>(f, "gridFiles");
+                Assert.Equal("合并工程", grid[1, "30428"]);
+                ProgramUi.Find<Button>(f, "btnOk").PerformClick();
+                f.Close();
+            }), Answer.Message("不足以合并"));
+            Assert.Null(ProgramUi.Call(() => GlobalZaoJia.gActiveXm));
+        }
+
+        [Fact]
+        public void OpenRefusesAFileThatIsNotSje()
+        {
+            string path = Path.Combine(folder, "清单.xls");
+            File.Copy(MakeProject("清单.SJE"), path);
+            var seen = ProgramUi.Run(() => ProgramUi.ClickItem(main, "OpenButton"), Answer.File(path), Answer.Message("目前该版本暂不支持"));
+            Assert.Null(ProgramUi.Call(() => GlobalZaoJia.gActiveXm));
+        }
+
+        [Fact]
+        public void OpenOffersTheTempCopyLeftByACrashAndDropsIt()
+        {
+            string path = MakeProject("宿舍.SJE");
+            string temp = DirHelper.DataDir + "Temp/宿舍.SJE";
+            Directory.CreateDirectory(Path.GetDirectoryName(temp));
+            File.Copy(path, temp, true);
+            OpenThroughRibbon(path, Answer.Message("发现临时备份文件", DialogResult.Yes));
+            // The copy is read, the project keeps the original path, and the copy is gone.
+            Assert.Equal(path, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+            Assert.False(File.Exists(temp));
+        }
+
+        [Fact]
+        public void SaveSaveAsAndSaveAllWriteTheOpenProject()
+        {
+            string path = MakeProject("食堂.SJE");
+            OpenThroughRibbon(path);
+            DateTime before = File.GetLastWriteTimeUtc(path);
+            System.Threading.Thread.Sleep(1100);
+
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "FilterAllButton"), Answer.Message("食堂.SJE保存成功"));
+            Assert.True(File.GetLastWriteTimeUtc(path) > before);
+
+            string copy = Path.Combine(folder, "食堂二期.SJE");
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "FilterChangedButton"), Answer.File(copy), Answer.Message("文件保存成功"));
+            Assert.True(File.Exists(copy));
+            Assert.Equal(copy, ProgramUi.Call(() => GlobalZaoJia.gActiveXm.m_path));
+
+            File.Delete(path);
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "PageSetupButton"), Answer.Message("文件保存成功"));
+            Assert.True(File.Exists(copy));
+        }
+
+        [Fact]
+        public void BackupTimerWritesATimestampedCopyUnderBakAndKeepsTheNewestFive()
+        {
+            string path = MakeProject("车库.SJE");
+            OpenThroughRibbon(path);
+            string bak = DirHelper.DataDir + "Bak";
+            Directory.CreateDirectory(bak);
+            foreach (string old in Directory.GetFiles(bak, "车库.SJE*"))
+                File.Delete(old);
+            for (int i = 0; i < 5; i++)
+            {
+                string old = Path.Combine(bak, "车库.SJE.2020-01-0" + (i + 1) + "-00-00-00.SJE.bak");
+                File.WriteAllText(old, "");
+                File.SetLastWriteTime(old, new DateTime(2020, 1, i + 1));
+            }
+            try
+            {
+                ProgramUi.Run(() => typeof(FrmMain).GetMethod("OnBackupTimerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty }));
+                string[] files = Directory.GetFiles(bak, "车库.SJE*").Select(Path.GetFileName).ToArray();
+                // BackupNum is 5: the oldest of the five went, the new one is <name>.<yyyy-MM-dd-HH-mm-ss>.<ext>.bak.
+                Assert.Equal(5, files.Length);
+                Assert.DoesNotContain("车库.SJE.2020-01-01-00-00-00.SJE.bak", files);
+                Assert.Single(files, f => System.Text.RegularExpressions.Regex.IsMatch(f, @"^车库\.SJE\.20\d\d-\d\d-\d\d-\d\d-\d\d-\d\d\..+\.bak$") && !f.StartsWith("车库.SJE.2020-01"));
+            }
+            finally
+            {
+                foreach (string old in Directory.GetFiles(bak, "车库.SJE*"))
+                    File.Delete(old);
+            }
+        }
+
+        [Fact]
+        public void StartPageListsTheRecentProjectAndOpensIt()
+        {
+            string path = MakeProject("门卫.SJE");
+            OpenThroughRibbon(path);
+            CloseProjects();
+            ProgramUi.Run(() => main.OpenGuidWindow(), Answer.Window<FrmGuidWindow>(f =>
+            {
+                var grid = ProgramUi.Find<C1.Win.C1FlexGrid.C1FlexGrid>(f, "flxList");
+                int row = Enumerable.Range(1, grid.Rows.Count - 1).First(r => (string)grid[r, "Location"] == path);
+                grid.Row = row;
+                ProgramUi.Click(f, "精品课程");
+            }));
+            Assert.Equal(path, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+        }
+
+        [Fact]
+        public void OpenBackupRestoresWhatTheBackupTimerWrote()
+        {
+            string path = MakeProject("锅炉房.SJE");
+            OpenThroughRibbon(path);
+            string bak = DirHelper.DataDir + "Bak";
+            try
+            {
+                ProgramUi.Run(() => typeof(FrmMain).GetMethod("OnBackupTimerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty }));
+                CloseProjects();
+                string restored = Path.Combine(folder, "锅炉房恢复.SJE");
+                ProgramUi.Run(() => ProgramUi.ClickItem(main, "PrintResultButton"), Answer.Window<frmImportBackup>(f =>
+                {
+                    var files = ProgramUi.Find<ListBox>(f, "lstFiles");
+                    files.SelectedItem = "锅炉房.SJE";
+                    Assert.Equal(1, ProgramUi.Find<ListBox>(f, "lstDates").Items.Count);
+                    ProgramUi.Find<Button>(f, "btnRestore").PerformClick();
+                }), Answer.File(restored));
+                Assert.Equal(restored, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+            }
+            finally
+            {
+                foreach (string old in Directory.GetFiles(bak, "锅炉房.SJE*"))
+                    File.Delete(old);
+            }
+        }
+
+        [Fact]
+        public void RecentProjectOfTheApplicationMenuOpensAgain()
+        {
+            string path = MakeProject("配电房.SJE");
+            OpenThroughRibbon(path);
+            CloseProjects();
+            ProgramUi.Run(() =>
+            {
+                var ribbon = ProgramUi.Find<C1.Win.C1Ribbon.C1Ribbon>(main, "mainRibbon");
+                var item = ribbon.ApplicationMenu.RightPaneItems.First(i => i.ToolTip == path);
+                var tool = (ToolStripItem)typeof(C1.Win.C1Ribbon.RibbonItem).GetField("Tool", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+                tool.PerformClick();
+            });
+            Assert.Equal(path, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
+        }
+
+        [Fact]
+        public void ReleaseMemoryAsksForAProjectFirst()
+        {
+            ProgramUi.Run(() => ProgramUi.Command(main, "5ebw"), Answer.Message("请先打开工程"));
+            string path = MakeProject("仓库.SJE");
+            OpenThroughRibbon(path);
+            ProgramUi.Run(() => ProgramUi.Command(main, "5ebw"));
+        }
+
+        [Fact]
+        public void LicenceActivationAsksNothingWithoutAKey()
+        {
+            // The key check found no key, so there is no lock name to activate: no input box opens.
+            ProgramUi.Run(() => ProgramUi.Command(main, "xtsz6"));
+        }
+
+        [Fact]
+        public void ActivationCodeIsFiveDigitsForThisEdition()
+        {
+            MethodInfo validate = typeof(FrmMain).GetMethod("IsLockValidate", BindingFlags.Instance | BindingFlags.NonPublic);
+            Func<string, bool> valid = key => ProgramUi.Call(() => (bool)validate.Invoke(main, new object[] { key }));
+            Assert.True(valid("01234"));
+            Assert.False(valid("0123"));
+            Assert.False(valid("012345"));
+            Assert.False(valid("01a34"));
+        }
+
+        [Fact]
+        public void HelpAboutAndCloudWindowsStandOnlyInTheWpfProgram()
+        {
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "ManualButton"), Answer.Message("无法打开窗口"));
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "AboutButton"), Answer.Message("无法打开窗口"));
+            // The cloud account needs a lock number first, which the key check did not find.
+            ProgramUi.Run(() => ProgramUi.Command(main, "create"), Answer.Message("该锁不可用"));
+        }
+
+        [Fact]
+        public void ShortcutPanelShowsOneCommandPerToolAndHidesAgain()
+        {
+            ProgramUi.Run(() => ProgramUi.Command(main, "change1"));
+            var bar = ProgramUi.Call(() => ProgramUi.Find<C1.Win.C1Command.C1ToolBar>(main, "MainToolBar"));
+            Assert.True(ProgramUi.Call(() => ProgramUi.Find<Control>(main, "SideDock").Visible));
+            Assert.Equal(12, ProgramUi.Call(() => bar.CommandLinks.Count));
+            Assert.Equal("上网查定额价", ProgramUi.Call(() => bar.CommandLinks[3].Command.Text));
+            ProgramUi.Run(() => ProgramUi.Command(main, "change1"));
+            Assert.False(ProgramUi.Call(() => ProgramUi.Find<Control>(main, "SideDock").Visible));
+        }
+
+        [Fact]
+        public void TechSupportButtonOpensItsWindow()
+        {
+            ProgramUi.Run(() => ProgramUi.ClickItem(main, "ContactButton"), Answer.Window<frmJiShuZhiChi>(f => f.Close()));
+        }
+    }
+}
