@@ -796,14 +796,14 @@ namespace BeldeDor.WPF.ZaoJia
 
     /// <summary>
     /// Two shapes share this name in the callers: a wrapper of one item (c2), built by its constructor,
-    /// and a pair (Obj1, Obj2) filled by an object initializer.
+    /// and a pair (Obj1, Obj2) filled by an object initializer, Obj1 being the matched row of another list.
     /// </summary>
     public sealed class DezcLink<T> : AnonymousKey
     {
         public DezcLink() { }
         public DezcLink(T c2) { this.c2 = c2; }
         public T c2 { get; }
-        public T Obj1 { get; set; }
+        public object Obj1 { get; set; }
         public T Obj2 { get; set; }
         protected override object[] Values { get { return new object[] { c2, Obj1, Obj2 }; } }
     }

@@ -1,4 +1,4 @@
-// Constant classes and enums of the original program that the first commit lacks, written from their callers (the
+﻿// Constant classes and enums of the original program that the first commit lacks, written from their callers (the
 // constant classes of src/Constants.cs are stage one's). As there: their texts (setting keys, XML tags, captions) are
 // hidden, so each string constant holds its own name as text (shared/PLAN.md, Hidden strings); the few that state
 // their value carry it. Numeric values are the ones the code shows (comments, the models' switches); the others are
@@ -61,6 +61,13 @@ namespace BeldeDor.WPF.ZaoJia
     public static class ControlName
     {
         public const string SGMS = "SGMS";
+    }
+
+    public static class CsEnum
+    {
+        public const string 人机单价到工料机综合单价项目 = "人机单价到工料机综合单价项目";
+        public const string 人材机综合单价项目 = "人材机综合单价项目";
+        public const string 商品砼 = "商品砼";
     }
 
     public static class DbTuDataIntroduce
@@ -217,6 +224,11 @@ namespace BeldeDor.WPF.ZaoJia
         public const string ZT_GCMC_Col = "ZT_GCMC_Col";
     }
 
+    public static class Res
+    {
+        public const string CZZT_GCYS = "CZZT_GCYS";
+    }
+
     public static class Resource
     {
         public const string 措施定额 = "措施定额";
@@ -279,6 +291,12 @@ namespace BeldeDor.WPF.ZaoJia
         }
     }
 
+    public static class NavigationHelper
+    {
+        /// <summary>The variable names a BG expression may use besides numbers (frmTongYiTZZJViewModel ContainsInvalidToken); the first commit names none.</summary>
+        public static readonly System.Collections.Generic.Dictionary<string, string> dictBGVariable = new System.Collections.Generic.Dictionary<string, string>();
+    }
+
     public static class ZaoJiaConst
     {
         public const string PTYPE_GC = "PTYPE_GC";
@@ -299,6 +317,66 @@ namespace BeldeDor.WPF.ZaoJia
     public static class eZhysDataType
     {
         public const string Cailiao_YuLiuJianZan = "Cailiao_YuLiuJianZan";
+    }
+
+    public static class CodeCatalogType
+    {
+        public const string Machinery = "Machinery";
+        public const string Material = "Material";
+    }
+
+    /// <summary>The main-control names of the calculation: the quota-data tag, and the rules of the page control
+    /// (which unit-project kinds are sub-project types; the divisor that turns a line's bid totals into unit prices).</summary>
+    public static class disMainControl
+    {
+        public const string PAGES_CLASSIC_GCDATA = "PAGES_CLASSIC_GCDATA";
+
+        public static class pages_Control
+        {
+            /// <summary>Whether a sub-project kind is named.</summary>
+            public static bool VailGcFbType(string fbgclx) => !string.IsNullOrEmpty(fbgclx);
+
+            /// <summary>The line's quantity (design quantity with its main material, else the quota quantity), 1 when it is 0.</summary>
+            public static decimal GetCalValue(CostItem dezc, bool withZc)
+            {
+                decimal sl = withZc ? dezc.Sjsl : dezc.Sl;
+                return sl == 0 ? 1 : sl;
+            }
+        }
+    }
+
+    /// <summary>Global tables of the reports: gZhfytxlb.Tho maps the JSGCTHFYCX setting to a fee-category Dfid.
+    /// No table ships, so a setting maps to itself.</summary>
+    public static class GLOBALSDE
+    {
+        public static class gZhfytxlb
+        {
+            public static readonly SettingCodeMap Tho = new SettingCodeMap();
+        }
+    }
+
+    public class SettingCodeMap : System.Collections.Generic.Dictionary<string, string>
+    {
+        public new string this[string key] => key != null && TryGetValue(key, out string value) ? value : key;
+    }
+
+    /// <summary>Names that match no summary category and that restoring unit prices leaves alone; none ship.</summary>
+    public static class List_nmf
+    {
+        public static readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>> List_NotMatch =
+            new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>();
+    }
+
+    /// <summary>The version's disciplines, in the order of the quota data's ZyList; Zybm_yq is a discipline's marker.</summary>
+    public static class BanBenSet
+    {
+        public class ZyType
+        {
+            public string Zybm_yq { get; set; }
+        }
+
+        public static System.Collections.Generic.List<ZyType> zyType =>
+            System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(BeldeDor.WPF.ZaoJia.Models.GlobalZaoJia.gSet.DeData.ZyList, z => new ZyType { Zybm_yq = z.Markup }));
     }
 
     public static class ZLMCtrl

@@ -1,12 +1,18 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 // Members the WPF program (004) reads on the model classes under its own names, where the models held none of that
 // name: plain values, or, where the model holds the value under another spelling (Bh/bh, Mc/Name, ...), a property
 // that reads and writes that one. Built in both 016 builds; each class is declared partial in its file.
 namespace BeldeDor.WPF.ZaoJia.Models
 {
+    public class PbjzInfo
+    {
+        public decimal ClssjfGcl { get; set; }
+    }
+
     public partial class ZaoJia_GC_Dezc
     {
         public string Df { get; set; }
@@ -37,6 +43,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsFromDaPiao { get; set; }
         public decimal Lzj { get; set; }
         public ZaoJia_GC_Dezc Parent { get; set; }
+        public string Item { get; set; }
         public int Tsc { get; set; }
         public bool 评标 { get; set; }
         public bool blLbsd { get; set; }
@@ -51,7 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int PId { get; set; }
         public string RcjLbString { get; set; }
         public bool SpRongLiang { get; set; }
-        public string Tbjbf { get; set; }
+        public decimal Tbjbf { get; set; }
         public string Wdh { get; set; }
         public int XHz { get; set; }
         public string XmSort { get; set; }
@@ -81,7 +88,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string PDSort { get; set; }
         public ulong RcyKey { get; set; }
         public string Sjf { get; set; }
-        public string Tbzcf { get; set; }
+        public decimal Tbzcf { get; set; }
         public string ZcXzwlxFlag { get; set; }
         public string Zhmc { get; set; }
         public bool 商务标 { get; set; }
@@ -143,7 +150,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Jgsm { get; set; }
         public string JSqMc { get; set; }
         public string Level { get; set; }
-        public string ListAll { get; set; }
+        public List<ZaoJia_GC_Dezc> ListAll { get; set; } = new List<ZaoJia_GC_Dezc>();
         public decimal Lz { get; set; }
         public int Ml { get; set; }
         public decimal ParentSl { get; set; }
@@ -155,19 +162,19 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Rcdm { get; set; }
         public string Rcdm1 { get; set; }
         public int RcjZE { get; set; }
-        public string SDType { get; set; }
+        public int SDType { get; set; }
         public int Slbdbhs { get; set; }
         public string strBigType { get; set; }
         public string strSmallType { get; set; }
-        public string Tbjqf { get; set; }
-        public string Tbjzc { get; set; }
+        public decimal Tbjqf { get; set; }
+        public decimal Tbjzc { get; set; }
         public string Type { get; set; }
         public string Xh { get; set; }
         public string Xmmc { get; set; }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
         public int Yspid { get; set; }
         public int Zcxsh { get; set; }
-        public string Zgxxj { get; set; }
+        public decimal Zgxxj { get; set; }
         public decimal Zhsjfy { get; set; }
         public string Zhys_PID { get; set; }
         public decimal Zhysfy { get; set; }
@@ -178,7 +185,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int rcj_lb_mx { get; set; }
         public decimal EDbsl { get; set; }
         public decimal Sjgcl { get; set; }
-        public decimal Pbjz { get; set; }
+        /// <summary>The mix basis of the line; the bid writer groups its lines by its loss quantity.</summary>
+        public PbjzInfo Pbjz { get; set; } = new PbjzInfo();
         public decimal Gczl { get; set; }
         public decimal Jdj { get; set; }
         public decimal SjElfge { get; set; }
@@ -224,6 +232,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Guid { get; set; }
         public string JsgszhzDef { get; set; }
         public string PDSort { get; set; }
+        public string Item { get; set; }
         public string Rcjbh { get; set; }
         public bool Isqddj { get; set; }
         public string RcjGlhGc { get; set; }
@@ -273,8 +282,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string SysID { get; set; }
         public string UnitId { get; set; }
         public string WElement { get; set; }
-        public string BjYs { get; set; }
-        public string BzjgHz { get; set; }
+        public decimal BjYs { get; set; }
+        public decimal BzjgHz { get; set; }
         public string C2 { get; set; }
         public string ClDM { get; set; }
         public string ClName { get; set; }
@@ -290,7 +299,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Gjdm_Dyxs { get; set; }
         public string Gjdm_Yh { get; set; }
         public int GouCheng { get; set; }
-        public string HzysId { get; set; }
+        public int HzysId { get; set; }
+        public int Sysszj { get; set; }
         public string Ialb { get; set; }
         public string intType { get; set; }
         public bool IsGl { get; set; }
@@ -375,7 +385,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string String1 { get; set; }
         public string Xlh { get; set; }
         public string Zhxh { get; set; }
-        public string ZhyId { get; set; }
+        public int ZhyId { get; set; }
         public string Zhysid { get; set; }
         public int AddSlByZxcs { get; set; }
         public int Bdelete { get; set; }
@@ -397,7 +407,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Flid { get; set; }
         public decimal Gcl { get; set; }
         public string Gclpx { get; set; }
-        public string gOllZys { get; set; }
+        /// <summary>The line's sub-lines by Ysid.</summary>
+        public Dictionary<int, ZaoJia_GC_Zhys> gOllZys => Children.GroupBy(c => c.Ysid).ToDictionary(g => g.Key, g => g.First());
         public int id { get { return Id; } set { Id = value; } }
         public bool IsCalAddMaterials { get; set; }
         public bool IsCb { get; set; }
@@ -433,7 +444,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Tx { get; set; }
         public string XmLxCode { get; set; }
         public string XssFbfxxh { get; set; }
-        public string Xuhao { get; set; }
+        public int Xuhao { get; set; }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
         public int Ysid_Parent { get; set; }
         public string Zhys { get; set; }
@@ -465,11 +476,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Fybh { get { return FyBh; } set { FyBh = value; } }
         public string Guid { get; set; }
         public bool IsSelected { get; set; }
-        public List<int> Listjjcxindex { get; set; }
+        public List<int> Listjjcxindex { get; set; } = new List<int>();
         public string Mingxi { get; set; }
         public string Name { get { return Mc; } set { Mc = value; } }
         public string Pid { get; set; }
-        public string xuhao { get; set; }
+        public int xuhao { get; set; }
         public decimal TzSumRoundx { get; set; }
     }
     public partial class ZaoJia_Property
@@ -504,7 +515,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Dm { get; set; }
         public int Id { get; set; }
         public string Tgdm { get; set; }
-        public string Listjjcxindex { get; set; }
+        public List<int> Listjjcxindex { get; set; } = new List<int>();
         public string _Jbxzlb { get; set; }
         public string _Jjcx { get; set; }
         public string Dfid { get; set; }
@@ -526,7 +537,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Bh { get; set; }
         public ZaoJia_De_Dwgj Parent { get; set; }
         public string Thsl { get; set; }
-        public string Children { get; set; }
+        public List<ZaoJia_De_Dwgj> Children { get; } = new List<ZaoJia_De_Dwgj>();
         public string Zyh { get; set; }
         public string DeID { get; set; }
         public string Dwgjbh { get; set; }
@@ -543,7 +554,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Ysfxid { get; set; }
         public int Ysid_Gcl { get; set; }
         public int Zhlb { get; set; }
-        public string ZhysOrExpGl { get; set; }
+        public List<ZaoJia_GC_Zhys> ZhysOrExpGl { get; set; } = new List<ZaoJia_GC_Zhys>();
         public string Ej1zysid { get; set; }
         public string Yjzysid { get; set; }
         public string Ysid_hang { get; set; }
@@ -594,7 +605,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string ParentRcj { get; set; }
         public string RcjBh { get; set; }
         public string RcjDm { get; set; }
-        public string SDType { get; set; }
+        public int SDType { get; set; }
         public string Xh { get; set; }
         public decimal Jrhj { get; set; }
         public decimal Hj { get; set; }
@@ -613,6 +624,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Mc { get; set; }
         public decimal Zhdj { get; set; }
         public decimal Ftje { get; set; }
+        public string FtXh { get; set; }
     }
     public partial class StrcutRcjHz
     {
@@ -628,7 +640,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal Xxj { get; set; }
         public string Dw { get; set; }
         public decimal Dej { get; set; }
-        public string LbMx { get; set; }
+        public int LbMx { get; set; }
         public bool IsChaiFen { get; set; }
         public decimal Hsdj { get; set; }
         public decimal Csdj { get; set; }
@@ -707,7 +719,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class JjcxFl
     {
-        public string Sszhh { get; set; }
+        public int Sszhh { get; set; }
         public int Cslx { get; set; }
         public string Cspz { get; set; }
         public string Dw { get; set; }
@@ -732,7 +744,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Mb { get; set; }
         public ObservableCollection<ZaoJia_GC_FtMb> ListFtmb { get { return ListFtMb; } set { ListFtMb = value; } }
         public ObservableCollection<ZaoJia_GC_FtY> ListFtY { get { return ListFty; } set { ListFty = value; } }
-        public string Items { get; set; }
+        public ObservableCollection<ZaoJia_GC_FtMb> Items { get { return ListFtMb; } set { ListFtMb = value; } }
     }
     public partial class ZaoJia_GC_Jxysj
     {
@@ -885,7 +897,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class Data_Zhys
     {
-        public string gDicZhys { get; set; }
+        /// <summary>The lines of the three budget lists by Ysid.</summary>
+        public Dictionary<int, ZaoJia_GC_Zhys> gDicZhys => gDicFbfx.Concat(gDicZjCsxm).Concat(gDicDjCsxm).GroupBy(z => z.Ysid).ToDictionary(g => g.Key, g => g.First());
     }
     public partial class DjYjdq
     {
@@ -927,10 +940,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class FeeTemplate
     {
         public int Qfid { get; set; }
+        /// <summary>参数 of the row, read from its "cs" attribute (held as City).</summary>
+        public string Cs { get { return City; } set { City = value; } }
+        /// <summary>标注 of the row, read from its "Flbz" attribute (held as ClassificationNote).</summary>
+        public string Bz { get { return ClassificationNote; } set { ClassificationNote = value; } }
     }
     public partial class Jjcx
     {
-        public string ZjjcxId { get; set; }
+        public int ZjjcxId { get; set; }
     }
     public partial class JjcxFydm
     {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 #if WPF
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 #else
@@ -49,6 +50,26 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool SetValue(string key, int bm, string value)
         {
             return SetValue(key, bm.ToString(), value);
+        }
+
+        /// <summary>保存工程信息 of a value that is not text (stored as its invariant text); with no group named, the first entry with that code in any group.</summary>
+        public bool SetValue(string key, string bm, object value)
+        {
+            string text = System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            return key == null ? SetValue(bm, text) : SetValue(key, bm, text);
+        }
+
+        /// <summary>Writes the entry with that code (the value as invariant text), adding it in a group of its own name when no group holds it.</summary>
+        public void AddAttribute(string bm, object value)
+        {
+            _Property p = DicProperty.Values.SelectMany(s => s).FirstOrDefault(s => s.Bm == bm);
+            if (p == null)
+            {
+                p = new _Property { Bm = bm };
+                if (!DicProperty.ContainsKey(bm)) DicProperty[bm] = new List<_Property>();
+                DicProperty[bm].Add(p);
+            }
+            p.Value = System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

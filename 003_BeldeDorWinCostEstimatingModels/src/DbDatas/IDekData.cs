@@ -61,6 +61,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         List<T> GetQdTreeDetail<T>(string strQdGf, string strQdbh) where T : class,new();
         List<T> GetAllQdTree<T>(string strQdGf) where T : class, new();
         List<T> GetQdXmtz<T>(string strQdGf, string StrQdbm, int Iscs, bool Isbz = false) where T : class,new();
+#if WPF
+        // The WPF program reads a bill's features and work content by its QdID.
+        List<T> GetQdXmtz<T>(string strQdGf, int intQdid, int Iscs, bool Isbz = false) where T : class, new();
+        List<T> GetQdGznr<T>(string strQdGf, int intQdid, int Iscs, bool Isbz = false) where T : class, new();
+#endif
         /// <summary>
         /// Both results come back through out parameters, which C# requires the implementation to
         /// assign before any normal return.
@@ -79,6 +84,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         string SelectDemc(string DekID, string strDebh);
         string GetDeZyhFromDek(string DekID, string debh);
         List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh);
+#if WPF
+        /// <summary>isRemovehnt：去掉编码含 HNT 或 SJ 的配比</summary>
+        List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh, bool isRemovehnt);
+        /// <summary>按 sql 查询定额库，结果逐行映射为 T</summary>
+        List<T> GetDataFromSql<T>(string DekID, string strSql) where T : class, new();
+#endif
         List<ZaoJia_GC_Dezc> GetDeZhuCai(string DekID, string debh);
         List<ZaoJia_De_AzZzFy> GetAzZzFy(string DekID, string strZjh, int intZmh);
         List<PipelineMessage> GetAllAzYouQiBw(string DekID);

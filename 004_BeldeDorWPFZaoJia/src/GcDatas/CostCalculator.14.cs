@@ -35,12 +35,12 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // sl and hj, so two entries with equal code but a different price stay as separate
                 // rows.
                 var list = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == true)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 var list2 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == false)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 list.AddRange(list2);
 
@@ -64,12 +64,12 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
 
                 var list3 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == true)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 var list4 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == false)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, Ysid = x.ysid, RcjLb = x.rcj_lb, RcjLbMx = x.rcj_lb_mx })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 list3.AddRange(list4);
 
@@ -93,24 +93,24 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // This key has IsLsj and drops RcjLbMx, so rows that differ only in the detail
                 // category are merged here and those rows are left with no RcjLbMx value.
                 var list5 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == true)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 var list6 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == false)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 list5.AddRange(list6);
 
                 var list7 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == true)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 list5.AddRange(list7);
 
                 var list8 = zjp.dwgc_data.gZhys.gDicDezc.Where(x => x.IsLsj == false)
-                    .GroupBy(x => new { Bh = x.bh, Mc = x.mc, Dw = x.dw, Dej = x.hj, Xxj = x.sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
-                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
+                    .GroupBy(x => new { Bh = x.Bh, Mc = x.Mc, Dw = x.Dw, Dej = x.hj, Xxj = x.Sl - x.hj, IsLsj = x.IsLsj, Ysid = x.ysid, RcjLb = x.rcj_lb })
+                    .Select(zz => new { zz.Key, sl = zz.Sum(x => x.Sl) }).ToList();
 
                 list5.AddRange(list8);
 
@@ -222,12 +222,12 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                   dej = f.Dej,
                                   rcj_lb = f.RcjLb,
                                   rcj_lb_mx = f.RcjLbMx
-                              } equals new { r.bh, r.mc, r.dw, r.dej, r.rcj_lb, r.rcj_lb_mx }
-                              select new { fi = f, item = r }).Where(x => x.item.iszycl == 1).ToList();
+                              } equals new { r.bh, r.mc, r.dw, r.dej, rcj_lb = r.RcjLb, rcj_lb_mx = r.RcjLbMx }
+                              select new { fi = f, item = r }).Where(x => x.item.IsZycl).ToList();
 
                 foreach (var item in list12)
                 {
-                    item.fi.IsZycl = item.item.iszycl == 1;
+                    item.fi.IsZycl = item.item.IsZycl;
                 }
 
                 #endregion

@@ -51,11 +51,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // earlier ids.
                 ListYsid.ToList().ForEach(x =>
                 {
-                    GcOperation.CalDEZC(dwgc, x);
+                    CalRCJSl(GcGuid, x);
                 });
                 ListYsid.ToList().ForEach(x =>
                 {
-                    GcOperation.CalQdZhys(dwgc, x);
+                    CalQingDan(GcGuid, new List<int> { x });
                 });
                 ListYsid = ListYsid.Distinct().ToList();
                 // The steps below run in a fixed order. The first non-empty message stops the

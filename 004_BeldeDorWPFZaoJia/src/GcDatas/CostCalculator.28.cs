@@ -282,7 +282,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             }
 
             //全局数据
-            CostItem3 zs = xm.dwgc_data.gZhys.gDicFbfx.Where(u => u.Id == Define.FBID).FirstOrDefault();
+            CostItem3 zs = xm.dwgc_data.gZhys.gDicFbfx.Where(u => u.Id.ToString() == Define.FBID).FirstOrDefault();
             // Each fee file is reset only if its entry exists. A missing entry is skipped.
             if (zs != null)
             {
@@ -290,14 +290,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             }
 
             //措施项目
-            zs = xm.dwgc_data.gZhys.gDicZjCsxm.Where(u => u.Id == Define.CSID).FirstOrDefault();
+            zs = xm.dwgc_data.gZhys.gDicZjCsxm.Where(u => u.Id.ToString() == Define.CSID).FirstOrDefault();
             if (zs != null)
             {
                 zs.EditFlag = 0;
             }
 
             //单价构成
-            zs = xm.dwgc_data.gZhys.gDicDjCsxm.Where(u => u.Id == Define.DJID).FirstOrDefault();
+            zs = xm.dwgc_data.gZhys.gDicDjCsxm.Where(u => u.Id.ToString() == Define.DJID).FirstOrDefault();
             if (zs != null)
             {
                 zs.EditFlag = 0;

@@ -245,7 +245,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 				// This ordering sets the order of the pass. Parent Xxj becomes the sum of its
 				// children's XHj, which were computed by the passes above.
 				listtemp2 = pro.dwgc_data.gZhys.gDicDezc.Where(t => t.FjID.IsHandNullOrEmpty())
-					 .OrderBy(t => t.Ysid).ThenByDescending(t => t.Sjxh2).ToList();
+					 .OrderBy(t => t.Ysid).ThenByDescending(t => t.Sjxh).ToList();
 				if (listtemp2.Any())
 				{
 					var query3 = (from t in pro.dwgc_data.gZhys.gDicDezc.Where(p => listtemp2.Contains(p.PbParent))

@@ -259,7 +259,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 c=> new RcjJoinKey<string, string,  string, decimal ,  int , int >( c.ParentRcj,c.Fbfxdm, c.RcjDm,c.DeGclSl, c.FlagFz, c.FlagHz),
                  (c1, c2) => new ItemPair<RcjRecord, CostQdRcjItem>(c1, c2))
                  .Where(c => c.c1.IsZycl)
-                 .Select(c => new FlaggedPair<bool, bool, CostQdRcjItem>(c.c2, c.c1.IsZycl, c.c1.IsLock)).ToList();
+                 .Select(c => new FlaggedPair<CostQdRcjItem, bool, bool>(c.c2, c.c1.IsZycl, c.c1.IsLock)).ToList();
                 foreach (var item in fhzgrcjlist)
                 {
                     item.c2.IsZycl = item.IsZycl;

@@ -19,6 +19,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
     /// </summary>
     public class GcDataInitial
     {
+        /// <summary>The Fid of the fee program entry the tender XML takes its Qfid from (hidden text: its own name).</summary>
+        public const string QFID = "QFID";
+
         public static List<int> m_listAzxmlb = new[] {219, 222, 231}.ToList();
 
         #region

@@ -740,7 +740,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         #region 是否人材机、汇总和工程造价表的空白行
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static bool IsEmptyRowOfYss(CostItem3 zhys)
+        public static bool IsEmptyRowOfYss(this CostItem3 zhys)
         {
             if (zhys != null)
             {
@@ -1282,7 +1282,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
         #region 返回父级作用域编码
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetZhysParentBh(CostItem3 zhys)
+        public static string GetZhysParentBh(this CostItem3 zhys)
         {
             CostItem3 Parent = zhys.Parent;    //取父级节点
             if (Parent == null) return zhys.Bh;
@@ -1831,6 +1831,13 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         }
 
         #endregion
+
+        /// <summary>The code a template item names a linked row by: the row's Hang (see ucFenBuFxViewModel.11, whose
+        /// source entries point at the linked row through Ysfxid == Hang).</summary>
+        public static string GetDwgcRowRelevanceID(CostItem3 zhys) => zhys.Hang;
+
+        /// <summary>The OEM code of this build, matched against the templates' OemCode: none, the standard build.</summary>
+        public static string GetOEMVersion() => "";
 
     }
 }

@@ -369,7 +369,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                                 // A machine whose code also appears in gDicDezc goes back to
                                 // subtype 0, whatever its unit is.
-                                if (dwgc.dwgc_data.gZhys.gDicDezc.Any(t => t.ID == item2.Bh))
+                                if (dwgc.dwgc_data.gZhys.gDicDezc.Any(t => t.ID.ToString() == item2.Bh))
                                 {
                                     item2.RcjLbMx = 0;
                                 }

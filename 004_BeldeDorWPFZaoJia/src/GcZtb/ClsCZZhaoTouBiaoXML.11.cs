@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 // Finds the child's codeId among the names of the machinery
                                 // catalog entries. If ZtbList has no machinery catalog,
                                 // FirstOrDefault returns null and the CodeList access throws.
-                                var item = ZtbList.FirstOrDefault(p => p.Catalog == GlobalZaoJia.gSet.SoftInfo.Ini.CodeCatalogType.Machinery).CodeList.FirstOrDefault(r => r.Name == detailDERCJZCXML.Attributes["codeId"].Value);
+                                var item = ZtbList.FirstOrDefault(p => p.Title == CodeCatalogType.Machinery).CodeList.FirstOrDefault(r => r.Name == detailDERCJZCXML.Attributes["codeId"].Value);
                                 if (item != null)
                                 {
                                     // The standard code is the third "_"-separated part of the
@@ -143,7 +143,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             }
                             else
                             {
-                                var item = ZtbList.FirstOrDefault(p => p.Catalog == GlobalZaoJia.gSet.SoftInfo.Ini.CodeCatalogType.Material).CodeList.FirstOrDefault(r => r.Name == detailDERCJZCXML.Attributes["codeId"].Value);
+                                var item = ZtbList.FirstOrDefault(p => p.Title == CodeCatalogType.Material).CodeList.FirstOrDefault(r => r.Name == detailDERCJZCXML.Attributes["codeId"].Value);
                                 if (item != null)
                                 {
                                     dezcModelXML.Bh = item.Name.Split('_')[2];
@@ -178,9 +178,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         {
             // Prefers a summary record for this material whose code does not start with "8-", and
             // falls back to one that does. Records with a null code are never chosen.
-            RcjRecord RC = pro_Data.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(p => p.ClID == dezcModel.CLID && p.ZjModel.Bh != null && !p.ZjModel.Bh.StartsWith("8-"));
+            RcjRecord RC = pro_Data.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(p => p.ClID == dezcModel.CLID && p.Bh != null && !p.Bh.StartsWith("8-"));
             if (RC == null)
-                RC = pro_Data.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(p => p.ClID == dezcModel.CLID && p.ZjModel.Bh != null && p.ZjModel.Bh.StartsWith("8-"));
+                RC = pro_Data.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(p => p.ClID == dezcModel.CLID && p.Bh != null && p.Bh.StartsWith("8-"));
 
             // Nothing is added when no record matches. Otherwise the entry gets one unit of the
             // material.

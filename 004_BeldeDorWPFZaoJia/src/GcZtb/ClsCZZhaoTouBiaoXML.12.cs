@@ -279,7 +279,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             if (bolFsFl)
             {
                 var strJsgs = string.Empty;
-                var tempJjcx = dwgc.dwgc_data.gJjcx.gJjcx.FirstOrDefault(f => f.Bh == tempzhys.Qfid);
+                var tempJjcx = dwgc.dwgc_data.gJjcx.gJjcx.FirstOrDefault(f => f.Bh == tempzhys.Qfid.ToString());
                 if (tempJjcx != null)
                 {
                     // The formula is upper-cased so the AJJ and (RGJ+JXJ) checks are

@@ -105,8 +105,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             //再合并计价QD人材机
             var ResultQd = (from c in dwgc.dwgc_data.gZhys.gDicDezc
                             where c.IsFyj == false && c.clZhyFhxs.Count == 0
-                            group c by new { c.Bh, Mc = c.Name, c.Dw, c.Dej, c.Xxj, c.RcjLb } into gg
-                            select new { gg.Key, sl = GroupTotal(gg) }).Select((h, ii) =>
+                            group c by new DetailGroupKey<string, string, string, decimal, decimal, int>(c.Bh, c.Name, c.Dw, c.Dej, c.Xxj, c.RcjLb) into gg
+                            select GroupTotal(gg)).Select((h, ii) =>
                             {
                                 var ct = new ZaoJia_GC_RcjHz() { ClID = (index++).ToString() };
                                 ct.Bh = h.Key.Bh;

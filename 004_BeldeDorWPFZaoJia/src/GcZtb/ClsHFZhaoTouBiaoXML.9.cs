@@ -123,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
     }
     // Items with IsDczc set and a non-blank ZcXzwlxFlag are written without any parent filter.
     var flaggedItems=from item in zhys.ListRcj
-        where (item.IsDczc==true ) && (!item.ZcXzwlxFlag.IsNullOrWhiteSpace())
+        where (item.IsDczc==true ) && (!string.IsNullOrWhiteSpace(item.ZcXzwlxFlag))
         select item;
         foreach(var item in flaggedItems){
             // The skip tests Sjsl, while the value written is XHj.

@@ -446,7 +446,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             DetailXML = _NodeWorkTypeInformation.ChildNodes.Item(j - 1);
                             // Items are matched by fvg_offerdetails_id against gDicFbfx ids. Items
                             // without a match are skipped silently.
-                            ZaoJia_GC_Zhys dr = (from v in dwgc.dwgc_data.gZhys.gDicFbfx where v.Id == DetailXML.Attributes.GetNamedItem("fvg_offerdetails_id").Value select v).FirstOrDefault();
+                            ZaoJia_GC_Zhys dr = (from v in dwgc.dwgc_data.gZhys.gDicFbfx where v.Id.ToString() == DetailXML.Attributes.GetNamedItem("fvg_offerdetails_id").Value select v).FirstOrDefault();
                             if (dr == null) continue;
                             // feautr, countrule, name and unit are required attributes, because a
                             // missing one throws. Only workcontent is optional and falls back to
@@ -503,7 +503,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         DetailXML = _NodeBillItemInformation.ChildNodes.Item(i - 1);
 
-                        ZaoJia_GC_Zhys dr = (from v in dwgc.dwgc_data.gZhys.gDicFbfx where v.Id == DetailXML.Attributes.GetNamedItem("fvg_offerdetails_id").Value select v).FirstOrDefault();
+                        ZaoJia_GC_Zhys dr = (from v in dwgc.dwgc_data.gZhys.gDicFbfx where v.Id.ToString() == DetailXML.Attributes.GetNamedItem("fvg_offerdetails_id").Value select v).FirstOrDefault();
                         if (dr == null) continue;
                         dr.Qdtz = DetailXML.Attributes.GetNamedItem("feautr").Value;
                         dr.QdGznr = DetailXML.Attributes.GetNamedItem("workcontent") == null ? "" : DetailXML.Attributes.GetNamedItem("workcontent").Value;

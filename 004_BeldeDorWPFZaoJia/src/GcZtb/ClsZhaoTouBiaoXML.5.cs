@@ -193,7 +193,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                 List<CostItem3> CZhys = new List<CostItem3>();
 
-                var Zhys2 = DataBase.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(e => e.FbfxId == DataBases.TYSZGCSF.GuiZe.GetQDXMID(nQFID));
+                var Zhys2 = DataBase.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(e => e.Qfid == nQFID);
                 // Both counters are reset before writing, so numbering starts at 1 on every
                 // export.
                 sequenceNumber = 1;

@@ -309,7 +309,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             if (rptName == StringTable.StringLookup.GetString(151788))
                 return gc.dwgc_data.gZhys.gDicZjCsxm.Where(h => h.Fbcch != -1).ToList<object>();
             if (rptName == StringTable.StringLookup.GetString(151808))
-                return gc.dwgc_data.gQtxm.gDicQtxm.Where(h => !string.IsNullOrEmpty(h.Cch)).ToList<object>();
+                return gc.dwgc_data.gQtxm.gDicQtxm.Where(PredicateCache.Instance.HasCch).ToList<object>();
             if (rptName == StringTable.StringLookup.GetString(151828))
                 return gc.dwgc_data.gQtxm.gDicZlje.ToList<object>();
             if (rptName == StringTable.StringLookup.GetString(151848))

@@ -256,6 +256,21 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             internal bool IsChaiFenRcjTwo(RcjRecord h) => h.RcjLb == 2 && h.IsChaiFen;
 
             internal bool IsChaiFenRcjThreeMx(RcjRecord h) => h.RcjLb == 3 && h.RcjLbMx != 0;
+
+            /// <summary>
+            /// The comparison report takes the group of the first category, then every group of another category
+            /// (as ReportData's IsXmlbMatchB and HasOtherXmlb); the Item forms serve the second unit project.
+            /// </summary>
+            internal bool IsPrimaryXmlb(CostItem3 h) => h.Xmlb == StringTable.StringLookup.GetString(21838);
+
+            internal bool IsSecondaryXmlb(CostItem3 h) => !string.IsNullOrEmpty(h.Xmlb) && h.Xmlb != StringTable.StringLookup.GetString(21838);
+
+            internal bool IsPrimaryXmlbItem(CostItem3 h) => h.Xmlb == StringTable.StringLookup.GetString(21838);
+
+            internal bool IsSecondaryXmlbItem(CostItem3 h) => !string.IsNullOrEmpty(h.Xmlb) && h.Xmlb != StringTable.StringLookup.GetString(21838);
+
+            /// <summary>The fee row named as the stamp line that the report fills from it ("》》全章").</summary>
+            internal bool IsQfflMcMatch(ZaoJia_GC_QfflList h) => h.Mc == "全章";
         }
     }
 }

@@ -20,6 +20,8 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     {
         private sealed partial class PriceFilter
         {
+            public CostItem3 qdItem;
+
             #region 清单项匹配
             /// <summary>
             /// 项次与清单编号相同

@@ -187,7 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     {
                         rt.Xmmc = projectData.gGcList[0].Mc;
                         rt.Dwgcmc = gc.Mc;
-                        pd.Data = BuildRcjRows(gc, rt, model).OfType<object>().ToList();
+                        pd.Data = GetRcjhzList(gc, rt, model).OfType<object>().ToList();
                         break;
                     }
                 case "织讯安措费":
@@ -201,7 +201,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     {
                         rt.Xmmc = projectData.gGcList[0].Mc;
                         rt.Dwgcmc = gc.Mc;
-                        pd.Data = BuildJxcalList(gc, rt, model).OfType<object>().ToList();
+                        pd.Data = GetJxcList(gc, rt, model).OfType<object>().ToList();
                         break;
                     }
                 case "上海康年商务标审查意见单_资源":
@@ -254,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     {
                         rt.Xmmc = projectData.gGcList[0].Mc;
                         rt.Dwgcmc = gc.Mc;
-                        pd.Data = BuildReportRows6(gc, rt, model).OfType<object>().ToList();
+                        pd.Data = GetDifGclqdb(gc, rt, model).OfType<object>().ToList();
                         break;
                     }
                 case "新投_上海宋庄17-2室外管网":

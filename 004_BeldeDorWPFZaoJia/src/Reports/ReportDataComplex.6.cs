@@ -289,16 +289,16 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 Zygljyl zygljyl_Item = new Zygljyl();
                 zygljyl_Item.Mc = rcjItem.Mc;
                 zygljyl_Item.Dw = rcjItem.Dw;
-                // ListRcj is matched on the material code with its price appended as text, so the
-                // same code at two prices is treated as two materials.
-                var lst = tmpFbfxList.Where(L => L.ListRcj.Contains(rcjItem.Bh + rcjItem.Dj.ToString()));
+                // ListRcj is matched on the material code and its price, so the same code at two
+                // prices is treated as two materials.
+                var lst = tmpFbfxList.Where(L => L.ListRcj.Any(r => r.Bh == rcjItem.Bh && r.Xxj == rcjItem.Xxj));
                 foreach (var rcj in lst)
                 {
                     QdyrcjList qdRcj = new QdyrcjList();
                     qdRcj.Mc = rcj.Mc;
                     qdRcj.Bh = GcFuctionHelper.GetZhysParentBh(rcj);
                     qdRcj.Sl = rcj.Yssl;
-                    var SubRcj = rcj.QdRcj.FirstOrDefault(L => L.Bh == rcjItem.Bh && L.Dj == rcjItem.Dj);
+                    var SubRcj = rcj.QdRcj.FirstOrDefault(L => L.Bh == rcjItem.Bh && L.Xxj == rcjItem.Xxj);
                     // A bill item whose QdRcj holds no entry with the same code and price is left
                     // out. A material with no users still gets an empty row.
                     if (SubRcj == null)

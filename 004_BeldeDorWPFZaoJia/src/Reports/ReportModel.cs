@@ -86,6 +86,8 @@ public class ReportModel : BeldeDor.WPF.ZaoJia.Models.ModelBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         set { reportPath  = value;OnPropertyChanged("ReportPath"); }
     }
+    // The template's file name without extension; the report tree settings (Report.xml) match their bands by it.
+    public string FileName => System.IO.Path.GetFileNameWithoutExtension(reportPath ?? "");
     public string Note
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -579,7 +579,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     {
         public string Bh { get; set; }
         public string Mc { get; set; }
-        public string Yl { get; set; }
+        public decimal Yl { get; set; }
         public decimal Sl { get; set; }
         public decimal De { get; set; }
     }

@@ -202,8 +202,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Only Lb 3 nodes are summed, so the two figures compare the selected total with the
             // whole-project total at the same level.
-            decimal dblzzj = ListXmtree.Where(c => c.IsSelected && c.Lb == 3).Select(c => c.ZzjF).Sum();
-            decimal dblallzzj = ListXmtree.Where(c => c.Lb == 3).Select(c => c.ZzjF).Sum();
+            decimal dblzzj = ListXmtree.Where(c => c.IsSelected && c.UnitProject.Lb == 3).Select(c => c.UnitProject.Zzj).Sum();
+            decimal dblallzzj = ListXmtree.Where(c => c.UnitProject.Lb == 3).Select(c => c.UnitProject.Zzj).Sum();
             this.view.txtSelZzj.Text = "\r\n已选汇总：" + dblzzj.ToString(CultureInfo.InvariantCulture);
             this.view.txtAllZzj.Text = "\r\n全工程汇总：" + dblallzzj.ToString(CultureInfo.InvariantCulture);
         }

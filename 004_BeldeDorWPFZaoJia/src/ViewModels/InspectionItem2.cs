@@ -46,6 +46,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// value 0 in any ordering by SortNum.
         /// </summary>
         private int sortNum = 0;
+
+        // The categories that sort first (1, 2 and 4); their texts are hidden, so each holds its own name (src/ProgramConstants.cs).
+        private static readonly System.Lazy<string> dl = new System.Lazy<string>(() => "dl");
+        private static readonly System.Lazy<string> rm = new System.Lazy<string>(() => "rm");
+        private static readonly System.Lazy<string> sd = new System.Lazy<string>(() => "sd");
         public string Code
         {
             get { return _Bh; }

@@ -158,7 +158,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
 
                 //施工废料
-                var res = calXm.gGcList.Where(x => x.gcxx.GcPropData.IsFldExist("YJ_GC_IGN")).Where(x => x.gcxx.GcPropData.IsFldExist("YJ_ZJ_IGN"));
+                var res = calXm.gGcList.Where(x => x.GetValue("YJ_GC_IGN") != null).Where(x => x.GetValue("YJ_ZJ_IGN") != null);
 
                 foreach (var item in res.Where(x => x.IsDwgcOpen))
                 {
@@ -393,8 +393,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             repo.ShowDialog();
 
             ////还原非打开工程为占位工程
-            foreach (ZaoJia_Property item in GlobalZaoJia.gActiveXm.gGcList.Where(x => !(x.gc_dwg_type > ZjDataType.DZZJXX
-               && x.gc_dwg_type < ZjDataType.LAMPBASE)))
+            foreach (ZaoJia_Property item in GlobalZaoJia.gActiveXm.gGcList.Where(x => !(string.CompareOrdinal(x.gc_dwg_type, ZjDataType.DZZJXX) > 0
+               && string.CompareOrdinal(x.gc_dwg_type, ZjDataType.LAMPBASE) < 0)))
             {
                 if (!item.IsDwgcOpen)
                 {

@@ -11,6 +11,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class MainWindowViewModel : ModelBase
     {
+        // The keyword of the level-2 (现场招标) tender filter; its text is hidden, so it holds its own name (src/ProgramConstants.cs).
+        private const string QD_XCZH = "QD_XCZH";
+
         /// <summary>
         /// 监理工程师审阅2016年招投标开标记录专用
         /// </summary>

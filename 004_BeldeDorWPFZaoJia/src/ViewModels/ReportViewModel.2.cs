@@ -109,7 +109,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // The sheet name is added to the matching info entry. ToList copies the list
                     // but not the entries, so the change reaches the shared data.
                     List<ReportExcelInfo> infolist = ReportData.G_ListReportExcelInfo.ToList();
-                    var info = infolist.FirstOrDefault(t => t.Guid == ReportGuid);
+                    var info = infolist.FirstOrDefault(t => t.ReportGuid == ReportGuid);
                     if (info != null)
                     {
                         info.ListSheetName.Add(a);

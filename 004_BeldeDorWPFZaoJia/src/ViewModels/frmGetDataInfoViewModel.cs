@@ -58,7 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 ExcelHelper excelHelper=new ExcelHelper();
 
                 // The selected project's Mc is passed to the Excel export along with the grid.
-                excelHelper.Save(this._view.dg_fybl, this._view.SelectedProperty.Mc);
+                excelHelper.Save(this._view.dg_fybl, this._view.SelectedProperty.Mc, this._view.Title);
                 
             }
             catch (Exception ex)

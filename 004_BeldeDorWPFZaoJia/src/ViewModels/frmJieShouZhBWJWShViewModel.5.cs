@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(65840), gczbrdz);
             gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49348), gcczrdz);
            
-            if (DwgcList.Where(p=>p.Lb==3).Any())
+            if (DwgcList.Where(p=>p.ZaoJiaProperty.Lb==3).Any())
             {
                 gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49240), StringTable.StringLookup.GetString(80712));
             }

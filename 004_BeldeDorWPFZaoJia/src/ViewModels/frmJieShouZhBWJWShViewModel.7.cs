@@ -310,8 +310,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 return;
             }
-            // Only selected rows with zblx 1 are removed; other selected rows stay in the list.
-            var DwlIndex = OwnerWindow.ZbGrid.SelectedItems.Cast<ZaoJia_Property_Xz>().Where(p => p.zblx == 1).ToList();
+            // Only selected sub-entries (Lb ynbd, the rows under a unit project) are removed; other selected rows stay in the list.
+            var DwlIndex = OwnerWindow.ZbGrid.SelectedItems.Cast<ZaoJia_Property_Xz>().Where(p => p.ZaoJiaProperty.Lb == (int)ZaoJia_Property.LbItems.ynbd).ToList();
             foreach (var item in DwlIndex)
             {
                 DwgcList.Remove(item);

@@ -262,7 +262,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // final result of the whole batch.
                 URD.SaveNewState();
                 _plth.gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(URD, Title: "批量替换为", Description: "",
-                    HuanSuanType: HuanSuan.DiChuFHCLHuanSuan);
+                    hs: HuanSuan.DiChuFHCLHuanSuan);
                 // The flag is set before CalFenBu so the recalculation covers the changed data.
                 _plth.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
                 _plth.gongchengView.vm.xmProject_Data.cal.CalFenBu(_plth.gongchengView.vm.Dwgc_property.GcGuid);

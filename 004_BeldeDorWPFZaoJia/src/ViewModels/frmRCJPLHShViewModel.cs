@@ -452,7 +452,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         new
                                         {
                                             Key = g.Key,
-                                            sl = g.Sum(h => h.SummaryFtRcjSl(1))
+                                            sl = g.Sum(h => GcFuctionHelper.SummaryFtRcjSl(h, 1))
                                         });
 
                         foreach (var group in _data)

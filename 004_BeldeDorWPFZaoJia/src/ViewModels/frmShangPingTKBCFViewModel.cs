@@ -68,7 +68,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // below, so undo can return them to the zeroed state.
                         undoRedoData.AddData(view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf("[工料] ") >= 0 && h.Ysid == rowItem.Data.Ysid).ToArray(),
-                                             Operate.Delete, addToUndoManagerNow: true, needCalculate: NeedCal.YES);
+                                             Operate.Delete, isarray: true, nc: NeedCal.YES);
                         foreach (var s in view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf("[工料] ") >= 0 && h.Ysid == rowItem.Data.Ysid))
                         {
@@ -81,7 +81,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // removed, the query finds nothing to record.
                         undoRedoData.AddData(view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf(ZaoJia_GC_Dezc_TsType.TsType_zhfy) >= 0 && h.Bh == "99" && h.Ysid == rowItem.Data.Ysid).ToArray(),
-                                             Operate.Modify, addToUndoManagerNow: true, needCalculate: NeedCal.YES);
+                                             Operate.Modify, isarray: true, nc: NeedCal.YES);
                         view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.RemoveAll(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf(ZaoJia_GC_Dezc_TsType.TsType_zhfy) >= 0 && h.Bh == "99" && h.Ysid == rowItem.Data.Ysid);
 
@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // One Add record covers every new line from this click. It is stored after the
                 // loop because the lines exist only once they have been created.
                 undoRedoData.AddData(Dication_Dezc_List.ToArray(),
-                                                            Operate.Add, addToUndoManagerNow: true, needCalculate: NeedCal.YES);
+                                                            Operate.Add, isarray: true, nc: NeedCal.YES);
                 view.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
                 view.gongchengView.vm.xmProject_Data.cal.CalDingEValue(view.gongchengView.vm.Dwgc_property.GcGuid, recalcList);
                 undoRedoData.SaveNewState();

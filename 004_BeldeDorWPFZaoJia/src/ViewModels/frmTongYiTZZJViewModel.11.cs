@@ -64,7 +64,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Adds to the adjustment amount only when the adjustment check box is ticked;
             // otherwise the amount is left as it is.
-            if (!IsJzTzChecked())
+            if (!IsJzTzChecked)
             {
                 return;
             }

@@ -174,7 +174,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void ChkClickInfo()
         {
-            if (IsJzTzChecked())
+            if (IsJzTzChecked)
             {
                 MessageBox.Show("当前工程勾选与重新加载的项目不一致，如需重新载入项目主要材料请先[反选]再操作当前页面！", "询问", MessageBoxButton.OK, MessageBoxImage.Information);
             }

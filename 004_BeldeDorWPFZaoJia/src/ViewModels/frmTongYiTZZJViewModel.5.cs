@@ -149,7 +149,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         (x, y) => y)
                     .Distinct()
                     .ToList();
-                    zj -= lst.Sum(g => g.PjfH);
+                    zj -= lst.Sum(g => g.Rcf);
                     // Except compares by record equality, so this only drops entries that are the
                     // same records that came from ListRcj.
                     ListRcj = ListRcj.Except(lst).ToList();

@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // materials, main materials, equipment), times the actual quantity. A null part counts
             // as zero.
             var Y2 = listzhystemp.Sum(zhysTemp => ((zhysTemp.Jrrgf ?? 0) + (zhysTemp.Jrf ?? 0) + (zhysTemp.Jrrgjsf ?? 0) +
-                                                  (zhysTemp.Jrjxjsf ?? 0) + (zhysTemp.Jrclf ?? 0) - (zhysTemp.Rgf ?? 0) - (zhysTemp.Rz ?? 0) - (zhysTemp.Tscl ?? 0) - (zhysTemp.Tszc ?? 0) - (zhysTemp.Sb ?? 0)) * zhysTemp.Sjgcl);
+                                                  (zhysTemp.Jrjxjsf ?? 0) + (zhysTemp.Jrclf ?? 0) - zhysTemp.Rgf - (zhysTemp.Rz ?? 0) - (zhysTemp.Tscl ?? 0) - (zhysTemp.Tszc ?? 0) - (zhysTemp.Sb ?? 0)) * zhysTemp.Sjgcl);
             if (listRcjLockTemp.Any())
             {
                 var rcjlist = new List<CostItem>();

@@ -108,7 +108,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // box.
                 if (qfflitem.Mc == "企业管理费")
                 {
-                    var qyglfblist = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.gActiveXmGcDataObject.Xmxx.Searchffs);
+                    var qyglfblist = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
                     if (qyglfblist != null)
                     {
                         FeeRateView.TextBz.Text = qyglfblist.Bz.Replace(Environment.NewLine, "\x0A");
@@ -116,7 +116,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    var xmfl = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.gActiveXmGcDataObject.Xmxx.Searchffs);
+                    var xmfl = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
                     if (xmfl != null)
                     {
                         FeeRateView.TextBz.Text = xmfl.Bz.Replace(Environment.NewLine, "\x0A");

@@ -21,6 +21,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFeiLvSZViewModel : ModelBase,IDisposable
     {
+       // Group and entry codes of the unit project's information read below. GCZT is the group code
+       // frmShengChengBBZhBWJWSh2023ViewModel reads; the entry codes are not in the first commit, so
+       // each holds its own name (shared/PLAN.md, Hidden strings).
+       private const string GCZT = "GCZT", JHDW = "JHDW", XMGCZYTS = "XMGCZYTS";
+
        /// <summary>
        /// Every read and write below goes through this accessor, so the whole panel works on the
        /// fee data of the unit project that the project view model currently holds.

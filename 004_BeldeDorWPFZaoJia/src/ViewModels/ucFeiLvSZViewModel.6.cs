@@ -168,7 +168,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // Looks up the scheme whose ZjjcxId equals the group key; when none
                             // exists the row is still added, with only Qfid, Label and Caption
                             // set.
-                            Jjcx firstjjcx = GlobalZaoJia.gSet.DeData.JjffList.First(IsCurrentJjff).JjcxList.FirstOrDefault(delegate(Jjcx jjcx) { return jjcx.ZjjcxId == nums.Key; });
+                            Jjcx firstjjcx = GlobalZaoJia.gSet.DeData.JjffList.First(IsJjffMatchingSetting).JjcxList.FirstOrDefault(delegate(Jjcx jjcx) { return jjcx.ZjjcxId == nums.Key; });
                             if (firstjjcx != null)
                             {
                                 JjcxMx firstjjcxsys = firstjjcx.LstJjcxMx.FirstOrDefault(delegate(JjcxMx jjcxmx) { return jjcxmx.Cspz == pro.Name; });
@@ -384,9 +384,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void RefreshSelection()
         {
             int index = FeeRateView.dg_fllb.Selection.Row;
-            // Schemes in use are those referenced by CszhQfbz on items in gDicFbfx or gDicDjCsxm;
+            // Schemes in use are those referenced by Qfid on items in gDicFbfx or gDicDjCsxm;
             // gDicZjCsxm is not taken into account here.
-            List<int> selectNumList = this.GetDwgcProperty().dwgc_data.gZhys.gDicFbfx.Union(this.GetDwgcProperty().dwgc_data.gZhys.gDicDjCsxm).Select(delegate(CostItem3 zhys) { return zhys.CszhQfbz; }).Distinct().ToList();
+            List<int> selectNumList = this.GetDwgcProperty().dwgc_data.gZhys.gDicFbfx.Union(this.GetDwgcProperty().dwgc_data.gZhys.gDicDjCsxm).Select(delegate(CostItem3 zhys) { return zhys.Qfid; }).Distinct().ToList();
             foreach (var item in JjcxListItems)
             {
                 // A Qfid of zero or less is never highlighted even when items reference it.

@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Items whose FyBh appears among the variables of this item's formula are the ones it
             // depends on.
-            List<CostItem2> findList = JjcxItems.Where(p => CalJsgsBl(midJjcx.Jsgs).Contains(p.FyBh)).ToList();
+            List<CostItem2> findList = JjcxItems.Where(p => ParseFormulaTokens(midJjcx).Contains(p.FyBh)).ToList();
             if (findList.Count == 0)
             {
             }

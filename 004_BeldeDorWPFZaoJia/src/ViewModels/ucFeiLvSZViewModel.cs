@@ -157,19 +157,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         
         /// <summary>
         /// Works out a fee rate for a measured quantity from the tabulated rows for Qfid; zhys
-        /// picks the ItemFilterEntry whose Mc names the GroupEntry property holding the rate.
+        /// picks the ItemFilterEntry whose Mc names the FeeTemplate property holding the rate.
         /// Returns 0 when no entry matches zhys.
         /// </summary>
         public decimal CalculateRate(string zhys, decimal meter, int Qfid)
         {
             decimal outDecimal = 0;
-            List<GroupEntry> txtList = GlobalZaoJia.gSet.DeData.ListGdzhFl.Where(o => o.Qfid == Qfid).ToList();
+            List<FeeTemplate> txtList = GlobalZaoJia.gSet.DeData.ListGdzhFl.Where(o => o.Qfid == Qfid).ToList();
             // The match is done on the string form of Flid, so zhys must be written exactly as
             // Flid.ToString() writes it.
             ItemFilterEntry jjcxModelPJCalculate = GlobalZaoJia.gSet.DeData.ListGdzhDy.FirstOrDefault(o => o.Flid.ToString() == zhys);
             if (jjcxModelPJCalculate == null) return outDecimal;
             var propertyInfo = jjcxModelPJCalculate.Mc;
-            PropertyInfo[] mps = typeof(GroupEntry).GetProperties();
+            PropertyInfo[] mps = typeof(FeeTemplate).GetProperties();
             // The rows are taken in stored order, so the last row is treated as the largest Cs and
             // the first as the smallest; the branches below rely on that ordering.
             decimal dcmMaxCs = txtList.Last().Cs.StringToDecimal();
@@ -315,7 +315,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             ChangeFl.gJjcx = GetDwgcProperty().dwgc_data.gJjcx.gJjcx;
             ChangeFl.gJjcxList = GetDwgcProperty().dwgc_data.gJjcx.gJjcxList;
             ChangeFl.QfList = GetDwgcProperty().dwgc_data.gJjcx.QfList;
-            foreach (ZaoJia_Property item in zhPropertys.Where(IsRatesSetTarget))
+            foreach (ZaoJia_Property item in zhPropertys.Where(IsOtherGcProperty))
             {
                 if (item.dwgc_data == null)
                 {

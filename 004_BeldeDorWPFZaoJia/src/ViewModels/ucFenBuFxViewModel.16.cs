@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -376,6 +376,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         // always wraps the formula.
         return 0;
       }
+    }
+    /// <summary>
+    /// 计算式中的变量名替换为数值
+    /// </summary>
+    private static string ReplaceVariable(string text, string name, string value)
+    {
+      return text.Replace(name, value);
     }
     /// <summary>
     /// 调用TabSelectGL 清单锁定 

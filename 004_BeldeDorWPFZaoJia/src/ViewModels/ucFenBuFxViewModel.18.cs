@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Common;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
@@ -44,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             IEnumerable<CostItem> resultdwgj = from e in les
                          where !e.Mc.Contains(Resources.WPF.FenBu_YgzzfBm)
                              && !e.Mc.Contains(Resources.WPF.FenBu_YgzgzfBm)
-                             && !(e.RcjLb == 1 && e.Bj == 0)
+                             && !(e.RcjLb == 1 && e.Bj.StringToDecimal() == 0)
                              && !e.Mc.Contains(Resources.WPF.FenBu_Ssfybm)
                          select e;
             foreach (var result in resultdwgj)
@@ -171,7 +172,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var gc = (from result in gongChengViewModel.DivisionAuxView.vm.GetDezc
                       where !result.Mc.Contains(Resources.WPF.FenBu_YgzzfBm)
                           && !result.Mc.Contains(Resources.WPF.FenBu_YgzgzfBm)
-                          && (result.RcjLb == 1 && result.Bj == 0.0 || result.RcjLb == 2 || result.RcjLb == 3)
+                          && (result.RcjLb == 1 && result.Bj.StringToDecimal() == 0 || result.RcjLb == 2 || result.RcjLb == 3)
                           && !result.Mc.Contains(Resources.WPF.FenBu_Ssfybm)
                       select result).ToList();
             // A current resource whose name matches no filtered quota resource has been added to

@@ -633,10 +633,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     if (pd.Xmlb == StringTable.StringLookup.GetString(58962) && !string.IsNullOrEmpty(pd.Code))
                     {
-                        var updatedeitem = (from zhitem in ListZhys
+                        var updatedeitem1 = (from zhitem in ListZhys
                                             where zhitem.Xmlb == ObjBase.ToString(ObjRs.R40)
                                             select zhitem).ToList();
-                        ReplaceCodeInFormulas(pd, pd.Code, StringTable.StringLookup.GetString(15304), updatedeitem, gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Where(pr => pr.Xmlb == ObjBase.ToString(ObjSr.Sr47)).ToList());
+                        ReplaceCodeInFormulas(pd, pd.Code, StringTable.StringLookup.GetString(15304), updatedeitem1, gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Where(pr => pr.Xmlb == ObjBase.ToString(ObjSr.Sr47)).ToList());
                         gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, pd);
                     }
                     gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;

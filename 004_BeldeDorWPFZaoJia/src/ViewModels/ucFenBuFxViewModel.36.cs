@@ -1,4 +1,4 @@
-using ActiproSoftware.Windows.Controls.Ribbon;
+﻿using ActiproSoftware.Windows.Controls.Ribbon;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
@@ -100,6 +100,20 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // Fee rates are applied last, after the quantities and any material row are in place.
             this.SetFL_FromQfid(zhys);
+        }
+
+        /// <summary>
+        /// 新增分项子目的编号：已有分项子目中最大的数字编号加1
+        /// </summary>
+        public string GetQuer_Max_OneRow_Bh()
+        {
+            int intMax = 0;
+            foreach (CostItem3 item in gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Where(m => m.Zmlb == "分项"))
+            {
+                int intBh;
+                if (int.TryParse(item.Bh, out intBh) && intBh > intMax) intMax = intBh;
+            }
+            return (intMax + 1).ToString();
         }
 
         /// <summary>

@@ -211,11 +211,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         SelectedItem.Ysid_Gl = iQdId;
                         SelectedItem.Glxs = decGl;
                     }
-                    if (yqbw.vm.m_StrBHCMQBH1 != "")
+                    if (yqbw.vm.ProtectiveFaceCodeFirst != "")
                     {
                         n++;
                         XinZengJL_YSS(n, 0);
-                        ShuaXinYSS(bh.Tzz + yqbw.vm.m_StrBHCMQBH1, n, true, "");
+                        ShuaXinYSS(bh.Tzz + yqbw.vm.ProtectiveFaceCodeFirst, n, true, "");
 
                         // Factor uses the outer diameter after insulation, diameter + 2·thickness.
                         // Example: 100 and 50 give π·0.2 ≈ 0.6283.
@@ -226,11 +226,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         SelectedItem.Ysid_Gl = iQdId;
                         SelectedItem.Glxs = decGl;
                     }
-                    if (yqbw.vm.m_StrBHCMQBH2 != "")
+                    if (yqbw.vm.ProtectiveFaceCodeSecond != "")
                     {
                         n++;
                         XinZengJL_YSS(n, 0);
-                        ShuaXinYSS(bh.Tzz + yqbw.vm.m_StrBHCMQBH2, n, true, "");
+                        ShuaXinYSS(bh.Tzz + yqbw.vm.ProtectiveFaceCodeSecond, n, true, "");
 
                         decGl = 3.1415926M * (decWj + 2 * LngBWHD) / 1000 * iZhuXs / SelectedItem.Zhxs;
                         SelectedItem.Cysl = (decQdSl * decGl * SelectedItem.Zhxs).Round(2); ;

@@ -147,7 +147,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // made without undo data.
                     if (cmd != null)
                     {
-                        cmd.AddData(jjcxList1, Operate.Insert, NeedCal: NeedCal.批量计算Ding);
+                        cmd.AddData(jjcxList1, Operate.Insert, nc: NeedCal.批量计算Ding);
                     }
 
                     foreach (JjcxMx mx in jjcx11.LstJjcxMx)
@@ -168,7 +168,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         zaojia_property.dwgc_data.gJjcx.gJjcx.Add(jjcx);
                         if (cmd != null)
                         {
-                            cmd.AddData(jjcx, Operate.Insert, NeedCal: NeedCal.批量计算Ding);
+                            cmd.AddData(jjcx, Operate.Insert, nc: NeedCal.批量计算Ding);
                         }
                     }
 

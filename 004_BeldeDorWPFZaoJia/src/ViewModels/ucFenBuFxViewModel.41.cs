@@ -172,6 +172,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return item.Fbcch != -1 && item.Zybj != StringTable.StringLookup.GetString(68782);
             }
 
+            // Cut and copy leave out the Fbcch -1 row and refuse the Zybj-marked rows, as IsValidItem does.
+            internal bool IsNotDeletedEntry(CostItem3 h) { return h.Fbcch != -1; }
+            internal bool IsNotDeletedRecord(CostItem3 h) { return h.Fbcch != -1; }
+            internal bool IsNotDeletedNode(CostItem3 h) { return h.Fbcch != -1; }
+            internal bool IsNotDeletedLine(CostItem3 h) { return h.Fbcch != -1; }
+            internal bool HasSpecialZybj(CostItem3 h) { return h.Zybj == StringTable.StringLookup.GetString(68782); }
+            internal bool HasSpecialZybjRecord(CostItem3 h) { return h.Zybj == StringTable.StringLookup.GetString(68782); }
+            internal bool HasSpecialZybjNode(CostItem3 h) { return h.Zybj == StringTable.StringLookup.GetString(68782); }
+
             internal int FbcchOf(CostItem3 h1)
             {
                 return h1.Fbcch;

@@ -1,4 +1,4 @@
-using C1.WPF.FlexGrid;
+﻿using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
@@ -534,5 +534,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
         #endregion
+
+        /// <summary>
+        /// 计算式中的父项工程量标记替换为父项工程量（加括号参与运算）
+        /// </summary>
+        private static string FormatGclExpression(string strGcl, string strMark, string strGcjgs)
+        {
+            return strGcl.Replace(strMark, "(" + strGcjgs + ")");
+        }
     }
 }

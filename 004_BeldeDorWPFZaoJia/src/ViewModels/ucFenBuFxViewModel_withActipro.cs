@@ -422,7 +422,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // Only work types that pass IsMatchingWorkType reach the dropdown; the list is built
             // once here and is not refreshed when the source data changes.
-            this.ListGzlx = GlobalZaoJia.gSet.DeData.LstGzlx.Where(this.IsMatchingWorkType).Select(s => s.Gzlx).ToList();
+            this.ListGzlx = GlobalZaoJia.gSet.DeData.LstGzlx.Where(this.IsMatchingWorkType).Select(s => s.Mc).ToList();
 
             // The leading empty string lets the user clear a remark back to blank from the
             // dropdown.

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -13,6 +13,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFuZhuViewModel : ModelBase, IDisposable
     {
+
+        /// <summary>代码: the button names no action that the view model holds, and it does nothing.</summary>
+        private void AUMPWEigL4q()
+        {
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]   
         public void QdtzMenuClick(Object sender, int intLx)
@@ -74,7 +79,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         AUMPWEigL4q();   //代码
                         break;
                     case "jineiback":
-                        GgcPWFM3p6r();   //金额费
+                        HideOrShowCol();   //金额费
                         break;
                     default:
                         break;
@@ -113,7 +118,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         AUMPWEigL4q();   //代码
                         break;
                     case "jineiback":
-                        GgcPWFM3p6r();   //金额费
+                        HideOrShowCol();   //金额费
                         break;
                     default:
                         break;

@@ -140,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             AuxiliaryView.GongliaojiView.dg_djzc.MouseRightButtonDown += new MouseButtonEventHandler(OnGridMouseRightButtonUp);
             AuxiliaryView.MobanGjView.dg_gj.DoubleClick += new MouseButtonEventHandler(OnViewMouseDown);
             AuxiliaryView.MobanGjView.dg_mb.DoubleClick += new MouseButtonEventHandler(OnGridMouseDownIgnored);
-            AuxiliaryView.MobanGjView.TabMbGj.SelectionChanged += new SelectionChangedEventHandler(dgc_SelectionChanged);
+            AuxiliaryView.MobanGjView.TabMbGj.SelectionChanged += new SelectionChangedEventHandler(TxtCsqd_SelectionChanged);
             // Both text boxes share one handler, so a change in either resizes the row.
             AuxiliaryView.QingdanTzView.TextQDTZ.TextChanged += AutoSizeZhysRow;
             AuxiliaryView.QingdanTzView.TextGZNR.TextChanged += AutoSizeZhysRow;

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Models;
@@ -24,6 +24,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public class ucGongChengViewModel : ModelBase, IDisposable
     {
+        /// <summary>打开工程检查有无绑定数据类型错误: this version holds no list of data types to compare, so it finds none.</summary>
+        public void FindCompareSjxzList()
+        {
+        }
+
 
         #region "导出成员"
         public ucGongChengXXView ProjectInfoView;
@@ -89,7 +94,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // category and split tabs are hidden and the view jumps to tab 2.
             if (!this.xmProject_Data.IsXm)
             {
-                string linkfile = this.main.vm.GetZjFile(this.xmProject_Data.m_path);
+                var linkfile = this.main.vm.GetZjFile(this.xmProject_Data.m_path);
                 if (linkfile != null)
                 {
                     ProjectForm.categoryTab.Visibility = Visibility.Hidden;

@@ -1018,7 +1018,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 		public void RcjHs_Sel()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.RcjHs_Sel();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.ScaleSelectedXxj();
 		}
 		public void RcjXxjTx_Czms()
 		{
@@ -1038,7 +1038,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		}
 		public void UpdateRcjWs()
 		{
-			UserctRCJCL.gongchengView.vm.rcjhz.vm.SelRcjJgWs();
+			UserctRCJCL.gongchengView.vm.rcjhz.vm.RoundSelectedPrices();
 		}
 
 	}

@@ -288,7 +288,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void JxQieHuanCF()
         {
-            View.gongchengView.vm.rcjhz.vm.JxQieHuanCF();
+            View.gongchengView.vm.rcjhz.vm.SplitSelectedRows();
         }
         /// <summary>
         /// 机械组成表中进入取消机械消耗量方式的计算过程。

@@ -1,4 +1,4 @@
-using System.Text.RegularExpressions;
+﻿using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Windows;
 using System.Linq;
@@ -29,6 +29,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //从定额子项读取具有定额系数的人材机
             var lsAll = this.GetDwgcProperty().dwgc_data.gGchz.gDicRcjHz.Join(this.GetDwgcProperty().dwgc_data.gZhys.gDicDezc, (s) => new { s.Mc, s.Ggxh, s.Dw, s.BzjgHz, s.HzysId, s.Dj }, (t) => new { t.Mc, t.Ggxh, t.Dw, BzjgHz = t.Dej, HzysId = t.Ysid, t.Dj }, (v1, v2) => new { V = v1, V1 = v2 }).Where((v) => v.V.Sysszj == 0).Select(v => new Tuple<string, string>(v.V.ClID, v.V.Mc)).ToList();
 
+            // The class ID of a name, from the pairs above.
+            Func<string, string> GetClIdByZyName = name => lsAll.FirstOrDefault(t => t.Item2 == name)?.Item1;
+
             //找到类别 所有明细项名称
             var zyList = lsAll.Select((Func<Tuple<string, string>, string>)(h => h.Item2)).Distinct().ToList();
             //增加工料机汇总
@@ -38,9 +41,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //去掉为工料机汇总的类别，超高费的类别
             zyList = zyList.Where((Func<string, bool>)(h =>
                 //qdhzb.ClId 不为1040超高费的类别
-                (GcDataArrange.GetClIdByZyName(h) != "1040"
-                 && (GcDataArrange.GetClIdByZyName(h) != "1030")) && (GcDataArrange.GetClIdByZyName(h) != "2000") &&
-                 (GcDataArrange.GetClIdByZyName(h) != Resources.ResGcRes.buxinji) &&
+                (GetClIdByZyName(h) != "1040"
+                 && (GetClIdByZyName(h) != "1030")) && (GetClIdByZyName(h) != "2000") &&
+                 (GetClIdByZyName(h) != Resources.ResGcRes.buxinji) &&
                 (h != "工料机汇总" &&
                  h != Resources.ResRcj.Rgf + "汇总" &&
                  h != Resources.ResRcj.Clf + "汇总" &&

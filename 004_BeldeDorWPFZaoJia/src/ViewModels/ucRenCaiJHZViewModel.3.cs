@@ -351,5 +351,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             f.ShowDialog();
         }
         #endregion
+
+        private sealed class DelegateCache
+        {
+            public static readonly DelegateCache Singleton = new DelegateCache();
+            // 局部调价 leaves out the rows that price editing refuses (the ClID guard of EditSelectedRcj and SetClYsj).
+            internal bool RcjHzClassOrNameDiffers(ZaoJia_GC_RcjHz h) { return h.ClID != EncodeHelper.Decode("c8935st0"); }
+            internal bool RcjHzClassOrNameDiffersAlt(ZaoJia_GC_RcjHz h) { return h.ClID != EncodeHelper.Decode("c8935st0"); }
+        }
     }
 }

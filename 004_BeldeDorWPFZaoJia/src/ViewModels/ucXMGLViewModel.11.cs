@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+﻿using System.Collections.Generic;
 using System.Linq;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
@@ -173,6 +173,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 Views.ProjectViews.GcItem xmRcj = new Views.ProjectViews.GcItem();
                 xmRcj.DetailInfo = zy.Key.c;
+                xmRcj.rcjhz = ListRg.Union(ListCl).Union(ListJx).Union(ListJxCl).FirstOrDefault(r => r.RcjHz != null
+                    && r.RcjHz.Bh == zy.Key.c.Bh && r.RcjHz.Mc == zy.Key.c.Mc && r.RcjHz.Dw == zy.Key.c.Dw);
                 xmRcj.Ysid = zy.Key.Ysid;
                 xmRcj.ProfessionGroup = zy.Key.Zybj;
                 xmRcj.Code = zy.Key.Bh;

@@ -69,7 +69,7 @@ public partial class ucXMGLViewModel : ModelBase, IDisposable
                     }
                     // Several chosen rows can join the same quota item. Distinct makes sure each
                     // composite item is re-expanded only once.
-                    foreach (var v in newr.Select(x => x.c2).Distinct().ToList())
+                    foreach (var v in newr.Select(x => x.c2.DeParent).Distinct().ToList())
                     {
                         ReplaceZhysDezcs(GetCurrentProject(), gc, v);
                     }

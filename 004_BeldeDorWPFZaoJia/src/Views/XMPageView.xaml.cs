@@ -120,8 +120,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                     e.Cancel = true;
                                     return;
                                 }
-                                //先恢复dwgcneedrepadd
-                                mainWindowView.vm.QuXiaoBC(xmProject_Data);
+                                //不保存时先写时间戳备份，再恢复dwgcneedrepadd
+                                mainWindowView.vm.SaveBackupCopy(xmProject_Data);
                                 // Store the selection as an index, because the selected object may
                                 // be the item being swapped out below.
                                 int xmselindex = -1;

@@ -1079,6 +1079,40 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             }
         }
         /// <summary>
+        /// 获取清单特征 by the bill's QdID
+        /// </summary>
+        public List<T> GetQdXmtz<T>(string strQdGf, int intQdid, int Iscs, bool Isbz = false) where T : class, new()
+        {
+            try
+            {
+                if (!ConnectQDK(strQdGf)) return new List<T>();
+                var strSql = "SELECT Qdtz as Xmtz,IsShow,IsHuan FROM " + (Isbz ? "JD_QingDanTz_bz" : "JD_QingDanTz") + " Where QdID=@QdID";
+                return dbhelper_QDK.ExecuteDataTable(strSql, new SQLiteParameter("@QdID", intQdid)).DatabTableToList<T>();
+            }
+            catch (Exception ex)
+            {
+                GlobalZaoJia.WriteLog("GetQdXmtz，原因：" + ex.Message.ToString());
+                return new List<T>();
+            }
+        }
+        /// <summary>
+        /// 获取清单工作内容 by the bill's QdID within its bill standard
+        /// </summary>
+        public List<T> GetQdGznr<T>(string strQdGf, int intQdid, int Iscs, bool Isbz = false) where T : class, new()
+        {
+            try
+            {
+                if (!ConnectQDK(strQdGf)) return new List<T>();
+                var strSql = "SELECT Gznr FROM " + (Isbz ? "JD_QingDanGznr_bz" : "JD_QingDanGznr") + " Where QdID=@QdID and qdgf=@qdgf";
+                return dbhelper_QDK.ExecuteDataTable(strSql, new SQLiteParameter("@QdID", intQdid), new SQLiteParameter("@qdgf", strQdGf)).DatabTableToList<T>();
+            }
+            catch (Exception ex)
+            {
+                GlobalZaoJia.WriteLog("GetQdGznr，原因：" + ex.Message.ToString());
+                return new List<T>();
+            }
+        }
+        /// <summary>
         /// 获取清单工作内容
         /// </summary>
         /// <param name="DekID"></param>
@@ -2380,6 +2414,39 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 return new List<ZaoJia_De_RcjMx>();
             }
         }
+#if WPF
+        /// <summary>
+        /// 查询配比材料；isRemovehnt 为真时去掉编码含 HNT 或 SJ 的配比
+        /// </summary>
+        public List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh, bool isRemovehnt)
+        {
+            List<ZaoJia_De_RcjMx> list = GetDePb(DekID, debh);
+            if (isRemovehnt)
+            {
+                list = list.Where(h => !(h.Bm ?? "").ToUpper().Contains("HNT") && !(h.Bm ?? "").ToUpper().Contains("SJ")).ToList();
+            }
+            return list;
+        }
+        /// <summary>
+        /// 查询sql来获取数据
+        /// </summary>
+        public List<T> GetDataFromSql<T>(string DekID, string strSql) where T : class, new()
+        {
+            try
+            {
+                if (ConnectDEK(DekID))
+                {
+                    return dbhelper_DEK.ExecuteDataTable(strSql).DatabTableToList<T>();
+                }
+                return new List<T>();
+            }
+            catch (Exception ex)
+            {
+                GlobalZaoJia.WriteLog("GetDataFromSql，原因：" + ex.Message.ToString());
+                return new List<T>();
+            }
+        }
+#endif
         /// <summary>
         /// 获取全部主材
         /// </summary>

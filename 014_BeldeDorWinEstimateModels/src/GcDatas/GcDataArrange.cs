@@ -834,6 +834,15 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             List<ZaoJia_GC_Dezc> listDezc = new List<ZaoJia_GC_Dezc> { Dezc };
             UpdateRcjXxj(zaojia_property, listDezc, cmd);
         }
+#if WPF
+        /// <summary>
+        /// WPF 调用形式（含项目数据）；cmd 为空时不记录撤销数据
+        /// </summary>
+        public static void UpdateRcjHzXxjFromDezc(XmProject_Data xmpro, ZaoJia_Property zaojia_property, ZaoJia_GC_Dezc Dezc, UndoRedos.UndoRedoRcjHz cmd = null)
+        {
+            UpdateRcjHzXxjFromDezc(zaojia_property, Dezc, cmd);
+        }
+#endif
         /// <summary>
         /// 更新工料机数据表的信息消耗价以及消耗价赋值的【含税价】和【不含税价】(除去 %数据项 和 主要材料构成项)
         /// </summary>
@@ -900,6 +909,34 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             }
         }
         #endregion
+
+#if WPF
+        /// <summary>
+        /// 重设定额章节的父子关系: each row hangs under the nearest row before it of a lower level (Cch 1–7).
+        /// </summary>
+        public static void ResetChildAndParentOldDe(ObservableCollection<ZaoJia_De_Dwgj> _ListGcljss)
+        {
+            ZaoJia_De_Dwgj[] h = new ZaoJia_De_Dwgj[8];
+            foreach (ZaoJia_De_Dwgj item1 in _ListGcljss)
+            {
+                item1.Parent = null;
+                item1.Children.Clear();
+            }
+            foreach (ZaoJia_De_Dwgj item1 in _ListGcljss)
+            {
+                if (item1.Cch < 1 || item1.Cch > 7) continue;
+                for (int i = item1.Cch - 1; i >= 1; i--)
+                {
+                    if (h[i] == null) continue;
+                    item1.Parent = h[i];
+                    h[i].Children.Add(item1);
+                    break;
+                }
+                h[item1.Cch] = item1;
+                for (int i = item1.Cch + 1; i <= 7; i++) h[i] = null;
+            }
+        }
+#endif
 
         #region // 根据子目编码获取定额库编号
         /// <summary>
@@ -1288,6 +1325,110 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
         {
             UpdateRcjXxj_Two(xmpro, dwgc, rcjhzitem, intLx);
         }
+#if WPF
+        /// <summary>
+        /// 根据de文件，更新sv文件中的数据
+        /// </summary>
+        public static void UpdateDeRcjFromDek(XmProject_Data xmpro, ZaoJia_De_RcjMx rcjhzitem, int intLx = 0)
+        {
+            switch (intLx)
+            {
+                // Type 3 is handled exactly like type 1.
+                case 1://含税单价
+                case 3:
+                    if (rcjhzitem.RcjLb == 1)
+                    {
+                        rcjhzitem.Csdj = rcjhzitem.Hsdj;
+                        rcjhzitem.Sjfl = 0;
+                        rcjhzitem.Cbffl = 0;
+                    }
+
+                    if (rcjhzitem.RcjLb == 2)
+                    {
+                        // Category 2 and sub-category 11 (non-labour units) divide out the tax and
+                        // add back tax times the overhead share. Example: TaxInclusivePrice 113,
+                        // TaxRate 13, OverheadRate 50 gives 1.13 and 1 + 0.5 × 0.13 = 1.065, so
+                        // 113 / 1.13 × 1.065 = 106.50.
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        decimal decadel = 1 + rcjhzitem.Cbffl / 100 * rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Csdj = (rcjhzitem.Hsdj / decade * decadel).Round(2);
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 0)
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Csdj = (rcjhzitem.Hsdj / decade).Round(2);
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 11 && rcjhzitem.Dw != "工日" && rcjhzitem.Dw != "工时")
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        decimal decadel = 1 + rcjhzitem.Cbffl / 100 * rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Csdj = (rcjhzitem.Hsdj / decade * decadel).Round(2);
+                    }
+                    // Labour-type units (工日/工时) under sub-category 11 carry no tax. The price
+                    // passes through unchanged, and both rates are zeroed so later conversions
+                    // stay one-to-one.
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 11 && (rcjhzitem.Dw == "工日" || rcjhzitem.Dw == "工时"))
+                    {
+                        rcjhzitem.Csdj = rcjhzitem.Hsdj;
+                        rcjhzitem.Dj = rcjhzitem.Hsdj;
+                        rcjhzitem.Sjfl = 0;
+                        rcjhzitem.Cbffl = 0;
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 12)
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        // Sub-category 12 keeps 4 decimal places. The other taxed categories keep
+                        // 2.
+                        rcjhzitem.Csdj = (rcjhzitem.Hsdj / decade).Round(4);
+                    }
+                    break;
+                case 2://除税单价
+                    if (rcjhzitem.RcjLb == 1)
+                    {
+                        rcjhzitem.Hsdj = rcjhzitem.Csdj;
+                        rcjhzitem.Sjfl = 0;
+                        rcjhzitem.Cbffl = 0;
+                    }
+
+                    if (rcjhzitem.RcjLb == 2)
+                    {
+                        // This is the inverse of the tax-inclusive case. Example: 106.50 × 1.13 /
+                        // 1.065 = 113.00.
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        decimal decadel = 1 + rcjhzitem.Cbffl / 100 * rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Hsdj = (rcjhzitem.Csdj * decade / decadel).Round(2);
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 0)
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Hsdj = (rcjhzitem.Csdj * decade).Round(2);
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 11 && rcjhzitem.Dw != "工日" && rcjhzitem.Dw != "工时")
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        decimal decadel = 1 + rcjhzitem.Cbffl / 100 * rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Hsdj = (rcjhzitem.Csdj * decade / decadel).Round(2);
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 11 && (rcjhzitem.Dw == "工日" || rcjhzitem.Dw == "工时"))
+                    {
+                        rcjhzitem.Hsdj = rcjhzitem.Csdj;
+                        rcjhzitem.Sjfl = 0;
+                        rcjhzitem.Cbffl = 0;
+                    }
+                    if (rcjhzitem.RcjLb == 3 && rcjhzitem.RcjLbMx == 12)
+                    {
+                        decimal decade = 1 + rcjhzitem.Sjfl / 100;
+                        rcjhzitem.Hsdj = (rcjhzitem.Csdj * decade).Round(4);
+                    }
+                    break;
+                default:
+                    break;
+            }
+            // UnitPrice always ends up as the tax-inclusive price, whichever field was edited.
+            // Types 0 and other values change nothing but this line.
+            rcjhzitem.Dj = rcjhzitem.Hsdj;
+        }
+#endif
         private static void InitialOneRcjhzItem(XmProject_Data xmpro, ZaoJia_Property dwgc, ZaoJia_GC_RcjHz rcjhz)
         {
             // Copies Xxj into the price that matches JSFF, then derives the other price and the
@@ -2123,6 +2264,40 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             return decHsCsDj;
         }
         #endregion
+#if WPF
+        /// <summary>
+        /// 将税率换成综合税率
+        /// </summary>
+        public static decimal GetZHSJFL(decimal decsl, int intlx)
+        {
+            decimal decback = decsl;
+            if (intlx == 1)
+            {
+                // Type 1 maps 17 to 16 and 13 to 10. Any other type maps back the other way. Other
+                // rates are returned unchanged, so a 16 given to type 1 stays 16.
+                if (decsl == 17)
+                {
+                    decback = 16;
+                }
+                if (decsl == 13)
+                {
+                    decback = 10;
+                }
+            }
+            else
+            {
+                if (decsl == 16)
+                {
+                    decback = 17;
+                }
+                if (decsl == 10)
+                {
+                    decback = 13;
+                }
+            }
+            return decback;
+        }
+#endif
 
         #region 【0:根据用户在【造价】【选项】设定的计税规则】获取直接税费率数值
         /// <summary>

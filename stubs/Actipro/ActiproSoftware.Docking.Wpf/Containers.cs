@@ -33,8 +33,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
             set { SetValue(OrientationProperty, value); }
         }
 
-        /// <summary>Gives the children equal shares again; a layout matter only, so nothing is kept here.</summary>
-        public void ResizeSlots()
+        /// <summary>Gives the children equal shares again, or the given ratios; a layout matter only, so nothing is kept here.</summary>
+        public void ResizeSlots(params double[] ratios)
         {
             InvalidateMeasure();
         }

@@ -261,6 +261,9 @@ namespace C1.WPF.FlexGrid
         /// <summary>Asks for the cells to be redrawn; nothing is drawn here.</summary>
         public void Invalidate() { }
 
+        /// <summary>Asks for the cells of a range to be redrawn; nothing is drawn here.</summary>
+        public void Invalidate(CellRange range) { }
+
         /// <summary>Brings a cell into view; there is no viewport here, so nothing moves.</summary>
         public void ScrollIntoView(int row, int column) { }
 

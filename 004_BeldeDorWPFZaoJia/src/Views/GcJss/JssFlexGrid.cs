@@ -28,16 +28,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.GcJss
             // removed from this list.
             m_LstCustomRow.Add(new CustomGroupRow(row));
             ProjectQuantityItem gcljss = (row as Row).DataItem as ProjectQuantityItem;
-            // Both outcomes return the same row; the call is made only for the colouring it
-            // applies.
-            if (BeldeDor.WPF.ZaoJia.OperateViews.OperateView.SetOneJssRowColor(gcljss, row))
-            {
-                return row;
-            }
-            else
-            {
-                return row;
-            }
+            // The call is made only for the colouring it applies.
+            BeldeDor.WPF.ZaoJia.OperateViews.OperateView.SetOneJssRowColor(gcljss, row);
+            return row;
         }
 
         public void Dispose()

@@ -22,6 +22,19 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         private static bool HasNonZeroFbcch(CostItem3 zhys) => zhys.Fbcch != 0;
 
+        // The bill-row tests (Fbcch 5 is the bill level, Qdlb 0/1/2 the sub-item, unit-price and total-price measure lists).
+        private static bool IsLittleQdOfType(CostItem3 zhys) => zhys.Fbcch == 5 && GcDatas.GcDataInitial.IsLittleQd(zhys);
+
+        private static bool MatchesType5Flag0(CostItem3 zhys) => zhys.Fbcch == 5 && zhys.Qdlb == 0;
+
+        private static bool MatchesType5Flag1(CostItem3 zhys) => zhys.Fbcch == 5 && zhys.Qdlb == 1;
+
+        private static bool HasPositiveKindFlag2(CostItem3 zhys) => zhys.Fbcch > 0 && zhys.Qdlb == 2;
+
+        private static bool HasPositiveKindWithFlag2(CostItem3 zhys) => HasPositiveKindFlag2(zhys);
+
+        private static bool IsLittleQdOrUnset(CostItem3 zhys) => GcDatas.GcDataInitial.IsLittleQd(zhys) || zhys.Qdlb == -1;
+
         #region 格式化方法
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -293,7 +293,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         private bool RemoveJjcxByKey(UnReData a, CostItem2 oldData, ulong b)
         {
             var oldClone = oldData;
-            ObservableCollection<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
             // Position keys are relative to entries that share the same Cxid, so the search runs
             // on that filtered copy. Removal then goes by reference from the full list.
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
@@ -316,7 +316,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         private bool ReinsertJjcx(UnReData a, CostItem2 oldData, ulong b)
         {
             var oldClone = oldData;
-            ObservableCollection<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
 
             int i = FindPositionAfterKey<CostItem2>(vlst, b);
@@ -346,7 +346,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         private bool ReplaceJjcx(UnReData a, CostItem2 oldData, CostItem2 saveData, ulong b)
         {
             var oldClone = oldData;
-            ObservableCollection<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
 
             int i = FindPositionAfterKey<CostItem2>(vlst, b);

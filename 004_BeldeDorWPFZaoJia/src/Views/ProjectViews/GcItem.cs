@@ -1,4 +1,4 @@
-using System.Windows;
+﻿using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using C1.WPF.FlexGrid;
@@ -23,6 +23,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.ProjectViews
         {
             MainInfo = new CostItem3();
         }
+        /// <summary>The project's summary row of this material, which the quota viewer matches.</summary>
+        public StrcutRcjHz rcjhz;
+
         private string itemName;
 
         public string ItemName
