@@ -386,10 +386,10 @@ namespace BeldeDor.WPF.ZaoJia
 
     public static class ZjDataType
     {
-        public const string GC = "GC";
-        public const string FY = "FY";
-        public const string DZZJXX = "DZZJXX";
-        public const string LAMPBASE = "LAMPBASE";
+        public const int GC = 1;
+        public const int FY = 2;
+        public const int DZZJXX = 3;
+        public const int LAMPBASE = 4;
     }
 
     public static class ReportModelContext

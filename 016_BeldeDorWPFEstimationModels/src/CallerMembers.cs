@@ -486,7 +486,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class ZaoJia_Property
     {
         public string Guid { get; set; }
-        public string gc_dwg_type { get; set; }
+        /// <summary>The entry's data kind (the program's ZjDataType): a unit project (Lb 3) is 1, GC; the others 0.</summary>
+        public int gc_dwg_type => Lb == 3 ? 1 : 0;
         public string Ysid { get; set; }
         public decimal Bl { get; set; }
         public string GcName { get; set; }

@@ -1,4 +1,4 @@
-using ActiproSoftware.Windows.Controls.Docking;
+﻿using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using ActiproSoftware.Windows.Extensions;
 using ActiproSoftware.Windows.Themes;
@@ -393,8 +393,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             repo.ShowDialog();
 
             ////还原非打开工程为占位工程
-            foreach (ZaoJia_Property item in GlobalZaoJia.gActiveXm.gGcList.Where(x => !(string.CompareOrdinal(x.gc_dwg_type, ZjDataType.DZZJXX) > 0
-               && string.CompareOrdinal(x.gc_dwg_type, ZjDataType.LAMPBASE) < 0)))
+            foreach (ZaoJia_Property item in GlobalZaoJia.gActiveXm.gGcList.Where(x => !(x.gc_dwg_type > ZjDataType.DZZJXX
+               && x.gc_dwg_type < ZjDataType.LAMPBASE)))
             {
                 if (!item.IsDwgcOpen)
                 {
