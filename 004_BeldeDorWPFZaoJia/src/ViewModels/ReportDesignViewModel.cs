@@ -204,6 +204,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             m_View.Loaded += M_View_Loaded;
             m_View.Closing += M_View_Closing;
+            m_View.UpdateMc.Click += (s, e) => ChangeReportName();
+            m_View.chkbyxj.Click += (s, e) => RefreshHjRow();
+            m_View.chkhj.Click += (s, e) => RefreshHjRow();
+            m_View.chkKfz.Click += (s, e) => KfzModel();
 
             #endregion
             listsetinfo = new ObservableCollection<ReportSetInfo>();

@@ -438,13 +438,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The progress window runs on its own thread, so it can keep drawing while the UI
             // thread is busy. WPF windows need an STA thread, so the apartment must be set before
             // Start.
-            Thread thread = new Thread(()=> 
-            {
-                var pro = new ProcessView();
-                pro.GenerateReport(_ListReportAll);
-
-                
-            });
+            Thread thread = new Thread(new ProcessRunner { _ListReportAll = _ListReportAll }.ShowExportDialog);
             thread.SetApartmentState(ApartmentState.STA);
             thread.Priority = ThreadPriority.Highest; // 并指定优先级
             thread.Start(); // 线程开始工作		

@@ -1,4 +1,4 @@
-using ActiproSoftware.Windows.Controls.Docking;
+﻿using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using C1.WPF.FlexGrid;
@@ -258,19 +258,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch (fileType)
             {
                 case 0:
-                    stiExportFormat = StiExportFormat.Pdf;
+                    stiExportFormat = StiExportFormat.Excel;
                     fileNameExtension = ".xlsx";
                     break;
                 case 1:
-                    stiExportFormat = StiExportFormat.Excel;
+                    stiExportFormat = StiExportFormat.Word2007;
                     fileNameExtension = ".docx";
                     break;
                 case 2:
-                    stiExportFormat = StiExportFormat.Word2007;
+                    stiExportFormat = StiExportFormat.Pdf;
                     fileNameExtension = ".pdf";
                     break;
                 default:
-                    stiExportFormat = StiExportFormat.Word2007;
+                    stiExportFormat = StiExportFormat.Pdf;
                     fileNameExtension = ".pdf";
                     break;
             }
@@ -446,11 +446,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int CountReports(List<ReportSectionModel> ListGc, List<ReportModel> ListReport)
         {
-            int intNum = 0;
             // Sum over the sections of the reports each can show. For example, 3 sections showing
-            // 4, 4 and 2 reports give 10.
-            ListGc.ForEach(ff => intNum = intNum + ListReport.Where(rr => IsDirectChildReport(ff, rr)).Count());
-            return intNum;
+            // 4, 4 and 2 reports give 10. Each counted report also queues its key in
+            // processMessages for the progress dialog.
+            ReportCounter counter = new ReportCounter { ListReport = ListReport, Owner = this };
+            ListGc.ForEach(counter.AddSection);
+            return counter.intNum;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string BuildReportKey(ReportSectionModel itemGC, ReportModel itemBB)
@@ -525,6 +526,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         MessageBox.Show("报表(" + item.ReportName + ")暂不支持导出！", "工程量汇总", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
+                    // The progress dialog moves on to the next queued report.
+                    reportView.Dispatcher.Invoke(new Action(DelegateCache.Instance.UpdateExportDialog));
                 }
             }
             //占用内存，需要时再导出

@@ -179,6 +179,51 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The checkbox shows the inverse of the stored print flag.
             this.reportView.ChkSyncCreatReport.IsChecked = !ReadPrintConfigFlag();
 
+            // 工具栏按钮
+            reportView.btnZdy1.Click += (s, e) => SaveZdyFile(1);
+            reportView.btnZdy2.Click += (s, e) => SaveZdyFile(2);
+            reportView.btnZdy3.Click += (s, e) => SaveZdyFile(3);
+            reportView.btndeleteZdy.Click += (s, e) => DeleteZdy();
+            reportView.btnEditZdy.Click += (s, e) => EditZdy();
+            reportView.chkDelEmpty.Click += (s, e) => SetOnlyPageHeader();
+            reportView.chkAutoRows.Click += (s, e) => SetAutoRows();
+            reportView.ChkSyncCreatReport.Click += (s, e) => SetSyncSet();
+            reportView.BtnYmsz.Click += (s, e) => PageSettings();
+            reportView.BtnColSet.Click += (s, e) => ColumnSettings();
+            reportView.BtnReportSet.Click += (s, e) => ReportSettings();
+            reportView.btnReportDesign.Click += (s, e) => BtnReportDesign();
+            reportView.btnSaveReport.Click += (s, e) => SaveReport_Click();
+            reportView.btnLoadReport.Click += (s, e) => LoadReport_Click();
+            reportView.BtnAllPages.Click += (s, e) => AllPages();
+            reportView.BtnOddPages.Click += (s, e) => OddPages();
+            reportView.BtnEvenPages.Click += (s, e) => EvenPages();
+            reportView.BtnSelectXm.Click += (s, e) => BtnSelectXm_Click();
+            reportView.BtnSelectGc.Click += (s, e) => BtnSelectGc_Click();
+            reportView.BtnSelectRp.Click += (s, e) => BtnSelectRp_Click();
+            reportView.Bookmark.Click += (s, e) => Bookmark();
+            reportView.Thumb.Click += (s, e) => Thumb();
+            reportView.Fullscreen.Click += (s, e) => Fullscreen();
+            reportView.OnePage.Click += (s, e) => OnePage();
+            reportView.TwoPages.Click += (s, e) => TwoPages();
+            reportView.PageWidth.Click += (s, e) => PageWidth();
+            reportView.StanardPage.Click += (s, e) => StanardPage();
+            reportView.Find.Click += (s, e) => Find();
+            reportView.Editor.Click += (s, e) => Editor();
+            // The print and export menu items set isReady, so the split button's own Click that
+            // follows an item's click is skipped once.
+            reportView.btnPrintPreview.Click += (s, e) => Printpreview();
+            reportView.btnPrint.Click += (s, e) => PrintSelectRp_Click();
+            reportView.btnPrintGc.Click += (s, e) => PrintSelectGc_Click();
+            reportView.btnPrintXm.Click += (s, e) => PrintSelectXm_Click();
+            reportView.btnPrintTwoFace.Click += (s, e) => PrintTwoFace();
+            reportView.btnExport.Click += (s, e) => ExportReport(0, 0);
+            reportView.btnExportGc.Click += (s, e) => ExportReport(0, 1);
+            reportView.btnExportXm.Click += (s, e) => ExportReport(0, 2);
+            reportView.btnExportSheets.Click += (s, e) => ExportReport(0, 3);
+            reportView.btnExportGcs.Click += (s, e) => ExportReport(0, 5);
+            reportView.dg_section.DoubleClick += (s, e) => DoubleClick(1);
+            reportView.dg_report.DoubleClick += (s, e) => DoubleClick(2);
+
 
         }
 

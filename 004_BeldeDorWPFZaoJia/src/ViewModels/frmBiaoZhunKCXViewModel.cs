@@ -65,6 +65,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             wv.dg_qdfb.SelectionChanged += dg_qdfb_SelectionChanged;
             wv.dg_defb.DoubleClick += dg_defb_DoubleClick;
+            wv.dg_qdfb.DoubleClick += (s, e) => btnInsertFb_Click();
+            wv.btnChaXun.Click += (s, e) => BtnSerachDown(1);
+            wv.btnDehlCx.Click += (s, e) => BtnSerachDown(2);
+            wv.btnok.Click += (s, e) => btnOk_Click();
             wv.dg_defb.SelectionChanged += dg_defb_SelectionChanged;
             wv.dg_pbfl.SelectionChanged += dg_pbfl_SelectionChanged;
             wv.dg_clfl.SelectionChanged += dg_clfl_SelectionChanged;     //材料分类

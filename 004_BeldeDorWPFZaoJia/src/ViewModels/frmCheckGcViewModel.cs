@@ -168,6 +168,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             };
 
             frmcheck.Unloaded += GcFuctionHelper.Window_Unloaded;
+            frmcheck.btnReCheck.Click += (s, e) => btnReCheck();
+            frmcheck.btnexit.Click += (s, e) => CloseView();
 
             Common.Extensions.FlexGridExtension.SetFgDefault(frmcheck.fgTree, C1.WPF.FlexGrid.SelectionMode.CellRange);
             Common.Extensions.FlexGridExtension.SetFgDefault(frmcheck.fgJcxm, C1.WPF.FlexGrid.SelectionMode.CellRange);

@@ -59,6 +59,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             View = _frmjstbwj;
 
             this.View.dgZb.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.CellRange);
+            this.View.btnSelTb.Click += (s, e) => SelTbFile();
+            this.View.btnJieShou.Click += (s, e) => BtnJieShouTB();
+            this.View.btnClose.Click += (s, e) => BtnClose();
             this.DwgcList = new ObservableCollection<ZaoJia_Property_Xz>();
             // The same extension filter list drives both the file dialog filter and the bid type
             // lookup in SelTbFile.

@@ -41,6 +41,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             saveDialog = new SaveFileDialog();
             OwnerWindow = _frmjszbwj;
             OwnerWindow.ZbGrid.SetFgDefault(SelectionMode.CellRange);
+            OwnerWindow.btnSelZb.Click += (s, e) => SelZbFile();
+            OwnerWindow.btnDel.Click += (s, e) => DelDwgc();
+            OwnerWindow.btnJieShou.Click += (s, e) => BtnJieShouZB();
+            OwnerWindow.btnClose.Click += (s, e) => BtnClose();
             DwgcList = new ObservableCollection<ZaoJia_Property_Xz>();
 
             filters = GcFuctionHelper.GetZtbFilters();

@@ -59,6 +59,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.m_frmView.Loaded += this.View_Loaded;
 
             this.m_frmView.TableGrid.BeginningEdit += this.TableGrid_BeginningEdit;
+            this.m_frmView.btnSelZb.Click += (s, e) => SelZbFile();
+            this.m_frmView.btnSelFile.Click += (s, e) => SelFile();
+            this.m_frmView.menudeletezb.Click += (s, e) => DelzbDwgc();
+            this.m_frmView.menudeletetb.Click += (s, e) => DeltbDwgc();
+            this.m_frmView.TreeGrid.MouseDoubleClick += (s, e) => ZbDbClick();
+            this.m_frmView.btnCreat.Click += (s, e) => BtnCreatTB();
+            this.m_frmView.btnClose.Click += (s, e) => BtnClose();
 
             this.m_lstZtbFilter = GcFuctionHelper.GetZtbFilters();
 

@@ -46,6 +46,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         .dgZb.AutoSizeRows(this.View.dgZb.Rows, 5);
                     this.CheckDeclarantInfo();
                 };
+            this.View.dgZb.CellEditEnding += dgGlqd_CellEditEnding;
+            this.View.btnselgc.Click += (s, e) => SelFile();
+            this.View.menuselfile.Click += (s, e) => SelFile();
+            this.View.menudelete.Click += (s, e) => DelDwgc();
+            this.View.btnMoveUp.Click += (s, e) => MoveUp();
+            this.View.menumoveup.Click += (s, e) => MoveUp();
+            this.View.btnMoveDown.Click += (s, e) => MoveDown();
+            this.View.menumovedown.Click += (s, e) => MoveDown();
+            this.View.btnCreat.Click += (s, e) => BtnCreatZb();
             this.View.dgZb.SetFgDefault(SelectionMode.RowRange);
             this.View.dgZb.CellFactory = new ZtbToolTipCellFactory();
 

@@ -76,6 +76,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //1.3.0.4 2020年3月22日 首次载入加入函数
             this.m_frmshengchenghftbw.Loaded += new RoutedEventHandler(OnfrmLoad);
             this.m_frmshengchenghftbw.dgTb.BeginningEdit += new EventHandler<CellEditEventArgs>(dgTb_BeginningEdit);
+            this.m_frmshengchenghftbw.btnSelZb.Click += (s, e) => SelZbFile();
+            this.m_frmshengchenghftbw.btnSelFile.Click += (s, e) => SelFile();
+            this.m_frmshengchenghftbw.menudeletezb.Click += (s, e) => DelzbDwgc();
+            this.m_frmshengchenghftbw.menudeletetb.Click += (s, e) => DeltbDwgc();
+            this.m_frmshengchenghftbw.dgZb.MouseDoubleClick += (s, e) => ZbDbClick();
+            this.m_frmshengchenghftbw.btnCreat.Click += (s, e) => BtnCreatTB();
+            this.m_frmshengchenghftbw.btnClose.Click += (s, e) => BtnClose();
             //1.3.0.4 2020年3月22日 取得招投标文件筛选条件
             m_ZtbFilters = GcFuctionHelper.GetZtbFilters();
             //1.3.0.4 2020年3月22日 屏蔽文字设置

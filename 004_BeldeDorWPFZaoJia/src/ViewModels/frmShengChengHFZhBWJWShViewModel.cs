@@ -58,6 +58,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _view = _frmsczbwj;
             _region = _strDiQu;
             _view.Loaded += View_Loaded;
+            _view.dgZb.CellEditEnded += dgZb_CellEditEnded;
+            _view.btnselgc.Click += (s, e) => SelFile();
+            _view.menuselfile.Click += (s, e) => SelFile();
+            _view.menudelete.Click += (s, e) => DelDwgc();
+            _view.btnMoveUp.Click += (s, e) => MoveUp();
+            _view.menumoveup.Click += (s, e) => MoveUp();
+            _view.btnMoveDown.Click += (s, e) => MoveDown();
+            _view.menumovedown.Click += (s, e) => MoveDown();
+            _view.btnCreat.Click += (s, e) => BtnCreatZb();
             _view.dgZb.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.RowRange);
             _view.dgZb.CellFactory = new ZtbToolTipCellFactory();
             _view.ApplicationName = "长安大学工程造价软件" + _region + "标准化文件制作工具";

@@ -79,6 +79,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             m_view.Loaded += new RoutedEventHandler(frmScwj_tb_Loaded);
             // Rows read from a tender or bid XML are locked against editing in the tender grid.
             m_view.dgTb.BeginningEdit += new EventHandler<CellEditEventArgs>(dgTb_BeginningEdit);
+            m_view.btnSelZb.Click += (s, e) => SelZbFile();
+            m_view.btnSelFile.Click += (s, e) => SelFile();
+            m_view.menudeletezb.Click += (s, e) => DeleteSelectedUnits();
+            m_view.menudeletetb.Click += (s, e) => DeleteSelectedTenderItems();
+            m_view.dgZb.MouseDoubleClick += (s, e) => ZbDbClick();
+            m_view.btnCreat.Click += (s, e) => BtnCreatTB();
+            m_view.btnClose.Click += (s, e) => BtnClose();
 
             ztbFilters = GcFuctionHelper.GetZtbFilters();
 

@@ -50,6 +50,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.DiQu = _strDiQu;
             this._shengcheng.Loaded += new RoutedEventHandler(window_Loaded);
             this._shengcheng.dgTb.BeginningEdit += new EventHandler<CellEditEventArgs>(dgTb_BeginningEdit);
+            this._shengcheng.btnSelZb.Click += (s, e) => SelZbFile();
+            this._shengcheng.btnSelFile.Click += (s, e) => SelFile();
+            this._shengcheng.menudeletezb.Click += (s, e) => DelzbDwgc();
+            this._shengcheng.menudeletetb.Click += (s, e) => DeltbDwgc();
+            this._shengcheng.dgZb.MouseDoubleClick += (s, e) => ZbDbClick();
+            this._shengcheng.btnCreat.Click += (s, e) => BtnCreatTB();
+            this._shengcheng.btnClose.Click += (s, e) => BtnClose();
             // Filters must be loaded before SetFilter, which sets the extension that the dialogs
             // and export use.
             this.lstZtbFilter = BeldeDor.WPF.ZaoJia.GcDatas.GcFuctionHelper.GetZtbFilters();

@@ -48,6 +48,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             View = _frmsczbwj;
             m_strDiQu = _strDiQu;
             View.Loaded += new RoutedEventHandler(View_Loaded);
+            View.dgZb.BeginningEdit += dgZb_BeginningEdit;
+            View.SelectGcButton.Click += (s, e) => SelFile();
+            View.menuselfile.Click += (s, e) => SelFile();
+            View.menudelete.Click += (s, e) => DelDwgc();
+            View.btnMoveUp.Click += (s, e) => MoveUp();
+            View.menumoveup.Click += (s, e) => MoveUp();
+            View.btnMoveDown.Click += (s, e) => MoveDown();
+            View.menumovedown.Click += (s, e) => MoveDown();
+            View.btnCreat.Click += (s, e) => BtnCreatZb();
             View.dgZb.SetFgDefault(SelectionMode.RowRange);
             View.dgZb.CellFactory = new ZtbToolTipCellFactory();
             View.ApplicationName = "目前导入“" + m_strDiQu + "”地区GXZ造价数据";

@@ -131,6 +131,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // only once the window is shown.
             frmScwstb.Loaded += new RoutedEventHandler(frmScwstb_Loaded);
             frmScwstb.dgTb.BeginningEdit += new EventHandler<CellEditEventArgs>(flexData_BeginningEdit);
+            frmScwstb.btnSelZb.Click += (s, e) => SelZbFile();
+            frmScwstb.btnSelFile.Click += (s, e) => SelFile();
+            frmScwstb.menudeletezb.Click += (s, e) => DelzbDwgc();
+            frmScwstb.menudeletetb.Click += (s, e) => DeltbDwgc();
+            frmScwstb.dgZb.MouseDoubleClick += (s, e) => ZbDbClick();
+            frmScwstb.btnCreat.Click += (s, e) => BtnCreatTB();
+            frmScwstb.btnClose.Click += (s, e) => BtnClose();
             #endregion
 
             // Filters must be loaded before ReDefineFileNameFilter, which looks up the entry for

@@ -70,6 +70,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.strOldParentPath = string.Empty;           
             this.ParentView = _frmsczbwj;
             this.ParentView.Loaded += ParentView_Loaded;
+            this.ParentView.btnselgc.Click += (s, e) => SelFile();
+            this.ParentView.menuselfile.Click += (s, e) => SelFile();
+            this.ParentView.menudelete.Click += (s, e) => DelDwgc();
+            this.ParentView.btnMoveUp.Click += (s, e) => MoveUp();
+            this.ParentView.menumoveup.Click += (s, e) => MoveUp();
+            this.ParentView.btnMoveDown.Click += (s, e) => MoveDown();
+            this.ParentView.menumovedown.Click += (s, e) => MoveDown();
+            this.ParentView.btnCreat.Click += (s, e) => BtnCreatZb();
             //表格初始化
             this.ParentView.dgZb.SetFgDefault(SelectionMode.RowRange);
             //表格悬停

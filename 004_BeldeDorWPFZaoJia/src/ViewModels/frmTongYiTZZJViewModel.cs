@@ -96,6 +96,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             view.CmdBakGc.Click += new RoutedEventHandler(SaveFileClick);
             view.OptHanLiang.Click += new RoutedEventHandler(HanLiangChecked);
             view.OptXXJ.Click += new RoutedEventHandler(XxjChecked);
+            view.CmdLockQd.Click += (s, e) => btnLockQD_Click();
+            view.CmdLockCl.Click += (s, e) => btnLockCL_Click();
+            view.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            view.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
             view.Dg_GCZJ.DoubleClick += new System.Windows.Input.MouseButtonEventHandler(GczjGridDoubleClick);
         }
 

@@ -144,6 +144,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						this._ucjgcl.btnlock.Click += ToggleLock;
 						this._ucjgcl.btnToZGCL.Click += btnToZGCL_Click;
 						this._ucjgcl.btnQZDY.Click += btnqzdy_Click;
+						this._ucjgcl.btndyqd.Click += (s, e) => OpenRcjDetail(1);
+						this._ucjgcl.btnccl.Click += (s, e) => ChaCaiLiao();
+						this._ucjgcl.PopUpAdd.Click += (s, e) => XinZeng();
+						this._ucjgcl.PopUpInsert.Click += (s, e) => InsertJgclRow();
+						this._ucjgcl.PopUpDelete.Click += (s, e) => ShanChu();
+						this._ucjgcl.PopUpRecept.Click += (s, e) => RepeatJieShouFBRCL_Zb();
+						this._ucjgcl.PopUpExcel.Click += (s, e) => DaoRufromExcel();
+						this._ucjgcl.PopUpSelectZeroSl.Click += (s, e) => SelectZeroSl();
 						this._ucjgcl.RcjChaXun.BtnChaXun.Click += btn_Search_Click;
 						this._ucjgcl.RcjChaXun.TxtSearch.KeyUp += TxtSearch_KeyUp;
 						this._ucjgcl.dg_cl.CellFactory = new ClCellFactory();

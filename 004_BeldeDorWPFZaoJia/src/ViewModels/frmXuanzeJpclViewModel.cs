@@ -1,4 +1,4 @@
-using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+﻿using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;
@@ -147,6 +147,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _window.btnToZGCL.Click += OnAddToJpclClick;
 
             _window.btnQZDY.Click += OnReplaceClick;
+            _window.MaterialButton.Click += (s, e) => ChaCaiLiao();
+            _window.PopUpAdd.Click += (s, e) => XinZeng();
+            _window.PopUpInsert.Click += (s, e) => InsertJpcl();
+            _window.PopUpDelete.Click += (s, e) => ShanChu();
+            _window.PopUpRecept.Click += (s, e) => RepeatJieShouFBRCL_Zb();
+            _window.PopUpExcel.Click += (s, e) => DaoRufromExcel();
+            _window.PopUpSelectZeroSl.Click += (s, e) => SelectZeroSl();
 
             _window.MaterialSearchBox.BtnChaXun.Click += OnSearchClick;
             _window.MaterialSearchBox.TxtSearch.KeyUp += OnSearchKeyUp;

@@ -49,6 +49,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._xzpbview = _xzpbview;
             this._xzpbview.DetailGrid.SetFgDefault(SelectionMode.Row);
             this._xzpbview.DetailGrid.CellFactory = new ShowNumCellFactory();
+            this._xzpbview.OkButton.Click += (s, e) => btnOk_Click();
             this.RgjjKzItems = new ObservableCollection<KzGroupInfo>();
             // Only entries whose Mc equals jjyj exactly are listed. If none match, the grid is
             // empty.

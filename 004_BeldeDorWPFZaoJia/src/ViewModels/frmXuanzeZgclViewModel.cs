@@ -107,6 +107,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _UcJgcl.btnlock.Click += LockZgjcl;
             _UcJgcl.btnToZGCL.Click += btnToZGCL_Click;
             _UcJgcl.btnQZDY.Click += btnQZDY_OnClick;
+            _UcJgcl.btndyqd.Click += (s, e) => ShowDetailWindow(1);
+            _UcJgcl.btnccl.Click += (s, e) => ChaCaiLiao();
+            _UcJgcl.PopUpAdd.Click += (s, e) => XinZeng();
+            _UcJgcl.PopUpInsert.Click += (s, e) => InsertNewZgjcl();
+            _UcJgcl.PopUpDelete.Click += (s, e) => ShanChu();
+            _UcJgcl.PopUpRecept.Click += (s, e) => RepeatJieShouFBRCL_Zb();
+            _UcJgcl.PopUpExcel.Click += (s, e) => DaoRufromExcel();
+            _UcJgcl.PopUpSelectZeroSl.Click += (s, e) => SelectZeroSl();
             _UcJgcl.RcjChaXun.BtnChaXun.Click += BtnChaxun_OnClick;
             _UcJgcl.RcjChaXun.TxtSearch.KeyUp += tSearchKeyUp;
 

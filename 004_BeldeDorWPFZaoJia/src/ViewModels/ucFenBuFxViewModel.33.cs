@@ -172,12 +172,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void ToggleAutoRowHeight()
         {
             DistributionView.ChkZdhh.IsChecked = !DistributionView.ChkZdhh.IsChecked;
-            // The setting is stored as "1" or "0", yet read back with bool.Parse, which accepts
-            // only "True" or "False" text.
             this.gongChengViewModel.Dwgc_property.SetValue("AppSet", "AutoRowHeight", ((DistributionView.ChkZdhh.IsChecked == true)
                             ? "1"
                             : "0"));
-            if (bool.Parse(this.gongChengViewModel.Dwgc_property.GetValue("AppSet", "AutoRowHeight")))
+            if (this.gongChengViewModel.Dwgc_property.GetValue("AppSet", "AutoRowHeight") == "1")
             {
                 foreach (C1.WPF.FlexGrid.Row row in DistributionView.dg_zhys.Rows.Where(o => o.Visibility == Visibility.Visible))
                 {

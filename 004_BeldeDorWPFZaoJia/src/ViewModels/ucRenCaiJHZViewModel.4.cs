@@ -227,7 +227,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     #region 人工指定单价
 
-                    Binding bin1 = new Binding("RenGongZDetj");//绑定数据源的属性，将此属性和Text属性相关联。 
+                    Binding bin1 = new Binding("CurrentRgXx");//绑定数据源的属性，将此属性和Text属性相关联。 
                     bin1.Source = this.LaborRateInfo; //定义绑定的实体，这就是数据源。
                     bin1.Mode = BindingMode.TwoWay;//定义绑定的模式为双向绑定。  
                     BindingOperations.SetBinding(view.ComboRgzdj, ComboBox.TextProperty, bin1);
@@ -278,7 +278,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     // The same combo box is rebound to the machine labour rate, replacing the
                     // labour binding set in the labour branch.
-                    Binding bin2 = new Binding("JxRenGongZDetj");//绑定数据源的属性，将此属性和Text属性相关联。 
+                    Binding bin2 = new Binding("CurrentJxrgXx");//绑定数据源的属性，将此属性和Text属性相关联。 
                     bin2.Source = this.LaborRateInfo; //定义绑定的实体，这就是数据源。
                     bin2.Mode = BindingMode.TwoWay;//定义绑定的模式为双向绑定。  
                     BindingOperations.SetBinding(view.ComboRgzdj, ComboBox.TextProperty, bin2);

@@ -205,6 +205,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             view.dg_jxjs.CellEditEnded += new EventHandler<CellEditEventArgs>(OnDgJxjsCellEditEnded);
             view.bbfbox.TextChanged += new TextChangedEventHandler(OnBbfboxTextChanged);
             view.ck_bjylf.Click += new RoutedEventHandler(OnBjylfChecked);
+            view.CmdClearSe.Click += (s, e) => ClearXxjSel_Click();
+            view.CmdClearAll.Click += (s, e) => ClearXxj_Click();
+            view.BtnClearXxj.Click += (s, e) => ClearXxj_Click();
+            view.BtnGetXxjFile.Click += (s, e) => ShowClxxjDialog();
+            view.BtnXxjXF.Click += (s, e) => ScaleSelectedXxj();
+            view.BtnQuRgzdj.Click += (s, e) => BtnQuRgzdjClick();
+            view.BtnSeeDyDe.Click += (s, e) => ShowDetails();
+            view.BtnGetQtGcXxj.Click += (s, e) => ImportXxjFromProject();
+            view.BtnDuoGCXXJ.Click += (s, e) => ShowGcXxjDialog();
+            view.chkygzshow.Click += (s, e) => ShowZzssl();
             #endregion
             ClYsjs=new ObservableCollection<ZaoJia_GC_Clysj>();
             ClYzf=new ObservableCollection<ZaoJia_GC_ClYzf>();

@@ -76,7 +76,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
 		/// <summary>
 		/// The ribbon buttons carry only their names in the markup; each is joined here to the
-		/// view model command it stands for. BtnSaveAsJsff, btnInputXxj, btnInputZcDj, btnYBSJ,
+		/// view model command it stands for; btnYBSJ (预拌砂浆) opens the dry/wet-mix mortar dialog
+		/// (OpenShaJShgfDialog). BtnSaveAsJsff, btnInputXxj, btnInputZcDj,
 		/// btnUpdateLog and btnYcxz name no command of the view model and stay unjoined.
 		/// </summary>
 		private void JoinRibbonButtons()
@@ -136,6 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			btnDXJX.Click += (s, e) => vm.OpenJsdxjxDialog();
 			btnSPT.Click += (s, e) => vm.OpenShangPingTchlDialog();
 			btnKBCF.Click += (s, e) => vm.OpenShangPingTkbcfDialog();
+			btnYBSJ.Click += (s, e) => vm.OpenShaJShgfDialog();
 			BtnDlfpx.Click += (s, e) => vm.ShowDlfDialog();
 			Btndebhth.Click += (s, e) => vm.DEBHPiLiangHS();
 			BtnJcjss.Click += (s, e) => vm.JianChaGCLJSS();
