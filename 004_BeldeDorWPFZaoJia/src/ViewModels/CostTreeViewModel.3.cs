@@ -36,7 +36,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 C1TabItem tabItem = view.tabrcj.SelectedItem as C1TabItem;
                 switch (tabItem.Header.ToString())
                 {
-                    case "人工费":
+                    case "人工":
                         if(ListRg.Count<0)return;
                         curRow = view.dg_rg.Selection.Row;
                         foreach (StrcutRcjHz strrcj in  view.dg_rg.SelectedItems)
@@ -44,7 +44,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             listrcj.Add(strrcj);
                         }
                         break;
-                    case "材料费":
+                    case "材料":
                         if (ListCl.Count < 0) return;
                         curRow = view.dg_cl.Selection.Row;
                         foreach (StrcutRcjHz strrcj in view.dg_cl.SelectedItems)
@@ -52,7 +52,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             listrcj.Add(strrcj);
                         }
                         break;
-                    case "机械费":
+                    case "机械":
                         if (ListJx.Count < 0) return;
                         curRow = view.dg_jx.Selection.Row;
                         foreach (StrcutRcjHz strrcj in view.dg_jx.SelectedItems)
@@ -60,7 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             listrcj.Add(strrcj);
                         }
                         break;
-                    case "机械车辆费":
+                    case "机械材料":
                         if(ListJxCl.Count<0)return;
                         curRow=view.dg_jxcl.Selection.Row;
                         foreach (StrcutRcjHz strrcj in view.dg_jxcl.SelectedItems)
@@ -168,16 +168,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //恢复选择项
                 switch (tabItem.Header.ToString())
                 {
-                    case "人工费":
+                    case "人工":
                         view.dg_rg.Select(curRow, 0);
                         break;
-                    case "材料费":
+                    case "材料":
                         view.dg_cl.Select(curRow, 0);
                         break;
-                    case "机械费":
+                    case "机械":
                         view.dg_jx.Select(curRow, 0);
                         break;
-                    case "机械车辆费":
+                    case "机械材料":
                         view.dg_jxcl.Select(curRow, 0);
                         break;
                   }
@@ -205,16 +205,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             C1TabItem tabItem = view.tabrcj.SelectedItem as C1TabItem;
             switch (tabItem.Header.ToString())
             {
-                case "人工费":
+                case "人工":
                     dg = view.dg_rg;
                     break;
-                case "材料费":
+                case "材料":
                     dg = view.dg_cl;
                     break;
-                case "机械费":
+                case "机械":
                     MessageBox.Show("机械费用不支持直接修改!", "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
-                case "机械车辆费":
+                case "机械材料":
                     dg = view.dg_jxcl;
                     break;
             }

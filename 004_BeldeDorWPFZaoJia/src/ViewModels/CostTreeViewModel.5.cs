@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // must match the tab headers exactly, or nothing is copied.
                     switch (item.Header.ToString())
                     {
-                        case "人工汇总":
+                        case "人工":
                             foreach (var item1 in ListRg)
                             {
                                 // A source row must match on both Rcjbh and Guid. Unmatched items
@@ -129,7 +129,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 }
                             }
                             break;
-                        case "材料汇总":
+                        case "材料":
                             foreach (var item1 in ListCl)
                             {
                                 var tempRgFb = dwgcinfo.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault((ss) => { return ss.Rcjbh == item1.RcjHz.Rcjbh && ss.Guid == item1.RcjHz.Guid; });
@@ -145,7 +145,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 OperateView.SetOneRowColor(item1, view.dg_cl.Rows.FirstOrDefault((ss) => { return ss.DataItem == item1; }));
                             }
                             break;
-                        case "机械汇总":
+                        case "机械":
                             foreach (var item1 in ListJx)
                             {
                                 var tempRgFb = dwgcinfo.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault((ss) => { return ss.Rcjbh == item1.RcjHz.Rcjbh && ss.Guid == item1.RcjHz.Guid; });
@@ -159,7 +159,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 }
                             }
                             break;
-                        case "机械材料汇总":
+                        case "机械材料":
                             foreach (var item1 in ListJxCl)
                             {
                                 var tempRgFb = dwgcinfo.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault((ss) => { return ss.Rcjbh == item1.RcjHz.Rcjbh && ss.Guid == item1.RcjHz.Guid; });
@@ -199,7 +199,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var tabitem = view.tabrcj.SelectedItem as C1TabItem;
             switch (tabitem.Header.ToString())
             {
-                case "人工汇总":
+                case "人工":
                     // No leaves every price untouched and returns before hasChanges is set. Yes
                     // sets Xxj to Dej first, then pushes the new Xxj through UpdateRcjXxj into the
                     // first tree node's project.
@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, item1.RcjHz, 0);
                     }
                     break;
-                case "材料汇总":
+                case "材料":
                     if (System.Windows.MessageBox.Show("询价、信息价的修改是否仅针对本文档的价格取值，而不会影响造价文件的价格（其他同人材机汇总表、分部分项、组价表等）？", "智算工程造价软件", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) { return; }
                     foreach (var item1 in ListCl)
                     {
@@ -218,7 +218,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, item1.RcjHz, 0);
                     }
                     break;
-                case "机械汇总":
+                case "机械":
                     if (System.Windows.MessageBox.Show("询价、信息价的修改是否仅针对本文档的价格取值，而不会影响造价文件的价格（其他同人材机汇总表、分部分项、组价表等）？", "智算工程造价软件", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) { return; }
                     foreach (var item1 in ListJx)
                     {
@@ -226,7 +226,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, item1.RcjHz, 0);
                     }
                     break;
-                case "机械材料汇总":
+                case "机械材料":
                     if (System.Windows.MessageBox.Show("询价、信息价的修改是否仅针对本文档的价格取值，而不会影响造价文件的价格（其他同人材机汇总表、分部分项、组价表等）？", "智算工程造价软件", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) { return; }
                     foreach (var item1 in ListJxCl)
                     {
@@ -249,16 +249,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 C1FlexGrid dg_gr = null;
                 switch (tabItem.Header.ToString())
                 {
-                    case "人工汇总":
+                    case "人工":
                         dg_gr = view.dg_rg;
                         break;
-                    case "材料汇总":
+                    case "材料":
                         dg_gr = view.dg_cl;
                         break;
-                    case "机械汇总":
+                    case "机械":
                         dg_gr = view.dg_jx;
                         break;
-                    case "机械材料汇总":
+                    case "机械材料":
                         dg_gr = view.dg_jxcl;
                         break;
                     default:

@@ -121,6 +121,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //查询材料
             view.btnChaX.Click += OnSearchClick;
             view.txtGjz.KeyUp += OnSearchKeyUp;
+            view.PopAddGc.Click += (s, e) => AddFile();
+            view.PopDelGc.Click += (s, e) => DeleteFile();
+            view.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            view.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
+            view.BtnQuRgzdj.Click += (s, e) => BtnQuRgzdjClick();
+            view.btnQJGWJ.Click += (s, e) => ShowClxxjDialog();
+            view.CmdXFJG.Click += (s, e) => ApplyRatioToSelection();
+            view.btnxfjg.Click += OnScaleItemsClick;
+            view.btnxfcljg.Click += OnScaleItemsClick;
+            view.btnxfjxjg.Click += OnScaleItemsClick;
+            view.btnxfjxcljg.Click += OnScaleItemsClick;
+            view.btnHfSl.Click += (s, e) => RestoreSjflForSelected();
+            view.btnupdateWs.Click += (s, e) => ApplyPriceToSelected();
+            view.btnupdateAllWs.Click += (s, e) => SelRcjJgAllWs();
+            view.btnxsjxylf.Click += (s, e) => XianShiJxylf();
 
 
             //绑定对象

@@ -135,6 +135,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 qdtz.Close();
             };
+            qdtz.PopUpSel.Click += (s, e) => PlSelectGc(1);
+            qdtz.PopUpCancel.Click += (s, e) => PlSelectGc(0);
             #endregion
         }
         /// <summary>

@@ -72,6 +72,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _View.btnHuansuan.Click += new RoutedEventHandler(btnHuansuan_Click);
             _View.btnHuifu.Click += new RoutedEventHandler(btnHuifu_Click);
             _View.btnExit.Click += new RoutedEventHandler(btnExit_Click);
+            _View.PopAddGc.Click += (s, e) => AddFile();
+            _View.PopDelGc.Click += (s, e) => DeleteFile();
+            _View.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            _View.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
 
         }
         /// <summary>

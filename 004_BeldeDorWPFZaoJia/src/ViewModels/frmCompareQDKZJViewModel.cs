@@ -205,6 +205,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             m_view.chkXmtz.Click += new RoutedEventHandler(chkXmtz_Click);
             ((ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase)m_view.MitemLock).Click += new EventHandler<ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs>(MitemLock_Click);
             ((ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase)m_view.MitemUnLock).Click += new EventHandler<ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs>(MitemUnLock_Click);
+            ((ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase)m_view.MitemClearKzjdj).Click += new EventHandler<ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs>(MitemClearKzj_Click);
+            ((ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase)m_view.MitemRefreshData).Click += new EventHandler<ActiproSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs>(MitemRefresh_Click);
             m_view.fg_FbfxQd.ResizedColumn += new EventHandler<CellRangeEventArgs>(fg_FbfxQd_ResizedColumn);
             m_view.chkBackground.Click += new RoutedEventHandler(chkBackground_Click);
             m_view.btnJzFbfx.Click += new RoutedEventHandler(btnJzFbfx_Click);

@@ -177,6 +177,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _view.btnHuifu.Click += BtnHuifu_OnClick;
             _view.CmdExit.Click += CmdExit_OnClick;
             _view.CmdApply.Click += CmdApply_OnClick;
+            _view.PopAddGc.Click += (s, e) => AddFile();
+            _view.PopDelGc.Click += (s, e) => DeleteFile();
+            _view.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            _view.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
+            _view.btnxfhl.Click += (s, e) => ApplyCoefficientToSelected();
+            _view.btnxfclhl.Click += (s, e) => ApplyCoefficientToSelected();
+            _view.btnxfjxhl.Click += (s, e) => ApplyCoefficientToSelected();
+            _view.btnxfjxclhl.Click += (s, e) => ApplyCoefficientToSelected();
         }
 
         private void GC_StrcutRcjHz_BeginningEdit(object sender, CellEditEventArgs e)

@@ -38,6 +38,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             frmdgcZhc = _dgczc;
             frmdgcZhc.Loaded += NewMethod;
+            frmdgcZhc.PopAddGc.Click += (s, e) => AddFile();
+            frmdgcZhc.PopDelGc.Click += (s, e) => DeleteFile();
+            frmdgcZhc.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            frmdgcZhc.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
 
             ListXmtree = new ObservableCollection<ZaoJia_PropertyXz>();
             ListCl = new ObservableCollection<NewItem>();

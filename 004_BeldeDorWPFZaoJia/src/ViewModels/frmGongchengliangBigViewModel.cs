@@ -77,6 +77,27 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._frmgongchengliangbigview.btnTiHuan.Click += btnTiHuan_Click;
             this._frmgongchengliangbigview.btnTiHuanAll.Click += btnTiHuanAll_Click;
             this._frmgongchengliangbigview.btnmcb.Click += btnmcb_Click;
+            this._frmgongchengliangbigview.btnkh.Click += (s, e) => InsertKuoHao("F8");
+            this._frmgongchengliangbigview.Add.Click += btnxz2_Click;
+            this._frmgongchengliangbigview.Insert.Click += btncr2_Click;
+            this._frmgongchengliangbigview.Delete.Click += btnsc2_Click;
+            this._frmgongchengliangbigview.Cut.Click += btncut_Click;
+            this._frmgongchengliangbigview.Copy.Click += btncopy_Click;
+            this._frmgongchengliangbigview.Paste.Click += (s, e) => PasteJss();
+            this._frmgongchengliangbigview.MoveUp.Click += (s, e) => MoveUpRow();
+            this._frmgongchengliangbigview.MoveDown.Click += (s, e) => MoveDownRow();
+            this._frmgongchengliangbigview.AddBT.Click += btnxzbt_Click;
+            this._frmgongchengliangbigview.InsertBT.Click += btncrbt_Click;
+            this._frmgongchengliangbigview.ZheDie.Click += (s, e) => CollapseAll();
+            this._frmgongchengliangbigview.Expand.Click += (s, e) => ExpandAll();
+            this._frmgongchengliangbigview.InsertXj.Click += (s, e) => InsertSubtotal();
+            this._frmgongchengliangbigview.RepeatCal.Click += (s, e) => RepeatCal();
+            // The colour items follow the order of JssMenuClick: presets 1 to 3, then the picker (0).
+            this._frmgongchengliangbigview.SetRed.Click += (s, e) => SetKeywordColor(1);
+            this._frmgongchengliangbigview.SetYellow.Click += (s, e) => SetKeywordColor(2);
+            this._frmgongchengliangbigview.SetGreen.Click += (s, e) => SetKeywordColor(3);
+            this._frmgongchengliangbigview.SetOther.Click += (s, e) => SetKeywordColor(0);
+            this._frmgongchengliangbigview.ClearColor.Click += (s, e) => ClearKeywordColor();
             // The name table pane starts closed. btnmcb_Click opens and closes it.
             this._frmgongchengliangbigview.jdmcb.IsOpen = false;
             this._frmgongchengliangbigview.mcb.MouseDoubleClick += mcb_MouseDoubleClick;

@@ -88,6 +88,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.frmmenchuangview.btnpaste.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnpaste_Click);
             this.frmmenchuangview.btnLock.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnlock_Click);
             this.frmmenchuangview.btnprint.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnprint_Click);
+            //右键菜单
+            this.frmmenchuangview.Send.Click += new EventHandler<ExecuteRoutedEventArgs>(this.RowColSetMenu_Click);
+            this.frmmenchuangview.Add.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnxz_Click);
+            this.frmmenchuangview.Insert.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btncr_Click);
+            this.frmmenchuangview.Delete.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnsc_Click);
+            this.frmmenchuangview.Copy.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btncopy_Click);
+            this.frmmenchuangview.Paste.Click += new EventHandler<ExecuteRoutedEventArgs>(this.btnpaste_Click);
 
             //单元格双击
             this.frmmenchuangview.dgmcb.MouseDoubleClick += new MouseButtonEventHandler(this.dgmcb_MouseDoubleClick);

@@ -1517,6 +1517,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             view.btnGetWGC.Click += new RoutedEventHandler(BtnOpenQD_Click);
             view.btnCopy.Click += new RoutedEventHandler(ClickSelectQD);
+            view.PopSel.Click += (s, e) => SetForSelQdIsSel(1);
+            view.PopNoSel.Click += (s, e) => SetForSelQdIsSel(0);
 
             view.btnExit.Click += new RoutedEventHandler(Exit_Click);
 

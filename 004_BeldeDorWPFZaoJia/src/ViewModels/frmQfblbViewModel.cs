@@ -57,7 +57,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 		private void initEvents()
 		{
-			
+			SelectQflbb.dg_fybl.MouseDoubleClick += (s, e) => BLBDouble_Click();
 		}
 
 	    public void BLBDouble_Click()

@@ -63,6 +63,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _frmRCJPLHSh.btn_Exit.Click += btn_Exit_Click;
             _frmRCJPLHSh.btn_Ok.Click += btn_Ok_Click;
             _frmRCJPLHSh.chk_XShFW.Click += chk_XShFW_Click;
+            _frmRCJPLHSh.Add.Click += (s, e) => SyncSelectedRows();
         }
 
         /// <summary>

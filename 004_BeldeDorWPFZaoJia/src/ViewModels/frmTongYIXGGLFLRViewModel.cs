@@ -65,6 +65,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._tigllr.btnExit.Click += new RoutedEventHandler(btnExit_Click);
             this._tigllr.btnHuansuan.Click += new RoutedEventHandler(btnHuansuan_Click);
             this._tigllr.btnHuifu.Click += new RoutedEventHandler(btnHuifu_Click);
+            this._tigllr.PopAddGc.Click += (s, e) => AddFile();
+            this._tigllr.PopDelGc.Click += (s, e) => DeleteFile();
+            this._tigllr.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            this._tigllr.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
 
             this._tigllr.dg_csfl.SelectionChanged += new EventHandler<CellRangeEventArgs>(_cfgFixDate_SelectionChanged);
             this._tigllr.dg_csfl.BeginningEdit += new EventHandler<CellEditEventArgs>(_cflb_BeginningEdit);

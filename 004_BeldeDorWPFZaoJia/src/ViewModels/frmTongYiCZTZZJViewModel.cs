@@ -85,6 +85,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._tytzczzj.CmdYuLan.Click += CmdYuLan_Click;//预览按钮事件
             this._tytzczzj.RestoreButton.Click += CmdHuifu_Click;//恢复按钮事件
             this._tytzczzj.CmdOk.Click += vCmdOk_Click;//退出按钮事件
+            this._tytzczzj.PopUpSel.Click += (s, e) => PlSelectGc(1);//选择
+            this._tytzczzj.PopUpCancel.Click += (s, e) => PlSelectGc(0);//取消选择
             // The doubled semicolon is an empty statement and has no effect.
             this._tytzczzj.Closing += _tytzczzj_Closing; ;
         }

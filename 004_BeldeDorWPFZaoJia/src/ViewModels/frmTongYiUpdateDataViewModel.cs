@@ -193,6 +193,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 _frmtyUpdate.Close();
             };
+            _frmtyUpdate.PopAddGc.Click += (a, b) => AddFile();
+            _frmtyUpdate.CmdUpSel.Click += (a, b) => PlSelectGc(1);
+            _frmtyUpdate.CmdUpCancel.Click += (a, b) => PlSelectGc(0);
         }
         #endregion
 

@@ -43,6 +43,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _frmXiangMuPlhsrcj.btnHuifu.Click += btnHuifu_Click;
             _frmXiangMuPlhsrcj.btnCancel.Click += btnCancel_Click;
             _frmXiangMuPlhsrcj.btnTiHuanEmptyBH.Click += btnTiHuanEmptyBH_Click;
+            _frmXiangMuPlhsrcj.PopAddGc.Click += (s, e) => AddFile();
+            _frmXiangMuPlhsrcj.PopDelGc.Click += (s, e) => DeleteFile();
+            _frmXiangMuPlhsrcj.CmdUpSel.Click += (s, e) => PlSelectGc(1);
+            _frmXiangMuPlhsrcj.CmdUpCancel.Click += (s, e) => PlSelectGc(0);
+            _frmXiangMuPlhsrcj.Add.Click += (s, e) => CopyRcjToNewValues();
             _frmXiangMuPlhsrcj.dg_xmrcj.MouseRightButtonDown += Dg_xmrcj_MouseRightButtonDown;
             _frmXiangMuPlhsrcj.dg_xmrcj.BeginningEdit += Dg_xmrcj_BeginningEdit;
             _frmXiangMuPlhsrcj.dg_xmrcj.CellEditEnded += Dg_xmrcj_CellEditEnded;

@@ -36,6 +36,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             mbgjview.Loaded += Mbgjview_Loaded;
             mbgjview.Closed += Mbgjview_Closed;
             mbgjview.PreviewKeyDown += Mbgjview_PreviewKeyDown;
+            mbgjview.CmdOK.Click += (s, e) => BtnOK_Click();
+            mbgjview.CmdCancel.Click += (s, e) => BtnCanCel_Click();
 
             mbgjview.MobanGjView.dg_gj.SetFgDefaultShowNum(C1.WPF.FlexGrid.SelectionMode.CellRange);
             mbgjview.MobanGjView.dg_mb.SetFgDefaultShowNum(C1.WPF.FlexGrid.SelectionMode.CellRange);

@@ -107,6 +107,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             m_UcJgcl.btnsc.Click +=BtnDel_Click;
             m_UcJgcl.btnlock.Click += ToggleLock;
             m_UcJgcl.btnToZGCL.Click += BtnToZGCL_Click;
+            m_UcJgcl.btndyqd.Click += (s, e) => ShowDetailWindow(1);
+            m_UcJgcl.PopUpAdd.Click += (s, e) => XinZeng();
+            m_UcJgcl.PopUpInsert.Click += (s, e) => InsertJgcl();
+            m_UcJgcl.PopUpDelete.Click += (s, e) => ShanChu();
+            m_UcJgcl.PopUpSelectZeroSl.Click += (s, e) => SelectZeroSl();
             m_UcJgcl.RcjChaXun.BtnChaXun.Click += BtnChaXun_Click;
             m_UcJgcl.RcjChaXun.TxtSearch.KeyUp +=TxtSearch_KeyUp;
             m_UcJgcl.dg_cl.CellFactory = new ClCellFactory();

@@ -129,6 +129,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             FeeRateView.dg_flcs.SelectionChanged += OnQfflSelectionChanged;
             FeeRateView.dg_flcs.CellEditEnded += OnGridCellEdited;
+            FeeRateView.btnImportFeilv.Click += (s, e) => ImportFeilv();
+            FeeRateView.btnExportFeilv.Click += (s, e) => ExportFeilv();
             SelectMode = false;
             FeeRateView.dg_fllb.SetFgDefault(SelectionMode.CellRange);
             FeeRateView.dg_flmx.SetFgDefaultShowNum(SelectionMode.CellRange);

@@ -78,6 +78,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			this.UserctRCJCL.dg_cl.AllowSorting = true;//列排序
 			UserctRCJCL.Loaded+=UserctRCJCL_Loaded;
 			UserctRCJCL.btnfbfxSort.Click+=UserctRCJCL_btnfbfxSort_Click;
+			UserctRCJCL.SetRed.Click += (s, e) => SetZmColor(1);
+			UserctRCJCL.SetYellow.Click += (s, e) => SetZmColor(2);
+			UserctRCJCL.SetGreen.Click += (s, e) => SetZmColor(3);
+			UserctRCJCL.SetOther.Click += (s, e) => SetZmColor(0);
+			UserctRCJCL.ClearColor.Click += (s, e) => ClearZmColor();
+			UserctRCJCL.btnXfHl.Click += (s, e) => XFRcjHl_Sel();
 			UserctRCJCL.dg_cl.BeginningEdit+=dg_cl_BeginningEdit;
 			UserctRCJCL.dg_cl.CellEditEnded+=dg_cl_CellEditEnded;
 			UserctRCJCL.dg_cl.CellEditEnding+=dg_cl_CellEditEnding;

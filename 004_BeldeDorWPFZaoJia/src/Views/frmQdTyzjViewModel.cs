@@ -390,6 +390,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
             _View.btnExit.Click += new RoutedEventHandler(btnExit_Click);
             _View.btnSel.Click += new RoutedEventHandler(btnSel_Click);
             _View.btnNoSel.Click += new RoutedEventHandler(btnNoSel_Click);
+            _View.PopSel.Click += (s, e) => ChangeSel(1);
+            _View.PopNoSel.Click += (s, e) => ChangeSel(2);
             _View.btnSelQd.Click += new RoutedEventHandler(btnSelQd_Click);
             _View.btnNoSelQd.Click += new RoutedEventHandler(btnNoSelQd_Click);
             _View.btnHuifu.Click += new RoutedEventHandler(btnHuifu_Click);

@@ -44,6 +44,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             }
 
             _dgcz.btnExit.Click += BtnExit_Click;
+            _dgcz.btnSamclXxj.Click += (s, e) => btnXtclXxj_Click();
             _dgcz.Loaded += _dgcz_Loaded;
 
             _dgcz.dg_xmrcj.BeginningEdit += Dg_BeginningEdit;
