@@ -1,4 +1,4 @@
-using ActiproSoftware.Windows.Extensions;
+﻿using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.GcDatas;
@@ -170,6 +170,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             frmcheck.Unloaded += GcFuctionHelper.Window_Unloaded;
             frmcheck.btnReCheck.Click += (s, e) => btnReCheck();
             frmcheck.btnexit.Click += (s, e) => CloseView();
+            frmcheck.fgTree.SelectionChanged += (s, e) => { SelTreeItem = frmcheck.fgTree.SelectedItem as CheckTree; TreeSelectedItemChanged(); };
+            frmcheck.fgJcxm.SelectionChanged += (s, e) => SelJcxm = frmcheck.fgJcxm.SelectedItem as InspectionItem;
+            frmcheck.fgJcxm.MouseDoubleClick += (s, e) => fgJcxm_DoubleClick();
 
             Common.Extensions.FlexGridExtension.SetFgDefault(frmcheck.fgTree, C1.WPF.FlexGrid.SelectionMode.CellRange);
             Common.Extensions.FlexGridExtension.SetFgDefault(frmcheck.fgJcxm, C1.WPF.FlexGrid.SelectionMode.CellRange);
