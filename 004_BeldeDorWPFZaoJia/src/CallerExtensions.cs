@@ -1,8 +1,8 @@
 ﻿using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Globalization;
 using System.Linq;
+using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
@@ -41,11 +41,7 @@ namespace BeldeDor.WPF.ZaoJia
         public static bool IsNotWhiteSpace(this string text) => !string.IsNullOrWhiteSpace(text);
 
         /// <summary>The number the text holds, 0 when it holds none.</summary>
-        public static decimal ParseToDecimalWithZero(this string text)
-        {
-            decimal value;
-            return decimal.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out value) ? value : 0m;
-        }
+        public static decimal ParseToDecimalWithZero(this string text) => text.StringToDecimal();
 
         /// <summary>How many leading characters of a code to compare: the length asked for, at most the code's own.</summary>
         public static int GetCodeOffset(this string code, int length) => Math.Min(length, code?.Length ?? 0);

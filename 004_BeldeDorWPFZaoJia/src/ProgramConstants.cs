@@ -1,4 +1,4 @@
-﻿// Constant classes and enums of the original program that the first commit lacks, written from their callers (the
+// Constant classes and enums of the original program that the first commit lacks, written from their callers (the
 // constant classes of src/Constants.cs are stage one's). As there: their texts (setting keys, XML tags, captions) are
 // hidden, so each string constant holds its own name as text (shared/PLAN.md, Hidden strings); the few that state
 // their value carry it. Numeric values are the ones the code shows (comments, the models' switches); the others are

@@ -1,4 +1,4 @@
-﻿using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using ActiproSoftware.Windows.Extensions;
 using ActiproSoftware.Windows.Themes;

@@ -1,4 +1,4 @@
-﻿using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using C1.WPF.FlexGrid;

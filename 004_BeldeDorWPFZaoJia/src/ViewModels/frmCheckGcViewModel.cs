@@ -1,4 +1,4 @@
-﻿using ActiproSoftware.Windows.Extensions;
+using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.GcDatas;

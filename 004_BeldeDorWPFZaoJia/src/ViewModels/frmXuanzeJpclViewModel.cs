@@ -1,4 +1,4 @@
-﻿using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Models;

@@ -1,4 +1,4 @@
-﻿using ActiproSoftware.Windows.Controls.Ribbon;
+using ActiproSoftware.Windows.Controls.Ribbon;
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;

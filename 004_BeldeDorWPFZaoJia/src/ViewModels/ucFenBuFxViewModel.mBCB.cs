@@ -1,4 +1,4 @@
-﻿using C1.WPF.FlexGrid;
+using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.CalExpression;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
