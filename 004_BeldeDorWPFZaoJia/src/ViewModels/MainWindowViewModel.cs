@@ -138,10 +138,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // its owning thread, hence the Invoke.
                     mainWindowView.Dispatcher.Invoke(delegate()
                     {
-                        xmProjectData = item.Content as XmProject_Data;
+                        xmProjectData = ((XMPageView)item.Content).GetXm();
                     });
 
-                    // Documents whose content is not XmProject_Data are skipped and get no backup.
+                    // A document whose page holds no project is skipped and gets no backup.
                     if (xmProjectData == null) continue;
 
                     // Pruning runs before the new copy is written, so the fresh backup is not
@@ -201,16 +201,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         #region   修改备份文件数
         /// <summary>
-        /// 备份文件名称都为 项目工程名称.szjcbak  搜索备份文件夹下工程名称为  filename+".szjcbak" 多餘備份數的刪除
+        /// 备份文件名称都为 项目工程名称-时间.扩展名.bak  搜索备份文件夹下工程名称为  filename+"-时间.*.bak" 多餘備份數的刪除
         /// </summary>
         public void UpdateBackup(string filename)
         {
 
             // 获得进行过备份的文件夹的所有文件
-            DirectoryInfo dyInfo = new DirectoryInfo(backupDirectory);
-            // Only files whose extension is exactly ".szjcbak" and that match the given name
-            // pattern in the top folder are considered.
-            List<System.IO.FileInfo> items = dyInfo.GetFiles((filename + ".szjcbak"), SearchOption.TopDirectoryOnly).Where(p => p.Extension == ".szjcbak").ToList();
+            DirectoryInfo dyInfo = Directory.CreateDirectory(backupDirectory);
+            // The folder is created when missing. Only files whose extension is exactly ".bak"
+            // and whose name is the given name, "-" and a 14-character time stamp are considered.
+            List<System.IO.FileInfo> items = dyInfo.GetFiles((filename + "-??????????????.*.bak"), SearchOption.TopDirectoryOnly).Where(p => p.Extension == ".bak").ToList();
 
             // Nothing is deleted while the number of matches is below the configured BackupNum.
             if (items.Count < GlobalZaoJia.gSet.UserDef.Save.BackupNum)
@@ -534,7 +534,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         XmProject_Data xmProjectData = null;
                         mainWindowView.Dispatcher.Invoke(delegate()
                         {
-                            xmProjectData = item.Content as XmProject_Data;
+                            xmProjectData = ((XMPageView)item.Content).GetXm();
                         });
 
                         // Stops at the first failed save. Documents after it are left unsaved and
