@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon;
@@ -15,14 +16,19 @@ namespace BeldeDor.WPF.ZaoJia.Views
     public partial class ImportBackupView : RibbonWindow
     {
         private readonly MainWindowView mainWindow;
+        /// <summary>
+        /// A backup of the backup timer (MainWindowViewModel.BackupOpenDocuments) in DataDir\autoSave:
+        /// &lt;project name&gt;-&lt;yyyyMMddhhmmss&gt;.&lt;project extension&gt;.bak.
+        /// </summary>
+        private static readonly Regex BackupName = new Regex(@"^(.+)-(\d{14})\.(.*)\.bak$");
         public ImportBackupView(MainWindowView m)
         {
             InitializeComponent();
             mainWindow = m;
 
-            var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
+            var dir = Directory.CreateDirectory(DirHelper.DataDir + @"\autoSave");
             System.IO.FileInfo[] files = dir.GetFiles();
-            List<string> str = (from h in files orderby h.CreationTime descending select h.Name).Select(item => item.Replace(".xmbackup", "@").Split('@')).Select(parts => parts[0]).ToList();
+            List<string> str = (from h in files where BackupName.IsMatch(h.Name) orderby h.CreationTime descending select BackupName.Match(h.Name).Groups[1].Value).ToList();
 
             // Distinct keeps the first occurrence of each project, so the list stays newest first
             // with one entry per project.
@@ -36,9 +42,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void btnOpen_Click(object sender, RoutedEventArgs e)
         {        
             OpenFileDialog dia = new OpenFileDialog();
-            dia.InitialDirectory = DirHelper.DataDir + @"\backup";
+            dia.InitialDirectory = DirHelper.DataDir + @"\autoSave";
             dia.FileName = "";
-            dia.Filter = "备份文件(*.gcbackup;*.xmbackup)|*.gcbackup;*.xmbackup";
+            dia.Filter = "备份文件(*.bak)|*.bak";
             dia.Multiselect = false;
             dia.RestoreDirectory = true;
             dia.ShowDialog();
@@ -53,20 +59,14 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
             string str = dia.FileName;
             string fileName = Path.GetFileName(str);
-            fileName = fileName.Substring(0, fileName.Length - 4);
 
-            string f = StringExtension.Left(fileName, fileName.LastIndexOf(""));
-            if (string.IsNullOrEmpty(f))
-            {
-                f = StringExtension.Left(fileName, fileName.LastIndexOf("@"));
-            }
-            if (string.IsNullOrEmpty(f))
-            {
-                f = fileName;
-            }
+            // The suggested name is the project name before the time stamp, else the whole name.
+            Match match = BackupName.Match(fileName);
+            string f = match.Success ? match.Groups[1].Value : fileName;
 
-            // The extension found here decides which project file type the backup is saved as.
-            string ext = Path.GetExtension(fileName);
+            // The project extension before ".bak" decides which project file type the backup is
+            // saved as.
+            string ext = match.Groups[3].Value;
 
             SaveFileDialog saveFileDialog1 = new SaveFileDialog()
             {
@@ -74,11 +74,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
             };
             switch (ext.ToLower())
             {
-                case ".gcbackup":
+                case string t when t == GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt.ToLower():
                     saveFileDialog1.Filter = "文件|" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + "";
                     saveFileDialog1.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
                     break;
-                case ".xmbackup":
+                case string t when t == GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt.ToLower():
                     saveFileDialog1.Filter = "文件|" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + ";" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "" ?? "";
                     saveFileDialog1.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
                     break;
@@ -106,10 +106,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
             if (timelist.SelectedIndex > -1)
             {
-                var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
-                // Only the exact file for the chosen project and time matches, always with the
-                // .xmbackup suffix.
-                System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@" + timelist.SelectedItem + ".xmbackup",
+                var dir = new DirectoryInfo(DirHelper.DataDir + @"\autoSave");
+                // Only the file for the chosen project and time matches, whatever its project
+                // extension.
+                System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "-" + timelist.SelectedItem + ".*.bak",
                     SearchOption.TopDirectoryOnly);
                 // The file may have been removed after the lists were filled.
                 if (!files.Any())
@@ -121,9 +121,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
                 string f = files.FirstOrDefault().FullName;
                 
-                // The project name keeps its backup extension, and that extension picks the
-                // project file type to save as.
-                string ext = Path.GetExtension(filelist.SelectedItem.ToString());
+                // The project extension before ".bak" picks the project file type to save as.
+                string ext = BackupName.Match(files.First().Name).Groups[3].Value;
 
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog()
                 {
@@ -131,11 +130,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 };
                 switch (ext.ToLower())
                 {
-                    case ".gcbackup":
+                    case string t when t == GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt.ToLower():
                         saveFileDialog1.Filter = "文件|" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + "";
                         saveFileDialog1.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
                         break;
-                    case ".xmbackup":
+                    case string t when t == GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt.ToLower():
                         saveFileDialog1.Filter = "文件|" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + ";" + "*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "" ?? "";
                         saveFileDialog1.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
                         break;
@@ -164,10 +163,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         private void filelist_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var dir = new DirectoryInfo(DirHelper.DataDir + @"\backup");
-            System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "@*", SearchOption.TopDirectoryOnly);
+            var dir = new DirectoryInfo(DirHelper.DataDir + @"\autoSave");
+            System.IO.FileInfo[] files = dir.GetFiles(filelist.SelectedItem + "-*.bak", SearchOption.TopDirectoryOnly);
 
-            List<string> str = (from h in files orderby h.CreationTime descending select h.Name).Select(item => item.Replace(".xmbackup", "@").Split('@')).Select(parts => parts[parts.Count() - 1].Substring(0, parts[parts.Count() - 1].Length - (Path.GetExtension(filelist.SelectedItem.ToString()).Length + 4))).ToList();
+            // Each shown time is the time stamp of a backup of exactly this project.
+            List<string> str = (from h in files let m = BackupName.Match(h.Name) where m.Groups[1].Value == (string)filelist.SelectedItem orderby h.CreationTime descending select m.Groups[2].Value).ToList();
             // Times follow the newest-first order of the backup files.
             timelist.ItemsSource = str;
             timelist.SelectedIndex = 0;
