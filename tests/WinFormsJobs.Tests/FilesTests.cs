@@ -104,9 +104,9 @@ namespace WinFormsJobs.Tests
         {
             string path = Path.Combine(folder, name);
             var project = new WinModels.XmProject_Data(false);
-            project.gGcList.Add(new WinModels.ZaoJia_Property { Lb = 1, Mc = "综合楼" });
-            project.gGcList.Add(new WinModels.ZaoJia_Property { Lb = 2, Mc = "综合楼主体" });
-            var unit = new WinModels.ZaoJia_Property { Lb = 3, Mc = "安装工程", Zzj = 125000m };
+            project.gGcList.Add(Named(new WinModels.ZaoJia_Property { Lb = 1 }, "XMGK", "XMMC", "综合楼"));
+            project.gGcList.Add(Named(new WinModels.ZaoJia_Property { Lb = 2 }, "DXGC", "DXGCMC", "综合楼主体"));
+            var unit = Named(new WinModels.ZaoJia_Property { Lb = 3, Zzj = 125000m }, "DWGC", "GCMC", "安装工程");
             var data = new WinModels.Dwgc_Data();
             var rows = new System.Collections.Generic.List<byte[]>();
             using (var stream = new MemoryStream())
@@ -125,6 +125,13 @@ namespace WinFormsJobs.Tests
             });
             SaveOpenManager.SaveObjZipNoEncrypt(path, file);
             return path;
+        }
+
+        /// <summary>A node's name where the model reads it (Mc: XMGK/XMMC, DXGC/DXGCMC or DWGC/GCMC by Lb).</summary>
+        private static WinModels.ZaoJia_Property Named(WinModels.ZaoJia_Property node, string group, string code, string name)
+        {
+            node.DicProperty[group] = new System.Collections.Generic.List<WinModels._Property> { new WinModels._Property { Bm = code, Value = name } };
+            return node;
         }
 
         private static void ClickCell(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column)
@@ -147,13 +154,19 @@ namespace WinFormsJobs.Tests
                 Assert.Equal("综合楼.zaojia", grid[2, "6716"]);
                 ClickCell(grid, 1, "是否允许修改");
                 ProgramUi.Find<Button>(f, "btnOk").PerformClick();
-            }), Answer.File(input), Answer.File(target),
-                // The document's unit-project view of a merged project asks for report columns that the
-                // shipped settings (ColSet ReportName) don't name yet; the project opens all the same.
-                Answer.Message("读单位工程数据失败").OrNone());
+            }), Answer.File(input), Answer.File(target));
             Assert.Equal(target, ProgramUi.Call(() => GlobalZaoJia.gActiveXm?.m_path));
             Assert.Equal(2, ProgramUi.Call(() => GlobalZaoJia.gActiveXm.ListXmpro.Count));
             Assert.True(ProgramUi.Call(() => GlobalZaoJia.gActiveXm.ListXmpro.All(x => x.gGcList.Any(g => g.Lb == 3 && g.Zzj == 125000m))));
+            // The document opens on its unit-project view: the unit's name in the title, then the project's, the
+            // single project's and the unit's names.
+            string[] names = ProgramUi.Call(() =>
+            {
+                var view = ProgramUi.Controls<BeldeDor.Win.ZaoJia.Reports.UnitProjectDetailView>((Frm2018Document)GlobalZaoJia.gActiveXm.m_dwgcpage).Single();
+                var grid = ProgramUi.Controls<C1.Win.C1FlexGrid.C1FlexGrid>(view).Single();
+                return new[] { (string)grid[2, "zzj1"] }.Concat(Enumerable.Range(5, grid.Rows.Count - 5).Select(r => (string)grid[r, "mc"])).ToArray();
+            });
+            Assert.Equal(new[] { "工程项目:安装工程", "综合楼", "综合楼主体", "安装工程" }, names);
         }
 
         [Fact]
@@ -314,8 +327,9 @@ namespace WinFormsJobs.Tests
         [Fact]
         public void LicenceActivationAsksNothingWithoutAKey()
         {
-            // The key check found no key, so there is no lock name to activate: no input box opens.
-            ProgramUi.Run(() => ProgramUi.Command(main, "xtsz6"));
+            // The key check found no key, so there is no lock name to activate: no input box opens, and the
+            // update tool that the command starts next is not installed. The job shows no window at all.
+            Assert.Empty(ProgramUi.Run(() => ProgramUi.Command(main, "xtsz6")));
         }
 
         [Fact]
