@@ -508,48 +508,7 @@ namespace FennoRia.ViewModels
                     return;
                 }
 
-                if (m_priceInfoView.m_intLx == 1)
-                {
-                    UndoRedoRcjHz undoRedoRcjHz = new UndoRedoRcjHz();
-                    List<string> liFieldName = new List<string>();
-                    liFieldName.Add("init_clxxjbhs");
-                    liFieldName.Add("init_clxxjbhsye");
-                    liFieldName.Add("clxxjbhs");
-                    liFieldName.Add("clxxjbx");
-                    liFieldName.Add("ts");
-                    liFieldName.Add("xgjg");
-                    liFieldName.Add("price_mc");
-                    undoRedoRcjHz = new UndoRedoRcjHz(ObjType.gcRcjHz, m_priceInfoView.gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(fz => fz.RcjLb == 2 && fz.Sl != 0), false, liFieldName, Operate.Update, m_priceInfoView.gongchengView.vm.rcjhz.vm.RcjTreeSel);
-                    foreach (var v in listMx)
-                    {
-                        if (v.ClXxj != 0)
-                        {
-                            undoRedoRcjHz.AddData(ObjType.gcRcjHz, v.RcjHz, false, liFieldName, Operate.Update);
-                            v.RcjHz.Xxj = v.ClXxj;
-                            GcDataArrange.UpdateRcjXxj(m_priceInfoView.gongchengView.vm.xmProject_Data, m_priceInfoView.gongchengView.vm.Dwgc_property, v.RcjHz);
-                            m_priceInfoView.gongchengView.vm.rcjhz.vm.SetRowColor(v.RcjHz);
-
-                        }
-                    }
-
-                    m_priceInfoView.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
-                    undoRedoRcjHz.SaveNewState();
-                    m_priceInfoView.gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(undoRedoRcjHz, OptionName.Rcj_XgJg, "");
-
-                }
-                else
-                {
-
-                    foreach (var v in listMx)
-                    {
-                        if (v.ClXxj != 0)
-                        {
-                            v.RcjHz.Xxj = v.ClXxj;
-                            GcDataArrange.UpdateRcjXxj(m_priceInfoView.m_xmpro, m_priceInfoView.m_dwgc, v.RcjHz);
-                        }
-                    }
-
-                }
+                SaveXxj(listMx, m_priceInfoView.m_intLx, m_priceInfoView.gongchengView, m_priceInfoView.m_xmpro, m_priceInfoView.m_dwgc);
                 System.Windows.MessageBox.Show("保存单位工程基价信息完成!", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
 
             }
@@ -559,6 +518,55 @@ namespace FennoRia.ViewModels
             }
 
             m_priceInfoView.Close();
+        }
+        /// <summary>
+        /// 保存选中材料的信息价: type 1 writes the unit project of gongchengView as one undo step, other types write
+        /// dwgc of xmpro.
+        /// </summary>
+        internal static void SaveXxj(List<StrcutRcjHz> listMx, int intLx, ucGongChengView gongchengView, XmProject_Data xmpro, ZaoJia_Property dwgc)
+        {
+            if (intLx == 1)
+            {
+                UndoRedoRcjHz undoRedoRcjHz = new UndoRedoRcjHz();
+                List<string> liFieldName = new List<string>();
+                liFieldName.Add("init_clxxjbhs");
+                liFieldName.Add("init_clxxjbhsye");
+                liFieldName.Add("clxxjbhs");
+                liFieldName.Add("clxxjbx");
+                liFieldName.Add("ts");
+                liFieldName.Add("xgjg");
+                liFieldName.Add("price_mc");
+                undoRedoRcjHz = new UndoRedoRcjHz(ObjType.gcRcjHz, gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(fz => fz.RcjLb == 2 && fz.Sl != 0), false, liFieldName, Operate.Update, gongchengView.vm.rcjhz.vm.RcjTreeSel);
+                foreach (var v in listMx)
+                {
+                    if (v.ClXxj != 0)
+                    {
+                        undoRedoRcjHz.AddData(ObjType.gcRcjHz, v.RcjHz, false, liFieldName, Operate.Update);
+                        v.RcjHz.Xxj = v.ClXxj;
+                        GcDataArrange.UpdateRcjXxj(gongchengView.vm.xmProject_Data, gongchengView.vm.Dwgc_property, v.RcjHz);
+                        gongchengView.vm.rcjhz.vm.SetRowColor(v.RcjHz);
+
+                    }
+                }
+
+                gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
+                undoRedoRcjHz.SaveNewState();
+                gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(undoRedoRcjHz, OptionName.Rcj_XgJg, "");
+
+            }
+            else
+            {
+
+                foreach (var v in listMx)
+                {
+                    if (v.ClXxj != 0)
+                    {
+                        v.RcjHz.Xxj = v.ClXxj;
+                        GcDataArrange.UpdateRcjXxj(xmpro, dwgc, v.RcjHz);
+                    }
+                }
+
+            }
         }
         public void BtnClose_Click()
         {
@@ -585,17 +593,28 @@ namespace FennoRia.ViewModels
                 return;
             }
 
-            for (int i = 0; i < ClXxjMxList_All.Count; i++)
+            MatchXxj(ClXxjMxList_All, ListCl, bh, mc, dw, m_intJsff, m_priceInfoView.m_xmpro);
+            m_priceInfoView.fgGCCL.Invalidate();
+            System.Windows.MessageBox.Show("自动匹配指导价完成!", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+        }
+
+        /// <summary>
+        /// 按编码、名称、单位匹配价格: each material that a price row matches takes its price, converted to the
+        /// material's unit and, for jsff 不含税 (bhs), its untaxed price where the row gives one, and is selected.
+        /// </summary>
+        internal static void MatchXxj(List<CL_PriceModel> prices, IEnumerable<StrcutRcjHz> listCl, bool bh, bool mc, bool dw, string jsff, XmProject_Data xmpro)
+        {
+            for (int i = 0; i < prices.Count; i++)
             {
-                CL_PriceModel rowtemp = ClXxjMxList_All[i];
+                CL_PriceModel rowtemp = prices[i];
                 List<StrcutRcjHz> listTemp = new List<StrcutRcjHz>();
                 if (bh)
                 {
-                    listTemp = ListCl.Where(h => h.RcjHz.Bh.Trim() == rowtemp.CLBM.Trim()).ToList();
+                    listTemp = listCl.Where(h => h.RcjHz.Bh.Trim() == rowtemp.CLBM.Trim()).ToList();
                 }
                 else
                 {
-                    listTemp = ListCl.ToList();
+                    listTemp = listCl.ToList();
                 }
 
                 if (mc)
@@ -609,7 +628,7 @@ namespace FennoRia.ViewModels
 
                 foreach (var item in listTemp)
                 {
-                    if (m_intJsff == ((int)EnumJSFF.bhs).GetHashCode().ToString())
+                    if (jsff == ((int)EnumJSFF.bhs).GetHashCode().ToString())
                     {
                         if (rowtemp.UnTaxPrice.HasValue && rowtemp.UnTaxPrice.Value != 0)//要取除税的值
                         {
@@ -618,7 +637,7 @@ namespace FennoRia.ViewModels
                         else
                         {
                             if (rowtemp.TaxPrice.HasValue)
-                                item.ClXxj = GcDataArrange.GetRcjXxjAboutYgz(m_priceInfoView.m_xmpro, item.RcjHz, GcFuctionHelper.ConvertPriceToUnit(rowtemp.Unit, item.RcjHz.Dw, rowtemp.TaxPrice.Value));
+                                item.ClXxj = GcDataArrange.GetRcjXxjAboutYgz(xmpro, item.RcjHz, GcFuctionHelper.ConvertPriceToUnit(rowtemp.Unit, item.RcjHz.Dw, rowtemp.TaxPrice.Value));
                         }
                     }
                     else
@@ -631,8 +650,6 @@ namespace FennoRia.ViewModels
                 }
 
             }
-            m_priceInfoView.fgGCCL.Invalidate();
-            System.Windows.MessageBox.Show("自动匹配指导价完成!", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
         }
 
         /// <summary>
