@@ -175,7 +175,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
         {
             // A Math.Pow call whose parentheses hold none of the listed digits or operators is
             // removed entirely before the remaining Math.Pow text becomes the power sign.
-            strInput = RepFormula(strInput, "Math.Pow\\([^＋－×／０１２３４５６７８９\\+-\\*/0-9.^()]*\\)", "");//替换掉Math.pow
+            strInput = RepFormula(strInput, "Math.Pow\\([^＋－×／０１２３４５６７８９\\+\\-\\*/0-9.^()]*\\)", "");//替换掉Math.pow
             strInput = strInput.Replace("Math.Pow", "^");//将Math.Pow替换为乘方符号
             // Upper-casing happens before the function names are marked, so the marker
             // replacements below see the upper-cased text.
