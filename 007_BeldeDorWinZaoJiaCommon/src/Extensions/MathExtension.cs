@@ -85,7 +85,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
 
             strNewdata = strData.Length != 4 ? strNewdata.Replace("毫", "角") : strNewdata.Replace("毫", "");
 
-            for (int i = 0; i <= 18; i++)
+            for (int i = 0; i <= 15; i++)
             {
                 strNewdata = strNewdata.Replace("毫万千百十亿千百十万千百十元角分".Substring(i, 1), "鿐皕皖鿏鿺鿋鿵鿯鿗鿇鿼鿪鿬鿟鿘鿢鿓鿲鿈鿣鿢".Substring(i, 1));
             }

@@ -95,7 +95,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             {
                 text = text.Replace("0.", ".");
             }
-            for (int j = 0; j <= 18; j++)
+            for (int j = 0; j <= 9; j++)
             {
                 text = text.Replace("1234567890".Substring(j, 1), "零壹贰叁肆伍陆柒捌玖".Substring(j, 1));
             }
