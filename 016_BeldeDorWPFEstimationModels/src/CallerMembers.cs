@@ -945,6 +945,27 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Cs { get { return City; } set { City = value; } }
         /// <summary>标注 of the row, read from its "Flbz" attribute (held as ClassificationNote).</summary>
         public string Bz { get { return ClassificationNote; } set { ClassificationNote = value; } }
+        // The rate columns under their attribute names, the names that a GdzyZhlcDy entry's Mc and Dw give.
+        public string rgtf { get { return LaborTransportFee; } }
+        public string jxtf { get { return MachineryTransportFee; } }
+        public string qcyt { get { return VehicleUsageFee; } }
+        public string rgsf { get { return LaborSalvageFee; } }
+        public string jxsf { get { return MachinerySalvageFee; } }
+        public string gjlm { get { return SteelMaterialFee; } }
+        public string qtlm { get { return OtherMaterialFee; } }
+        public string gzw1 { get { return WorkItem1; } }
+        public string gzw2 { get { return WorkItem2; } }
+        public string gzw31 { get { return WorkItem31; } }
+        public string gzw32 { get { return WorkItem32; } }
+        public string gzw33 { get { return WorkItem33; } }
+        public string jsfzdq { get { return TaxCalcRegion; } }
+        public string sd { get { return Depth; } }
+        public string gqsb { get { return EquipmentFee; } }
+        public string gcjgjg { get { return EngineeringStructureFee; } }
+        public string gcjgjg1 { get { return EngineeringStructureFeeLevel1; } }
+        public string bqf { get { return ProtectionFee; } }
+        public string bqf1 { get { return ProtectionFeeLevel1; } }
+        public string gzw11 { get { return WorkItem11; } }
     }
     public partial class Jjcx
     {

@@ -269,13 +269,16 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     {
                         Qfid = int.Parse(xelementMX.Attribute("Qfid").Value),
                         Mc = xelementMX.Attribute("pro").Value,
+                        Flid = xelementMX.Attribute("Flid").Value,
+                        Dw = xelementMX.Attribute("Dw").Value,
                     }).ToList();
 
-                // All 25 attributes are read as plain strings, with no parsing; each must exist on
-                // every child element.
+                // Qfid is parsed as an integer and the other 25 attributes are read as plain strings;
+                // each must exist on every child element.
                 GlobalZaoJia.gSet.DeData.ListGdzhFl = xml.XElement("GdzyZhlcInfo").Elements().
                     Select(xelementMX => new FeeTemplate
                     {
+                        Qfid = int.Parse(xelementMX.Attribute("Qfid").Value),
                         CategoryCode = xelementMX.Attribute("fldm").Value,
                         City = xelementMX.Attribute("cs").Value,
                         Name = xelementMX.Attribute("mc").Value,
