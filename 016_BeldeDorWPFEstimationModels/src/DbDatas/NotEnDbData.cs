@@ -1,7 +1,7 @@
 using BeldeDor.WPF.ZaoJia.Common;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
 using BeldeDor.WPF.ZaoJia.Common.Helpers;
-using BeldeDor.WPF.ZaoJia.Models.BusinessTable;
+using BeldeDor.WPF.Estimation.Models.BusinessTable;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,7 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 
-namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
+namespace BeldeDor.WPF.Estimation.Models.DbDatas
 {
     public class NotEnDbData : IDekData
     {
@@ -40,8 +40,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// instances stored in DicDekInfo, so anything that mutates them also changes the cached
         /// entry.
         /// </summary>
-        private List<ZaoJia_De_Dwgj> list_De_Dwgj;
-        private List<ZaoJia_De_RcjMx> list_De_RcjMx;
+        private List<QuotaTreeNode> list_De_Dwgj;
+        private List<ResourceDetail> list_De_RcjMx;
         private List<ZaoJia_De_Detree> list_De_Detree;
         /// <summary>
         /// This cache is keyed by quota library id. Each entry keeps an open connection plus the
@@ -56,7 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// If set, this is invoked with every list built by GetRcjFromRgClJx before that list is
         /// returned. A handler can therefore change the resources that GetRcjZm hands out.
         /// </summary>
-        public Action<List<ZaoJia_De_RcjMx>> AfterRcjMx { get; set; }
+        public Action<List<ResourceDetail>> AfterRcjMx { get; set; }
         public Action<List<object>> demo { get; set; }
 
         #region ZDebug
@@ -233,7 +233,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询附件
         /// </summary>
-        public List<ZaoJia_De_Dwgj> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
+        public List<QuotaTreeNode> DwgjFromDebh(string DekID, string Debh, bool isFind = false)
         {
             try
             {
@@ -246,14 +246,14 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                         // Comparison is case-insensitive through ToUpper. A quota whose Debh is
                         // null would throw here, and the outer catch turns that into an empty
                         // list.
-                        ZaoJia_De_Dwgj firstobj = list_De_Dwgj.FirstOrDefault(h => h.Debh.ToUpper() == Debh.ToUpper());
+                        QuotaTreeNode firstobj = list_De_Dwgj.FirstOrDefault(h => h.Debh.ToUpper() == Debh.ToUpper());
                         if (firstobj != null)
                         {
                             return GetDwgjs(DekID, firstobj.MainCode);
                         }
                         else
                         {
-                            return new List<ZaoJia_De_Dwgj>();
+                            return new List<QuotaTreeNode>();
                         }
 
                     }
@@ -268,20 +268,20 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 }
                 else
                 {
-                    return new List<ZaoJia_De_Dwgj>();
+                    return new List<QuotaTreeNode>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDebh，原因：" + ex.Message);
-                return new List<ZaoJia_De_Dwgj>();
+                return new List<QuotaTreeNode>();
             }
         }
 
         /// <summary>
         /// 查询附件
         /// </summary>
-        public List<ZaoJia_De_Dxjx> FindDxjx(string DekID, string jxbh)
+        public List<QuotaItemSpec> FindDxjx(string DekID, string jxbh)
         {
             try
             {
@@ -290,17 +290,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // This is a substring match on Dyjx, with the value wrapped in % wildcards. An
                     // empty jxbh matches every row.
                     string strsql = "select '" + EscapeSql(DekID) + "' as DekID,Jxbh,DyJx,Jxmc,Dw,Tbdj from JD_DaXingJX where Dyjx like '%" + EscapeSql(jxbh) + "%'";
-                    return EntityHelper.DatabTableToList<ZaoJia_De_Dxjx>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    return EntityHelper.DatabTableToList<QuotaItemSpec>(dbhelper_DEK.ExecuteDataTable(strsql));
                 }
                 else
                 {
-                    return new List<ZaoJia_De_Dxjx>();
+                    return new List<QuotaItemSpec>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("FindDxjx，原因：" + ex.Message);
-                return new List<ZaoJia_De_Dxjx>();
+                return new List<QuotaItemSpec>();
             }
         }
 
@@ -308,24 +308,24 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询全部的附件
         /// </summary>
-        public List<ZaoJia_De_Dwgj> GetAllDwgj(string DekID)
+        public List<QuotaTreeNode> GetAllDwgj(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
                     // A copy is returned because list_De_Dwgj is shared with the cache.
-                    return new List<ZaoJia_De_Dwgj>(list_De_Dwgj);
+                    return new List<QuotaTreeNode>(list_De_Dwgj);
                 }
                 else
                 {
-                    return new List<ZaoJia_De_Dwgj>();
+                    return new List<QuotaTreeNode>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("DwgjFromDeid，原因：" + ex.Message);
-                return new List<ZaoJia_De_Dwgj>();
+                return new List<QuotaTreeNode>();
             }
         }
 
@@ -344,7 +344,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // Only entries whose QuotaKey equals DekID exactly are matched. The quota
                     // number is compared case-insensitively, and an empty string is returned when
                     // nothing matches.
-                    ZaoJia_De_Dwgj dwgj = list_De_Dwgj.FirstOrDefault(h => h.QuotaKey == DekID && string.Equals(h.Debh, debh, StringComparison.CurrentCultureIgnoreCase));
+                    QuotaTreeNode dwgj = list_De_Dwgj.FirstOrDefault(h => h.QuotaKey == DekID && string.Equals(h.Debh, debh, StringComparison.CurrentCultureIgnoreCase));
                     if (dwgj != null)
                     {
                         zyh = dwgj.MainCode;
@@ -525,7 +525,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询定额库
         /// </summary>
-        public List<ZaoJia_GC_Dezc> GetDezc(string DekID, string strDeBh, decimal Dexs, int rcjId = 1)
+        public List<ResourceItem> GetDezc(string DekID, string strDeBh, decimal Dexs, int rcjId = 1)
         {
             // This builds the flat resource list for one quota at coefficient Dexs. Each row gets
             // a sequential RcjID, counting up from rcjId. Breakdown rows point back to their
@@ -533,15 +533,15 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             try
             {
 
-                List<ZaoJia_GC_Dezc> LstDezc = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> LstDezc = new List<ResourceItem>();
                 List<QuotaMain> lstDezc = null;
 
                 int rcjid = rcjId;
                 // The call fills lstDezc with the sub-quota rows (MixCategory 3). These are held
                 // back from the direct rows and converted separately on the next line.
-                List<ZaoJia_GC_Dezc> dezcfdebh = GetDezcFromDebh(DekID, strDeBh, ref lstDezc);//获取定额中的材料
-                List<ZaoJia_GC_Dezc> dezcftfh = GetDezcFromFtzm(DekID, strDeBh, lstDezc);//获取定额子目中的材料
-                foreach (ZaoJia_GC_Dezc gc_dezc in dezcfdebh)
+                List<ResourceItem> dezcfdebh = GetDezcFromDebh(DekID, strDeBh, ref lstDezc);//获取定额中的材料
+                List<ResourceItem> dezcftfh = GetDezcFromFtzm(DekID, strDeBh, lstDezc);//获取定额子目中的材料
+                foreach (ResourceItem gc_dezc in dezcfdebh)
                 {
                     gc_dezc.RcjID = rcjid;
                     gc_dezc.RcjID_pb = -1;
@@ -592,7 +592,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                     // Machines (category 3) are broken down from the machine composition table.
                     // Every other category uses the mix composition table.
-                    List<ZaoJia_GC_Dezc> g1 = GetDezcFromPbOrJx(DekID, gc_dezc.Bh,
+                    List<ResourceItem> g1 = GetDezcFromPbOrJx(DekID, gc_dezc.Bh,
                                           gc_dezc.RcjLb == 3 ? PbOrJx.Jx : PbOrJx.Pb);
                     if (g1.Count == 0)
                     {
@@ -600,7 +600,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                         // Later code therefore will not expect children under it.
                         gc_dezc.IsChaiFen = false;
                     }
-                    foreach (ZaoJia_GC_Dezc child in g1)
+                    foreach (ResourceItem child in g1)
                     {
                         child.RcjID = rcjid;
                         child.RcjID_pb = gc_dezc.RcjID;
@@ -642,12 +642,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                         // The breakdown goes two levels at most. Grandchildren are marked as
                         // breakdown rows but are never expanded further.
                         if (!child.IsChaiFen) continue;
-                        List<ZaoJia_GC_Dezc> Dezcfrom_pbjx = GetDezcFromPbOrJx(DekID, child.Bh, strLB);
+                        List<ResourceItem> Dezcfrom_pbjx = GetDezcFromPbOrJx(DekID, child.Bh, strLB);
                         if (Dezcfrom_pbjx.Count == 0)
                         {
                             child.IsChaiFen = false;
                         }
-                        foreach (ZaoJia_GC_Dezc g2 in Dezcfrom_pbjx)
+                        foreach (ResourceItem g2 in Dezcfrom_pbjx)
                         {
                             // Grandchild ids continue the same counter. For example, a parent with
                             // id 1, one child with id 2 and two grandchildren gives ids 3 and 4,
@@ -689,7 +689,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                 // Sub-quota rows are numbered after all direct rows. Each is followed by its own
                 // resources, which use its id as their parent id.
-                foreach (ZaoJia_GC_Dezc g in dezcftfh)
+                foreach (ResourceItem g in dezcftfh)
                 {
                     g.RcjID = rcjid;
                     g.RcjID_pb = -1;
@@ -711,7 +711,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezc，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
         }
 
@@ -719,17 +719,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询定额库
         /// </summary>
-        public List<ZaoJia_GC_Dezc> GetDezcFtzc(string DekID, string strDebh, decimal Dexs, ref int rcjID, int RcjId_Pb, FanShi fanshi)
+        public List<ResourceItem> GetDezcFtzc(string DekID, string strDebh, decimal Dexs, ref int rcjID, int RcjId_Pb, FanShi fanshi)
         {
             try
             {
-                List<ZaoJia_GC_Dezc> Ftzclst = new List<ZaoJia_GC_Dezc>(); ;
-                List<ZaoJia_GC_Dezc> TmpFtzclst = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> Ftzclst = new List<ResourceItem>(); ;
+                List<ResourceItem> TmpFtzclst = new List<ResourceItem>();
                 List<QuotaMain> lstDezc = null;
                 TmpFtzclst = GetDezcFromDebh(DekID, strDebh, ref lstDezc);//获取定额中的材料
                 // Every direct row of this sub-quota gets the same parent id, RcjId_Pb.
                 int rcjid = RcjId_Pb;
-                foreach (ZaoJia_GC_Dezc gc_dezc in TmpFtzclst)
+                foreach (ResourceItem gc_dezc in TmpFtzclst)
                 {
                     gc_dezc.RcjID = rcjID;
                     gc_dezc.RcjID_pb = rcjid;
@@ -742,13 +742,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                     if (!gc_dezc.IsChaiFen) continue;
 
-                    List<ZaoJia_GC_Dezc> g1 = GetDezcFromPbOrJx(DekID, gc_dezc.Bh,
+                    List<ResourceItem> g1 = GetDezcFromPbOrJx(DekID, gc_dezc.Bh,
                                                   gc_dezc.RcjLb == 3 ? PbOrJx.Jx : PbOrJx.Pb);
                     if (g1.Count == 0)
                     {
                         gc_dezc.IsChaiFen = false;
                     }
-                    foreach (ZaoJia_GC_Dezc child in g1)
+                    foreach (ResourceItem child in g1)
                     {
                         child.RcjID = rcjID;
                         child.RcjID_pb = gc_dezc.RcjID;
@@ -788,16 +788,16 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                 }
 
-                List<ZaoJia_GC_Dezc> LstDezc_F = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> LstDezc_F = new List<ResourceItem>();
                 // Sub-quotas nested inside this sub-quota are expanded recursively. Recursion
                 // stops once a quota has no MixCategory 3 rows.
                 LstDezc_F = GetDezcFromFtzm(DekID, strDebh, lstDezc);
-                foreach (ZaoJia_GC_Dezc dezc in LstDezc_F)
+                foreach (ResourceItem dezc in LstDezc_F)
                 {
                     // Nested levels are built at coefficient 1 and parented to the current
                     // RcjId_Pb, not to the nested sub-quota row. Their direct rows are then
                     // multiplied by the nested row's quantity.
-                    List<ZaoJia_GC_Dezc> g1zc = GetDezcFtzc(DekID, dezc.Bh, 1, ref rcjID, rcjid, FanShi.ByBh);
+                    List<ResourceItem> g1zc = GetDezcFtzc(DekID, dezc.Bh, 1, ref rcjID, rcjid, FanShi.ByBh);
                     g1zc.Where(h => h.IsFu && !h.IsPbfz).ForEach(o =>
                     {
                         // Desl is overwritten with the scaled value. For example, a nested
@@ -819,14 +819,14 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFtzc，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
         }
 
         /// <summary>
         /// 查询工料机定额数据组
         /// </summary>
-        public List<ZaoJia_De_Dwgj> GetDwgjs(string DekID, string Zjh)
+        public List<QuotaTreeNode> GetDwgjs(string DekID, string Zjh)
         {
             try
             {
@@ -845,20 +845,20 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 }
                 else
                 {
-                    return new List<ZaoJia_De_Dwgj>();
+                    return new List<QuotaTreeNode>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message);
-                return new List<ZaoJia_De_Dwgj>();
+                return new List<QuotaTreeNode>();
             }
         }
 
         /// <summary>
         /// 调取汉和系数表
         /// </summary>
-        public List<ConversionRatio> GetHhl(string DekID, string strDebh)
+        public List<QuotaMixRatio> GetHhl(string DekID, string strDebh)
         {
             try
             {
@@ -871,17 +871,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // Both the exact quota number and its chapter wildcard are matched,
                     // case-insensitively through UPPER.
                     string strsql = "select Debh,Bl,BlClBh from JD_HanHuiJS where UPPER(Debh) ='" + EscapeSql(strDebh.ToUpper()) + "' or  UPPER(Debh) ='" + EscapeSql(debh_f.ToUpper()) + "'";
-                    return EntityHelper.DatabTableToList<ConversionRatio>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    return EntityHelper.DatabTableToList<QuotaMixRatio>(dbhelper_DEK.ExecuteDataTable(strsql));
                 }
                 else
                 {
-                    return new List<ConversionRatio>();
+                    return new List<QuotaMixRatio>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetHhl，原因：" + ex.Message);
-                return new List<ConversionRatio>();
+                return new List<QuotaMixRatio>();
             }
         }
 
@@ -940,7 +940,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询定额库中定额子目
         /// </summary>
-        public List<ZaoJia_GC_Mbgj> GetMbGj(string DekID, string Debh_hnt, int Lx, bool bolDebh = false)
+        public List<QuotaTemplateItem> GetMbGj(string DekID, string Debh_hnt, int Lx, bool bolDebh = false)
         {
             try
             {
@@ -957,24 +957,24 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     {
                         sql = "select '" + EscapeSql(DekID) + "' as DekID, Debh,Demc,Dw,dj,sl,Debh_hnt,mbgjlx as Lx,Bz,IsSys,IsChoose from jd_mobangjb where  UPPER(Debh_hnt) ='" + EscapeSql(Debh_hnt.ToUpper()) + "' and Lx=" + Lx + " order by Sjxh";
                     }
-                    return EntityHelper.DatabTableToList<ZaoJia_GC_Mbgj>(dbhelper_DEK.ExecuteDataTable(sql));
+                    return EntityHelper.DatabTableToList<QuotaTemplateItem>(dbhelper_DEK.ExecuteDataTable(sql));
                 }
                 else
                 {
-                    return new List<ZaoJia_GC_Mbgj>();
+                    return new List<QuotaTemplateItem>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Mbgj>();
+                return new List<QuotaTemplateItem>();
             }
         }
 
         /// <summary>
         /// 查询定额库中定额子目
         /// </summary>
-        public List<ZaoJia_GC_Mbgj> GetMbGjbyLx(string DekID, int Lx)
+        public List<QuotaTemplateItem> GetMbGjbyLx(string DekID, int Lx)
         {
             try
             {
@@ -982,17 +982,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 {
                     string sql = string.Empty;
                     sql = "select '" + EscapeSql(DekID) + "' as DekID, Debh,Demc,Dw,dj,sl,Debh_hnt,mbgjlx as Lx,Bz,IsSys,IsChoose from jd_mobangjb where  Lx=" + Lx + " order by Sjxh";
-                    return EntityHelper.DatabTableToList<ZaoJia_GC_Mbgj>(dbhelper_DEK.ExecuteDataTable(sql));
+                    return EntityHelper.DatabTableToList<QuotaTemplateItem>(dbhelper_DEK.ExecuteDataTable(sql));
                 }
                 else
                 {
-                    return new List<ZaoJia_GC_Mbgj>();
+                    return new List<QuotaTemplateItem>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMbGj，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Mbgj>();
+                return new List<QuotaTemplateItem>();
             }
         }
 
@@ -1005,7 +1005,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// </summary>
         /// <param name="Bh"></param>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> GetMyCl_MemoryClMc(string Bh, string DekID = "")
+        public List<ResourceDetail> GetMyCl_MemoryClMc(string Bh, string DekID = "")
         {
             string strSql = "";
             try
@@ -1022,18 +1022,18 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     {
                         strSql = "select clbh as Bm,clmc as Mc,Dw,Dj from JD_DiaoHuanCLK where clbh='" + EscapeSql(Bh) + "'";
                     }
-                    return EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strSql));
+                    return EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strSql));
 
                 }
                 else
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetMyCl_MemoryClMc，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
         #endregion
@@ -1054,11 +1054,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     {
                         // This overload returns the passed code system as a constant QdGf column,
                         // instead of reading the stored one.
-                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,'" + EscapeSql(strQdGf) + "' as QdGf,Csfybj as Bh,qdjsgz as Jsgz FROM jd_qingdanxm Where qdbh = '" + EscapeSql(qdbh) + "'  and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
+                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,'" + EscapeSql(strQdGf) + "' as QdGf,Csfybj as Code,qdjsgz as Jsgz FROM jd_qingdanxm Where qdbh = '" + EscapeSql(qdbh) + "'  and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
                     }
                     else
                     {
-                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,'" + EscapeSql(strQdGf) + "' as QdGf,Csfybj as Bh,qdjsgz as Jsgz FROM jd_qingdanxm Where qdbh = '" + EscapeSql(qdbh) + "' and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
+                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,'" + EscapeSql(strQdGf) + "' as QdGf,Csfybj as Code,qdjsgz as Jsgz FROM jd_qingdanxm Where qdbh = '" + EscapeSql(qdbh) + "' and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
                     }
                     return EntityHelper.DatabTableToList<ZaoJia_Qd_Qdxm>(dbhelper_QDK.ExecuteDataTable(strSql));
                 }
@@ -1086,11 +1086,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     string strSql = string.Empty;
                     if (Iscs == 0 || Iscs == 1)
                     {
-                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Bh,qdjsgz as Jsgz FROM jd_qingdanxm Where qdid = " + intqdid + " and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
+                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Code,qdjsgz as Jsgz FROM jd_qingdanxm Where qdid = " + intqdid + " and qdgf='" + EscapeSql(strQdGf) + "' order by xh";
                     }
                     else
                     {
-                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Bh,qdjsgz as Jsgz FROM jd_qingdanxm Where qdid = " + intqdid + " and qdgf='" + EscapeSql(strQdGf) + "'  order by xh";
+                        strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Code,qdjsgz as Jsgz FROM jd_qingdanxm Where qdid = " + intqdid + " and qdgf='" + EscapeSql(strQdGf) + "'  order by xh";
                     }
                     return EntityHelper.DatabTableToList<ZaoJia_Qd_Qdxm>(dbhelper_QDK.ExecuteDataTable(strSql));
                 }
@@ -1113,7 +1113,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strDebh"></param>
         /// <returns></returns>
-        public List<ZaoJia_GC_Zhys> GetCsQdByZmFancha(string Qdgf, string DekID, string strDebh, string strQdQZ)
+        public List<CostItem2> GetCsQdByZmFancha(string Qdgf, string DekID, string strDebh, string strQdQZ)
         {
             try
             {
@@ -1140,33 +1140,33 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                                 strqdbh = strqdbh.Right(strqdbh.Length - 3);
                                 strsql = string.Empty;
                                 strsql = "SELECT Qdbh as Bh,Xmmc as Mc,Dw,'' as Qdtz,'' as QdGznr FROM jd_qingdanxm Where " + strqdbh + "  and qdgf='" + EscapeSql(Qdgf) + "' order by xh";
-                                return EntityHelper.DatabTableToList<ZaoJia_GC_Zhys>(dbhelper_QDK.ExecuteDataTable(strsql));
+                                return EntityHelper.DatabTableToList<CostItem2>(dbhelper_QDK.ExecuteDataTable(strsql));
                             }
                             else
                             {
-                                return new List<ZaoJia_GC_Zhys>();
+                                return new List<CostItem2>();
                             }
                         }
                         else
                         {
-                            return new List<ZaoJia_GC_Zhys>();
+                            return new List<CostItem2>();
                         }
                     }
                     else
                     {
-                        return new List<ZaoJia_GC_Zhys>();
+                        return new List<CostItem2>();
                     }
 
                 }
                 else
                 {
-                    return new List<ZaoJia_GC_Zhys>();
+                    return new List<CostItem2>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetQdByZmFancha，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Zhys>();
+                return new List<CostItem2>();
             }
         }
 
@@ -1177,7 +1177,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strDebh"></param>
         /// <returns></returns>
-        public List<ZaoJia_GC_Zhys> GetQdByZmFancha(string Qdgf, string DekID, string strDebh)
+        public List<CostItem2> GetQdByZmFancha(string Qdgf, string DekID, string strDebh)
         {
             try
             {
@@ -1201,33 +1201,33 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                                 strqdbh = strqdbh.Right(strqdbh.Length - 3);
                                 strsql = string.Empty;
                                 strsql = "SELECT Qdbh as Bh,Xmmc as Mc,Dw,'' as Qdtz,'' as QdGznr FROM jd_qingdanxm Where " + strqdbh + "   and qdgf='" + EscapeSql(Qdgf) + "'  order by xh";
-                                return EntityHelper.DatabTableToList<ZaoJia_GC_Zhys>(dbhelper_QDK.ExecuteDataTable(strsql));
+                                return EntityHelper.DatabTableToList<CostItem2>(dbhelper_QDK.ExecuteDataTable(strsql));
                             }
                             else
                             {
-                                return new List<ZaoJia_GC_Zhys>();
+                                return new List<CostItem2>();
                             }
                         }
                         else
                         {
-                            return new List<ZaoJia_GC_Zhys>();
+                            return new List<CostItem2>();
                         }
                     }
                     else
                     {
-                        return new List<ZaoJia_GC_Zhys>();
+                        return new List<CostItem2>();
                     }
 
                 }
                 else
                 {
-                    return new List<ZaoJia_GC_Zhys>();
+                    return new List<CostItem2>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetQdByZmFancha，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Zhys>();
+                return new List<CostItem2>();
             }
         }
 
@@ -1363,7 +1363,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 {
                     // IsCs is not used. Every bill item of the code system is returned in xh
                     // order, with QfID fixed at 0.
-                    string strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Bh,qdjsgz as Jsgz,cs as Iscs,0 as QfID FROM jd_qingdanxm Where qdgf='" + EscapeSql(strQdGf) + "' Order By xh asc";
+                    string strSql = "SELECT QdID,Qdbh,Xmmc,Dw,Fbcch,QdGf,Csfybj as Code,qdjsgz as Jsgz,cs as Iscs,0 as QfID FROM jd_qingdanxm Where qdgf='" + EscapeSql(strQdGf) + "' Order By xh asc";
                     return EntityHelper.DatabTableToList<T>(dbhelper_QDK.ExecuteDataTable(strSql));
                 }
                 else
@@ -1386,7 +1386,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             {
                 if (ConnectQDK(strQdGf))
                 {
-                    string strSql = "SELECT  QdID,Qdbh,Xmmc,Dw,Fbcch, QdGf,Csfybj as Bh,qdjsgz as Jsgz,cs as Iscs,0 as QfID FROM jd_qingdanxm Where qdgf='" + EscapeSql(strQdGf) + "'  Order By xh asc";
+                    string strSql = "SELECT  QdID,Qdbh,Xmmc,Dw,Fbcch, QdGf,Csfybj as Code,qdjsgz as Jsgz,cs as Iscs,0 as QfID FROM jd_qingdanxm Where qdgf='" + EscapeSql(strQdGf) + "'  Order By xh asc";
                     return EntityHelper.DatabTableToList<T>(dbhelper_QDK.ExecuteDataTable(strSql));
                 }
                 else
@@ -1471,14 +1471,14 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询主要工作
         /// </summary>
-        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<ZaoJia_De_Dwgj> lstZyDwgj)
+        public void GetQdzy(string DekID, string Qdbh, out List<ZaoJia_Qd_Qdzy> lstZy, out List<QuotaTreeNode> lstZyDwgj)
         {
             try
             {
                 // Both out lists are assigned before anything can fail, so callers always receive
                 // non-null lists.
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
+                lstZyDwgj = new List<QuotaTreeNode>();
                 if (ConnectDEK(DekID))
                 {
                     // Bill codes shorter than 9 characters give empty lists. Longer codes are cut
@@ -1496,13 +1496,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     lstZy = EntityHelper.DatabTableToList<ZaoJia_Qd_Qdzy>(dbhelper_DEK.ExecuteDataTable(strsql));
 
                     strsql = "select '" + EscapeSql(DekID) + "' as DekID,Debh ,Gclmc as Demc,Dw,gcljj as DeDj,work as Gznr from jd_qingdangl where qdbh='" + EscapeSql(Qdbh) + "'";
-                    lstZyDwgj = EntityHelper.DatabTableToList<ZaoJia_De_Dwgj>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    lstZyDwgj = EntityHelper.DatabTableToList<QuotaTreeNode>(dbhelper_DEK.ExecuteDataTable(strsql));
                 }
             }
             catch (Exception ex)
             {
                 lstZy = new List<ZaoJia_Qd_Qdzy>();
-                lstZyDwgj = new List<ZaoJia_De_Dwgj>();
+                lstZyDwgj = new List<QuotaTreeNode>();
                 GlobalZaoJia.WriteLog("GetQdzy，原因：" + ex.Message);
             }
 
@@ -1516,16 +1516,16 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// This builds a single resource row from code Bm, plus up to two levels of mix or machine
         /// breakdown. It is used when custom resources are fetched.
         /// </summary>
-        public List<ZaoJia_GC_Dezc> GetRcjDezc(string DekID, string Bm, int RcjID = 1)
+        public List<ResourceItem> GetRcjDezc(string DekID, string Bm, int RcjID = 1)
         {
             try
             {
                 int intRcjID = RcjID;
-                List<ZaoJia_GC_Dezc> LstDezc = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> LstDezc = new List<ResourceItem>();
                 if (ConnectDEK(DekID))
                 {
-                    ZaoJia_De_RcjMx dermx_rcj = GetRcjZm(DekID, Bm).FirstOrDefault();
-                    ZaoJia_GC_Dezc gc_dezc = new ZaoJia_GC_Dezc();
+                    ResourceDetail dermx_rcj = GetRcjZm(DekID, Bm).FirstOrDefault();
+                    ResourceItem gc_dezc = new ResourceItem();
                     if (dermx_rcj != null)
                     {
                         // The counter is incremented before use, so the top row's id is RcjID + 1.
@@ -1577,12 +1577,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     }
                     LstDezc.Add(gc_dezc);
                     intRcjID++;
-                    List<ZaoJia_GC_Dezc> LstChild = GetDezcFromPbOrJx(DekID, gc_dezc.Bh, gc_dezc.RcjLb == 3 ? PbOrJx.Jx : PbOrJx.Pb);
+                    List<ResourceItem> LstChild = GetDezcFromPbOrJx(DekID, gc_dezc.Bh, gc_dezc.RcjLb == 3 ? PbOrJx.Jx : PbOrJx.Pb);
                     if (LstChild.Count == 0)
                     {
                         gc_dezc.IsChaiFen = false;
                     }
-                    foreach (ZaoJia_GC_Dezc child in LstChild)
+                    foreach (ResourceItem child in LstChild)
                     {
                         child.RcjID = intRcjID;
                         child.RcjID_pb = gc_dezc.RcjID;
@@ -1607,12 +1607,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                         if (!child.IsChaiFen) continue;
                         //配比复合
-                        List<ZaoJia_GC_Dezc> Dezcfrom_pbjx = GetDezcFromPbOrJx(DekID, child.Bh, strLB);
+                        List<ResourceItem> Dezcfrom_pbjx = GetDezcFromPbOrJx(DekID, child.Bh, strLB);
                         if (Dezcfrom_pbjx.Count == 0)
                         {
                             child.IsChaiFen = false;
                         }
-                        foreach (ZaoJia_GC_Dezc pbjxchild in Dezcfrom_pbjx)
+                        foreach (ResourceItem pbjxchild in Dezcfrom_pbjx)
                         {
                             pbjxchild.RcjID = intRcjID;
                             pbjxchild.RcjID_pb = child.RcjID;
@@ -1651,17 +1651,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetRcjDezc，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
         }
 
-        public List<ZaoJia_De_RcjMx> GetRcjZm(string DekID, string Bm)
+        public List<ResourceDetail> GetRcjZm(string DekID, string Bm)
         {
             try
             {
                 if (!ConnectDEK(DekID))
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
                 else
                 {
@@ -1670,17 +1670,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // queries themselves match exactly.
                     if (list_De_RcjMx.Any(o => o.ResourceCode.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))       //查询统一材料机械库
                     {
-                        List<ZaoJia_De_RcjMx> temprc = GetRcjFromRgClJx(DekID, Bm);
+                        List<ResourceDetail> temprc = GetRcjFromRgClJx(DekID, Bm);
                         return temprc;
                     }
 
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetRcjZm，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
 
@@ -1697,7 +1697,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // bill item. Otherwise only the descriptions of that one feature are returned.
                     if (strxmtz == "")
                     {
-                        string strsql = "SELECT '" + EscapeSql(strQdGf) + "' as QdGf,id as Tzmsid,xmtz as Xmtz,xmms as XmtzMs,Csfybj as Bh,b1 FROM JD_QingDanXMMS Where Qdbh='" + EscapeSql(strBm) + "' order by id";
+                        string strsql = "SELECT '" + EscapeSql(strQdGf) + "' as QdGf,id as Tzmsid,xmtz as Xmtz,xmms as XmtzMs,Csfybj as Code,b1 FROM JD_QingDanXMMS Where Qdbh='" + EscapeSql(strBm) + "' order by id";
                         return EntityHelper.DatabTableToList<T>(dbhelper_QDK.ExecuteDataTable(strsql));
                     }
                     else
@@ -1748,11 +1748,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="MyClGg"></param>
         /// <param name="MyClDw"></param>
         /// <param name="MyClDj"></param>
-        public ZaoJia_De_RcjMx InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
+        public ResourceDetail InsertMyCl_MemoryClMc(string MyClBm, string MyClMc, string MyClGg, string MyClDw, decimal MyClDj, string DekID = "", string DeID = "")
         {
             try
             {
-                ZaoJia_De_RcjMx zaojiarcj = null;
+                ResourceDetail zaojiarcj = null;
                 if (ConnectDEK(DekID))//设置链接字符串
                 {
                     // A material counts as existing only when both its code and name match.
@@ -1774,7 +1774,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     else
                     {
                         strsql = "select clbh as Bm,clmc as Mc,Dj from JD_DiaoHuanCLK where clbh='" + EscapeSql(MyClBm) + "' and clmc='" + EscapeSql(MyClMc) + "'";
-                        zaojiarcj = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql)).FirstOrDefault();
+                        zaojiarcj = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql)).FirstOrDefault();
                     }
 
 
@@ -1818,9 +1818,9 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <summary>
         /// 查询定额库中Rcj_Mx  API
         /// </summary>
-        private List<ZaoJia_De_RcjMx> GetDeRcjMx(string StrDekID)
+        private List<ResourceDetail> GetDeRcjMx(string StrDekID)
         {
-            List<ZaoJia_De_RcjMx> lstMx = new List<ZaoJia_De_RcjMx>();
+            List<ResourceDetail> lstMx = new List<ResourceDetail>();
             // An empty id yields an empty list, so nothing is cached for a library without an id.
             if (string.IsNullOrEmpty(StrDekID))
             {
@@ -1855,16 +1855,16 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             {
                 dtClCl = dtCl;
             }
-            lstMx = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dtClCl);
+            lstMx = EntityHelper.DatabTableToList<ResourceDetail>(dtClCl);
             return lstMx;
         }
 
         /// <summary>
         /// 查询特殊材料
         /// </summary>
-        public List<ZaoJia_De_RcjMx> GetTSCl(string StrDekID, string StrScBh)
+        public List<ResourceDetail> GetTSCl(string StrDekID, string StrScBh)
         {
-            List<ZaoJia_De_RcjMx> lstMx = new List<ZaoJia_De_RcjMx>();
+            List<ResourceDetail> lstMx = new List<ResourceDetail>();
             try
             {
                 if (ConnectDEK(StrDekID))
@@ -1878,7 +1878,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     // are listed one by one because the comparison is exact.
                     string strsql = "select clbh as Bm,clmc as Mc,jldw as Dw,ysjg as Dj,2 as RcjLb,0 as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3  from jd_cailiaok where scbh='" + EscapeSql(StrScBh) + "' and (dw='t' or dw='吨'  or dw='T' or dw='m3' or dw='kg'  or dw='Kg'  or dw='KG'  or dw='kG' or dw='公斤')";
                     dtCl = dbhelper_DEK.ExecuteDataTable(strsql);
-                    lstMx = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dtCl);
+                    lstMx = EntityHelper.DatabTableToList<ResourceDetail>(dtCl);
                     return lstMx;
                 }
                 return lstMx;
@@ -1896,12 +1896,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// </summary>
         /// <param name="StrDekID">定额库ID</param>
         /// <returns></returns>
-        private List<ZaoJia_De_Dwgj> GetDeDwgj(string StrDekID)
+        private List<QuotaTreeNode> GetDeDwgj(string StrDekID)
         {
             // The library id is returned as a constant DekID column. Rows come in id order, and
             // ysdelbh fills the chapter code.
             string strsql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gcljj as DeDj,Dw,ysdelbh as Zjh,BzBh,IsChaoGao,ZMLX,Glde,Zhxs,[work] as Gznr,Thmc,Thsl,QfID FROM jd_danweigj order by id", EscapeSql(StrDekID));
-            return EntityHelper.DatabTableToList<ZaoJia_De_Dwgj>(dbhelper_DEK.ExecuteDataTable(strsql));
+            return EntityHelper.DatabTableToList<QuotaTreeNode>(dbhelper_DEK.ExecuteDataTable(strsql));
         }
         /// <summary>
         /// 读取估价用到的定额中的材料  API
@@ -2004,9 +2004,9 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="strdekId"></param>
         /// <param name="strRcjbh"></param>
         /// <returns></returns>
-        private List<ZaoJia_De_RcjMx> GetRcjFromRgClJx(string strdekId, string strRcjbh)
+        private List<ResourceDetail> GetRcjFromRgClJx(string strdekId, string strRcjbh)
         {
-            List<ZaoJia_De_RcjMx> lstrcjmx = new List<ZaoJia_De_RcjMx>();
+            List<ResourceDetail> lstrcjmx = new List<ResourceDetail>();
             if (string.IsNullOrEmpty(strdekId) || string.IsNullOrEmpty(strRcjbh))
             {
                 return lstrcjmx;
@@ -2042,7 +2042,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 dt = ddt;
             }
 
-            lstrcjmx = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dt);
+            lstrcjmx = EntityHelper.DatabTableToList<ResourceDetail>(dt);
 
             if (AfterRcjMx != null)
             {
@@ -2066,13 +2066,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DeBh">定额编号</param>
         /// <param name="ListDezc">定额中材料集合</param>
         /// <returns></returns>
-        private List<ZaoJia_GC_Dezc> GetDezcFromDebh(string StrDekID, string DeBh, ref List<QuotaMain> ListDezc)
+        private List<ResourceItem> GetDezcFromDebh(string StrDekID, string DeBh, ref List<QuotaMain> ListDezc)
         {
             try
             {
                 if (ConnectDEK(StrDekID))
                 {
-                    List<ZaoJia_GC_Dezc> ListGcdezc = new List<ZaoJia_GC_Dezc>();
+                    List<ResourceItem> ListGcdezc = new List<ResourceItem>();
                     List<QuotaMain> ListGcdezcA = GetDezcFromDebh_GuJia(DeBh);
                     // Sub-quota rows (MixCategory 3) are split off and returned through ListDezc,
                     // for GetDezcFromFtzm. Only the remaining rows are converted here.
@@ -2081,7 +2081,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
 
                     foreach (QuotaMain gozc in ListGcdezcB)
                     {
-                        ZaoJia_GC_Dezc gozctmp = new ZaoJia_GC_Dezc();
+                        ResourceItem gozctmp = new ResourceItem();
                         gozctmp.Bh = gozc.Code;
                         gozctmp.Desl = gozc.Quantity;
                         gozctmp.Bzqsl = gozc.Quantity;
@@ -2130,13 +2130,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 }
                 else
                 {
-                    return new List<ZaoJia_GC_Dezc>();
+                    return new List<ResourceItem>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFromDebh，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
 
         }
@@ -2147,18 +2147,18 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="strDeBh"></param>
         /// <param name="lstDezcFt"></param>
         /// <returns></returns>
-        private List<ZaoJia_GC_Dezc> GetDezcFromFtzm(string strDekID, string strDeBh, List<QuotaMain> lstDezcFt)
+        private List<ResourceItem> GetDezcFromFtzm(string strDekID, string strDeBh, List<QuotaMain> lstDezcFt)
         {
             try
             {
-                List<ZaoJia_GC_Dezc> ListFtgood = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> ListFtgood = new List<ResourceItem>();
                 // A null list, as when GetDezcFromDebh failed before assigning it, gives an empty
                 // result.
                 if (lstDezcFt != null)
                 {
                     foreach (QuotaMain ft in lstDezcFt)
                     {
-                        ZaoJia_GC_Dezc Gcdezc = new ZaoJia_GC_Dezc();
+                        ResourceItem Gcdezc = new ResourceItem();
                         Gcdezc.Bh = ft.Code;
                         Gcdezc.Desl = ft.Quantity;
                         Gcdezc.Bzqsl = ft.Quantity;
@@ -2201,22 +2201,22 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDeRcj_Ft，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
         }
         /// <summary>
         /// 获取定额分析里的配比中的材料价格
         /// </summary>
-        private List<ZaoJia_GC_Dezc> GetDezcFromPbOrJx(string StrDekID, string strrcjbh, PbOrJx enumpbjx)
+        private List<ResourceItem> GetDezcFromPbOrJx(string StrDekID, string strrcjbh, PbOrJx enumpbjx)
         {
             try
             {
-                List<ZaoJia_GC_Dezc> lstdezcret = new List<ZaoJia_GC_Dezc>();
+                List<ResourceItem> lstdezcret = new List<ResourceItem>();
                 if (ConnectDEK(StrDekID))
                 {
                     foreach (QuotaMain pbmx in GetDezcFromDek_PbOrJx(strrcjbh, enumpbjx))
                     {
-                        ZaoJia_GC_Dezc zjzm = new ZaoJia_GC_Dezc();
+                        ResourceItem zjzm = new ResourceItem();
 
 
                         zjzm.Bh = pbmx.Code;
@@ -2269,7 +2269,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDezcFromPbOrJx，原因：" + ex.Message);
-                return new List<ZaoJia_GC_Dezc>();
+                return new List<ResourceItem>();
             }
         }
 
@@ -2278,21 +2278,21 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// 查询定额库中 配比类别
         /// </summary>
         /// <returns></returns>
-        public List<QuotaCategory> PbLbShow()
+        public List<QuotaMixCategory> PbLbShow()
         {
             try
             {
-                List<QuotaCategory> lstbzb = new List<QuotaCategory>();
+                List<QuotaMixCategory> lstbzb = new List<QuotaMixCategory>();
                 // There is no ConnectDEK call here. The query runs against whichever quota library
                 // is currently open.
                 string strsql = "select pblbh as Lb,flmc as Mc,fbcch as Cch from jd_peibiflb order by xh";
-                lstbzb = EntityHelper.DatabTableToList<QuotaCategory>(dbhelper_DEK.ExecuteDataTable(strsql));
+                lstbzb = EntityHelper.DatabTableToList<QuotaMixCategory>(dbhelper_DEK.ExecuteDataTable(strsql));
                 return lstbzb;
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbLbShow，原因：" + ex.Message);
-                return new List<QuotaCategory>();
+                return new List<QuotaMixCategory>();
             }
         }
 
@@ -2300,37 +2300,37 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// 查询定额库中 配比
         /// </summary>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> PbMx(string DekID, string Pbbh = "")
+        public List<ResourceDetail> PbMx(string DekID, string Pbbh = "")
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
-                    List<ZaoJia_De_RcjMx> lstbzb = new List<ZaoJia_De_RcjMx>();
+                    List<ResourceDetail> lstbzb = new List<ResourceDetail>();
                     if (string.IsNullOrEmpty(Pbbh))
                     {
                         // Mix codes starting with hnt, sj or lhsj are excluded. SQLite LIKE
                         // ignores case for ASCII letters.
                         string strsql = "select '" + EscapeSql(DekID) + "' as DekID, pbbh as Bm,pbmc as Mc,Dw as Dw,pbgg as Gg,pbdj as Dj,2 as RcjLb,0 as RcjLbMx,1 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,bh as Djbh,pblbh as FlBh  from jd_Peibi where  (pbbh  not LIKE'hnt%') and  (pbbh  not LIKE'sj%') and (pbbh  not LIKE'lhsj%')  order by id";
-                        lstbzb = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
+                        lstbzb = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
                     }
                     else
                     {
                         string strsql = "select '" + EscapeSql(DekID) + "' as DekID, pbbh as Bm,pbmc as Mc,Dw as Dw,pbgg as Gg,pbdj as Dj,2 as RcjLb,0 as RcjLbMx,1 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,bh as Djbh ,pblbh as FlBh from jd_Peibi where  (pbbh  not LIKE'hnt%') and  (pbbh  not LIKE'sj%') and (pbbh  not LIKE'lhsj%') and  pbbh='" + EscapeSql(Pbbh) + "'  order by id";
-                        lstbzb = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
+                        lstbzb = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
                     }
                     return lstbzb;
                 }
                 else
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
 
@@ -2338,27 +2338,27 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// 查询定额库中 材料
         /// </summary>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> ClMx(string DekID)
+        public List<ResourceDetail> ClMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
-                    List<ZaoJia_De_RcjMx> lstbzb = new List<ZaoJia_De_RcjMx>();
+                    List<ResourceDetail> lstbzb = new List<ResourceDetail>();
                     string strsql = "select '" + EscapeSql(DekID) + "' as DekID,Rcjid as RcjID, clbh as Bm,clmc as Mc,jldw as Dw,ysjg as Dj,RcjLb as RcjLb,RcjLbMx as RcjLbMx,0 as PbLb,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3,cllbh as FlBh from jd_cailiaok order by id";
-                    lstbzb = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    lstbzb = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
                     return lstbzb;
                 }
                 else
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
 
@@ -2366,27 +2366,27 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// 查询定额库中 机械
         /// </summary>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> JxMx(string DekID)
+        public List<ResourceDetail> JxMx(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
-                    List<ZaoJia_De_RcjMx> lstbzb = new List<ZaoJia_De_RcjMx>();
+                    List<ResourceDetail> lstbzb = new List<ResourceDetail>();
                     string strsql = "select '" + EscapeSql(DekID) + "' as DekID,Rcjid as RcjID, jxbh as Bm,jxmc as Mc,Dw as Dw,tbdj as Dj,3 as RcjLb,0 as RcjLbMx,0 as PbLb,Jxlbh as FlBh,Hsdj,Sjfl,Csdj,Hsdj2,Sjfl2,Csdj2,Hsdj3,Sjfl3,Csdj3 from jd_jixiek order by id";
-                    lstbzb = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    lstbzb = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
                     return lstbzb;
                 }
                 else
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
 
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("PbMx，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
 
@@ -2404,7 +2404,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 if (ConnectDEK(DekID))
                 {
                     string strsql = "select mcxz as Demc from JD_DanweiGj where UPPER(debh)='" + EscapeSql(strDebh.ToUpper()) + "'";
-                    List<string> ldwgj = EntityHelper.DatabTableToList<ZaoJia_De_Dwgj>(dbhelper_DEK.ExecuteDataTable(strsql)).Select(dwgj => dwgj.Demc).ToList();
+                    List<string> ldwgj = EntityHelper.DatabTableToList<QuotaTreeNode>(dbhelper_DEK.ExecuteDataTable(strsql)).Select(dwgj => dwgj.Demc).ToList();
                     if (ldwgj.Any())
                     {
                         strDename = ldwgj.FirstOrDefault();
@@ -2427,16 +2427,16 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// 查询清单库中的清单项目
         /// </summary>
         /// <returns></returns>
-        public ZaoJia_GC_Zhys GetQdFromQdk(string QdGf, string StrQdbm, int IsCs)
+        public CostItem2 GetQdFromQdk(string QdGf, string StrQdbm, int IsCs)
         {
             try
             {
                 if (ConnectQDK(QdGf))
                 {
-                    List<ZaoJia_GC_Zhys> lstbzb = new List<ZaoJia_GC_Zhys>();
+                    List<CostItem2> lstbzb = new List<CostItem2>();
                     // The query result is not returned. This method always returns null.
-                    string strsql = "SELECT 0 as QdID,Qdbh as Bh,Xmmc as Mc,Xmmc as Zhmc,Dw as Dw,Csfybj as Bh,qdjsgz as QdJsgz,gznr as QdGznr,xmtz as Qdtz  FROM jd_qingdanxm Where cs = " + IsCs + " Order By xh asc";
-                    lstbzb = EntityHelper.DatabTableToList<ZaoJia_GC_Zhys>(dbhelper_QDK.ExecuteDataTable(strsql));
+                    string strsql = "SELECT 0 as QdID,Qdbh as Bh,Xmmc as Mc,Xmmc as Zhmc,Dw as Dw,Csfybj as Code,qdjsgz as QdJsgz,gznr as QdGznr,xmtz as Qdtz  FROM jd_qingdanxm Where cs = " + IsCs + " Order By xh asc";
+                    lstbzb = EntityHelper.DatabTableToList<CostItem2>(dbhelper_QDK.ExecuteDataTable(strsql));
                 }
 
             }
@@ -2453,7 +2453,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="debh"></param>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> GetDePb(string DekID, string debh, bool isRemovehnt = true)
+        public List<ResourceDetail> GetDePb(string DekID, string debh, bool isRemovehnt = true)
         {
             try
             {
@@ -2461,12 +2461,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 {
                     if (isRemovehnt)
                     {
-                        List<ZaoJia_De_RcjMx> list = new List<ZaoJia_De_RcjMx>();
+                        List<ResourceDetail> list = new List<ResourceDetail>();
                         // When isRemovehnt is set, codes containing HNT or SJ anywhere are
                         // excluded, for both the mix rows and the materials that are also mixes.
                         string strsql = "select '" + EscapeSql(DekID) + "' as DekID, bb.pbbh as Bm,bb.pbmc as Mc,bb.dw as Dw,aa.Mchbz as Hntqd from JD_GuJiaCL aa inner join JD_PeiBi bb on aa.rcjid=bb.rcjid where UPPER(aa.debh)='" + EscapeSql(debh.ToUpper()) + "' and aa.chaifenstyle=1 and not (UPPER(bb.pbbh) like '%HNT%' or UPPER(bb.pbbh) like '%SJ%')";
-                        list = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
-                        foreach (ZaoJia_De_RcjMx tmp in list)
+                        list = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
+                        foreach (ResourceDetail tmp in list)
                         {
                             // A row with a concrete grade shows the grade as its name, and the
                             // grade field is then cleared.
@@ -2479,16 +2479,16 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                         // This also returns materials of the quota whose code is also a mix code,
                         // looked up through jd_peibi.
                         strsql = " select '" + EscapeSql(DekID) + "' as DekID, dd.pbbh as Bm,dd.pbmc as Mc,dd.dw as Dw from (select bb.clbh from JD_GuJiaCL aa inner join JD_cailiaok bb on aa.rcjid=bb.rcjid where UPPER(aa.debh)='" + EscapeSql(debh.ToUpper()) + "' and not (UPPER(bb.clbh) like '%HNT%' or UPPER(bb.clbh) like '%SJ%' )) cc inner join jd_peibi dd on cc.clbh=dd.pbbh";
-                        list.AddRange(EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql)));
+                        list.AddRange(EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql)));
                         return list.ToList();
                     }
                     else
                     {
 
-                        List<ZaoJia_De_RcjMx> list = new List<ZaoJia_De_RcjMx>();
+                        List<ResourceDetail> list = new List<ResourceDetail>();
                         string strsql = "select '" + EscapeSql(DekID) + "' as DekID, bb.pbbh as Bm,bb.pbmc as Mc,bb.dw as Dw,aa.Mchbz as Hntqd from JD_GuJiaCL aa inner join JD_PeiBi bb on aa.rcjid=bb.rcjid where UPPER(aa.debh)='" + EscapeSql(debh.ToUpper()) + "' and aa.chaifenstyle=1";
-                        list = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql));
-                        foreach (ZaoJia_De_RcjMx tmp in list)
+                        list = EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql));
+                        foreach (ResourceDetail tmp in list)
                         {
                             if (!string.IsNullOrEmpty(tmp.ConcreteGrade))
                             {
@@ -2497,19 +2497,19 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                             }
                         }
                         strsql = " select '" + EscapeSql(DekID) + "' as DekID, dd.pbbh as Bm,dd.pbmc as Mc,dd.dw as Dw from (select bb.clbh from JD_GuJiaCL aa inner join JD_cailiaok bb on aa.rcjid=bb.rcjid where UPPER(aa.debh)='" + EscapeSql(debh.ToUpper()) + "') cc inner join jd_peibi dd on cc.clbh=dd.pbbh";
-                        list.AddRange(EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dbhelper_DEK.ExecuteDataTable(strsql)));
+                        list.AddRange(EntityHelper.DatabTableToList<ResourceDetail>(dbhelper_DEK.ExecuteDataTable(strsql)));
                         return list.ToList();
                     }
                 }
                 else
                 {
-                    return new List<ZaoJia_De_RcjMx>();
+                    return new List<ResourceDetail>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDePb，原因：" + ex.Message);
-                return new List<ZaoJia_De_RcjMx>();
+                return new List<ResourceDetail>();
             }
         }
 
@@ -2579,26 +2579,26 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// </summary>
         /// <param name="DekID"></param>
         /// <returns></returns>
-        public List<PipelineMessage> GetAllAzYouQiBw(string DekID)
+        public List<PipelineInsulation> GetAllAzYouQiBw(string DekID)
         {
             try
             {
                 if (ConnectDEK(DekID))
                 {
-                    List<PipelineMessage> dezc = new List<PipelineMessage>();
+                    List<PipelineInsulation> dezc = new List<PipelineInsulation>();
                     string strsql = "select '" + EscapeSql(DekID) + "' as DekID,BaoWenLx,NeedYouQi,GuanDaoDe,GuanDaoMc,Dw,ChuXiuDe,FirYouQiDe,SecYouQiDe,GongChengZj,GuanDaoWj from JD_YouQiBaoWen " ?? "";
-                    dezc = EntityHelper.DatabTableToList<PipelineMessage>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    dezc = EntityHelper.DatabTableToList<PipelineInsulation>(dbhelper_DEK.ExecuteDataTable(strsql));
                     return dezc;
                 }
                 else
                 {
-                    return new List<PipelineMessage>();
+                    return new List<PipelineInsulation>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetAllAzYouQiBw，原因：" + ex.Message);
-                return new List<PipelineMessage>();
+                return new List<PipelineInsulation>();
             }
         }
         /// <summary>
@@ -2718,9 +2718,9 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strRcjbh"></param>
         /// <returns></returns>
-        public List<ZaoJia_De_RcjMx> GetPbFromPbk(string DekID, string strRcjbh)
+        public List<ResourceDetail> GetPbFromPbk(string DekID, string strRcjbh)
         {
-            List<ZaoJia_De_RcjMx> lstrcjmx = new List<ZaoJia_De_RcjMx>();
+            List<ResourceDetail> lstrcjmx = new List<ResourceDetail>();
             if (string.IsNullOrEmpty(DekID) || string.IsNullOrEmpty(strRcjbh))
             {
                 return lstrcjmx;
@@ -2731,7 +2731,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 {
                     string strsql = "select  aa.pbbh as Bm,aa.pbmc as Mc,aa.Dw as Dw,aa.pbdj as Dj,aa.bh as DjBh,2 as RcjLb,0 as RcjLbMx,1 as PbLb,aa.Hsdj,aa.Sjfl,aa.Csdj,aa.Hsdj2,aa.Sjfl2,aa.Csdj2,aa.Hsdj3,aa.Sjfl3,aa.Csdj3  from jd_peibi aa where aa.pbbh='" + EscapeSql(strRcjbh) + "'";
                     DataTable dt = dbhelper_DEK.ExecuteDataTable(strsql);
-                    lstrcjmx = EntityHelper.DatabTableToList<ZaoJia_De_RcjMx>(dt);
+                    lstrcjmx = EntityHelper.DatabTableToList<ResourceDetail>(dt);
                     return lstrcjmx;
                 }
             }
@@ -2748,7 +2748,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strGjz"></param>
         /// <returns></returns>
-        public List<ZaoJia_De_Dwgj> GetDwgjFromRcj(string DekID, string strGjz)
+        public List<QuotaTreeNode> GetDwgjFromRcj(string DekID, string strGjz)
         {
             try
             {
@@ -2756,20 +2756,20 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 {
                     if (string.IsNullOrEmpty(strGjz))
                     {
-                        return new List<ZaoJia_De_Dwgj>();
+                        return new List<QuotaTreeNode>();
                     }
                     string strsql = string.Format("SELECT '{0}' as DekID,Debh,Gclmc as Demc,Gclsjdj as DeDj,Dw,ysdelbh as Zjh,IsChaoGao,ZMLX FROM jd_danweigj where debh in  ( select distinct(aa.debh) as debh from jd_gujiacl aa inner join jd_cailiaok bb on aa.rcjid=bb.rcjid where bb.clmc like'%{1}%' ) order by id", EscapeSql(DekID), EscapeSql(strGjz));
-                    return EntityHelper.DatabTableToList<ZaoJia_De_Dwgj>(dbhelper_DEK.ExecuteDataTable(strsql));
+                    return EntityHelper.DatabTableToList<QuotaTreeNode>(dbhelper_DEK.ExecuteDataTable(strsql));
                 }
                 else
                 {
-                    return new List<ZaoJia_De_Dwgj>();
+                    return new List<QuotaTreeNode>();
                 }
             }
             catch (Exception ex)
             {
                 GlobalZaoJia.WriteLog("GetDwgjs，原因：" + ex.Message);
-                return new List<ZaoJia_De_Dwgj>();
+                return new List<QuotaTreeNode>();
             }
         }
 
