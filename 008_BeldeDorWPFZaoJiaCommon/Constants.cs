@@ -1,9 +1,8 @@
 namespace BeldeDor.WPF.ZaoJia.Common
 {
     /// <summary>
-    /// Constants of the common library that the first commit lacks, written from their callers in 004. Their texts
-    /// (property keys, material categories) are hidden like the program's other strings: each constant holds its own
-    /// name as text (shared/PLAN.md, Hidden strings).
+    /// Constants of the common library that 004 reads. Their texts (property keys, material categories) are hidden
+    /// like the program's other strings: each constant holds its own name as text.
     /// </summary>
     public static class Constant
     {
@@ -17,8 +16,8 @@ namespace BeldeDor.WPF.ZaoJia.Common
     }
 
     /// <summary>
-    /// The obfuscator's string decoder that 004 calls (YanMao.Base(code, radix)); its table is absent. Hidden strings
-    /// (shared/PLAN.md): it hands back its argument as text.
+    /// The obfuscator's string decoder that 004 calls (YanMao.Base(code, radix)); its table is absent, so it hands
+    /// back its argument as text.
     /// </summary>
     public static class YanMao
     {

@@ -1,8 +1,7 @@
 namespace BeldeDor.WPF.ZaoJia
 {
-    // Constant classes of the original program that the first commit lacks, written from their callers.
-    // Their texts (XML tags, setting keys, captions) are hidden like the program's other strings: each
-    // constant holds its own name as text (shared/PLAN.md, Hidden strings); only Names.DengHao (等号), douhao
+    // Constant classes of the program. Their texts (XML tags, setting keys, captions) are hidden like the
+    // program's other strings: each constant holds its own name as text; only Names.DengHao (等号), douhao
     // (逗号) and Zero carry the value their names state.
 
     public static class XmJiaBenXX

@@ -1,8 +1,6 @@
-// Constant classes and enums of the original program that the first commit lacks, written from their callers (the
-// constant classes of src/Constants.cs are stage one's). As there: their texts (setting keys, XML tags, captions) are
-// hidden, so each string constant holds its own name as text (shared/PLAN.md, Hidden strings); the few that state
-// their value carry it. Numeric values are the ones the code shows (comments, the models' switches); the others are
-// not in the first commit and the enums number them in order.
+// Constant classes and enums of the program. As in src/Constants.cs, their texts (setting keys, XML tags, captions)
+// are hidden, so each string constant holds its own name as text; the few that state their value carry it. Numeric
+// values are the ones the code shows (comments, the models' switches); the enums number the others in order.
 namespace BeldeDor.WPF.ZaoJia
 {
     public static class _StrConstant
@@ -293,7 +291,7 @@ namespace BeldeDor.WPF.ZaoJia
 
     public static class NavigationHelper
     {
-        /// <summary>The variable names a BG expression may use besides numbers (frmTongYiTZZJViewModel ContainsInvalidToken); the first commit names none.</summary>
+        /// <summary>The variable names a BG expression may use besides numbers (frmTongYiTZZJViewModel ContainsInvalidToken); it holds none, so every token that is no number is invalid.</summary>
         public static readonly System.Collections.Generic.Dictionary<string, string> dictBGVariable = new System.Collections.Generic.Dictionary<string, string>();
     }
 

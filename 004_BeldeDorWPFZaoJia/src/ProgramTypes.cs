@@ -7,8 +7,7 @@ using BeldeDor.WPF.ZaoJia.Models;
 
 namespace BeldeDor.WPF.ZaoJia
 {
-    // Classes and enums that the program's files use and the first commit lacks, written from their callers
-    // (the members they set and read).
+    // Classes and enums that the program's files use, with the members their callers set and read.
 
     /// <summary>A node of the resource category tree (人材机类别) of the material summary and project views.</summary>
     public class RcjLeibie
@@ -71,7 +70,7 @@ namespace BeldeDor.WPF.ZaoJia
     }
 
     /// <summary>Supplies the names of the settings the splash screen reads (hidden names: each is its own name
-    /// as text, shared/PLAN.md, Hidden strings).</summary>
+    /// as text).</summary>
     public static class UC
     {
         public class G
@@ -104,7 +103,7 @@ namespace BeldeDor.WPF.ZaoJia
 
     /// <summary>
     /// Lookups of the program's hidden texts (language items, global resources, encoded literals). Their tables are
-    /// absent, so each hands back its key or argument as text (shared/PLAN.md, Hidden strings).
+    /// absent, so each hands back its key or argument as text.
     /// </summary>
     public static class PMisc
     {

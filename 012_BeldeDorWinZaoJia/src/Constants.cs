@@ -4,8 +4,8 @@ namespace BeldeDor.Win.ZaoJia
 {
     // Names the program's files use for grid columns, table and field keys, categories and
     // captions, whose classes are not in the repository. Where only the name is used (enum
-    // members, and the string constants that stand for hidden text, shared/PLAN.md, Hidden
-    // strings), each one's text is its own name.
+    // members, and the string constants that stand for hidden text), each one's text is its
+    // own name.
 
     /// <summary>工程核查表格的列名</summary>
     public enum gvEnumgriDb { GCZBIndex, NameZB, RightZB, MarkZB, YSSL, ZHDJ, ZHHJ }

@@ -200,7 +200,7 @@ namespace BeldeDor.Win.ZaoJia
 
         /// <summary>
         /// 文件类型 (xmlx) of the files of a comparison; CsType[1] is the main works. The texts
-        /// are hidden (shared/PLAN.md, Hidden strings): each is its own name.
+        /// are hidden: each is its own name.
         /// </summary>
         public static class Const
         {

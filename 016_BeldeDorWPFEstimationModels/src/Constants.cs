@@ -1,7 +1,7 @@
 namespace BeldeDor.WPF.ZaoJia.Models
 {
-    // Constant classes that 004 names in this namespace. Their texts are hidden strings of the program (shared/PLAN.md,
-    // Hidden strings): each constant is its own name as text.
+    // Constant classes that 004 names in this namespace. Their texts are hidden strings of the program: each
+    // constant is its own name as text.
 
     public static class AuxGlo
     {

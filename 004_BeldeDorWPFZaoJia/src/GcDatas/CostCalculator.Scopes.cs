@@ -5,8 +5,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 {
     public partial class CostCalculator : ICalculate
     {
-        // The closure classes of the calculation that the first commit lacks, written from their callers: each holds
-        // what its caller sets and the predicates or actions the caller hands to Where/FirstOrDefault/ForEach.
+        // The closure classes of the calculation: each holds what its caller sets and the predicates or actions the
+        // caller hands to Where/FirstOrDefault/ForEach.
 
         private sealed class DezcRemover
         {

@@ -2,8 +2,8 @@ using BeldeDor.WPF.ZaoJia.Models;
 
 namespace BeldeDor.WPF.ZaoJia.GcZtb
 {
-    // The closure classes of the bid file writers that the first commit lacks, written from their callers: they
-    // find the summary row of a main material row, first by equal code and name, then by containment.
+    // The closure classes of the bid file writers: they find the summary row of a main material row, first by
+    // equal code and name, then by containment.
 
     public partial class ClsZhaoTouBiaoXML
     {

@@ -1,8 +1,7 @@
 namespace BeldeDor.WPF.ZaoJia.Properties
 {
-    // The program's resource texts (the Properties and Resources string tables the first commit lacks),
-    // written from their callers. Like the program's other strings they are hidden: each entry holds its
-    // own name as text (shared/PLAN.md, Hidden strings).
+    // The program's resource texts (the Properties and Resources string tables). Like the program's other
+    // strings they are hidden: each entry holds its own name as text.
 
     internal static class Resources
     {

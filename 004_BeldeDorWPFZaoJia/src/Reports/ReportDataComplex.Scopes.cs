@@ -7,7 +7,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 {
     public partial class ReportDataComplex
     {
-        // The closure classes of the compound reports that the first commit lacks, written from their callers.
+        // The closure classes of the compound reports: each holds what its caller sets and the steps it hands on.
 
         private sealed class TargetLbFilter
         {

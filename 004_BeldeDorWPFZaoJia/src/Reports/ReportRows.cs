@@ -5,7 +5,7 @@ using BeldeDor.WPF.ZaoJia.Models.Report;
 namespace BeldeDor.WPF.ZaoJia.Reports
 {
     // The report data rows that the report builders (ReportData, ReportDataComplex) fill and hand to the report
-    // templates; the first commit lacks them. Written from their callers, with the members they set and read.
+    // templates, with the members the builders set and the templates read.
 
     /// <summary>The bill and measure-item report of a unit project: rows of T with the project header (the models' ReportBase).</summary>
     public class ListAndMeasureReport<T> : ReportBase<T>

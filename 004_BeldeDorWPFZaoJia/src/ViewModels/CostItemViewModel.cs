@@ -119,8 +119,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             var flexg = sender as C1FlexGrid;
 
-            // Only one grid may be in edit mode across the application; finishing the previous one
-            // first commits its pending value before this grid takes over.
+            // Only one grid may be in edit mode across the application; the previous one finishes
+            // its edit, keeping its pending value, before this grid takes over.
             if (GlobalZaoJia.ActiveFlexGrid != null)
                 GlobalZaoJia.ActiveFlexGrid.FinishEditing();
             GlobalZaoJia.ActiveFlexGrid = flexg;

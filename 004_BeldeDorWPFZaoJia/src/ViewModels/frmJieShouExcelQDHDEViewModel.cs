@@ -4,8 +4,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     /// <summary>
     /// The view model of the bill/quota Excel import (接收Excel清单、定额).
-    /// The first commit lacks this view model; it is written from its view, which builds it and hands it what
-    /// it keeps here. The dialog's steps are not in the first commit.
+    /// Its view builds it and hands it what it keeps here; it holds none of the dialog's steps.
     /// </summary>
     public class frmJieShouExcelQDHDEViewModel
     {

@@ -21,10 +21,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     /// <summary>
     /// 生成招标文件（地区 XC）。
-    /// The first commit lacks this view model; it is written from its view and from its neighbours: the list steps
-    /// of frmShengChengZhBWJWShViewModel and the XC bid file (frmShengChengXCTBWJWShViewModel), which reads the
-    /// tender file this one writes (root GWZC with no1/name1 and the software attributes, DWGC nodes with NO/NAME,
-    /// the units below them written by BidXmlConverter.CreateZB).
+    /// Its list steps are those of frmShengChengZhBWJWShViewModel; it writes the tender file that the XC bid file
+    /// (frmShengChengXCTBWJWShViewModel) reads (root GWZC with no1/name1 and the software attributes, DWGC nodes
+    /// with NO/NAME, the units below them written by BidXmlConverter.CreateZB).
     /// </summary>
     public class frmShengChengXCZhBWJWShViewModel : ModelBase
     {

@@ -4,8 +4,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class frmTongYiTZZJViewModel : ModelBase
     {
-        // The closure classes of the unified price adjustment that the first commit lacks, written from their
-        // callers: the fee rows (gJjcx) of the budget row's fee template (Qfid).
+        // The closure classes of the unified price adjustment: the fee rows (gJjcx) of the budget row's fee
+        // template (Qfid).
 
         private sealed class GlfAllocationContext
         {
@@ -32,8 +32,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             public CostItem3 zhystemp;
 
-            // The fee code it also compared is a hidden string the first commit doesn't hold, so the first fee row
-            // of the template is taken.
+            // The fee code to compare is a hidden string that stands nowhere, so only Qfid is compared and the
+            // first fee row of the template is taken.
             internal bool IsSameQfidAndFyBh(CostItem2 h) => h.Qfid == zhystemp.Qfid;
         }
     }

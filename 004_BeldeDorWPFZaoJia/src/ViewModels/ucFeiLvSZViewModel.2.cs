@@ -22,8 +22,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     public partial class ucFeiLvSZViewModel : ModelBase,IDisposable
     {
        // Group and entry codes of the unit project's information read below. GCZT is the group code
-       // frmShengChengBBZhBWJWSh2023ViewModel reads; the entry codes are not in the first commit, so
-       // each holds its own name (shared/PLAN.md, Hidden strings).
+       // frmShengChengBBZhBWJWSh2023ViewModel reads; the entry codes are hidden, so each holds its
+       // own name.
        private const string GCZT = "GCZT", JHDW = "JHDW", XMGCZYTS = "XMGCZYTS";
 
        /// <summary>

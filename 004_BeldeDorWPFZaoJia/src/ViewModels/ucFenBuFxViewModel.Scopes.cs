@@ -9,8 +9,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class ucFenBuFxViewModel : ModelBase, IDisposable
     {
-        // The closure classes of the bill editing that the first commit lacks, written from their callers: each
-        // holds what its caller sets and the predicates the caller hands to Where/FirstOrDefault/All.
+        // The closure classes of the bill editing: each holds what its caller sets and the predicates the caller
+        // hands to Where/FirstOrDefault/All.
 
         private sealed class ParentSearchContext
         {

@@ -5,8 +5,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     /// <summary>
     /// The view model of the section structure view (分部结构).
-    /// The first commit lacks this view model; it is written from its view, which builds it and hands it what
-    /// it keeps here. The dialog's steps are not in the first commit.
+    /// Its view builds it and hands it what it keeps here; it holds none of the view's steps.
     /// </summary>
     public class ucFenBuJGViewModel : IDisposable
     {

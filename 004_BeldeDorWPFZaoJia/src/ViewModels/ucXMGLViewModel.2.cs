@@ -28,7 +28,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void CommitCellEdit(object sender, CellEditEventArgs e)
         {
             // allowCellEdit works as a one-shot token. It is set when an edit begins and cleared
-            // on the first commit, so a second end-edit for the same edit is cancelled rather than
+            // when the edit first ends, so a second end-edit for the same edit is cancelled rather than
             // processed twice.
             if (!allowCellEdit)
             {

@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         public static string m_strZbTempPath = string.Empty;                 // 工程造价临时文件目录
         public static string m_strZbPath = string.Empty;                     // 打开费用文件的路径
-        // File-name suffixes and category captions of the bid file; hidden texts, each its own name (shared/PLAN.md, Hidden strings).
+        // File-name suffixes and category captions of the bid file; hidden texts, each its own name.
         public const string m_strXMMC = "m_strXMMC";
         public const string m_strXMMCKZJ = "m_strXMMCKZJ";
         public const string m_strYiLei = "m_strYiLei";

@@ -9,8 +9,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
     public partial class XiTongShengJi
     {
         // The rate books each upgrade step touches are picked by their specialty mark (Zybj).
-        // Those marks are hidden text whose ids the steps do not give (shared/PLAN.md, Hidden
-        // strings): each rule compares with a mark of its own name, which no shipped rate book
+        // Those marks are hidden text whose ids the steps do not give: each rule compares with a
+        // mark of its own name, which no shipped rate book
         // carries, so the steps that use them pass over every book.
         private static bool MatchesZybjRule15(DeList h) => h.Zybj == "ZybjRule15";
 

@@ -6,8 +6,7 @@ namespace BeldeDor.Win.ZaoJia.Properties
     /// The program's resources. The images and icons of the original resource file are not in the
     /// repository: each one is a blank (transparent) placeholder drawn in code at the size its control
     /// shows it, 16 x 16 for small images, 32 x 32 for large ones and the splash size for the splash
-    /// backgrounds. The resource string is hidden text (shared/PLAN.md, Hidden strings): it hands back
-    /// its own name.
+    /// backgrounds. The resource string is hidden text: it hands back its own name.
     /// </summary>
     internal static class Resources
     {

@@ -2,8 +2,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
 {
     /// <summary>
     /// The header layouts of the material summary grids (CostSummaryGrid), from the grid's resource
-    /// file, which is not in the repository. They are hidden text (shared/PLAN.md, Hidden strings):
-    /// each hands back its own name.
+    /// file, which is not in the repository. They are hidden text: each hands back its own name.
     /// </summary>
     internal static class c1FlexGrid1_resx
     {
