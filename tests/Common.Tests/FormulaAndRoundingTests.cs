@@ -1,5 +1,6 @@
 using BeldeDor.Win.ZaoJia.Common.Extensions;
 using BeldeDor.Win.ZaoJiaDb.Common.CalExpression;
+using System.Threading;
 using Xunit;
 
 namespace Common.Tests
@@ -13,6 +14,17 @@ namespace Common.Tests
             Assert.Equal(0.99m, engine.Evaluate("1.1*0.9"));
             Assert.Equal(10m, engine.Evaluate("（2+3）*2米"));
             Assert.Equal(0m, engine.Evaluate("2*x"));
+        }
+
+        [Fact]
+        public void EvaluatesAFormulaWithBracketsUnitsAndOperators()
+        {
+            // A formula it can't evaluate shows a modal error dialog, so it runs on a thread of its own.
+            decimal result = 0;
+            var thread = new Thread(() => result = new Calcengine().EvaluateComplex("2*（3+4）米-1")) { IsBackground = true };
+            thread.Start();
+            Assert.True(thread.Join(30000), "the formula was refused");
+            Assert.Equal(13m, result);
         }
 
         [Fact]

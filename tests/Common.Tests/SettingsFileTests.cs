@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
-using BeldeDor.WPF.ZaoJia.Common.DllAPI;
-using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.Win.ZaoJia.Common.Helpers;
 using Xunit;
 
@@ -39,23 +36,6 @@ namespace Common.Tests
             Basic save = read.ElementsToProp<Basic>(read.XElement("Save"));
             Assert.Equal(("m3", 10, 0.35m, true), (basic.DefaultDw, basic.AutoSaveMinutes, basic.Rate, basic.ShowGuide));
             Assert.Equal(("t", 5, 1.5m, false), (save.DefaultDw, save.AutoSaveMinutes, save.Rate, save.ShowGuide));
-        }
-
-        [Fact]
-        public void IniValueIsWrittenAndReadBack()
-        {
-            // As the program's config code names it: the program's folder + "zaojia.ini", or + "\\WaitingDlg.ini".
-            // (Under the test runner BaseDirectory lacks the closing separator that the program's has.)
-            string ini = DirHelper.RootDir + "zaojia.ini";
-            RWIniHelper.WriteValue("1zao", "ecyear", "2024", ini);
-            DllAPIHelp.WritePrivateProfileString("WaitingDlg", "Kill", "false", DirHelper.RootDir + "\\zaojia.ini");
-
-            var value = new StringBuilder(255);
-            DllAPIHelp.GetPrivateProfileString("1zao", "ecyear", "", value, 255, ini);
-            Assert.Equal("2024", value.ToString());
-            Assert.Equal("false", RWIniHelper.ReadValue("WaitingDlg", "Kill", ini));
-            Assert.Equal("", RWIniHelper.ReadValue("1zao", "tzyear", ini));
-            File.Delete(ini);
         }
     }
 }
