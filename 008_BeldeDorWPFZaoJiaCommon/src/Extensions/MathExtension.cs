@@ -51,9 +51,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
                 // Each integer digit is followed by a unit taken from the table, counted by that
                 // digit's distance from the decimal point, since x always carries exactly two
                 // decimals.
-                text = text2 + x.Substring(i, 1) + "仟佰拾万仟佰拾亿仟佰拾元角分".Substring(x.Length - 4 - i, 1);
+                text = text2 + x.Substring(i, 1) + "元拾佰仟万拾佰仟亿拾佰仟万拾佰仟".Substring(x.Length - 4 - i, 1);
             }
-            if (x.Substring(x.Length - 3, 3) != "000")
+            if (x.Substring(x.Length - 3, 3) != ".00")
             {
                 text = string.Concat(new string[]
                 {
@@ -68,36 +68,36 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             {
                 text += "整";
             }
-            text = text.Replace("零仟", "0");
-            text = text.Replace("零佰", "0");
-            text = text.Replace("零拾", "0");
-            text = text.Replace("零角", "0");
+            text = text.Replace("0仟", "0");
+            text = text.Replace("0佰", "0");
+            text = text.Replace("0拾", "0");
+            text = text.Replace("0角", "0");
             // Runs of zeros are collapsed repeatedly, because a single Replace pass can leave new
             // adjacent pairs behind.
-            while (text != text.Replace("零零", "0"))
+            while (text != text.Replace("00", "0"))
             {
-                text = text.Replace("零零", "0");
+                text = text.Replace("00", "0");
             }
             // A zero just before 亿 or 万 is removed so the section unit stands alone.
-            text = text.Replace("零亿", "亿");
-            text = text.Replace("零万", "万");
+            text = text.Replace("0亿", "亿");
+            text = text.Replace("0万", "万");
             // For two-digit amounts the leading 壹 is dropped. For example, 15 reads 拾伍 rather than
             // 壹拾伍.
-            if (x.Length == 5 && text.Substring(0, 1) == "壹")
+            if (x.Length == 5 && text.Substring(0, 1) == "1")
             {
                 text = text.Substring(1, text.Length - 1);
             }
             if (x.Length == 4)
             {
-                text = text.Replace("0.", "");
+                text = text.Replace("0元", "");
             }
             else
             {
-                text = text.Replace("0.", ".");
+                text = text.Replace("0元", "元");
             }
             for (int j = 0; j <= 9; j++)
             {
-                text = text.Replace("1234567890".Substring(j, 1), "零壹贰叁肆伍陆柒捌玖".Substring(j, 1));
+                text = text.Replace("0123456789".Substring(j, 1), "零壹贰叁肆伍陆柒捌玖".Substring(j, 1));
             }
             if (num < decimal.Zero)
             {
