@@ -403,7 +403,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (b.Row >= fg.Rows.Count || b.Row < 0) return;
             if (b.Column >= fg.Columns.Count || b.Column < 0) return;
             var obj = fg.Rows[b.Row].DataItem as DeHuanSuan;
-            string prop = fg.Columns[b.Column].BoundPropertyName;
+            string prop = fg.Columns[b.Column].ColumnName;
             switch (prop)
             {
                 case "Hs":
@@ -469,7 +469,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             var fg = a as C1FlexGrid;
             var obj = fg.Rows[b.Row].DataItem as DeHuanSuan;
-            string prop = fg.Columns[b.Column].BoundPropertyName;
+            string prop = fg.Columns[b.Column].ColumnName;
             if (obj != null)
             {
                 isEditing = true;

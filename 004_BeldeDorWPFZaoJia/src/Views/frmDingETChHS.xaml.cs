@@ -179,5 +179,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
             else
                 dgDeHs.StartEditing(false);
         }
+
+        private void JCFilter_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            vm.ShowPb((sender as TextBox).Text);
+        }
+
+        private void JCFlexGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            vm.DoubleClickPb((sender as C1FlexGrid).Selection.Row);
+        }
     }
 }

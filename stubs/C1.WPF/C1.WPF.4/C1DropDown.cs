@@ -2,6 +2,7 @@
 // C1DropDown, a header with content that opens and closes. The code treats every C1DropDown as a
 // C1DropDownButton, so C1DropDown derives from it here.
 using System;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace C1.WPF
@@ -12,18 +13,16 @@ namespace C1.WPF
 
     public class C1DropDownButton : C1HeaderedContentControl
     {
-        private bool _isDropDownOpen;
+        public static readonly DependencyProperty IsDropDownOpenProperty = DependencyProperty.Register(
+            "IsDropDownOpen", typeof(bool), typeof(C1DropDownButton), new FrameworkPropertyMetadata(false,
+                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
+                (d, e) => ((C1DropDownButton)d).IsDropDownOpenChanged?.Invoke(d, new PropertyChangedEventArgs<bool>((bool)e.OldValue, (bool)e.NewValue))));
 
         /// <summary>Whether the drop-down is open; a change raises IsDropDownOpenChanged.</summary>
         public bool IsDropDownOpen
         {
-            get => _isDropDownOpen;
-            set
-            {
-                if (_isDropDownOpen == value) return;
-                _isDropDownOpen = value;
-                IsDropDownOpenChanged?.Invoke(this, new PropertyChangedEventArgs<bool>(!value, value));
-            }
+            get => (bool)GetValue(IsDropDownOpenProperty);
+            set => SetValue(IsDropDownOpenProperty, value);
         }
 
         public event EventHandler<PropertyChangedEventArgs<bool>> IsDropDownOpenChanged;
