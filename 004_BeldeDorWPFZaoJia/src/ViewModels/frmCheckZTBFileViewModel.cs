@@ -139,6 +139,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.frmcheck.Loaded += OnLoaded;
 
             this.frmcheck.fgJcxm.SelectionChanged += OnGridSelectionChanged;
+            this.frmcheck.fgTree.SelectionChanged += (s, e) => { SelTreeItem = frmcheck.fgTree.SelectedItem as CheckTree; TreeSelectedItemChanged(); };
 
 
             // Shared unload handling comes from GcFuctionHelper; OnClosed itself does nothing.
