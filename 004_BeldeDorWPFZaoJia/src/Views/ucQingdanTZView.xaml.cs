@@ -41,6 +41,23 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 ucFuzhu.XmtzIsHuan_Click(sender);
             }
         }
+        private void combTzMs_DropDownOpened(object sender, EventArgs e)
+        {
+            ucFuZhuViewModel ucFuzhu = this.DataContext as ucFuZhuViewModel;
+            if (ucFuzhu != null)
+            {
+                ucFuzhu.combTzMs_DropDownOpened(sender);
+            }
+        }
+
+        private void combTzMs_DropDownClosed(object sender, EventArgs e)
+        {
+            ucFuZhuViewModel ucFuzhu = this.DataContext as ucFuZhuViewModel;
+            if (ucFuzhu != null)
+            {
+                ucFuzhu.combTzMs_DropDownClosed(sender);
+            }
+        }
         //工作内容
         private void chbox_GznrIsShow_Click(object sender, RoutedEventArgs e)
         {
