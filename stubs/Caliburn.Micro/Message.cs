@@ -1,10 +1,11 @@
 // Stand-in for Caliburn.Micro's WPF Message.Attach (Caliburn.Micro.Platform): an attached property naming a
-// method of the element's DataContext that the element's Click (or the event named as
+// method of the element's DataContext that a button's or menu item's Click (or the event named as
 // "[Event Name] = [Action Method]") calls. Only methods without arguments are called.
 using System;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 
@@ -41,7 +42,7 @@ namespace Caliburn.Micro
             {
                 m = Short.Match(text);
                 if (!m.Success) throw new FormatException("Message.Attach: cannot read \"" + text + "\".");
-                eventName = element is ButtonBase ? "Click" : "Loaded";
+                eventName = element is ButtonBase || element is MenuItem ? "Click" : "Loaded";
                 method = m.Groups[1].Value;
             }
             EventInfo ev = element.GetType().GetEvent(eventName)
