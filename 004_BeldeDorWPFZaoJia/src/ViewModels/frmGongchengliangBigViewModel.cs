@@ -78,6 +78,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._frmgongchengliangbigview.btnTiHuanAll.Click += btnTiHuanAll_Click;
             this._frmgongchengliangbigview.btnmcb.Click += btnmcb_Click;
             this._frmgongchengliangbigview.btnkh.Click += (s, e) => InsertKuoHao("F8");
+            this._frmgongchengliangbigview.btnzs.Click += (s, e) => InsertKuoHao("F7");
+            // The function menu: one item for each function name that InsertGongShi knows.
+            foreach (int id in new[] { 76082, 76092, 76100, 76108, 76116, 76128, 76140, 76148, 76156, 76164, 76174, 76184 })
+            {
+                string name = StringTable.StringLookup.GetString(id);
+                var item = new ActiproSoftware.Windows.Controls.Ribbon.Controls.Button { Label = name };
+                item.Click += (s, e) => InsertGongShi(name);
+                ((ItemsControl)this._frmgongchengliangbigview.btnhs.PopupContent).Items.Add(item);
+            }
             this._frmgongchengliangbigview.Add.Click += btnxz2_Click;
             this._frmgongchengliangbigview.Insert.Click += btncr2_Click;
             this._frmgongchengliangbigview.Delete.Click += btnsc2_Click;

@@ -155,6 +155,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             AuxiliaryView.GongchengliangView.SetOther.Click += (s, e) => this.SetZmColor(0);
             AuxiliaryView.GongchengliangView.ClearColor.Click += (s, e) => this.ClearZmColor();
             AuxiliaryView.GongchengliangView.btnBracket.Click += (s, e) => this.InsertKuoHao("KH");
+            // 注释: the comment brackets that F7 inserts on the large sheet.
+            AuxiliaryView.GongchengliangView.btnCalcTotal.Click += (s, e) => this.InsertKuoHao("KHY");
+            foreach (ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives.ControlBase item in ((ItemsControl)AuxiliaryView.GongchengliangView.btnConversion.PopupContent).Items)
+            {
+                item.Click += (s, e) => this.InsertGongShi((string)((FrameworkElement)s).Tag);
+            }
             // 量体放大: opens the enlarged quantity window.
             AuxiliaryView.GongchengliangView.btnDebugToggle.Click += (s, e) => this.btnfdbg_Click();
             AuxiliaryView.GongchengliangView.ChkXtsl.Click += (s, e) => this.chkXtsl_Click();
