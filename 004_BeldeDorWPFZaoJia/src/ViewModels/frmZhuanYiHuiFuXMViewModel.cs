@@ -130,6 +130,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
             view.Loaded += View_Loaded1;
+            view.fg_zhys.SelectionChanged += (s, e) => SelectedZhysXz = view.fg_zhys.SelectedItem as DropdownItem;
             view.fg_zhys.SelectionChanged += Fg_zhys_SelectionChanged;
             view.fg_zhys.BeginningEdit += Fg_zhys_BeginningEdit;
             view.btntc.Click += Btntc_Click;

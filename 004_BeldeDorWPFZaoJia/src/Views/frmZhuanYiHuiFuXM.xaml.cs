@@ -23,5 +23,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             vm = new frmZhuanYiHuiFuXMViewModel(this);
             DataContext = vm;
         }
+
+        private void CsqdGrid_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            vm.DoubleClickdgzhys((sender as C1.WPF.FlexGrid.C1FlexGrid).Selection.Row);
+        }
     }
 }
