@@ -53,5 +53,23 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 }
             }
         }
+
+        private void dg_mb_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (this.DataContext as ucFuZhuViewModel)?.MbDoubleClick();
+            (this.DataContext as frmXuanZeMBGJViewModel)?.MbDoubleClick();
+        }
+
+        private void dg_gj_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (this.DataContext as ucFuZhuViewModel)?.GjDoubleClick();
+            (this.DataContext as frmXuanZeMBGJViewModel)?.GjDoubleClick();
+        }
+
+        private void Csqd_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (this.DataContext as ucFuZhuViewModel)?.Csqd_DbClick(sender);
+            (this.DataContext as frmXuanZeMBGJViewModel)?.Csqd_DbClick(sender);
+        }
     }
 }
