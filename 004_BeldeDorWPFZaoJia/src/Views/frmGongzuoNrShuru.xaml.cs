@@ -27,5 +27,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
             vm = new frmGongzuoNrShuruViewModel(this);
             this.DataContext = vm;
         }
+
+        private void chbox_GznrIsShow_Click(object sender, RoutedEventArgs e)
+        {
+            vm.GznrIsShow_Click(sender);
+        }
+
+        private void chbox_GznrIsHuan_Click(object sender, RoutedEventArgs e)
+        {
+            vm.GznrIsHuan_Click(sender);
+        }
     }
 }
