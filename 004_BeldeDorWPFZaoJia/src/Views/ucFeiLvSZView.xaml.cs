@@ -70,8 +70,16 @@ namespace BeldeDor.WPF.ZaoJia.Views
             gongchengView = _gongchengView;
             // The header is set up before the view model becomes the DataContext.
             SetHeader();
+            // The selections the view model reads are set before its own selection handlers run.
+            dg_fllb.SelectionChanged += (s, e) => vm.JjcxList_Sel = dg_fllb.SelectedItem as CheckedList;
+            dg_flmx.SelectionChanged += (s, e) => vm.SelectedCalcItem = dg_flmx.SelectedItem as CostItem2;
             vm = new ucFeiLvSZViewModel(this);
             this.DataContext = vm;
+            btnRatesSet.Click += (s, e) => vm.RatesSet();
+            btnApplyFlTs.Click += (s, e) => vm.ApplyFlTs();
+            menuSetMrqf.Click += (s, e) => vm.SetMrqf();
+            menuInsertJjcxFy.Click += (s, e) => vm.InsertJjcxFy();
+            menuDeleteJjcxFy.Click += (s, e) => vm.DeleteJjcxFy();
 
  
         }
