@@ -31,5 +31,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // checked or unchecked.
             vm.LockRcj();
         }
+
+        private void btnExportGljjb_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ExportExcel(1);
+        }
+
+        private void btnExportZyclb_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ExportExcel(2);
+        }
     }
 }
