@@ -38,6 +38,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             mbgjview.PreviewKeyDown += Mbgjview_PreviewKeyDown;
             mbgjview.CmdOK.Click += (s, e) => BtnOK_Click();
             mbgjview.CmdCancel.Click += (s, e) => BtnCanCel_Click();
+            mbgjview.MobanGjView.OptCurrentQD.Click += (s, e) => ChkQdqd();
+            mbgjview.MobanGjView.OptCSXM.Click += (s, e) => ChkQdqd();
+            mbgjview.MobanGjView.OptMBAll.Click += (s, e) => MBShowAll();
+            mbgjview.MobanGjView.OptMBMM.Click += (s, e) => MBShowMM();
+            mbgjview.MobanGjView.OptMBGM.Click += (s, e) => MBShowGM();
+            // Deleting a user template acts on the main view's grid, so this dialog hides that item.
+            mbgjview.MobanGjView.menuDeleteZdyMb.Visibility = System.Windows.Visibility.Collapsed;
 
             mbgjview.MobanGjView.dg_gj.SetFgDefaultShowNum(C1.WPF.FlexGrid.SelectionMode.CellRange);
             mbgjview.MobanGjView.dg_mb.SetFgDefaultShowNum(C1.WPF.FlexGrid.SelectionMode.CellRange);

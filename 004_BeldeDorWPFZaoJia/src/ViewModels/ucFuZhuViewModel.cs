@@ -187,6 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             AuxiliaryView.MobanGjView.OptMBAll.Click += (s, e) => this.MBShowAll();
             AuxiliaryView.MobanGjView.OptMBMM.Click += (s, e) => this.MBShowMM();
             AuxiliaryView.MobanGjView.OptMBGM.Click += (s, e) => this.MBShowGM();
+            AuxiliaryView.MobanGjView.menuDeleteZdyMb.Click += (s, e) => this.DeleteZdyMb();
             // The feature panel's buttons are dispatched by their names.
             AuxiliaryView.QingdanTzView.qdtzfuzhai.Click += (s, e) => this.QdtzMenuClick(s, AuxiliaryView.intLx);
             AuxiliaryView.QingdanTzView.qdtzadd.Click += (s, e) => this.QdtzMenuClick(s, AuxiliaryView.intLx);

@@ -30,6 +30,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels {
             frm2013qd.QdChaXun.TxtSearch.KeyUp += new KeyEventHandler(TxtSearch_KeyUp);
             frm2013qd.QdChaXun.BtnChaXun.Click += new EventHandler<ExecuteRoutedEventArgs>(BtnChaXun_Click);
             frm2013qd.CmbQDK.SelectionChanged += new SelectionChangedEventHandler(CmbQDK_SelectionChanged);
+            frm2013qd.btnExpandAll.Click += (s, e) => btnExpPand(1);
+            frm2013qd.btnCollapseAll.Click += (s, e) => btnExpPand(2);
             frm2013qd.fgQingDan.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.CellRange);
             frm2013qd.fgQingDan.HeadersVisibility = HeadersVisibility.None;//隐藏行头列头
             frm2013qd.fgQingDan.TreeIndent = 14;

@@ -134,6 +134,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
             dg_flmx.FinishEditing();
         }
 
+        private void ComboBox_DropDownClosed_2(object sender, EventArgs e)
+        {
+            vm.GridFinishEditing(sender);
+        }
+
         public void Dispose()
         {
             vm.Dispose();

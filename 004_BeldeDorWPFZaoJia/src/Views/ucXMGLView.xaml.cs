@@ -1,4 +1,5 @@
 using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
@@ -40,6 +41,37 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void btnExportZyclb_Click(object sender, RoutedEventArgs e)
         {
             vm.ExportExcel(2);
+        }
+
+        private void btnExpand1_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.ExpandCLick(1);
+        }
+
+        private void btnExpand2_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.ExpandCLick(2);
+        }
+
+        private void btnExpand3_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.ExpandCLick(3);
+        }
+
+        // The view model sets this button's ToolTip as the recycle-bin pane opens or closes.
+        private void rbtnHsz_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.ShowHideHsz(sender);
+        }
+
+        private void btnLockSelRcj_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.LockSelRcjs(1);
+        }
+
+        private void btnUnlockSelRcj_Click(object sender, ExecuteRoutedEventArgs e)
+        {
+            vm.LockSelRcjs(0);
         }
     }
 }
