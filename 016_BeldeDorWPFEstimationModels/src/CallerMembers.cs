@@ -18,12 +18,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Df { get; set; }
         public bool IsGfzc { get; set; }
         public int Id { get { return ID; } set { ID = value; } }
-        public string RcjGlhGc { get; set; }
+        // Text and lists that the calculation and the bid writers call into read empty while unset (ParentSl, a
+        // divisor, reads 1), also on lines that binary deserialization brings back without running initializers.
+        private string rcjGlhGc;
+        public string RcjGlhGc { get { return rcjGlhGc ?? ""; } set { rcjGlhGc = value; } }
         public bool IsZhicai { get; set; }
         public int XMMXLB { get; set; }
         public decimal Cbffl { get; set; }
         public string LbFlag { get; set; }
-        public string RcjBh { get; set; }
+        public string RcjBh { get { return Bh; } set { Bh = value; } }
         public string RcjGlhGcHz { get; set; }
         public int EDbj { get; set; }
         public bool IsLsj { get; set; }
@@ -52,7 +55,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Dm { get; set; }
         public string FwType { get; set; }
         public bool IsUserFw { get; set; }
-        public string Jsjc { get; set; }
+        private string jsjc;
+        public string Jsjc { get { return jsjc ?? ""; } set { jsjc = value; } }
         public int Lb { get; set; }
         public string Mcgg { get; set; }
         public int PId { get; set; }
@@ -66,9 +70,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int ChaiMitaZa { get; set; }
         public string DeBh { get; set; }
         public string Dezbh { get; set; }
-        public decimal Dj { get; set; }
+        public decimal Dj { get { return Xxj; } set { Xxj = value; } }
         public string dwgcbh { get; set; }
-        public string dwnrbh { get; set; }
+        private string _dwnrbh;
+        public string dwnrbh { get { return _dwnrbh ?? ""; } set { _dwnrbh = value; } }
         public int FID { get; set; }
         public string Gcdwid { get; set; }
         public string Gljz { get; set; }
@@ -96,9 +101,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string BdzyBh { get; set; }
         public string ByFatherSysid { get; set; }
         public string Cc { get; set; }
-        public List<string> clZhyFhxs { get; set; }
-        public string Cskz2 { get; set; }
-        public string Cskz3 { get; set; }
+        private List<string> _clZhyFhxs;
+        public List<string> clZhyFhxs { get { return _clZhyFhxs ?? (_clZhyFhxs = new List<string>()); } set { _clZhyFhxs = value; } }
+        private string cskz2;
+        public string Cskz2 { get { return cskz2 ?? ""; } set { cskz2 = value; } }
+        private string cskz3;
+        public string Cskz3 { get { return cskz3 ?? ""; } set { cskz3 = value; } }
         public int cskzcsid100 { get; set; }
         public int cskzcsid11 { get; set; }
         public int cskzcsid22 { get; set; }
@@ -135,7 +143,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Gclx { get; set; }
         public string Gczdm { get; set; }
         public string Ggxh { get { return GgXh; } set { GgXh = value; } }
-        public string GgXh { get; set; }
+        public string GgXh { get { return Gg; } set { Gg = value; } }
         public int ID_YSQD { get; set; }
         public string intType { get; set; }
         public int IsDe { get; set; }
@@ -153,7 +161,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public List<ZaoJia_GC_Dezc> ListAll { get; set; } = new List<ZaoJia_GC_Dezc>();
         public decimal Lz { get; set; }
         public int Ml { get; set; }
-        public decimal ParentSl { get; set; }
+        private decimal? parentSl;
+        public decimal ParentSl { get { return parentSl ?? 1; } set { parentSl = value; } }
         public string Pbm { get; set; }
         public decimal Pbyt { get; set; }
         public string PID { get; set; }
@@ -344,8 +353,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ZaoJia_GC_Zhys
     {
-        public int Id { get; set; }
-        public int ID { get; set; }
+        public int Id { get { return Ysid; } set { Ysid = value; } }
+        public int ID { get { return Ysid; } set { Ysid = value; } }
         public string Flag { get; set; }
         public decimal sjgcl_Qd { get; set; }
         public string DeBh { get; set; }
@@ -354,10 +363,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string ZimuType { get; set; }
         public int Zhlb { get; set; }
         public string Zhclgf { get; set; }
-        public string FbfxId { get; set; }
+        // The text the calculation calls into reads empty while unset, also on rows that binary deserialization
+        // brings back without running initializers.
+        private string fbfxId;
+        public string FbfxId { get { return fbfxId ?? ""; } set { fbfxId = value; } }
         public string Version { get; set; }
         public string Fbfxid { get { return FbfxId; } set { FbfxId = value; } }
-        public string GylcsxId { get; set; }
+        private string gylcsxId;
+        public string GylcsxId { get { return gylcsxId ?? ""; } set { gylcsxId = value; } }
         public string Hang { get; set; }
         public bool IsBlank { get; set; }
         public int IsFbFx { get; set; }
@@ -393,11 +406,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Bit { get; set; }
         public int Break { get; set; }
         public int Cch_Ysid { get; set; }
-        public string Codecjfx { get; set; }
+        private string codecjfx;
+        public string Codecjfx { get { return codecjfx ?? ""; } set { codecjfx = value; } }
         public int Cxh { get; set; }
         public string DataType { get; set; }
         public string Dezbh { get; set; }
-        public string dwmeidm { get; set; }
+        private string _dwmeidm;
+        public string dwmeidm { get { return _dwmeidm ?? ""; } set { _dwmeidm = value; } }
         public string DxId { get; set; }
         public string Fbcxh { get; set; }
         public string Fbfid { get; set; }
@@ -405,7 +420,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string FbfxBh { get; set; }
         public string FlCMID { get; set; }
         public string Flid { get; set; }
-        public decimal Gcl { get; set; }
+        public decimal Gcl { get { return Sjgcl; } set { Sjgcl = value; } }
         public string Gclpx { get; set; }
         /// <summary>The line's sub-lines by Ysid.</summary>
         public Dictionary<int, ZaoJia_GC_Zhys> gOllZys => Children.GroupBy(c => c.Ysid).ToDictionary(g => g.Key, g => g.First());
@@ -419,7 +434,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsFbfx { get { return IsFbFx != 0; } set { IsFbFx = value ? 1 : 0; } }
         public bool IsHj { get; set; }
         public bool IsIncludeYgf { get; set; }
-        public bool IsSelected { get; set; }
+        public bool IsSelected { get { return IsSel; } set { IsSel = value; } }
         public bool IsUseLowestPrice { get; set; }
         public bool IsUseLowestTaxPrice { get; set; }
         public bool IsUseZjPriority { get; set; }
@@ -431,7 +446,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal? Jrjxjsf { get; set; }
         public decimal? Jrrgf { get; set; }
         public decimal? Jrrgjsf { get; set; }
-        public string MingCheng { get; set; }
+        public string MingCheng { get { return Mc; } set { Mc = value; } }
         public string Rcs { get; set; }
         public decimal? Rz { get; set; }
         public decimal? Sb { get; set; }
@@ -464,8 +479,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string String1 { get; set; }
         public string Gclb { get; set; }
         public string Type { get; set; }
-        public string Xmmc { get; set; }
-        public string Fym { get; set; }
+        public string Xmmc { get { return FyMc; } set { FyMc = value; } }
+        public string Fym { get { return FyMc; } set { FyMc = value; } }
         public bool IsUpdateFl { get; set; }
         public string Paixu { get; set; }
         public string Fbfid { get; set; }
@@ -485,18 +500,19 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ZaoJia_Property
     {
-        public string Guid { get; set; }
+        public string Guid { get { return GcGuid; } set { GcGuid = value; } }
         /// <summary>The entry's data kind (the program's ZjDataType): a unit project (Lb 3) is 1, GC; the others 0.</summary>
         public int gc_dwg_type => Lb == 3 ? 1 : 0;
         public string Ysid { get; set; }
         public decimal Bl { get; set; }
-        public string GcName { get; set; }
+        public string GcName { get { return Mc; } set { Mc = value; } }
         public string GcqdName { get; set; }
         public bool IsDelete { get; set; }
-        public string Lx { get; set; }
+        /// <summary>The entry's kind as the reports name it: a unit project (Lb 3) is 单位工程; the others are empty.</summary>
+        public string Lx => Lb == 3 ? "单位工程" : "";
         public System.Guid ParentId { get; set; }
         public string Rgzdj { get; set; }
-        public string s_GcGuid { get; set; }
+        public string s_GcGuid { get { return GcGuid; } set { GcGuid = value; } }
         public string tabguid { get; set; }
         public string compareSscbhy { get; set; }
         public string CpGuid { get; set; }
@@ -535,14 +551,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int ZMLX { get; set; }
         public bool IsExpand { get; set; }
         public int Cch { get; set; }
-        public string Bh { get; set; }
+        public string Bh { get { return Debh; } set { Debh = value; } }
         public ZaoJia_De_Dwgj Parent { get; set; }
         public string Thsl { get; set; }
         public List<ZaoJia_De_Dwgj> Children { get; } = new List<ZaoJia_De_Dwgj>();
-        public string Zyh { get; set; }
-        public string DeID { get; set; }
+        public string Zyh { get { return Zjh; } set { Zjh = value; } }
+        public string DeID { get; set; } = "";
         public string Dwgjbh { get; set; }
-        public string Name { get; set; }
+        public string Name { get { return Demc; } set { Demc = value; } }
         public decimal Qtffl { get; set; }
     }
     public partial class ZaoJia_GC_Mbgj
@@ -572,11 +588,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Id { get; set; }
         public bool ifUsed { get; set; }
         public bool IsJg { get; set; }
-        public string LstDm { get; set; }
+        // The codes of the summary rows (LstDm) and of the quota lines (LstDe) that the entry covers: empty while
+        // unset, also on rows that binary deserialization brings back without running initializers.
+        private List<string> lstDm;
+        public List<string> LstDm { get { return lstDm ?? (lstDm = new List<string>()); } set { lstDm = value; } }
         public string bh { get { return Bh; } set { Bh = value; } }
         public decimal dj { get { return Dj; } set { Dj = value; } }
         public string dw { get { return Dw; } set { Dw = value; } }
-        public string LstDe { get; set; }
+        private List<string> lstDe;
+        public List<string> LstDe { get { return lstDe ?? (lstDe = new List<string>()); } set { lstDe = value; } }
         public string mc { get { return Mc; } set { Mc = value; } }
         public string RcjSysID { get; set; }
         public decimal sl { get { return Sl; } set { Sl = value; } }
@@ -591,7 +611,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Jrf { get; set; }
         public string Jrsl { get; set; }
         public string Sjf { get; set; }
-        public string Xxm { get; set; }
+        // Empty while unset, also on rows that binary deserialization brings back without running initializers.
+        private string xxm;
+        public string Xxm { get { return xxm ?? ""; } set { xxm = value; } }
         public decimal DeGclSl { get; set; }
         public string Fbfxdm { get; set; }
         public int FlagFz { get; set; }
@@ -624,7 +646,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Bh { get; set; }
         public string Mc { get; set; }
         public decimal Zhdj { get; set; }
-        public decimal Ftje { get; set; }
+        public decimal Ftje { get { return FtJe; } set { FtJe = value; } }
         public string FtXh { get; set; }
     }
     public partial class StrcutRcjHz
@@ -759,11 +781,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class ZaoJia_GC_Jgclb
     {
         public decimal Dej { get; set; }
-        public string LstDm { get; set; }
+        // The codes of the summary rows (LstDm) and of the quota lines (LstDe) that the entry covers: empty while
+        // unset, also on rows that binary deserialization brings back without running initializers.
+        private List<string> lstDm;
+        public List<string> LstDm { get { return lstDm ?? (lstDm = new List<string>()); } set { lstDm = value; } }
         public string bh { get { return Bh; } set { Bh = value; } }
         public decimal dj { get { return Dj; } set { Dj = value; } }
         public string dw { get { return Dw; } set { Dw = value; } }
-        public string LstDe { get; set; }
+        private List<string> lstDe;
+        public List<string> LstDe { get { return lstDe ?? (lstDe = new List<string>()); } set { lstDe = value; } }
         public string mc { get { return Mc; } set { Mc = value; } }
         public decimal sl { get { return Sl; } set { Sl = value; } }
     }
@@ -793,7 +819,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ZaoJia_GC_Gcljss
     {
-        public string Jstj { get; set; }
+        // Empty while unset, also on lines that binary deserialization brings back without running the constructor.
+        private string jstj;
+        public string Jstj { get { return jstj ?? ""; } set { jstj = value; } }
         public string Frui { get; set; }
         public decimal Jgcl { get; set; }
     }
@@ -997,7 +1025,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ZaoJia_De_Detree
     {
-        public string Zyh { get; set; }
+        public string Zyh { get { return Zjh; } set { Zjh = value; } }
     }
     public partial class FlbzList
     {
