@@ -235,8 +235,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Item { get; set; }
         public string Rcjbh { get; set; }
         public bool Isqddj { get; set; }
-        public string RcjGlhGc { get; set; }
-        public string 类别 { get; set; }
+        public string RcjGlhGc { get; set; } = "";
+        public string 类别 { get; set; } = "";
         public string Bgsbl { get; set; }
         public string Bm { get; set; }
         public string BWBH { get; set; }
@@ -308,7 +308,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsShouZiPipei { get; set; }
         public bool IsYongGong { get; set; }
         public string Jgsm { get; set; }
-        public int Lb { get; set; }
+        public int Lb { get { return RcjLb; } set { RcjLb = value; } }
         public bool Lock_qf { get; set; }
         public string Mjmc { get; set; }
         public string rcj_lb { get; set; }
@@ -325,8 +325,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Xxylx { get; set; }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
         public decimal ZgHj { get; set; }
-        public ZaoJia_GC_RcjHz RcjHz { get; set; }
-        public decimal 合计市场价 { get; set; }
+        // The summary row itself, as StrcutRcjHz.RcjHz is the row that a StrcutRcjHz wraps.
+        public ZaoJia_GC_RcjHz RcjHz { get { return this; } }
+        public decimal 合计市场价 { get { return XHj; } set { XHj = value; } }
         public decimal Rcf { get; set; }
         public int JxCl { get; set; }
         public string FzInput { get; set; }
@@ -629,39 +630,40 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class StrcutRcjHz
     {
-        public string Mc { get; set; }
-        public decimal Sl { get; set; }
-        public decimal Dj { get; set; }
+        public string Mc { get { return RcjHz.Mc; } set { RcjHz.Mc = value; } }
+        public decimal Sl { get { return RcjHz.Sl; } set { RcjHz.Sl = value; } }
+        // The price that the summary compares, the market price of the wrapped row.
+        public decimal Dj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
         public int BasePrice { get; set; }
-        public string Bh { get; set; }
+        public string Bh { get { return RcjHz.Bh; } set { RcjHz.Bh = value; } }
         public bool c3 { get; set; }
         public string DfTag { get; set; }
         public bool IsBhs { get; set; }
         public string SeBh { get; set; }
-        public decimal Xxj { get; set; }
-        public string Dw { get; set; }
-        public decimal Dej { get; set; }
-        public int LbMx { get; set; }
-        public bool IsChaiFen { get; set; }
-        public decimal Hsdj { get; set; }
-        public decimal Csdj { get; set; }
-        public decimal Sjfl { get; set; }
-        public decimal Cbffl { get; set; }
+        public decimal Xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
+        public string Dw { get { return RcjHz.Dw; } set { RcjHz.Dw = value; } }
+        public decimal Dej { get { return RcjHz.Dej; } set { RcjHz.Dej = value; } }
+        public int LbMx { get { return RcjHz.RcjLbMx; } set { RcjHz.RcjLbMx = value; } }
+        public bool IsChaiFen { get { return RcjHz.IsChaiFen; } set { RcjHz.IsChaiFen = value; } }
+        public decimal Hsdj { get { return RcjHz.Hsdj; } set { RcjHz.Hsdj = value; } }
+        public decimal Csdj { get { return RcjHz.Csdj; } set { RcjHz.Csdj = value; } }
+        public decimal Sjfl { get { return RcjHz.Sjfl; } set { RcjHz.Sjfl = value; } }
+        public decimal Cbffl { get { return RcjHz.Cbffl; } set { RcjHz.Cbffl = value; } }
     }
     public partial class DeList
     {
         public string BaoWen { get; set; }
-        public string Debh { get; set; }
-        public string Demc { get; set; }
+        public string Debh { get; set; } = "";
+        public string Demc { get { return DekMc; } set { DekMc = value; } }
         public int Did { get; set; }
         public string Dm { get; set; }
         public string Dwdm { get; set; }
         public string Fh { get; set; }
-        public string FilePath { get; set; }
+        public string FilePath { get { return DeFilePath; } set { DeFilePath = value; } }
         public string Gljd { get; set; }
         public string Id { get { return ID; } set { ID = value; } }
         public string ID { get; set; }
-        public string InputCodes { get; set; }
+        public string InputCodes { get; set; } = "";
         public string Jb { get; set; }
         public string XmGuid { get; set; }
         public int zhi { get; set; }
@@ -689,8 +691,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class LaborPriceInfo
     {
-        public decimal Rg1 { get; set; }
-        public string Mc { get; set; }
+        public decimal Rg1 { get { return LaborRate1; } set { LaborRate1 = value; } }
+        public string Mc { get { return Name; } set { Name = value; } }
         public string Dj { get; set; }
         public string Rgmc { get; set; }
         public string Guid { get; set; }
@@ -769,8 +771,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class LaborPriceAdjustmentInfo
     {
-        public decimal Rgf { get; set; }
-        public string Mc { get; set; }
+        public decimal Rgf { get { return LaborFee; } set { LaborFee = value; } }
+        public string Mc { get { return Name; } set { Name = value; } }
         public string dj { get; set; }
         public string Rgmc { get; set; }
         public string Zzguid { get; set; }
@@ -780,7 +782,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Name { get { return Mc; } set { Mc = value; } }
         public string Dm { get; set; }
         public string Id { get; set; }
-        public string List { get; set; }
+        public string List { get; set; } = "";
         public string No { get; set; }
         public string OemCode { get; set; }
         public string StrDwgclx { get; set; }
@@ -812,9 +814,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ProjectFeeLine
     {
-        public decimal Js { get; set; }
-        public decimal Fl { get; set; }
-        public decimal Je { get; set; }
+        public decimal Js { get { return BaseAmount; } set { BaseAmount = value; } }
+        public decimal Fl { get { return FeeRate; } set { FeeRate = value; } }
+        public decimal Je { get { return FeeAmount; } set { FeeAmount = value; } }
     }
     public partial class ZaoJia_GC_QfflList
     {
@@ -893,7 +895,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ColSet
     {
-        public string Field { get; set; }
+        public string Field { get { return Key; } set { Key = value; } }
         public string Header { get; set; }
     }
     public partial class Data_Zhys
@@ -923,7 +925,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class Chechuanshui
     {
-        public string CCSMC { get; set; }
+        public string CCSMC { get { return Mc; } set { Mc = value; } }
     }
     public partial class CostAuxiliary
     {
@@ -981,7 +983,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class UserDef_CyDwList
     {
-        public string Dw1 { get; set; }
+        public string Dw1 { get { return Name; } set { Name = value; } }
     }
     public partial class UserDef_DwWsList
     {
@@ -1001,11 +1003,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class FlbzList
     {
-        public string Markup { get; set; }
+        public string Markup { get { return Fy; } set { Fy = value; } }
     }
     public partial class PricingFeeCategory
     {
-        public string Qf { get; set; }
+        public string Qf { get { return Mc; } set { Mc = value; } }
     }
 }
 namespace BeldeDor.WPF.ZaoJia.Models.Report
