@@ -236,7 +236,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Gljz { get; set; }
         public string Mchglid { get; set; }
         public string Gclb { get; set; }
-        public decimal Dj { get; set; }
+        public decimal Dj { get { return Xxj; } set { Xxj = value; } }
         public int FlagHz1 { get; set; }
         public string Guid { get; set; }
         public string JsgszhzDef { get; set; }
@@ -280,7 +280,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string GetgclcXmjgbb { get; set; }
         public string GetGclrcjbbforGclcsortQdcl { get; set; }
         public string GetGclrcjbbforsortQdcl { get; set; }
-        public string GgXh { get; set; }
+        public string GgXh { get { return Gg; } set { Gg = value; } }
         public string IElement { get; set; }
         public bool IsZhh { get; set; }
         public string mc { get { return Mc; } set { Mc = value; } }
@@ -619,7 +619,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Fbfxdm { get; set; }
         public int FlagFz { get; set; }
         public int FlagHz { get; set; }
-        public string GgXh { get; set; }
+        public string GgXh { get { return Gg; } set { Gg = value; } }
         public bool IsClf { get; set; }
         public bool IsRgf { get; set; }
         public bool IsZb { get; set; }
