@@ -715,10 +715,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
     {
         public decimal Rg1 { get { return LaborRate1; } set { LaborRate1 = value; } }
         public string Mc { get { return Name; } set { Name = value; } }
-        public string Dj { get; set; }
-        public string Rgmc { get; set; }
-        public string Guid { get; set; }
-        public string RGJJG { get; set; }
+        // The labour-price combos list a row by its name (Dj, Rgmc, RGJJG) and find the chosen row again by it
+        // (Dj, Rgmc, Guid); the adjustment window lists the RgjjKzList rows whose Mc is that name.
+        public string Dj { get { return Name; } set { Name = value; } }
+        public string Rgmc { get { return Name; } set { Name = value; } }
+        public string Guid { get { return Name; } set { Name = value; } }
+        public string RGJJG { get { return Name; } set { Name = value; } }
     }
     public partial class ZaoJia_GC_Clysj
     {
@@ -799,8 +801,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
     {
         public decimal Rgf { get { return LaborFee; } set { LaborFee = value; } }
         public string Mc { get { return Name; } set { Name = value; } }
-        public string dj { get; set; }
-        public string Rgmc { get; set; }
+        // The name of the labour-price row that the entry belongs to, as the combos list it.
+        public string dj { get { return Name; } set { Name = value; } }
+        public string Rgmc { get { return Name; } set { Name = value; } }
         public string Zzguid { get; set; }
     }
     public partial class MubanList
