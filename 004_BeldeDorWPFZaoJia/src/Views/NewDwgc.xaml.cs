@@ -221,8 +221,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.FileName = ProjectNameBox.Text;
                 saveFileDialog.InitialDirectory = GcFuctionHelper.GetSystemSavePath();
-                saveFileDialog.Filter = "工程文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
-                saveFileDialog.DefaultExt = "工程文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
+                // GcFileExt holds the extension without its dot, so the file gets ".SZJC", the one OpenFile opens.
+                saveFileDialog.Filter = "工程文件(*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
+                saveFileDialog.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
                 saveFileDialog.RestoreDirectory = true;
                 // As in the insert branch, the template file is the first one matching the basis.
                 MubanList mb = GlobalZaoJia.gSet.DeData.MbList.FirstOrDefault(a => a.Jjyj == Jiyj);
