@@ -924,7 +924,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class ColSet
     {
         public string Field { get { return Key; } set { Key = value; } }
-        public string Header { get; set; }
+        public string Header { get; set; } = string.Empty;
+        /// <summary>The column's name as Settings reads it from UserDef.xml (the save writes every property).</summary>
+        public string Mc { get { return Name; } set { Name = value; } }
     }
     public partial class Data_Zhys
     {
@@ -1012,10 +1014,17 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class UserDef_CyDwList
     {
         public string Dw1 { get { return Name; } set { Name = value; } }
+        public string Mc { get { return Name; } set { Name = value; } }
     }
     public partial class UserDef_DwWsList
     {
-        public string dwgz { get; set; }
+        /// <summary>The unit whose decimal places the entry sets, as Name.</summary>
+        public string dwgz { get { return Name; } set { Name = value; } }
+        public string Mc { get { return Name; } set { Name = value; } }
+    }
+    public partial class ReportTip
+    {
+        public string Mc { get { return Name; } set { Name = value; } }
     }
     public partial class ZaoJia_De_BaoWenMx
     {

@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
        public bool Default { get; set; }
 
        /// <summary>The report (grid) whose columns this entry sets.</summary>
-       public string ReportName { get; set; }
+       public string ReportName { get; set; } = string.Empty;
 
        public event EventHandler VisibleChanged;
        private bool visible;

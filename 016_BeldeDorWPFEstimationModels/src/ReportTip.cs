@@ -8,7 +8,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
 namespace BeldeDor.WPF.ZaoJia.Models
 #endif
 {
-    public class ReportTip : ModelBase
+    public partial class ReportTip : ModelBase
     {
         private bool _IsSet;
 

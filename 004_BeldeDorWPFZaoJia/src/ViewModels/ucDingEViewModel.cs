@@ -441,7 +441,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 GlobalZaoJia.gSet.UserDef.Basic.IsDemczdhh = false;
             }
-            Settings.getInstance().SaveConfigUserDefBasicSingle("Demczdhh");
+            Settings.getInstance().SaveConfigUserDefBasicSingle("IsDemczdhh");
         }
 
         public UserDef_FontStyle YssFont

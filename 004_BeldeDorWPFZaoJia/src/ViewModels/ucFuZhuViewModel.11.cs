@@ -503,7 +503,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 GlobalZaoJia.gSet.UserDef.Basic.IsShowJssxtsl = true;
                 // The user setting and the column visibility are kept in step. The setting is then
-                // saved under the key "isShowJssxtsl", so the choice survives a restart.
+                // saved under the key "IsShowJssxtsl", so the choice survives a restart.
                 AuxiliaryView.GongchengliangView.dg_Jss.Columns["extracyj"].Visible = true;
             }
             else
@@ -511,7 +511,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 GlobalZaoJia.gSet.UserDef.Basic.IsShowJssxtsl = false;
                 AuxiliaryView.GongchengliangView.dg_Jss.Columns["extracyj"].Visible = false;
             }
-            Models.Settings.getInstance().SaveConfigUserDefBasicSingle("isShowJssxtsl");
+            Models.Settings.getInstance().SaveConfigUserDefBasicSingle("IsShowJssxtsl");
 
         }
         public ProjectQuantityItem SelectedCostItem

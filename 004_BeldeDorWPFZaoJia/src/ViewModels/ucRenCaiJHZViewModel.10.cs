@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The check box state is stored and saved before the columns are redrawn, so
             // XianshiZzssl reads the new value.
             GlobalZaoJia.gSet.UserDef.Basic.IsShowZzssl = view.chkygzshow.IsChecked == true;
-            Settings.getInstance().SaveConfigUserDefBasicSingle("ShowZzssl");
+            Settings.getInstance().SaveConfigUserDefBasicSingle("IsShowZzssl");
             XianshiZzssl();
         }
 
