@@ -65,13 +65,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             try
             {
-                // FirstOrDefault returns null when a key is missing, and reading IsSet on it
+                // Each option is found by its caption (Mc), under which the window's OK stores it by key.
+                // FirstOrDefault returns null when an entry is missing, and reading IsSet on it
                 // throws, which falls into the catch below. Fields set before that point keep
                 // their values.
-                _IsTiShi = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "是否显示报表提示").IsSet;
-                _IsFullPage = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "是否填满一页").IsSet;
-                _IsChangGuiGCL = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "隐藏报表清单").IsSet;
-                var tmp = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "隐藏主材费用");
+                _IsTiShi = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Name == "是否显示报表提示").IsSet;
+                _IsFullPage = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Name == "是否填满一页").IsSet;
+                _IsChangGuiGCL = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Name == "隐藏报表清单").IsSet;
+                var tmp = Models.GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Name == "隐藏主材费用");
                 // Only this key is checked for null, so a missing "隐藏主材费用" entry just leaves the
                 // option false.
                 if (tmp != null) IsMainMaterial = tmp.IsSet;

@@ -738,9 +738,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             XmlHelper xmlHelper = new XmlHelper(configFileName, false);
             for (int i = 0; i < 8; i++)
             {
-                // Writes the colour as #AARRGGBB. Opaque red (A=255, R=255, G=0, B=0) becomes
-                // "#FFFF0000".
-                string colorstr = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", ListColor[i].value.A, ListColor[i].value.R, ListColor[i].value.G, ListColor[i].value.B);
+                // Writes the colour as A,R,G,B, the form the settings reader and EntityHelper.SetValue take; opaque red
+                // is "255,255,0,0".
+                string colorstr = string.Format("{0},{1},{2},{3}", ListColor[i].value.A, ListColor[i].value.R, ListColor[i].value.G, ListColor[i].value.B);
                 var zj = xmlHelper.XElement("Colors").Elements().Where(o => o.Name.ToString() == "ColorL" + (i + 1)).FirstOrDefault();
                 // Only existing ColorL elements in config.xml are updated. A missing element is
                 // not created, but the in-memory global setting below is still updated.
@@ -756,7 +756,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             for (int i = 0; i < 5; i++)
             {
-                string colorstr = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", ListFontColor[i].value.A, ListFontColor[i].value.R, ListFontColor[i].value.G, ListFontColor[i].value.B);
+                string colorstr = string.Format("{0},{1},{2},{3}", ListFontColor[i].value.A, ListFontColor[i].value.R, ListFontColor[i].value.G, ListFontColor[i].value.B);
                 var zj = xmlHelper.XElement("Colors").Elements().Where(o => o.Name.ToString() == "ColorFontL" + (i + 1)).FirstOrDefault();
                 if (zj != null)
                  {
