@@ -468,7 +468,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal Hsf { get; set; }
         public string Xssx { get; set; }
         public string Xssxs { get; set; }
-        public string Dwmc { get; set; }
+        public string Dwmc { get { return Dw; } set { Dw = value; } }
         public string Ppxh { get; set; }
     }
     public partial class ZaoJia_GC_Jjcx
