@@ -244,8 +244,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Item { get; set; }
         public string Rcjbh { get; set; }
         public bool Isqddj { get; set; }
-        public string RcjGlhGc { get; set; } = "";
-        public string 类别 { get; set; } = "";
+        // Empty while unset, also on rows that binary deserialization brings back without running initializers.
+        private string rcjGlhGc;
+        public string RcjGlhGc { get { return rcjGlhGc ?? ""; } set { rcjGlhGc = value; } }
+        private string _类别;
+        public string 类别 { get { return _类别 ?? ""; } set { _类别 = value; } }
         public string Bgsbl { get; set; }
         public string Bm { get; set; }
         public string BWBH { get; set; }
