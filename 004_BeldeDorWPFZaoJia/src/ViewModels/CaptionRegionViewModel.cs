@@ -37,9 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (_Items != value)
                 {
                     _Items = value;
-                    // Raises "ZhysXz" rather than "Items", so a binding on Items is not told when
-                    // this collection is replaced.
-                    OnPropertyChanged("ZhysXz");
+                    OnPropertyChanged("Items");
                 }
             }
         }

@@ -380,10 +380,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 MessageBox.Show("请在工程建立后在操作！", "提示信息", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
-            // Only loading and recalculation of the active unit project happen here. No window is
-            // opened.
+            // The sheet's sections, bills and quotas go into the active unit project, as those of
+            // JieShouExcel do.
             GcOpenSave.WaitLoadData(GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);//等待载入时有意外
             CalGc(false, GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);
+            frmJieShouExcelQDHDE frmExcelFxb = new frmJieShouExcelQDHDE(1, "") { dwgc = GlobalZaoJia.gActiveXm.gActiveDwgc, Owner = this.mainWindowView };
+            frmExcelFxb.ShowDialog();
         }
         /// <summary>
         /// ·云服务器备份

@@ -135,6 +135,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 qdtz.Close();
             };
+            qdtz.btnSelZb.Click += (s, e) => SelZbFile();
             qdtz.PopUpSel.Click += (s, e) => PlSelectGc(1);
             qdtz.PopUpCancel.Click += (s, e) => PlSelectGc(0);
             #endregion

@@ -240,14 +240,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (this._ZhysXiangZi != value)
                 {
                     _ZhysXiangZi = value;
-                    // This raises a change for "ZhysXz", not "RowItems". A binding to RowItems
-                    // receives no notice when the collection is replaced.
-                    OnPropertyChanged("ZhysXz");
+                    OnPropertyChanged("RowItems");
                 }
             }
         }
         /// <summary>
-        /// Only the IsSel column can be edited. Every other column's edit is cancelled, so the grid
+        /// Only the IsSelected column can be edited. Every other column's edit is cancelled, so the grid
         /// is read-only apart from the tick box.
         /// </summary>
         private void Dg_zhys_BeginningEdit(object sender, CellEditEventArgs e)
@@ -258,7 +256,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (e.Row >= dg_menu.Rows.Count || e.Row < 0) return;
             if (e.Column >= dg_menu.Columns.Count || e.Column < 0) return;
             String column_name = dg_menu.Columns[e.Column].BoundPropertyName;
-            if (column_name != "IsSel")
+            if (column_name != "IsSelected")
             {
                 e.Cancel = true;
             }

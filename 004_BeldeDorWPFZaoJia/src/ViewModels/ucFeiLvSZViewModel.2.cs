@@ -44,7 +44,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
            string strThreeItc = System.IO.Path.Combine(DirHelper.DataDir, "量价文件" + @"\");
            openFileDialog.InitialDirectory = strThreeItc;
            openFileDialog.FileName = "";
-           openFileDialog.Filter = "计费(*.jjxx)|*.jjxx|清单(*.qdxx)|*.qdxx";
+           openFileDialog.Filter = " ybrates files(*.ybrates)|*.ybrates";
            openFileDialog.FilterIndex = 1;
            openFileDialog.RestoreDirectory = true;
            openFileDialog.ShowDialog();

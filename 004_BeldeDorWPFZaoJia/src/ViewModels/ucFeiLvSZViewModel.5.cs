@@ -230,9 +230,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             IsEditPending = false;
 
             var flexgrid = sender as C1FlexGrid;
-            // Row 0 is rejected here while OnCellEditStarting accepts it, so an edit begun on the
-            // first row is cancelled at commit and writes nothing.
-            if (e.Row >= flexgrid.Rows.Count || e.Row < 1)
+            if (e.Row >= flexgrid.Rows.Count || e.Row < 0)
             {
                 e.Cancel = true;
                 return;

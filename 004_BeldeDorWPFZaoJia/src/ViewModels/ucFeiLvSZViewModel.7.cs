@@ -279,16 +279,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 JjcxItems = new ObservableCollection<CostItem2>(GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == qfid));
                 SelectedCalcItem = nm;
 
-                #region 修改公式【含有"{"的计算项】
+                #region 修改公式【含有"@"的计算项】
                 //先修改jsgs，再改sjgs
                 cmd = new UndoRedoData(SelectedCalcItem, Operate.HuanHang, false);
                 double ang = 1;
                 foreach (CostItem2 ff in JjcxItems)
                 {
                     // sjxh is renumbered 1, 2, 3, … in the new display order for every item,
-                    // including those without "{".
+                    // including those without "@".
                     ff.sjxh = ang++;  //调整后，sjxh需要重置
-                    if (!ff.Jsgs.Contains("{"))
+                    if (!ff.Jsgs.Contains("@"))
                         continue;
                     cmd.AddData(ff, Operate.Update);
                     string oldString = ff.Jsgs.Replace(" ", "");
@@ -301,16 +301,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         .ToList();
                     aas.Sort();
                     // Renumbering runs from the highest number down so a shifted reference is not
-                    // shifted again. For example, with "{3}" and "{4}" and selIndex 1, "{4}"
-                    // becomes "{5}" and then "{3}" becomes "{4}". In ascending order both would
-                    // end as "{5}".
+                    // shifted again. For example, with "@3" and "@4" and the new item second, "@4"
+                    // becomes "@5" and then "@3" becomes "@4". In ascending order both would
+                    // end as "@5". A reference is matched whole, so "@1" does not touch "@12".
                     aas.Reverse();   //这步操作是为了优先修改大于index+1的数
                     foreach (var ss in aas)  //以下语句用于改变公式中的@3公式
                     {
-                        // Only references at or after the insertion position move up by one.
-                        if (ss < selIndex + 1) continue;
+                        // Only references at or after the insertion position in this list move up
+                        // by one.
+                        if (ss < JjcxItems.IndexOf(nm) + 1) continue;
                         int NewVal = ss + 1;   //将公式内以@number表示的数字修改成NewVal
-                        oldString = oldString.Replace("{" + ss.ToString() + "}", "{" + NewVal.ToString() + "}");
+                        oldString = Regex.Replace(oldString, "@" + ss + @"(?!\d)", "@" + NewVal);
                     }
                     ff.Jsgs = oldString;
                     // Sjgs is rebuilt from the rewritten Jsgs so the two stay in step.
@@ -378,10 +379,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     string str1 = SelectedCalcItem.FyBh;
                     int selIndex = JjcxItems.IndexOf(SelectedCalcItem);
                     GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Remove(SelectedCalcItem);
+                    // The list is rebuilt first, so the rewritten "@n" resolve against the rows
+                    // that remain.
+                    JjcxItems = new ObservableCollection<CostItem2>(GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == qfid));
 
                     foreach (CostItem2 jj in JjcxItems)
                     {
-                        if (!jj.Jsgs.Contains("{"))
+                        if (!jj.Jsgs.Contains("@"))
                             continue;
                         cmd.AddData(jj, Operate.Update);
                         string kk = jj.Jsgs.Replace(" ", "");
@@ -415,31 +419,32 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 .ToList();
                             aas.Sort();
                             int str = selIndex + 1;  //修改形如 @str的计算公式
-                            var kk7 = cc.IndexOf("{" + str.ToString() + "}", StringComparison.Ordinal);
+                            Match m7 = Regex.Match(cc, "@" + str + @"(?!\d)");
+                            var kk7 = m7.Success ? m7.Index : -1;
                             // A position reference at the start is removed with its following "+",
                             // and elsewhere with its preceding "+". This keeps the sum
                             // well-formed.
                             if (kk7 == 0)
                             {
                                 int val = selIndex + 1;   //备注：替换语句"@val+"须写于替换语句"@val该行后，否则@9等值会变成@09而导致公式失效
-                                cc = cc.Replace("{" + val.ToString() + "}" + "+", "");
+                                cc = Regex.Replace(cc, "@" + val + @"(?!\d)\+", "");
 
                             }
                             else if (kk7 > 0)
                             {
                                 int val = selIndex + 1;   //备注：替换语句"@val+"须写于替换语句"@val该行后，否则@9等值会变成@09而导致公式失效
-                                cc = cc.Replace("+" + "{" + val.ToString() + "}", "");
+                                cc = Regex.Replace(cc, @"\+@" + val + @"(?!\d)", "");
 
                             }
 
                             // Ascending order works here because each lower number has already
-                            // been vacated. For example, with selIndex 1 and "{3}", "{4}", the
-                            // results are "{2}" and "{3}".
-                            foreach (int zz in aas)  //以下语句用于改变公式中的{*}公式
+                            // been vacated. For example, with selIndex 1 and "@3", "@4", the
+                            // results are "@2" and "@3".
+                            foreach (int zz in aas)  //以下语句用于改变公式中的@*公式
                             {
                                 if (zz <= selIndex + 1) continue;
                                 int NewVal = zz - 1;   //将公式内以@number表示的数字修改成NewVal
-                                cc = cc.Replace("{" + zz.ToString() + "}", "{" + NewVal.ToString() + "}");
+                                cc = Regex.Replace(cc, "@" + zz + @"(?!\d)", "@" + NewVal);
                             }
                         }
 
@@ -448,7 +453,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     }
 
-                    JjcxItems = new ObservableCollection<CostItem2>(GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == qfid));
                     if (JjcxItems.Count > 0)
                         SelectedCalcItem = JjcxItems[Math.Min(selIndex, JjcxItems.Count - 1)];
                     cmd.SaveNewState();

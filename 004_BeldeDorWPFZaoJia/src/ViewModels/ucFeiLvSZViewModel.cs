@@ -281,7 +281,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             saveDialog.InitialDirectory = System.IO.Path.Combine(DirHelper.DataDir, "软件数据/");
             saveDialog.FileName = baseText;
             saveDialog.Filter = " ybrates files(*.ybrates)|*.ybrates";
-            saveDialog.DefaultExt = ".ybratesa";
+            saveDialog.DefaultExt = ".ybrates";
             saveDialog.FilterIndex = 1;
             saveDialog.RestoreDirectory = true;
             // An empty file name is treated the same as a cancelled dialog.

@@ -446,6 +446,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.DistributionView.UnLockAllQd.Click += (s, e) => this.QingDanJieSuo(true);
             this.DistributionView.UnLockSelQd.Click += (s, e) => this.QingDanJieSuo(false);
             this.DistributionView.SySpt.Click += (s, e) => this.ShowProductTreatmentDialog();
+            this.DistributionView.mnu_jisuanyqbw.Click += (s, e) => this.YssMenuClick(s);
             this.DistributionView.CkMbGjGlZm.Click += (s, e) => this.munMBGJDYZM_Click();
             this.DistributionView.DelSelJss.Click += (s, e) => this.ShanChuJSS();
             this.DistributionView.DqDeMcGl.Click += (s, e) => this.MnuDEMCGL_Click();

@@ -30,7 +30,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (rawFtmxItems != value)
                 {
                     rawFtmxItems = value;
-                    this.OnPropertyChanged("QdFtmx");
+                    this.OnPropertyChanged("FtmxItems");
                 }
             }
         }
@@ -49,7 +49,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (rawFtyItems != value)
                 {
                     rawFtyItems = value;
-                    this.OnPropertyChanged("QdFtY");
+                    this.OnPropertyChanged("FtyItems");
                 }
             }
         }
@@ -68,7 +68,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (rawFtmbItems != value)
                 {
                     rawFtmbItems = value;
-                    this.OnPropertyChanged("QdFtMb");
+                    this.OnPropertyChanged("FtmbItems");
                 }
             }
         }

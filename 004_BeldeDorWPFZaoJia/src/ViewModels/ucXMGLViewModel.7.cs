@@ -339,7 +339,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var zaoJia = ListXmtree[1].Clone();
                     zaoJia.GcGuid = Guid.NewGuid().ToString();
                     zaoJia.SetValue("项目_标准数据库表_静态_工程属性表_V3", "编号", sf.m_ReturnBh);
-                    zaoJia.SetValue("项目_标准数据库表_静态_工程属性表_V3", "名称", sf.m_ReturnMc);
+                    zaoJia.SetValue("DXGC", "DXGCMC", sf.m_ReturnMc);
                     zaoJia.SetValue("项目_标准数据库表_静态_工程属性表_V3", "专业", "无->单位工程");
                     ListXmtree.Add(zaoJia);
                     SelectedProject = zaoJia;

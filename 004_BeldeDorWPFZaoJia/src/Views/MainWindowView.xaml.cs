@@ -151,6 +151,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			btndeclgl.Click += (s, e) => vm.XianShiRcJkgl(2);
 			btndejxgl.Click += (s, e) => vm.XianShiRcJkgl(3);
 			btnclmcgl.Click += (s, e) => vm.XianShiCLMCGL();
+			btnSettings.Click += (s, e) => vm.Click_Settings(0);
+			btnTyTxfl.Click += (s, e) => vm.OpenUnifiedTxflDialog();
+			btnTyGlLr.Click += (s, e) => vm.OpenUnifiedGlLrDialog();
 			btnUpdate.Click += (s, e) => vm.OpenWebUpdate();
 			btnJszc.Click += (s, e) => vm.ShowTechSupport();
 			btnUserSugges.Click += (s, e) => vm.UserSuggestion();

@@ -29,14 +29,13 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void CheckBox_Click1(object sender, RoutedEventArgs e)
         {
             CheckBox chk = sender as CheckBox;
-            // Mode 1 handles the select column; the Tag carries the row's Bh, so a row without Bh
-            // throws here.
+            // Mode 1 handles the select column; the Tag carries the row's ClID.
             vm.ChuliOneRcj(1,chk.Tag.ToString());
         }
         private void Check1_Click1(object sender, RoutedEventArgs e)
         {
             CheckBox chk = sender as CheckBox;
-            // Mode 2 handles the keep column, using the same Bh key from the Tag.
+            // Mode 2 handles the keep column, using the same ClID key from the Tag.
             vm.ChuliOneRcj(2,chk.Tag.ToString());
         }
     }

@@ -36,7 +36,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
             set
             {
                 isSel = value;
-                OnPropertyChanged("IsSel");
+                OnPropertyChanged("IsSelected");
             }
         }
 
