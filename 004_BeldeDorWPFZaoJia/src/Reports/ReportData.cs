@@ -37,7 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         public Hashtable _columnHashtable;
         public IList<Hashtable> _columnList;
         public IList<Hashtable> _titleList;
-        public static List<ReportExcelInfo> G_ListReportExcelInfo;
+        public static List<ReportExcelInfo> G_ListReportExcelInfo = new List<ReportExcelInfo>();
 
         private object designState;
         private XmProject_Data projectData;

@@ -78,9 +78,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (T Item in lstItem)
             {
                 XmlElement Resultp = doc.CreateElement(ElementName);
-                // Properties declared on a class named Report are skipped. For a type derived from
-                // Report, only its own added properties are written.
-                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+                // A property named Report (ReportBt's list of reports) is skipped; every other
+                // property is written.
+                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     // Read-only properties are not written, so every attribute produced here can
                     // be read back by a setter.
@@ -140,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (XElement xItem in xNodes)
             {
                 T xT = (T)Activator.CreateInstance(typeof(T));
-                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     foreach (XAttribute xAttr in xItem.Attributes())
                     {
@@ -168,7 +168,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (XElement xItem in xNodes)
             {
                 T xT = (T)Activator.CreateInstance(typeof(T));
-                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     foreach (XAttribute xAttr in xItem.Attributes())
                     {
@@ -216,7 +216,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         {
             T xT = (T)Activator.CreateInstance(typeof(T));
             System.Reflection.PropertyInfo[] propertyInfo = typeof(T).GetProperties();
-            foreach(var p in propertyInfo.Where(memberInfo => !memberInfo.DeclaringType.Name.Equals(nameof(Report))))
+            foreach(var p in propertyInfo.Where(memberInfo => !memberInfo.Name.Equals(nameof(Report))))
                 EntityHelper.SetValue<T>(xT, p, xNode.Attributes().First(s => s.Name == p.Name).Value);
             return xT;
         }
@@ -335,7 +335,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (T Item in lst)
             {
                 XmlElement Resultp = doc.CreateElement(ElementName);
-                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     XmlAttribute xmlAttribute = doc.CreateAttribute(p.Name);
                     xmlAttribute.Value = p.GetValue(Item, null).ToString();
@@ -369,7 +369,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         {
             XmlElement ele = (XmlElement)pNode;
             System.Reflection.PropertyInfo[] propertyInfo = typeof(T).GetProperties();
-            foreach (System.Reflection.PropertyInfo p in propertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+            foreach (System.Reflection.PropertyInfo p in propertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
             {
                 // SetAttribute overwrites attributes of the same name that already exist.
                 ele.SetAttribute(p.Name, p.GetValue(Prop, null).ToString());
@@ -384,7 +384,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         public void PropSavetoElements<T>(XmlNode pNode, T Prop , string AttrName = "value" )
         {
             System.Reflection.PropertyInfo[] propertyInfo = typeof(T).GetProperties();
-            foreach (System.Reflection.PropertyInfo p in propertyInfo.Where(h => !h.DeclaringType.Name.Equals(nameof(Report))))
+            foreach (System.Reflection.PropertyInfo p in propertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
             {
                 // Each property maps to a child element named after it, created on first save. Its
                 // value goes into the AttrName attribute, "value" by default.
@@ -476,8 +476,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (XmlNode xnd in xNode.ChildNodes)
             {
                 T xT = (T)Activator.CreateInstance(typeof(T));
-                // DeclaringType is checked for null before the Report filter reads its Name.
-                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => h.DeclaringType != null && !h.DeclaringType.Name.Equals(nameof(Report))))
+                // The list property named Report is filled from the nested nodes below, not from an
+                // attribute.
+                foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     if (xnd.Attributes != null)
                     {
