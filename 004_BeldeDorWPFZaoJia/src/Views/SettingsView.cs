@@ -179,6 +179,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void fg_SelectedItemChanged(object sender, EventArgs e)
         {
+            vm.SelGcxx = fg.SelectedItem as XtSet_Gcxx;
             if (fg.Selection.Row >= 0)
             {
                 if (fg.Selection.Column >= 0)

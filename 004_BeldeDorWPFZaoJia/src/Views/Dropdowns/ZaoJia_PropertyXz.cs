@@ -144,6 +144,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
         // The tree row check box; the adjustment dialogs read it as IsShow, the summary as IsChecked.
         public bool IsShow => IsSelected;
         public bool IsChecked => IsSelected;
+        // The tick column of the bid-import tree (ProjectImportViewModel) edits it as IsSel.
+        public bool IsSel { get => IsSelected; set => IsSelected = value; }
         /// <summary>A row flagged non-zero is left out of the adjustment totals (frmTongYiTZZJ UpdateSummary).</summary>
         public int Ztjsbj { get; set; }
         public bool IsSelected
