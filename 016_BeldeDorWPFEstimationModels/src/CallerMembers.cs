@@ -674,6 +674,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal Csdj { get { return RcjHz.Csdj; } set { RcjHz.Csdj = value; } }
         public decimal Sjfl { get { return RcjHz.Sjfl; } set { RcjHz.Sjfl = value; } }
         public decimal Cbffl { get { return RcjHz.Cbffl; } set { RcjHz.Cbffl = value; } }
+        // The price columns of the same-material dialog (frmSameCl): the price without tax, with tax, and the tax rate.
+        public decimal Fxzj { get { return RcjHz.Csdj; } set { RcjHz.Csdj = value; } }
+        public decimal QyHsdj { get { return RcjHz.Hsdj; } set { RcjHz.Hsdj = value; } }
+        public decimal QySjdj { get { return RcjHz.Sjfl; } set { RcjHz.Sjfl = value; } }
     }
     public partial class DeList
     {

@@ -56,6 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
            mcth.btnqd.Click += btnQDClick;
            mcth.btntc.Click += btnQXClick;
            mcth.fgTihuanclxz.MouseDoubleClick += btnMcThMouseDoubleClick;
+           mcth.fgTihuanclxz.SelectionChanged += (s, e) => SelRcjmx = mcth.fgTihuanclxz.SelectedItem as DeRcjDetail;
        }
 
        private void btnQDClick(object sender, RoutedEventArgs e)

@@ -105,6 +105,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.fm.Loaded += new RoutedEventHandler(frmXuanZeZGJCL_Loaded);
             this.fm.btnxz.Click += new RoutedEventHandler(btnxz_Click);
             this.fm.fgXuanzezgjcl.MouseDoubleClick += new MouseButtonEventHandler(fgzxzf_MouseDoubleClick);
+            this.fm.fgXuanzezgjcl.SelectionChanged += (s, e) => SelZgjcl = this.fm.fgXuanzezgjcl.SelectedItem as GcZgjclRecord;
             this.fm.btnqx.Click += new RoutedEventHandler(btnqx_Click);
         }
 

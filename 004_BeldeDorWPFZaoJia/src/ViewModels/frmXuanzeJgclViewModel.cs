@@ -124,6 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						ListJgcl = new ObservableCollection<EmployerMaterialItem>();
 						this._ucjgcl.dg_cl.SelectionChanged += dg_cl_SelectionChanged;
 						this._ucjgcl.dg_cl.DoubleClick += dg_cl_DoubleClick;
+						this._ucjgcl.dg_jgcl.SelectionChanged += (s, e) => SelectedJgcl = this._ucjgcl.dg_jgcl.SelectedItem as EmployerMaterialItem;
 						this._ucjgcl.dg_jgcl.SelectionChanged += dg_jgcl_SelectionChanged;
 						this._ucjgcl.dg_jgcl.BeginningEdit += dg_jgcl_BeginningEdit;
 						this._ucjgcl.dg_jgcl.CellEditEnded += dg_jgcl_CellEditEnded;
@@ -1193,6 +1194,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								if (this.ListJgcl[i].Sl == 0)
 								{
 										this.SelectedJgcl = this.ListJgcl[i];
+										_ucjgcl.dg_jgcl.SelectedItem = this.ListJgcl[i];
 										break;
 								}
 						}

@@ -98,6 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             FlexGridExtension.SetFgDefaultShowNum(m_UcJgcl.dg_cl, C1.WPF.FlexGrid.SelectionMode.RowRange);
             m_UcJgcl.dg_cl.SelectionChanged += Dg_cl_SelectionChanged;
             m_UcJgcl.dg_cl.DoubleClick += Dg_cl_DoubleClick;
+            m_UcJgcl.dg_jgcl.SelectionChanged += (s, e) => SelJgcl = m_UcJgcl.dg_jgcl.SelectedItem as ZaoJia_GC_Jgjxb;
             m_UcJgcl.dg_jgcl.SelectionChanged +=dg_jgcl_SelectionChanged;
             m_UcJgcl.dg_jgcl.BeginningEdit += new EventHandler<CellEditEventArgs>(dg_jgcl_BeginningEdit);
             m_UcJgcl.dg_jgcl.CellEditEnded += new EventHandler<CellEditEventArgs>(dg_jgcl_CellEditEnded);
@@ -704,6 +705,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (ListJgcl[i].Sl == 0)
                 {
                     SelJgcl = ListJgcl[i];
+                    m_UcJgcl.dg_jgcl.SelectedItem = ListJgcl[i];
                     return;
                 }
             }

@@ -132,6 +132,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _window.MaterialGrid.SetFgDefaultShowNum(C1.WPF.FlexGrid.SelectionMode.RowRange);
             _window.MaterialGrid.SelectionChanged += OnMaterialSelectionChanged;
             _window.MaterialGrid.DoubleClick += OnMaterialDoubleClick;
+            _window.ProcessGrid.SelectionChanged += (s, e) => SelJpcl = _window.ProcessGrid.SelectedItem as CostJpclbItem;
             _window.ProcessGrid.SelectionChanged += OnProcessSelectionChanged;
 
             _window.ProcessGrid.BeginningEdit += OnBeginningEdit;
@@ -1259,6 +1260,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (ListJpcl[i].Sl == 0)
                 {
                     SelJpcl = ListJpcl[i];
+                    _window.ProcessGrid.SelectedItem = ListJpcl[i];
                     return;
                 }
             }

@@ -95,6 +95,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _UcJgcl.dg_cl.SelectionChanged += dg_cl_SelChangedEvent;
             _UcJgcl.dg_cl.DoubleClick += zhkz_MouseDoubleClick;
 
+            _UcJgcl.dg_zgjcl.SelectionChanged += (s, e) => SelectedZgjcl = _UcJgcl.dg_zgjcl.SelectedItem as GcZgjclRecord;
             _UcJgcl.dg_zgjcl.SelectionChanged += dg_SelZgcl_Changed;
             _UcJgcl.dg_zgjcl.BeginningEdit += dg_SelZgcl_BeginEdit;
             _UcJgcl.dg_zgjcl.CellEditEnded += dg_SelZgcl_CellEditEnded;
@@ -1215,6 +1216,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (ListZgjcl[i].Sl == 0)
                 {
                     SelectedZgjcl = ListZgjcl[i];
+                    _UcJgcl.dg_zgjcl.SelectedItem = ListZgjcl[i];
                     return;
                 }
 

@@ -24,5 +24,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             this.DataContext = vm;          
           
         }
+
+        private void ChkSelected_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeIsShow_Click(sender);
+        }
     }
 }

@@ -295,20 +295,19 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 switch (col)
                 {
                     case "Fxzj":
-                        // Each case compares a different field from the one saved at begin (here
-                        // Xxj against Csdj), then returns early when the text is the same,
-                        // skipping the update and the repaint.
-                        if (row.RcjHz.Xxj.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
+                        // Each case compares the field saved at begin, then returns early when the
+                        // text is the same, skipping the update and the repaint.
+                        if (row.RcjHz.Csdj.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
                         GcDataArrange.UpdateRcjXxj(_dgcz.m_xmpro, _dgcz.m_dwgc, row.RcjHz, TypeOption.除税单价);
                         IsChanged = true;
                         break;
                     case "QyHsdj":
-                        if (row.RcjHz.Csdj.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
+                        if (row.RcjHz.Hsdj.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
                         GcDataArrange.UpdateRcjXxj(_dgcz.m_xmpro, _dgcz.m_dwgc, row.RcjHz, TypeOption.含税单价);
                         IsChanged = true;
                         break;
                     case "QySjdj":
-                        if (row.RcjHz.Hsdj.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
+                        if (row.RcjHz.Sjfl.ToString(CultureInfo.InvariantCulture) == _oldDzfyValue) return;
                         GcDataArrange.UpdateRcjXxj(_dgcz.m_xmpro, _dgcz.m_dwgc, row.RcjHz, TypeOption.锁定单价);
                         IsChanged = true;
                         break;

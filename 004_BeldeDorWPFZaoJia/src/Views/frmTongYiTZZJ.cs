@@ -27,5 +27,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // DataContext is set last, after the window and its view model are both fully built.
             this.DataContext = vm;
         }
+
+        private void ChkSelected_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeIsShow_Click(sender);
+        }
     }
 }

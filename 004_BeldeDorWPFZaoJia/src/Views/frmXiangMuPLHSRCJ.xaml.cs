@@ -35,5 +35,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             vm = new frmXiangMuPLHSRCJViewModel(this);
             this.DataContext = vm;
         }
+
+        private void ChkSelected_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeIsShow_Click(sender);
+        }
     }
 }

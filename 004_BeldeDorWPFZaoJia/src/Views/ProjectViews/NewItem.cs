@@ -33,6 +33,12 @@ namespace BeldeDor.WPF.ZaoJia.Views.ProjectViews
             get { return newDj; }
             set { newDj = value; this.OnPropertyChanged("NewDj"); }
         }
+        /// <summary>The new price, under the name the same-material dialog's (frmSameCl) price column edits.</summary>
+        public decimal Fxzj
+        {
+            get { return NewDj; }
+            set { NewDj = value; }
+        }
         private string newMc;
 
         public string NewMc
