@@ -30,7 +30,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string RcjGlhGcHz { get; set; }
         public int EDbj { get; set; }
         public bool IsLsj { get; set; }
-        public int Lvx { get; set; }
+        /// <summary>The line's depth under the lines it is split from (PbParent): 0 for a line of its own.</summary>
+        public int Lvx { get { return PbParent == null ? 0 : PbParent.Lvx + 1; } }
         public string Lx { get; set; }
         public int PbZt { get; set; }
         public string Zt { get; set; }
@@ -45,12 +46,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsFromChaiFenFenBuFenXianXiangMu { get; set; }
         public bool IsFromDaPiao { get; set; }
         public decimal Lzj { get; set; }
-        public ZaoJia_GC_Dezc Parent { get; set; }
+        public ZaoJia_GC_Dezc Parent { get { return PbParent; } set { PbParent = value; } }
         public string Item { get; set; }
         public int Tsc { get; set; }
         public bool 评标 { get; set; }
         public bool blLbsd { get; set; }
-        public string Cllx { get; set; }
+        /// <summary>The name of the line's kind (主材, 设备, ...) as the rate books' RcjLbMx list gives it.</summary>
+        public string Cllx => GlobalZaoJia.gSet.DeData.RcjMxList.Where(h => h.RcjLb == RcjLb && h.RcjLbMx == RcjLbMx).Select(h => h.RcjLbMxMc).FirstOrDefault();
         public string Code { get { return Bh; } set { Bh = value; } }
         public string Dm { get; set; }
         public string FwType { get; set; }
@@ -290,7 +292,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Rcdm { get; set; }
         public string RcjGlhGcHz { get; set; }
         public string RCJLB { get { return RcjLb.ToString(); } set { RcjLb = Convert.ToInt32(value); } }
-        public string SeBh { get; set; }
+        public string SeBh { get { return Bh; } set { Bh = value; } }
         public string SysID { get; set; }
         public string UnitId { get; set; }
         public string WElement { get; set; }
@@ -321,7 +323,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsYongGong { get; set; }
         public string Jgsm { get; set; }
         public int Lb { get { return RcjLb; } set { RcjLb = value; } }
-        public bool Lock_qf { get; set; }
+        public bool Lock_qf { get { return IsLock; } set { IsLock = value; } }
         public string Mjmc { get; set; }
         public string rcj_lb { get; set; }
         public string rcj_lb_mx { get; set; }
@@ -364,7 +366,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string DeBh { get; set; }
         public string Jjgc { get; set; }
         public int Flg { get; set; }
-        public string ZimuType { get; set; }
+        public string ZimuType { get { return Zmlb; } set { Zmlb = value; } }
         public int Zhlb { get; set; }
         public string Zhclgf { get; set; }
         // The text the calculation calls into reads empty while unset, also on rows that binary deserialization
@@ -463,7 +465,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Tx { get; set; }
         public string XmLxCode { get; set; }
         public string XssFbfxxh { get; set; }
-        public int Xuhao { get; set; }
+        /// <summary>The fee category of the line, by which the fee programs pick it.</summary>
+        public int Xuhao { get { return Qfid; } set { Qfid = value; } }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
         public int Ysid_Parent { get; set; }
         public string Zhys { get; set; }
@@ -495,11 +498,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Fybh { get { return FyBh; } set { FyBh = value; } }
         public string Guid { get; set; }
         public bool IsSelected { get; set; }
-        public List<int> Listjjcxindex { get; set; } = new List<int>();
+        // The fee line belongs to the program and the lines of its fee category (Qfid).
+        public List<int> Listjjcxindex => new List<int> { Qfid };
         public string Mingxi { get; set; }
         public string Name { get { return Mc; } set { Mc = value; } }
         public string Pid { get; set; }
-        public int xuhao { get; set; }
+        public int xuhao { get { return Qfid; } set { Qfid = value; } }
         public decimal TzSumRoundx { get; set; }
     }
     public partial class ZaoJia_Property
@@ -536,7 +540,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Dm { get; set; }
         public int Id { get; set; }
         public string Tgdm { get; set; }
-        public List<int> Listjjcxindex { get; set; } = new List<int>();
+        /// <summary>The fee category (Qfid) whose lines and fee lines the program covers.</summary>
+        public List<int> Listjjcxindex => new List<int> { Qfid };
         public string _Jbxzlb { get; set; }
         public string _Jjcx { get; set; }
         public string Dfid { get; set; }
@@ -664,7 +669,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool c3 { get; set; }
         public string DfTag { get; set; }
         public bool IsBhs { get; set; }
-        public string SeBh { get; set; }
+        // The code the row shows, which the copy that the merge dialog edits starts with as its SeBh.
+        public string SeBh { get { return NewBh; } set { NewBh = value; } }
         public decimal Xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
         public string Dw { get { return RcjHz.Dw; } set { RcjHz.Dw = value; } }
         public decimal Dej { get { return RcjHz.Dej; } set { RcjHz.Dej = value; } }
@@ -681,13 +687,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Debh { get; set; } = "";
         public string Demc { get { return DekMc; } set { DekMc = value; } }
         public int Did { get; set; }
-        public string Dm { get; set; }
+        public string Dm { get { return DekId; } set { DekId = value; } }
         public string Dwdm { get; set; }
         public string Fh { get; set; }
         public string FilePath { get { return DeFilePath; } set { DeFilePath = value; } }
         public string Gljd { get; set; }
         public string Id { get { return ID; } set { ID = value; } }
-        public string ID { get; set; }
+        public string ID { get { return DekId; } set { DekId = value; } }
         public string InputCodes { get; set; } = "";
         public string Jb { get; set; }
         public string XmGuid { get; set; }
@@ -749,15 +755,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class JjcxFl
     {
-        public int Sszhh { get; set; }
+        // A rate row's fee category (Qfid) and class (Qfsm), by which the rate table groups it (Cspz, its fee, is Fybh).
+        public int Sszhh { get { return Qfid; } set { Qfid = value; } }
         public int Cslx { get; set; }
-        public string Cspz { get; set; }
         public string Dw { get; set; }
         public string Dwmc { get; set; }
         public string Flid { get; set; }
         public string FyDm { get; set; }
         public string Sm { get; set; }
-        public string Zhh { get; set; }
+        public string Zhh { get { return Qfsm; } set { Qfsm = value; } }
         public string FyName { get; set; }
         public string XsName { get; set; }
     }
@@ -901,11 +907,27 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool CanEdit { get; set; }
         public string StrIsVisable { get; set; }
     }
+    // The rate-book readers select a resource line's columns under these names.
     public partial class PriceEntry
     {
-        public decimal Dj { get; set; }
-        public string Dw { get; set; }
-        public string Mc { get; set; }
+        public decimal Dj { get { return UnitPrice; } set { UnitPrice = value; } }
+        public string Dw { get { return Unit; } set { Unit = value; } }
+        public string Mc { get { return Name; } set { Name = value; } }
+        public string Bh { get { return ItemCode; } set { ItemCode = value; } }
+        public decimal Sl { get { return Quantity; } set { Quantity = value; } }
+        public int RcjLb { get { return ToolCategory; } set { ToolCategory = value; } }
+        public int RcjLbMx { get { return ToolCategoryDetail; } set { ToolCategoryDetail = value; } }
+        public int PbLb { get { return ProvisionalCategory; } set { ProvisionalCategory = value; } }
+        public int ClkID { get { return ProcessId; } set { ProcessId = value; } }
+        public decimal Hsdj { get { return PriceWithTax; } set { PriceWithTax = value; } }
+        public decimal Sjfl { get { return ActualRate; } set { ActualRate = value; } }
+        public decimal Csdj { get { return TrialPrice; } set { TrialPrice = value; } }
+        public decimal Hsdj2 { get { return PriceWithTax2; } set { PriceWithTax2 = value; } }
+        public decimal Sjfl2 { get { return ActualRate2; } set { ActualRate2 = value; } }
+        public decimal Csdj2 { get { return TrialPrice2; } set { TrialPrice2 = value; } }
+        public decimal Hsdj3 { get { return PriceWithTax3; } set { PriceWithTax3 = value; } }
+        public decimal Sjfl3 { get { return ActualRate3; } set { ActualRate3 = value; } }
+        public decimal Csdj3 { get { return TrialPrice3; } set { TrialPrice3 = value; } }
     }
     public partial class SoftInfo_Precision
     {
@@ -945,7 +967,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class JjcxMx
     {
-        public string Cspz { get; set; }
+        public string Cspz { get { return Fybh; } set { Fybh = value; } }
     }
     public partial class XtSet_Gcxx
     {
@@ -1007,7 +1029,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class Jjcx
     {
-        public int ZjjcxId { get; set; }
+        public int ZjjcxId { get { return Qfid; } set { Qfid = value; } }
     }
     public partial class JjcxFydm
     {

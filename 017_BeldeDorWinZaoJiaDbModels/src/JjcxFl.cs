@@ -29,6 +29,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public List<string> FlList { get; set; }
         public List<string> Fdz { get; set; }
         public string Flbz { get; set; }
+        /// <summary>The fee (Fybh) whose rate the row gives, as the rate table places it.</summary>
+        public string Cspz { get { return Fybh; } set { Fybh = value; } }
 #endif
         public string Jc { get; set; }
         /// <summary>类别名称: the same as Lb, under the name some callers use.</summary>

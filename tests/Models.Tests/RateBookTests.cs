@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using Xunit;
@@ -8,6 +9,13 @@ namespace Models.Tests
     // The models of the WPF program as the WinForms side builds them (016, assembly BeldeDor.WPF.ZaoJia.Models).
     public class RateBookTests
     {
+        // A bill feature as the WPF program's feature dialog reads it.
+        private class Feature
+        {
+            public int Tzmsid { get; set; }
+            public string XmtzMs { get; set; }
+        }
+
         public RateBookTests()
         {
             GlobalZaoJia.gSet.DeData.DeList = new List<DeList> { new DeList { DekId = "01", DeFilePath = "01.db", Isxz = true } };
@@ -22,6 +30,43 @@ namespace Models.Tests
             Assert.Equal(3.45m, quota.DeDj);
             Assert.Equal("m3", quota.Dw);
             Assert.Equal("01", quota.Zjh);
+            Assert.Equal(1, quota.Zhxs);
+        }
+
+        [Fact]
+        public void An_inserted_quota_brings_its_labour_material_and_machine_lines()
+        {
+            var lines = DbEntrance.getInstance().GetDezc("01", "4-1", 1, 1);
+
+            Assert.Equal(new[] { "00010101", "80010104", "99050503" }, lines.Select(l => l.Bh));
+            Assert.Equal(new[] { 1, 2, 3 }, lines.Select(l => l.RcjLb));
+            Assert.Equal(new[] { 1.2m, 0.242m, 0.048m }, lines.Select(l => l.Sl));
+            Assert.Equal(239.65m, lines[1].Dej);
+        }
+
+        [Fact]
+        public void A_quota_lists_its_template_quotas_and_a_machine_its_large_machine_entry()
+        {
+            var template = Assert.Single(DbEntrance.getInstance().GetMbGj("01", "4-1", 4));
+            var entry = Assert.Single(DbEntrance.getInstance().FindDxjx("01", "99050503"));
+
+            Assert.Equal("1-1", template.Debh);
+            Assert.Equal("场外运输及安拆费", entry.Jxmc);
+        }
+
+        [Fact]
+        public void The_database_dialogs_read_and_write_their_tables()
+        {
+            var db = DbEntrance.getInstance();
+            db.SetQdSqlExcute("Qd", "insert into Qd(Qdbh,XmTz,XmtzMS,b1) values ('010101002','特征','内容','修改')");
+            var added = db.GetXmtzms<Feature>("Qd", "010101002", "").Last();
+            db.SetQdSqlExcute("Qd", "delete from Qd where ID =" + added.Tzmsid);
+
+            Assert.Equal("内容", added.XmtzMs);
+            Assert.Equal(3, db.ClMx("01").Count);
+            Assert.Single(db.JxMx("01"));
+            Assert.True(db.SetSqlExecute_Trans("01", new List<string> { "delete from ZaoJia_De_CLMCDYB",
+                "insert into ZaoJia_De_CLMCDYB(bm,mc,dw,dj) values('04010611','水泥 32.5级','kg',0.31)" }));
         }
 
         [Fact]

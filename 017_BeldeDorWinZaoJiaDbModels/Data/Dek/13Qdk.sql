@@ -5,6 +5,8 @@ INSERT INTO jd_qingdanxm VALUES (1, 1, '01', '房屋建筑与装饰工程', '', 
 INSERT INTO jd_qingdanxm VALUES (2, 2, '0101', '土石方工程', '', 2, 0, '', '');
 INSERT INTO jd_qingdanxm VALUES (3, 3, '010101002', '挖一般土方', 'm3', 5, 0, '按设计图示尺寸以体积计算', '土壤类别、挖土深度');
 INSERT INTO jd_qingdanxm VALUES (4, 4, '011701001', '综合脚手架', 'm2', 5, 1, '按建筑面积计算', '');
-CREATE TABLE jd_qingdanxmms (id INTEGER PRIMARY KEY, qdbh TEXT, xmtz TEXT, xmms TEXT, b1 TEXT);
-INSERT INTO jd_qingdanxmms VALUES (1, '010101002', '土壤类别', '一类土', '');
-INSERT INTO jd_qingdanxmms VALUES (2, '010101002', '挖土深度', '2m以内', '');
+-- The features live in Qd, which the bill-feature dialog edits; jd_qingdanxmms, which the readers query, shows them.
+CREATE TABLE Qd (ID INTEGER PRIMARY KEY, Qdbh TEXT, XmTz TEXT, XmtzMS TEXT, b1 TEXT);
+INSERT INTO Qd VALUES (1, '010101002', '土壤类别', '一类土', '');
+INSERT INTO Qd VALUES (2, '010101002', '挖土深度', '2m以内', '');
+CREATE VIEW jd_qingdanxmms AS SELECT ID AS id, Qdbh AS qdbh, XmTz AS xmtz, XmtzMS AS xmms, b1 FROM Qd;
