@@ -510,7 +510,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Ysid { get; set; }
         public decimal Bl { get; set; }
         public string GcName { get { return Mc; } set { Mc = value; } }
-        public string GcqdName { get; set; }
+        /// <summary>The group that holds the calculation entries (JSFF, FBFX_JSLB), the one TaxMethod reads: DWGC for a unit, else XMGK.</summary>
+        public string GcqdName => Lb == 3 ? "DWGC" : "XMGK";
         public bool IsDelete { get; set; }
         /// <summary>The entry's kind as the reports name it: a unit project (Lb 3) is 单位工程; the others are empty.</summary>
         public string Lx => Lb == 3 ? "单位工程" : "";
@@ -899,7 +900,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class _Property
     {
         public bool CanEdit { get; set; }
-        public string StrIsVisable { get; set; }
+        /// <summary>"Show" for an entry whose own flag IsShow is set, else "Hide".</summary>
+        public string StrIsVisable => IsShow ? "Show" : "Hide";
     }
     public partial class PriceEntry
     {

@@ -501,6 +501,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // The window menus are rebuilt after docking so they include the new
                         // document.
                         RebuildWindowMenus();
+                        // A worker waits until the project view has loaded, then closes the splash.
+                        new Thread(new OpenProjectContext { mainWindowView1 = mainWindowView1, sw_Add = sw_Add, xmprojectdata = xmprojectdata, bolloadDwgc = bolloadDwgc }.OnProjectLoaded).Start();
                     }
                     catch (Exception ex)
                     {

@@ -530,7 +530,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             int i = 0;
             // The report set is chosen from the first item's "bclx" value, defaulting to "2003"
             // when absent.
-            string dwgcBclx = ProjectData.gGcList[0].GetValue("bclx", "2003");
+            string dwgcBclx = ProjectData.gGcList[0].GetValue("bclx") ?? "2003";
             bool isMainType = dwgcBclx == ItemState.市政工程.ToString() ||
                               dwgcBclx == ItemState.建筑工程.ToString() ||
                               dwgcBclx == ItemState.市政路桥.ToString();
@@ -614,7 +614,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Only custom report rows, not their group headers, are passed for editing.
             List<ReportModel> ZdyReports = _reportlist.Where(m => m.Note == "是" && m.ReportLevel >= 1).ToList();
-            ReportZdyEditView userZdyEditView = new ReportZdyEditView(this.reportView, ZdyReports, ProjectData.gGcList[0].GetValue("bclx", ""));
+            ReportZdyEditView userZdyEditView = new ReportZdyEditView(this.reportView, ZdyReports, ProjectData.gGcList[0].GetValue("bclx") ?? "");
             userZdyEditView.Owner = this.reportView;
             userZdyEditView.ShowDialog();
             // The tree is rebuilt only when the dialog was confirmed.

@@ -67,7 +67,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 FeeRateView.dg_flAll.Visibility = Visibility.Collapsed;
                 FeeRateView.dg_flmx.Visibility = Visibility.Collapsed;
                 FeeRateView.tBbl.Visibility = Visibility.Collapsed;
-                var grow = FeeRateView.dg_fllb.Rows[rowIndex] as GroupRow;
+                var grow = FeeRateView.dg_fllb.Rows[rowIndex];
                 if (grow["Lb"].ToString() == "汇总")
                 {
                     //说明是汇总做法

@@ -26,23 +26,23 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         /// <summary>
-        /// Compares the enum's integer value with the setting parsed from the first project;
+        /// Compares the enum's integer value with the project's tax method (XMGK/JSFF);
         /// int.Parse throws if the setting is missing or not numeric, and an empty gGcList throws.
         /// </summary>
-        private bool IsJsffMatchingSetting(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].GetValue("gljlb", "angjian"));
+        private bool IsJsffMatchingSetting(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].TaxMethod);
         private bool IsOtherGcProperty(ZaoJia_Property x) => x.Lb == 3 && x.GcGuid != this.GetDwgcProperty().GcGuid;
         /// <summary>
         /// Throws if no list item has the looked-up Fybh, since FirstOrDefault then yields null.
         /// </summary>
         private bool MatchesSelectedItem(ItemFilterBcEntry x) => x.Mc == QfflListItems.FirstOrDefault(b => b.Fybh == StringTable.StringLookup.GetString(120144)).SelectStr;
-        private bool IsJsffMatchingSettingAlt(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].GetValue("gljlb", "angjian"));
+        private bool IsJsffMatchingSettingAlt(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].TaxMethod);
 
-        private bool IsJsffMatchingSettingB(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].GetValue("gljlb", "angjian"));
+        private bool IsJsffMatchingSettingB(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].TaxMethod);
         /// <summary>
-        /// Same rule against the current unit project's setting; a non-numeric value throws.
+        /// Same rule against the current unit project's pricing method (DWGC/JJFF); a non-numeric value throws.
         /// </summary>
-        private bool IsJjffMatchingSetting(JjffSetting x) => (int)x.eJjff == int.Parse(this.GetDwgcProperty().GetValue("gcsf", "gsfs"));
+        private bool IsJjffMatchingSetting(JjffSetting x) => (int)x.eJjff == int.Parse(this.GetDwgcProperty().PricingMethod);
         private bool IsWritableBinding(BindingEntry x) => HasWritableProperty(x.Bh);
-        private bool IsJsffMatchingSettingC(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].GetValue("gljlb", "angjian"));
+        private bool IsJsffMatchingSettingC(JsffRecord x) => (int)x.eJsff == int.Parse(this.GetXmProjectData().gGcList[0].TaxMethod);
     }
 }

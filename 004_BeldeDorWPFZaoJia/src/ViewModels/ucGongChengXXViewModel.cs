@@ -100,7 +100,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 							valueBinding = new Binding()
 							{
 								Source = mx,
-								Path = new PropertyPath("value"),
+								Path = new PropertyPath("Value"),
 								Mode = BindingMode.TwoWay,
 								Converter = new JJFFConverter()
 							};
@@ -110,7 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 valueBinding = new Binding()
                                 {
                                     Source = mx,
-                                    Path = new PropertyPath("value"),
+                                    Path = new PropertyPath("Value"),
                                     Mode = BindingMode.TwoWay,
                                     Converter = new JSFFConverter()
                                 };
@@ -120,7 +120,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 							valueBinding = new Binding()
 							{
 								Source = mx,
-								Path = new PropertyPath("value"),
+								Path = new PropertyPath("Value"),
 								Mode = BindingMode.TwoWay,
 							};
 						}
@@ -187,7 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             valueBinding = new Binding()
                             {
                                 Source = mx,
-                                Path = new PropertyPath("value"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay,
                                 Converter = new JSFFConverter()
                             };
@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             valueBinding = new Binding()
                             {
                                 Source = mx,
-                                Path = new PropertyPath("value"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay,
                                 Converter = new SgwjTextConverter()
                             };
@@ -207,7 +207,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             valueBinding = new Binding()
                             {
                                 Source = mx,
-                                Path = new PropertyPath("value"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay
                             };
                         }

@@ -148,6 +148,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 AllTabItems.Add(tt);
                 projectView.Xmpage.GetXm().m_dwgcpage = ucGc;
                 WaitingDlg.SetProgress(99);
+                WaitingDlg.ExitSplasher();
                 #region "增加检查主章节选择检查功能"
                 GcDataInitial.CheckDwgcZzj(item);
                 #endregion
@@ -358,7 +359,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     propertyGrid.Items.Add(mcc);
 
                     // Only options whose StrIsVisable is "Show" get a row. Each row is bound
-                    // two-way to the option's Zhi.
+                    // two-way to the option's Value.
                     foreach (var option in pair.Value.Where(g => g.StrIsVisable == "Show"))
                     {
                         PropertyGridPropertyItem PropItem = new PropertyGridPropertyItem()
@@ -370,18 +371,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         var bind = new Binding()
                         {
                             Source = option,
-                            Path = new PropertyPath("Zhi"),
+                            Path = new PropertyPath("Value"),
                             Mode = BindingMode.TwoWay
                         };
 
-                        // Some codes need their stored Zhi converted for display, so they get a
+                        // Some codes need their stored Value converted for display, so they get a
                         // binding with a matching converter instead of the plain one.
                         if (option.Bm == "Jsdk")
                         {
                             bind = new Binding()
                             {
                                 Source = option,
-                                Path = new PropertyPath("Zhi"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay,
                                 Converter = new JJFFConverter()
                             };
@@ -392,7 +393,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             bind = new Binding()
                             {
                                 Source = option,
-                                Path = new PropertyPath("Zhi"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay,
                                 Converter = new JSFFConverter()
                             };
@@ -402,7 +403,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             bind = new Binding()
                             {
                                 Source = option,
-                                Path = new PropertyPath("Zhi"),
+                                Path = new PropertyPath("Value"),
                                 Mode = BindingMode.TwoWay,
                                 Converter = new SgwjTextConverter()
                             };

@@ -194,6 +194,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // so every handler has to cope with empty collections and with being raised during
             // construction.
             projectView.fgXMTree.DoubleClick += OnFlexGridMouseDown;
+            // The picked row becomes SelectedProject before the handler below reads it.
+            projectView.fgXMTree.SelectionChanged += (s, e) => SelectedProject = projectView.fgXMTree.SelectedItem as ZaoJia_Property;
             projectView.fgXMTree.SelectionChanged += fgXMTree_SelectionChanging;
             projectView.fgXMTree.MouseRightButtonDown += OnTreeMouseRightDown;
             projectView.fgXMTree.BeginningEdit += BeginCellEdit;

@@ -42,6 +42,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
             rcjcl.Children.Add(cl);
             rcjjx.Children.Add(jx);
             rcjjxcl.Children.Add(jxcl);
+            // Attached once the four sub-views exist, since a category switch shows one of them.
+            LeftTree.SelectionChanged += LeftTree_SelectionChanged;
             // This runs after the sub-views are attached, so whatever the view model shows can
             // reach them.
             vm.XianshiZzssl();
@@ -93,6 +95,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void LeftTree_SelectionChanged(object sender, CellRangeEventArgs e)
         {
+            vm.RcjTreeSel = LeftTree.SelectedItem as RcjLeibie ?? vm.RcjTreeSel;
             vm.RcjTreeSelChanged();
         }
 

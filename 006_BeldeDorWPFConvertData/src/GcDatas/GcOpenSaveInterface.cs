@@ -286,7 +286,7 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                             }
 
                             GcDataInitialFile.GcDtInitialFile(xmprojectdata, dwgc, false);
-                            if (bool.Parse(dwgc.GetValue("F_FlagCalData", "false")) || dwgc.dwgc_data.gDicIsCal)
+                            if (bool.Parse(dwgc.GetValue("F_FlagCalData") ?? "false") || dwgc.dwgc_data.gDicIsCal)
                             {
                                 dwgc.SetValue("F_FlagCalData", "false");
                                 if (!xmprojectdata.cal.CalAll(dwgc.GcGuid))
@@ -426,7 +426,7 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                 xmprojectdata.m_fileinfo.Zzj = xmprojectdata.gGcList[0].Zzj.ToString(CultureInfo.InvariantCulture);
                 xmprojectdata.m_fileinfo.Area = GlobalZaoJia.gSet.SoftInfo.BasicInfo.Area;
                 xmprojectdata.m_fileinfo.Version = GlobalZaoJia.gSet.Version.Version;
-                xmprojectdata.m_fileinfo.Czzt = xmprojectdata.gGcList[0].GetValue("F_FlagCalData", "true");
+                xmprojectdata.m_fileinfo.Czzt = xmprojectdata.gGcList[0].GetValue("F_FlagCalData") ?? "true";
                 xmprojectdata.m_fileinfo.IsXm = xmprojectdata.IsXm;
                 if (string.IsNullOrEmpty(xmprojectdata.m_fileinfo.CreateTime))
                 {
