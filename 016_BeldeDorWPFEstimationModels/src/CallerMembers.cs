@@ -832,6 +832,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Jstj { get { return jstj ?? ""; } set { jstj = value; } }
         public string Frui { get; set; }
         public decimal Jgcl { get; set; }
+        /// <summary>The same-quantity count (Xtsl) under the name the quantity sheet's column and edit handlers use.</summary>
+        public decimal Cysl { get { return Xtsl; } set { Xtsl = value; } }
     }
     public partial class ZtbList
     {

@@ -381,6 +381,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // constructor.
             this.DistributionView.Loaded += this.OnViewLoaded;
 
+            this.DistributionView.dg_zhys.SelectionChanged += (s, e) => this.SelectedItem = this.DistributionView.dg_zhys.SelectedItem as CostItem3;
             this.DistributionView.dg_zhys.SelectionChanged += this.OnSelectedItemChanged;
             this.DistributionView.dg_zhys.CellEditEnded += this.dg_zhys_CellEditEnded;
 

@@ -131,6 +131,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             AuxiliaryView.GongchengliangView.dg_Jss.BeginningEdit += new EventHandler<CellEditEventArgs>(dg_Jss_BeginningEdit);
             AuxiliaryView.GongchengliangView.dg_Jss.CellEditEnded += new EventHandler<CellEditEventArgs>(dg_Jss_CellEditEnded);
             AuxiliaryView.GongchengliangView.dg_Jss.PreviewKeyDown += dg_Jss_PreviewKeyDown;
+            AuxiliaryView.GongchengliangView.dg_Jss.SelectionChanged += (s, e) => SelectedCostItem = AuxiliaryView.GongchengliangView.dg_Jss.SelectedItem as ProjectQuantityItem;
             AuxiliaryView.GongchengliangView.dg_Jss.SelectionChanged += new EventHandler<CellRangeEventArgs>(Grid_SelectionChanged);
             AuxiliaryView.GongchengliangView.tsbpaste.Click += new System.EventHandler<ExecuteRoutedEventArgs>(tsbPaste_Click);
             AuxiliaryView.GongchengliangView.btnmcb.Click += new System.EventHandler<ExecuteRoutedEventArgs>(this.btnmcb_Click);

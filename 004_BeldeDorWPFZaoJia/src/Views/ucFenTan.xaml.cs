@@ -34,12 +34,19 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         private void dg_ftmx_SelectionChanged(object sender, C1.WPF.FlexGrid.CellRangeEventArgs e)
         {
+            vm.FtmxSel = dg_ftmx.SelectedItem as BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Ftmx;
             vm.FenTanMxSelChange();
         }
 
         private void dg_fty_SelectionChanged(object sender, C1.WPF.FlexGrid.CellRangeEventArgs e)
         {
+            vm.FtYSel = dg_fty.SelectedItem as BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_FtY;
             vm.FenTanYSelChange();
+        }
+
+        private void dg_ftmb_SelectionChanged(object sender, C1.WPF.FlexGrid.CellRangeEventArgs e)
+        {
+            vm.FtMbSel = dg_ftmb.SelectedItem as BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_FtMb;
         }
 
         /// <summary>

@@ -63,8 +63,9 @@ namespace C1.WPF.FlexGrid
 
         public ColumnCollection() { DefaultSize = DefaultColumnSize; }
 
-        /// <summary>The column of that name (or bound property), or null.</summary>
+        /// <summary>The column of that name (or bound property), or null; the exact case first, then any case.</summary>
         public Column this[string name]
-            => this.FirstOrDefault(c => c.ColumnName == name) ?? this.FirstOrDefault(c => c.BoundPropertyName == name);
+            => this.FirstOrDefault(c => c.ColumnName == name) ?? this.FirstOrDefault(c => c.BoundPropertyName == name)
+               ?? this.FirstOrDefault(c => string.Equals(c.ColumnName, name, System.StringComparison.OrdinalIgnoreCase));
     }
 }
