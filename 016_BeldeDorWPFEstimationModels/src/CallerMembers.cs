@@ -666,6 +666,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public bool IsBhs { get; set; }
         public string SeBh { get; set; }
         public decimal Xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
+        /// <summary>The market price under the name the price grids' edit handlers compare.</summary>
+        public decimal xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
         public string Dw { get { return RcjHz.Dw; } set { RcjHz.Dw = value; } }
         public decimal Dej { get { return RcjHz.Dej; } set { RcjHz.Dej = value; } }
         public int LbMx { get { return RcjHz.RcjLbMx; } set { RcjHz.RcjLbMx = value; } }

@@ -30,6 +30,7 @@ public class frmChangeJJCXViewModel : ModelBase, IDisposable
         changeJjcx.dg_fllb.SetFgDefault(SelectionMode.Row);
         changeJjcx.dg_flmx.SetFgDefaultShowNum(SelectionMode.Row);
         changeJjcx.dg_flmx.CellFactory = new ShowNumCellFactory();
+        changeJjcx.dg_fllb.SelectionChanged += (s, e) => JjcxList_Sel = changeJjcx.dg_fllb.SelectedItem as CheckedList;
         changeJjcx.dg_fllb.SelectionChanged += dgfl_SelectionChanged;
         changeJjcx.btnSave.Click += BtnSave_Click;
         changeJjcx.btnCancel.Click += BtnCancel_Click;
