@@ -41,7 +41,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (_zhysItems != value)
                 {
                     _zhysItems = value;
-                    this.OnPropertyChanged("ZhysXz");
+                    this.OnPropertyChanged("ZhysItems");
                 }
             }
         }

@@ -72,6 +72,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.frmmenchuangview.dgmcb.CellFactory = new ShowNumCellFactory();
 
             //表格选中事件
+            this.frmmenchuangview.dgmcb.SelectionChanged += (s, e) => this.SelectedMc = this.frmmenchuangview.dgmcb.SelectedItem as ZaoJia_GC_McTable;
             this.frmmenchuangview.dgmcb.SelectionChanged += new EventHandler<CellRangeEventArgs>(this.TabSelChange);
 
             this.frmmenchuangview.Unloaded += new RoutedEventHandler(GcFuctionHelper.Window_Unloaded);

@@ -27,7 +27,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (_VisibleItems!=value)
                 {
                     _VisibleItems = value;
-                    this.OnPropertyChanged("ZhysXz");
+                    this.OnPropertyChanged("VisibleItems");
                 }
             }
         }

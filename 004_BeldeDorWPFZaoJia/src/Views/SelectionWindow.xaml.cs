@@ -22,5 +22,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             this.DataContext = this._viewModel;
         }    
 
+        private void IsSel_Click(object sender, RoutedEventArgs e)
+        {
+            _viewModel.ChangeIsShow_Click(sender);
+        }
+
     }
 }

@@ -34,5 +34,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             listYsid = new List<int>();
             this.DataContext = viewModel;
          }
+
+        private void IsSel_Click(object sender, RoutedEventArgs e)
+        {
+            viewModel.ChangeIsShow_Click(sender);
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			this.DataContext = this.vm;
 		}
 
+        private void CkbIsShow_Click(object sender, RoutedEventArgs e)
+        {
+            this.vm.CkbIsShow_Click(sender);
+        }
+
         private void BtnSave_Click(object sender, RoutedEventArgs e)
         {
             // The checkbox's Click event calls this handler, so each toggle writes the flag and
