@@ -33,5 +33,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             ViewModel = new BeldeDor.WPF.ZaoJia.ViewModels.frmTongYiCZTZZJViewModel(this);
             this.DataContext = ViewModel;
         }
+
+        private void IsSelected_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.ChangeIsShow_Click(sender);
+        }
     }
 }

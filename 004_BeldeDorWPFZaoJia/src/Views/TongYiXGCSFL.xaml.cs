@@ -27,5 +27,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
             vm = new TongYiXGCSFLViewModel(this);
             this.DataContext = vm;
         }
+
+        private void IsSelected_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeIsShow_Click(sender);
+        }
     }
 }

@@ -36,6 +36,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         private void cmbCsfl_DropDownClosed(object sender, EventArgs e)
         { dg_csfl.FinishEditing(); }
+
+        private void IsSelected_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeIsShow_Click(sender);
+        }
         #endregion
     }
 }

@@ -153,8 +153,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
             {
                 _isSel = value;
                 OnPropertyChanged("IsSelected");
+                OnPropertyChanged("IsSel");
             }
         }
+        /// <summary>IsSelected under the name the tree grids' edit handlers compare.</summary>
+        public bool IsSel { get { return IsSelected; } set { IsSelected = value; } }
         /// <summary>
         /// 是否在暂计中
         /// </summary>
@@ -167,8 +170,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
             {
                 _isInZj = value;
                 OnPropertyChanged("IsInEstimate");
+                OnPropertyChanged("IsInZj");
             }
         }
+        /// <summary>IsInEstimate under the name the tree grids' edit handlers compare.</summary>
+        public bool IsInZj { get { return IsInEstimate; } set { IsInEstimate = value; } }
 
         /// <summary>
         /// 所属项目

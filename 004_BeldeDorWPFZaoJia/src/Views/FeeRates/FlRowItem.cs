@@ -37,6 +37,12 @@ namespace BeldeDor.WPF.ZaoJia.Views.FeeRates
                 OnPropertyChanged("Gclx");
             }
         }
+        /// <summary>The category of Gclx under the name the grid's edit handlers compare.</summary>
+        public string Gclb
+        {
+            get { return Gclx.Gclb; }
+            set { Gclx.Gclb = value; }
+        }
         public decimal Glfl
         {
             get { return _Glfl; }
