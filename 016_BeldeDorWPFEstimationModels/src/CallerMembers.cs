@@ -673,6 +673,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         // The code the row shows, which the copy that the merge dialog edits starts with as its SeBh.
         public string SeBh { get { return NewBh; } set { NewBh = value; } }
         public decimal Xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
+        /// <summary>The market price under the name the price grids' edit handlers compare.</summary>
+        public decimal xxj { get { return RcjHz.Xxj; } set { RcjHz.Xxj = value; } }
         public string Dw { get { return RcjHz.Dw; } set { RcjHz.Dw = value; } }
         public decimal Dej { get { return RcjHz.Dej; } set { RcjHz.Dej = value; } }
         public int LbMx { get { return RcjHz.RcjLbMx; } set { RcjHz.RcjLbMx = value; } }
@@ -843,6 +845,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Jstj { get { return jstj ?? ""; } set { jstj = value; } }
         public string Frui { get; set; }
         public decimal Jgcl { get; set; }
+        /// <summary>The same-quantity count (Xtsl) under the name the quantity sheet's column and edit handlers use.</summary>
+        public decimal Cysl { get { return Xtsl; } set { Xtsl = value; } }
     }
     public partial class ZtbList
     {
