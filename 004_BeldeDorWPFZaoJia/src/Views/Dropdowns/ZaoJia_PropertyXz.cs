@@ -144,7 +144,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
         // The tree row check box; the adjustment dialogs read it as IsShow, the summary as IsChecked.
         public bool IsShow => IsSelected;
         public bool IsChecked => IsSelected;
-        // The tick column of the bid-import tree (ProjectImportViewModel) edits it as IsSel.
+        // IsSelected under the name the tree grids' edit handlers compare (bid import, unified adjustment).
         public bool IsSel { get => IsSelected; set => IsSelected = value; }
         /// <summary>A row flagged non-zero is left out of the adjustment totals (frmTongYiTZZJ UpdateSummary).</summary>
         public int Ztjsbj { get; set; }
@@ -158,8 +158,6 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
                 OnPropertyChanged("IsSel");
             }
         }
-        /// <summary>IsSelected under the name the tree grids' edit handlers compare.</summary>
-        public bool IsSel { get { return IsSelected; } set { IsSelected = value; } }
         /// <summary>
         /// 是否在暂计中
         /// </summary>
