@@ -31,7 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.Models {
             {
                 // Fixed at build time; changing it changes what every caller sees as the program
                 // version.
-                return 843;
+                return 852;
             }
         }
 
@@ -41,7 +41,7 @@ namespace BeldeDor.WPF.ZaoJia.Models {
         public int DwgcDataVersion
         {
             // Kept separate from Version so the data version can move on its own.
-            get { return 824; }
+            get { return 829; }
         }
 
         public bool IsInputTsfh = false;

@@ -90,14 +90,14 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 //更新备注
                 DllAPIHelp.WritePrivateProfileString("SysSet", "UserPath", GlobalZaoJia.gSet.Version.Title, basedir_tmp + @"\config.ini");
                 DllAPIHelp.WritePrivateProfileString("SysSet", "Version", GlobalZaoJia.gSet.Version.Version, basedir_tmp + @"\config.ini");
-                File.Copy(DirHelper.DataDir + @"UserDef.config", basedir_tmp + @"\UserDef.config", true);
-                File.Copy(DirHelper.GongYongDir + "\\版本号.ini", basedir_tmp + "\\版本号.ini", true);
+                File.Copy(DirHelper.DataDir + @"Config\UserDef.xml", basedir_tmp + @"\UserDef.config", true);
+                File.Copy(DirHelper.GongYongDir + "Gcxx.db", basedir_tmp + "\\版本号.ini", true);
                 //保存定额数据
                 SavePersonalCustomReports(basedir_tmp + @"\DeData.xml");
                 Helper32 helper32 = new Helper32();
                 SharpZipHelper shareHelper = new SharpZipHelper();
                 string szipFileName = DirHelper.RootDir + @"Tmp\" + Guid.NewGuid().ToString() + ".wjszip";
-                shareHelper.ZipFolder(szipFileName, DirHelper.DataDir + @"Reports" + @"\");
+                shareHelper.ZipFolder(szipFileName, DirHelper.DataDir + @"Reports");
                 File.Copy(szipFileName, basedir_tmp + @"\U_szip.whz", true);
                 // 压缩多个文件             
                 List<string> Filelist = new List<string>();
@@ -336,7 +336,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             {
                 return;
             }
-            string local_xml = Path.Combine(DirHelper.DataDir, "Reports.xml");
+            string local_xml = Path.Combine(DirHelper.DataDir, @"Reports\Reports.xml");
             string tmp_xml = Path.Combine(path, "Reports.xml");
             XmlHelper xmlHelper = new XmlHelper(local_xml, false);
             XmlHelper xmlHelper_tmp = new XmlHelper(tmp_xml, false);

@@ -347,9 +347,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     {
                         byte[] buffer = new byte[4096];
                         // The entry name is the file path, lowercased, with everything up to the
-                        // last "/" in the root path removed. The casing of names in the archive is
-                        // therefore lost. With "\" paths nothing is removed.
-                        string stringEntry = file.ToLower().Replace(targetFileName.Substring(0, targetFileName.LastIndexOf("/") + 1).ToLower(), "");
+                        // last separator ("/" or "\") in the root path removed, so a root given without
+                        // a trailing separator keeps its own folder name in front. The casing of names
+                        // in the archive is therefore lost.
+                        string stringEntry = file.ToLower().Replace(targetFileName.Substring(0, targetFileName.LastIndexOfAny(new[] { '/', '\\' }) + 1).ToLower(), "");
                         ZipEntry entry = new ZipEntry(stringEntry);
                         entry.DateTime = DateTime.Now;
                         zipStream.PutNextEntry(entry);
