@@ -103,10 +103,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             }
             string szTempFile = "";
             BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper hppZipSff = new BeldeDor.WPF.ZaoJia.Common.Helpers.SharpZipHelper();
-            // The helper reports through its out value: exactly "OK" means success, anything else
-            // is the message to show.
+            // The helper reports through its out value: "解压成功" means success, anything else is
+            // the message to show.
             hppZipSff.unZipFile(StrZipFile, StrDesFold, false, ref szTempFile);
-            if (szTempFile == "OK")
+            if (szTempFile == "解压成功")
             {
                 return true;
             }
