@@ -407,8 +407,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 try
                 {
-                    // Loads from the SelectedSection property, not from the section grid's current
-                    // item checked above; the two are separate.
+                    // Loads from the SelectedSection property, which the section grid's selection
+                    // handler keeps on the grid's current section.
                     reportView.sti.Report = LoadReport(SelectedSection.PropertyInfo, m_SelItem, true);
                 }
                 catch (NotImplementedException ex)
@@ -504,6 +504,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             var selectSection = this.reportView.dg_section.SelectedItem as ReportSectionModel;
             if (selectSection == null) return;
+            this.SelectedSection = selectSection;
             // Only section levels 1 and 2 trigger a reload, and Type 1 reports are skipped since
             // they fit any section and need no reload.
             if (selectSection.ReportLevel == 1 || selectSection.ReportLevel == 2)

@@ -133,9 +133,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             switch (cn)
             {
-                case "Activity":  //系数活跃度
+                case "Xxj":  //市场价
                     {
-                        // Activity is compared through Xxj formatted with the invariant culture,
+                        // Xxj is compared formatted with the invariant culture,
                         // the same format captured in strColumnValue at edit start, so an
                         // unchanged value matches regardless of the user's locale and no undo step
                         // or recalculation is recorded.
@@ -151,7 +151,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         View.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
                         break;
                     }
-                case "Remark":  //备注
+                case "Bz":  //备注
                     {
                         if (itemSubject.Bz == strColumnValue)
                         {
@@ -209,7 +209,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // Locked items may still have their remark edited; only these columns are blocked when
             // IsLock is set.
-            if ((cname == "Activity"     //系数活跃度
+            if ((cname == "Xxj"     //市场价
                 || cname == "RcjLb"      //人材机类别
                 || cname == "TreeCode"   //单位名称
                 || cname == "Tab"        //编号
@@ -222,14 +222,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 switch (cname)
                 {
-                case "Activity":  //系数活跃度
+                case "Xxj":  //市场价
                     // Besides the coefficient, Flag and the two list properties are snapshotted,
                     // since UpdateRcjXxj may change them as well and undo has to restore them
                     // together.
                     ur = new UndoRedoRcjHz(ObjType.RcjHz, itemSubject, false,
                         new List<string>
                             {
-                                "Activity",
+                                "Xxj",
                                 UndoRedoRcjHz_PropertyName.Flag,
                                 UndoRedoRcjHz_PropertyName.TabZhList,
                                 UndoRedoRcjHz_PropertyName.ZhimorxhList
@@ -237,11 +237,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         Operate.Modify, View.gongchengView.vm.rcjhz.vm.RcjTreeSel, NeedCal.NeedToCalculate);
                     strColumnValue = itemSubject.Xxj.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     break;
-                case "Remark":  //备注
+                case "Bz":  //备注
                     ur = new UndoRedoRcjHz(ObjType.RcjHz, itemSubject, false,
                         new List<string>
                             {
-                                "Remark",
+                                "Bz",
                             },
                         Operate.Modify, View.gongchengView.vm.rcjhz.vm.RcjTreeSel, NeedCal.NeedToCalculate);
                     strColumnValue = itemSubject.Bz;

@@ -321,6 +321,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             view.cl.vm.XianShiCl();
             view.jx.vm.XianShiJx();
             view.jxcl.vm.XianShiJxcl(false);
+            // Before a category is picked the tree has no selection; SetRcjVisble then shows the
+            // labour grid, so the summing and price edits have a current grid and list.
+            if (FlexGridCurrent == null) SetRcjVisble();
 
             UpdateButtonsForSelection();
 
