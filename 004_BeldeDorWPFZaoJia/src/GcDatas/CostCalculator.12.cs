@@ -38,11 +38,12 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         }
                     }
                 }
-                // Top-level rows with no quantity of their own add their XHj unscaled to the
-                // parent's category total. RcjLb 1 is labour, RcjLb 3 is machinery, and RcjLb 2 is
-                // split by RcjLbMx. RcjLbMx 4 goes to Sw only when the row is not split, and any
-                // other material falls through to Fcf.
-                List<CostItem> lstdezcByrcj = ListSelDezcs.Where(c => c.Lvx == 0 && c.Sjsl == 0).ToList();
+                // Top-level rows, other than split mix rows, add their XHj unscaled to the
+                // parent's category total, as CalculateGcCost adds their DeHj to the budget totals
+                // that the differences below subtract. RcjLb 1 is labour, RcjLb 3 is machinery, and
+                // RcjLb 2 is split by RcjLbMx. RcjLbMx 4 goes to Sw only when the row is not split,
+                // and any other material falls through to Fcf.
+                List<CostItem> lstdezcByrcj = ListSelDezcs.Where(DelegateCache.Instance.NeedsDezcAdjust).ToList();
                 if (lstdezcByrcj.Any())
                 {
                     foreach (CostItem dezc in lstdezcByrcj)
@@ -81,10 +82,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         //设备的小计就是设备费合计
                     }
                 }
-                // Top-level rows with a quantity act as groups. Each child's XHj is multiplied by
+                // Split mix rows at the top level act as groups. Each child's XHj is multiplied by
                 // the group's Sjsl and rounded to PreDeGLJ before it is added to the child's own
                 // parent. For example, XHj 12.5 with Sjsl 3 adds 37.5.
-                lstdezcByrcj = ListSelDezcs.Where(c => c.Lvx == 0 && c.Sjsl != 0).ToList();
+                lstdezcByrcj = ListSelDezcs.Where(DelegateCache.Instance.IsRootChaiFen).ToList();
                 if (lstdezcByrcj.Any())
                 {
 
