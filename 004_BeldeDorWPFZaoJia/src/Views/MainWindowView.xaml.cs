@@ -154,6 +154,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 			btnSettings.Click += (s, e) => vm.Click_Settings(0);
 			btnTyTxfl.Click += (s, e) => vm.OpenUnifiedTxflDialog();
 			btnTyGlLr.Click += (s, e) => vm.OpenUnifiedGlLrDialog();
+			btnSaveSet.Click += (s, e) => vm.SaveAndGetSet();
 			btnUpdate.Click += (s, e) => vm.OpenWebUpdate();
 			btnJszc.Click += (s, e) => vm.ShowTechSupport();
 			btnUserSugges.Click += (s, e) => vm.UserSuggestion();
