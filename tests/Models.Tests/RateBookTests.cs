@@ -45,6 +45,18 @@ namespace Models.Tests
         }
 
         [Fact]
+        public void A_mix_entered_by_its_code_brings_its_components()
+        {
+            var db = DbEntrance.getInstance();
+            var lines = db.GetRcjDezc("01", "80010104", 1);
+
+            Assert.Equal("水泥砂浆 1:3", Assert.Single(db.GetRcjZm("01", "80010104")).Mc);
+            Assert.Equal(new[] { "80010104", "04010611", "04030107" }, lines.Select(l => l.Bh));
+            Assert.Equal(new[] { -1, lines[0].RcjID, lines[0].RcjID }, lines.Select(l => l.RcjID_pb));
+            Assert.Equal(new[] { 0m, 408m, 1.631m }, lines.Select(l => l.Sl));
+        }
+
+        [Fact]
         public void A_quota_lists_its_template_quotas_and_a_machine_its_large_machine_entry()
         {
             var template = Assert.Single(DbEntrance.getInstance().GetMbGj("01", "4-1", 4));

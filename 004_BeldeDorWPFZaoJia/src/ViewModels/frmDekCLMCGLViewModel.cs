@@ -166,7 +166,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void Import_Click()
         {
 
-            string myproject = _frmrencaijkgl.dwgc.GetValue("project") ?? "";//得到当前工程路径文字
+            string myproject = _frmrencaijkgl.dwgc.DQDE ?? "";//the unit's rate-book name (DekMc)
             if (string.IsNullOrEmpty(myproject)) return;
             MyDekBh = GcDataArrange.GetDekIDbyMc(myproject);
             if (MyDekBh == "") return;

@@ -262,7 +262,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 		private void GetAllRcj()
 		{
-			string clid = this.frmrencaijkgl.dwgc.GetValue("id") ?? "-1";
+			string clid = this.frmrencaijkgl.dwgc.DQDE;
 			if (string.IsNullOrEmpty(clid))
 			{
 				return;

@@ -1552,7 +1552,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     ZaoJia_GC_Dezc gc = new ZaoJia_GC_Dezc
                     {
                         RcjID = rcjID,
-                        Bh = rcjMx.DekID,
+                        Bh = rcjMx.Bm,
                         Mc = rcjMx.Mc,
                         Dw = rcjMx.Dw,
                         Dej = rcjMx.Dj,
@@ -1643,7 +1643,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 // The code is first checked against the cached resource list, ignoring case. Only
                 // if it is present are the three tables queried, and those queries match the code
                 // exactly.
-                if (list_De_RcjMx.Any(o => o.DekID.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))
+                if (list_De_RcjMx.Any(o => o.Bm.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))
                 {
                     return GetRcjFromRgClJx(DekID, Bm);
                 }
