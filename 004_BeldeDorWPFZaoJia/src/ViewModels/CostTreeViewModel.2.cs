@@ -42,9 +42,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var boundName = dg.Columns[e.Column].BoundPropertyName;
             switch (boundName)
             {
-                // The snapshot source differs from what the commit compares against for fyslbh,
-                // fyslmc and fyslje (Csdj, Hsdj, Sjfl). Keep each pair in step when changing
-                // either side.
+                // No column of the labour grid is bound to fyslbh, fyslmc or fyslje; its commit
+                // handler takes xxj alone.
                 case "fyslbh": lastCellText = data.NewBh.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "fyslmc": lastCellText = data.NewMc.ToString(CultureInfo.InvariantCulture);
@@ -90,19 +89,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.ProjectDataType.Xxz);
                     hasChanges = true;
                     break;
-                case "fyslbh":
+                case "RcjHz.Csdj":
                     if (data.RcjHz.Csdj.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, data.RcjHz,
                         GcDataArrange.ProjectDataType.Csdj);
                     hasChanges = true;
                     break;
-                case "fyslmc":
+                case "RcjHz.Hsdj":
                     if (data.RcjHz.Hsdj.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, data.RcjHz,
                         GcDataArrange.ProjectDataType.Hsdj);
                     hasChanges = true;
                     break;
-                case "fyslje":
+                case "RcjHz.Sjfl":
                     if (data.RcjHz.Sjfl.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     // The user chooses which data type the change is applied with. "Yes" uses Csdj
                     // and "No" uses Hsdj; either way hasChanges is set.
@@ -126,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             OperateView.SetOneRowColor(data, view.dg_cl.Rows[e.Row]);
         }
         /// <summary>
-        /// Same as CommitCellEdit, except fyslje is written as Wz without asking, and the row
+        /// Same as CommitCellEdit, except RcjHz.Sjfl is written as Wz without asking, and the row
         /// colour is not refreshed.
         /// </summary>
         private void CommitCellEditSilently(object sender, CellEditEventArgs e)
@@ -148,19 +147,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.ProjectDataType.Xxz);
                     hasChanges = true;
                     break;
-                case "fyslbh":
+                case "RcjHz.Csdj":
                     if (data.RcjHz.Csdj.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, data.RcjHz,
                         GcDataArrange.ProjectDataType.Csdj);
                     hasChanges = true;
                     break;
-                case "fyslmc":
+                case "RcjHz.Hsdj":
                     if (data.RcjHz.Hsdj.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, data.RcjHz,
                         GcDataArrange.ProjectDataType.Hsdj);
                     hasChanges = true;
                     break;
-                case "fyslje":
+                case "RcjHz.Sjfl":
                     if (data.RcjHz.Sjfl.ToString(CultureInfo.InvariantCulture) == lastCellText) return;
                     hasChanges = true;
                     GcDataArrange.UpdateRcjXxj(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, data.RcjHz,

@@ -53,7 +53,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // Items with Fbcch -1 keep their fee id fixed.
                         e.Cancel = true;
                     }
-                    else if (e.Column == gridSender.Columns["fbfx_Xh"].Index && !GcDataInitial.IsLittleQd(dataItem, false))
+                    else if (e.Column == gridSender.Columns["IndexNo"].Index && !GcDataInitial.IsLittleQd(dataItem, false))
                     {
                         // The sequence column is editable only for items that IsLittleQd accepts.
                         e.Cancel = true;

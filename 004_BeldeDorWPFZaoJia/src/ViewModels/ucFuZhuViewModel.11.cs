@@ -427,8 +427,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             if (e.Key != Key.Return)
             {
-                // The F-key shortcuts apply only in the gclmc column.
-                if (dg_q.Selection.Column == dg_q.Columns["gclmc"].Index)
+                // The F-key shortcuts apply only in the Jss (formula) column.
+                if (dg_q.Selection.Column == dg_q.Columns["Jss"].Index)
                 {
                     //F7 插入左括号
                     if (e.Key == Key.F7)
