@@ -896,7 +896,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class CostMaterial
     {
-        public int _Jjcx { get; set; }
+        public int _Jjcx { get { return Qfid; } set { Qfid = value; } }
         public string DekID { get; set; }
     }
     public partial class Data_Gchz

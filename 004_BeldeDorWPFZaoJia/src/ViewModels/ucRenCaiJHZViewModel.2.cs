@@ -157,9 +157,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (ClYsjStore != value)
                 {
                     ClYsjStore = value;
-                    // The notice is raised under the name "ClYsj", not the property name ClYsjs,
-                    // so bindings to ClYsjs do not refresh when a new collection is assigned.
-                    OnPropertyChanged("ClYsj");
+                    OnPropertyChanged("ClYsjs");
                 }
             }
         }
@@ -180,9 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (JxysjStore != value)
                 {
                     JxysjStore = value;
-                    // The notice name "Jxysj" differs from the property name JxYsjs in the same
-                    // way.
-                    OnPropertyChanged("Jxysj");
+                    OnPropertyChanged("JxYsjs");
                 }
             }
         }

@@ -1,5 +1,6 @@
 using C1.WPF.FlexGrid;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
+using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.ViewModels;
 using BeldeDor.WPF.ZaoJia.Views.Rcjhz;
 using System;
@@ -44,6 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             rcjjxcl.Children.Add(jxcl);
             // Attached once the four sub-views exist, since a category switch shows one of them.
             LeftTree.SelectionChanged += LeftTree_SelectionChanged;
+            dg_jxjs.SelectionChanged += (s, e) => vm.JxysjSel = dg_jxjs.SelectedItem as ZaoJia_GC_Jxysj;
             // This runs after the sub-views are attached, so whatever the view model shows can
             // reach them.
             vm.XianshiZzssl();
@@ -113,6 +115,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // Clears the freight selection before the view model reloads it, then selects the
             // first row so the dependent grids refresh.
             YJYunfei.Select(-1, YJYunfei.Selection.Column);
+            vm.ClysjSel = dg_ysjs.SelectedItem as ZaoJia_GC_Clysj;
             vm.ClysjSelChange();
             if (YJYunfei.Rows.Count > 0)
             {
@@ -130,6 +133,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // back.
             zcde.Select(-1, zcde.Selection.Column);
             zbys.Select(-1, zbys.Selection.Column);
+            vm.ClYzfSel = YJYunfei.SelectedItem as ZaoJia_GC_ClYzf;
             vm.ClYzfSelChange();
             if (zcde.Rows.Count > 0)
             {
@@ -144,11 +148,13 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void zcde_SelectionChanged(object sender, CellRangeEventArgs e)
         {
+            vm.ClZcdeSel = zcde.SelectedItem as ZaoJia_GC_ClZcde;
             vm.ClZcdeSelChange();
         }
 
         private void zbys_SelectionChanged(object sender, CellRangeEventArgs e)
         {
+            vm.ClZbysdeSel = zbys.SelectedItem as ZaoJia_GC_ClZbysde;
             vm.ClZcdeSelChange();
         }
     }
