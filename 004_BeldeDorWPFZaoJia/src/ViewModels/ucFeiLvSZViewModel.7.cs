@@ -278,6 +278,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Insert(selIndex, nm);
                 JjcxItems = new ObservableCollection<CostItem2>(GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == qfid));
                 SelectedCalcItem = nm;
+                int newIndex = JjcxItems.IndexOf(nm);
 
                 #region 修改公式【含有"@"的计算项】
                 //先修改jsgs，再改sjgs
@@ -309,7 +310,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // Only references at or after the insertion position in this list move up
                         // by one.
-                        if (ss < JjcxItems.IndexOf(nm) + 1) continue;
+                        if (ss < newIndex + 1) continue;
                         int NewVal = ss + 1;   //将公式内以@number表示的数字修改成NewVal
                         oldString = Regex.Replace(oldString, "@" + ss + @"(?!\d)", "@" + NewVal);
                     }
