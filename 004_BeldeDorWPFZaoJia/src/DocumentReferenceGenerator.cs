@@ -132,6 +132,11 @@ namespace BeldeDor.WPF.ZaoJia
             // throws if that text is not well-formed XML, and the file is then not written.
             xmlDoc.LoadXml(manager.Serialize());
             xmlDoc.Save(StrFilePath);
+            // The start page (GuideWindowView) reads the same list from zaojia_recent.xml.
+            XmlHelper xmlHelper = new XmlHelper(Path.Combine(DirHelper.GongYongDir, "zaojia_recent.xml"), true);
+            xmlHelper.CreateItemsFromList(xmlHelper.CreateElementRoot("RecentFiles"), "RecentFile", manager.Documents.Select(d => new Views.RecentFile { Location = d.Location.LocalPath, Name = d.Name, Description = d.Description,
+                LastOpenedDateTime = d.LastOpenedDateTime.ToString(), IsPinnedRecentDocument = d.IsPinnedRecentDocument.ToString() }).ToList());
+            xmlHelper.save();
         }
     }
 }

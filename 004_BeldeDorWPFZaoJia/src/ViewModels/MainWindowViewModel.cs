@@ -348,7 +348,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                         XmProject_Data xmprojectdata = new XmProject_Data(true);
                         mainWindowView1.vm.XMView = new XMPageView(mainWindowView1, xmprojectdata);
-                        DocumentWindow window = new DocumentWindow(mainWindowView1.dockSite, "", filename, new BitmapImage(new Uri(GlobalZaoJia.gSet.Version.IntSoft == 1 ? "pack://application:,,,/ZaoJia;component/ZaoJia_Res/zadzgj.png" : "pack://application:,,,/ZaoJia;component/ZaoJia_Res/ZaoJiaSoft.png", UriKind.Relative)), mainWindowView1.vm.XMView);
+                        DocumentWindow window = new DocumentWindow(mainWindowView1.dockSite, "", filename, new BitmapImage(new Uri(GlobalZaoJia.gSet.Version.IntSoft == 1 ? "pack://application:,,,/ZaoJia;component/ZaoJia_Res/zadzgj.png" : "pack://application:,,,/ZaoJia;component/ZaoJia_Res/ZaoJiaSoft.png", UriKind.Absolute)), mainWindowView1.vm.XMView);
 
                         bool bolZGQ = false;
 

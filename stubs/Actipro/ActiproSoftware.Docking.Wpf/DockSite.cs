@@ -35,9 +35,13 @@ namespace ActiproSoftware.Windows.Controls.Docking
         // Documents in the order they were last activated, the most recent last.
         private readonly List<DockingWindow> activationOrder = new List<DockingWindow>();
 
+        // The open documents, a list replaced whole on each change, so that any thread can read it.
+        private IList<DockingWindow> documents = new DockingWindow[0];
+
         public DockSite()
         {
             DocumentWindows = new ObservableCollection<DocumentWindow>();
+            DocumentWindows.CollectionChanged += (s, e) => UpdateDocuments();
         }
 
         public event EventHandler<DockingWindowEventArgs> WindowActivated
@@ -81,15 +85,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
         /// <summary>Every document window created for this site, open or not.</summary>
         public ObservableCollection<DocumentWindow> DocumentWindows { get; }
 
-        /// <summary>The open windows that stand as documents, in the order they were added.</summary>
-        public IList<DockingWindow> Documents
-        {
-            get
-            {
-                return new ReadOnlyCollection<DockingWindow>(
-                    DocumentWindows.Where(w => w.IsOpen && w.State == DockingWindowState.Document).Cast<DockingWindow>().ToList());
-            }
-        }
+        /// <summary>The open windows that stand as documents, in the order they were added; readable from any thread.</summary>
+        public IList<DockingWindow> Documents { get { return documents; } }
 
         public bool HasDocuments { get { return Documents.Count > 0; } }
 
@@ -126,6 +123,13 @@ namespace ActiproSoftware.Windows.Controls.Docking
         {
             DockingWindow primary = LastActiveDocument;
             return primary != null && primary.Close();
+        }
+
+        /// <summary>Takes the open documents again, after a window opened, closed or changed its state.</summary>
+        internal void UpdateDocuments()
+        {
+            documents = new ReadOnlyCollection<DockingWindow>(
+                DocumentWindows.Where(w => w.IsOpen && w.State == DockingWindowState.Document).Cast<DockingWindow>().ToList());
         }
 
         internal void OnWindowActivated(DockingWindow window)

@@ -33,7 +33,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
             DependencyProperty.Register("CanClose", typeof(bool?), typeof(DockingWindow), new FrameworkPropertyMetadata(null));
 
         public static readonly DependencyProperty StateProperty =
-            DependencyProperty.Register("State", typeof(DockingWindowState), typeof(DockingWindow), new FrameworkPropertyMetadata(DockingWindowState.Docked));
+            DependencyProperty.Register("State", typeof(DockingWindowState), typeof(DockingWindow), new FrameworkPropertyMetadata(DockingWindowState.Docked, (d, e) => ((DockingWindow)d).DockSite?.UpdateDocuments()));
 
         public static readonly DependencyProperty IsOpenProperty =
             DependencyProperty.Register("IsOpen", typeof(bool), typeof(DockingWindow), new FrameworkPropertyMetadata(true, OnIsOpenChanged));
@@ -184,6 +184,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
         private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var window = (DockingWindow)d;
+            window.DockSite?.UpdateDocuments();
             // IsOpen set to false from outside closes the window without asking WindowClosing.
             if (window.settingOpen || (bool)e.NewValue) return;
             DockSite site = window.DockSite;

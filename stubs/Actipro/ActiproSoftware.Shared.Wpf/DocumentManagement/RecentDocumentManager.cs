@@ -42,7 +42,10 @@ namespace ActiproSoftware.Windows.DocumentManagement
 
         public DateTime LastOpenedDateTime { get; set; }
 
-        public ImageSource ImageSourceLarge { get; set; }
+        // Held as object, so that the class loads where WPF's assemblies are absent (the tests under Mono).
+        private object imageSourceLarge;
+
+        public ImageSource ImageSourceLarge { get { return (ImageSource)imageSourceLarge; } set { imageSourceLarge = value; } }
     }
 
     /// <summary>The references of a manager; between BeginUpdate and EndUpdate changes are told once, at the end.</summary>
