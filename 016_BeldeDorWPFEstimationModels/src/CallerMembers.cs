@@ -535,6 +535,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string SeqGuid { get; set; }
         public int xmtype { get; set; }
         public string Zmc { get; set; }
+        // The status bar's values: the name, the total, the tax method (JSFF) and the VAT rate adjustment (YGZSLTZ).
+        public string gXmMingCheng => Mc;
+        public decimal m_gcZongJia => Zzj;
+        public string gActiveJsff => TaxMethod;
+        public string gActiveGc => VatRateSetting;
+        /// <summary>The project tree row's visibility, which the level buttons set through IsExpand (IsVisible raises it).</summary>
+        public bool RowFlag => IsVisible;
     }
     public partial class ZaoJia_GC_JjcxList
     {

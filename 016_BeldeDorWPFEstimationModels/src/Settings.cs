@@ -336,6 +336,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                         DekMc = xelementMX.Attribute("DekMc").Value,
                         Tzz =xelementMX.Attribute("Tzz").Value,
                         Zybj =xelementMX.Attribute("Zybj").Value,
+                        Alias = xelementMX.Attribute("Alias").Value,
                         IsRemove = bool.Parse(xelementMX.Attribute("IsRemove").Value),
                         DeFilePath = xelementMX.Attribute("DeFilePath").Value,
                         Isxz = bool.Parse(xelementMX.Attribute("Isxz").Value)

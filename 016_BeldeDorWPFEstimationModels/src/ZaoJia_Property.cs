@@ -220,6 +220,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 {
                     _isvisible = value;
                     OnPropertyChanged("IsVisible");
+                    OnPropertyChanged("RowFlag");
                 }
             }
         }

@@ -153,7 +153,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			// previous sources.
 			Binding bindingXmMc = new Binding("gXmMingCheng");
 			Binding bindingGcZj = new Binding("m_gcZongJia");
-			Binding bindingCzzt = new Binding("dwgc_data.czzt");
+			Binding bindingCzzt = new Binding("OperationStatus");
 			Binding bindingJsff = new Binding("gActiveJsff") { Converter = new JSFFConverter() };
 			Binding bindingzzs = new Binding("gActiveGc") { Converter = new SgwjTextConverter() };
 			bindingXmMc.Mode = BindingMode.OneWay;

@@ -539,7 +539,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 ColSet item = null;
                 // Visibility is taken from the user's saved column settings, matched by column
                 // tag; columns without a saved setting keep their current visibility.
-                item = appOptions.FirstOrDefault(o => o.Header == column.Tag.ToString());
+                item = appOptions.FirstOrDefault(o => o.Key == column.Tag.ToString());
                 if (item == null) continue;
                 column.Visible = item.Visible;
             }

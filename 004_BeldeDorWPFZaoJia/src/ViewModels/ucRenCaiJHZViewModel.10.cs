@@ -206,7 +206,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The tax-method check runs after the user setting and can only force columns visible,
             // so with the setting off one delivery column still shows: "gyjps" for the Jyjsf
             // method, "psqzmpsdje" otherwise.
-            if (GetXmProjectData().gGcList[0].GetValue("计税方法", "JSFF") == EnumJSFF.Jyjsf.GetHashCode().ToString())
+            if (GetXmProjectData().gGcList[0].TaxMethod == EnumJSFF.Jyjsf.GetHashCode().ToString())
             {
                 view.cl.dg_cl.Columns["gyjps"].Visible = true;
                 view.jxcl.dg_jxcl.Columns["gyjps"].Visible = true;

@@ -122,8 +122,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // The tax method of the first project entry overrides the setting for one column: the
             // simple method always shows sngZcSL, any other method always shows epKFin, even when
             // the setting hid them. An empty gGcList throws here.
-            if (gongchengView.vm.xmProject_Data.gGcList[0].GetValue("TenderType",
-                "JSFF") == ((int)EnumJSFF.简易计税方法).ToString())
+            if (gongchengView.vm.xmProject_Data.gGcList[0].TaxMethod == ((int)EnumJSFF.简易计税方法).ToString())
             {
                 GongliaojiView.dg_djzc.Columns["sngZcSL"].Visible = true;
             }
