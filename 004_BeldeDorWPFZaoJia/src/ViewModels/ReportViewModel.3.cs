@@ -417,13 +417,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             reportView.BtnEvenPages.IsChecked = false;
 
             // This report is loaded and cleared but not passed on below. ExportToFileHasGCNeed works from
-            // the section and group lists.
+            // the section and report lists.
             var mrt = new StiReport();
             mrt.LoadDocument(System.IO.Path.Combine(DirHelper.DataDir, "Report.mrt"));
             mrt.RenderedPages.Clear();
 
             // 清单列表
-            var cldlist = _reportlist.Where(a => a.IsChecked && a.ReportLevel == 0).ToList();
+            var cldlist = _reportlist.Where(a => a.IsChecked && a.ReportLevel == 1).ToList();
 
             // 模型列表
             List<ReportSectionModel> xmlist = new List<ReportSectionModel>() { SelectedSection };

@@ -103,9 +103,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 List<ReportSectionModel> exportlistGC = exportlistGC_NeedAll.ToList<ReportSectionModel>();
 
                 int inGCxh = 1;
-                // Gives the sections numbers 1..n in selection order. RenderSection puts this
-                // number first in each bookmark key.
-                exportlistGC.ForEach(aa => aa.IntShowGcxh = inGCxh++);
+                // Gives the sections numbers 1..n in selection order and each an empty report,
+                // not yet created, that RenderSection fills; it puts the number first in each
+                // bookmark key.
+                exportlistGC.ForEach(new ExportState { SectionIndex = inGCxh }.AssignSectionIndex);
 
                 int intTotal = CountReports(exportlistGC, exportlistBB);
 

@@ -465,7 +465,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string path1 = System.IO.Path.Combine(ZaoJia.Common.Helpers.DirHelper.DataDir, @"工程信息.xml");
             XmlHelper Xml1 = new XmlHelper(path1, false);
 
-            XmlElement nodeLb1 = Xml.GetNode(@"/root/templates/" + strLx1 + @"']") as XmlElement;
+            XmlElement nodeLb1 = Xml.GetNode(@"/root/templates/" + strLx1) as XmlElement;
             XmlElement nodeLb3 = Xml1.GetNode(@"/root/templates/" + selreport.ParentName + @"/child[@_id='" + selreport.ReportGuid + @"']") as XmlElement;
 
             if (nodeLb1 != null && nodeLb3 != null)

@@ -141,7 +141,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     CreateCustomReport(selName);
                 }
                 Stimulsoft.Report.StiReport complexReport = new Stimulsoft.Report.StiReport();
-                complexReport.Load(DirHelper.DataDir + @"rpt\" + _SelItem.ReportPath);
+                complexReport.Load(DirHelper.DataDir + _SelItem.ReportPath);
                 complexReport.Design();
 
                 //将重新生成
