@@ -62,7 +62,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public int Lb { get; set; }
         public string Mcgg { get; set; }
         public int PId { get; set; }
-        public string RcjLbString { get; set; }
+        /// <summary>The line's category (RcjLb 1, 2, 3) as the unit window's labour/material/machine panel groups it.</summary>
+        public string RcjLbString => RcjLb == 1 ? "人 工 费" : RcjLb == 2 ? "材 料 费" : RcjLb == 3 ? "机 械 费" : "";
         public bool SpRongLiang { get; set; }
         public decimal Tbjbf { get; set; }
         public string Wdh { get; set; }
@@ -947,12 +948,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
     }
     public partial class ZaoJia_GC_QdGznr
     {
-        public int QdYsid { get; set; }
+        public int QdYsid { get { return Ysid; } set { Ysid = value; } }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
     }
     public partial class ZaoJia_GC_Qdtz
     {
-        public int QdYsid { get; set; }
+        public int QdYsid { get { return Ysid; } set { Ysid = value; } }
         public int ysid { get { return Ysid; } set { Ysid = value; } }
     }
     public partial class ZaoJia_Qd_Qdxm

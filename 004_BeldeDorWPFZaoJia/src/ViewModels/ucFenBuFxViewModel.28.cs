@@ -575,7 +575,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // 性状
                 List<ListItemEntry> listQdtz =
-                    DbEntrance.getInstance().GetQdXmtz<ListItemEntry>(strQdGf, result.QdID, Iscs, false);
+                    DbEntrance.getInstance().GetQdXmtz<ListItemEntry>(strQdGf, result.Qdbh, Iscs, false);
 
                 if (listQdtz.Any())
                 {
@@ -601,7 +601,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // 工作内容
                 List<WorkContentEntry> listQdgznr =
-                    DbEntrance.getInstance().GetQdGznr<WorkContentEntry>(strQdGf, result.QdID, Iscs, false);
+                    DbEntrance.getInstance().GetQdGznr<WorkContentEntry>(strQdGf, result.Qdbh, Iscs, false);
 
                 if (listQdgznr.Any())
                 {

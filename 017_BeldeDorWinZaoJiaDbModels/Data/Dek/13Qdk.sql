@@ -10,3 +10,11 @@ CREATE TABLE Qd (ID INTEGER PRIMARY KEY, Qdbh TEXT, XmTz TEXT, XmtzMS TEXT, b1 T
 INSERT INTO Qd VALUES (1, '010101002', '土壤类别', '一类土', '');
 INSERT INTO Qd VALUES (2, '010101002', '挖土深度', '2m以内', '');
 CREATE VIEW jd_qingdanxmms AS SELECT ID AS id, Qdbh AS qdbh, XmTz AS xmtz, XmtzMS AS xmms, b1 FROM Qd;
+-- Each item's own features and work content, which a bill added from the library takes by its code.
+CREATE TABLE JD_QingDanTz (Qdbm TEXT, Qdtz TEXT, IsShow BOOLEAN, IsHuan BOOLEAN);
+INSERT INTO JD_QingDanTz VALUES ('010101002', '土壤类别', 1, 1);
+INSERT INTO JD_QingDanTz VALUES ('010101002', '挖土深度', 1, 1);
+CREATE TABLE JD_QingDanGznr (Qdbm TEXT, Gznr TEXT);
+INSERT INTO JD_QingDanGznr VALUES ('010101002', '排地表水');
+INSERT INTO JD_QingDanGznr VALUES ('010101002', '土方开挖');
+INSERT INTO JD_QingDanGznr VALUES ('010101002', '运输');
