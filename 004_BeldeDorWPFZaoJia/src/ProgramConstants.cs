@@ -519,8 +519,8 @@ namespace BeldeDor.WPF.ZaoJia
 
     public static class QuanDingGcDataInitial
     {
-        /// <summary>Bill kinds (Qdlb): 1 is a bill item (项目清单).</summary>
-        public enum quanDingQingDanLeiBie { 清单 = 1 }
+        /// <summary>Bill kinds (Qdlb): 0 is a bill of the 分部分项 list.</summary>
+        public enum quanDingQingDanLeiBie { 清单 = 0 }
     }
 }
 

@@ -252,7 +252,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         private string _类别;
         public string 类别 { get { return _类别 ?? ""; } set { _类别 = value; } }
         public string Bgsbl { get; set; }
-        public string Bm { get; set; }
+        public string Bm { get { return Bh; } set { Bh = value; } }
         public string BWBH { get; set; }
         public string dwid { get; set; }
         public string FwType { get; set; }
@@ -795,7 +795,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string dwid { get; set; }
         public int ID { get; set; }
         public string xxmid { get; set; }
-        public string RcjJxysj { get; set; }
+        public string RcjJxysj { get { return Bh; } set { Bh = value; } }
         public string ZyJxysj { get; set; }
     }
     public partial class ZaoJia_GC_Jgclb

@@ -29,7 +29,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string Dw { get; set; }
         public decimal Dej { get; set; }
         /// <summary>Code (Bm) of the summary material whose price this record computes.</summary>
-        public string RcjClysj { get; set; }
+        public string RcjClysj { get { return Bh; } set { Bh = value; } }
         /// <summary>
         /// The backing fields are public; writing them directly skips OnPropertyChanged, so bound
         /// views keep showing the old value until some property raises an event.

@@ -121,7 +121,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         xbjhzrcj.AddRange((from a in xz.UnitProject.dwgc_data.gZhys.gDicDezc
                                            join b in lockedRcjList
-                                               on new { JsBm = a.RcjGlhGc, Dm = a.RcjGlhGcHz, Dw = a.Dw, a.Zt, a.Lx } equals new { JsBm = b.JsBz, Dm = b.Dm, Dw = b.Dw, Zt = b.Zt, Lx = b.Lx }
+                                               on new { a.Bh, a.Mc, a.Dw, a.RcjLb } equals new { b.Bh, b.Mc, b.Dw, b.RcjLb }
                                            where b.CzYl1 == 0
                                            select a).Distinct());
                     }
@@ -242,11 +242,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         rcjvalue.AddRange((from a in xz.UnitProject.dwgc_data.gGchz.gDicRcjHz
                                            join b in lockedRcjList
-                                                on new { JsBm = a.JsBz, Dm = a.Dm, Dw = a.Dw, a.Zt, a.Lx } equals new { JsBm = b.JsBz, Dm = b.Dm, Dw = b.Dw, Zt = b.Zt, Lx = b.Lx }
+                                                on new { a.Bh, a.Mc, a.Dw, a.RcjLb } equals new { b.Bh, b.Mc, b.Dw, b.RcjLb }
                                            select a).Distinct());
                         xbjhzrcj.AddRange((from a in xz.UnitProject.dwgc_data.gZhys.gDicDezc
                                            join b in lockedRcjList
-                                                on new { JsBm = a.RcjGlhGc, Dm = a.RcjGlhGcHz, Dw = a.Dw, a.Zt, a.Lx } equals new { JsBm = b.JsBz, Dm = b.Dm, Dw = b.Dw, Zt = b.Zt, Lx = b.Lx }
+                                                on new { a.Bh, a.Mc, a.Dw, a.RcjLb } equals new { b.Bh, b.Mc, b.Dw, b.RcjLb }
                                            select a).Distinct());
                     }
                     // Resources already in rcjvalue are excluded from price scaling. allrcjvalue

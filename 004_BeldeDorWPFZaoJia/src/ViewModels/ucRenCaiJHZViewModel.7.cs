@@ -273,7 +273,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {          
-                ZaoJia_GC_Clysj clysj = ClYsjs.FirstOrDefault(obj => obj.ID == rcjhz.ID);
+                ZaoJia_GC_Clysj clysj = ClYsjs.FirstOrDefault(obj => obj.Bh == rcjhz.Bh);
                 if (clysj != null)
                 {
                    ClYsjs.Remove(clysj);
@@ -351,7 +351,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         //删除机械预算价
         public void delJxYsj(RcjRecord jxItem)
         {
-            var jxysj = JxYsjs.FirstOrDefault(obj => obj.ID == jxItem.ID);
+            var jxysj = JxYsjs.FirstOrDefault(obj => obj.Bh == jxItem.Bh);
             if (jxysj != null)
             {
                 JxYsjs.Remove(jxysj);
