@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var clysj = ((C1FlexGrid) view.dg_ysjs).Rows[view.dg_ysjs.Selection.Row].DataItem as ZaoJia_GC_Clysj;       
                 ClYsjs.Remove(clysj);
                 //设置材料汇总项 选择状态
-                var rcjhz = ListRcj.FirstOrDefault(obj => obj.ID == clysj.ID);
+                var rcjhz = ListRcj.FirstOrDefault(obj => obj.Bh == clysj.Bh);
                 if (rcjhz != null)
                 {
                     rcjhz.IsJs = false;
@@ -201,7 +201,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 foreach (var jxysj in delItems)
                 {
                     JxYsjs.Remove(jxysj);
-                    var rcjhz = ListRcj.FirstOrDefault(obj => obj.ID == jxysj.ID);
+                    var rcjhz = ListRcj.FirstOrDefault(obj => obj.Bh == jxysj.Bh);
                     //设置材料汇总项 选择状态
                     if (rcjhz != null)
                     {
