@@ -1,6 +1,6 @@
 // Stand-in for ActiproSoftware.Windows.Controls.Docking.DockSite (Actipro Docking for WPF): the docking
-// host. It keeps its document windows, which of them is active, and raises the window events; there is
-// no drawing and no drag docking.
+// host. It shows its child, keeps its document windows (the open ones in its multiple-document host), which
+// of them is active, and raises the window events; it draws nothing of its own and has no drag docking.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
+using System.Windows.Media;
 
 namespace ActiproSoftware.Windows.Controls.Docking
 {
@@ -130,6 +131,11 @@ namespace ActiproSoftware.Windows.Controls.Docking
         {
             documents = new ReadOnlyCollection<DockingWindow>(
                 DocumentWindows.Where(w => w.IsOpen && w.State == DockingWindowState.Document).Cast<DockingWindow>().ToList());
+            // The multiple-document host holds the open documents, so that their content joins the window and loads.
+            MdiHostBase host = MdiHost;
+            if (host == null) return;
+            foreach (DockingWindow window in host.Items.OfType<DockingWindow>().Except(documents).ToList()) host.Items.Remove(window);
+            foreach (DockingWindow window in documents.Where(w => !host.Items.Contains(w))) host.Items.Add(window);
         }
 
         internal void OnWindowActivated(DockingWindow window)
@@ -165,9 +171,14 @@ namespace ActiproSoftware.Windows.Controls.Docking
         private static void OnChildChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var site = (DockSite)d;
-            if (e.OldValue != null) site.RemoveLogicalChild(e.OldValue);
-            if (e.NewValue != null) site.AddLogicalChild(e.NewValue);
+            if (e.OldValue != null) { site.RemoveVisualChild((Visual)e.OldValue); site.RemoveLogicalChild(e.OldValue); }
+            if (e.NewValue != null) { site.AddLogicalChild(e.NewValue); site.AddVisualChild((Visual)e.NewValue); }
         }
+
+        // The child is the site's one visual child, which Control measures and arranges.
+        protected override int VisualChildrenCount { get { return Child == null ? 0 : 1; } }
+
+        protected override Visual GetVisualChild(int index) { return Child; }
 
         protected override System.Collections.IEnumerator LogicalChildren
         {
