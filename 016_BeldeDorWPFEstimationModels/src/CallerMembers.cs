@@ -540,7 +540,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public string gXmMingCheng => Mc;
         public decimal m_gcZongJia => Zzj;
         public string gActiveJsff => TaxMethod;
-        public string gActiveGc => VatRateSetting;
+        public string gActiveGc => VatRateSetting ?? "";
         /// <summary>The project tree row's visibility, which the level buttons set through IsExpand (IsVisible raises it).</summary>
         public bool RowFlag => IsVisible;
     }

@@ -592,6 +592,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     }
 
                     OnPropertyChanged("Zzj");
+                    OnPropertyChanged("m_gcZongJia");
                 }
             }
         }

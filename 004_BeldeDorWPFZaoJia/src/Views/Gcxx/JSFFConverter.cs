@@ -14,8 +14,10 @@ namespace BeldeDor.WPF.ZaoJia.Views.Gcxx
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // A value outside the enum still converts and shows as its number; null gives 0, which
-            // shows as that member's name if 0 is defined.
-            return ((EnumJSFF)System.Convert.ToInt32(value)).ToString();
+            // shows as that member's name if 0 is defined. The codes 1 and 2 carry other names
+            // besides, so their own names are given here.
+            int code = System.Convert.ToInt32(value);
+            return code == 1 ? nameof(EnumJSFF.增值税一般计税) : code == 2 ? nameof(EnumJSFF.增值税简易计税) : ((EnumJSFF)code).ToString();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
