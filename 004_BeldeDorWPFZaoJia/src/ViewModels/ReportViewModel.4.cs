@@ -119,8 +119,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 #region 线程创建
 
-                // With threading on, the Lb == 2 section renders first on the calling thread, Lb
-                // == 3 sections render one by one on the calling thread, and every other section
+                // With threading on, the first Lb == 2 section renders first on the calling thread,
+                // Lb == 3 sections render one by one on the calling thread, and every other section
                 // gets its own worker thread. The section that finishes last starts the save.
                 if (IsHasThreadCreate)
                 {
@@ -156,7 +156,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             ResetExportState();
                         }
                     }
-                    foreach (ReportSectionModel dwgc in exportlistGC.ToList().Where(ff => ff.Dwgc.Lb != 3 && ff.Dwgc.Lb != 2))
+                    foreach (ReportSectionModel dwgc in exportlistGC.ToList().Where(ff => ff.Dwgc.Lb != 3))
                     {
                         // Each worker renders one section and adds pages only to that section's
                         // ReportHasShow. The only shared step is the progress counter, which goes
