@@ -27,11 +27,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     // below.
                     pRcjHz.IsJs = false;
                 }
-                // Marks summary rows that have a material usage row with the same xxmid, dwid and
-                // BWBH key. Duplicate matches only set the same flag again.
+                // Marks summary rows that have a material usage row with the same code (Bh).
+                // Duplicate matches only set the same flag again.
                 var calCltz = (from c in a.dwgc_data.gGchz.gDicRcjHz
                             join c1 in a.dwgc_data.gGchz.gDicClysj
-                            on new { c.xxmid, c.dwid, c.BWBH } equals new { c1.xxmid, c1.dwid, c1.BWBH }
+                            on c.Bh equals c1.Bh
                             select new
                             {
                                 c1 = c,
@@ -46,7 +46,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // is simply set true twice.
                 var calJxtz = (from c in a.dwgc_data.gGchz.gDicRcjHz
                             join c1 in a.dwgc_data.gGchz.gDicJxysj
-                            on new { c.xxmid, c.dwid, c.BWBH } equals new { c1.xxmid, c1.dwid, c1.BWBH }
+                            on c.Bh equals c1.Bh
                             select new
                             {
                                 c1 = c,
@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 decimal oldXxl = 0;
                 // Only the first summary row with the same key is compared; if none exists, the
                 // recalculation still runs but cannot set the change flag.
-                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.xxmid == p.xxmid && t.dwid == p.dwid && t.BWBH == p.BWBH);
+                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
                 if (xh != null)
                 {
                     oldXxl = xh.Xxj;
@@ -89,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             foreach (ZaoJia_GC_Jxysj p in a.dwgc_data.gGchz.gDicJxysj)
             {
                 decimal oldXxl = 0;
-                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.xxmid == p.xxmid && t.dwid == p.dwid && t.BWBH == p.BWBH);
+                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
                 if (xh != null)
                 {
                     oldXxl = xh.Xxj;
