@@ -970,7 +970,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
     public partial class ColSet
     {
         public string Field { get { return Key; } set { Key = value; } }
-        public string Header { get; set; } = string.Empty;
         /// <summary>The column's name as Settings reads it from UserDef.xml (the save writes every property).</summary>
         public string Mc { get { return Name; } set { Name = value; } }
     }
