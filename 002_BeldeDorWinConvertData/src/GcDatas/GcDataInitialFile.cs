@@ -95,10 +95,10 @@ namespace BeldeDor.Win.ConvertData.GcDatas
                         .Union(dwdata.dwgc_data.gZhys.gDicZjCsxm)
                         .Union(dwdata.dwgc_data.gZhys.gDicDjCsxm);
 
-                // Max() throws InvalidOperationException when all three record collections are
-                // empty, so a unit project with no records cannot be prepared. Abs makes the
+                // When all three record collections are empty, the default value is used, so a
+                // unit project with no records can still be prepared. Abs makes the
                 // restored item number non-negative even when the largest stored Ysid is negative.
-                dwdata.dwgc_data.Ysid = Math.Abs(zhyss.Select(h => h.Ysid).Max());
+                dwdata.dwgc_data.Ysid = Math.Abs(zhyss.Select(h => h.Ysid).DefaultIfEmpty().Max());
                 dwdata.IsInit = isInit;
                 // iKey is static and shared across every unit project, so keys stay unique for the
                 // whole process, not just within one project. Zero is treated as never assigned,
