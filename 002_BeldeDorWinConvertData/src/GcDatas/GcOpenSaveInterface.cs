@@ -580,7 +580,7 @@ namespace BeldeDor.Win.ConvertData.GcDatas
             int version = dwgc.dwgc_data.m_fileinfo.FileVersion;
 
             lstgzdzfbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
-            lstgzdzdezc = dwgc.serbyte_dezc == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
+            lstgzdzdezc = dwgc.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (var item in lstgzdzfbfx)
             {
