@@ -299,7 +299,7 @@ namespace BeldeDor.Win.ConvertData.Import
             xmd.IsXm = soureData.IsXm;
             // Strips the file extension from the name. Replace removes every occurrence of that
             // text, not only the trailing one.
-            xmd.m_name = soureData.m_name.Replace(System.IO.Path.GetExtension(soureData.m_name), "");
+            xmd.m_name = string.IsNullOrEmpty(System.IO.Path.GetExtension(soureData.m_name)) ? soureData.m_name : soureData.m_name.Replace(System.IO.Path.GetExtension(soureData.m_name), "");
             xmd.m_path = soureData.m_path;
             xmd.m_fileinfo.Area = soureData.m_fileinfo.Area;
             xmd.m_fileinfo.Bz = soureData.m_fileinfo.Bz;
@@ -405,7 +405,10 @@ namespace BeldeDor.Win.ConvertData.Import
                 HandleMBarshowMsg(98);
                 // The detail data is written out, then disposed and set to null so each unit's
                 // data is freed before the next one loads.
-                GcOpenSaveV9.SerializeDWGC(projectData, destGC, false, true);
+                if (!GcOpenSaveV9.SerializeDWGC(projectData, destGC, false, true))
+                {
+                    return "工程文件序列化出错！";
+                }
                 destGC.dwgc_data.Dispose();
                 destGC.dwgc_data = null;
 
