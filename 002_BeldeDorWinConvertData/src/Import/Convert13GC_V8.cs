@@ -371,7 +371,8 @@ namespace BeldeDor.Win.ConvertData.Import
                     // as the returned message.
                     if (vpi.Item2.GetValue(oSource, null) != null)
                     {
-                        scrValue = vpi.Item2.GetValue(oSource, null).ToString();
+                        object srcObj = vpi.Item2.GetValue(oSource, null);
+                        scrValue = srcObj is byte[] ? Convert.ToBase64String((byte[])srcObj) : srcObj.ToString();
                     }
                     SetValue(newSource, vpi.Item1, scrValue);
                 }
@@ -380,8 +381,8 @@ namespace BeldeDor.Win.ConvertData.Import
 
         public void SetValue<T>(T entity, PropertyInfo pi, string Value)
         {
-            // Dispatch is by the full type name. Nullable and enum types fall through to the
-            // default branch and receive the raw string.
+            // Dispatch is by the full type name. Other types fall through to the default branch,
+            // which assigns the raw string only where the property can hold a string.
             switch (pi.PropertyType.ToString())
             {
                 case "System.DateTime":
@@ -417,7 +418,8 @@ namespace BeldeDor.Win.ConvertData.Import
                     pi.SetValue(entity, Convert.ToSingle(Value), null);
                     break;
                 default:
-                    pi.SetValue(entity, Value, null);
+                    if (pi.PropertyType.IsAssignableFrom(typeof(string)))
+                        pi.SetValue(entity, Value, null);
                     break;
             }
         }
@@ -445,7 +447,9 @@ namespace BeldeDor.Win.ConvertData.Import
             {
                 // Applied only to unit entries (Code3). It adjusts the stored calculation-method
                 // value by one after the copy.
-                tz.SetValue(PropertyName.attGcBlock, ZaoJia_Property.BD_JSFF_GY, tz.GetValue(PropertyName.attGcBlock, ZaoJia_Property.BD_JSFF_GY) + 1);
+                int jsff;
+                int.TryParse(tz.GetValue(PropertyName.attGcBlock, ZaoJia_Property.BD_JSFF_GY), out jsff);
+                tz.SetValue(PropertyName.attGcBlock, ZaoJia_Property.BD_JSFF_GY, (jsff + 1).ToString());
             }
 
             tz.Zzj = 0m;
