@@ -337,7 +337,8 @@ namespace BeldeDor.Win.ConvertData.Import
                 // the message text.
                 if (itemName.PiNext.GetValue(oSource, null) != null)
                 {
-                    tempSource = itemName.PiNext.GetValue(oSource, null).ToString();
+                    object srcValue = itemName.PiNext.GetValue(oSource, null);
+                    tempSource = srcValue is byte[] ? Convert.ToBase64String((byte[])srcValue) : srcValue.ToString();
                 }
 
 
@@ -728,6 +729,17 @@ namespace BeldeDor.Win.ConvertData.Import
                 spxcqzTemp = new ZaoJiaSJ.Models.ZaoJia_GC_Spxcqz();
                 DeepCopyObject(qdList, spxcqzTemp);
                 gc_v9new.dwgc_data.gQtxm.gDicSpxcqz.Add(spxcqzTemp);
+            }
+            // A row's sub-items are rows of the same list, so each converted row gets the
+            // converted rows at the positions of its source sub-items.
+            var spxcqzSource = dwgcsource.dwgc_data.gQtxm.gDicSpxcqz.ToList();
+            for (int i = 0; i < spxcqzSource.Count; i++)
+            {
+                foreach (var subItem in spxcqzSource[i].Items)
+                {
+                    int subIndex = spxcqzSource.IndexOf(subItem);
+                    if (subIndex >= 0) gc_v9new.dwgc_data.gQtxm.gDicSpxcqz[i].Items.Add(gc_v9new.dwgc_data.gQtxm.gDicSpxcqz[subIndex]);
+                }
             }
 
             ZaoJiaSJ.Models.ZaoJia_GC_Rzrjcl gcRzrjclTemp = null;
