@@ -361,6 +361,8 @@ namespace BeldeDor.Win.ConvertData.Import
                     new Thread(delegate()
                                    {
 
+                                       try
+                                       {
                                        //反序列化指标数据和分部分项数据
                                        if (!DeserializeFbfxDezc(dwgc))
                                        {
@@ -372,6 +374,12 @@ namespace BeldeDor.Win.ConvertData.Import
                                        }
 
                                        dwgc.IsInit = true;
+                                       }
+                                       catch (Exception ex)
+                                       {
+                                           GlobalZaoJia.WriteLog(DateTime.Now + "   反序列化单位工程出错：" + ex.Message + "   " + dwgc.GetValue("MC", ""));
+                                           dwgc.IsInit = true;
+                                       }
                                    })
                                    {
                                    }.Start();
