@@ -473,9 +473,9 @@ namespace BeldeDor.Win.ConvertData.Import
 
             int intVersion = dwgc.dwgc_data.m_fileinfo.FileVersion;
 
-            lstfbfx = (dwgc.serbyte_fbfx == null ? null
+            lstfbfx = (dwgc.serbyte_fbfx == null ? new List<byte[]>()
                : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx));
-            lstdezc = (dwgc.serbyte_dezc == null ? null
+            lstdezc = (dwgc.serbyte_dezc == null ? new List<byte[]>()
                 : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc));
 
             foreach (byte[] bdata in lstfbfx)
