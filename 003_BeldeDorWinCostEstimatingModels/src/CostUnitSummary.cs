@@ -67,8 +67,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Values longer than 10 characters are silently ignored, so the old Xh is kept.
-                // Assigning null throws at value.Length unless it equals the current value.
-                if (_Xh != value && value.Length <= 10)
+                // Assigning null clears the value.
+                if (_Xh != value && (value == null || value.Length <= 10))
                 {
                     _Xh = value;
                     OnPropertyChanged("Xh");
@@ -110,7 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             {
                 // Names over 255 characters are ignored and the old value is kept. The change
                 // event is raised even when nothing was stored.
-                if (_FyMc != value && value.Length <= 255)
+                if (_FyMc != value && (value == null || value.Length <= 255))
                 {
                     _FyMc = value;
                 }
