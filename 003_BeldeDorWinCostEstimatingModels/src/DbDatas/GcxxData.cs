@@ -23,7 +23,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
                 if(File.Exists(strPath) == false)
                 {
                     MessageBox.Show("工程信息文件不存在", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // Leaves dbhelperGcxx null, so every later call throws and only logs.
+                    // Leaves dbhelperGcxx null, so every later call throws into its own catch.
                     return;
                 }
                 string strgcxxConstr = "Data Source=" + strPath;
@@ -127,9 +127,10 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
         /// </summary>
         public void AddAllGcxx(ObservableCollection<XtSet_Gcxx> GcxxMcList)
         {
-            SQLiteTransaction tran = dbhelperGcxx.connection_sqlite.BeginTransaction();
+            SQLiteTransaction tran = null;
             try
             {
+                tran = dbhelperGcxx.connection_sqlite.BeginTransaction();
                 foreach(XtSet_Gcxx _Gcxxvvv in  GcxxMcList)
                 {
                     // Entries whose value is blank or whitespace are skipped; a null value throws
@@ -156,7 +157,11 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
             }
             catch(Exception ex)
             {
-                tran.Rollback();
+                if(tran != null)
+                {
+                    tran.Rollback();
+                }
+                MessageBox.Show("保存工程信息出错", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalZaoJia.WriteLog("AddAllGcxx，原因：" + ex.Message);
             }
         }
