@@ -224,19 +224,20 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
             }
             catch (Exception ex)
             {
-                // If opening fails, the current cached lists are cleared. The previous library's
+                // If opening fails, the current lists are replaced with empty ones. The previous library's
                 // lists therefore cannot serve a later query that ends up in a different library.
+                m_StrDekID = string.Empty;
                 if (list_De_Dwgj != null)
                 {
-                    list_De_Dwgj.Clear();
+                    list_De_Dwgj = new List<ZaoJia_De_Dwgj>();
                 }
                 if (list_De_Detree != null)
                 {
-                    list_De_Detree.Clear();
+                    list_De_Detree = new List<ZaoJia_De_Detree>();
                 }
                 if (list_De_RcjMx != null)
                 {
-                    list_De_RcjMx.Clear();
+                    list_De_RcjMx = new List<ZaoJia_De_RcjMx>();
                 }
 
                 MessageBox.Show("打开定额库出错", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -2729,10 +2730,12 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
                 if (ConnectQDK(strQdGf))
                 {
                     // All statements run in one transaction and are committed together. A failure
-                    // is only logged.
-                    var Tran = dbhelper_QDK.connection_sqlite.BeginTransaction();
-                    dbhelper_QDK.Execute_Trans_SQLite(ListSql, Tran);
-                    Tran.Commit();
+                    // rolls the batch back and is logged.
+                    using (var Tran = dbhelper_QDK.connection_sqlite.BeginTransaction())
+                    {
+                        dbhelper_QDK.Execute_Trans_SQLite(ListSql, Tran);
+                        Tran.Commit();
+                    }
                       
                 }
                 else
