@@ -758,9 +758,9 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.GcDatas
                 GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
                 if (cmd != null)
                 {
-                    // The undo filter (PbLb not 1) differs from the insert filter (RcjLbMx not 0),
-                    // so the rows recorded here can differ from the rows actually inserted.
-                    cmd.AddData(resultdwgj.Where(h => !(h.PbLb == 1)).ToArray(), Operate.Add, true);
+                    // The undo filter matches the insert filter (RcjLbMx not 0), so the rows
+                    // recorded here are the rows actually inserted.
+                    cmd.AddData(resultdwgj.Where(h => h.RcjLbMx != 0).ToArray(), Operate.Add, true);
                 }
             }
         }
