@@ -128,6 +128,9 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
         /// </summary>
         private void ReFlush()
         {
+            // Count and the indexer changed during the batch, whose own notices were dropped.
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Count"));
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
             // Reset carries no item list, so listeners must reread the whole collection.
             OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
         }
