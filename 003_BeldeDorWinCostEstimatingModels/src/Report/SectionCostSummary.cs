@@ -82,6 +82,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.Report
         public string InvestmentFactor7 { get; set; }
         public string InvestmentFactor8 { get; set; }
         public string InvestmentFactor9 { get; set; }
+        public string InvestmentFactor10 { get; set; }
 
 
         /// <summary>
