@@ -306,7 +306,10 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
                     ZaoJia_GC_JjcxList qfd = obj as ZaoJia_GC_JjcxList;
                     pos = this.CurrentGc.dwgc_data.gJjcx.gJjcxList.IndexOf(qfd);
                     // The anchor is the Qfid of the entry before this one.
-                    key =(ulong) this.CurrentGc.dwgc_data.gJjcx.gJjcxList[pos - 1].Qfid;
+                    if (pos > 0)
+                    {
+                        key =(ulong) this.CurrentGc.dwgc_data.gJjcx.gJjcxList[pos - 1].Qfid;
+                    }
                     return key;
                 case ObjType.JjcxMx:
                     ZaoJia_GC_Jjcx jjcx = obj as ZaoJia_GC_Jjcx;
