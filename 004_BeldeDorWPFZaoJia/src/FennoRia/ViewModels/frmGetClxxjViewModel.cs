@@ -439,7 +439,7 @@ namespace FennoRia.ViewModels
                 {
                     CL_PriceModel m = new CL_PriceModel();
                     var gprice = listDetail.FirstOrDefault(h => h.CLGuid == itemcl.CLGuid);
-                    if (gprice == null) return;
+                    if (gprice == null) continue;
                     m.CLMC = itemcl.CLName;
                     m.GGXH = itemcl.GGXH;
                     m.Unit = itemcl.Unit;
