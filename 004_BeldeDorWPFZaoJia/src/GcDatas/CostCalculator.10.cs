@@ -374,13 +374,15 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         tempdezc = ListDezc.Where(m => m.IsGfzc == false && m.RcjLb == 3 && m.IsZhicai == true && m.IsChaiFen == true).ToList();
         joindezc.AddRange(tempdezc);
 
-        // The join key is code, name, unit, Xxj, IsChaiFen, RcjLb and RcjLbMx. A row joins once
-        // for every matching summary record, so duplicate records can raise joinlist.Count.
-        var joinlist = joindezc.Join(gcProperty.dwgc_data.gGchz.gDicRcjHz, o => new { o.Bh, o.Mc, o.Dw, o.Xxj, o.IsChaiFen, o.RcjLb, o.RcjLbMx }, i => new { i.Bh, i.Mc, i.Dw, i.Xxj, i.IsChaiFen, i.RcjLb, i.RcjLbMx }, (o, i) => new { Dezc = o }).ToList();
+        // The join key is code, name, unit, Xxj, IsChaiFen, RcjLb and RcjLbMx. Split rows key as
+        // unsplit except category 3 rows that are not IsZhicai, as the merge branch stores their
+        // records. A row joins once for every matching summary record, so duplicate records can
+        // raise joinlist.Count.
+        var joinlist = joindezc.Join(gcProperty.dwgc_data.gGchz.gDicRcjHz, o => new { o.Bh, o.Mc, o.Dw, o.Xxj, IsChaiFen = o.IsChaiFen && o.RcjLb == 3 && !o.IsZhicai, o.RcjLb, o.RcjLbMx }, i => new { i.Bh, i.Mc, i.Dw, i.Xxj, i.IsChaiFen, i.RcjLb, i.RcjLbMx }, (o, i) => new { Dezc = o }).ToList();
 
-        // When the counts are equal, nothing is done and every row is assumed to be in the
-        // summary.
-        if (joindezc.Count != joinlist.Count)
+        // When every row has at least one match, nothing is done and every row is taken to be
+        // in the summary.
+        if (joindezc.Count != joinlist.Select(o => o.Dezc).Distinct().Count())
         {
           //之前的定额就不走自动批量修改了
           var listremovedezc = joinlist.Select(o => o.Dezc).ToList<CostItem>();
