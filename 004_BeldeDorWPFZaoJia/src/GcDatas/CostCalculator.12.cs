@@ -185,8 +185,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         }
                     }
                 }
-                // This second SpecLB == 1 pass resets Xxj and XHj and recomputes them from the
-                // item whose Id equals PId, then adds XHj to the parent's Rgf again. Items picked
+                // This second SpecLB == 1 pass takes the amount added above back out of the
+                // parent's Rgf, resets Xxj and XHj and recomputes them from the item whose Id
+                // equals PId, then adds the new XHj to the parent's Rgf. Items picked
                 // up here were already added to Rgf in the pass above, so both passes touch the
                 // same rows.
                 SpecLb1 = ListSelDezcs.Where(c => c.Lvx == 0 && c.SpecLB == 1 && c.GLJ != decimal.Zero).ToList();
@@ -195,6 +196,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     var dic = a.dwgc_data.gZhys.gDicFbfx.Union(a.dwgc_data.gZhys.gDicZjCsxm).Union(a.dwgc_data.gZhys.gDicDjCsxm);
                     foreach (var result in SpecLb1)
                     {
+                        result.DeParent.Rgf -= result.XHj;
                         result.Xxj = decimal.Zero;
                         result.XHj = decimal.Zero;
                         CostItem3 dzc_zhys = dic.FirstOrDefault(c => c.Id == result.PId);
@@ -283,11 +285,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 // This step overwrites Zgf and Zghj rather than adding to them. Single-use rows,
                 // where RcjLbMx is neither 3 nor 4, count Sjsl × XHj, and Zghj also scales each
-                // term by the item's Sjgcl. Under the lstRes filter only RcjLbMx 2 survives this
-                // first split, so RcjLbMx 3 rows are never in lstRes and the next sum adds zero.
+                // term by the item's Sjgcl. RcjLbMx 3 rows are kept out of this first split and
+                // their unsplit rows are summed by XHj in the next step.
                 foreach (var zhys in ListSelZhys.Where(c => c.ListRcj.Count > 0))
                 {
-                    var lstRes = zhys.ListRcj.Where(c => (c.RcjLb == 2 && c.RcjLbMx == 2) || (c.RcjLb == 2 && c.RcjLbMx == 4 && !c.IsUserDY)).ToList();
+                    var lstRes = zhys.ListRcj.Where(c => (c.RcjLb == 2 && c.RcjLbMx == 2) || (c.RcjLb == 2 && c.RcjLbMx == 3) || (c.RcjLb == 2 && c.RcjLbMx == 4 && !c.IsUserDY)).ToList();
                     if (lstRes.Any())
                     {
                         //单次消耗的
