@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 var gro2 = list3.GroupBy(x => x.Key).Select(zz => new { zz.Key, sl = zz.Sum(x => x.sl) }).ToList();
 
-                foreach (var item in gro2)
+                foreach (var item in gro2.Except(gro))
                 {
                     CostQdRcjItem qd = new CostQdRcjItem();
                     qd.Ysid = item.Key.Ysid;
@@ -117,7 +117,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // Unless the 30-digit precision mode is on, prices are rounded before grouping, so
                 // prices that round to the same value collapse into one row. With a precision of
                 // 2, 10.004 and 10.001 both key as 10.00.
-                var gro5 = list5.GroupBy(x => new
+                var gro5 = list5.Distinct().GroupBy(x => new
                 {
                     x.Key.Bh,
                     x.Key.Mc,
