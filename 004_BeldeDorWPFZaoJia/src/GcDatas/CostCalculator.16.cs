@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
           // The brackets are stripped and each property name is replaced by its value in upper
           // case, so the formula must spell names in upper case. A name that is part of a longer
           // name may also be replaced inside it.
-          string result = formula.Replace("[", "");
+          string result = formula.Replace("[", "").Replace("]", "");
            foreach (var jscx in listJscx)
            {
                decimal value = (decimal)jscx.Info.GetValue(zhys, null);
