@@ -214,10 +214,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             }
             #endregion
 
-            // Parents are walked from the deepest placeholder upward, given by the reversal, so
+            // Parents are walked from the deepest line upward, given by the reversal, so
             // each subtotal is built from children that are already up to date. Level 0 items are
             // skipped.
-            List<CostItem3> listJc = listZhysTemp.Where(c => c.Level != 0).Reverse().ToList();
+            List<CostItem3> listJc = ListZhysTemp.Where(c => c.Level != 0).Reverse().ToList();
 
             #region 第四层 非空行替换相应数据
             if (listJc.Any())
@@ -232,9 +232,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             #region 第五层，计算『计算公式清单』上计算结果为0的相应内容
             if (ListZhysFeiKongHaoCharged.Any())
             {
-                // Deep copies are used only to look up descendants. The Level 0 filter leaves out
+                // The original lines are used only to look up descendants. The Level 0 filter leaves out
                 // top-level separately charged lines.
-                List<CostItem3> ListZhysFeiKongHao = ListZhysFeiKongHaoCharged.Where(c => c.Level != 0).Select(c => c.DeepCopy<CostItem3>()).Distinct().ToList();
+                List<CostItem3> ListZhysFeiKongHao = ListZhysFeiKongHaoCharged.Where(c => c.Level != 0).Distinct().ToList();
                 List<CostItem3> listZhysTemp2 = ListZhysTemp.ToList();
                 foreach (CostItem3 f in ListZhysFeiKongHao)
                 {
