@@ -176,15 +176,15 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 			}
 			else
 			{
-				decimal b = a.Children.Sum(c => c.Zhhj);
-                a.Zhdj = MathExtension.Round(b / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl), 2);
-                a.Zhhj = b * (a.Yssl == decimal.Zero ? decimal.One : a.Yssl) / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl);
-                UpdateDeviationRate(a);
 				foreach (var d in a.Children)
 				{
 					CalculateChildrenPrices (ListJsgs, d);
 				}
 				;
+				decimal b = a.Children.Sum(c => c.Zhhj);
+                a.Zhdj = MathExtension.Round(b / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl), 2);
+                a.Zhhj = b * (a.Yssl == decimal.Zero ? decimal.One : a.Yssl) / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl);
+                UpdateDeviationRate(a);
 			}
 		}
 
@@ -343,7 +343,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 List<int> listGcs = listYsid.Distinct().ToList();
                 listGcs.ForEach(h => {
                     if (!dwgc.dwgc_data.gZhys.gDicZhys.ContainsKey(h))
-                        listYsid.Remove(h);
+                        listYsid.RemoveAll(x => x == h);
                 });
                 listYsid =listYsid.Distinct().ToList();
 				return listYsid;
