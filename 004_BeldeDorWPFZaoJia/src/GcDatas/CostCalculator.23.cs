@@ -20,11 +20,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             //先记录原始的消耗量，用来判断，如果是没有发生变化的就不去计算。
             {
                 #region 先记录原始的消耗量，用来判断，如果是没有发生变化的就不去计算。
-                foreach (RcjRecord pRcjHz in a.dwgc_data.gGchz.gDicRcjHz.Where(t => t.IsJs == false))
+                foreach (RcjRecord pRcjHz in a.dwgc_data.gGchz.gDicRcjHz.Where(t => t.IsJs == true))
                 {
-                    // Only rows already false are visited, so this leaves every flag unchanged;
-                    // rows whose IsJs was true stay true even when they no longer match anything
-                    // below.
+                    // Only rows marked true are visited and reset, so a row stays true only when
+                    // it matches a usage row below.
                     pRcjHz.IsJs = false;
                 }
                 // Marks summary rows that have a material usage row with the same code (Bh).
