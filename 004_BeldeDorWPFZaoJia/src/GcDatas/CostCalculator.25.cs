@@ -173,8 +173,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // The selected items are reduced to their ids, and the recalculation is left to
                 // the id-based overload.
                 var Ysids = ListZhys.Select(x => x.Ysid).ToList();
-                this.CalDingEValue(GcGuid, Ysids);
-                return true;
+                return this.CalDingEValue(GcGuid, Ysids);
             }
             catch (Exception ex)
             {
@@ -322,7 +321,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             // accepts or that is top-level (Fbcch 0). That row and its direct children are added.
             // For example, with Qd at index 5 and only row 2 matching, the result is row 2, its
             // children, Qd and Qd's children.
-            for (int i = Index - 1; i > 0; i--)
+            for (int i = Index - 1; i >= 0; i--)
             {
                 if (GcDataInitial.IsLittleQd(Rows[i], false) || Rows[i].Fbcch == 0)
                 {
