@@ -293,16 +293,16 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
             int index = listYs.IndexOf(fb);
             var result = new List<CostItem3>();
-            // The loop stops at i > 0, so the row at index 0 is never checked. If fb is not in the
+            // The loop runs down to and including the row at index 0. If fb is not in the
             // list, index is -1 and no sibling is added.
-            for (int i = index - 1; i > 0; i--)
+            for (int i = index - 1; i >= 0; i--)
             {
                 var item = listYs[i];
-                // Stops at the first earlier row that is at the same level or shallower (Fbcch >=
+                // Stops at the first earlier row that is at the same level or shallower (Fbcch <=
                 // fb.Fbcch), or that has Fbcch 0. Only that one row is returned with fb. For
                 // example, with fb at Fbcch 2, rows at depth 3 are skipped and the first row at
                 // depth 2 or 1 ends the search.
-                if (!(item.Fbcch < fb.Fbcch) || item.Fbcch == 0)
+                if (!(item.Fbcch > fb.Fbcch) || item.Fbcch == 0)
                 {
                     result.Add(item);
                     break;
