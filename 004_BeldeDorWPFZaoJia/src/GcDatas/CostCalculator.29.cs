@@ -55,7 +55,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             List<CostItem> jinixiaoleiItems = dezclist.Where(a => a.RcjLb == 3 && a.SpecLB == 26).ToList();
             // Each sub-group header (RcjLb 3, SpecLB 26) is priced from its sub-lines (SpecLB 27).
             // Those lines are filtered to RcjLb 3, so only the machinery branch applies to them,
-            // and it sums the children of the header rather than of the line itself.
+            // and it sums the children of the line itself.
             foreach (CostItem dezcft in jinixiaoleiItems)
             {
                 //更新定额里面每行的取费(机械小类)
@@ -72,7 +72,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     }
                     else if (dezc.RcjLb == 3)//机械
                     {
-                        dezc.Dej = dezclist.Where(p => p.ParentYsidJx == dezcft.Ysid).Sum(p => p.Dej);
+                        dezc.Dej = dezclist.Where(p => p.ParentYsidJx == dezc.Ysid).Sum(p => p.Dej);
                     }
                 }
                 // The header total is the RcjLb 3 and RcjLb 6 children of the header, read after
