@@ -562,7 +562,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <returns></returns>
         public static string GetZYLBById(int zyid)
         {
-            string dictionary1 = Enum.Format(typeof(EnumZYLB), zyid, "D");
+            string dictionary1 = Enum.Format(typeof(EnumZYLB), zyid, "G");
             return dictionary1;
         }
 
