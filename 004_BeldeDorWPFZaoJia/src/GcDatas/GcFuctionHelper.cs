@@ -508,12 +508,12 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         public static void CollectDependentCodes(ZaoJia_Property dwgc, List<string> ListFybhNeed, CostItem2 Jjcx)
         {
             // Spaces are removed and the formula is upper-cased before it is split on arithmetic
-            // operators. Splitting on '-' also breaks codes such as "M-3" into "M" and "3".
+            // operators. A '-' right after M is not split on, so codes such as "M-3" stay whole.
             string str1 = Jjcx.Sjgs.Replace(" ", "").ToUpper();
             // Only tokens of the form M-1 to M-5, with or without the SHUI suffix, count as
             // dependencies.
             Regex no = new Regex(@"^M-[12345]$"), yes = new Regex("^M-[12345]SHUI$");
-            string[] strspit = str1.Split(new char[] { '+', '-', '*', '/', '(', ')', '^' });
+            string[] strspit = Regex.Split(str1, @"(?<!M)-|[+*/()^]");
             List<string> liststr = GcDataInitial.ResetListBlSort(strspit.ToList());
             for (int i = 0; i < liststr.Count; i++)
             {
@@ -541,10 +541,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         {
             foreach (CostItem2 jjcx in listjjcxall)
             {
-                // The formula is lower-cased and compared with the code as given. Callers pass
-                // codes such as "M-3" in upper case, so the first call only matches if the code
-                // holds no letters. Recursive calls use lower-case fee numbers.
-                if (jjcx.Sjgs.ToLower().Contains(strFybh))
+                // The formula and the code are both lower-cased before comparing, so codes such
+                // as "M-3" match whatever case they are given in.
+                if (jjcx.Sjgs.ToLower().Contains(strFybh.ToLower()))
                 {
                     // Rows already collected are skipped, which ends the recursion on cyclic
                     // references.
@@ -632,9 +631,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         break;
 
                     case 3:
-                        // This case opens with "{#{" but closes with ">", unlike the empty-text
+                        // This case opens with "{#{" and closes with "}}", like the empty-text
                         // form "{#{}}". The caret offsets assume an opener three characters long.
-                        str = sLeft + "{#{" + sText + ">" + sRight;
+                        str = sLeft + "{#{" + sText + "}}" + sRight;
                         if (SelText == "")
                         {
                             SelStart = SelStart + 2;
@@ -909,7 +908,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             // patterns can match.
             strFormulaCalc = strFormulaCalc.Replace("（", "(");
             strFormulaCalc = strFormulaCalc.Replace("）", ")");
-            strFormulaCalc = strFormulaCalc.Replace("＋", ".");
+            strFormulaCalc = strFormulaCalc.Replace("＋", "+");
             strFormulaCalc = strFormulaCalc.Replace(" ", "");
 
             // If the whole formula is just the variable, it is replaced entirely.
@@ -936,12 +935,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
             returnV = strFormulaCalc;
             MatchCollection collection = reg.Matches(strFormulaCalc);
-            foreach (var item in collection)
+            foreach (Match item in collection.Cast<Match>().Reverse())
             {
-                // The position is searched for again in the string as already rewritten, so the
-                // first matching text is changed each time and not necessarily this match's
-                // original position.
-                int eachdityStart = returnV.IndexOf(item.ToString());
+                // Matches are applied from last to first, so each match's original position is
+                // still valid in the string as already rewritten.
+                int eachdityStart = item.Index;
                 returnV = ModifyEachdity(returnV, eachdityStart, item.ToString().Length, item.ToString(), strBL, StrValue);
             }
 
@@ -1090,7 +1088,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             int i = 0;
             string[,] NewTemp;
 
-            Regex regTagFindatt = new Regex(@"(?<=[\[])[^]][^\]]*(?=[\]])");
+            Regex regTagFindatt = new Regex(@"\[[^\]]+\]");
             MatchCollection collectionAtt = regTagFindatt.Matches(StrJSS);
             NewTemp = new string[collectionAtt.Count, 2];
             foreach (var itemAtt in collectionAtt)
@@ -1595,7 +1593,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         public static String ReplaceLowOrderASCIICharacters(String tmp)
         {
             // The pattern holds NUL and other low control characters. Every match is deleted.
-            var pattern = "[\0009\0013\0000]";
+            var pattern = @"[\t\r\x00]";
             return Regex.Replace(tmp, pattern, "");
         }
         #endregion
