@@ -167,8 +167,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
         /// <summary>
         /// c == 1 adds a provisional-material row to gDicZgjcl; any other value adds an
-        /// employer-supplied row to gDicJgcl. Unlike the summary, this reads the name from CLMC and
-        /// the spec and unit from "Gg" and "Dw", which are different attribute names.
+        /// employer-supplied row to gDicJgcl. Unlike the summary, this reads the name from CLMC;
+        /// the spec and unit come from CLGG and DW, as in the summary.
         /// </summary>
         private void AddMaterialItem(ZaoJia_Property a, XmlNode b, int c = 1)
         {
@@ -177,8 +177,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 GcZgjclRecord zaiZGCLB = new GcZgjclRecord();
                 zaiZGCLB.Bh = b.Attributes.GetNamedItem("BH").Value;
                 zaiZGCLB.Mc = b.Attributes.GetNamedItem("CLMC").Value;
-                zaiZGCLB.Gg = b.Attributes.GetNamedItem("Gg").Value;
-                zaiZGCLB.Dw = b.Attributes.GetNamedItem("Dw").Value;
+                zaiZGCLB.Gg = b.Attributes.GetNamedItem("CLGG").Value;
+                zaiZGCLB.Dw = b.Attributes.GetNamedItem("DW").Value;
                 zaiZGCLB.Dj = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("SVDJ").Value);
                 zaiZGCLB.Sl = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("ZCSL").Value);
                 zaiZGCLB.Bz = b.Attributes.GetNamedItem("MEMO").Value;
@@ -189,8 +189,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 EmployerMaterialItem zaiJGCLB = new EmployerMaterialItem();
                 zaiJGCLB.Bh = b.Attributes.GetNamedItem("BH").Value;
                 zaiJGCLB.Mc = b.Attributes.GetNamedItem("CLMC").Value;
-                zaiJGCLB.Gg = b.Attributes.GetNamedItem("Gg").Value;
-                zaiJGCLB.Dw = b.Attributes.GetNamedItem("Dw").Value;
+                zaiJGCLB.Gg = b.Attributes.GetNamedItem("CLGG").Value;
+                zaiJGCLB.Dw = b.Attributes.GetNamedItem("DW").Value;
                 zaiJGCLB.Dj = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("SVDJ").Value);
                 zaiJGCLB.Sl = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("ZCSL").Value);
                 zaiJGCLB.Bz = b.Attributes.GetNamedItem("MEMO").Value;
