@@ -133,7 +133,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     return sPath;
                 }
                 // For .ztbcr, the document is saved inside the existing extraction directory. Any
-                // other extension falls through and returns an empty string.
+                // other extension is read from extract.DAT as in the zip case.
                 if (System.IO.Path.GetExtension(StrWSZTBFile).ToLower() == ".ztbcr")
                 {
                     XmlDocument tmpXmlDoc = GetXMLDocumentFromXML(strTempPath + "\\extract.DAT", "ProjectTenderInfo");
@@ -143,7 +143,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     tmpXmlDoc.Save(_strPath);
                     return _strPath;
                 }
-                return "";
+                if (!System.IO.File.Exists(strTempPath + "\\extract.DAT")) return "";
+                return ExtractBidFromXml2014(strTempPath + "\\extract.DAT");
             }
             catch (Exception ex)
             {
