@@ -58,6 +58,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!b)
+                {
+                    MessageBox.Show("单位工程序号" + StrDWGCBH + "数据格式错误,未能获取主材表。", "数据错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
+                }
                 singleNodeRate = dsNode;
 
                 try
@@ -149,6 +154,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         break;
                     }
+                }
+                if (!b)
+                {
+                    MessageBox.Show("单位工程序号" + StrDWGCBH + "数据格式错误,未能获取暂估价格表。", "数据错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
                 }
                 singleNodeRate = dsNode;
 
@@ -267,6 +277,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!b)
+                {
+                    MessageBox.Show("单位工程序号" + StrDWGCBH + "数据格式错误,未能获取发包供材表。", "数据错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
+                }
                 singleNodeRate = dsNode;
 
                 try
@@ -354,6 +369,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         break;
                     }
+                }
+                if (!b)
+                {
+                    MessageBox.Show("单位工程序号" + StrDWGCBH + "数据格式错误,未能获取暂列网费表。", "数据错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return false;
                 }
                 singleNodeRate = dsNode;
 
