@@ -80,7 +80,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 								{
 				                    nodeChild = _DocXML.CreateElement("Children");
 				                    nodeItem.AppendChild(nodeChild);
-				                    nodeItem = nodeChild;
+				                    XmlElement nodeChildren = nodeChild;
 									foreach (var dezc in zaoJiaProperty.dwgc_data.gZhys.gDicDezc.Where(rcjz => rcjz.FID == item.ID).ToList())
 									{
 					                        // Sub-rows with ID "0", an empty ID or a zero amount
@@ -89,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 					                            continue;
 					
 					                        nodeChild = _DocXML.CreateElement("Material");
-					                        nodeItem.AppendChild(nodeChild);
+					                        nodeChildren.AppendChild(nodeChild);
 					                        nodeChild.SetAttribute("ID", dezc.ClID);
 					                        nodeChild.SetAttribute("Amount", string.Format("{0}", dezc.Sl));
 					                }
