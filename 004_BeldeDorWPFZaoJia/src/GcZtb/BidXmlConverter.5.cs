@@ -160,15 +160,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 LaborMaterialSummaries.Add(gg_data);
             }
 
-            // Matches against Zgxxj rather than Xxj, while the record stored the grouped Xxj. Only
-            // rows where these two agree are linked.
+            // Matches against Xxj, the same price the record was grouped by.
             var dezcjoinrcj3 = (from tArm in LaborMaterialSummaries join zhy in zaoJia_Data.dwgc_data.gZhys.gDicDezc on new { tArm.Bh, tArm.Mc, tArm.Dw, tArm.Dej, tArm.Xxj, tArm.RcjLbMx } equals new
                                 {
                                     Bh = zhy.RcjBh,
                                     Mc = zhy.Mcgg,
                                     Dw = zhy.Dw,
                                     Dej = zhy.Dej,
-                                    Xxj = zhy.Zgxxj,
+                                    Xxj = zhy.Xxj,
                                     RcjLbMx = (int)zhy.Lb,
                                 }
                                 select new { tArm, zhy }
@@ -243,9 +242,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             // lookups carries the previous child's xmlb forward, or an empty
                             // string for the first child.
                             string qdlxstr = string.Empty;
-                            // Children are chosen by a matching ClID across the whole list rather
-                            // than from model.Children, so this includes model itself.
-                            foreach (ZaoJia_GC_Zhys deChild in zaoJia_Data.dwgc_data.gZhys.gDicFbfx.Where(ss => ss.ClID == model.ClID))
+                            // Children are taken from model.Children.
+                            foreach (ZaoJia_GC_Zhys deChild in model.Children)
                             {
                                 qdrcj = doc.CreateElement("定额子目数据");
                                 dez.AppendChild(qdrcj);
