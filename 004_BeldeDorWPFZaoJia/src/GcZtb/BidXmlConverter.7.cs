@@ -227,10 +227,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             CostItem myRcj = new CostItem();
                             myRcj.Ysid = v_Zhys.Ysid;
                             myRcj.ClID = zhxn_Right_de.Attributes.GetNamedItem("ResourceDetailCode").Value;
-                            // With the flag at 1 the file quantity is taken as it stands; any
-                            // other value treats it as a total and divides it by the item
-                            // quantity.
-                            if (m_InttbBzJk == 1)
+                            // With the flag at 1, or an item quantity of zero, the file quantity
+                            // is taken as it stands; otherwise it is treated as a total and
+                            // divided by the item quantity.
+                            if (m_InttbBzJk == 1 || v_Zhys.Yssl == 0)
                                 myRcj.Sl = zhxn_Right_de.Attributes.GetNamedItem("Qty").Value.StringToDecimal();
                             else
                                 myRcj.Sl = decimal.Round(zhxn_Right_de.Attributes.GetNamedItem("Qty").Value.StringToDecimal() / v_Zhys.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
