@@ -192,7 +192,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // Later checks overwrite earlier ones, so for an aluminium strand line the
                     // insulated-conductor total wins over the plain conductor total whenever both
                     // totals exist.
-                    if (item0.Dw == "t")
+                    if (item0.Dw == "t" && item0.Xxj == 0)
                     {
                         var hjitem = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(k => k.Dw == "t" && k.Xxj != 0);
                         if (hjitem != null)
