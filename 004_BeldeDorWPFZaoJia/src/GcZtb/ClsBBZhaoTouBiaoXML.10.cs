@@ -302,9 +302,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             CostItem fModel = new CostItem();
                             fModel.Ysid = d.Ysid;
                             fModel.ClID = node1.Attributes.GetNamedItem("CpsItemId").Value;
-                            // When m_InttbBzJk is 1, RcjQty is taken as it stands, so no division
-                            // by the item quantity happens.
-                            if (m_InttbBzJk == 1)
+                            // When m_InttbBzJk is 1, or the item quantity is zero, RcjQty is taken
+                            // as it stands, so no division by the item quantity happens.
+                            if (m_InttbBzJk == 1 || d.Yssl == 0)
                             {
                                 fModel.Sl = node1.Attributes.GetNamedItem("RcjQty").Value.StringToDecimal();
                             }
@@ -313,8 +313,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 // Dividing by d.Yssl converts the file's total resource quantity
                                 // into a per-unit content, rounded to the configured
                                 // material-quantity precision. For example, a quantity of 12 with
-                                // Yssl 4 stores 3. A zero Yssl throws DivideByZeroException, and
-                                // this method has no catch block.
+                                // Yssl 4 stores 3. A zero Yssl never reaches this branch.
                                 fModel.Sl = Decimal.Round(node1.Attributes.GetNamedItem("RcjQty").Value.StringToDecimal() / d.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
                             }
                             fModel.Desl = fModel.Sl;
