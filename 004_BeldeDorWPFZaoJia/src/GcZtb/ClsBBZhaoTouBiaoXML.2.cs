@@ -61,7 +61,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 int i = 0;   
 
                 #region 分部分项
-                foreach (CostItem3 gc in Datas.dwgc_data.gZhys.gDicFbfx.Where(gc => gc.Xmlb == "FBFX"))
+                foreach (CostItem3 gc in listFbfx)
                 {
                     if (gc.Xmlb == "A")
                     {
