@@ -156,7 +156,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             // MX_DZCZHMX is attached only when at least one DZCMX child survived
                             // the filters, so a split material with no usable sub-items gets no
                             // empty wrapper.
-                            if (_node7.SelectNodes("object:DZCMX").Count > 0)
+                            if (_node7.ChildNodes.Count > 0)
                             {
                                 _node5.AppendChild(_node7);
                             }
