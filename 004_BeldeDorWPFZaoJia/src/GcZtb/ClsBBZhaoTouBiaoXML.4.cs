@@ -132,28 +132,28 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     }
                     else
                     {
-                        if (de.ListRcj[0].RcjLb == 1)
+                        var deRcj = de.ListRcj.First(a => a.RcjLb != 3);
+                        if (deRcj.RcjLb == 1)
                         {
                             deRcList = 1;
                         }
-                        else if (de.ListRcj[0].RcjLb == 2 &&
-                                 (de.ListRcj[0].RcjLbMx == 0 || de.ListRcj[0].RcjLbMx == 1))
+                        else if (deRcj.RcjLb == 2 &&
+                                 (deRcj.RcjLbMx == 0 || deRcj.RcjLbMx == 1))
                         {
                             deRcList = 1;
                         }
-                        else if (de.ListRcj[0].RcjLb == 2 && de.ListRcj[0].RcjLbMx == 2)
+                        else if (deRcj.RcjLb == 2 && deRcj.RcjLbMx == 2)
                         {
                             deRcList = 2;
                         }
-                        else if (de.ListRcj[0].RcjLb == 3)
+                        else if (deRcj.RcjLb == 3)
                         {
                             deRcList = 3;
                         }
                     }
                     // Rclb is 0 whenever Zmlb is "1" or the count of resources whose RcjLb is not
-                    // 3 differs from one; otherwise it follows the first resource, e.g. RcjLb 2
-                    // with RcjLbMx 2 gives 2. The first resource may itself be an RcjLb 3 entry,
-                    // which then yields 3.
+                    // 3 differs from one; otherwise it follows that single resource, e.g. RcjLb 2
+                    // with RcjLbMx 2 gives 2.
                     de_a.SetAttribute("Rclb", deRcList.ToString());
                     // A quota is marked provisional only when it has exactly one resource of RcjLb
                     // 2 with RcjLbMx 0, 1 or 2 and IsZg set; any other shape keeps "0".
