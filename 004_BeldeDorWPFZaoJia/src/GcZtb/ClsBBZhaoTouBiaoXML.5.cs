@@ -115,19 +115,20 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         }
                         else if (itemDe.ListRcj.Where(cr => cr.RcjLb <= 2).ToList().Count == 1)
                         {
-                            if (itemDe.ListRcj[0].RcjLb == 1)
+                            var rcjSel = itemDe.ListRcj.First(cr => cr.RcjLb <= 2);
+                            if (rcjSel.RcjLb == 1)
                             {
                                 zgclLB = "1";
                             }
-                            else if (itemDe.ListRcj[0].RcjLb == 2 && (itemDe.ListRcj[0].RcjLbMx == 0 || itemDe.ListRcj[0].RcjLbMx == 1))
+                            else if (rcjSel.RcjLb == 2 && (rcjSel.RcjLbMx == 0 || rcjSel.RcjLbMx == 1))
                             {
                                 zgclLB = "2";
                             }
-                            else if (itemDe.ListRcj[0].RcjLb == 2 && itemDe.ListRcj[0].RcjLbMx == 2)
+                            else if (rcjSel.RcjLb == 2 && rcjSel.RcjLbMx == 2)
                             {
                                 zgclLB = "3";
                             }
-                            else if (itemDe.ListRcj[0].RcjLb == 3)
+                            else if (rcjSel.RcjLb == 3)
                             {
                                 zgclLB = "4";
                             }
