@@ -151,14 +151,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 temp.RcjLb = r.Key.RcjLb;
                 generatedRows.Add(temp);
             }
-            // Every record with Sl > 0 that matches Bh/Mc/RcjLb gets the lump row's ClID. This
-            // overwrites a link set by the earlier join.
+            // Every record with Sl > 0 that matches Bh/Mc/RcjLb and is not yet linked gets the
+            // lump row's ClID. Links set by the earlier join are kept.
             var qdDezcs = (from gcList1 in generatedRows
                            join dwgcRcj in a.dwgc_data.gZhys.gDicDezc
                            on new { gcList1.Bh, gcList1.Mc, gcList1.RcjLb }
                            equals
                            new { dwgcRcj.Bh, dwgcRcj.Mc, dwgcRcj.RcjLb }
-                           where dwgcRcj.Sl > 0
+                           where dwgcRcj.Sl > 0 && dwgcRcj.ClID == ""
                            select new { temp = gcList1, row = dwgcRcj }).ToList();
             foreach (var c in qdDezcs)
             {
@@ -207,13 +207,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             }
 
             // The key must rebuild Dej + Lzj exactly as the grouping above did, or no record will
-            // match. Only records whose ClID is still empty are linked.
+            // match. Only records not linked by the summary joins above are linked, including
+            // those that only hold a lump row's ClID.
             var qdDezcss = (from gcList1 in generatedRows
                             join dwgcRcj in a.dwgc_data.gZhys.gDicDezc
                             on new { gcList1.Bh, gcList1.Mc, gcList1.Dw, gcList1.Dej, gcList1.Xxj, gcList1.RcjLb }
                             equals
                             new { dwgcRcj.Bh, dwgcRcj.Mc, dwgcRcj.Dw, Dej = dwgcRcj.Dej + dwgcRcj.Lzj, Xxj = dwgcRcj.Dej + dwgcRcj.Lzj, dwgcRcj.RcjLb }
-                            where dwgcRcj.ClID == ""
+                            where dwgcRcj.ClID == "" || qdDezcs.Any(q => q.row == dwgcRcj)
                             select new { temp = gcList1, row = dwgcRcj }).ToList();
             foreach (var c in qdDezcss)
             {
