@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             zhysModel.IsDj = xmlNodeProj.Attributes.GetNamedItem("IsChange").Value.StringToBool();
             // With index 1, JE "2" and no quantity lines, the total unit price becomes a fixed
             // formula; the IsManual check below runs after it and may set the same value again.
-            if (index == 1 && xmlNodeProj.Attributes.GetNamedItem("JE").Value == "2" && xmlNodeProj.SelectSingleNode("GCLGSs").ChildNodes.Count==0)
+            if (index == 1 && xmlNodeProj.Attributes.GetNamedItem("JE").Value == "2" && (xmlNodeProj.SelectSingleNode("GCLGSs") == null || xmlNodeProj.SelectSingleNode("GCLGSs").ChildNodes.Count==0))
             {
                 zhysModel.Jsgs = zhysModel.Zhdj.ToString();
             }
