@@ -43,6 +43,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 {
 
                     bool bDefBz = true;
+                    if (ZhysList != null)
                     foreach (XmlElement Child in ZhysList)
                     {
                         var curMa = new CostItem3();
@@ -128,7 +129,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     }
 
                     //材料   同时删除已确定的
-                    sfdf.RemoveAll(_ => _.Sfdf == true);
+                    sfdf.RemoveAll(_ => _.Sfdf == true || _.Xmlb == StringTable.StringLookup.GetString(21838));
                     List<CostItem3> Gcsbcls = dwgc.dwgc_data.gZhys.gDicFbfx.Where(_ => _.JhzjLx > 1).ToList();
 
                     // A level depends on the parent's Fbcch as it stands when this row is visited.
