@@ -386,6 +386,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <returns></returns>
         private string GetQfName(string strKind, int intQfid)
         {
+            qfName = string.Empty;
             if (strKind == "建筑")
             {
                 switch (intQfid)
