@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     zhys.Zhxs = 1;
                     zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                     zhys.Cgdw = zhys.Dw;
-                    if (zhys.Dw.Left(2) == "10m")
+                    if (zhys.Dw.Left(3) == "10m")
                     {
                         zhys.Zhxs = 10;
                         zhys.Cysl = zhys.Yssl * zhys.Zhxs;
