@@ -79,6 +79,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // loses one entry per summary row it joins.
                     var firstdezctemp = dwgc.dwgc_data.gZhys.gDicDezc.FirstOrDefault(l => l.Nmxh == item.Bh);
                     dwgc.dwgc_data.gZhys.gDicDezc.Remove(firstdezctemp);
+                    foreach (var restdezc in dwgc.dwgc_data.gZhys.gDicDezc.Where(l => l.Nmxh == item.Bh))
+                    {
+                        restdezc.Dj = firsttemp;
+                    }
                 }
             }
 
