@@ -27,6 +27,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             List<RcjRecord> listRcj = listRcjHz.Where(h => h.Sl != 0 && h.RcjLb == 1).ToList();
             List<RcjRecord> listRcj2 = listRcjHz.Where(h => h.Sl != 0 && h.RcjLb == 2).ToList();
             List<RcjRecord> listRcj3 = listRcjHz.Where(h => h.Sl != 0 && h.RcjLb == 3).ToList();
+            listRcj.AddRange(listRcj2);
+            listRcj.AddRange(listRcj3);
 
             //定额跨栏
             //主材    
@@ -138,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
             // Joins properties of ZaoJia_GC_Rcj to codes whose Name has a property name after the
             // first underscore. A Name with no underscore makes Split('_')[1] throw.
-            foreach (var pr in typeof(ZaoJia_GC_Rcj).GetProperties().Join(List150000203, pr => pr.Name, Ztb => Ztb.Name.Split('_')[1].ToString(), (pr, Ztb) => new { pr, Ztb }).Where(a => a.Ztb.Lb == "1500002_03010000 ").Select(a => new { a.pr, a.Ztb.Bm }))
+            foreach (var pr in typeof(ZaoJia_GC_Rcj).GetProperties().Join(List150000203, pr => pr.Name, Ztb => Ztb.Name.Split('_')[1].ToString(), (pr, Ztb) => new { pr, Ztb }).Where(a => a.Ztb.Lb == "1500002_03010000").Select(a => new { a.pr, a.Ztb.Bm }))
             {
                 zecrcj.Data.Param[pr.pr.Name] = pr.Bm;
             }
