@@ -141,7 +141,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         Items itm = item.c2.Items.FirstOrDefault(s => s.Bm == item.Bm);
                         if (itm != null)
                         {
-                            DetailList.SetAttribute("deducation", itm.Bm);
+                            var itmFl = dwgc.dwgc_data.gJjcx.gJjcx.FirstOrDefault(d => d.Code == itm.Bm);
+                            DetailList.SetAttribute("deducation", itmFl == null ? "0" : itmFl.Fl.ToString());
                         }
                         else if (dwgc.dwgc_data.gJjcx.gJjcx.FirstOrDefault(d => d.Code == item.c2.Bm) == null)
                         {
