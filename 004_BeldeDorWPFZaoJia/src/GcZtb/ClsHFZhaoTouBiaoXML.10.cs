@@ -215,9 +215,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             sbXm_new.ClID = sbXm.Attributes.GetNamedItem("组价ID").Value;
                             // In mode 1 the file quantity is taken as is; otherwise it becomes a
                             // per-unit amount. Example: 20 over an item quantity of 4 gives 5,
-                            // rounded to the configured precision. An item quantity of zero makes
-                            // this division throw.
-                            if (this.m_InttbBzJk == 1)
+                            // rounded to the configured precision. An item quantity of zero keeps
+                            // the file quantity as is.
+                            if (this.m_InttbBzJk == 1 || jyFbfx.Yssl == Decimal.Zero)
                             {
                                 sbXm_new.Sl = sbXm.Attributes.GetNamedItem("工程量").Value.StringToDecimal();
                             }
