@@ -158,11 +158,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         zz.Cysl = zz.Yssl * Convert.ToDecimal(zz.Zhxs);
                         zz.Cgdw = zz.Dw.Right(zz.Dw.Length - 2);
                     }
-                    if (zz.Dw.Left(3) == "10몹캘")
+                    if (zz.Dw.Left(4) == "10몹캘")
                     {
                         zz.Zhxs = 10;
                         zz.Cysl = zz.Yssl * Convert.ToDecimal(zz.Zhxs);
-                        zz.Cgdw = zz.Dw.Right(zz.Dw.Length - 3);
+                        zz.Cgdw = zz.Dw.Right(zz.Dw.Length - 4);
                     }
                     // Example: Dw "1000m3" with Yssl 2.5 passes this test and then the next one
                     // overrides it, giving Zhxs 1000, Cysl 2500 and Cgdw "m3". A unit with no
