@@ -54,6 +54,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (bFind)
                         break;
                 }
+                if (!bFind)
+                {
+                    MessageBox.Show("从招标文件中，找不到单位工程[" + StrDWGCBH + "]。解析终止！", ADefine.MESSAGEBOX_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 // After a match, this is the unit-project node whose number equals StrDWGCBH. The
                 // table lookups below are made relative to it.
                 AData = tmpNdList99;
@@ -145,6 +150,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     }
                     if (bFind)
                         break;
+                }
+                if (!bFind)
+                {
+                    MessageBox.Show("从招标文件中，找不到单位工程[" + StrDWGCBH + "]。解析终止！", ADefine.MESSAGEBOX_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
                 AData = tmpNdList99;
 
@@ -271,6 +281,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (bFind)
                         break;
                 }
+                if (!bFind)
+                {
+                    MessageBox.Show("从招标文件中，找不到单位工程[" + StrDWGCBH + "]。解析终止！", ADefine.MESSAGEBOX_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 AData = tmpNdList99;
 
                 try
@@ -353,6 +368,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (bFind)
                         break;
                 }
+                if (!bFind)
+                {
+                    MessageBox.Show("从招标文件中，找不到单位工程[" + StrDWGCBH + "]。解析终止！", ADefine.MESSAGEBOX_ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 AData = tmpNdList99;
 
                 try
@@ -413,7 +433,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // The command is x, then the archive name, then the target folder, then -y. The -y
                 // switch answers prompts automatically, which matters because the window is hidden
                 // and no one could answer them.
-                string Parameters = "x " + rarName + " " + unRarPath + " -y";
+                string Parameters = "x \"" + rarName + "\" \"" + unRarPath + "\" -y";
                 System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo();
                 info.FileName = strPath;
                 info.Arguments = Parameters;
