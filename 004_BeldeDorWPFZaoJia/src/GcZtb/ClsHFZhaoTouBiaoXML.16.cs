@@ -17,10 +17,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             #region 重要修改 20170808 先初始化取费模板   所有工程类统一处理
             var gc = GlobalZaoJia.gSet.DeData.GetJjff(dwgc.GetValue(XmlNodeName.dwgc_data, XmlNodeName.gcLb));
             //如果当前取费列表大于1  多余的设为非默认
-            if (dwgc.dwgc_data.gJjcx.gJjcxList.Count(h => h.Fl != 100.0M) > 1)
+            if (dwgc.dwgc_data.gJjcx.gJjcxList.Count(h => h.Mrqf == true) > 1)
             {
-                // More than one option below 100 means no single default can stand, so every flag
-                // is cleared; a single reduced-rate option keeps its flag.
+                // More than one default means no single default can stand, so every flag is
+                // cleared and the step below picks the default again.
                 foreach (var h in dwgc.dwgc_data.gJjcx.gJjcxList)
                 {
                     h.Mrqf = false;
