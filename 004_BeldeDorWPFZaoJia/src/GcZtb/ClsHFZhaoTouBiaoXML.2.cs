@@ -76,7 +76,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // the whole build fails through the catch block.
                     xe2.SetAttribute(StringLookup.GetString(122038), Item.Code.Trim());
                     xe2.SetAttribute(StringLookup.GetString(91648), Item.Jsgs.Trim());
-                    xe2.SetAttribute(StringLookup.GetString(87092), Item.Xmlb.Trim());
+                    xe2.SetAttribute(StringLookup.GetString(87092), (Item.Xmlb ?? string.Empty).Trim());
                     xe2.SetAttribute(StringLookup.GetString(43792), Item.Bz);
 
                     xe3 = xe2;
