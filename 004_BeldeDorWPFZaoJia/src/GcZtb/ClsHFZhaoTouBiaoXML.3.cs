@@ -42,7 +42,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // the attribute is empty. For example, a total of 1200 divided by a GetDivisor result
             // of 40 gives "30.00". Values are rounded to two decimals with "{0:f2}".
             Item.SetAttribute("RGF", zhys.Sjgcl != 0 ? string.Format("{0:f2}", zhys.Rgf / GetDivisor(zhys)) : "");
-            Item.SetAttribute("CLF", zhys.Sjgcl != 0 ? string.Format("{0:f2}", zhys.Glf / GetDivisor(zhys)) : "");
+            Item.SetAttribute("CLF", zhys.Sjgcl != 0 ? string.Format("{0:f2}", zhys.Clf / GetDivisor(zhys)) : "");
             Item.SetAttribute("JXF", zhys.Sjgcl != 0 ? string.Format("{0:f2}", zhys.Jxf / GetDivisor(zhys)) : "");
             Item.SetAttribute("SBF", string.Format("{0:f2}", zhys.Sbf));
             Item.SetAttribute("QTF", zhys.Sjgcl != 0 ? string.Format("{0:f2}", zhys.Qtgc / GetDivisor(zhys)) : "");
@@ -79,7 +79,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     Item1.SetAttribute("HSZHDJ", string.Format("{0:f2}", chidan.Zhhj));
                     Item1.SetAttribute("QDID", MapQfidToText(Qdid, chidan.Qfid));
                     Item1.SetAttribute("RGF", chidan.Sjgcl != 0 ? string.Format("{0:f2}", chidan.Rgf / GetDivisor(chidan)) : "");
-                    Item1.SetAttribute("CLF", chidan.Sjgcl != 0 ? string.Format("{0:f2}", chidan.Glf / GetDivisor(chidan)) : "");
+                    Item1.SetAttribute("CLF", chidan.Sjgcl != 0 ? string.Format("{0:f2}", chidan.Clf / GetDivisor(chidan)) : "");
                     Item1.SetAttribute("JXF", chidan.Sjgcl != 0 ? string.Format("{0:f2}", chidan.Jxf / GetDivisor(chidan)) : "");
                     Item1.SetAttribute("SBF", string.Format("{0:f2}", chidan.Sbf));
                     Item1.SetAttribute("QTF", chidan.Sjgcl != 0 ? string.Format("{0:f2}", chidan.Qtgc / GetDivisor(chidan)) : "");
