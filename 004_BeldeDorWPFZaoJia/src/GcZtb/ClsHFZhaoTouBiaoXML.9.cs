@@ -52,29 +52,6 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),item.ClID);
         itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),amount));
     }
-    var rootGroups2=from item in zhys.ListRcj
-            where (item.PbParent is null || item.PbParent.PbZt==1) && item.IsDczc==true 
-            group item by new{item.ClID,item.Jdj,item.SjElfge} into g select  new{ Key=g.Key, sl=g.Sum(q=>q.Rgfy+q.Clfy+q.Jxfy)};
-    foreach(var entry in rootGroups2){
-        if ((entry.Key.ClID== StringTable.StringLookup.GetString(15304) || entry.Key.ClID== "") || entry.sl==0 ){ continue;};
-        itemElement=doc.CreateElement(StringTable.StringLookup.GetString(162772));
-        listElement.AppendChild(itemElement);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),entry.Key.ClID);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),entry.sl));
-    }
-    var splitItems2=from item in zhys.ListRcj
-    where !(item.PbParent is null || item.PbParent.PbZt==1) && item.IsDczc==true 
-    select item;
-    foreach(var item in splitItems2){
-        if (item.ClID== StringTable.StringLookup.GetString(15304) || item.ClID== "" ){ continue;};
-        // The grouped rule gives 0 unless every parent has PbLb 3.
-        decimal amount=CalculateGroupedAmount(item,2);
-        if (amount==0){continue;};
-        itemElement=doc.CreateElement(StringTable.StringLookup.GetString(162772));
-        listElement.AppendChild(itemElement);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),item.ClID);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),amount));
-    }
     // Only PbLb 1 and 2 count here. IsDczc is part of the key, so the same ClID can appear twice.
     var strs= new[]{1,2};
     var flagGroups=   from item in zhys.ListRcj
@@ -87,32 +64,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),entry.Key.ClID);
         itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),entry.sl));
     }
-    var flagGroups2=from item in zhys.ListRcj
-            where (item.PbParent is null || item.PbParent.PbZt==1) && strs.Contains(item.PbLb) 
-            group item by new{item.ClID, item.Jdj,item.SjElfge,item.IsDczc} into g select  new{ Key=g.Key, sl=g.Sum(q=>q.Rgfy+q.Clfy+q.Jxfy)};
-    foreach(var entry in flagGroups2){
-        if ((entry.Key.ClID== StringTable.StringLookup.GetString(15304) || entry.Key.ClID== "") || entry.sl==0){continue;};
-        itemElement=doc.CreateElement(StringTable.StringLookup.GetString(162772));
-        listElement.AppendChild(itemElement);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),entry.Key.ClID);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),entry.sl));
-    }
     var splitChildren=from item in zhys.ListRcj
     where !(item.PbParent is null || item.PbParent.PbZt==1) && strs.Contains(item.PbLb) 
     select item;
     foreach(var item in splitChildren){
-        if (item.ClID== StringTable.StringLookup.GetString(15304) || item.ClID== "" ){ continue;};
-        decimal amount=CalculateProportionalAmount(item,2);
-        if (amount==0){continue;};
-        itemElement=doc.CreateElement(StringTable.StringLookup.GetString(162772));
-        listElement.AppendChild(itemElement);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(161944),item.ClID);
-        itemElement.SetAttribute(StringTable.StringLookup.GetString(52372),string.Format(StringTable.StringLookup.GetString(79286),amount));
-    }
-    var unsplitChildren=from item in zhys.ListRcj
-    where !( item.PbParent is null || item.PbParent.PbZt==1) && strs.Contains(item.PbLb)
-    select item;
-    foreach(var item in unsplitChildren){
         if (item.ClID== StringTable.StringLookup.GetString(15304) || item.ClID== "" ){ continue;};
         decimal amount=CalculateProportionalAmount(item,2);
         if (amount==0){continue;};
@@ -151,18 +106,6 @@ private decimal CalculateProportionalAmount(CostItem item ,int mode =1){
          return mode==1 ? (item.Sjsl*item.DeParent.Sjgcl).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl) : item.Sjsl.Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
     }
     else if (!(item.PbParent is null)) { if (!item.PbParent.IsChaiFen) return 0; return (item.Sjsl * CalculateProportionalAmount(item.PbParent, mode)).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);}
-    else return result;
-}
-/// <summary>
-/// Same chain as CalculateProportionalAmount, but every parent must also have PbLb 3, otherwise the
-/// result is 0.
-/// </summary>
-private decimal CalculateGroupedAmount(CostItem item ,int mode =1){
-    decimal result=0;
-    if ( item.PbParent is null) {
-         return mode==1 ? (item.Sjsl*item.DeParent.Sjgcl).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl) : item.Sjsl.Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
-    }
-    else if (!(item.PbParent is null)) { if (!item.PbParent.IsChaiFen) return 0; if (item.PbParent.PbLb !=3) return 0; return (item.Sjsl * CalculateGroupedAmount(item.PbParent, mode)).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);}
     else return result;
 }
 #endregion
