@@ -491,11 +491,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                             }
-                            if (dr.Dw.Left(5) == "10^4")
+                            if (dr.Dw.Left(4) == "10^4")
                             {
                                 dr.Zhxs = 10000;
                                 dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
-                                dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 5);
+                                dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                             }
                         }
                     }
@@ -540,11 +540,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                         }
-                        if (dr.Dw.Left(5) == "10^4")
+                        if (dr.Dw.Left(4) == "10^4")
                         {
                             dr.Zhxs = 10000;
                             dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
-                            dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 5);
+                            dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                         }
                     }
                 }
