@@ -60,6 +60,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!exit)
+                {
+                    System.Windows.Forms.MessageBox.Show("不能找到投标工程:" + StrDWGCBH, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 // All later lookups are relative to this unit project node.
                 nd = Sn; //“单位工程清单”的节点
 
@@ -164,6 +169,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         break;
                     }
+                }
+                if (!exit)
+                {
+                    System.Windows.Forms.MessageBox.Show("不能找到投标工程:" + StrDWGCBH, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
                 nd = Sn; //“单位工程清单”的节点
 
@@ -294,6 +304,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!exit)
+                {
+                    System.Windows.Forms.MessageBox.Show("不能找到投标工程:" + StrDWGCBH, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 nd = Sn; //“单位工程清单”的节点
 
                 //未计价材料清单列表
@@ -391,6 +406,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!exit)
+                {
+                    System.Windows.Forms.MessageBox.Show("不能找到投标工程:" + StrDWGCBH, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 nd = Sn; //“单位工程清单”的节点
 
                 //获取总承包服务费列表
@@ -462,7 +482,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // a single quoted argument. A null rarName becomes empty, while a null unRarPath
                 // would already have failed at the directory check. X extracts with full paths and
                 // -o+ overwrites existing files.
-                string arguments = @" X""" + (rarName ?? "").Replace("\"", "") + @""" """ + unRarPath.Replace("\"", "") + @""" -o+ ";//用于解压
+                string arguments = @" X """ + (rarName ?? "").Replace("\"", "") + @""" """ + unRarPath.Replace("\"", "") + @""" -o+ ";//用于解压
                 System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo();
                 processStartInfo.FileName = strPath;
                 processStartInfo.Arguments = arguments;
