@@ -22,10 +22,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             try
             {
                 XmlElement xmlElement_Ztb = null;
-                // The initial code applies only until an item matches one of the two
-                // single-resource cases below; after that the code is never reset, so every later
-                // item without a match inherits the previous item's code rather than going back to
-                // A.0.2.7.
+                // Each item starts from A.0.2.7; only the two single-resource cases below replace
+                // it for that item.
                 string strCode = "A.0.2.7";
                 // Only children with IsZd false are written as rows; an empty list writes nothing
                 // and still returns true.
@@ -34,6 +32,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 {
                     xmlElement_Ztb = xmlDoc.CreateElement(@"第八工程量价表");
                     xmlPart.AppendChild(xmlElement_Ztb);
+                    strCode = "A.0.2.7";
                     // NodeSequence is a shared counter that keeps running across calls; it is not
                     // reset here, so numbering continues from wherever the previous section
                     // stopped.
