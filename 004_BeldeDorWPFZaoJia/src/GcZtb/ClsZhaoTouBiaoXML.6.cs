@@ -1,5 +1,6 @@
 using BeldeDor.WPF.ZaoJia.Models;
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using System.Linq;
@@ -36,11 +37,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     ele.SetAttribute("Qdh", i.Bh);
                     ele.SetAttribute("Qdmc", i.Mc);
                     ele.SetAttribute("Qddw", i.Dw);
-                    // N3 uses the current culture, so 1234.5 is written as "1,234.500" with group
-                    // separators, and the decimal mark can differ on other locales.
-                    ele.SetAttribute("Qdsl", string.Format("{0:N3}", i.Yssl));
-                    ele.SetAttribute("Zhdjf", string.Format("{0:N3}", i.Zhdj));
-                    ele.SetAttribute("Zhhj", string.Format("{0:N3}", i.Zhhj));
+                    // F3 with the invariant culture, so 1234.5 is written as "1234.500" without group
+                    // separators, and the decimal mark is always a point.
+                    ele.SetAttribute("Qdsl", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Yssl));
+                    ele.SetAttribute("Zhdjf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Zhdj));
+                    ele.SetAttribute("Zhhj", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Zhhj));
                     // Gclx is decided for every item and never carried over: a single flagged
                     // RcjLb 2 resource with RcjLbMx 0 or 1 gives "1", with RcjLbMx 2 gives "4",
                     // otherwise Qfid equal to a_qfid gives "3", and anything else gives "2".
@@ -61,19 +62,19 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         gclx = "2";
                     }
                     ele.SetAttribute("Gclx", gclx);
-                    ele.SetAttribute("Rgf", string.Format("{0:N3}", i.Rgf));
+                    ele.SetAttribute("Rgf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Rgf));
                     // Clf is the sum of three fields, so Fcf 10, Sptjj 2.5 and Sptjc 0.25 are
                     // written as "12.750".
-                    ele.SetAttribute("Clf", string.Format("{0:N3}", i.Fcf + i.Sptjj + i.Sptjc));
-                    ele.SetAttribute("Zcf", string.Format("{0:N3}", i.Zcf));
-                    ele.SetAttribute("Jxf", string.Format("{0:N3}", i.Jxf));
-                    ele.SetAttribute("Sbf", string.Format("{0:N3}", i.Sbf));
-                    ele.SetAttribute("Qt1", string.Format("{0:N3}", i.Qtgc1));
-                    ele.SetAttribute("Qt2", string.Format("{0:N3}", i.Qtgc2));
-                    ele.SetAttribute("Glf", string.Format("{0:N3}", i.Glf));
-                    ele.SetAttribute("Gf", string.Format("{0:N3}", i.Gf));
-                    ele.SetAttribute("Lr", string.Format("{0:N3}", i.Lr));
-                    ele.SetAttribute("Sj", string.Format("{0:N3}", i.Sj));
+                    ele.SetAttribute("Clf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Fcf + i.Sptjj + i.Sptjc));
+                    ele.SetAttribute("Zcf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Zcf));
+                    ele.SetAttribute("Jxf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Jxf));
+                    ele.SetAttribute("Sbf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Sbf));
+                    ele.SetAttribute("Qt1", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Qtgc1));
+                    ele.SetAttribute("Qt2", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Qtgc2));
+                    ele.SetAttribute("Glf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Glf));
+                    ele.SetAttribute("Gf", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Gf));
+                    ele.SetAttribute("Lr", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Lr));
+                    ele.SetAttribute("Sj", string.Format(CultureInfo.InvariantCulture, "{0:F3}", i.Sj));
                     ele.SetAttribute("Memo", i.Bz);
                     ///记录序号
                     NodeSequence++;
