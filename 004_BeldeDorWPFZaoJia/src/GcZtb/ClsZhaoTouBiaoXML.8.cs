@@ -254,9 +254,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             CostItem dezc = new CostItem();
                             dezc.Ysid = zhyse.Ysid;
                             dezc.ClID = d.Attributes.GetNamedItem(StringTable.StringLookup.GetString(166676)).Value;
-                            // When m_InttbBzJk is 1, the file amount is stored as it stands, with
-                            // no division by Yssl.
-                            if (m_InttbBzJk == 1)
+                            // When m_InttbBzJk is 1, or Yssl is zero, the file amount is stored as
+                            // it stands, with no division by Yssl.
+                            if (m_InttbBzJk == 1 || zhyse.Yssl == 0)
                             {
                                 dezc.Sl = d.Attributes.GetNamedItem(StringTable.StringLookup.GetString(166766)).Value.StringToDecimal();
                             }
@@ -265,8 +265,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 // When m_InttbBzJk is not 1, the file amount is turned into a
                                 // per-unit amount by dividing by the acceptance entry's Yssl and
                                 // rounding to PreZCSl places. For example, 12 over a Yssl of 4
-                                // gives 3. A Yssl of zero throws DivideByZeroException, and this
-                                // method does not catch it.
+                                // gives 3.
                                 dezc.Sl = decimal.Round(d.Attributes.GetNamedItem(StringTable.StringLookup.GetString(166766)).Value.StringToDecimal() / zhyse.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
                             }
                             dezc.Desl = dezc.Sl;
