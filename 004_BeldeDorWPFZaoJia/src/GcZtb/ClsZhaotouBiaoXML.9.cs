@@ -341,25 +341,25 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         t.Cysl = t.Yssl * (decimal)t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 2);
                     }
-                    if (t.Dw.Left(3) == "100米")
-                    {
-                        t.Zhxs = 10;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
-                        t.Cgdw = t.Dw.Right(t.Dw.Length - 3);
-                    }
-                    if (t.Dw.Left(3) == "100m")
+                    if (t.Dw.Left(4) == "100米")
                     {
                         t.Zhxs = 100;
                         t.Cysl = t.Yssl * (decimal)t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 3);
                     }
-                    if (t.Dw.Left(4) == "1000m")
+                    if (t.Dw.Left(4) == "100m")
+                    {
+                        t.Zhxs = 100;
+                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cgdw = t.Dw.Right(t.Dw.Length - 3);
+                    }
+                    if (t.Dw.Left(5) == "1000m")
                     {
                         t.Zhxs = 1000;
                         t.Cysl = t.Yssl * (decimal)t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 4);
                     }
-                    if (t.Dw.Left(5) == "10000m")
+                    if (t.Dw.Left(6) == "10000m")
                     {
                         t.Zhxs = 10000;
                         t.Cysl = t.Yssl * (decimal)t.Zhxs;
