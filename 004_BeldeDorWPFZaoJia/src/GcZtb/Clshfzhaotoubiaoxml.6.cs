@@ -120,13 +120,12 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         CostItem firstdezc = dwgc.dwgc_data.gZhys.gDicDezc.FirstOrDefault((CostItem p) => p.ClID == item2.ClID);
                         if (firstdezc != null)
                         {
-                            childElement2 = doc.CreateElement("Glcls");
-                            childElement.AppendChild(childElement2);
-                            childElement = childElement2;
-                            // Takes items from the same unit project whose dwnrbh does not start
+                            XmlElement glcls = doc.CreateElement("Glcls");
+                            childElement.AppendChild(glcls);
+                            // Takes items from the same unit project whose dwnrbh starts
                             // with the first item's dwnrbh.
                             foreach (CostItem item3 in (from CostItem p in dwgc.dwgc_data.gZhys.gDicDezc
-                                                              where p.dwgcbh == firstdezc.dwgcbh && !p.dwnrbh.StartsWith(firstdezc.dwnrbh)
+                                                              where p.dwgcbh == firstdezc.dwgcbh && p.dwnrbh.StartsWith(firstdezc.dwnrbh)
                                                               select p).ToList())
                             {
                                 // Only sub-items with ClID "999999" or an empty ClID and a nonzero
@@ -136,7 +135,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                     continue;
                                 }
                                 childElement2 = doc.CreateElement("Glcl");
-                                childElement.AppendChild(childElement2);
+                                glcls.AppendChild(childElement2);
                                 childElement2.SetAttribute("ClID", item3.ClID);
                                 childElement2.SetAttribute("Sl", $"{item3.Sl}");
                             }
