@@ -218,13 +218,12 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     dwgjJjcx.AppendChild(dwgjJjcxItem);
                     dwgjJjcxItem.SetAttribute("fyderorszcdm", item.FyBh);
                     dwgjJjcxItem.SetAttribute("fyderorszcmc", item.FyMc);
-                    // Fl is passed through a custom format string, so its exact text in the
-                    // attribute depends on how decimal formatting reads "R00.##".
-                    dwgjJjcxItem.SetAttribute("fyderorszcfl", string.Format("{0:R00}.##", item.Fl));
+                    // Fl is written with at most two decimal places.
+                    dwgjJjcxItem.SetAttribute("fyderorszcfl", string.Format("{0:0.##}", item.Fl));
 
-                   // tmpStr is declared outside the loop and is not reset for each item. A Qfid
-                   // missing from this switch, such as 2, 5 or 7, writes whatever code the
-                   // previous item set. On the first item it writes the empty string.
+                   // tmpStr is reset for each item, so a Qfid missing from this switch, such as
+                   // 2, 5 or 7, writes the empty string.
+                   tmpStr = string.Empty;
                    switch (item.Qfid)
                     {
                         // Cases 11 and 19 both write the same code, and so do the comment labels
