@@ -507,7 +507,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
         {
             foreach (var item in listftrcj.Where(h => h.Bh.IndexOf("<bh-marker>", StringComparison.Ordinal) >= 0))
             {
-                var tempzcl = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjID_pb == item.RcjID).ToList();
+                var tempzcl = dwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Ysid == item.Ysid && h.RcjID_pb == item.RcjID).ToList();
                 if (tempzcl.Any())
                 {
                     foreach (var template in tempzcl)
@@ -880,8 +880,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             var resultdwgj = DbDatas.DbEntrance.getInstance().GetRcjDezc(strDekID, strClbh, max);
             if (!resultdwgj.Any()) return;
             ApplyYgzDej(xmpro, dwgc, resultdwgj);
-            // The RcjLbMx filter decides which rows are inserted here; the undo data below is
-            // filtered on PbLb instead.
+            // The RcjLbMx filter decides which rows are inserted here; the undo data below uses
+            // the same filter.
             foreach (var item in resultdwgj.Where(h => h.RcjLbMx != 0))
             {
                 item.Ysid = zhys.Ysid;
@@ -892,7 +892,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
             if (cmd != null)
             {
-                cmd.AddData(resultdwgj.Where(h => h.PbLb != 1).ToArray(), Operate.AddRow, true);
+                cmd.AddData(resultdwgj.Where(h => h.RcjLbMx != 0).ToArray(), Operate.AddRow, true);
             }
         }
 
@@ -1014,7 +1014,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             // Both totals are set to 1 to match the quantity of 1.
             dezcItem.DeHj = 1;
             dezcItem.XHj = 1;
-            dezcItem.RcjLb = 2;
+            dezcItem.RcjLb = 1;
             dwgc.dwgc_data.gZhys.gDicDezc.Add(dezcItem);
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);//解决定额调整后换算的问题
         }
