@@ -385,10 +385,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 gcc.Xxj = item.Xxj;
                 gcc.DeHj = item.DeHj;
                 gcc.XHj = item.XHj;
-                // The unit difference is market total minus quota total. Example: XHj 1500 and
-                // DeHj 1200 give 300. It is worked out before blanking and is not cleared in
+                // The unit difference is market unit price minus quota unit price. Example: Xxj 150
+                // and Dej 120 give 30. It is worked out before blanking and is not cleared in
                 // blank-form mode.
-                gcc.Dwjc = item.XHj - item.DeHj;
+                gcc.Dwjc = item.Xxj - item.Dej;
                 gcc.Bz = item.Bz;
             
                 // Sjxh counts only the records that are kept, so skipped records leave no gaps.
