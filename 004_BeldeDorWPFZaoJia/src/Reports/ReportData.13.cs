@@ -93,7 +93,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     // replacing the rate-book price set above.
                     gTemp.Zhhj = projectData.cal.JisuanJxOrPbDej(dezcResult, 2, resulteg.Qtffl); 
                 }
-                var resultdwgj = dezcResult.Where(t => t.RcjLb == 1);
+                var resultdwgj = dezcResult.Where(t => t.RcjLb == 1 || t.RcjLb == 2 || t.RcjLb == 3);
 
                 foreach (var result in resultdwgj)
                 {
