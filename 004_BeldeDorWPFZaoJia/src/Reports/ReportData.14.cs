@@ -276,7 +276,11 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         {
             // The report key is the last "_"-separated part of the guid, e.g. "ReportSys_RcjHz"
             // gives "RcjHz". A guid with no "_" is used whole.
-            var rptName = model.ReportGuid.Split('_').LastOrDefault();
+            var parts = model.ReportGuid.Split('_');
+            var rptName = parts.LastOrDefault();
+            // A trailing "_ch" is skipped for the key, and a "Zgj" part keeps its following part.
+            if (parts.Length > 1 && (rptName == "ch" || parts[parts.Length - 2] == "Zgj"))
+                rptName = rptName == "ch" ? parts[parts.Length - 2] : "Zgj_" + rptName;
             switch (rptName)
             {
                 case "file":
