@@ -628,10 +628,12 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                               StringLookup.GetString(148532);
 
                     // The script goes on the first cell of the data band when one exists, so it
-                    // runs before any cell in the row prints. Only the first column with a row sum
-                    // has none to attach to and carries it itself.
+                    // runs before any cell in the row prints; it is appended to the scripts of
+                    // earlier row-sum columns there. Only the first column with a row sum has none
+                    // to attach to and carries it itself.
                     if (dataBand1.Components.Count > 0)
-                        dataBand1.Components[0].BeforePrintEvent = new StiBeforePrintEvent(strCode);
+                        dataBand1.Components[0].BeforePrintEvent =
+                            new StiBeforePrintEvent(dataBand1.Components[0].BeforePrintEvent?.Script + strCode);
                     else
                         stiTextname.BeforePrintEvent = new StiBeforePrintEvent(strCode);
                 }
@@ -1043,6 +1045,14 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     // On the last page, the border covers the continuation row plus the 1.3-high
                     // total row, which is 2.3 row heights.
                     footerBand2.Components.Add(new StiEndPointPrimitive {ClientRectangle = new RectangleD(page.Width, cls.ReportSet.RowHeight * 2.3, 0, 0), ReferenceToGuid = guid});
+                    page.Components.Add(new StiRectanglePrimitive {Guid = guid, Size = (float) cls.ReportSet.BorderOuterSize, PrintOn = StiPrintOnType.OnlyLastPage});
+                }
+                else
+                {
+                    guid = StiGuidUtils.NewGuid();
+                    headerBand1.Components.Add(new StiStartPointPrimitive {ClientRectangle = new RectangleD(0, 0, 0, 0), ReferenceToGuid = guid});
+                    // Without the total row, the last-page border covers only the continuation row.
+                    footerBand2.Components.Add(new StiEndPointPrimitive {ClientRectangle = new RectangleD(page.Width, cls.ReportSet.RowHeight, 0, 0), ReferenceToGuid = guid});
                     page.Components.Add(new StiRectanglePrimitive {Guid = guid, Size = (float) cls.ReportSet.BorderOuterSize, PrintOn = StiPrintOnType.OnlyLastPage});
                 }
             }
