@@ -28,7 +28,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             double result = 0;
             // Visibility is an exact, case-sensitive string match on "True". Any other spelling
             // counts as hidden.
-            List<Hashtable> columnListWhere = _columnList.Where(pv => pv["Visible"].Equals("True")).ToList();
+            List<Hashtable> columnListWhere = _columnList.Where(pv => "True".Equals(pv["Visible"])).ToList();
             // A width that is not numeric makes double.Parse throw here.
             double sumWidth = columnListWhere.Sum(pv => double.Parse(pv["width"].ToString()));
 
@@ -59,7 +59,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     }
                     // In the lower half (top at least 0.5), the crossing column is also taken
                     // while the span still reaches less than half of w.
-                    if (top >= 0.5 && (current - currentWidth) / w < 0.5)
+                    if (top >= 0.5 && (currentWidth - current) / w < 0.5)
                     {
                         currentWidth += Math.Round(w / sumWidth * double.Parse(hs["width"].ToString()), 2);
                         break;
@@ -143,6 +143,8 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     if (!xmlEleRootChildNode.HasChildNodes) continue;
                     foreach (XmlNode childNode in xmlEleRootChildNode.ChildNodes)
                     {
+                        // A comment is no column, so it gets no table.
+                        if (childNode.NodeType == XmlNodeType.Comment) continue;
                         XmlNamedNodeMap xmlAttrColumn = childNode.Attributes;
                         Hashtable hashtable = new Hashtable();
                         if (xmlAttrColumn != null)
@@ -162,9 +164,8 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                             // empty when there is no field binding.
                             hashtable.Add("FieldValueString", filedValueString);
                         }
-                        // A child node with no attributes, such as a comment or text node, is
-                        // still added as an empty table. Positions in columnList therefore follow
-                        // the child nodes.
+                        // Any other child node with no attributes, such as a text node, is still
+                        // added as an empty table.
                         columnList.Add(hashtable);
                     }
                 }
