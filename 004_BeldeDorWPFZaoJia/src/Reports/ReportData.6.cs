@@ -223,11 +223,11 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 tempS.DeSbgzf = jjflItem.Sl * jjflItem.Xxj;
                 tempS.Dj = jjflItem.Xxj;
                 tempS.Sbgzf = jjflItem.Sl * jjflItem.Xxj;
-                // Tax is the rate times the unit price, not times the line amount. For example, Sl
-                // 3, Xxj 100 and fl 0.09 give Sbgzf 300, Sj 9 and Sbf 309.
-                tempS.Sj = fl * jjflItem.Xxj;
-                tempS.Desbf = fl * jjflItem.Xxj + jjflItem.Sl * jjflItem.Xxj;
-                tempS.Sbf = fl * jjflItem.Xxj + jjflItem.Sl * jjflItem.Xxj;
+                // Tax is the rate times the line amount. For example, Sl
+                // 3, Xxj 100 and fl 0.09 give Sbgzf 300, Sj 27 and Sbf 327.
+                tempS.Sj = fl * jjflItem.Sl * jjflItem.Xxj;
+                tempS.Desbf = fl * jjflItem.Sl * jjflItem.Xxj + jjflItem.Sl * jjflItem.Xxj;
+                tempS.Sbf = fl * jjflItem.Sl * jjflItem.Xxj + jjflItem.Sl * jjflItem.Xxj;
                 hz.Add(tempS);
             }
 
