@@ -134,9 +134,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 foreach (var parent in parentTemp)
                 {
                     List<CostItem3> childTemp = new List<CostItem3>();
-                    // childTemp holds only marked descendants of the ancestor.
-                    CollectMarkedDescendants(parent, childTemp);
-                    if(!childTemp.Any(r => r.Fbcch == 0))
+                    // childTemp holds all descendants of the ancestor.
+                    CollectAllDescendants(parent, childTemp);
+                    if(!childTemp.Any(r => r.Fbcch == 0) && !ret.Contains(parent))
                         ret.Add(parent);
                 }
 
