@@ -23,6 +23,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			Data.GcInfo.Add(gInfo);
 			List<ZaoJia_Property> 单位工程列表 = this.projectData.gGcList.Where(a => a.Lx == "单位工程").ToList();
 			List<CostItem3> Datalist = new List<CostItem3>();
+			List<CostItem3> 清空编号 = new List<CostItem3>();
 			int cc = 1;
 			foreach(var item_ in 单位工程列表)
 			{
@@ -77,10 +78,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 				{
 					ShowMessage("临时防疫分部项目查找失败!", StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None);
 				}
-				// Top-level divisions are added too, so the earthworks division (if it has no
-				// parent) appears twice here. Rows are keyed on Bh and Mc, so its amount is added
-				// a second time.
-				AllZhys.AddRange(item_.dwgc_data.gZhys.gDicFbfx.Where(a => a.Parent == null));
+				// Top-level divisions are added too, skipping any already collected, so the
+				// earthworks division appears only once.
+				AllZhys.AddRange(item_.dwgc_data.gZhys.gDicFbfx.Where(a => a.Parent == null && !AllZhys.Contains(a)).ToList());
 				foreach(var qd in AllZhys)
 				{
 					// Rows from different unit projects merge when both Bh and Mc match, so the
@@ -97,10 +97,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 							Xmlb = qd.Xmlb == "" ? 0.ToString() : qd.Xmlb
 						};
 						// Any item with a category loses its code in the report. Bh is cleared
-						// only after it was used as the match key above, so merging still works.
+						// only after every project has been merged, so merging still works.
 						if(!string.IsNullOrEmpty(qd.Xmlb))
 						{
-							zhys.Bh = "";
+							清空编号.Add(zhys);
 						}
 						Datalist.Add(zhys);
 					}
@@ -122,6 +122,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			foreach(var qd in Datalist)
 			{
 				qd.Xh = cc.ToString();
+				if(清空编号.Contains(qd))
+				{
+					qd.Bh = "";
+				}
 				cc++;
 			}
 			if(this.ZeroAmounts)
@@ -177,7 +181,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			{
 				ShowMessage("临时防疫分部项目查找失败!", StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None);
 			}
-			qd.AddRange(单位工程.dwgc_data.gZhys.gDicFbfx.Where(a => a.Parent == null));
+			qd.AddRange(单位工程.dwgc_data.gZhys.gDicFbfx.Where(a => a.Parent == null && !qd.Contains(a)).ToList());
 			List<CostItem3> Datalist = new List<CostItem3>();
 			int cc = 1;
 			// This is the single-project version: there is no merging or sorting, so rows keep the
