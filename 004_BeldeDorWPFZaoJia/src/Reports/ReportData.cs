@@ -97,9 +97,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             {
                 int Startflag = strsource.IndexOf("[",StringComparison.Ordinal);
                 int EndFlag = strsource.IndexOf("]", StringComparison.Ordinal);
-                // Keeps everything up to 11 characters past the first "[", which must line up with
+                // Keeps everything up to 10 characters past the first "[", which must line up with
                 // the 12-character offset GetAccuracy reads from "v1[".
-                string outSourcestr = strsource.Substring(0, Startflag + 11);
+                string outSourcestr = strsource.Substring(0, Startflag + 10);
                 // Copies from the first "]" to the end, so the closing bracket and any suffix
                 // survive the swap.
                 string outSourceEnd = strsource.Substring(EndFlag, strsource.Length - EndFlag);
