@@ -41,10 +41,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 }
                 List<List<ZaoJia_GC_ClZcde>> groups = new List<List<ZaoJia_GC_ClZcde>>();
                 int offset = 0;
-                // When the count is an exact multiple of three (including zero), the loop reaches
-                // offset == Count and adds one empty group, which still yields a row with no quota
-                // columns filled.
-                while (offset <= zcdeList.Count)
+                // The loop stops once offset reaches Count, so an exact multiple of three adds no
+                // empty group.
+                while (offset < zcdeList.Count)
                 {
                     // Groups are filled three at a time; only the last group may hold fewer. For 7
                     // items the groups are 3, 3 and 1.
