@@ -52,7 +52,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 // Subitems are cut into groups of at most three, one report row per group; for
                 // example 7 subitems give groups of 3, 3 and 1.
                 var splitDes = new List<List<ZaoJia_GC_ClZbysde>>();
-                for (int i = 0; i <= listdes.Count(); i += 3)
+                for (int i = 0; i < listdes.Count(); i += 3)
                 {
                     if (listdes.Count() - i >= 3)
                     {
@@ -217,8 +217,8 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                                 }
                             }
 
-                            zccldjjs.Defylst.Fzscffl2 = itemync.Fzsc;
-                            zccldjjs.Defylst.Gyffl2 = itemync.Gysg;
+                            zccldjjs.Defylst.Fzscffl3 = itemync.Fzsc;
+                            zccldjjs.Defylst.Gyffl3 = itemync.Gysg;
                             zccldjjs.Defylst.Fzscf3 = (zccldjjs.Defylst.Def3_1 * itemync.Fzsc).Round();
                             zccldjjs.Defylst.Gyf3 = (zccldjjs.Defylst.Def3_2 * itemync.Gysg).Round();
                             zccldjjs.Defylst.Hj3 = (zccldjjs.Defylst.Zjf3 + zccldjjs.Defylst.Fzscf3 + zccldjjs.Defylst.Gyf3).Round();
@@ -296,7 +296,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             var splitBySeg = new List<List<ZaoJia_GC_DeRcjXs>>();
             // Unique resources are cut into groups of at most eight, one header row per group; for
             // example 19 resources give groups of 8, 8 and 3.
-            for (int i = 0; i <= allfzrcj.Count(); i += 8)
+            for (int i = 0; i < allfzrcj.Count(); i += 8)
             {
                 if (allfzrcj.Count() - i >= 8)
                 {
