@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                                 {
                                     var index9 =
                                     bjItems.QbdgclqdXx.IndexOf(bjItems.QbdgclqdXx.FirstOrDefault(p => p.Xc.StringToDecimal() > 99));
-                                    if (index9 > 0)
+                                    if (index9 >= 0)
                                     {
                                         bjItems.QbdgclqdXx.Insert(index9, Qdxx);
                                     }
@@ -81,7 +81,10 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                                     {
                                         index9 =
                                         bjItems.QbdgclqdXx.IndexOf(bjItems.QbdgclqdXx.FirstOrDefault(p => p.Xc == ""));
-                                        bjItems.QbdgclqdXx.Insert(index9, Qdxx);
+                                        if (index9 >= 0)
+                                            bjItems.QbdgclqdXx.Insert(index9, Qdxx);
+                                        else
+                                            bjItems.QbdgclqdXx.Add(Qdxx);
                                     }
                                 }
                                 else
