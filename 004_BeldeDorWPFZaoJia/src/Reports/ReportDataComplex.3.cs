@@ -310,7 +310,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             item_1.Mc = ("》》全章");
             // The first signing row that passes the name check supplies the value for the
             // whole-document stamp line.
-            item_1.Csz = ocl.FirstOrDefault(PredicateCache.Instance.IsQfflMcMatch).SelectStr;
+            item_1.Csz = ocl.FirstOrDefault(PredicateCache.Instance.IsQfflMcMatch)?.SelectStr ?? "";
             zjwjbcde.Dwgcxx.Add(item_1);
 
 
@@ -377,7 +377,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                         Hj = ccgg.Zhhj
                     };
 
-                    var qdchildren = ccgg.Children;
+                    var qdchildren = qdzf_3.Children;
                     // The counter maps the first, second and third child to columns 1, 2 and 3.
                     // Any child after the third is counted but not written.
                     var num5 = 1;
@@ -399,7 +399,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                         {
                             djfxbhj.Mc3 = qd.Mc;
                             djfxbhj.Je3 = qd.Zhhj;
-                            djfxbhj.Sldw2 = qd.Dw;
+                            djfxbhj.Sldw3 = qd.Dw;
                         }
                         num5++;
                     }

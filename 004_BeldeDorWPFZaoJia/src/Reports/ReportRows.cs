@@ -309,6 +309,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         public string Mc5 { get; set; }
         public string Sldw1 { get; set; }
         public string Sldw2 { get; set; }
+        public string Sldw3 { get; set; }
         public string Je { get; set; }
         public decimal Sl { get; set; }
         public decimal Dj { get; set; }
