@@ -470,6 +470,14 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     item.Defylst.Hjzh = 0;
                     item.Defylst.Dwdj = 0;
                     item.Defylst.Qddj = 0;
+                    item.Qddj = 0;
+
+                    item.Defylst.Qtgcf1 = 0;
+                    item.Defylst.Qtgcf2 = 0;
+                    item.Defylst.Qgf = 0;
+                    item.Defylst.Gf = 0;
+                    item.Defylst.Lr = 0;
+                    item.Defylst.Sj = 0;
 
                     foreach (var itemdeexx in item.Qddexx)
                     {
