@@ -138,7 +138,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             {
                 case "人材机直接费合计":
                     {
-                        tmpdj = Item.Rgjj + Item.Jxjj;
+                        tmpdj = Item.Rgjj + Item.Fcjj + Item.Zcjj + Item.Jxjj;
                         break;
                     }
                 case "直接工程费(企业)":
@@ -209,7 +209,7 @@ System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
                 Gcdjfxb gcItem = new Gcdjfxb();
 
-                gcItem.Xmh = GcFuctionHelper.GetZhysParentBh(Item.Parent);
+                gcItem.Xmh = GcFuctionHelper.GetZhysParentBh(Item);
                 gcItem.Xmmc = Item.Mc;
                 gcItem.Dw = Item.Dw;
                 gcItem.Dj = Item.Zhdj;
