@@ -225,12 +225,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     listList.Add(item);
                 }
 
-                if (ZhysList.Count % a == 0)
-                {
-                    var item1 = new ZhysQdChaifen();
-                    listList.Add(item1);
-                }
-                else
+                if (ZhysList.Count % a != 0)
                 {
                     var item = new ZhysQdChaifen();
                     if ((count * a) < ZhysList.Count) item.Children.Add(ZhysList[count * a]);
@@ -383,6 +378,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     temp.RcjLb = rcj.RcjLb;
                     temp.RcjLbMx = rcj.RcjLbMx;
                     temp.IsChaiFen = rcj.IsChaiFen;
+                    temp.IsShouZiPipei = rcj.IsShouZiPipei;
                     temp.Sl = this.ComputeParentScaledQty(rcj);
                     temp.IsZycl = true;
                     listResult.Add(temp);
