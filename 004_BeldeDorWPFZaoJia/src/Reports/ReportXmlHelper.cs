@@ -217,7 +217,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             T xT = (T)Activator.CreateInstance(typeof(T));
             System.Reflection.PropertyInfo[] propertyInfo = typeof(T).GetProperties();
             foreach(var p in propertyInfo.Where(memberInfo => !memberInfo.Name.Equals(nameof(Report))))
-                EntityHelper.SetValue<T>(xT, p, xNode.Attributes().First(s => s.Name == p.Name).Value);
+                if (xNode.Attribute(p.Name) != null) EntityHelper.SetValue<T>(xT, p, xNode.Attribute(p.Name).Value);
             return xT;
         }
         public XmlNode GetNode(string ElementName)
@@ -338,7 +338,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 foreach (System.Reflection.PropertyInfo p in PropertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
                 {
                     XmlAttribute xmlAttribute = doc.CreateAttribute(p.Name);
-                    xmlAttribute.Value = p.GetValue(Item, null).ToString();
+                    xmlAttribute.Value = p.GetValue(Item, null)?.ToString() ?? "";
                     Resultp.Attributes.Append(xmlAttribute);
                 }
                 pNode.AppendChild(Resultp);
@@ -372,7 +372,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             foreach (System.Reflection.PropertyInfo p in propertyInfo.Where(h => !h.Name.Equals(nameof(Report))))
             {
                 // SetAttribute overwrites attributes of the same name that already exist.
-                ele.SetAttribute(p.Name, p.GetValue(Prop, null).ToString());
+                ele.SetAttribute(p.Name, p.GetValue(Prop, null)?.ToString() ?? "");
             }
         }
         /// <summary>
@@ -389,7 +389,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 // Each property maps to a child element named after it, created on first save. Its
                 // value goes into the AttrName attribute, "value" by default.
                 XmlNode node = (pNode.SelectSingleNode(p.Name) ?? pNode.AppendChild(pNode.OwnerDocument.CreateElement(p.Name)));
-                ((XmlElement)node).SetAttribute(AttrName, p.GetValue(Prop, null).ToString());
+                ((XmlElement)node).SetAttribute(AttrName, p.GetValue(Prop, null)?.ToString() ?? "");
             }
         }
         /// <summary>
@@ -425,10 +425,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         {
             try
             {
-                XmlDocument xmlDoc = new XmlDocument();
+                XmlDocument xmlDoc = doc;
                 xmlDoc.XmlResolver = null;
-                // This edits a separate copy loaded from path, not doc.
-                xmlDoc.Load(path);
+                // This edits doc directly, like Insert and Delete.
 
                 XmlElement xe = (XmlElement)xmlDoc.SelectSingleNode(node);
                 if (!attribute.Equals(""))
