@@ -218,7 +218,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // Comparing against strOld skips all work when the user leaves the cell unchanged, so
             // no recalculation or modified flag results from a simple click through.
-            if (string.Equals(flexg[e.Row, e.Column].ToString(), strOld)) return;
+            if (string.Equals(Convert.ToString(flexg[e.Row, e.Column]), strOld)) return;
             // The selected item is checked for header rows, while the row's own data item is the
             // one updated; both are expected to be the same line.
             CostItem dezcSel = _currentDialog.dg_djzc.SelectedItem as CostItem;
@@ -310,8 +310,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     XianShiGJCL();
                     break;
                 case "XiShu":
-                    // This compares Sl, not XiShu, with the value captured for the XiShu column.
-                    if (dezcNew.Sl.ToString(CultureInfo.InvariantCulture) == strOld)
+                    // This compares XiShu with the value captured for the XiShu column.
+                    if (dezcNew.XiShu.ToString(CultureInfo.InvariantCulture) == strOld)
                     {
                         return;
                     }
