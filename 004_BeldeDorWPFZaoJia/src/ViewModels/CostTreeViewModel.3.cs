@@ -157,6 +157,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(xm.m_path, xm, false, false, false))
                         {
                             MessageBox.Show("保存工程项目：" + xm.m_path + "失败!", "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            view.IsEnabled = true;
+                            view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -187,10 +189,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // A snapshot now exists, so restore is allowed.
                 view.btnHuifu.IsEnabled = true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 view.IsEnabled = true;
                 view.Cursor = Cursors.Arrow;
+                MessageBox.Show("耗用材料调差系数错误！:" + ex.Message, "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
            
         }
@@ -277,6 +280,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(c1s.UnitProject, false, false, true))
                         {
+                            view.IsEnabled = true;
+                            view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -316,6 +321,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(xm.m_path, xm, false, false, false))
                         {
                             MessageBox.Show("保存工程项目：" + xm.m_path + "失败!", "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            view.IsEnabled = true;
+                            view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -332,7 +339,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 view.Cursor = Cursors.Arrow;
                 view.btnHuifu.IsEnabled = false;
-                view.btnHuifu.IsEnabled = false;
+                view.IsEnabled = true;
                 MessageBox.Show("耗用材料调差系数错误！:" + ex.Message + "恢复系数价失败!", "系统提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
