@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                    Sjfl = d.Rcjhz1.Sjfl,
                                    Cbffl = d.Rcjhz1.Cbffl,
                                    Xxj = d.Rcjhz1.Xxj,
-                                   IsLock = d.Rcjhz2.IsLock,
+                                   IsLock = d.Rcjhz1.RcjHz.IsLock,
                                    Rcjhz2 = d.Rcjhz2
                                }).ToList();
 
