@@ -297,7 +297,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             c = item,
                             Zybj = item.Parent.Zybj,//专业代码
-                            Zhbj = item.Parent.Zybj,//组合编码
+                            Zhbj = item.Bh,//组合编码
                             Zhmc = item.Zhmc,
                             Zhyspid = item.Zhys_PID,
                             Cc = item.Cc,
