@@ -245,11 +245,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // before lookups.
             this.dekIds = this.dekIds.Where( c => c != string.Empty ).Distinct().ToList( );
             //人材机指定值
+            Dictionary<StrcutRcjHz, decimal> oldSjfl = new Dictionary<StrcutRcjHz, decimal>();
             foreach (var item in danjiacl)
             {
                 // Zeroing marks a row as not yet restored; the loop below fills in the first norm
                 // match found and then skips that row.
                 if (item.RcjHz.IsJg || item.RcjHz.IsZg) continue;
+                oldSjfl[item] = item.RcjHz.Sjfl;
                 item.RcjHz.Sjfl = decimal.Zero;
             }
             foreach (var item in this.dekIds)
@@ -261,7 +263,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     foreach (var rcj in danjiacl)
                     {
                         if (rcj.RcjHz.IsJg || rcj.RcjHz.IsZg) continue;
-                        // A row that is still zero after every id has been tried keeps zero.
+                        // A row that is unmatched after every id has been tried gets its previous factor back.
                         if (rcj.RcjHz.Sjfl != decimal.Zero) continue;
                         var model = DbEntrance.getInstance().GetRcjZm(dekid, rcj.RcjHz.Bh).FirstOrDefault();
                         if (model == null) continue;
@@ -270,8 +272,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         GcDataArrange.SetYgzDej(ListXmtree[0].Xmpro, ListXmtree[0].UnitProject, model);
                         rcj.RcjHz.Sjfl = model.Sjfl;
                         rcj.RcjHz.Cbffl = model.Cbffl;
+                        oldSjfl.Remove(rcj);
                     }
                 }
+            }
+            foreach (var pair in oldSjfl)
+            {
+                pair.Key.RcjHz.Sjfl = pair.Value;
             }
             foreach (var item in danjiacl)
             {
