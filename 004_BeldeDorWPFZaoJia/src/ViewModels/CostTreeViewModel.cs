@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     {
                                         var CellEdit = CellChild.Child as TextBox;
                                         if (CellEdit != null)
-                                            if (!Regex.IsMatch(CellEdit.Text, "^((\\-?\\d+.?\\d*)[-+*/><])+(\\-?\\d+.?\\d*)$"))
+                                            if (Regex.IsMatch(CellEdit.Text, "^((\\-?\\d+.?\\d*)[-+*/><])+(\\-?\\d+.?\\d*)$"))
                                             {
                                                 var strSrcXs = CellEdit.Text;
                                                 // The letters A, B and M are stripped before
