@@ -301,10 +301,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Totals are refreshed after the swap so the project file carries totals that
                     // match the swapped-in list.
                     xmprojectdata.cal.UpdateDWGCZJ();
-                    // If this write fails, the method returns with gGcList still holding the
-                    // swapped list; the restore below runs only on success.
+                    // If this write fails, the original list and selection are put back before
+                    // the method returns.
                     if (!GcOpenSave.SerializeXmProject(StrFilePath, xmprojectdata, isZdBf, isSdbf, bolShowProcess))
                     {
+                        xmprojectdata.gGcList.Clear();
+                        xmprojectdata.gGcList.AddRange(DwgcList);
+                        xmprojectdata.cal.UpdateDWGCZJ();
+                        if (gc != null)
+                        {
+                            ucXM.vm.SelectedProject = gc;
+                        }
                         if (istishi)
                         {
                             MessageBox.Show(StringTable.StringLookup.GetString(81750), StringTable.StringLookup.GetString(13110), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
