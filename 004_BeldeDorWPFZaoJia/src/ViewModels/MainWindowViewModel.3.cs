@@ -20,8 +20,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenTzzjDialog()
         {
-            // Only this opener and OpenQdtzDialog check gActiveXm itself. The other openers read
-            // gActiveXm.gActiveDwgc directly.
+            // This opener and OpenQdtzDialog check only gActiveXm. The other openers check
+            // gActiveXm and then gActiveXm.gActiveDwgc.
             if (GlobalZaoJia.gActiveXm == null)
             {
                 return;
@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // When there is no active unit project the method returns quietly, without showing any
             // message.
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenShangPingTkbcfDialog()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenShaJShgfDialog()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -152,7 +152,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenJsdxjxDialog()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -191,7 +191,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenYqbwCalculation()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -226,7 +226,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenShiZhXjhDialog()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -259,7 +259,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenJsylDialog()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -284,7 +284,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void TongYiJSMB()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -309,7 +309,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void TongYiChaKanMBGJ()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -332,7 +332,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void munMergeMB_Click()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -355,7 +355,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void munMergeGj_Click()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 return;
             }
@@ -378,7 +378,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             try
             {
-                if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
+                if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null)
                 {
                     return;
                 }
