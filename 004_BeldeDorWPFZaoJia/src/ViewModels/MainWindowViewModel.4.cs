@@ -193,6 +193,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return;
                 }
                 bool isg_zhys = false;
+                try
+                {
 
                 // Union merges the two collections and drops duplicates, so an item present in
                 // both is rounded only once; items marked deleted (Bdelete == 1) are skipped.
@@ -209,12 +211,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     itemqd.Yssl = itemqd.Cysl / (decimal)itemqd.Zhxs;
                     isg_zhys = true;
                 }
-
-                // The full recalculation runs only when at least one item was rounded, so an empty
-                // unit project costs no recalculation.
-                if (isg_zhys)
+                }
+                finally
                 {
-                    GlobalZaoJia.gActiveXm.cal.CalAll(GlobalZaoJia.gActiveXm.gActiveDwgc.GcGuid, false, true);
+                    // The full recalculation runs only when at least one item was rounded, so an empty
+                    // unit project costs no recalculation.
+                    if (isg_zhys)
+                    {
+                        GlobalZaoJia.gActiveXm.cal.CalAll(GlobalZaoJia.gActiveXm.gActiveDwgc.GcGuid, false, true);
+                    }
                 }
 
             }
