@@ -162,9 +162,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			bindingJsff.Mode = BindingMode.OneWay;
 			bindingzzs.Mode = BindingMode.OneWay;
 
-			// With no project, the labels are set to empty text. txtMc is not cleared here.
+			// With no project, the labels are set to empty text.
 			if (gActiveXm == null)
 			{
+				mainWindowView.txtMc.Content = "";
+				mainWindowView.txtMc.ToolTip = null;
 				mainWindowView.txtCzzt.Content ="";
 				mainWindowView.txtGCZJ.Content = ""; 
 				mainWindowView.txtJSFF.Content = ""; 
