@@ -82,7 +82,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         { 
             // Without an active unit project there is nothing to pick items into, so the picker is
             // skipped silently.
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
             // The project must finish loading and be recalculated before the picker reads its item
             // lists.
             GcOpenSave.WaitLoadData(GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);//等待载入时有意外
@@ -108,7 +108,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OpenZgjclPicker()
         {
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
             GcOpenSave.WaitLoadData(GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);//等待载入时有意外
             CalGc(false, GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);
             ucGongChengView ucView = GlobalZaoJia.gActiveXm.m_dwgcpage as ucGongChengView;
