@@ -175,6 +175,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         //不是是否打开的工程则要打开它
                         if (!GcOpenSave.DeserializeDWGC(rec.UnitProject, false, false, true))
                         {
+                            qdtz.IsEnabled = true;
+                            qdtz.Cursor = System.Windows.Input.Cursors.Arrow;
                             return;
                         }
                     }
@@ -214,6 +216,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.SerializeXmProject(itmx.m_path, itmx, false, false, false))
                         {
+                            qdtz.IsEnabled = true;
+                            qdtz.Cursor = System.Windows.Input.Cursors.Arrow;
                             System.Windows.MessageBox.Show("还原文件失败,请确保该文件：" + itmx.m_path + "是可写的", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                             return;
                         }
@@ -268,6 +272,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // the bid items are merged in.
                             if (!GcOpenSave.DeserializeDWGC(gc.UnitProject, false, false, true))
                             {
+                                qdtz.IsEnabled = true;
+                                qdtz.Cursor = System.Windows.Input.Cursors.Arrow;
                                 return;
                             }
                         }
