@@ -1094,9 +1094,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (string.IsNullOrEmpty(strParentName)) return false;
                 m_strReportParentName = strParentName;
                 // File names cannot contain ':', so the time uses a full-width colon. The stamp
-                // has minute resolution, so two clones made in the same minute get the same file
-                // name and guid.
-                string strTime = string.Format("{0:yyyy-MM-dd_HH：mm}", DateTime.Now);
+                // has millisecond resolution, so clones made in the same minute get distinct file
+                // names and guids.
+                string strTime = string.Format("{0:yyyy-MM-dd_HH：mm：ss：fff}", DateTime.Now);
                 string strFileName = strTime + Path.GetExtension(m_selReport.ReportPath);
                 // The user guid is the stamp, a separator and the system guid. LoadReportInfo
                 // splits on '@' to recover the system part.
@@ -1207,6 +1207,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // ChildNodes is a live list. It reflects the removals and appends made below.
             XmlNodeList oldCols = node.ChildNodes;
+            XmlNode firstOldCol = oldCols.Count > 0 ? oldCols[0] : null;
             XmlNode columnsNode = doc.SelectSingleNode(StringLookup.GetString(43724));
             if (columnsNode != null && columnsNode.Attributes != null)
             {
@@ -1301,9 +1302,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // Each child of the first column node must appear as an attribute on the first written
             // column. Otherwise nothing is written to disk.
-            foreach (XmlElement attrNode in oldCols[0].ChildNodes)
+            if (firstOldCol != null) foreach (XmlElement attrNode in firstOldCol.ChildNodes)
             {
-                if (node.ChildNodes[0].Attributes[attrNode.Name] == null)
+                if (node.ChildNodes.Count == 0 || node.ChildNodes[0].Attributes[attrNode.Name] == null)
                 {
                     MessageBox.Show(StringLookup.GetString(115994), "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return false;
