@@ -384,6 +384,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         // [指令]选择多份清单
         public void BtnSelectRp_Click()
         {
+            if (SelectedSection == null)
+            {
+                MessageBox.Show("请先选择报告部位!", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
+            }
             reportView.BtnSelectRp.IsChecked = true;
             reportView.BtnSelectGc.IsChecked = false;
             reportView.BtnSelectXm.IsChecked = false;
