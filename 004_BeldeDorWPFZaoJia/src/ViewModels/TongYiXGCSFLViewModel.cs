@@ -178,11 +178,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     if (item.UnitProject.dwgc_data == null)
                     {
-                        // If reloading fails, the method returns while the view is still disabled
-                        // with a wait cursor, because only the catch block and the normal ending
-                        // re-enable it.
+                        // If reloading fails, the view is enabled again and the method returns.
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
+                            _View.IsEnabled = true;
+                            _View.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -228,6 +228,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(item.m_path, item, false, false, false))
                         {
                             MessageBox.Show(StringTable.StringLookup.GetString(23016) + item.m_path + StringTable.StringLookup.GetString(23022), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Information);
+                            _View.IsEnabled = true;
+                            _View.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -264,10 +266,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (item.UnitProject.dwgc_data == null)
                     {
                         // If loading fails, the method returns early. Projects processed before
-                        // this one have already been recalculated and saved, and the view stays
-                        // disabled.
+                        // this one have already been recalculated and saved, and the view is
+                        // enabled again.
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
+                            _View.IsEnabled = true;
+                            _View.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -314,6 +318,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(item.m_path, item, false, false, false))
                         {
                             MessageBox.Show(StringTable.StringLookup.GetString(23016) + item.m_path + StringTable.StringLookup.GetString(23022), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Information);
+                            _View.IsEnabled = true;
+                            _View.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
