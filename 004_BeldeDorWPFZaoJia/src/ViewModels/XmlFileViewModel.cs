@@ -75,7 +75,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
             this._frmXmlZTBIView.txbFilePath.Text = op.FileName;
-            CreateXml(op.FileName);
+            try
+            {
+                CreateXml(op.FileName);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(StringTable.StringLookup.GetString(89358), @"提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                this._frmXmlZTBIView.txbFilePath.Text = null;
+            }
         }
         private void CreateXml(string fileName)
         {
@@ -1010,16 +1018,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         _LabDLL1.UnZipFile(tempFile2, "", "", DestDir2, false);
                         if (!Directory.Exists(DestDir2))
                         {
-                            if (DestDir.Contains("&"))
+                            if (DestDir2.Contains("&"))
                             {
-                                DestDir = @"C://缓存//" + Guid.NewGuid().ToString();
+                                DestDir2 = @"C://缓存//" + Guid.NewGuid().ToString();
 
                             }
-                            string rarDir = AppDomain.CurrentDomain.BaseDirectory + "//缓存//" + Guid.NewGuid().ToString();
+                            string rarDir = DestDir2;
                             ClsZhaoTouBiaoXML.unCompressRAR(AppDomain.CurrentDomain.BaseDirectory + StringTable.StringLookup.GetString(89542), rarDir, AppDomain.CurrentDomain.BaseDirectory + StringTable.StringLookup.GetString(17574), guid);
-                            if (!Directory.GetFiles(DestDir).Any())
+                            if (!Directory.GetFiles(rarDir).Any())
                                 return "";
                         }
+                        foreach (string f in Directory.GetFiles(DestDir2))
+                        {
+                            File.Move(f, DestDir + "//" + Path.GetFileName(f));
+                        }
+                        Directory.Delete(DestDir2, true);
                     }
                 }
                 // An existing target folder aborts the export, leaving DestDir in the cache.
