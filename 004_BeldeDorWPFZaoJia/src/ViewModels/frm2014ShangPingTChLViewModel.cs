@@ -308,7 +308,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                         //处理定额分析
                         UndoRedo.AddData(temp.Data);
-                        foreach (var z in thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Where(h => h.Ysid == temp.Data.Ysid))
+                        foreach (var z in (thisView.intLx == 2 ? (IEnumerable<CostItem3>)thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm : thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx).Where(h => h.Ysid == temp.Data.Ysid))
                         {
                             z.Zhmc = z.Zhmc.Replace("(上传价)", "");
                             z.Zhmc = z.Zhmc.Replace("(不含税价)", "");
@@ -414,9 +414,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         string strTmpMc = string.Empty, strSptText = string.Empty, strBjText = string.Empty, strTmpMc1 = string.Empty, Text = string.Empty, strTmpMc3 = string.Empty, strTmpMc4 = string.Empty;
                         strSptText = "";
                         strBjText = "";
-                        // Max throws when the item has no resource entries. The whole batch then
-                        // stops, and changes already made stay in place without an undo entry.
-                        int rcjIDTmp = temp.Data.ListRcj.Max(p => p.RcjID);       //取出当前定额人材机的最大ID
+                        // When the item has no resource entries, the maximum ID is taken as 0.
+                        int rcjIDTmp = temp.Data.ListRcj.Select(p => p.RcjID).DefaultIfEmpty().Max();       //取出当前定额人材机的最大ID
                         int ysid = temp.Data.Ysid;
                         #endregion
                         #region 当做报价进行处理
