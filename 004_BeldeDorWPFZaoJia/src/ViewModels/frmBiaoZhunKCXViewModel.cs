@@ -153,8 +153,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         private void CmbDEK_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            // bolXianShi is true only while LoadForm runs its initial TabChaned call, so a library
-            // switch is acted on only then; selection changes at any other time are ignored here.
+            // bolXianShi stays false until the window's Loaded handler has run LoadForm, so the
+            // library set while the window is prepared is ignored here and a later switch is acted on.
             if (!wv.bolXianShi) return;
             if (wv.CmbDEK.SelectedItem == null) return;
             DeList dekitem = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(h => h.DekMc == wv.CmbDEK.SelectedItem.ToString());
@@ -252,9 +252,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         break;
                 }
             }
-            // bolXianShi is raised around the initial tab selection so that
-            // CmbDEK_SelectionChanged, dg_defb_SelectionChanged and SearchDE do their extra work
-            // only during this first load.
+            // bolXianShi is raised around the initial tab selection, and the window's Loaded
+            // handler raises it again once LoadForm has returned.
             wv.bolXianShi = true;
             switch (wv.m_ChaXunLX)
             {
@@ -738,9 +737,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (chkValue) lstQd = GetPrantFbQuidan(item);
             lstQd.Add(item);
 
-            // row.HasChildren is read from a cast that yields null for rows that are not
-            // GroupRows.
-            wv.ucgc.vm.fbfx.vm.SelectFBQD_SelAll(lstQd, QdxmFbItems, true, row.HasChildren, chkValue);
+            // Rows that are not GroupRows have no children.
+            wv.ucgc.vm.fbfx.vm.SelectFBQD_SelAll(lstQd, QdxmFbItems, true, row != null && row.HasChildren, chkValue);
         }
         /// <summary>  
         /// 获取上级分部清单  
