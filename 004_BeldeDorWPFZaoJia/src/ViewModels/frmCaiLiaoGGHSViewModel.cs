@@ -207,8 +207,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     break;
                 //面宽×高
                 case "面宽×高(当自重)":
-                    // Builds "[new dims product]/[old dims product]*Sl" for Calcengine. For
-                    // example, old 10×20, new 20×20, Sl 3 gives 400/200*3 = 6.
+                    // Builds "[替换前 dims product]/[替换后 dims product]*Sl" for Calcengine, the
+                    // ratio that ComputeDimensionScale applies to the other material kinds. For
+                    // example, 20×20 before, 10×20 after and Sl 3 give 400/200*3 = 6.
                     _originalFormula = "[" + _aryMcRev[0].Trim(); ;
                     for (int i = 1; i <= _length; i++)
                     {
@@ -253,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Each dimension plus the txbGf value is divided by 1000. For example, 200 and
                     // 10 give 0.21.
                     decimal _aryMc_1_4 = decimal.Parse(_aryMc[0].Trim()) / 1000m + decimal.Parse(frmClGgHs.txbGf.Text.Trim()) / 1000m;
-                    _originalFormula = frmClGgHs.txbArea.Text.Trim() + "@(" + _aryMc_1_4;
+                    _originalFormula = frmClGgHs.txbArea.Text.Trim() + "@([" + _aryMc_1_4;
                     for (int i = 1; i <= _length; i++)
                     {
                         decimal _aryMc_tmp = decimal.Parse(_aryMc[i].Trim()) / 1000m + decimal.Parse(frmClGgHs.txbGf.Text.Trim()) / 1000m;
