@@ -47,6 +47,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         static string Dyxh;
         DeRcjDetail Sigler;
+        string LoadedBh;
         public frmCaiLiaoMCGLViewModel(frmCaiLiaoMCGL _frmcailiaomcgl)
         {
             frmMcgl = _frmcailiaomcgl;
@@ -57,6 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Dyxh = QueryDyTh(_strCLfilename);
             if (Dyxh == "") return;
             this.ListRcjmx=  DbEntrance.getInstance().GetMyCl_MemoryClMc(frmMcgl.ucfuzhuvm.SelDjzc.Bh, Dyxh).ToObservableCollection ();
+            LoadedBh = frmMcgl.ucfuzhuvm.SelDjzc.Bh;
             this.frmMcgl.txbDybh.Text += frmMcgl.ucfuzhuvm.SelDjzc.Bh;
             frmMcgl.fgClmcgl.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.CellRange);
             frmMcgl.fgClmcgl.CellFactory = new C1.WPF.FlexGrid.CellFactory();
@@ -78,6 +80,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Pressing Enter in txbClbh reloads the list for the typed code, replacing
                     // ListRcjmx and any unsaved edits.
                     this.ListRcjmx = DbEntrance.getInstance().GetMyCl_MemoryClMc(frmMcgl.txbClbh.Text, Dyxh).ToObservableCollection();
+                    LoadedBh = frmMcgl.txbClbh.Text;
                     if (this.ListRcjmx != null)
                     {
                         frmMcgl.txbDybh.Text = "单元编号：" + frmMcgl.txbClbh.Text;
@@ -148,8 +151,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         void btnqd_Click(object sender, RoutedEventArgs e)
         {
             if (ListRcjmx == null) return;
-            var MyListRcjmx1 = ListRcjmx.Where(Rcjmx => Rcjmx.Bm == frmMcgl.ucfuzhuvm.SelDjzc.Bh);
-            string delStr = "delete from ZaoJia_De_Rcj where bh ='" + SqlText(frmMcgl.ucfuzhuvm.SelDjzc.Bh) + "'";
+            var MyListRcjmx1 = ListRcjmx.Where(Rcjmx => Rcjmx.Bm == LoadedBh);
+            string delStr = "delete from ZaoJia_De_Rcj where bh ='" + SqlText(LoadedBh) + "'";
             DbEntrance.getInstance().SetSqlUpdate(Dyxh, delStr); 
             foreach (DeRcjDetail item in MyListRcjmx1)
             {
