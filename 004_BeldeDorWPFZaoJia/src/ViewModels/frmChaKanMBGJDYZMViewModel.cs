@@ -219,6 +219,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             catch (Exception ex)
             {
+                Confirmed = false;
+                GlobalZaoJia.WriteLog(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
         private void UpdateSingle(int ysid)
@@ -246,9 +249,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // Only links whose rate item matches a row in Listde get the coefficient
                     // edited in this dialog.
-                    foreach (var item in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicMbGj.Where(h => h.Ysid == ysidGcl && Math.Abs(ysidGcl) == Listde[i].Ysid))
+                    foreach (var item in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicMbGj.Where(h => h.Ysid == ysidGcl && Math.Abs(h.Ysid_gl) == Listde[i].Ysid))
                     {
-                        item.Ysid_gl = Math.Abs(ysidGcl);
+                        item.Ysid_gl = Listde[i].Ysid;
                         item.Xs = Listde[i].Glxs;
                     }
                 }
