@@ -182,7 +182,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             CostItem3 zhystemp = zhysList.FirstOrDefault(h => h.Ysid == zhysdetemp.Ysid);
             // Only items with Qdlb 0 jump to the main estimate; other items do nothing on
             // double-click.
-            if (zhystemp.Qdlb == 0)//分部分项
+            if (zhystemp != null && zhystemp.Qdlb == 0)//分部分项
             {
                 // Tab index 2 is assumed to be the tab that holds ListZhys; num is -1 when the
                 // item is not listed there, and then no row is selected.
