@@ -147,10 +147,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void UpdateGcl()
         {
             if (ListQd.Count == 0) return;
-            // This notice does not stop the update; the user can still go on at the next prompt.
+            // This notice stops the update until the small item is unbound or its parent removed.
             if (ListQd.Any(h => GcDataInitial.IsLittleQd(h.Parent, false) && h.Parent.Zybj == "A"))
             {
                 MessageBox.Show("小清单依附于其他子目，请先解绑或者删除父级子目", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
             }
             MessageBoxResult result1 = MessageBox.Show("批量将计算结果更新为工程量, 是否继续?", "提示", MessageBoxButton.YesNo, MessageBoxImage.Question);
             if (result1 == MessageBoxResult.No)
