@@ -233,10 +233,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         AddErrorRow(node.Attributes.GetNamedItem("code").Value, node.Attributes.GetNamedItem("name").Value, "定额项错误", "项目治理清单标准条码" + itemBuffer[i].ToString() + "有重复\r\n\r\n", "", "");
                     }
                 }
-                // The compare against existingCodes starts at i + 1. That index belongs to
-                // itemBuffer's position, so entries of existingCodes below i + 1 are never
-                // compared with itemBuffer[i].
-                for (int j = i + 1; j < existingCodes.Count; j++)
+                // The compare against existingCodes starts at 0, so every entry of
+                // existingCodes is compared with itemBuffer[i].
+                for (int j = 0; j < existingCodes.Count; j++)
                 {
                     if (itemBuffer[i].ToString() == existingCodes[j].ToString())
                     {
