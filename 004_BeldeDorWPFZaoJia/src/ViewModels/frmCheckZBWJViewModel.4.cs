@@ -75,6 +75,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // iNumD0 is the 1-based row number used in the messages. It counts every child
                 // node, including ones that are not elements.
                 iNumD0 = iNumD0 + 1;
+                if (xNode0.NodeType != XmlNodeType.Element)
+                {
+                    continue;
+                }
                 //循环的时候进行判断，不符合要求的录入表中，最后提示
                 #region 分部分项校验
 
