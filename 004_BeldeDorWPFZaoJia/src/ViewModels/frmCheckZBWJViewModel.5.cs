@@ -52,30 +52,32 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // i is the 1-based position (j + 1) used in the messages, e.g. the first child is
                 // reported as "第1个".
                 i++;
+                // Comments and other non-element children carry no attributes and are skipped.
+                if (node_fxm.NodeType != XmlNodeType.Element) continue;
                 // The code is collected before the empty check, so empty codes also take part in
                 // the duplicate scan below.
-                al.Add(node_fxm.Attributes.GetNamedItem("ZBLX").Value);
-                if (node_fxm.Attributes.GetNamedItem("ZBLX").Value == "")
+                al.Add(GetAttrValue(node_fxm, "ZBLX"));
+                if (GetAttrValue(node_fxm, "ZBLX") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“子项类别”属性或属性值为空", "", "");
                 }
 
-                if (node_fxm.Attributes.GetNamedItem("Name").Value == "")
+                if (GetAttrValue(node_fxm, "Name") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“Name”属性或属性值为空", "", "");
                 }
                 // An empty ZBLX matches no case and falls to default, so an empty code is logged
                 // twice: once above and once here.
-                switch (node_fxm.Attributes.GetNamedItem("ZBLX").Value)
+                switch (GetAttrValue(node_fxm, "ZBLX"))
                 {
                     case "JLZJ":  //量价总价
                         jzs++;
                         // jgbzlv and rgbzlv are written only when JLZJ or RLZJ is found. If a code
                         // appears more than once, the last one wins. If it is absent, the caller's
                         // value stays unchanged.
-                        jgbzlv = HardwareInfo.StringToDouble(node_fxm.Attributes.GetNamedItem("BZLv").Value);
+                        jgbzlv = HardwareInfo.StringToDouble(GetAttrValue(node_fxm, "BZLv"));
                         break;
                     case "JRZJ": //量价总价（人）
                         jrs++;
@@ -85,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         break;
                     case "RLZJ":
                         rzs++;
-                        rgbzlv = HardwareInfo.StringToDouble(node_fxm.Attributes.GetNamedItem("BZLv").Value);
+                        rgbzlv = HardwareInfo.StringToDouble(GetAttrValue(node_fxm, "BZLv"));
                         break;
                     case "RRZJ":
                         rrs++;
@@ -99,7 +101,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         break;
                     default:
                         kg = false;
-                        AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "“子项类别”属性值" + node_fxm.Attributes.GetNamedItem("ZBLX").Value + "不正确", node_fxm.Attributes.GetNamedItem("ZBLX").Value, "");
+                        AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "“子项类别”属性值" + GetAttrValue(node_fxm, "ZBLX") + "不正确", GetAttrValue(node_fxm, "ZBLX"), "");
                         break;
                 }
             }
@@ -219,17 +221,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 node_fxm = node_zxm.ChildNodes[j];
                 i++;
-                al.Add(node_fxm.Attributes.GetNamedItem("ZBLX").Value);
+                if (node_fxm.NodeType != XmlNodeType.Element) continue;
+                al.Add(GetAttrValue(node_fxm, "ZBLX"));
                 // The sum is built before the attribute checks, so a child with an empty ZBLX or
                 // Name still adds to the total.
-                zhi = zhi + HardwareInfo.StringToDouble(node_fxm.Attributes.GetNamedItem("BZLv").Value);
+                zhi = zhi + HardwareInfo.StringToDouble(GetAttrValue(node_fxm, "BZLv"));
 
-                if (node_fxm.Attributes.GetNamedItem("ZBLX").Value == "")
+                if (GetAttrValue(node_fxm, "ZBLX") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“子项类别”属性或属性值为空", "", "");
                 }
-                if (node_fxm.Attributes.GetNamedItem("Name").Value == "")
+                if (GetAttrValue(node_fxm, "Name") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“Name”属性或属性值为空", "", "");
@@ -289,28 +292,29 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 node_fxm = node_zxm.ChildNodes[j];
                 i++;
-                al.Add(node_fxm.Attributes.GetNamedItem("ZBLX").Value);
-                if (node_fxm.Attributes.GetNamedItem("ZBLX").Value == "")
+                if (node_fxm.NodeType != XmlNodeType.Element) continue;
+                al.Add(GetAttrValue(node_fxm, "ZBLX"));
+                if (GetAttrValue(node_fxm, "ZBLX") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“子项类别”属性或属性值为空", "", "");
                 }
-                if (node_fxm.Attributes.GetNamedItem("BZLv").Value == "")
+                if (GetAttrValue(node_fxm, "BZLv") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“比值率”属性或属性值为空", "", "");
                 }
-                if (node_fxm.Attributes.GetNamedItem("Name").Value == "")
+                if (GetAttrValue(node_fxm, "Name") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“Name”属性或属性值为空", "", "");
                 }
-                if (node_fxm.Attributes.GetNamedItem("UNKNOWN").Value == "")
+                if (GetAttrValue(node_fxm, "UNKNOWN") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无该属性或属性值为空", "", "");
                 }
-                if (node_fxm.Attributes.GetNamedItem("Formula").Value == "")
+                if (GetAttrValue(node_fxm, "Formula") == "")
                 {
                     kg = false;
                     AddErrorRow(node.Attributes.GetNamedItem("MC").Value, node.Attributes.GetNamedItem("ID").Value, "规则不正确", "第" + i + "个子项目无“Formula”属性或属性值为空", "Name", "");
@@ -330,6 +334,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
             return kg;
+        }
+
+        // Returns the attribute's value, or "" when the node has no attributes or lacks it.
+        private static string GetAttrValue(System.Xml.XmlNode n, string name)
+        {
+            if (n.Attributes == null) return "";
+            System.Xml.XmlNode a = n.Attributes.GetNamedItem(name);
+            return a == null ? "" : a.Value;
         }
     }
 }
