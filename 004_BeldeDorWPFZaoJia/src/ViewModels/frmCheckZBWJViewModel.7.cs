@@ -42,13 +42,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Int32 tqf = 0;
 
             // Every child of the section must carry LB and PID attributes, and every grandchild
-            // BH, PID, MC and DW; GetNamedItem yields null for a missing attribute, so reading
-            // Value on it throws instead of adding an error row.
+            // BH, PID, MC and DW; a missing attribute is read as empty and adds an error row,
+            // and non-element children are skipped.
             for (int u = 0; u < xnRoot.ChildNodes.Count; u++)
             {
                 xnp = xnRoot.ChildNodes[u];
+                if (xnp.NodeType != XmlNodeType.Element) continue;
 
-                string lb = xnp.Attributes.GetNamedItem("LB").Value;
+                string lb = xnp.Attributes.GetNamedItem("LB")?.Value;
 
                 // The switch counts how many files of each required category appear; the counts
                 // are checked after the loop so each category can report missing or repeated once,
@@ -75,13 +76,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         AddErrorRow(xn.Attributes.GetNamedItem("GC_GUID").Value,
                             xn.Attributes.GetNamedItem("GC_BH").Value,
                             "XMXJZBWJ节点不存在",
-                            "ZBWJ节点下的id=" + xnp.Attributes.GetNamedItem("LB").Value + "是非法标识",
+                            "ZBWJ节点下的id=" + lb + "是非法标识",
                             "", "");
                         break;
                 }
 
                 //ZBWJ节点的PID必填
-                if (xnp.Attributes.GetNamedItem("PID").Value == "")
+                if ((xnp.Attributes.GetNamedItem("PID")?.Value ?? "") == "")
                 {
                     bReturn = false;
                     //错误显示到界面
@@ -101,8 +102,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 for (int u2 = 0; u2 < xnp.ChildNodes.Count; u2++)
                 {
                     xnc = xnp.ChildNodes[u2];
-                    awz.Add(xnc.Attributes.GetNamedItem("BH").Value);
-                    if (xnc.Attributes.GetNamedItem("BH").Value == "")
+                    if (xnc.NodeType != XmlNodeType.Element) continue;
+                    awz.Add(xnc.Attributes.GetNamedItem("BH")?.Value ?? "");
+                    if ((xnc.Attributes.GetNamedItem("BH")?.Value ?? "") == "")
                     {
                         bReturn = false;
                         //错误显示到界面
@@ -112,7 +114,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             "XMXJZBWJ节点下的ZBWJ节点的ZB节点编号BH属性不能为空",
                             "", "");
                     }
-                    if (xnc.Attributes.GetNamedItem("PID").Value == "")
+                    if ((xnc.Attributes.GetNamedItem("PID")?.Value ?? "") == "")
                     {
                         bReturn = false;
                         //错误显示到界面
@@ -122,7 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             "XMXJZBWJ节点下的ZBWJ节点的ZB节点PID属性不能为空",
                             "", "");
                     }
-                    if (xnc.Attributes.GetNamedItem("MC").Value == "")
+                    if ((xnc.Attributes.GetNamedItem("MC")?.Value ?? "") == "")
                     {
                         bReturn = false;
                         //错误显示到界面
@@ -132,7 +134,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             "XMXJZBWJ节点下的ZBWJ节点的ZB节点MC属性不能为空",
                             "", "");
                     }
-                    if (xnc.Attributes.GetNamedItem("DW").Value == "")
+                    if ((xnc.Attributes.GetNamedItem("DW")?.Value ?? "") == "")
                     {
                         bReturn = false;
                         //错误显示到界面
@@ -291,11 +293,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             for (int u2 = 0; u2 < xnRoot.ChildNodes.Count; u2++)
             {
                 xnc = xnRoot.ChildNodes[u2];
+                if (xnc.NodeType != XmlNodeType.Element) continue;
                 // The one-based position is shown in the message so an item with an empty code can
                 // still be located; the first child gives "1".
                 zbs = zbs + 1;
-                awz.Add(xnc.Attributes.GetNamedItem("BH").Value);
-                if (xnc.Attributes.GetNamedItem("BH").Value == "")
+                awz.Add(xnc.Attributes.GetNamedItem("BH")?.Value ?? "");
+                if ((xnc.Attributes.GetNamedItem("BH")?.Value ?? "") == "")
                 {
                     bReturn = false;
                     //错误显示到界面
@@ -305,7 +308,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         "XMXJZBWJ节点下第" + zbs.ToString() + "个ZB节点编号BH属性不能为空",
                         "", "");
                 }
-                if (xnc.Attributes.GetNamedItem("PID").Value == "")
+                if ((xnc.Attributes.GetNamedItem("PID")?.Value ?? "") == "")
                 {
                     bReturn = false;
                     //错误显示到界面
