@@ -150,7 +150,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
     
             //载入文件
-            xmlDocument.Load(StrZBWj_Path);
+            try
+            {
+                xmlDocument.Load(StrZBWj_Path);
+            }
+            catch (XmlException ex)
+            {
+                AddErrorRow("XX", "XX", "XX", "XXXX", ex.Message, "");
+                return;
+            }
             XmlNode node = null;
             XmlNode w_node = null;
             XmlNode b_node = null;
@@ -368,7 +376,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             foreach (ZaoJia_Property_Xz item in DwgcList.Where(x => x.ZaoJiaProperty.Lb == 3))
             {
-                ZaoJia_Property_Xz item1 = DwgcList.FirstOrDefault(a => (a.UnitProjectCode == item.UnitProjectName));
+                ZaoJia_Property_Xz item1 = DwgcList.FirstOrDefault(a => (a != item && a.ZaoJiaProperty.Lb == 3 && a.UnitProjectCode == item.UnitProjectCode));
                 if (item1 != null)
                 {
                     AddErrorRow(item.UnitProjectCode, item.UnitProjectName, "第" + item.SerialNo + "行" + "与第" + item1.SerialNo + "行重复", "【单位工程编码】重复", "", "");
@@ -390,10 +398,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public bool CheckMingXi_DWGC(string StrZYBH)
         {
             XmlNode node = null;
-            // The code is spliced into the XPath predicate unquoted, so it is matched against
-            // AnotherId by XPath's rules for an unquoted token. No match records an error row and
-            // skips every content check for this section.
-            node = xmlDocument.SelectSingleNode("//Sheet/Workbook[@AnotherId=" + StrZYBH + "]");
+            // The code is matched against each Workbook's AnotherId as a plain string. No match
+            // records an error row and skips every content check for this section.
+            node = xmlDocument.SelectNodes("//Sheet/Workbook").Cast<XmlNode>().FirstOrDefault(n => n.Attributes != null && n.Attributes["AnotherId"] != null && n.Attributes["AnotherId"].Value == StrZYBH);
             if (node == null)
             {
                 AddErrorRow("", "", StrZYBH, "没有编号对应的单位工程项", "", "");
