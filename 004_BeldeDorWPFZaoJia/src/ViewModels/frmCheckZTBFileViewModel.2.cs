@@ -110,7 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // JiaoYanXML returns false when validation does not pass, and tip
                             // receives its message. In this branch tip is passed on to the check
                             // item. The other branches pass an empty string instead.
-                            if (!HardwareInfo.JiaoYanXML(gclFilePath,
+                            if (HardwareInfo.JiaoYanXML(gclFilePath,
                                               zhaotoubiaoXsdXMl,
                                               ref tip))
                             {
@@ -203,7 +203,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             else
                             {
                                 string tip = "";
-                                if (!HardwareInfo.JiaoYanXML(gclFilePath,
+                                if (HardwareInfo.JiaoYanXML(gclFilePath,
                                                   zhaotoubiaoXsdXMl,
                                                   ref tip))
                                 {
@@ -256,7 +256,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             else
                             {
                                 string tip = "";
-                                if (!HardwareInfo.JiaoYanXML(gclFilePath,
+                                if (HardwareInfo.JiaoYanXML(gclFilePath,
                                                   zhaotoubiaoXsdXMl,
                                                   ref tip))
                                 {
@@ -326,7 +326,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         else
                         {
                             string tip = "";
-                            if (!HardwareInfo.JiaoYanXML(gclFilePath,
+                            if (HardwareInfo.JiaoYanXML(gclFilePath,
                                               zhaotoubiaoXsdXMl,
                                               ref tip))
                             {
@@ -394,7 +394,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         else
                         {
                             string tip = "";
-                            if (!HardwareInfo.JiaoYanXML(gclFilePath,
+                            if (HardwareInfo.JiaoYanXML(gclFilePath,
                                               zhaotoubiaoXsdXMl,
                                               ref tip))
                             {
