@@ -131,13 +131,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 zb_gfflxxb_tr=null;
                 
-                // The inner loop also does not filter on "Tr", so a non-Tr child of the bid table
-                // that lacks Gcdjb throws here. A row is matched on the pair Gcdjb and Gcmc. When
+                // The inner loop also skips children of the bid table that are not "Tr".
+                // A row is matched on the pair Gcdjb and Gcmc. When
                 // the pair appears more than once, only the first occurrence on the other side is
                 // compared.
                 for (int j = 0; j < tb_gfflxxb.ChildNodes.Count; j++)
                 {
                     XmlNode tmp2 = tb_gfflxxb.ChildNodes[j];
+                    if (tmp2.Name != "Tr")
+                    {
+                        continue;
+                    }
                     if (tmp.Attributes["Gcdjb"].Value ==tmp2.Attributes["Gcdjb"].Value && tmp.Attributes["Gcmc"].Value == tmp2.Attributes["Gcmc"].Value)
                     {
                         zb_gfflxxb_tr = tmp2;
@@ -173,6 +177,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 for (int j = 0; j < zb_gfflxxb.ChildNodes.Count; j++)
                 {
                     XmlNode tmp2 = zb_gfflxxb.ChildNodes[j];
+                    if (tmp2.Name != "Tr")
+                    {
+                        continue;
+                    }
                     if (tmp.Attributes["Gcdjb"].Value == tmp2.Attributes["Gcdjb"].Value && tmp.Attributes["Gcmc"].Value == tmp2.Attributes["Gcmc"].Value)
                     {
                         zb_gfflxxb_tr = tmp2;
