@@ -34,8 +34,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 ListAllJcxm.Add(tListAllJcxm);
             }
             // This inner join on Mc yields one pair for every combination of equal names. If a
-            // name appears twice on both sides, four pairs are produced and four findings are
-            // added.
+            // name appears twice on both sides, four pairs are produced, and each pair whose
+            // fields differ adds a finding.
             var query1 = from c1 in zbdwgc.dwgc_data.gGchz.gDicJgcl
                          join c2 in tbdwgc.dwgc_data.gGchz.gDicJgcl on c1.Mc equals c2.Mc
                          where c1.Mc != "结算部分金额"
@@ -49,8 +49,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (item.c1.Bh != item.c2.Bh)
                 {
                     strDifText += "编号 ";
-                    strZBDifText += "编号：" + item.c2.Dw + " ";
-                    strTBDifText += "编号：" + item.c1.Dw + " ";
+                    strZBDifText += "编号：" + item.c2.Bh + " ";
+                    strTBDifText += "编号：" + item.c1.Bh + " ";
                 }
                 if (item.c1.Dw != item.c2.Dw)
                 {
@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // with c1 and c2 members rather than a single row. The order number and name come
                 // from the bid row c2. The bid-side text is passed before the tender-side text.
                 var tListAllJcxm = new InspectionItem2(tbdwgc.Mc, strDifText, "基础项目", item.c2.Xh, "", item.c2.Mc, "投标文件", "招标文件", item, strTBDifText, strZBDifText);
-                ListAllJcxm.Add(tListAllJcxm);
+                if (strDifText != "") ListAllJcxm.Add(tListAllJcxm);
             }
             // The provisional-price list applies no name exclusion, unlike the basic-item list.
             // Every row takes part in the missing and extra checks.
@@ -117,8 +117,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (item.c1.Bh != item.c2.Bh)
                 {
                     strDifText += "编号 ";
-                    strZBDifText += "编号：" + item.c2.Dw + " ";
-                    strTBDifText += "编号：" + item.c1.Dw + " ";
+                    strZBDifText += "编号：" + item.c2.Bh + " ";
+                    strTBDifText += "编号：" + item.c1.Bh + " ";
                 }
                 if (item.c1.Dw != item.c2.Dw)
                 {
@@ -158,7 +158,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
                 var tListAllJcxm = new InspectionItem2(tbdwgc.Mc, strDifText, "暂估价", item.c2.Xh, "", item.c2.Mc, "投标文件", "招标文件", item, strTBDifText, strZBDifText);
-                ListAllJcxm.Add(tListAllJcxm);
+                if (strDifText != "") ListAllJcxm.Add(tListAllJcxm);
             }
             // The 甲方拼材料 list follows the provisional-price pattern with no name exclusion, and it
             // is checked after the other two lists.
@@ -188,8 +188,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (item.c1.Bh != item.c2.Bh)
                 {
                     strDifText += "编号 ";
-                    strZBDifText += "编号：" + item.c2.Dw + " ";
-                    strTBDifText += "编号：" + item.c1.Dw + " ";
+                    strZBDifText += "编号：" + item.c2.Bh + " ";
+                    strTBDifText += "编号：" + item.c1.Bh + " ";
                 }
                 if (item.c1.Dw != item.c2.Dw)
                 {
@@ -221,7 +221,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
                 var tListAllJcxm = new InspectionItem2(tbdwgc.Mc, strDifText, "甲方拼材料", item.c2.Xh, "", item.c2.Mc, "投标文件", "招标文件", item, strTBDifText, strZBDifText);
-                ListAllJcxm.Add(tListAllJcxm);
+                if (strDifText != "") ListAllJcxm.Add(tListAllJcxm);
             }
         }
     }
