@@ -110,9 +110,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public Visibility ResultVisibility
         {
             get { return resultVisibility; }
-            // Raises a change for "Bolztb", not for "ResultVisibility", so bindings to
-            // ResultVisibility are not notified by this setter.
-            set { resultVisibility = value; OnPropertyChanged("Bolztb"); }
+            // Raises a change for "ResultVisibility", so bindings to
+            // ResultVisibility are notified by this setter.
+            set { resultVisibility = value; OnPropertyChanged("ResultVisibility"); }
         }
         decimal ExpectedTotal = 0;
         public frmCheckZTBFileViewModel(Views.frmCheckZTBFileView _frmcheck)
