@@ -336,24 +336,40 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     _frmCloudSave.pgbProgressBar.Value = 60;
                                   }));
 
+                                List<FilesInfo> selectedFiles = null;
                                 _frmCloudSave.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    foreach (FilesInfo item in _frmCloudSave.fg_FileInfo.SelectedItems)
+                                    selectedFiles = _frmCloudSave.fg_FileInfo.SelectedItems.Cast<FilesInfo>().ToList();
+                                }));
+                                {
+                                    foreach (FilesInfo item in selectedFiles)
                                     {
                                         _frmCloudSave.Dispatcher.Invoke(new Action(() =>
                                         {
                                             _frmCloudSave.pgbProgressBar.Value += (double)Math.Floor((decimal)(90 / _frmCloudSave.fg_FileInfo.SelectedItems.Count / 2));//设置进度 
                                         }));
-                                        strUrl = strIP + username + "/" + item.StrFileFullName;
-                                        WebClient webClient = new WebClient();
-                                        webClient.DownloadFile(strUrl, FilePath);
+                                        try
+                                        {
+                                            strUrl = strIP + username + "/" + item.StrFileFullName;
+                                            WebClient webClient = new WebClient();
+                                            webClient.DownloadFile(strUrl, FilePath);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            MessageBox.Show("下载失败：" + ex.Message, "友情提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                                            _frmCloudSave.Dispatcher.Invoke(new Action(() =>
+                                            {
+                                                _frmCloudSave.pgbProgressBar.Value = 0;
+                                            }));
+                                            return;
+                                        }
                                         blDownLoadSuccessed = true;
                                         _frmCloudSave.Dispatcher.Invoke(new Action(() =>
                                         {
                                             _frmCloudSave.pgbProgressBar.Value += (double)Math.Floor((decimal)(90 / _frmCloudSave.fg_FileInfo.SelectedItems.Count / 2));//设置进度 
                                         }));
                                     }
-                                }));
+                                }
 
                                 if (blDownLoadSuccessed)
                                 {
@@ -384,7 +400,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         try
                                         {
                                             //删除原有文件
-                                            Directory.Delete(FilePath);
+                                            Directory.Delete(FilePath, true);
                                             //重新创建文件夹
                                             Directory.CreateDirectory(FilePath);
                                         }
@@ -411,9 +427,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     _frmCloudSave.pgbProgressBar.Value = 60;
                                 }));
 
+                                List<FilesInfo> selectedFiles = null;
                                 _frmCloudSave.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    foreach (FilesInfo item in _frmCloudSave.fg_FileInfo.SelectedItems)
+                                    selectedFiles = _frmCloudSave.fg_FileInfo.SelectedItems.Cast<FilesInfo>().ToList();
+                                }));
+                                {
+                                    foreach (FilesInfo item in selectedFiles)
                                     {
                                         //查看是否文件已经存在打开的文件夹中
                                         if (System.IO.File.Exists(FilePath + "\\" + item.StrFileName))
@@ -427,9 +447,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                                 _frmCloudSave.pgbProgressBar.Value += (double)Math.Floor((decimal)(90 / _frmCloudSave.fg_FileInfo.SelectedItems.Count / 2));
                                             }));
 
-                                            strUrl = strIP + username + "/" + item.StrFileFullName;
-                                            WebClient webClient = new WebClient();
-                                            webClient.DownloadFile(strUrl, FilePath + "\\" + item.StrFileName);
+                                            try
+                                            {
+                                                strUrl = strIP + username + "/" + item.StrFileFullName;
+                                                WebClient webClient = new WebClient();
+                                                webClient.DownloadFile(strUrl, FilePath + "\\" + item.StrFileName);
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                MessageBox.Show("下载失败：" + ex.Message, "友情提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                                                _frmCloudSave.Dispatcher.Invoke(new Action(() =>
+                                                {
+                                                    _frmCloudSave.pgbProgressBar.Value = 0;
+                                                }));
+                                                return;
+                                            }
                                             //下载成功
                                             blDownLoadSuccessed = true;
                                             _frmCloudSave.Dispatcher.Invoke(new Action(() =>
@@ -438,7 +470,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                             }));
                                         }
                                     }
-                                }));
+                                }
 
                                 if (blDownLoadSuccessed)
                                 {
