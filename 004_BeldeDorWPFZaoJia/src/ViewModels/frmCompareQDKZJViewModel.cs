@@ -71,6 +71,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         private string _hisZhdj = string.Empty;
 
+        /// <summary>
+        /// Holds KzjDj as text when a comparison price edit starts.
+        /// </summary>
+        private string _hisKzjDj = string.Empty;
+
         private List<ZtbFilter> m_ListZtbFiles = null;
         /// <summary>
         /// 打开文档的筛选格式
@@ -418,18 +423,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 decimal cheal;
                 if (decimal.TryParse(m_view.txtFloor.Text, out cheal))
                 {
-                    // Convert.ToDecimal is applied to the box that just lost focus without
-                    // TryParse, so non-numeric text there throws.
-                    if (cheal > Convert.ToDecimal(m_view.txtCeil.Text))
+                    // The box that just lost focus is read with StringToDecimal, so non-numeric
+                    // text there counts as 0.
+                    if (cheal > m_view.txtCeil.Text.StringToDecimal())
                     {
                         MessageBox.Show("筛选率上限必须大于下限，已自动进行调整。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        m_view.txtFloor.Text = (Convert.ToDecimal(m_view.txtCeil.Text) - 1).ToString();
+                        m_view.txtFloor.Text = (m_view.txtCeil.Text.StringToDecimal() - 1).ToString();
                     }
                 }
                 else
                 {
                     MessageBox.Show("请输入正确的上限值，已自动进行调整。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    m_view.txtFloor.Text = (Convert.ToDecimal(m_view.txtCeil.Text) - 1).ToString();
+                    m_view.txtFloor.Text = (m_view.txtCeil.Text.StringToDecimal() - 1).ToString();
                 }
             }
             if ((sender as TextBox).Name == "txtFloor")
@@ -437,16 +442,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 decimal preal;
                 if (decimal.TryParse(m_view.txtCeil.Text, out preal))
                 {
-                    if (preal < Convert.ToDecimal(m_view.txtFloor.Text))
+                    if (preal < m_view.txtFloor.Text.StringToDecimal())
                     {
                         MessageBox.Show("筛选率下限必须小于上限，已自动进行调整。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        m_view.txtCeil.Text = (Convert.ToDecimal(m_view.txtFloor.Text) + 1).ToString();
+                        m_view.txtCeil.Text = (m_view.txtFloor.Text.StringToDecimal() + 1).ToString();
                     }
                 }
                 else
                 {
                     MessageBox.Show("请输入正确的下限值，已自动进行调整。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    m_view.txtCeil.Text = (Convert.ToDecimal(m_view.txtFloor.Text) + 1).ToString();
+                    m_view.txtCeil.Text = (m_view.txtFloor.Text.StringToDecimal() + 1).ToString();
                 }
             }
             if ((sender as TextBox).Name == "txtJC")
@@ -614,9 +619,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 e.Cancel = true;
                 return;
             }
-            // Stores Zhdj, not KzjDj, even though KzjDj is the column being edited. CellEditEnded
-            // therefore goes on only when Zhdj differs from this text.
+            // Stores both prices. CellEditEnded goes on only when the edited KzjDj differs from
+            // its stored text.
             _hisZhdj = xml.Zhdj.ToString();
+            _hisKzjDj = xml.KzjDj.ToString();
         }
 
         private void fg_FbfxQd_CellEditEnded(object sender, CellEditEventArgs e)
@@ -624,10 +630,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             C1FlexGrid dg = sender as C1FlexGrid;
             FlexGridExtension.AutoSizeRow(dg, dg.Rows[((CellRangeEventArgs)e).Row]);
             CostItem3 xml = dg.SelectedItem as CostItem3;
-            // No change to Zhdj means there is nothing to recompute or flag.
-            if (_hisZhdj == xml.Zhdj.ToString()) return;
-
             string CurrColName = dg.Columns[((CellRangeEventArgs)e).Column].BoundPropertyName;
+            // No change to the edited price means there is nothing to recompute or flag.
+            if (CurrColName == "KzjDj" ? _hisKzjDj == xml.KzjDj.ToString() : _hisZhdj == xml.Zhdj.ToString()) return;
             switch (CurrColName)
             {
                 case "Zhdj":
