@@ -96,6 +96,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (!isok)
                             {
                                 //如果有单位工程文件打开失败
+                                frmdgcZhc.IsEnabled = true;
+                                frmdgcZhc.Cursor = Cursors.Arrow;
                                 return;
                             }
                         }
@@ -156,6 +158,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (!GcOpenSave.SerializeXmProject(file.m_path, file, false, false, false))
                             {
                                 MessageBox.Show("保存" + file.m_path + "造价文件状态发生错误", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                                frmdgcZhc.IsEnabled = true;
+                                frmdgcZhc.Cursor = Cursors.Arrow;
                                 return;
                             }
                         }
@@ -204,6 +208,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (!isok)
                             {
                                 //如果有单位工程文件打开失败
+                                frmdgcZhc.IsEnabled = true;
+                                frmdgcZhc.Cursor = Cursors.Arrow;
                                 return;
                             }
                         }
@@ -247,6 +253,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (!GcOpenSave.SerializeXmProject(file.m_path, file, false, false, false))
                             {
                                 MessageBox.Show("保存" + file.m_path + "造价文件状态发生错误", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                                frmdgcZhc.IsEnabled = true;
+                                frmdgcZhc.Cursor = Cursors.Arrow;
                                 return;
                             }
                         }
