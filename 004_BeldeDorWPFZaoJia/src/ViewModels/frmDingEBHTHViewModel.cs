@@ -90,8 +90,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 MessageBox.Show("编号替换完成！", "温馨提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 view.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "温馨提示", MessageBoxButton.OK, MessageBoxImage.Error);
             }
        }
 
