@@ -359,7 +359,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             else
                             {
-                                str = str + Names.douhao + item.Code + Names.Rig;
+                                str = str + Names.douhao + Names.left + item.Code + Names.Rig;
                             }
                         }
                         else
@@ -370,7 +370,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             else
                             {
-                                str = str + Names.douhao + item.Code + Names.Rig + "+" + item.Coefficient;
+                                str = str + Names.douhao + Names.left + item.Code + Names.Rig + "+" + item.Coefficient;
                             }
                         }
                     }
