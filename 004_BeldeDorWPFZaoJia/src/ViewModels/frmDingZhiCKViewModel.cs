@@ -319,7 +319,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             catch (Exception ex)
             {
-
+                GlobalZaoJia.WriteLog("win.frm_dzck_tihuan");
+                MessageBox.Show(ex.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -362,6 +363,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             try
             {
                 SearchZhys();
+                if (_frmDzck.OptDanJia.IsChecked == false && _frmDzck.Text1.Text.Trim() == "")
+                {
+                    return;
+                }
                 SelectYss();
             }
             catch (Exception ex)
@@ -378,6 +383,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             try
             {
                 SearchZhys();
+                if (_frmDzck.OptDanJia.IsChecked == false && _frmDzck.Text1.Text.Trim() == "")
+                {
+                    return;
+                }
                 SelectYss();
                 foreach (Row t in _frmDzck.gongchengView.vm.fbfx.dg_zhys.Rows)
                 {
