@@ -288,7 +288,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _GUI.listReturn.Clear();
             string strgclb=string.Empty;
             string strgzlx=string.Empty;
-            // Throws if either combo has no selection.
+            // A combo with no selection shows the selection warning.
+            if (_GUI.CombGclb.SelectedItem == null || _GUI.CombGzlx.SelectedItem == null)
+            {
+                MessageBox.Show("请选择工作类别及工程类别", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                return;
+            }
             strgclb = _GUI.CombGclb.SelectedItem.ToString();
             strgzlx = _GUI.CombGzlx.SelectedItem.ToString();
             // The entry must match the work type and the name from string table key 162308; the
