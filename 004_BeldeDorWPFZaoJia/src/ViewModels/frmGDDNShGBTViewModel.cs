@@ -129,11 +129,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // The rebate lines are recorded for undo as deletions before the loop removes
                 // them, so the record holds them while they still exist.
-                _urdata.AddData(mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(i => i.RcjLb == 1 && i.PbParent == null && i.Mc == "返费" && i.Bh == "FEQD").ToArray(), Operate.Delete, true, NeedCal.None);
+                var ysids = ZhysItems.Where(h => h.IsSelected == true).Select(h => h.Data.Ysid).ToList();
+                _urdata.AddData(mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(i => i.RcjLb == 1 && i.PbParent == null && i.Mc == "返费" && i.Bh == "FEQD" && ysids.Any(y => y == i.Ysid)).ToArray(), Operate.Delete, true, NeedCal.None);
 
                 // ToList is required because the loop removes items from the same collection it
                 // matches against.
-                foreach (var item in mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(i => i.RcjLb == 1 && i.PbParent == null && i.Mc == "返费" && i.Bh == "FEQD").ToList())
+                foreach (var item in mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(i => i.RcjLb == 1 && i.PbParent == null && i.Mc == "返费" && i.Bh == "FEQD" && ysids.Any(y => y == i.Ysid)).ToList())
                 {
                     var fir = mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(h => h.Ysid == item.Ysid);
                     mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Remove(item);
@@ -204,6 +205,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Re-running this on an item must not stack rebate lines: any rebate lines
                     // already under the item are dropped before new ones are built, so each run
                     // leaves exactly one rebate line per matching resource quantity.
+                    _urdata.AddData(mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 1 && h.PbParent == null && h.Mc == "返费" && h.Bh == "FEQD" && h.Ysid == itemzm.Data.Ysid).ToArray(), Operate.Delete, true, NeedCal.None);
                     mView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.RemoveAll(h => h.RcjLb == 1 && h.PbParent == null && h.Mc == "返费" && h.Bh == "FEQD" && h.Ysid == itemzm.Data.Ysid);
                     int cs = 50000;
                     // Rebate lines get sequence numbers counting up from 50000, one per source
