@@ -360,7 +360,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 XmProject_Data openxm = null;
 
                 dialog.FileName = "";//初始化
-                dialog.Filter = "单位工程文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "|单位工程文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "";
+                dialog.Filter = "项目文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + ")|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "|单位工程文件(*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + "";
                 dialog.FilterIndex = 2;
                 dialog.RestoreDirectory = true;
                 dialog.ShowDialog();
