@@ -9,7 +9,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 	{
 		/// <summary>
 		/// Returns false when no unit matches GcGuid or when the calculation throws; otherwise it
-		/// runs the list overload for the single Ysid of DingE.
+		/// returns what the list overload gives for the single Ysid of DingE.
 		/// </summary>
 		public bool CalDingEValue(string GcGuid, CostItem3 DingE)
 		{
@@ -31,8 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 				}
 				List<int> ListYsid = new List<int>();
 				ListYsid.Add(DingE.Ysid);
-				CalDingEValue(GcGuid, ListYsid);
-				return true;
+				return CalDingEValue(GcGuid, ListYsid);
 			}
 			catch (Exception ex)
 			{
