@@ -628,9 +628,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void ShowProcessSelection()
         {
-            // gActiveXm itself is not null-checked; only a missing active unit project returns
-            // early.
-            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
+            // Without an open project or an active unit project the method returns early.
+            if (GlobalZaoJia.gActiveXm == null || GlobalZaoJia.gActiveXm.gActiveDwgc == null) return;
             // Wait until the unit's data has loaded and then recalculate it, so the selection
             // dialog sees current values.
             GcOpenSave.WaitLoadData(GlobalZaoJia.gActiveXm, GlobalZaoJia.gActiveXm.gActiveDwgc);
