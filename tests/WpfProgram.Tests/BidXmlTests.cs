@@ -30,5 +30,20 @@ namespace WpfProgram.Tests
                 .Select(e => e.GetAttribute("fybh") + "|" + e.GetAttribute("fymc") + "|" + e.GetAttribute("fl") + "|" + e.GetAttribute("type"));
             Assert.Equal(new[] { "RGF|人工费|3.50|A", "JXF|机械费|12.00|H" }, fees);
         }
+
+        [Fact]
+        public void A_bill_item_read_from_a_tender_in_ten_cubic_metres_is_bought_in_cubic_metres()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var doc = new XmlDocument();
+            doc.LoadXml("<Dwgc><BeldeDor.Solution><ProjectZhys MBBH=\"010101002001\" MC=\"挖一般土方\" DW=\"10m3\" SL=\"2.5\" DJ=\"0\" HJ=\"0\" BZ=\"\" MODENAME=\"组合分项\" /></BeldeDor.Solution></Dwgc>");
+            XmlNode unitNode = doc.DocumentElement;
+
+            Assert.True(new ClsCZZhaoTouBiaoXML().ImportUnitProjectItems(ref unitNode, null, 2, unit));
+
+            var item = unit.dwgc_data.gZhys.gDicFbfx.Single();
+            Assert.Equal(25m, item.Cysl);
+            Assert.Equal("m3", item.Cgdw);
+        }
     }
 }
