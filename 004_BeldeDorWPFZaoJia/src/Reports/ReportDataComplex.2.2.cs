@@ -105,7 +105,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             else
             {
                 // Example with a = 8: 19 projects give k = 2 full groups (0-7, 8-15) and a last
-                // group with 16-18; 16 projects give two full groups plus one empty group.
+                // group with 16-18; 16 projects give just the two full groups.
                 int k = DwgcList.Count / a;
                 for (int i = 0; i < k; i++)
                 {
@@ -124,12 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     if (a > 9) xmDwgcChaifen1.Children.Add(DwgcList[i * a + 9]);
                     FinalList.Add(xmDwgcChaifen1);
                 }
-                if (DwgcList.Count % a == 0)
-                {//如果整除了，再加一个空的
-                    XmDwgcChaifen xmDwgcChaifen2 = new XmDwgcChaifen();
-                    FinalList.Add(xmDwgcChaifen2);
-                }
-                else
+                if (DwgcList.Count % a != 0)
                 {
                     XmDwgcChaifen xmDwgcChaifen = new XmDwgcChaifen();
                     // The remainder group takes up to ten entries from k*a; each index is checked

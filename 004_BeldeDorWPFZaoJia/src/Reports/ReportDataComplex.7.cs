@@ -28,8 +28,6 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             List<ReportSheet> list = new List<ReportSheet>();
 
             List<ZaoJia_Property> DwgcList = projectData.gGcList.Where(PredicateCache.Instance.IsLbThreeOther).ToList();
-            // SplitIntoGroups adds an extra empty group when the count is an exact multiple of
-            // eight, so that case yields a trailing sheet with no columns.
             List<XmDwgcChaifen> groups = SplitIntoGroups(DwgcList, 8);
 
             foreach (XmDwgcChaifen group in groups)
