@@ -84,13 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                 }
 
                 //最后一页
-                if (da.Children.Count % cutLength == 0)
-                {
-                    QdZmChaifen tmpqd = new QdZmChaifen();
-                    tmpqd.Qd = da;
-                    tmplist.Add(tmpqd);
-                }
-                else
+                if (da.Children.Count % cutLength != 0)
                 {
                     QdZmChaifen lastpaget = new QdZmChaifen();
 
