@@ -294,9 +294,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         {
             try
             {
-                XmlDocument xDoc = new XmlDocument();
-                xDoc.XmlResolver = null;
-                xDoc.Load(path);
+                // doc itself is edited, like Insert and Delete; save writes it.
+                XmlDocument xDoc = doc;
                 XmlElement xe = (XmlElement)xDoc.SelectSingleNode(node);
                 if (!attribute.Equals(""))
                     xe.SetAttribute(attribute, value);//设置该节点某属性  
@@ -454,9 +453,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
                     XmlAttribute att = doc.CreateAttribute(p.Name);
-                    // All public properties are written here, including read-only ones, and each
-                    // value must be non-null for ToString to work.
-                    att.Value = p.GetValue(item, null).ToString();
+                    // All public properties are written here, including read-only ones; a null
+                    // value is written as an empty string.
+                    att.Value = p.GetValue(item, null)?.ToString() ?? "";
                     element.Attributes.Append(att);
                 }
                 pNode.AppendChild(element);
@@ -476,7 +475,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             {
                 // An existing attribute with the same name is overwritten, so repeated calls leave
                 // one attribute for each property.
-                element.SetAttribute(p.Name, p.GetValue(Prop, null).ToString());
+                element.SetAttribute(p.Name, p.GetValue(Prop, null)?.ToString() ?? "");
             }
         }
         /// <summary>
@@ -494,7 +493,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 // in pNode's own document. For example, a property Rate with value 0.5 becomes
                 // <Rate value="0.5"/> with the default AttrName.
                 XmlNode rd = pNode.SelectSingleNode(p.Name) ?? pNode.AppendChild(pNode.OwnerDocument.CreateElement(p.Name));
-                ((XmlElement)rd).SetAttribute(AttrName, p.GetValue(Prop, null).ToString());
+                ((XmlElement)rd).SetAttribute(AttrName, p.GetValue(Prop, null)?.ToString() ?? "");
             }
         }
 
@@ -623,10 +622,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             PropertyInfo[] properties = typeof(T).GetProperties();
             foreach (PropertyInfo propertyInfo in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
             {
-                // First throws if any property not declared by ModelBase has no attribute with exactly its name.
-                // The element must carry one attribute for each property.
-                EntityHelper.SetValue<T>(objT, propertyInfo, xNode.Attributes().First(
-                    att => att.Name == propertyInfo.Name).Value);
+                // A property with no attribute of exactly its name keeps its default.
+                if (xNode.Attribute(propertyInfo.Name) != null)
+                    EntityHelper.SetValue<T>(objT, propertyInfo, xNode.Attribute(propertyInfo.Name).Value);
             }
             return objT;
         }
