@@ -37,5 +37,20 @@ namespace Common.Tests
             Assert.Equal(("m3", 10, 0.35m, true), (basic.DefaultDw, basic.AutoSaveMinutes, basic.Rate, basic.ShowGuide));
             Assert.Equal(("t", 5, 1.5m, false), (save.DefaultDw, save.AutoSaveMinutes, save.Rate, save.ShowGuide));
         }
+
+        [Fact]
+        public void A_setting_the_file_lacks_reads_as_default_and_an_unset_one_saves_empty()
+        {
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><UserDef><Save DefaultDw=\"t\" Rate=\"1.5\" /></UserDef>");
+            var xml = new XmlHelper(file, false);
+            Basic save = xml.ElementsToProp<Basic>(xml.XElement("Save"));
+            Assert.Equal(("t", 0, 1.5m, false), (save.DefaultDw, save.AutoSaveMinutes, save.Rate, save.ShowGuide));
+
+            xml.PropSavetoElementAttrs<Basic>(xml.GetNode("Save"), new Basic { AutoSaveMinutes = 5 });
+            xml.save(false);
+            var read = new XmlHelper(file, false);
+            save = read.ElementsToProp<Basic>(read.XElement("Save"));
+            Assert.Equal(("", 5, 0m), (save.DefaultDw, save.AutoSaveMinutes, save.Rate));
+        }
     }
 }
