@@ -58,6 +58,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
 
         void ReFlush()
         {
+            // Count and the indexer changed during the batch, whose own notices were dropped.
+            this.OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
         }
 
