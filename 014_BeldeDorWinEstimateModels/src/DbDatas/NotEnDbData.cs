@@ -1808,9 +1808,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             }
             catch (Exception ex)
             {
-                if (list_De_Dwgj != null) list_De_Dwgj.Clear();
-                if (list_De_Detree != null) list_De_Detree.Clear();
-                if (list_De_RcjMx != null) list_De_RcjMx.Clear();
+                // The lists may be those cached for another library, so they are replaced, not
+                // cleared, and no library counts as current.
+                m_StrDekID = string.Empty;
+                if (list_De_Dwgj != null) list_De_Dwgj = new List<ZaoJia_De_Dwgj>();
+                if (list_De_Detree != null) list_De_Detree = new List<ZaoJia_De_Detree>();
+                if (list_De_RcjMx != null) list_De_RcjMx = new List<ZaoJia_De_RcjMx>();
                 MessageBox.Show("打开定额库出错", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalZaoJia.WriteLog("打开定额库出错，原因：" + ex.Message.ToString());
                 return false;
@@ -2656,10 +2659,12 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 if (ConnectQDK(strQdGf))
                 {
                     // The whole list is committed together on the bill library's connection.
-                    // Errors are only logged.
-                    SQLiteTransaction sQLiteTransaction = dbhelper_QDK.connection_sqlite.BeginTransaction();
-                    dbhelper_QDK.Execute_Trans_SQLite(ListSql, sQLiteTransaction);
-                    sQLiteTransaction.Commit();
+                    // A failure rolls the batch back and is logged.
+                    using (SQLiteTransaction sQLiteTransaction = dbhelper_QDK.connection_sqlite.BeginTransaction())
+                    {
+                        dbhelper_QDK.Execute_Trans_SQLite(ListSql, sQLiteTransaction);
+                        sQLiteTransaction.Commit();
+                    }
                 }
                 else
                 {

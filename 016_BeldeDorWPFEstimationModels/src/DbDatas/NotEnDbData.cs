@@ -220,11 +220,12 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
             {
                 System.Windows.MessageBox.Show("打开定额库出错", "错误", MessageBoxButton.OK, MessageBoxImage.Error);
                 GlobalZaoJia.WriteLog("打开定额库出错，原因：" + ex.Message);
-                // These lists may be the very instances held in DicDekInfo. Clearing them also
-                // empties the cached entry for that library.
-                if (list_De_Dwgj != null) list_De_Dwgj.Clear();
-                if (list_De_Detree != null) list_De_Detree.Clear();
-                if (list_De_RcjMx != null) list_De_RcjMx.Clear();
+                // These lists may be the very instances held in DicDekInfo, so they are replaced,
+                // not cleared, and no library counts as current.
+                m_StrDekID = string.Empty;
+                if (list_De_Dwgj != null) list_De_Dwgj = new List<QuotaTreeNode>();
+                if (list_De_Detree != null) list_De_Detree = new List<ZaoJia_De_Detree>();
+                if (list_De_RcjMx != null) list_De_RcjMx = new List<ResourceDetail>();
                 return false;
 
             }
