@@ -636,7 +636,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             GcDataArrange.ChuliDezc(xmpro, dwgc, zhys);
             if (cmd != null)
             {
-                cmd.AddData(resultdwgj.Where(h => h.PbLb != 1).ToArray(), Models.UndoRedos.Operate.Add, true, NeedCal.None);
+                cmd.AddData(resultdwgj.Where(h => h.RcjLbMx != 0).ToArray(), Models.UndoRedos.Operate.Add, true, NeedCal.None);
             }
         }
         public void JiaRuChaoGaoRCJ(XmProject_Data xmpro, ZaoJia_Property dwgc, string strDekID, string strDebh, ZaoJia_GC_Zhys zhys, List<int> listYSID, UndoRedoData cmd = null)
