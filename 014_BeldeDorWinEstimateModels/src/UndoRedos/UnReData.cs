@@ -348,7 +348,10 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
                 case ObjType.JjcxList:
                     var jjcxListItem = obj as ZaoJia_GC_JjcxList;
                     index = CurrentGc.dwgc_data.gJjcx.gJjcxList.IndexOf(jjcxListItem);
-                    qkey = (ulong)(CurrentGc.dwgc_data.gJjcx.gJjcxList[index - 1].Qfid);                    
+                    if (index > 0)
+                    {
+                        qkey = (ulong)(CurrentGc.dwgc_data.gJjcx.gJjcxList[index - 1].Qfid);
+                    }
                     return qkey;
                 case ObjType.JjcxMx:
                     var jjcxItem = obj as ZaoJia_GC_Jjcx;
