@@ -85,10 +85,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         {
             // One transaction covers the whole list, so any failure rolls back every insert made
             // in this call.
-            System.Data.SQLite.SQLiteTransaction tran = dbhelperGcxx.connection_sqlite.BeginTransaction();
+            System.Data.SQLite.SQLiteTransaction tran = null;
             string sSql = "";
             try
             {
+                tran = dbhelperGcxx.connection_sqlite.BeginTransaction();
                 foreach (XtSet_Gcxx xx in GcxxMcList)
                 {
                     // Rows with a blank value are skipped; a null ShuZhi throws here and rolls the
@@ -113,8 +114,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     MessageBox.Show("单位信息为空的不保存","提示",MessageBoxButtons.OK,MessageBoxIcon.Information); 
             }
             catch(Exception ee) {
-                // Errors are only logged, so the caller cannot tell whether anything was saved.
-                tran.Rollback();
+                if (tran != null) tran.Rollback();
+                MessageBox.Show("保存工程信息出错", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalZaoJia.WriteLog("AddAllGcxx，原因：" + ee.Message);
             }
         }

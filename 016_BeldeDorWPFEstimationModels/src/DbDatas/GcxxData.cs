@@ -57,9 +57,10 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         {
             // All inserts share one transaction, so any failure rolls back every row added in this
             // call.
-            SQLiteTransaction transaction = dbhelperGcxx.connection_sqlite.BeginTransaction();
+            SQLiteTransaction transaction = null;
             try
             {
+                transaction = dbhelperGcxx.connection_sqlite.BeginTransaction();
                 foreach (XtSet_Gcxx gcxx in GcxxMcList)
                 {
                     // Entries with a blank ShuZhi are skipped; a null ShuZhi throws here and rolls
@@ -89,7 +90,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
             }
             catch (Exception x)
             {
-                transaction.Rollback();
+                if (transaction != null) transaction.Rollback();
+                MessageBox.Show("保存工程信息出错", "错误", MessageBoxButton.OK, MessageBoxImage.Error);
                 GlobalZaoJia.WriteLog("AddAllGcxx，原因：" + x.Message);
             }
         }
