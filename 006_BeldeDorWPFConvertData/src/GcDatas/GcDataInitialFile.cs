@@ -48,10 +48,9 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                 return;
             }
             var zhysList = (property.dwgc_data.gZhys.gDicFbfx.Union(property.dwgc_data.gZhys.gDicZjCsxm)).Union(property.dwgc_data.gZhys.gDicDjCsxm);
-            // Ysid is the largest Ysid across the three item lists, made positive. Max throws on
-            // an empty union, so a unit project needs at least one item. Union also drops
-            // duplicate references before the max.
-            property.dwgc_data.Ysid = Math.Abs(zhysList.Max(n => n.Ysid));
+            // Ysid is the largest Ysid across the three item lists, made positive, or 0 when the
+            // lists are empty. Union also drops duplicate references before the max.
+            property.dwgc_data.Ysid = Math.Abs(zhysList.Select(n => n.Ysid).DefaultIfEmpty().Max());
             property.IsInit = isInit;
             // iKey is static and shared by every unit project, so keys keep counting up across
             // projects and never restart. A zero counter is moved to 2 before use.

@@ -46,7 +46,7 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
                 zaoJia_Property.dwgc_data.Ysid = System.Math.Abs(enumerable.Select(delegate (ZaoJia_GC_Zhys zhys)
                 {
                     return zhys.Ysid;
-                }).Max());
+                }).DefaultIfEmpty().Max());
                 zaoJia_Property.IsInit = isInit;
                 // iKey is static, so one counter serves every unit in the process. Keys keep
                 // rising across units and later loads rather than restarting per unit. Zero is
