@@ -350,7 +350,7 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
 
             int fileversion = gcProperty.dwgc_data.m_fileinfo.FileVersion;
             datafbfx = gcProperty.serbyte_fbfx == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_fbfx);
-            datadezc = gcProperty.serbyte_dezc == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_dezc);
+            datadezc = gcProperty.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_dezc);
 
             foreach (byte[] t in datafbfx)
             {
