@@ -445,6 +445,8 @@ namespace BeldeDor.Win.ConvertData.GcDatas
                     dwgc.IsInit = false;
                     Thread thread = new Thread(() =>
                     {
+                        try
+                        {
                         if (!LoadFbFxForMemery(dwgc))
                         {
                             MessageBox.Show(@"载入单位工程失败:分部分项数据读取异常，工程文件已备份到￥/Data！", @"载入工程", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -491,6 +493,12 @@ namespace BeldeDor.Win.ConvertData.GcDatas
                                 }
                             }
 
+                            dwgc.IsInit = true;
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            GlobalZaoJia.WriteLog("载入单位工程失败:" + ex.Message + "。单位工程名称为：" + dwgc.GetValue("label2", "text"));
                             dwgc.IsInit = true;
                         }
                     });

@@ -258,6 +258,8 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                     dwgc.IsInit = false;
                     Thread t1 = new Thread(() =>
                         {
+                            try
+                            {
                             if (!LoadFileGcProperties(dwgc))
                             {
                                 ExpMessageBox.Show(null, "程序运行出现异常，无法加载分部分项文件数据，程序操作被中断。", "蔚领预算V20.0", MessageBoxButton.OK, MessageBoxImage.Exclamation, true, MessageBoxResult.None, MessageBoxOptions.DefaultDesktopOnly);
@@ -295,6 +297,12 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                                 }
                             }
                             dwgc.IsInit = true;
+                            }
+                            catch (Exception ex)
+                            {
+                                GlobalZaoJia.WriteLog(System.DateTime.Now + "  LoadDwgcDataByTread_Inter：" + ex.Message + "\r\n  工程名：" + dwgc.GetValue("F_Name"));
+                                dwgc.IsInit = true;
+                            }
                         }
                     );
                     t1.Start();
