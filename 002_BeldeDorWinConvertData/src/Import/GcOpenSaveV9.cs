@@ -354,6 +354,8 @@ namespace BeldeDor.Win.ConvertData.Import
 
                     Thread tr = new Thread(delegate ()
                     {
+                        try
+                        {
                         var bol = LoadDwgcDetail(dwgc);
                         if (bol == false)
                         {
@@ -367,6 +369,12 @@ namespace BeldeDor.Win.ConvertData.Import
                         }
                         else
                         {
+                            dwgc.IsInit = true;
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            GlobalZaoJia.WriteLog(DateTime.Now + "反序列化数据出现问题：" + ex.Message);
                             dwgc.IsInit = true;
                         }
                     });
