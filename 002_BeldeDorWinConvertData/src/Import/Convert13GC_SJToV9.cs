@@ -76,7 +76,8 @@ namespace BeldeDor.Win.ConvertData.Import
 
                 if (item.c2.GetValue(oSource, null) != null)
                 {
-                    strValue = item.c2.GetValue(oSource, null).ToString();
+                    object srcObj = item.c2.GetValue(oSource, null);
+                    strValue = srcObj is byte[] ? Convert.ToBase64String((byte[])srcObj) : srcObj.ToString();
                 }
 
                 SetValue(newSource, item.c1, strValue);
@@ -107,9 +108,7 @@ namespace BeldeDor.Win.ConvertData.Import
                     pi.SetValue(entity, Convert.ToUInt64(Value), null);
                     break;
                 case "System.Byte[]":
-                    // Byte arrays are expected as Base64. A byte array's ToString gives its type
-                    // name, not Base64, so the source must already hold the data in a form that
-                    // parses.
+                    // Byte arrays are expected as Base64 text.
                     pi.SetValue(entity, Convert.FromBase64String(Value), null);
                     break;
                 case "System.Decimal":
@@ -125,7 +124,9 @@ namespace BeldeDor.Win.ConvertData.Import
                     pi.SetValue(entity, Convert.ToSingle(Value), null);
                     break;
                 default:
-                    pi.SetValue(entity, Value, null);
+                    // Other types, such as lists, take the text only where they can hold a string.
+                    if (pi.PropertyType.IsAssignableFrom(typeof(string)))
+                        pi.SetValue(entity, Value, null);
                     break;
             }
         }
@@ -770,6 +771,17 @@ namespace BeldeDor.Win.ConvertData.Import
                 gcljssD = new ZaoJia_GC_Spxcqz();
                 this.DeepCopyObject(gclj, gcljssD);
                 destGC.dwgc_data.gQtxm.gDicSpxcqz.Add(gcljssD);
+            }
+            // A row's sub-items are rows of the same list, so each converted row gets the
+            // converted rows at the positions of its source sub-items.
+            var spxcqzSource = soureGC.dwgc_data.gQtxm.gDicSpxcqz.ToList();
+            for (int i = 0; i < spxcqzSource.Count; i++)
+            {
+                foreach (var subItem in spxcqzSource[i].Items)
+                {
+                    int subIndex = spxcqzSource.IndexOf(subItem);
+                    if (subIndex >= 0) destGC.dwgc_data.gQtxm.gDicSpxcqz[i].Items.Add(destGC.dwgc_data.gQtxm.gDicSpxcqz[subIndex]);
+                }
             }
 
             //人机价格调整
