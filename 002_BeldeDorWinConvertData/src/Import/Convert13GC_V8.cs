@@ -715,6 +715,17 @@ namespace BeldeDor.Win.ConvertData.Import
                 DeepCopyObject(v_gc_spxcqz_temp, dest_gc_spxcqz);
                 vdestJs.dwgc_data.gQtxm.gDicSpxcqz.Add(dest_gc_spxcqz);
             }
+            // A row's sub-items are rows of the same list, so each converted row gets the
+            // converted rows at the positions of its source sub-items.
+            var spxcqzSource = vsrcJs.dwgc_data.gQtxm.gDicSpxcqz.ToList();
+            for (int i = 0; i < spxcqzSource.Count; i++)
+            {
+                foreach (var subItem in spxcqzSource[i].Items)
+                {
+                    int subIndex = spxcqzSource.IndexOf(subItem);
+                    if (subIndex >= 0) vdestJs.dwgc_data.gQtxm.gDicSpxcqz[i].Items.Add(vdestJs.dwgc_data.gQtxm.gDicSpxcqz[subIndex]);
+                }
+            }
 
             ZaoJia_GC_Rzrjcl destrzf = null;
             vdestJs.dwgc_data.gGchz.gDicRzrjcl.Clear();
