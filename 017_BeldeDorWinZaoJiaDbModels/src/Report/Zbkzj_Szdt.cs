@@ -11,8 +11,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
     /// <summary>
     /// Up to ten sub-projects are held as numbered properties Gc1 to Gc10, not as a collection,
     /// plus one BiaoDuan line. Adding an eleventh project means adding a property to every series.
-    /// The Tzxs series stops at Tzxs_Gc9, so it holds only nine coefficients. Slots that are not
-    /// used stay at 0 for decimals and null for strings.
+    /// Slots that are not used stay at 0 for decimals and null for strings.
     /// </summary>
     public class Zbkzj_Szdt
     {
@@ -239,6 +238,10 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
         /// 投资系数9
         /// </summary>
         public decimal Tzxs_Gc9 { get; set; }
+        /// <summary>
+        /// 投资系数10
+        /// </summary>
+        public decimal Tzxs_Gc10 { get; set; }
 
 
 
