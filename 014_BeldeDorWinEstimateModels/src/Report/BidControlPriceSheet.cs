@@ -81,7 +81,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
 		private string _itemFeeBaseText10;
 		
 		/// <summary>
-		/// Adjustment factor per slot. The groups are declared for items 1 to 9.
+		/// Adjustment factor per slot.
 		/// </summary>
 		private decimal _itemAdjustFactor1;
 		private decimal _itemAdjustFactor2;
@@ -92,6 +92,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
 		private decimal _itemAdjustFactor7;
 		private decimal _itemAdjustFactor8;
 		private decimal _itemAdjustFactor9;
+		private decimal _itemAdjustFactor10;
 		
 		
 		/// <summary>
@@ -372,7 +373,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
 			set { _itemFeeBaseText10 = value; }
 		}
 		/// <summary>
-		/// Adjustment factors per slot, declared for items 1 to 9. An unset factor is 0, not 1.
+		/// Adjustment factors per slot. An unset factor is 0, not 1.
 		/// </summary>
 		public decimal ItemAdjustFactor1
 		{
@@ -418,6 +419,11 @@ namespace BeldeDor.WPF.ZaoJia.Models.Report
 		{
 			get { return _itemAdjustFactor9; }
 			set { _itemAdjustFactor9 = value; }
+		}
+		public decimal ItemAdjustFactor10
+		{
+			get { return _itemAdjustFactor10; }
+			set { _itemAdjustFactor10 = value; }
 		}
 
 		
