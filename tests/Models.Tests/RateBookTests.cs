@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.DbDatas;
 using Xunit;
@@ -95,6 +99,47 @@ namespace Models.Tests
         public void An_unknown_quota_code_gives_an_empty_list()
         {
             Assert.Empty(DbEntrance.getInstance().DwgjFromDebh("01", "99-99"));
+        }
+
+        [Fact]
+        public void A_rate_book_that_fails_to_load_leaves_the_quotas_of_the_book_read_before()
+        {
+            var db = DbEntrance.getInstance();
+            int quotas = db.GetAllDwgj("01").Count;
+            // A book file without the rate book's tables: reading its quotas throws.
+            string broken = Path.Combine(DirHelper.DataDir, "Dek", "09.db");
+            File.WriteAllBytes(broken, new byte[0]);
+            GlobalZaoJia.gSet.DeData.DeList.Add(new DeList { DekId = "09", DeFilePath = "09.db" });
+            try
+            {
+                Assert.Equal(new[] { "错误" }, ClosingMessages(() => Assert.Empty(db.GetAllDwgj("09"))));
+                Assert.NotEqual(0, quotas);
+                Assert.Equal(quotas, db.GetAllDwgj("01").Count);
+            }
+            finally
+            {
+                File.Delete(broken);
+            }
+        }
+
+        // Runs the call, closing each message box it shows; gives their titles.
+        private static List<string> ClosingMessages(Action call)
+        {
+            var titles = new List<string>();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        titles.Add(box.Text);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                call();
+            }
+            return titles;
         }
     }
 }
