@@ -76,5 +76,20 @@ namespace Models.Tests
 
             Assert.Null(unit.ur.InsertInUnDoRedo(new UndoRedoData(null, Operate.Change, unit), "空", ""));
         }
+
+        [Fact]
+        public void A_change_of_the_first_fee_programme_entry_is_recorded()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var entry = new ZaoJia_GC_JjcxList { Qfid = 1, Mc = "建筑工程" };
+            unit.dwgc_data.gJjcx.gJjcxList.Add(entry);
+
+            var cmd = new UndoRedoData(entry, Operate.Change, unit);
+            entry.Mc = "装饰工程";
+            cmd.SaveNewState();
+
+            Assert.NotNull(unit.ur.InsertInUnDoRedo(cmd, "修改名称", entry.Mc));
+            Assert.Single(unit.OpHistory);
+        }
     }
 }
