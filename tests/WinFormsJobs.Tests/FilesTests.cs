@@ -170,6 +170,16 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewProjectPreparesAMergedUnitProjectThatHasNoRowsYet()
+        {
+            // The step the merge runs on each chosen unit project (NewXm: GcDtInitial).
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            BeldeDor.Win.ConvertDataDb.GcDatas.GcDataInitialFile.GcDtInitial(unit, true);
+            Assert.Equal(0, unit.dwgc_data.Ysid);
+            Assert.True(unit.IsInit);
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
