@@ -49,7 +49,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             // codeId and sl must be present on every resource node. A missing
                             // attribute throws NullReferenceException.
                             dezcModelXML.Bh = detailInXML.Attributes["codeId"].Value;
-                            if (this.m_InttbBzJk == 1)
+                            if (this.m_InttbBzJk == 1 || dezcModel.Yssl == 0)
                             {
                                 dezcModelXML.Sl = detailInXML.Attributes["sl"].Value.StringToDecimal();
                             }
@@ -58,8 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                                 // Outside the m_InttbBzJk == 1 mode the file's sl is treated as a
                                 // total for the item and divided by the item amount Yssl to get a
-                                // per-unit quantity. For example, sl 12 over Yssl 4 gives 3. A
-                                // zero Yssl throws DivideByZeroException.
+                                // per-unit quantity. For example, sl 12 over Yssl 4 gives 3.
                                 dezcModelXML.Sl = Math.Round(detailInXML.Attributes["sl"].Value.StringToDecimal() /
                                                              dezcModel.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
                             }
