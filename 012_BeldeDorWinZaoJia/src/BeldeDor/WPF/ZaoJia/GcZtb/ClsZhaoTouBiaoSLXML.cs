@@ -1315,6 +1315,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     }
                 }
+                if (!bolHavedwgc)
+                {
+                    MessageBox.Show("找不到单位工程编号：" + StrDWGCBH, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
                 tmpNode = tmpNode3;
                 // Errors in the search above reach the outer catch and are logged. Errors while
                 // reading the list reach this inner one, which names the unit number.
