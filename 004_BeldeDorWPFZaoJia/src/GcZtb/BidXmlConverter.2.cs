@@ -60,11 +60,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     xe.SetAttribute(StringLookup.GetString(25910), Fbfx_Item.Bh);
                     xe.SetAttribute(StringLookup.GetString(15784), Fbfx_Item.Mc);
                     xe.SetAttribute(StringLookup.GetString(65666), StringLookup.GetString(15304));
-                    // Code, Jsgs and Xmlb are trimmed, so a null value throws here. That ends the
-                    // whole method through the catch below.
+                    // Code and Jsgs are trimmed, so a null value throws here. That ends the whole
+                    // method through the catch below.
                     xe.SetAttribute(StringLookup.GetString(122038), Fbfx_Item.Code.Trim());
                     xe.SetAttribute(StringLookup.GetString(91648), Fbfx_Item.Jsgs.Trim());
-                    xe.SetAttribute(StringLookup.GetString(87092), Fbfx_Item.Xmlb.Trim());
+                    xe.SetAttribute(StringLookup.GetString(87092), (Fbfx_Item.Xmlb ?? string.Empty).Trim());
                     xe.SetAttribute(StringLookup.GetString(43792), Fbfx_Item.Bz);
                     oRself = xe;
                     // An item with no children is still exported, but only as an attribute-only
