@@ -179,7 +179,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 3);
                     }
 
-                    if (fyzxprivate.Dw.Left(4) == "1000元")
+                    if (fyzxprivate.Dw.Left(5) == "1000元")
                     {
                         fyzxprivate.Zhxs = 1000;
                         fyzxprivate.Cysl = fyzxprivate.Yssl * fyzxprivate.Zhxs;
