@@ -246,7 +246,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // Each cost component is divided by GetDivisor(item), so every component is
                 // written per unit. For example, Rgf 500 with a divisor of 10 is written as 50.
                 xsn.SetAttribute(StringLookup.GetString(124656), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Rgf / GetDivisor(item)) : StringLookup.GetString(15304));
-                xsn.SetAttribute(StringLookup.GetString(124666), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Glf / GetDivisor(item)) : StringLookup.GetString(15304));
+                xsn.SetAttribute(StringLookup.GetString(124666), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Clf / GetDivisor(item)) : StringLookup.GetString(15304));
 
                 xsn.SetAttribute(StringLookup.GetString(124676), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Jxf / GetDivisor(item)) : StringLookup.GetString(15304));
                 // Sbf is written regardless of IsZd. In mode 2 it is always 0 because of the reset
@@ -254,8 +254,6 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 xsn.SetAttribute(StringLookup.GetString(105608), String.Format(StringLookup.GetString(23700), item.Sbf));
 
                 xsn.SetAttribute(StringLookup.GetString(156732), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Qtgc / GetDivisor(item)) : StringLookup.GetString(15304));
-                // This attribute is filled from Glf, the same source as the attribute two lines
-                // up.
                 xsn.SetAttribute(StringLookup.GetString(107006), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Glf / GetDivisor(item)) : StringLookup.GetString(15304));
                 xsn.SetAttribute(StringLookup.GetString(156742), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Gf / GetDivisor(item)) : StringLookup.GetString(15304));
                 xsn.SetAttribute(StringLookup.GetString(120828), item.IsZd ? String.Format(StringLookup.GetString(23700), item.Lr / GetDivisor(item)) : StringLookup.GetString(15304));
