@@ -58,13 +58,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // Component prices are per unit, taken by dividing each total by GetDivisor(pro) to
             // four decimals, e.g. Rgf 1250 over a divisor of 100 gives "12.5000".
             xmlElement.SetAttribute("zjoldprice", pro.IsZd ? string.Format("{0:F4}", pro.Rgf / GetDivisor(pro)) : "0");
-            xmlElement.SetAttribute("zcoldprice", pro.IsZd ? string.Format("{0:F4}", pro.Glf / GetDivisor(pro)) : "0");
+            xmlElement.SetAttribute("zcoldprice", pro.IsZd ? string.Format("{0:F4}", pro.Clf / GetDivisor(pro)) : "0");
             xmlElement.SetAttribute("zeoldprice", pro.IsZd ? string.Format("{0:F4}", pro.Jxf / GetDivisor(pro)) : "0");
             // zzoldprice is always written as zero, whatever IsZd holds.
             xmlElement.SetAttribute("zzoldprice", string.Format("{0:F4}", 0));
             xmlElement.SetAttribute("zqoldprice", pro.IsZd ? string.Format("{0:F4}", pro.Qtgc / GetDivisor(pro)) : "0");
-            // zf1oldprice is taken from Glf, the same source as zcoldprice, so both attributes
-            // carry the same value.
             xmlElement.SetAttribute("zf1oldprice", pro.IsZd ? string.Format("{0:F4}", pro.Glf / GetDivisor(pro)) : "0");
             xmlElement.SetAttribute("zf2oldprice", pro.IsZd ? string.Format("{0:F4}", pro.Gf / GetDivisor(pro)) : "0");
             xmlElement.SetAttribute("zf3oldprice", pro.IsZd ? string.Format("{0:F4}", pro.Lr / GetDivisor(pro)) : "0");
