@@ -40,7 +40,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // than one of the three lists is numbered only once below.
                 var listzhys = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm)
                     .Union(dwgc.dwgc_data.gZhys.gDicDjCsxm);
-                dwgc.dwgc_data.Ysid = Math.Abs(listzhys.Select(h => h.Ysid).Max());
+                dwgc.dwgc_data.Ysid = Math.Abs(listzhys.Select(h => h.Ysid).DefaultIfEmpty().Max());
                 dwgc.IsInit = isInit;
                 // iKey is static and is never reset here, so keys keep rising across every unit
                 // project opened in the process and stay unique between them. When it is still 0
