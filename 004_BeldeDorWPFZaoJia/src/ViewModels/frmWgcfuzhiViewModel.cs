@@ -1701,7 +1701,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private static OpenFileDialog GetProjectAddress()
         {
             var fm = new OpenFileDialog { InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop), FileName = "" };
-            fm.Filter = @"网省格式" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + @"|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + @"|新疆格式|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + @"|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
+            fm.Filter = @"网省格式|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + @";*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + @"|新疆格式|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + @";*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
             fm.FilterIndex = 2;
             fm.RestoreDirectory = true;
 
