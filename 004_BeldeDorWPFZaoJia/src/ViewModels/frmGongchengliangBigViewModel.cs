@@ -1467,6 +1467,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void btnTiHuan_Click(object sender, EventArgs e)
         {
             string str = this._frmgongchengliangbigview.keyword.Text;
+            if (string.IsNullOrEmpty(str)) return;
             string strReplace = this._frmgongchengliangbigview.tihuannr.Text;
             int sel = this._frmgongchengliangbigview.dg_Jss.Selection.Row;
             UndoRedoData cmd = null;
@@ -1506,7 +1507,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 MessageBox.Show("无法替换数量", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            if (IsModified)
+            if (IsModified && cmd != null)
             {
                 cmd.SaveNewState();
                 this._frmgongchengliangbigview.gcvm.Dwgc_property.ur.InsertInUnDoRedo(cmd,
@@ -1632,9 +1633,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this._frmgongchengliangbigview.ucfuzhuvm.RepeatCalJss(false);
             if (IsModified)
             {
-                cmd.SaveNewState();
-                this._frmgongchengliangbigview.gcvm.Dwgc_property.ur.InsertInUnDoRedo(cmd,
-                    StringTable.StringLookup.GetString(76658), "", default(HuanSuan));
+                if (cmd != null)
+                {
+                    cmd.SaveNewState();
+                    this._frmgongchengliangbigview.gcvm.Dwgc_property.ur.InsertInUnDoRedo(cmd,
+                        StringTable.StringLookup.GetString(76658), "", default(HuanSuan));
+                }
             }
             else
             {
