@@ -62,9 +62,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 item.ClID = (i++).ToString();
             }
 
-            // Select never drops items, so this count always equals ListCl.Count and the name
-            // grouping is checked here for every list.
-            if (ListCl.Select(c => c.Bh).Count() == ListCl.Count)
+            // When no two lines share a code, the name grouping is checked here instead of the
+            // code grouping.
+            if (ListCl.Select(c => c.Bh).Distinct().Count() == ListCl.Count)
             { _hbrcj.radMc.IsChecked = true; }
             BindData();
         }
