@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             this.m_InPwView.btnOk.Click += new RoutedEventHandler(btnOK_Click);
             this.m_InPwView.btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
-            this.m_InPwView.pwbInputPassWord.KeyUp += new System.Windows.Input.KeyEventHandler(pwbInputPassWord_KeyUp);
+            this.m_InPwView.pwbInputPassWord.KeyDown += new System.Windows.Input.KeyEventHandler(pwbInputPassWord_KeyUp);
             this.m_InPwView.Loaded += new RoutedEventHandler(m_InPwView_Loaded);
         }
 
