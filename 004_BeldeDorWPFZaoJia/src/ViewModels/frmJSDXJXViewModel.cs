@@ -157,6 +157,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // keep the order of the grid below their parent.
                                 index += 1;
                                 GcDataInitial.SetFL_FromQfid(frmObj.gongchengView.vm.xmProject_Data, frmObj.gongchengView.vm.Dwgc_property, bh, _undoredo);
+                                _undoredo.AddData(bh, Operate.新增);
                                 if (
                                     frmObj.gongchengView.vm.Dwgc_property.GetValue("Etc_Js_SecondMod", "")
                                     .Contains("3")
@@ -178,7 +179,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     frmObj.gongchengView.vm.xmProject_Data,
                                     frmObj.gongchengView.vm.Dwgc_property,
                                     dekid,
-                                    DxjxXz[i].Dxjx.Jxbh, bh, 1);
+                                    DxjxXz[i].Dxjx.Jxbh, bh, 1, _undoredo);
                             }
                             else
                             {
