@@ -92,32 +92,39 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // bidType chooses the converter. Types 3 and 4 switch on useAlternateImport, and
                 // any unlisted type falls back to JieShouHFTbFile.
+                object converted = null;
                 if (bidType == 1)
                 {
-                    JieShouTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                    converted = JieShouTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
                 }
                 else if (bidType == 2)
                 {
-                    JieShouXCTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                    converted = JieShouXCTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
                 }
                 else if (bidType == 3 || bidType == 4)
                 {
                     if (useAlternateImport)
                     {
-                        JieShouWJTBFile(saveFileName, DwgcList.ToList(), "独立土石方", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                        converted = JieShouWJTBFile(saveFileName, DwgcList.ToList(), "独立土石方", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
                     }
                     else
                     {
-                        JieShouHFTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                        converted = JieShouHFTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
                     }
                 }
                 else if (bidType == 5)
                 {
-                    JieShouBB2023TbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                    converted = JieShouBB2023TbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
                 }
                 else
                 {
-                    JieShouHFTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                    converted = JieShouHFTbFile(saveFileName, DwgcList.ToList(), "详细定额", View.chkJxzc.IsChecked == true, View.chkBzDe.IsChecked == true, View.chkSpeciCl.IsChecked == true, true);
+                }
+
+                if (converted == null)
+                {
+                    MessageBox.Show("文件生成失败！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
                 }
 
                 // The dialog closes before the saved file is opened in the main window.
