@@ -142,12 +142,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     ddRows.Add("工程信息.编 办", "");
                     ddRows.Add("计税方法", ((int)EnumJSFF.建筑业简易).ToString());
                     ddRows.Add("编制人", "王小明");
-                    ddRows.Add("联系电话", EnumSgwj.Sgwj2018.GetHashCode().ToString());
+                    ddRows.Add("取费文件", EnumSgwj.Sgwj2018.GetHashCode().ToString());
                     ddRows.Add("工程信息.专业", StrArea);
 
 
-                    tSubProject.gGcList[0].SetValue("工程信息", "计税方法", tSubProject.gGcList[0].GetValue("工程信息", "计税方法"));
-                    tSubProject.gGcList[0].SetValue("工程信息","取费文件", tSubProject.gGcList[0].GetValue("工程信息", "取费文件"));
+                    tSubProject.gGcList[0].SetValue("工程信息", "计税方法", mZaoJiaPro.GetValue("工程信息", "计税方法"));
+                    tSubProject.gGcList[0].SetValue("工程信息","取费文件", mZaoJiaPro.GetValue("工程信息", "取费文件"));
 
                     GcDataInitial.NewGcInitial(tSubProject, ddRows, true, true);
 
