@@ -46,14 +46,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             xml.Load(DwgcList[0].FileTempPath);
             XmlNode dwgcnode = null;
             dwgcnode = xml.SelectSingleNode(StringMb.PorpDwgcinfoNode);
-            // These reads assume the unit-info node and every named attribute exist. A missing
-            // node or attribute throws here, before the null check on dwgcnode further down is
-            // reached.
-            string Txzb = dwgcnode.Attributes.GetNamedItem(StringMb.PorpBidBuilder).Value;//投标人
-            string Szdq = dwgcnode.Attributes.GetNamedItem(StringMb.PorpArea).Value; //地区
-            string Zs = dwgcnode.Attributes.GetNamedItem("Zs").Value; //造数
-            string Fqr = dwgcnode.Attributes.GetNamedItem("Fqr").Value; //负责人
-            string Lxdh = dwgcnode.Attributes.GetNamedItem("Lxdh").Value; //联系电话
+            // These reads give an empty string when the unit-info node or a named attribute is
+            // missing, so the null check on dwgcnode further down is still reached.
+            string Txzb = dwgcnode?.Attributes?.GetNamedItem(StringMb.PorpBidBuilder)?.Value ?? string.Empty;//投标人
+            string Szdq = dwgcnode?.Attributes?.GetNamedItem(StringMb.PorpArea)?.Value ?? string.Empty; //地区
+            string Zs = dwgcnode?.Attributes?.GetNamedItem("Zs")?.Value ?? string.Empty; //造数
+            string Fqr = dwgcnode?.Attributes?.GetNamedItem("Fqr")?.Value ?? string.Empty; //负责人
+            string Lxdh = dwgcnode?.Attributes?.GetNamedItem("Lxdh")?.Value ?? string.Empty; //联系电话
             XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpBuilder, Txzb);
             XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpAddress, Szdq);
             XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpPrincipal, Fqr);
@@ -65,8 +64,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpSgwj, ((int)EnumSgwj.Base).ToString());
             XmData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpProvince, StringMb.PorpSdzf);
             // The region value is written as the project name and the bidder as the project
-            // number. Later non-section items overwrite both with the first such item's code and
-            // name.
+            // number. Later non-section items overwrite both with the first such item's name and
+            // code.
             XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.Porpgcxmmc, Szdq);
             XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.PorpGcxmbh, Txzb);
 
@@ -193,15 +192,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // later one gets a shallow clone with a new GUID that is appended to gGcList.
                     if (jxzJldwgc == 0)
                     {
-                        XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.Porpgcxmmc, item.UnitProjectCode);
-                        XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.PorpGcxmbh, item.UnitProjectName);
+                        XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.Porpgcxmmc, item.UnitProjectName);
+                        XmData.gGcList[1].SetValue(StringMb.PorpGcxmInfo, StringMb.PorpGcxmbh, item.UnitProjectCode);
                     }
                     else
                     {
                         ZaoJia_Property jxzJlInfoTemp = XmData.gGcList[1].Clone(false);
                         jxzJlInfoTemp.GcGuid = System.Guid.NewGuid().ToString();
-                        jxzJlInfoTemp.SetValue(StringMb.PorpGcxmInfo, StringMb.Porpgcxmmc, item.UnitProjectCode);
-                        jxzJlInfoTemp.SetValue(StringMb.PorpGcxmInfo, StringMb.PorpGcxmbh, item.UnitProjectName);
+                        jxzJlInfoTemp.SetValue(StringMb.PorpGcxmInfo, StringMb.Porpgcxmmc, item.UnitProjectName);
+                        jxzJlInfoTemp.SetValue(StringMb.PorpGcxmInfo, StringMb.PorpGcxmbh, item.UnitProjectCode);
                         XmData.gGcList.Add(jxzJlInfoTemp);
                     }
 
