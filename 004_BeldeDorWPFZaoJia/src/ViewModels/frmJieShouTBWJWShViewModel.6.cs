@@ -332,16 +332,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     GcDataInitial.NewGcInitial(xmProject_Data, dictionary, true, true);
                     xmProject_Data.gGcList[2].GcGuid = Guid.NewGuid().ToString();
                     ZaoJia_Property zaoJia_Property2 = xmProject_Data.gGcList[2];
-                    // After the Add, the new unit is appended to the end of gGcList. The writes to
-                    // project_Data.gGcList[2] two lines below always reach the first unit added,
-                    // not necessarily this one.
+                    // After the Add, the new unit is appended to the end of gGcList. The per-unit
+                    // writes below go to zaoJia_Property2, the unit just added.
                     project_Data.gGcList.Add(zaoJia_Property2);
                     // Each unit overwrites these two project-level values with its template's
                     // values, so the last unit processed decides them.
                     project_Data.gGcList[0].SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(13018), xmProject_Data.gGcList[0].GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(13018)));
                     project_Data.gGcList[0].SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49260), xmProject_Data.gGcList[0].GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49260)));
-                    project_Data.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738), zbJgbl);
-                    project_Data.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726), gSadjzxs);
+                    zaoJia_Property2.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738), zbJgbl);
+                    zaoJia_Property2.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726), gSadjzxs);
                     zhaoTouBiaoXml.XmProjectData = project_Data;
                     zhaoTouBiaoXml.UnitProjectCode2 = num.ToString();
                     zhaoTouBiaoXml.m_BolImportJXZC = IsJxzc;
