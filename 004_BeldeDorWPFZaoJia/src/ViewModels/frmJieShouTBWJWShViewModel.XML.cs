@@ -71,8 +71,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string StrJsdd = "";
             string StrUnitPrice = "";
 
-            baoGaoGcs.SetValue(GcFactory.TagXmxx, XmXxTags.SGDW, StrTbrq);
-            baoGaoGcs.SetValue(GcFactory.TagXmxx, XmXxTags.SGZB, StrSgdwmc);
+            baoGaoGcs.SetValue(GcFactory.TagXmxx, XmXxTags.SGDW, StrSgdwmc);
+            baoGaoGcs.SetValue(GcFactory.TagXmxx, XmXxTags.SGZB, StrSgdwzzzs);
 
             // BaseOption is optional; without it the contact, fax and org code stay unset and
             // StrJsdd and StrUnitPrice stay empty.
@@ -233,8 +233,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     xmProject.gGcList[0].SetValue(GcFactory.TagXmxx, XmXxTags.BZSM, xmProjectWjgc.gGcList[0].GetValue(GcFactory.TagXmxx, XmXxTags.BZSM));
 
                     //对单位工程属性赋值
-                    xmProject.gGcList[2].SetValue(GcFactory.TagZaoJia, ZaoJiaTags.BZYJBH, StrUnitPrice);
-                    xmProject.gGcList[2].SetValue(GcFactory.TagZaoJia, ZaoJiaTags.CIA, StrJsdd);
+                    wjgc.SetValue(GcFactory.TagZaoJia, ZaoJiaTags.BZYJBH, StrUnitPrice);
+                    wjgc.SetValue(GcFactory.TagZaoJia, ZaoJiaTags.CIA, StrJsdd);
 
                     //导入单位工程中的ZaoJia_Data
                     czzcheXml.XmProjectData = xmProject;
