@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     else
                     {
-                        dic.Add(EnumDataItemValue.JSGC_ZXDW, EnumDataItemValue.JSGC_JSGK_CZSJ);
+                        dic.Add(EnumDataItemValue.JSGC_ZXDW, "示范施工单位（分部）");
                         dic.Add(EnumDataItemValue.JSGC_JSGK_CZSJ, StrArea);
                     }
                     dic.Add(EnumDataItemValue.JSGC_SGWJ, EnumDataItemValue.JSGC_SGWJ_DEGC);
