@@ -81,7 +81,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49240), StringTable.StringLookup.GetString(80866));
             }
-            gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49240), StringTable.StringLookup.GetString(80866));
             gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(13018), ((int)EnumJSFF.BIAOZHUN).ToString());
             gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49260), ((int)EnumSgwj.SGWJ).ToString());
             gc.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(14620), StringTable.StringLookup.GetString(14654));
