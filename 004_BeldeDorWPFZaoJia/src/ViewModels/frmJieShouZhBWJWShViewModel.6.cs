@@ -272,10 +272,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     XmProjectcg.gGcList[2].GcGuid = System.Guid.NewGuid().ToString();
                     ZaoJia_Property pro_Gc_New = XmProjectcg.gGcList[2];
                     XmProjectResult.gGcList.Add(pro_Gc_New);
-                    // This writes to gGcList[2], which is the first unit added. For the second and
-                    // later units, it writes to that first unit again, not to pro_Gc_New.
-                    XmProjectResult.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), GcConst.ObjAttri.ObjFCLx, StrFcLx);//标段性质
-                    XmProjectResult.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), GcConst.ObjAttri.ObjFcXz, StrFcXz);//标段性质
+                    // This writes the section type and nature to the unit just added, pro_Gc_New.
+                    pro_Gc_New.SetValue(StringTable.StringLookup.GetString(23758), GcConst.ObjAttri.ObjFCLx, StrFcLx);//标段性质
+                    pro_Gc_New.SetValue(StringTable.StringLookup.GetString(23758), GcConst.ObjAttri.ObjFcXz, StrFcXz);//标段性质
                     // The importer must see the result project that now contains the new unit
                     // before RecZB runs.
                     m_Ztb.XmProjectData = XmProjectResult;
