@@ -227,8 +227,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     DataProj.gGcList[0].SetValue(PropertyNames.FYHZB, PropertyNames.BUILDING_TYPE, data.gGcList[0].GetValue(PropertyNames.FYHZB, PropertyNames.BUILDING_TYPE));
                     DataProj.gGcList[0].SetValue(PropertyNames.FYHZB, XmGcPropertyNames.TYPE, data.gGcList[0].GetValue(PropertyNames.FYHZB, XmGcPropertyNames.TYPE));
                     //设置pyyj[0].属性信息|施工图深度
-                    DataProj.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), PropertyNames.SGTSD, ststlx);
-                    DataProj.gGcList[2].SetValue(StringTable.StringLookup.GetString(23758), PropertyNames.GCTZ, strBzlx);
+                    pyyj.SetValue(StringTable.StringLookup.GetString(23758), PropertyNames.SGTSD, ststlx);
+                    pyyj.SetValue(StringTable.StringLookup.GetString(23758), PropertyNames.GCTZ, strBzlx);
 
                     clsCZZhaoTouBiaoXML.XmProjectData = DataProj;
                     // j counts only unit projects, giving numbers 1, 2, 3 for the first three Lb 3
