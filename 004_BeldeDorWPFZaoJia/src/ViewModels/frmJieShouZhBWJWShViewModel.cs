@@ -29,9 +29,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private int exportMode = 1;//招投标文件格式
         /// <summary>
-        /// Set only in the catch of the format 3/4 branch and never reset, so once a file falls
-        /// back, every later format 3/4 file opened by this view model is parsed with the older
-        /// layout too.
+        /// Cleared at the start of the format 3/4 branch and set in its catch, so only the file
+        /// that falls back is parsed with the older layout.
         /// </summary>
         private bool useFallback = false;//是否是旧版本的投标文件
 
@@ -135,6 +134,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
 
+                useFallback = false;
                 try
                 {
                     bool blCheck = true;
