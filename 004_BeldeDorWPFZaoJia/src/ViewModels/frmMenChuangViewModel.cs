@@ -355,7 +355,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             if (jsflag)
             {
-                UndoRedoData cmd = null;
+                UndoRedoData cmd = new UndoRedoData();
                 if (this.frmmenchuangview.ucfuzhuvm.ucfuzhuview.intLx == 1)
                 { 
                     // 记录撤消数据
@@ -373,8 +373,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         ToList().
                         Where(h => h.ListGclJss.Any(h2 => (h2.Jss.IndexOf(strOldJSS, StringComparison.Ordinal) >= 0))).
                         ToObservableCollection();
-                // cmd is only assigned when intLx is 1; in any other mode it is still null here
-                // when AddData is reached.
+                // cmd is shared with fbfxvm only when intLx is 1; in any other mode it is a
+                // record of its own.
                 cmd.AddData(ListGlZhys.ToArray(), Operate.Delete, true, NeedCal.None);
                 foreach (var z in ListGlZhys)
                 {
@@ -468,7 +468,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         for (int j = idDa; j >= 0; j--)
                         {
                             if (string.IsNullOrEmpty(aldd[j, 0])) continue;
-                            if (xsXh[i].ToLower() != ("[" + aldd[j, 0] + "]").ToLower()) continue;
+                            if (xsXh[i].Trim().ToLower() != aldd[j, 0].ToLower()) continue;
                             // 一个工程量里可能会存在一个工料系数的多个地方 所以采用这种方式修改	
                             string strOldRow = "\\b" + aldd[j, 0] + "\\s*(?=\\[\\])";
                             dt.Jss = HardwareInfo.RegStrReplaceEx(dt.Jss, strOldRow,
