@@ -218,7 +218,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             .DeepCopyObjectWithSerializable();
                         // The old item is recorded as removed before ShanChuDYJL and RemoveAll
                         // change it, so undo can restore it.
-                        URD.AddData(temp.Data, ~Operate.Add, false, NeedCal.All);
+                        URD.AddData(temp.Data, Operate.Delete, false, NeedCal.All);
                         _plth.gongchengView.vm.gcdataoperrate.ShanChuDYJL(_plth.gongchengView.vm.Dwgc_property, temp.Data, URD);
 
                         // Every entry with the target's Ysid is removed, not only the marked row
