@@ -50,7 +50,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             _fenbuView = SelectQflbb.gongChengView.fbfx;
             // The cost item is captured at construction, so changing the row selection later does
             // not retarget the dialog. A null item leaves the formula box untouched.
-            _curZhys = _fenbuView.dg_zhys.Rows[_fenbuView.dg_zhys.Selection.Row].DataItem as CostItem3;
+            _curZhys = _fenbuView.dg_zhys.Selection.Row < 0 ? null : _fenbuView.dg_zhys.Rows[_fenbuView.dg_zhys.Selection.Row].DataItem as CostItem3;
             if (_curZhys!=null) SelectQflbb.bbfbox.Text = _curZhys.Jsgs;
             initEvents();
 		}
