@@ -96,7 +96,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         List<PipelineDetail> GetAllAzYouQiMx(string DekID);
         List<ZaoJia_De_BaoWenMx> GetAllAzBaoWenMx(string DekID);
         bool SetSqlUpdate(string DekID, string strSql);
-        void SetQdSqlExcute(string strQdGf, string strSql);
+        void SetQdSqlExcute(string strQdGf, string strSql, params System.Data.SQLite.SQLiteParameter[] parameters);
         void SetQdSqlListExcute(string strQdGf, List<string> ListSql);
         List<ZaoJia_De_RcjMx> GetPbFromPbk(string DekID, string strRcjbh);
         List<ZaoJia_De_Dwgj> GetDwgjFromRcj(string DekID, string strGjz);

@@ -2695,7 +2695,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
 
         }
 
-        public void SetQdSqlExcute(string strQdGf, string strSql)
+        public void SetQdSqlExcute(string strQdGf, string strSql, params System.Data.SQLite.SQLiteParameter[] parameters)
         {
             try
             {
@@ -2708,7 +2708,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
                 {
 
                     string sql = strSql;
-                    dbhelper_QDK.ExecuteNonQuery(sql);
+                    dbhelper_QDK.ExecuteNonQuery(sql, parameters);
                 }
                 else
                 {

@@ -115,10 +115,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
   
         private void _frmqingdantzhgl_ContentRendered(object sender, EventArgs e)
         {
-            // This runs after rendering, so it collapses the whole tree to level 0 after the
-            // constructor has already set up the tree and opened its branch. Depending on timing,
-            // that can close the branch again.
-            _frmqingdantzhgl.fgQingDan.CollapseGroupsToLevel(0);
+            // This runs after rendering, once the grid is bound, so the tree is loaded again,
+            // collapsed to level 0 and the work-type branch opened.
+            XianShiQdTree();
 
         }
 
@@ -243,6 +242,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void New_Click(object sender, RoutedEventArgs e)
         {
             if (_frmqingdantzhgl.fgXmtzms == null) return;
+            if (_frmqingdantzhgl.fgQingDan.Selection.Row < 0) return;
             var itemQdXm = _frmqingdantzhgl.fgQingDan.Rows[_frmqingdantzhgl.fgQingDan.Selection.Row].DataItem as ZaoJia_Qd_Qdxm;
             if (itemQdXm == null) return;
             if (itemQdXm.Fbcch != 5) return;
@@ -262,6 +262,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void Delete_Click(object sender, RoutedEventArgs e)
         {
             if (_frmqingdantzhgl.fgXmtzms == null) return;
+            if (_frmqingdantzhgl.fgQingDan.Selection.Row < 0) return;
             var itemQdXm = _frmqingdantzhgl.fgQingDan.Rows[_frmqingdantzhgl.fgQingDan.Selection.Row].DataItem as ZaoJia_Qd_Qdxm;
             if (itemQdXm == null) return;
             if (itemQdXm.Fbcch != 5) return;
@@ -271,9 +272,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var itemXmtzms = _frmqingdantzhgl.fgXmtzms.Rows[iSelectRow].DataItem as ZaoJia_Qd_Xmtzms;
             if (itemXmtzms == null) return;
  
-            // Only rows whose b1 holds the recycle-bin marker go on to the delete prompt. Any
-            // other row shows the message and stops here.
-            if (itemXmtzms.b1 != "回收站编辑数据不删除")
+            // Rows whose b1 holds the recycle-bin marker show the message and stop here. Any
+            // other row goes on to the delete prompt.
+            if (itemXmtzms.b1 == "回收站编辑数据不删除")
             {
                 MessageBox.Show("备注为回收站编辑数据，不删除!","信息",MessageBoxButton.OK,MessageBoxImage.Asterisk);
                 return;
@@ -307,8 +308,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (result == MessageBoxResult.OK)
             {
                 //删除
-                string strExcuteSql = "update Qd set b1='删除' ";
-                DbEntrance.getInstance().SetQdSqlExcute("Qd", strExcuteSql);
+                string strExcuteSql = "update Qd set b1='删除' where Qdbh = @Qdbh";
+                DbEntrance.getInstance().SetQdSqlExcute("Qd", strExcuteSql, new System.Data.SQLite.SQLiteParameter("@Qdbh", itemQdXm.Qdbh));
                 ListXmtzms = DbEntrance.getInstance().GetXmtzms<ZaoJia_Qd_Xmtzms>("Qd", itemQdXm.Qdbh, "").ToObservableCollection(); 
             }
         }
@@ -342,6 +343,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             var quantity = new ObservableCollection<ZaoJia_Qd_Qdxm>(DbEntrance.getInstance().GetAllQdTree<ZaoJia_Qd_Qdxm>("Qd"));
             LstQdxm = quantity;
+            _frmqingdantzhgl.fgQingDan.CollapseGroupsToLevel(0);
             var gridRowProject = -1;
             // Picks the tree branch to open from the current work type. An unknown type leaves the
             // tree collapsed to level 0.

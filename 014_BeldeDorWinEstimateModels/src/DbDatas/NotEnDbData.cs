@@ -2625,7 +2625,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
         /// <param name="DekID"></param>
         /// <param name="strSql"></param>
         /// <returns></returns>
-        public void SetQdSqlExcute(string strQdGf, string strSql)
+        public void SetQdSqlExcute(string strQdGf, string strSql, params SQLiteParameter[] parameters)
         {
             try
             {
@@ -2633,7 +2633,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                 if (ConnectQDK(strQdGf))
                 {
                     var mySql = strSql;
-                    dbhelper_QDK.ExecuteNonQuery(mySql);
+                    dbhelper_QDK.ExecuteNonQuery(mySql, parameters);
 
                 }
                 else
