@@ -334,7 +334,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			// Tax defaults for a new row: Sjfl 17, Sjfl2 16, Cbffl 2. RcjLb is taken from the
 			// window type, so RecalcDj later picks the matching branch.
 			rcj.RcjID = ++this.IntMaxRcj_Id;
-			rcj.DjBh = (-99999).ToString();
+			rcj.DjBh = "-999999990101";
 			rcj.Dj = decimal.Zero;
 			rcj.Mc = "";
 			rcj.Bm = "";
@@ -487,7 +487,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						EscapeSql(newrcj.Mc), 
 						"','", 
 						EscapeSql(newrcj.Dw), 
-						"','", 
+						"',", 
 						newrcj.Dj, 
 						",", 
 						newrcj.RcjID, 
@@ -520,7 +520,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						EscapeSql(newrcj.Mc), 
 						"','", 
 						EscapeSql(newrcj.Dw), 
-						"','", 
+						"',", 
 						newrcj.Dj, 
 						",", 
 						newrcj.RcjID, 
@@ -553,7 +553,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						EscapeSql(newrcj.Mc), 
 						"','", 
 						EscapeSql(newrcj.Dw), 
-						"','", 
+						"',", 
 						newrcj.Dj, 
 						",", 
 						newrcj.RcjID, 
@@ -690,7 +690,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						// Then fills imp_mx_rcj_id on the remaining 0 rows from a row with the
 						// same name, specification and unit. The inserts and this update commit
 						// together in one transaction.
-						string cmdText2 = "update ZaoJia_De_S set imp_mx_rcj_id=( select imp_mx_rcj_id from (select imp_mx_id,imp_mx_name,imp_mx_specif,imp_mx_unit from ZaoJia_De_S ) a where a.imp_mx_name=ZaoJia_De_S.imp_mx_name and a.imp_mx_specif=ZaoJia_De_S.imp_mx_specif and a.imp_mx_unit=ZaoJia_De_S.imp_mx_unit) where imp_mx_rcj_id=0";
+						string cmdText2 = "update ZaoJia_De_S set imp_mx_rcj_id=( select imp_mx_rcj_id from (select imp_mx_id,imp_mx_rcj_id,imp_mx_name,imp_mx_specif,imp_mx_unit from ZaoJia_De_S where imp_mx_rcj_id<>0 ) a where a.imp_mx_name=ZaoJia_De_S.imp_mx_name and a.imp_mx_specif=ZaoJia_De_S.imp_mx_specif and a.imp_mx_unit=ZaoJia_De_S.imp_mx_unit) where imp_mx_rcj_id=0";
 						dbhelper.Execute_Trans_SQLite(cmdText2, connection_sqlite);
 						connection_sqlite.Commit();
 					}
