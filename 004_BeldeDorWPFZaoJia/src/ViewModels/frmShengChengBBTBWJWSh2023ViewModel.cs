@@ -705,8 +705,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
 
-            // The button and wait cursor are restored in the finally block, which runs on every
-            // return below, including a cancelled save dialog.
+            // The button and wait cursor are restored when the save dialog is cancelled, and in
+            // the finally block on every return after it.
             this.m_frmView.btnCreat.IsEnabled = false;
             this.m_frmView.Cursor = System.Windows.Input.Cursors.Wait;
             // Totals are recomputed before summing so group and unit amounts match the current
@@ -735,6 +735,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             {
+                this.m_frmView.btnCreat.IsEnabled = true;
+                this.m_frmView.Cursor = System.Windows.Input.Cursors.Arrow;
                 return;
             }
 
