@@ -96,9 +96,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void dgGlqd_CellEditEnding(object sender, CellEditEventArgs e)
         {
             C1FlexGrid fg = sender as C1FlexGrid;
-            // Row 0 is excluded along with out-of-range rows, so edits there never reach the type
+            // Out-of-range rows are excluded, so edits there never reach the type
             // check.
-            if (e.Row >= fg.Rows.Count || e.Row <= 0)
+            if (e.Row >= fg.Rows.Count || e.Row < 0)
             {
                 return;
             }
@@ -1173,6 +1173,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // When the last row is selected, moving down has no target. A row index past that is
             // not checked here.
             if (View.dgZb.Rows.Count - 1 == View.dgZb.Selection.Row) return;
+            if (View.dgZb.Selection.Row < 0) return;
 
             int id = View.dgZb.Selection.Row;
             ZaoJia_Property_Xz selGc = View.dgZb.Rows[id].DataItem as ZaoJia_Property_Xz;
