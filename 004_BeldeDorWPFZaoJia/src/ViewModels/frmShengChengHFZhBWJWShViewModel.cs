@@ -256,7 +256,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 XmlElement projectNode = null;
                 XmlElement softNode = null;
                 XmlElement rootNode = null;
-                rootNode = XmlFile.SelectSingleNode("/Catalogues") as XmlElement;
+                rootNode = XmlFile.SelectSingleNode("/projectInfo") as XmlElement;
                 if (DwgcList.All(h => h.ZaoJiaProperty.Lb == 3))
                 {
                     projectNode = XmlFile.CreateElement("工程项目");
