@@ -1036,10 +1036,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81490), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(81472)));
                     xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81508), now.ToString(StringLookup.GetString(100012)));
                     xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(64586), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(64596)));
-                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81538), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(81588)));
+                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81538), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(81520)));
                     xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81556), now.ToString(StringLookup.GetString(100012)));
-                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81578), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31476), StringLookup.GetString(81568)));
-                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81606), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31476), StringLookup.GetString(81588)));
+                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81578), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(81568)));
+                    xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81606), m_view.XmProject.gGcList[0].GetValue(StringLookup.GetString(31504), StringLookup.GetString(81588)));
                     xmlEdtLeftEdit.SetAttribute(StringLookup.GetString(81624), now.ToString(StringLookup.GetString(100012)));
                     // JE is parsed but not written itself. The raw string of the same field is
                     // written two lines below.
