@@ -193,7 +193,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 xz.UnitProjectName = sxdw.GetValue("建", ZJ_PROPERTY_FIELD_NAME.gcmc);
                 xz.ProjectName = sxdw.GetValue("建", ZJ_PROPERTY_FIELD_NAME.gcmc);
-                xz.FilePath = View.XmProject.m_path;
+                xz.FilePath = xmProjectData.m_path;
                 xz.ZaoJiaProperty = sxdw;
                 DwgcList.Add(xz);
             }
@@ -292,7 +292,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             creatRPTXML.SystemInfo(xmlDoc, rootNode);
 
             //编制依据
-            creatRPTXML.CostBasis(xmlDoc, rootNode, View.XmProject.gGcList[2].GetValue("建", ZJ_PROPERTY_FIELD_NAME.jjyj), ClsCZZhaoTouBiaoXML.ZtbList);
+            creatRPTXML.CostBasis(xmlDoc, rootNode, DwgcList.First(h => h.ZaoJiaProperty.Lb == 3).ZaoJiaProperty.GetValue("建", ZJ_PROPERTY_FIELD_NAME.jjyj), ClsCZZhaoTouBiaoXML.ZtbList);
 
             // One identifier each is shared by every project, summary and item node built in the
             // loop.
