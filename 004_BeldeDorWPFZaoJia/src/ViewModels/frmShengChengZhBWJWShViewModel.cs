@@ -246,7 +246,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     zaoJia_Property_Xz.UnitProjectName = item.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(23770));
                     zaoJia_Property_Xz.ProjectName = item.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(23770));
-                    zaoJia_Property_Xz.FilePath = this.ParentView.XmProject.m_path;
+                    zaoJia_Property_Xz.FilePath = xmProjectData.m_path;
 
                     zaoJia_Property_Xz.ZaoJiaProperty = item;
                     this.DwgcList.Add(zaoJia_Property_Xz);
