@@ -103,7 +103,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Only earlier adjustment items carrying the same SearchBox code are removed;
                     // those for other codes stay.
                     List<CostItem3> dicOldHSItems = _frm.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Where(h =>
-                         (h.Zybj.IndexOf("(换:准入矿山)-") >= 0) //原来已经添加的
+                         (h.Zhmc.IndexOf("(换:准入矿山)-") >= 0) //原来已经添加的
                          && h.Bh == _frm.SearchBox.Text //同一个矿山添加
                     ).ToList();
                     foreach (var odlitem in dicOldHSItems)
@@ -126,7 +126,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     for (int i = 0; i < _ZhysXz.Count; i++)
                     {
                         if (_ZhysXz[i].IsSelected == false) continue;
-                        if (_ZhysXz[i].Data.Zybj.IndexOf("(换:准入矿山)-", StringComparison.Ordinal) < 0) continue;
+                        if (_ZhysXz[i].Data.Zhmc.IndexOf("(换:准入矿山)-", StringComparison.Ordinal) >= 0) continue;
                         gGlxs = Strzifen2FindGl(_ZhysXz[i].Data.Ysid);
                         // A zero coefficient means no matching quantity, so no linked item is
                         // created for this row.
