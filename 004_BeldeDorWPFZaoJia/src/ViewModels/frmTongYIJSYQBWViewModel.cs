@@ -110,6 +110,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         //确  定
         private void BtnOK_Click(object a, RoutedEventArgs b)
         {
+            bool BolUndo = false;
             try
             {
                 // Summary mode takes only the first end under each start point for multi-ended
@@ -159,10 +160,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         StrDiQiLX = Diqi.YqBh1;
                         // The second item code is used only for the rectangular choice. With 圆形
-                        // the earlier value stays as it was.
+                        // it is cleared.
                         if (_frmTongYIJSYQBW.CmboDiQiSL.SelectedItem.ToString() == "矩形")
                         {
                             StrDiQiSL = Diqi.YqBh2;
+                        }
+                        else
+                        {
+                            StrDiQiSL = "";
                         }
                     }
                 }
@@ -181,6 +186,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             StrMianQiSL = Mianqi.YqBh2;
                         }
+                        else
+                        {
+                            StrMianQiSL = "";
+                        }
                     }
                 }
                 else
@@ -197,6 +206,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (_frmTongYIJSYQBW.InsulationFinishCountCombo.SelectedItem.ToString() == "矩形")
                         {
                             StrBHCMQSL = BHCI.YqBh2;
+                        }
+                        else
+                        {
+                            StrBHCMQSL = "";
                         }
                     }
                 }
@@ -270,12 +283,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // pile up with this one.
                 if (_frmTongYIJSYQBW.LumpSumRadio.IsChecked == true)
                 {
-                    DbEntrance.getInstance().SetSqlUpdate(StrDekid, "UPDATE ZaoJia_De_GuanDao SET YongChu='', GuanDaoWJ=0 ");
+                    DbEntrance.getInstance().SetSqlUpdate(StrDekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ=0 ");
                     DbEntrance.getInstance().SetSqlUpdate(StrDekid, "UPDATE ZaoJia_De_BaoWenMx SET Sl=0");
                 }
                 // A fresh undo record is started before any rows change, so the whole run can be
                 // undone as one step at SaveNewState.
                 _frmTongYIJSYQBW.gongchengView.vm.fbfx.vm.cmd = new UndoRedoData();
+                BolUndo = true;
 
                 for (int i = 0; i < ZhysItems.Count; i++)
                 {
@@ -292,8 +306,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //计算完毕写入数据库
                 if (_frmTongYIJSYQBW.LumpSumRadio.IsChecked == true)
                 {
-                    // These are the Sl1/Sl2 totals read into YQList before the loop. Rows are
+                    // These are the Sl1/Sl2 totals read again after the loop. Rows are
                     // added only for nonzero amounts, one per item code.
+                    YQList = new ObservableCollection<ZaoJia_De_YouQiMX>(DbEntrance.getInstance().GetAllAzYouQiMx(StrDekid));
+                    BWList = new ObservableCollection<ZaoJia_De_BaoWenMx>(DbEntrance.getInstance().GetAllAzBaoWenMx(StrDekid));
                     var YongQiTemp = YQList.Where(h => h.Sl1 != 0 || h.Sl2 != 0).ToList();
                     if (YongQiTemp.Any())
                     {
@@ -324,6 +340,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // state is saved, so the undo snapshot holds the totals after recalculation.
                 _frmTongYIJSYQBW.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
                 _frmTongYIJSYQBW.gongchengView.vm.xmProject_Data.cal.CalAll(_frmTongYIJSYQBW.gongchengView.vm.Dwgc_property.GcGuid, false, true);
+                // The undo step is saved once; a failure while saving it is not retried in the catch.
+                BolUndo = false;
                 _frmTongYIJSYQBW.gongchengView.vm.fbfx.vm.cmd.SaveNewState();
                 _frmTongYIJSYQBW.gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(_frmTongYIJSYQBW.gongchengView.vm.fbfx.vm.cmd, "计算柳壳", "");
                 _frmTongYIJSYQBW.Cursor = Cursors.Arrow;
@@ -332,10 +350,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             catch (Exception ex)
             {
-                // Any failure is swallowed, and only the cursor and enabled state are put back.
-                // Rows already inserted stay in place.
+                // Any failure is shown, and the cursor and enabled state are put back.
+                // Rows already inserted stay in place and are kept as one undo step.
+                if (BolUndo)
+                {
+                    _frmTongYIJSYQBW.gongchengView.vm.fbfx.vm.cmd.SaveNewState();
+                    _frmTongYIJSYQBW.gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(_frmTongYIJSYQBW.gongchengView.vm.fbfx.vm.cmd, "计算柳壳", "");
+                }
                 _frmTongYIJSYQBW.Cursor = Cursors.Arrow;
                 _frmTongYIJSYQBW.IsEnabled = true;
+                MessageBox.Show(ex.Message, "分析", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -621,13 +645,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         // In summary mode the ratio to the new item's Zhxs is left out, since no
-                        // row is created; the product with the source quantity is written straight
-                        // into GuanDaoWJ.
+                        // row is created; the product with the source quantity is added straight
+                        // to GuanDaoWJ.
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD / 1000) * LngZhxs;
                         // Quoted text goes through SqlText, which doubles single quotes. The
                         // decimal is put into the SQL through its default ToString, so the outcome
                         // rests on the current culture's decimal separator.
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrChuXiuLX) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrChuXiuLX) + "'" + ";");
                     }
                 }
                 if (StrDiQiLX != "")
@@ -648,7 +672,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD / 1000) * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDiQiLX) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDiQiLX) + "'" + ";");
                     }
                 }
                 if (StrDiQiSL != "")
@@ -669,7 +693,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD / 1000) * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDiQiSL) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDiQiSL) + "'" + ";");
                     }
                 }
                 if (StrMianQiLX != "")
@@ -690,7 +714,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD / 1000) * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrMianQiLX) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrMianQiLX) + "'" + ";");
                     }
                 }
                 if (StrMianQiSL != "")
@@ -711,7 +735,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD / 1000) * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrMianQiSL) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrMianQiSL) + "'" + ";");
                     }
                 }
                 if (StrBWCLX != "" && StrBWGG != "")
@@ -744,7 +768,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         else
                         {
                             DblXS = (decimal)3.1415926 * (DblLGuanDaoD + (decimal)1.033 * DblBWGCheilie) / 1000 * ((decimal)1.033 * DblBWGCheilie) / 1000 * LngZhxs;
-                            DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(BaoweiTemp.Debh) + "'" + ";");
+                            DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(BaoweiTemp.Debh) + "'" + ";");
                         }
                     }
                 }
@@ -769,7 +793,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD + (decimal)2.1 * ILongBWHD + (decimal)8.2) / 1000 * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDEBH) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrDEBH) + "'" + ";");
                     }
                 }
                 if (StrBHCMQLX != "")
@@ -792,7 +816,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD + (decimal)2 * ILongBWHD) / 1000 * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrBHCMQLX) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrBHCMQLX) + "'" + ";");
                     }
                 }
                 if (StrBHCMQSL != "")
@@ -813,7 +837,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         DblXS = (decimal)3.1415926 * (DblLGuanDaoD + (decimal)2 * ILongBWHD) / 1000 * LngZhxs;
-                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrBHCMQSL) + "'" + ";");
+                        DbEntrance.getInstance().SetSqlUpdate(Dekid, "UPDATE ZaoJia_De_GuanDao SET GuanDaoWJ = GuanDaoWJ + " + (LngYSSL * DblXS).Round(2) + " WHERE YongChu='" + SqlText(StrBHCMQSL) + "'" + ";");
                     }
                 }
             }
