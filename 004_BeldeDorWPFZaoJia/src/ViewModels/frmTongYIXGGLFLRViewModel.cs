@@ -50,7 +50,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public frmTongYIXGGLFLRViewModel(frmTongYIXGGLFLR _tigllr)
         {
             // Starts as 1. InitJjcxFl below runs in the constructor, so the standard rate table is
-            // built for this value. IniXm reads the file's own fee type only later, on Loaded.
+            // built for this value. IniXm reads the file's own fee type on Loaded and builds the
+            // table again for it.
             _jsffType = 1;
             _ChangeData = false;
 
@@ -155,7 +156,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The Gclb case falls through to here, so _strbegin ends up holding the cell's text
             // rather than the Gclx.Gclb value read above. The comparisons in CellEditEnded are
             // made against that text.
-            _strbegin = item.Rows[b.Row][b.Column].ToString();
+            _strbegin = item.Rows[b.Row][b.Column] == null ? null : item.Rows[b.Row][b.Column].ToString();
 
         }
         /// <summary>
@@ -383,7 +384,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject))
                         {
-                            // Returns with the window still disabled and the wait cursor showing.
+                            // Returns with the window enabled again and the normal cursor.
+                            _tigllr.IsEnabled = true;
+                            _tigllr.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -426,6 +429,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(item.m_path, item))
                         {
                             MessageBox.Show(item.m_path + "修改后保存失败请检查,请不要关闭该文件窗口,修改该内容后重新保存", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            _tigllr.IsEnabled = true;
+                            _tigllr.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -466,11 +471,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //遍历所有传入的文件
                 foreach (var item in ListXmtree.Where(c => c.IsSelected))
                 {                    
-                    // Returns with the window still disabled and the wait cursor showing.
+                    // Returns with the window enabled again and the normal cursor.
                     if (item.UnitProject.dwgc_data == null)
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject))
                         {
+                            _tigllr.IsEnabled = true;
+                            _tigllr.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -558,6 +565,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (!GcOpenSave.SerializeXmProject(item.m_path, item))
                         {
                             MessageBox.Show(item.m_path + "修改后保存失败请检查,请不要关闭该文件窗口,修改该内容后重新保存", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            _tigllr.IsEnabled = true;
+                            _tigllr.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -741,6 +750,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // the Lb == 3 entry found above. The value must parse as an int, otherwise an
                 // exception is thrown.
                 _jsffType = int.Parse(_tigllr.xmpro.gGcList[0].GetValue("ZaojiaTy", "取费类型"));
+                InitJjcxFl();
             }
         }
         /// <summary>
