@@ -165,6 +165,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if(rs == false)
                         {
                             MessageBox.Show("该单位工程对应数据文件被移动或者有误", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            this._tytzczzj.Cursor = Cursors.Arrow;
+                            this._tytzczzj.IsEnabled = true;
                             return;
                         }
                     }
@@ -212,6 +214,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("项目文件" + item.m_path + "可能被移动，操作被取消", "",
                                 MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            this._tytzczzj.Cursor = Cursors.Arrow;
+                            this._tytzczzj.IsEnabled = true;
                             return;
                         }
                     }
@@ -286,6 +290,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (rs == false)
                         {
                             MessageBox.Show("该单位工程对应数据文件被移动或者有误", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            this._tytzczzj.IsEnabled = true;
+                            this._tytzczzj.Cursor = Cursors.Arrow;
+                            this._tytzczzj.RestoreButton.IsEnabled = true;
                             return;
                         }
                     }
@@ -371,6 +378,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("项目文件" + item.m_path + "可能被移动，操作被取消", "",
                                 MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            this._tytzczzj.IsEnabled = true;
+                            this._tytzczzj.Cursor = Cursors.Arrow;
+                            this._tytzczzj.RestoreButton.IsEnabled = true;
                             return;
                         }
                     }
