@@ -165,12 +165,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     
                     if (item.UnitProject.dwgc_data == null)
                     {
-                        // If deserializing one project fails the loop stops here, the window stays
-                        // disabled with the wait cursor, and later selected rows are left
-                        // unrestored.
+                        // If deserializing one project fails, that row is skipped and the later
+                        // selected rows are still restored.
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
-                            return;
+                            continue;
                         }
                     }
                     // Initialisation runs on the freshly deserialized data before calculation, so
@@ -213,8 +212,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("【" + item.m_path + "】" + "保存失败！", "框提示", MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);
-                            // A failed save ends the restore without re-enabling the window or
-                            // calling RefreshRates.
+                            // A failed save ends the restore without calling RefreshRates.
+                            this._tytxfl.IsEnabled = true;
+                            this._tytxfl.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -257,13 +257,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 this._tytxfl.Cursor = Cursors.Wait;
                 foreach (var item in this.ListXmtree.Where(h => h.IsSelected))
                 {
-                    // Unit data is loaded on demand; a failed load stops the batch and leaves the
-                    // window disabled.
+                    // Unit data is loaded on demand; a failed load skips that row.
                     if (item.UnitProject.dwgc_data == null)
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
-                            return;
+                            continue;
                         }
                     }
                     // Each rate is written to every item of its category, not only the first,
@@ -319,6 +318,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("【" + item.m_path + "】" + "保存失败！", "框提示", MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);
+                            this._tytxfl.IsEnabled = true;
+                            this._tytxfl.Cursor = Cursors.Arrow;
+                            this._tytxfl.RestoreButton.IsEnabled = true;
                             return;
                         }
                     }
