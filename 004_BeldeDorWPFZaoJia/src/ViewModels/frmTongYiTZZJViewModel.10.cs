@@ -281,7 +281,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             chdvlue.Sl = (chdvlue.Sl * amountSix).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
                         }
                         allrcjobj = xz.UnitProject.dwgc_data.gGchz.gDicRcjHz.Except(rcjvalue).ToList();
-                        foreach (var chdobj in allrcjobj.Where(a => a.RcjGlhGc.EndsWith(vsGlobal.g_strCsJx)).ToList())
+                        foreach (var chdobj in allrcjobj.Where(a => a.RcjGlhGc.EndsWith(vsGlobal.g_strCsCz)).ToList())
                         {
                             chdobj.Xxj = (chdobj.Xxj * amountSix).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreGLJXxj);
                             GcDataArrange.UpdateRcjXxj(xz.Xmpro, xz.UnitProject, chdobj);
