@@ -74,6 +74,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public void btnLockCL_Click()
         {
             RebuildRcj();
+            if (rcjNeedsRebuild)
+                return;
             var lslocksb = rcjList;
             frmLockRcj csb = new frmLockRcj(lslocksb,view.OptHanLiang.IsChecked==true);
             csb.Owner = view;
@@ -150,12 +152,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // order.
             rcjList = rcjList.OrderBy(p => p.RcjLb).ThenBy(p => p.RcjLbMx).ThenBy(p => p.Bh).ToList();
             // Earlier provisional and owner-supplied marks are carried onto the rebuilt rows by
-            // matching name, code, unit, category, detail category and the provisional flag. A row
-            // whose price or quantity changed still matches, but a row whose provisional flag
-            // differs from the saved one does not.
+            // matching name, code, unit, category and detail category. A row whose price or
+            // quantity changed still matches.
             var selItems = from e1 in rcjList
                            join e2 in lockedRcjList
-                           on new { e1.Mc, e1.Bh, e1.Dw, e1.RcjLb, e1.RcjLbMx, e1.IsZg } equals new { e2.Mc, e2.Bh, e2.Dw, e2.RcjLb, e2.RcjLbMx, e2.IsZg }
+                           on new { e1.Mc, e1.Bh, e1.Dw, e1.RcjLb, e1.RcjLbMx } equals new { e2.Mc, e2.Bh, e2.Dw, e2.RcjLb, e2.RcjLbMx }
                            select new
                            {
                                c = e1,
