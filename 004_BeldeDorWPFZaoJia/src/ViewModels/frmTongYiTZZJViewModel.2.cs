@@ -116,6 +116,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 view.Cursor = Cursors.Arrow;
                 MessageBox.Show("刷新报错：" + ex.Message + ",需要回滚文件！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
+            finally
+            {
+                view.IsEnabled = true;
+                view.Cursor = Cursors.Arrow;
+            }
         }
         #endregion
         #region 恢复原数据        
@@ -147,6 +152,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         bool issuccess = GcOpenSave.DeserializeDWGC(p.UnitProject, false, false, true);
                         if (!issuccess)
                         {
+                            view.IsEnabled = true;
+                            view.Cursor = Cursors.Arrow;
+                            view.CmdHuifu.IsEnabled = true;
                             return;
                         }
                     }
@@ -162,8 +170,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 MessageBox.Show("恢复原数据报错，" + ex.Message + ",需要回滚文件！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            // This runs after both success and a caught error, but not after the early return when
-            // a file fails to open.
+            // This runs after both success and a caught error. The early return when a file fails
+            // to open does the same before it returns.
             view.IsEnabled = true;
             view.Cursor = Cursors.Arrow;
             view.CmdHuifu.IsEnabled = true;
@@ -284,9 +292,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 #region 单位工程中所有工程信息*价格指数
                 decimal vUpVal = ShowQwzj;
-                // This reads dwgc_data for every shown row, so each must still be loaded at this
-                // point, or a NullReferenceException reaches the catch below.
-                decimal vDownVal = ListXmtree.Where(o => o.IsShow).Sum(o => o.UnitProject.dwgc_data.gGchz.SumDwgcInfomationZZC);
+                // This reads dwgc_data for every shown row, loading it again where it was
+                // released.
+                decimal vDownVal = ListXmtree.Where(o => o.IsShow).Sum(o => LoadedZzc(o));
 
                 #region 判断是否当前数据为未刷新数据，当未刷新数据时，不获取数据
 
@@ -362,7 +370,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             //变化比例
             decimal vJzwjRate = ShowQwzj;
-            decimal vJzwjRateSum = ListXmtree.Where(t => t.IsShow).Sum(t => t.UnitProject.dwgc_data.gGchz.SumDwgcInfomationZZC);
+            decimal vJzwjRateSum = ListXmtree.Where(t => t.IsShow).Sum(t => LoadedZzc(t));
             {
                 if (vJzwjRate == vJzwjRateSum)
                 {
@@ -404,6 +412,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The summary is rebuilt after scaling, so the displayed totals reflect the new
             // prices.
             UpdateSummary();
+        }
+
+        private decimal LoadedZzc(ZaoJia_PropertyXz p)
+        {
+            if (p.UnitProject.dwgc_data == null)
+            {
+                GcOpenSave.DeserializeDWGC(p.UnitProject, false, false, true);
+            }
+            return p.UnitProject.dwgc_data.gGchz.SumDwgcInfomationZZC;
         }
         #endregion
     }
