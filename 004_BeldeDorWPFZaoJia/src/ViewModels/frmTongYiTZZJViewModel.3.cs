@@ -134,14 +134,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private decimal ApplyTolerance(decimal NewWaves, decimal wave)
         {
             // 0.05 built from decimal parts (value 5, scale 2). A relative move above 5% is capped
-            // to the old price plus or minus 0.05 in absolute terms, not 5% of the price.
+            // to the old price plus or minus 5% of the price.
             var chaZhi = new decimal(5, 0, 0, false, 2);
             decimal temp;
             // Divides by wave, so a zero old price would throw; callers skip lines whose Zhdj is 0
             // first.
             if (Math.Abs((NewWaves - wave) / wave) > chaZhi)
             {
-                temp = (wave * 1 + (chaZhi) * (NewWaves > wave ? 1 : -1));
+                temp = (wave * 1 + Math.Abs(wave) * (chaZhi) * (NewWaves > wave ? 1 : -1));
             }
             else
             {
@@ -269,7 +269,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     var hhj = item.Zhhj;
                     // Spreads the remaining gap over the quantity. Example: gap 12.00, Yssl 4,
-                    // Zhdj 10 gives 13.00, a 30% move that ApplyTolerance cuts to 10.05.
+                    // Zhdj 10 gives 13.00, a 30% move that ApplyTolerance cuts to 10.50.
                     values1 = ApplyTolerance(((newZzj - decWave2) / item.Yssl).Round(2) + item.Zhdj, item.Zhdj);
                     //最高限价设置
                     if (HasAdjustmentAmount)
