@@ -47,7 +47,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                            xf.Jgsm,
                            xf.IsGl
                        }
-                       where xx.XiShu < decimal.Zero
                        select new { xx, xf };
 
             return dezclist.Except(join.Select(xb => xb.xx)).ToList();
@@ -66,7 +65,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 var zcj = ListTempDezc.FirstOrDefault(x => x.IsGl == false);
                 ListTempDezc.Clear();
-                ListTempDezc.Add(zcj);
+                if (zcj != null)
+                    ListTempDezc.Add(zcj);
             }
             return ListTempDezc;
         }
@@ -81,7 +81,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             List<CostItem> ListTempDezc2 = CollectQuotasFromSection(z, IsAuto);
             if (ListTempDezc2.Count == 0) return;
             totalprice = MathExtension.Round(ListTempDezc2.Sum(v => v.XHj), 2);
-            totalprice2 = totalprice + MathExtension.Round((newvalue - OriginalValue) / addFL, 2);
+            totalprice2 = totalprice + MathExtension.Round((newvalue - OriginalValue) / (addFL == decimal.Zero ? decimal.One : addFL), 2);
             // A zero base total cannot be scaled into a target, so nothing is changed.
             if (totalprice == decimal.Zero) return;
             var e2j = totalprice2 / totalprice;
