@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var dezcItems = dezcList.Join(listRcjAllowTzTemp, rcj => new { rcj.Id, rcj.Bgsbl, rcj.Sjf, rcj.Sl, rcj.Jrf, rcj.Jrsl }, rcjhz => new { rcjhz.Id, rcjhz.Bgsbl, rcjhz.Sjf, rcjhz.Sl, rcjhz.Jrf, rcjhz.Jrsl }, (rcj, rcjhz) => rcj).Distinct().ToList();
                 // Only top-level resources (empty Pid) are deducted, so a child resource is not
                 // counted again on top of its parent.
-                deductSum = dezcItems.Where(rcj => string.IsNullOrEmpty(rcj.Pid)).Sum(rcj => rcj.Jrhj - rcj.Hj);
+                deductSum = dezcItems.Where(rcj => string.IsNullOrEmpty(rcj.Pid) && rcj.Tzbz == "2").Sum(rcj => rcj.Jrhj - rcj.Hj);
             }
             return Y4 - deductSum;
         }
