@@ -139,9 +139,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             List<CostItem2> jjcxparnetend = new List<CostItem2>();
             List<CostItem2> jjcxparnetzf = new List<CostItem2>();
             //RCJJC LSCLGLJ 默认值为100
-            if (type.Substring(2, type.Length - 2) == "JJ")
+            if (type.Substring(2, 2) == "JJ")
             {
-                // Codes whose text from the third character on is "JJ" get a fixed 100% row, so
+                // Codes whose third and fourth characters are "JJ" get a fixed 100% row, so
                 // they always take part in the expansion.
                 bc.Add(new CostItem2() { FyBh = type, FyMc = type + "固定值", Sjgs = "", Fl = 100 });
             }
@@ -175,7 +175,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    s.Sjgs = "*" + s.Sjgs + "*" + (s.Fl / 100).Round(7);
+                    s.Sjgs = s.Sjgs + "*" + (s.Fl / 100).Round(7);
                 }
                 // CJK characters, "*" and "=" are stripped, leaving the operand tokens that are
                 // replaced below.
@@ -228,9 +228,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 ss.Sjgs = dt.Compute(ss.Sjgs, null).ToString();
             }
             decimal _all = Qf * zhystemp.Sl;
-            // Note that the sum uses Fl, not the computed Sjgs. The total is item value × quantity
-            // × the sum of the rates.
-            sumqf += (_all * jjcxparnetzf.Select(p => p.Fl).Sum());
+            // The sum uses the computed Sjgs values. The total is item value × quantity × the sum
+            // of the evaluated formulas.
+            sumqf += (_all * jjcxparnetzf.Select(p => decimal.Parse(p.Sjgs, System.Globalization.NumberStyles.Float)).Sum());
             return sumqf;
         }
     }
