@@ -27,10 +27,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Deep copy so the formula rewrites below change only this copy, not the project's fee
             // items; only items of the current Qfid are included.
             List<CostItem2> listgjjcxTemp = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(propertyTemp.dwgc_data.gJjcx.gJjcx.Where(s => s.Qfid == zhystemp.Qfid).ToList());
-            // Compares everything after the first two characters of type with "00010"; a type
-            // shorter than two characters throws here. The added item has an empty formula and
+            // Compares everything after the first character of type with "00010"; an empty
+            // type throws here. The added item has an empty formula and
             // rate 100, so the tree lookup below can find it.
-            if (type.Substring(2, type.Length - 2) == "00010")
+            if (type.Substring(1, type.Length - 1) == "00010")
             {
                 listgjjcxTemp.Add(new CostItem2() { FyBh = type, FyMc = type + "厂区外综合管道修正系数", Sjgs = "", Fl = 100 });
             }
@@ -167,7 +167,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             decimal result = 0;
             // Unlike CalculateTotal, this works on the caller's list directly. The added item and
             // every formula rewrite below remain in that list.
-            if (type.Substring(2, type.Length - 2) == "00010")
+            if (type.Substring(1, type.Length - 1) == "00010")
             {
                 listgjjcxTemp.Add(new CostItem2() { FyBh = type, FyMc = type + "厂区外综合管道修正系数", Sjgs = "", Fl = 100 });
             }
@@ -291,16 +291,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // The matched term is replaced by "L", the child's formula, a
                             // looked-up string and the child's rate as a decimal, so the child's
                             // rate divides its own formula.
-                            item.Sjgs = item.Sjgs + part.Replace(child.FyBh, "L" + child.Sjgs + StringTable.StringLookup.GetString(105874) + (child.Fl / 100M).Round(7)) + "/";
+                            item.Sjgs = item.Sjgs + part.Replace(child.FyBh, "L" + child.Sjgs + StringTable.StringLookup.GetString(105874) + (child.Fl / 100M).Round(7)) + "+";
                         }
                         else
                         {
-                            item.Sjgs = item.Sjgs + part + "/";
+                            item.Sjgs = item.Sjgs + part + "+";
                         }
                     }
                 }
-                // Each term was appended with a trailing '/', so the final one is removed.
-                if (item.Sjgs.LastIndexOf("/") == item.Sjgs.Length - 1)
+                // Each term was appended with a trailing '+', so the final one is removed.
+                if (item.Sjgs.LastIndexOf("+") == item.Sjgs.Length - 1)
                 {
                     item.Sjgs = item.Sjgs.Substring(0, item.Sjgs.Length - 1);
                 }
