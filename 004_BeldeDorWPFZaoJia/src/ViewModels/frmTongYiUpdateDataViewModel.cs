@@ -421,7 +421,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Rows with Fbcch -1 and rows whose Zmlb equals the 68782 string are skipped. Only
             // rows that contain characters changed by ReplaceLowOrderASCIICharacters are logged
             // and rewritten.
-            foreach (CostItem3 xm in ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm).Where(h => h.Fbcch != -1 && h.Zmlb != StringTable.StringLookup.GetString(68782) && !GcFuctionHelper.ReplaceLowOrderASCIICharacters(h.Zhmc).Equals(h.Zhmc)))
+            foreach (CostItem3 xm in ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm).Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm).Where(h => h.Fbcch != -1 && h.Zmlb != StringTable.StringLookup.GetString(68782) && !GcFuctionHelper.ReplaceLowOrderASCIICharacters(h.Zhmc).Equals(h.Zhmc)))
             {
                 if (xm.Qdlb == 0)
                 {
