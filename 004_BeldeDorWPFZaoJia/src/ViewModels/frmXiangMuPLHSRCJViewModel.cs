@@ -80,6 +80,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
+                            _frmXiangMuPlhsrcj.IsEnabled = true;
+                            _frmXiangMuPlhsrcj.Cursor = Cursors.Arrow;
+                            WaitingDlg.ExitSplasher();
                             return;
                         }
                     }
@@ -262,6 +265,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
+                            _frmXiangMuPlhsrcj.IsEnabled = true;
+                            _frmXiangMuPlhsrcj.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -309,6 +314,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("项目序列化失败:" + item.m_path + "\n", "材价超高重算工具",
                                 MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            _frmXiangMuPlhsrcj.IsEnabled = true;
+                            _frmXiangMuPlhsrcj.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -356,6 +363,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(item.UnitProject, false, false, true))
                         {
+                            _frmXiangMuPlhsrcj.IsEnabled = true;
+                            _frmXiangMuPlhsrcj.Cursor = Cursors.Arrow;
+                            WaitingDlg.ExitSplasher();
                             return;
                         }
                     }
