@@ -97,7 +97,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     foreach (var item in proDataCopy.gGcList)
                     {
-                        if (item.Lb == (int)CL_GcType.ZJ_DWGC)
+                        if (item.Lb == (int)CL_GcType.ZJ_DWGC && !ListXmtree.Any(h => h.UnitProject == item))
                         {
                             ZaoJia_PropertyXz zzp = new ZaoJia_PropertyXz();
                             zzp.UnitProject = item;
@@ -111,6 +111,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
+                    if (ListXmtree.Any(h => h.UnitProject == proDataCopy.gGcList[2]))
+                        return;
                     ZaoJia_PropertyXz zzp = new ZaoJia_PropertyXz();
                     zzp.UnitProject = proDataCopy.gGcList[2];
                     zzp.IsSelected = true;
