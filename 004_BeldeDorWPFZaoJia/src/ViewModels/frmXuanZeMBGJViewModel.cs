@@ -303,9 +303,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             mbgjview.MobanGjView.dg_gj.IsEnabled = false;
             ZaoJia_De_Mbgj gj = mbgjview.MobanGjView.dg_gj.Rows[mbgjview.MobanGjView.dg_gj.Selection.Row].DataItem as ZaoJia_De_Mbgj;
-            // isck comes out true here as well; unlike the template list, the other rebar rows
-            // keep their ticks before confirmation.
+            // isck comes out true here as well; as with the template list, the other rebar rows
+            // are cleared before confirmation.
             var isck = gj.IsHasXz ? gj.IsHasXz : !gj.IsHasXz;
+            foreach (var item1 in mbgjview.MobanGjView.dg_gj.Rows)
+            {
+                var dd = item1.DataItem as ZaoJia_De_Mbgj;
+                dd.IsHasXz = false;
+            }
             gj.IsHasXz = isck;
 
             mbgjview.MobanGjView.dg_gj.IsEnabled = true;
