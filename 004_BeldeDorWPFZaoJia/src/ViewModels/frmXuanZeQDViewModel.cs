@@ -36,9 +36,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (m_DataZhys != value)
                 {
                     m_DataZhys = value;
-                    // This raises the name ZhysXz, not ZhysItems, so a binding to ZhysItems is not
-                    // told when the list is replaced.
-                    OnPropertyChanged("ZhysXz");
+                    // This raises the name ZhysItems, so a binding to ZhysItems is told when the
+                    // list is replaced.
+                    OnPropertyChanged("ZhysItems");
                 }
             }
         }
