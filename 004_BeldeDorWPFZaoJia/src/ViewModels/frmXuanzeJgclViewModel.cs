@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						if (_SelJgcl != value)
 						{
 							_SelJgcl = value;
-							OnPropertyChanged("SelJgcl");
+							OnPropertyChanged("SelectedJgcl");
 						}
 					}
 					get
@@ -517,7 +517,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 						RcjRecord rcj = ListRcj.FirstOrDefault(fz => SelectedJgcl != null && (SelectedJgcl.Mc + (string.IsNullOrEmpty(SelectedJgcl.Gg) ? "" : " " + SelectedJgcl.Gg) == fz.Mc && fz.Dw == SelectedJgcl.Dw && fz.Xxj == SelectedJgcl.Dj && fz.RcjLb == 2));
 						if (rcj != null)
 						{
-								_ucjgcl.dg_cl.Select(ListRcj.IndexOf(rcj), _ucjgcl.dg_cl.Selection.Column);
+								_ucjgcl.dg_cl.Select(_ucjgcl.dg_cl.Rows.First(r => r.DataItem == rcj).Index, _ucjgcl.dg_cl.Selection.Column);
 						}
 						else
 						{
@@ -1061,10 +1061,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			                    bool bl = false;
 			                    // The code is generated from the library code. An empty code means
 			                    // the user declined, and the row is left unchanged.
-			                    jgcl.Bh = getNewCLBH(item.Bm, ref bl);
-			                    if (jgcl.Bh.Length > 0)
+			                    string strBh = getNewCLBH(item.Bm, ref bl);
+			                    if (strBh.Length > 0)
 			                    {
 			                        _urdata = new UndoRedoData(jgcl, Operate.update, false, NeedCal.ibaocun);
+			                        jgcl.Bh = strBh;
 									jgcl.Mc = item.Mc;
 									jgcl.Gg = "";
 									jgcl.Dw = item.Dw;
