@@ -562,7 +562,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void BtnToZGCL_Click(object sender, RoutedEventArgs e)
         {
             // Adds the selected summary rows as machines with unit 台, quantity 1 and price 0.
-            // Duplicates are detected by number, combined name, unit and price.
+            // Duplicates are detected by number and by the name rebuilt from Mc and Gg.
             if (m_UcJgcl.dg_cl.Selection.Row < 0) return;
             Boolean bolscl = true;
             string sBhs = "";
@@ -570,7 +570,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             foreach (RcjRecord model in listrcjhz)
             {
                 if ((from ZaoJia_GC_Jgjxb jg in ListJgcl
-                     where jg.Bh == model.Bh && jg.Mc + (String.IsNullOrEmpty(jg.Gg) ? "" : "@" + jg.Gg) == model.Mc && jg.Dw == model.Dw && jg.Dj == model.Xxj
+                     where jg.Bh == model.Bh && jg.Mc + (String.IsNullOrEmpty(jg.Gg) ? "" : " " + jg.Gg) == model.Mc
                      select jg).ToList().Count > 0)
                 {
                     // The first duplicate stops the loop, so selected rows after it are not added,
@@ -743,7 +743,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             Boolean res;
             if (SelJgcl != null)
-                res = a.Bh == SelJgcl.Bh && SelJgcl.Mc + (String.IsNullOrEmpty(SelJgcl.Gg) ? "" : "@" + SelJgcl.Gg) == a.Mc && a.Dw == SelJgcl.Dw && a.Xxj == SelJgcl.Dj && a.RcjLb == 2;
+                res = a.Bh == SelJgcl.Bh && SelJgcl.Mc + (String.IsNullOrEmpty(SelJgcl.Gg) ? "" : "@" + SelJgcl.Gg) == a.Mc && a.Dw == SelJgcl.Dw && a.Xxj == SelJgcl.Dj && a.RcjLb == 3;
             else
                 res = false;
             return res;
