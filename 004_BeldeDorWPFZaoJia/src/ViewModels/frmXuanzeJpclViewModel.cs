@@ -313,7 +313,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             SortJpcl();
 
 
-            _undoData = new UndoRedoData();
+            _undoData = new UndoRedoData(newClb, Operate.Add, false);
 
             _undoData.SaveNewState();
             _window.gongchengView.vm.Dwgc_property.ur.InsertInUnDoRedo(_undoData, "插入询价材料");
@@ -684,6 +684,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 jcxj.Hj = item.XHj;
                 jcxj.Bz = "";
                 _window.gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicJpcl.Add(jcxj);
+                _undoRcj.AddData(ObjType.JpclCailiaofb, jcxj, false, null, Operate.Add);
             }
 
             //排序
@@ -1027,6 +1028,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     fyzb.Xxj = dataItem.Dj;
                     // The estimate items are matched on the old name, unit and price before the
                     // summary is re-derived from the new values.
+                    OldCl.Dej = fyzb.Dej;
                     SyncDezc(OldCl, newrcz);
                     Models.GcDatas.GcDataArrange.TZRcjHzFromRcj(
                     _window.gongchengView.vm.xmProject_Data,
