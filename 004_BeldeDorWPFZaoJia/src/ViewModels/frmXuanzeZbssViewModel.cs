@@ -56,7 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 if (_SelJgcl == value) return;
                 _SelJgcl = value;
-                OnPropertyChanged("SelJgcl");
+                OnPropertyChanged("SelectedJgcl");
             }
         }
         #endregion
@@ -319,7 +319,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             if (e.Column >= _fg.Columns.Count) return;
             if (e.Column < 0) return;
-            oldValue = _fg.Cells[e.Row, e.Column].ToString();
+            oldValue = _fg.Cells[e.Row, e.Column]?.ToString();
         }
         void _fg_FgcList_CellEditEnded(object sender, CellEditEventArgs e)
         {
