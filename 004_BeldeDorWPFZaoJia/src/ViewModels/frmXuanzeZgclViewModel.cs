@@ -881,7 +881,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         return;
                     }
                 }
-                var allzgjcl = _UcJgcl.gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicZgjcl.FirstOrDefault(h => h.Bh == dataItem.Bh);
+                var allzgjcl = _UcJgcl.gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicZgjcl.FirstOrDefault(h => h.Bh == dataItem.Bh && h != dataItem);
                 if (allzgjcl != null && allzgjcl != _UcJgcl.dg_zgjcl.Rows[e.Row].DataItem)
                 {
                     var index = _UcJgcl.gongchengView.vm.Dwgc_property.dwgc_data.gGchz.gDicZgjcl.IndexOf(allzgjcl);
@@ -984,6 +984,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                         // Cost items are matched on the old name, unit and Dej, so this must run
                         // before TZRcjHzFromRcj re-arranges the summary with the new values.
+                        oldrcjhz.Dej = newrcjhz.Dej;
                         QCGXDyde(oldrcjhz, cl);
                         GcDataArrange.TZRcjHzFromRcj(_UcJgcl.gongchengView.vm.xmProject_Data, _UcJgcl.gongchengView.vm.Dwgc_property,
                         cl, true, undoRedoRcjHz); 
@@ -1048,12 +1049,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     GcDataArrange.SetYgzDej(_UcJgcl.gongchengView.vm.xmProject_Data, _UcJgcl.gongchengView.vm.Dwgc_property, fz);
                     var xzcl = SelectedZgjcl;
                     bool isBh = false;
-                    xzcl.Bh = ChangeCLBH(fz.Bm, ref isBh);
-                    // The code has already been assigned at this point. If it is empty, the row's
-                    // other fields keep their old values and no undo entry is pushed.
-                    if (xzcl.Bh.Length > 0)
+                    var newBh = ChangeCLBH(fz.Bm, ref isBh);
+                    // If the new code is empty, the row keeps its old values and no undo entry
+                    // is pushed.
+                    if (newBh.Length > 0)
                     {
                         undoRedoData = new UndoRedoData(xzcl, Operate.修改, false);
+                        xzcl.Bh = newBh;
                         xzcl.Mc = fz.Mc;
                         xzcl.Gg = "";
                         xzcl.Dw = fz.Dw;
