@@ -87,8 +87,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     DbEntrance.getInstance().GetAllAzYouQiMx(_DEKid));
 
                 // Any exception in this handler, such as a null SelectedItem here or a failing
-                // database or settings-file call below, lands in the catch. The catch only
-                // restores the cursor, so the dialog stays open and m_bolOk is not set.
+                // database or settings-file call below, lands in the catch. The catch restores
+                // the cursor and shows the error, so the dialog stays open and m_bolOk is not set.
                 switch (_frmYouQiBWJS.CmboChuXiu.SelectedItem.ToString())
                 { 
                     case "不出":
@@ -177,9 +177,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 ObservableCollection<ZaoJia_De_BaoWenMx> bwgLst = new ObservableCollection<ZaoJia_De_BaoWenMx>(
                   DbEntrance.getInstance().GetAllAzBaoWenMx(_DEKid));
 
-                if (_frmYouQiBWJS.CmboBWCLX.Text != "不要求")
+                if (_frmYouQiBWJS.CmboBHCLX.Text != "不要求")
                 {
-                    m_LngBHCHD = 0;
+                    m_LngBHCHD = ConvertStrInt(_frmYouQiBWJS.TxtBHCHD.Text);
                     // Rows with ZhiJing 0 are the diameter-independent sleeve types, the same set
                     // Loaded put into CmboBHCLX. The item code Debh is returned, not the type
                     // name.
@@ -237,10 +237,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 _frmYouQiBWJS.m_bolOk = true;
                 _frmYouQiBWJS.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 _frmYouQiBWJS.Cursor = Cursors.Arrow;
                 _frmYouQiBWJS.IsEnabled = true;
+                MessageBox.Show(ex.Message, "提示信息", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         #endregion
@@ -396,17 +397,23 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Saved choices are restored only when this section is enabled, matching the
                     // save side, which writes only enabled groups.
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "低齿油枪类型", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboDiQiLX.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboDiQiLX.Items.Contains(s))
+                        _frmYouQiBWJS.CmboDiQiLX.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "低齿油枪数量", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboDiQiSL.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboDiQiSL.Items.Contains(s))
+                        _frmYouQiBWJS.CmboDiQiSL.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "面齿油枪类型", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboMianQiLX.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboMianQiLX.Items.Contains(s))
+                        _frmYouQiBWJS.CmboMianQiLX.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "面齿油枪数量", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboMianQiSL.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboMianQiSL.Items.Contains(s))
+                        _frmYouQiBWJS.CmboMianQiSL.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "波纹管面齿油枪类型", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboBHCMQLX.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboBHCMQLX.Items.Contains(s))
+                        _frmYouQiBWJS.CmboBHCMQLX.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "波纹管面齿油枪数量", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboBHCMQSL.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboBHCMQSL.Items.Contains(s))
+                        _frmYouQiBWJS.CmboBHCMQSL.SelectedItem = s;
                 }
                 _frmYouQiBWJS.CmboBWCLX.Items.Clear();
                 _frmYouQiBWJS.CmboBHCLX.Items.Clear();
