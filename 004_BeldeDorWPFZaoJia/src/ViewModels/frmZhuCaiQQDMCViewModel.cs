@@ -109,14 +109,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <param name="obj"></param>
         public void CkbIsShow_Click(object obj)
         {
-            // Each checked feature is appended with a trailing " - ", so two checked features "A"
-            // and "B" give "A - B - "; none checked gives an empty name.
+            // Checked features are joined with " - ", so two checked features "A"
+            // and "B" give "A - B"; none checked gives an empty name.
             StringBuilder sb = new StringBuilder(10);
             foreach (var item in ListSelQdTz)
             {
                 if (item.IsShow)
                 {
-                    sb.Append(item.XmtzMs + " - ");
+                    if (sb.Length > 0)
+                        sb.Append(" - ");
+                    sb.Append(item.XmtzMs);
                 }
             }
             view.txbZCMC.Text = sb.ToString();
