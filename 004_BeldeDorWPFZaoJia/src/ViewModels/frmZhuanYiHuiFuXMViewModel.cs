@@ -624,11 +624,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         /// <summary>
-        /// This performs the move into measures. Returns false with no undo entry recorded if it
-        /// stops early. Rows moved before the stop stay moved, and their undo steps are lost.
+        /// This performs the move into measures. Returns false if it stops early. When a
+        /// first-level measure is missing or an error occurs, rows already moved stay moved and are
+        /// recorded as one undo step; on other early stops their undo steps are lost.
         /// </summary>
         private bool CommonFunHuanSuanDe()
         {
+            List<DropdownItem> ListhszhysxzTemp = new List<DropdownItem>();
             try
             {
                 #region 转预
@@ -636,7 +638,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // This lets WeituihuanZhys test membership with Contains(",12,") without partial
                 // matches such as 112.
                 var intWz = ",";
-                List<DropdownItem> ListhszhysxzTemp = new List<DropdownItem>();
                 if (view.cmbozylx.Text == "")
                 {
                     MessageBox.Show("请选择转预的费用分类", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -772,6 +773,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 var gocuuquinggui = DbEntrance.getInstance().GetQdArea("SBLX", 1, item.Label).FirstOrDefault();
                                 if (gocuuquinggui == null)
                                 {
+                                    SavePartialMove(ListhszhysxzTemp);
                                     return false;
                                 }
                                 CostItem3 dio = new CostItem3();
@@ -893,10 +895,27 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return true;
                 #endregion
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SavePartialMove(ListhszhysxzTemp);
+                MessageBox.Show(ex.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Records the rows already moved into measures as one undo step when the move stops early.
+        /// </summary>
+        private void SavePartialMove(List<DropdownItem> moved)
+        {
+            if (udodata == null || moved.Count == 0) return;
+            GcDataArrange.ChuliParentAndChildrenZhys(view.dwgc);
+            foreach (var item in moved)
+            {
+                ZhysXzList.Remove(item);
+            }
+            udodata.SaveNewState();
+            view.dwgc.ur.InsertInUnDoRedo(udodata, "转预", "", HuanSuan.Cur);
         }
 
         /// <summary>
@@ -1031,7 +1050,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         item.Data.Qdlb = 0;
                         // When the old parent was a measure, its name is kept in Bz. btnUnzhys
                         // matches on Bz, so this row can find the same measure again later.
-                        if (item.Data.Parent.Fbcch == 5)
+                        if (item.Data.Parent != null && item.Data.Parent.Fbcch == 5)
                         {
                             item.Data.Bz = item.Data.Parent.Zhmc;
                         }
