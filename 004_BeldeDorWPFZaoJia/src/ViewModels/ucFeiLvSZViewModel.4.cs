@@ -335,16 +335,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             return;
                         }
                     }
-                    Regex rg1 = new Regex("(?<=\\()[^\\)]+");
-                    if (rg1.Matches(datarow.Jsgs).Count != 0)
+                    Regex rg1 = new Regex("\\(");
+                    if (rg1.Matches(datarow.Jsgs).Count != Regex.Matches(datarow.Jsgs, "\\)").Count)
                     {
                         System.Windows.MessageBox.Show("取费公式缺少一侧括号。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         datarow.Jsgs = PreviousCellText;
                         ((C1.WPF.FlexGrid.C1FlexGrid)sender).Invalidate();
                         return;
                     }
-                    Regex rg2 = new Regex("(?<=\\[)[^\\]]+");
-                    if (rg2.Matches(datarow.Jsgs).Count != 0)
+                    Regex rg2 = new Regex("\\[");
+                    if (rg2.Matches(datarow.Jsgs).Count != Regex.Matches(datarow.Jsgs, "\\]").Count)
                     {
                         System.Windows.MessageBox.Show("取费编号缺少一侧中括号。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         datarow.Jsgs = PreviousCellText;
