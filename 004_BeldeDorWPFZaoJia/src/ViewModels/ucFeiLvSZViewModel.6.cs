@@ -227,13 +227,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 string cmdstr = string.Empty;
 
-                // Every row sharing the chosen Qfid is captured before any flag changes, so the
-                // undo step holds their old Mrqf values.
+                // The clicked row and every row of other schemes are captured before any flag
+                // changes, so the undo step holds their old Mrqf values.
                 cmd = new UndoRedoData();
                 cmd.AddData(dataItem);
 
 
-                foreach (CheckedList item in this.GetDwgcProperty().dwgc_data.gJjcx.gJjcxList.Where(delegate(CheckedList jjcxlist) { return jjcxlist.Qfid == dataItem.Qfid; }))
+                foreach (CheckedList item in this.GetDwgcProperty().dwgc_data.gJjcx.gJjcxList.Where(delegate(CheckedList jjcxlist) { return jjcxlist.Qfid != dataItem.Qfid; }))
                 {
                     cmd.AddData(item);
                 }
@@ -338,6 +338,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return zhysnew.Zhclgf != null && zhysnew.Zhclgf.Trim() != "";
                 }))
             {
+                cmd.AddData(zhys, Operate.更新, false, NeedCal.需要计算);
                 this.FeeRateView.gongchengView.vm.fbfx.vm.SetFL_FromQfid(zhys);
             }
             // Recalculates the whole project before saving the new state, so the saved state
