@@ -291,7 +291,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Ties a candidate to the bill entry by joining its parent's Bh with its own,
                     // e.g. parent "01" + child "02" compares to "0102" on both sides;
                     // FindPreviousItem or FindPreviousQd can return null for a top-level entry.
-                    if (previousItem.Bh + candidate.Bh == previousQd.Qdbh + searchContext.qdxm.Qdbh)
+                    if (previousItem?.Bh + candidate.Bh == previousQd?.Qdbh + searchContext.qdxm.Qdbh)
                     {
                         return candidate;
                     }
@@ -504,10 +504,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     row = n;
                                     if (this.ListZhys[n].Fbcch > 0 && siblingIds.Contains(this.ListZhys[n].QdID))
                                     {
-                                        // bestPosition 0 also means nothing found yet, so a
-                                        // sibling at list index 0 can be replaced by any later
-                                        // match.
-                                        if (bestPosition == 0 || siblingIds.IndexOf(this.ListZhys[n].QdID) < bestPosition)
+                                        // bestRow 0 means nothing found yet, since block rows
+                                        // always lie below the parent.
+                                        if (bestRow == 0 || siblingIds.IndexOf(this.ListZhys[n].QdID) < bestPosition)
                                         {
                                             bestPosition = siblingIds.IndexOf(this.ListZhys[n].QdID);
                                             bestRow = n;
