@@ -128,8 +128,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             bool blisrefreshMoban = false, blisrefreshGangjin = false;
             RecalculateLinkedValues(LngYSID2, ref blisrefreshMoban, ref blisrefreshGangjin);
-            if (blisrefreshMoban) exists2 = true;
-            if (blisrefreshGangjin) exists = true;
+            if (blisrefreshMoban) exists = true;
+            if (blisrefreshGangjin) exists2 = true;
 
             // The selected grid row is read here only so it can be quoted in the message.
             int intActiveRow = DistributionView.dg_zhys.Selection.Row;
@@ -277,6 +277,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 foreach (var result in itemList)
                 {
+                    dblSumGcl = default(decimal);
                     var lstMbgjs = Enumerable.Where(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicMbGj, mbgj =>
                                     {
                                         // These are the Lx 2 source entries that point at the
