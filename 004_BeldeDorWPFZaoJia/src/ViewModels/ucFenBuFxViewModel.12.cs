@@ -583,7 +583,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // Width is read only for headers without a "-".
                                 if (nodeitem.Attributes.GetNamedItem("Header").Value.IndexOf("-", StringComparison.Ordinal) < 0)
                                 {
-                                    subColumn1.Width = new GridLength(nodeitem.Attributes.GetNamedItem("Header").Value.StringToDouble());
+                                    subColumn1.Width = new GridLength(nodeitem.Attributes.GetNamedItem("Width").Value.StringToDouble());
                                 }
                             }
                         }
