@@ -176,10 +176,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                             // A surviving item in a measures collection (Qdlb !=
                                             // 0) is moved into gDicFbfx with Qdlb reset to 0. In
                                             // both branches the pooled totals replace its
-                                            // quantities and its link is cleared. This multi-item
-                                            // branch writes no undo entry for these changes.
+                                            // quantities and its link is cleared. Each change is
+                                            // recorded in the undo entry.
                                             if (ysmodelmb.Qdlb != 0)
                                             {
+                                                cmd.AddData(ysmodelmb, Operate.move, false, NeedCal.cycailiao);
                                                 gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicZjCsxm.Remove(ysmodelmb);
                                                 gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm.Remove(ysmodelmb);
                                                 ysmodelmb.Qdlb = 0;
@@ -188,9 +189,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                                 ysmodelmb.Cysl = groupState.itemmb.cysl;
                                                 ysmodelmb.Sjgcl = groupState.itemmb.yssl;
                                                 gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicFbfx.Add(ysmodelmb);
+                                                cmd.EndMove();
                                             }
                                             else
                                             {
+                                                cmd.AddData(ysmodelmb, Operate.update, false, NeedCal.cycailiao);
                                                 ysmodelmb.Ysid_Gl = 0;
                                                 ysmodelmb.Yssl = groupState.itemmb.yssl;
                                                 ysmodelmb.Cysl = groupState.itemmb.cysl;
@@ -374,10 +377,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // so the list reflects the items that were removed and moved.
                 GcDataArrange.ChuliParentAndChildrenZhys(gongChengViewModel.Dwgc_property);
 
-                // With fewer than two items the method returns here, before SaveNewState and
-                // InsertInUnDoRedo. Changes already made by the merge stage are then never
-                // registered for undo or recalculated.
-                if (ListZhys.Count < 2) return;
+                // With fewer than two items the regrouping loop is skipped, while the undo entry
+                // is still stored and the totals are still recalculated.
+                if (ListZhys.Count >= 2)
                 // ToList is needed because ListZhys.Remove is called inside the loop.
                 foreach (var ysmodel in ListZhys.ToList())
                 {
