@@ -118,7 +118,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
       }
       catch (Exception e)
       {
-        
+        RefreshActiveTab();
+        MessageBox.Show(e.Message, "提示");
       }
     }
     /// <summary>
