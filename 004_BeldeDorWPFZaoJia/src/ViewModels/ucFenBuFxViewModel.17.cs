@@ -88,7 +88,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     item.QdtzEnable = true; //清单解锁后，“清单调整系数”允许编辑
                 }
                 //分部分项判断
-                items = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(p => (p.Zybj != "A")).ToList();
+                items = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(p => (p.Zybj != "A" && p.QdtzEnable != null)).Except(items).ToList();
                 // Each AddData call must come before its loop changes the items, because
                 // SaveNewState records the new state against what was captured here.
                 cmd.AddData(items.ToArray(), Operate.Modify, true, NeedCal.Both);
