@@ -22,9 +22,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         #region Menu
         /// <summary>
-        /// Dispatches a ribbon button by its control name, lower-cased first. Case labels that
-        /// contain capitals (e.g. "mnu_QDSuoDingTitle", "munMergeYQBW", "MnuDEMCGL", "mnuSetColor")
-        /// can never equal a lower-cased name, so those buttons fall through to the default branch.
+        /// Dispatches a ribbon button by its control name, lower-cased first, so every case label
+        /// is written in lower case.
         /// </summary>
         public void YssMenuClick(object sender)
         {
@@ -90,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 case "mnu_jssj":
                     ToggleBzj();
                     break;
-                case "mnu_QDSuoDingTitle":
+                case "mnu_qdsuodingtitle":
                     QingDanSuoDing(true);
                     break;
                 case "mnu_qdqd":
@@ -146,31 +145,31 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 case "mnu_mergemb":
                     munMergeMB_Click();
                     break;
-                case "munMergeYQBW":
+                case "munmergeyqbw":
                     munMergeYQBW_Click();
                     break;
                 case "munjlglmb":
                     JianLiGuanLianMB();
                     break;
-                case "munMBGJDYZM":
+                case "munmbgjdyzm":
                     munMBGJDYZM_Click();
                     break;
-                case "MnuDEMCGL":
+                case "mnudemcgl":
                     MnuDEMCGL_Click();
                     break;
-                case "mnuSetColor":
+                case "mnusetcolor":
                     SetZmColor(1);
                     break;
-                case "mnuSetColor1":
+                case "mnusetcolor1":
                     SetZmColor(2);
                     break;
-                case "mnuSetColor2":
+                case "mnusetcolor2":
                     SetZmColor(3);
                     break;
-                case "mnuSetColor3":
+                case "mnusetcolor3":
                     SetZmColor(0);
                     break;
-                case "mnuDelColor":
+                case "mnudelcolor":
                     ClearZmColor();
                     break;
                 case "mnu_jsss":
@@ -204,10 +203,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     ShowBatchApplyDialog();
                     break;
                 default:
-                    // This branch casts the sender to a WPF MenuItem, while the switch above has
-                    // already cast the same sender to a ribbon Button. Both casts cannot succeed
-                    // for one object, so reaching here throws instead of showing the message.
-                    System.Windows.MessageBox.Show("功能点未编写！", ((System.Windows.Controls.MenuItem)sender).Header.ToString());
+                    // The sender is the same ribbon Button cast by the switch above; its label is
+                    // used as the message caption.
+                    System.Windows.MessageBox.Show("功能点未编写！", Convert.ToString(((ActiproSoftware.Windows.Controls.Ribbon.Controls.Button)sender).Label));
                     break;
             }
         }
