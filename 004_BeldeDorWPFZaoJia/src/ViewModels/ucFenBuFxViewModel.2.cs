@@ -195,7 +195,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (pd.Zybj.IndexOf(StringTable.StringLookup.GetString(102154), StringComparison.Ordinal) >= 0 &&
                         pd.Zmlb == StringTable.StringLookup.GetString(78880))
                     {
-                        ModifyDistribution(pd.Bh, pd.Zhmc);
+                        ModifyDistribution(pd.Bh, pd.Mc);
                     }
                     // Mc and Zhmc are kept equal except for rows that IsLittleQd accepts, where
                     // Zhmc also carries the suffix.
@@ -531,9 +531,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // below must restore from previousJsgs, not blankText.
                     blankText = pd.Jsgs;
                     // The formula is checked twice. The first test rejects any character that is
-                    // not alphanumeric. The second rejects anything other than digits, + - * / and
-                    // parentheses. Both send the user back to the previous formula.
-                    if (HardwareInfo.HasRegStrReplace(pd.Jsgs, "([^a-zA-Z0-9])"))
+                    // not alphanumeric, an operator or a parenthesis. The second rejects anything
+                    // other than digits, + - * / and parentheses. Both send the user back to the
+                    // previous formula.
+                    if (HardwareInfo.HasRegStrReplace(pd.Jsgs, "([^a-zA-Z0-9\\+\\-\\*/\\(\\)])"))
                     {
                         MessageBox.Show(StringTable.StringLookup.GetString(53944), StringTable.StringLookup.GetString(13110),
                                             MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -581,7 +582,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var updatedeitem = (from zhitem in ListZhys
                                         where zhitem.Parent == pd.Parent && zhitem.Fbcch == 2 && zhitem.Xmlb == ObjBase.ToString(ObjRs.R40)
                                         select zhitem).ToList();
-                    if (!string.IsNullOrWhiteSpace(pd.Code) && updatedeitem.Any(pr => pr.Code == pd.Code))
+                    if (!string.IsNullOrWhiteSpace(pd.Code) && updatedeitem.Any(pr => pr != pd && pr.Code == pd.Code))
                     {
 
                         pd.Code = blankText;
