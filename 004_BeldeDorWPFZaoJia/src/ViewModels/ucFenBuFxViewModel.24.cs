@@ -66,7 +66,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             //判断插入的位置（4：插入不明确，插入是哪级）
             int SelLen = 0;
-            if (gRow < 0)
+            if (gRow < 1)
             {
                 return null;
             }
