@@ -91,6 +91,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // with the parent-derived value offered as the default.
                 strJSSJSB = InputBox.ShowInputBox("工料", "数量（" + SelectedItem.Cgdw, strJSSJSB);
             }
+            else if (decgcl != 0)
+            {
+                strJSSJSB = decgcl.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
 
             if (DistributionView.dg_zhys.Columns["Gcljss"].IsVisible)//计算式显示
             {
@@ -187,14 +191,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // b true means a is already the quantity. Otherwise it is scaled by Zhxs before
                 // being checked against the existing item breakdown.
                 decimal xs = b ? ret : ret * (decimal)SelectedItem.Zhxs;
-                // When the entered total differs from the breakdown, only the No answer keeps the
+                // When the entered total differs from the breakdown, only the Yes answer keeps the
                 // breakdown. Any other result clears ListGclJss.
                 if (!IsTotalMatching(SelectedItem, xs))
                 {
                     MessageBoxResult rs = MessageBox.Show("修改工程量导致工料计算式与工程量不一致，是否需保留原计算式？", "提示", MessageBoxButton.YesNo, MessageBoxImage.Exclamation);
                     switch (rs)
                     {
-                        case MessageBoxResult.No:
+                        case MessageBoxResult.Yes:
                             break;
                         default:
                             SelectedItem.ListGclJss.Clear();
