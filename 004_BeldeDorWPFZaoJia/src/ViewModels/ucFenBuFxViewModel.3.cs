@@ -125,6 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (substrs.Any(x => x.Contains(strOldIndex) && x != strOldIndex))
                         {
                             bool flg = false;
+                            bool replaced = false;
                             foreach (var substr in substrs)
                             {
                                 if (!substr.Contains(strOldIndex))
@@ -143,12 +144,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     }
                                     flg = true;
                                 }
-                                else
+                                else if (!replaced)
                                 {
-                                    // This Replace runs on the whole formula text, which is safe
-                                    // only because the longer tokens were already swapped for
-                                    // placeholders above.
-                                    zjtemp.Jsgs = zjtemp.Jsgs.Replace(strOldIndex, strNewCode);
+                                    // This replacement runs once on the whole formula text and
+                                    // changes only operands that equal the old code exactly.
+                                    zjtemp.Jsgs = Regex.Replace(zjtemp.Jsgs, @"(?<=^|[-+*/()])" + Regex.Escape(strOldIndex) + @"(?=$|[-+*/()])", m => strNewCode);
+                                    replaced = true;
                                 }
 
                             }
