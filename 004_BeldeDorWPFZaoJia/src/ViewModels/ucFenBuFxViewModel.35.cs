@@ -45,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             ZaoJia_De_Hhl hhl =
                DbEntrance.getInstance().GetHhl(strDekid, HardwareInfo.MingChengChuLi(SelectedItem.Bh)).FirstOrDefault();
             if (hhl == null) return;
-            if (strzhbh.IndexOf(@"(", System.StringComparison.Ordinal) >= 0 && ((strzhbh.IndexOf(@")", System.StringComparison.Ordinal) < 0) || (strzhbh.IndexOf(@"(", System.StringComparison.Ordinal) < strzhbh.IndexOf(@")", System.StringComparison.Ordinal))))
+            if (strzhbh.IndexOf(@"(", System.StringComparison.Ordinal) >= 0 && ((strzhbh.IndexOf(@")", System.StringComparison.Ordinal) < 0) || (strzhbh.IndexOf(@"(", System.StringComparison.Ordinal) > strzhbh.IndexOf(@")", System.StringComparison.Ordinal))))
             {
                 MessageBox.Show(@"名称和选择要匹配!", @"信息提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
@@ -150,6 +150,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
 
+            if (kwArray.Count < arrBlBh.Count) return;
             XianShiGJCL();
             //修改工程量
             bool isFind = false;
@@ -463,7 +464,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     wrk2mc = string.IsNullOrEmpty(dwg.Thmc) ? "" : dwg.Thmc;
                     wrk2 = wrk2mc.Split(',');
                     //名称都有且计算式不小于名称式
-                    if (!string.IsNullOrEmpty(wrk2mc) && (!(wrk1.Length < wrk2.Length)))
+                    if (!string.IsNullOrEmpty(wrk2mc) && wrk1 != null && (!(wrk1.Length < wrk2.Length)))
                     {
                         for (var j = 0; j < wrk2.Length; j++)
                         {
