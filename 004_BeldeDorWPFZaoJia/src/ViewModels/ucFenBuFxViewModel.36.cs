@@ -35,8 +35,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The new item takes the highest existing Bh as reported by GetQuer_Max_OneRow_Bh.
             zhys.Bh = this.GetQuer_Max_OneRow_Bh();
             zhys.Mc = StrMC.Replace("<", "&lt;");
-            zhys.Mc = zhys.Mc.Replace(">", "&lt;");
-            zhys.Mc = zhys.Mc.Replace("\"", "&lt;");
+            zhys.Mc = zhys.Mc.Replace(">", "&gt;");
+            zhys.Mc = zhys.Mc.Replace("\"", "&quot;");
             zhys.Zhmc = zhys.Mc;
             zhys.Zhxs = 1;
             zhys.Dw = StrDw;
@@ -48,28 +48,28 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             zhys.Yssl = DblGCL;
 
 
-            if (zhys.Dw.Length >= 2 && zhys.Dw.Substring(0, 2) == "十")
+            if (zhys.Dw.Length >= 2 && zhys.Dw.Substring(0, 1) == "十")
             {
-                zhys.Cgdw = zhys.Dw.Substring(2, zhys.Dw.Length - 2);
+                zhys.Cgdw = zhys.Dw.Substring(1, zhys.Dw.Length - 1);
                 zhys.Zhxs = 10;
                 zhys.Cysl = zhys.Yssl * zhys.Zhxs;
             }
-            if (zhys.Dw.Length >= 3 && zhys.Dw.Substring(0, 3) == "百")
+            if (zhys.Dw.Length >= 2 && zhys.Dw.Substring(0, 1) == "百")
             {
-                zhys.Cgdw = zhys.Dw.Substring(3, zhys.Dw.Length - 3);
+                zhys.Cgdw = zhys.Dw.Substring(1, zhys.Dw.Length - 1);
 
                 zhys.Zhxs = 100;
                 zhys.Cysl = zhys.Yssl * zhys.Zhxs;
             }
-            if (zhys.Dw.Length >= 4 && zhys.Dw.Substring(0, 4) == "千")
+            if (zhys.Dw.Length >= 2 && zhys.Dw.Substring(0, 1) == "千")
             {
-                zhys.Cgdw = zhys.Dw.Substring(4, zhys.Dw.Length - 4);
+                zhys.Cgdw = zhys.Dw.Substring(1, zhys.Dw.Length - 1);
                 zhys.Zhxs = 1000;
                 zhys.Cysl = zhys.Yssl * zhys.Zhxs;
             }
-            if (zhys.Dw.Length >= 5 && zhys.Dw.Substring(0, 5) == "万")
+            if (zhys.Dw.Length >= 2 && zhys.Dw.Substring(0, 1) == "万")
             {
-                zhys.Cgdw = zhys.Dw.Substring(5, zhys.Dw.Length - 5);
+                zhys.Cgdw = zhys.Dw.Substring(1, zhys.Dw.Length - 1);
                 zhys.Zhxs = 10000;
                 zhys.Cysl = zhys.Yssl * zhys.Zhxs;
             }
