@@ -115,8 +115,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         decGl = 3.1415926M * (decWj / 1000) * iZhuXs / SelectedItem.Zhxs;
                         // Cysl is rounded to 2 places first, and Yssl is derived from the rounded
                         // value, so Yssl·Zhxs always equals Cysl exactly. A Zhxs of zero throws
-                        // here and is swallowed by the empty catch, leaving the rows added so far
-                        // in place.
+                        // here; the catch reports the error and the rows added so far stay in
+                        // place.
                         SelectedItem.Cysl = (decQdSl * decGl * (SelectedItem.Zhxs)).Round(2);
                         SelectedItem.Yssl = SelectedItem.Cysl / SelectedItem.Zhxs;
                         SelectedItem.Gcljss = "";
@@ -243,9 +243,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // user stays where they were instead of on the last added sub-item.
                     DistributionView.dg_zhys.Select(iCur, DistributionView.dg_zhys.Selection.Column);
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    System.Windows.MessageBox.Show(ex.Message, "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+                    GlobalZaoJia.WriteLog("ImportYouQi : " + ex.Message);
                 }
                 finally
                 {
