@@ -128,16 +128,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 case "Gznr":
                     blankText = m_oj.Gznr;
-                    // Only a Gznr edit creates a new command. IsHuan and IsShow edits reuse
-                    // whatever cmd the last Gznr edit left.
+                    // Each edited column creates a new command for the entry being edited.
                     cmd = new UndoRedoData(m_oj, Operate.edit, gongChengViewModel.Dwgc_property);
                     cmd.AddData(SelectedItem, Operate.edit);
                     break;
                 case "IsHuan":
                     blankText = m_oj.IsHuan.ToString();
+                    cmd = new UndoRedoData(m_oj, Operate.edit, gongChengViewModel.Dwgc_property);
+                    cmd.AddData(SelectedItem, Operate.edit);
                     break;
                 case "IsShow":
                     blankText = m_oj.IsShow.ToString();
+                    cmd = new UndoRedoData(m_oj, Operate.edit, gongChengViewModel.Dwgc_property);
+                    cmd.AddData(SelectedItem, Operate.edit);
                     break;
                 default:
 
@@ -196,7 +199,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         var a = DbEntrance.getInstance().GetOneXmtzms<ZaoJia_Qd_Xmtzms>("bzl", SelectedItem.Bh.Left(9), m_mode.Xmtz, m_mode.XmtzMs);
                         if (!a.Any())
                         {
-                            DbEntrance.getInstance().SetQdSqlExcute("bzl", "update ZaoJia_GC_Qdtz set XmtzMs='" + EscapeSqlValue(TrimToCodeLength(SelectedItem.Bh)) + "','" + EscapeSqlValue(m_mode.Xmtz) + "','" + EscapeSqlValue(m_mode.XmtzMs) + "' where Bh='");
+                            DbEntrance.getInstance().SetQdSqlExcute("bzl", "insert into Qd(Qdbh,XmTz,XmtzMS) values(@Qdbh,@XmTz,@XmtzMS)",
+                                new System.Data.SQLite.SQLiteParameter("@Qdbh", TrimToCodeLength(SelectedItem.Bh)),
+                                new System.Data.SQLite.SQLiteParameter("@XmTz", m_mode.Xmtz),
+                                new System.Data.SQLite.SQLiteParameter("@XmtzMS", m_mode.XmtzMs));
                         }
                     }
                     
@@ -359,8 +365,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // whole code.
             var reg = new Regex(@"^0(.*[a-z])0(.*[a-z])0(.*[a-z])0(.*[a-z])$");
 
-            // This working copy holds what is left for the final pass. Each earlier pass queries
-            // the full input list, not this copy.
+            // This working copy holds what is left for the final pass. Each pass after the first
+            // queries this copy, so no item is appended twice.
             var items = Listzhystemp.ToList();
 
             ObservableCollection<CostItem3> TempListzhys;
@@ -377,7 +383,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
 
-            TempListzhys = (from a in Listzhystemp where a.Bh.Right(1) == "0" select a).OrderBy(m => m.Bh).ToObservableCollection();
+            TempListzhys = (from a in items where a.Bh.Right(1) == "0" select a).OrderBy(m => m.Bh).ToObservableCollection();
             foreach (var oi in TempListzhys)
             {
                 items.Remove(oi);
@@ -391,7 +397,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
 
-            TempListzhys = (from a in Listzhystemp where a.Fbcch == 2 select a).OrderBy(m => m.Bh).ToObservableCollection();
+            TempListzhys = (from a in items where a.Fbcch == 2 select a).OrderBy(m => m.Bh).ToObservableCollection();
             foreach (var oi in TempListzhys)
             {
                 items.Remove(oi);
