@@ -426,7 +426,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 XmlHelper xh = new XmlHelper(strFile, false);
                 System.Xml.XmlElement xN01 = xh.GetNode("/Home/Format") as System.Xml.XmlElement;
                 //删除原来的
-                System.Xml.XmlElement xEle5 = xh.GetNode("columns") as System.Xml.XmlElement;
+                System.Xml.XmlElement xEle5 = xh.GetNode("/Home/Format/columns") as System.Xml.XmlElement;
                 // The old columns node is removed first so that repeated saves do not pile up
                 // duplicate column lists.
                 if (xEle5 != null)
