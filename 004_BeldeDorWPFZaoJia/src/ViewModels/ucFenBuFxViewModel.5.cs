@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             curGcManZgc = (CostItem3)DistributionView.dg_zhys.Rows[Row].DataItem;
             StrShowBianHao = gongChengViewModel.Dwgc_property.GetValue("C2_GCName", "");
             //判断是否新建审批式
-            if (StrBianHao.IndexOf("`") > 0)
+            if (StrBianHao.IndexOf("`") == 0)
             {
                 //新建审批式不能为第一层定额
                 if (!ValidateRowPosition(Row-1,0))
@@ -211,13 +211,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 else
                 {
                     StrFenbuGkl = StrBianHao.Left(StrBianHao.IndexOf("##"));
-                    if (StrBianHao.Length > (StrBianHao.IndexOf("##") + 3))
+                    if (StrBianHao.Length > (StrBianHao.IndexOf("##") + 4))
                     {
                         // The number between "##" and the suffix becomes intParm. The substring
-                        // starts one character after the index of "##", so it still includes the
-                        // second "#" and runs to just before the two-letter suffix. A code with
-                        // nothing between "##" and the suffix leaves intParm at 0.
-                        intParm = Int32.Parse(StrBianHao.Substring(StrBianHao.IndexOf("##") + 1, StrBianHao.Length - StrBianHao.IndexOf("##") - 3));
+                        // starts just after "##" and runs to just before the two-letter suffix. A
+                        // code with nothing between "##" and the suffix leaves intParm at 0.
+                        intParm = Int32.Parse(StrBianHao.Substring(StrBianHao.IndexOf("##") + 2, StrBianHao.Length - StrBianHao.IndexOf("##") - 4));
                     }
                     // The two-letter suffix is stripped here, so the database lookup below uses
                     // the bare code.
