@@ -38,9 +38,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             ucFuZhuView fz = gongChengViewModel.DivisionAuxView;
             var index = fz.vm.GetDezc.IndexOf(dz);
-            // Index 0 is skipped as well as -1 (not found), so an item at the very top of the list
-            // is never refreshed here.
-            if (index > 0)
+            // Only -1 (not found) is skipped, so an item at the very top of the list is refreshed
+            // as well.
+            if (index >= 0)
             {
                 var fzRow = fz.GongliaojiView.dg_djzc.Rows[index] as GroupRow;
                 if (fzRow != null)
@@ -231,7 +231,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 strMs = strMs + intMsNo.ToString() + ". " + item.Xmtz + ": " + item.XmtzMs;
                             }
                         }
-                else
+                else if (item.IsShow)
                         {
                             if (item.IsHuan)
                             {
