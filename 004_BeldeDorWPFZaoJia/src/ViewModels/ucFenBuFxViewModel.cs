@@ -62,7 +62,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // These columns are computed or fixed and are read-only for every item.
                         // The rejection returns before any undo record is made.
-                        if (prop == StringTable.StringLookup.GetString(122050) || prop == "Xh" || prop == StringTable.StringLookup.GetString(57388)
+                        if (prop == StringTable.StringLookup.GetString(122050) || prop == StringTable.StringLookup.GetString(57388)
                             || prop == StringTable.StringLookup.GetString(122064) || prop == StringTable.StringLookup.GetString(59468)
                             || prop == StringTable.StringLookup.GetString(122076) || prop == StringTable.StringLookup.GetString(122100)
                             || prop == StringTable.StringLookup.GetString(60540) || prop == StringTable.StringLookup.GetString(122114))
