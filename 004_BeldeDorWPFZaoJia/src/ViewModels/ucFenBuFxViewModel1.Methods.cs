@@ -433,7 +433,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                                         continue;
                                                     // Row codes are compared against XBh here, while the
                                                     // length check uses Bh.
-                                                    if (row.Bh.Length >= item.Bh.Length && row.Bh.Substring(0, item.XBh.Length) != item.XBh)// 找到了备注的项目只有一部分
+                                                    if (row.Bh.Length >= item.Bh.Length && (string.IsNullOrEmpty(item.XBh) || !row.Bh.StartsWith(item.XBh, StringComparison.Ordinal)))// 找到了备注的项目只有一部分
                                                     {
                                                         if (cmd != null) cmd.AddData(row, Operate.Update_Data, false);
                                                         row.Sl = (row.Sl * item.Sl * dblBeiZhuXS).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
