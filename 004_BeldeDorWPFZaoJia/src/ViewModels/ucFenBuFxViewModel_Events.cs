@@ -187,8 +187,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         var calc = new Calcengine();
                                         // The evaluated amount is divided by the item's Zhxs, so
                                         // with a result of 12 and Zhxs 4 the cell gets 3; a Zhxs
-                                        // of zero makes this division throw.
-                                        decimal deczhdj = calc.Evaluate(nums) / (decimal)item.Zhxs;
+                                        // of zero gives 0.
+                                        decimal deczhdj = item.Zhxs != 0 ? calc.Evaluate(nums) / (decimal)item.Zhxs : 0;
                                         if (deczhdj != 0)
                                         {
                                             filterText = nums;
