@@ -560,7 +560,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var openFileDialog = new Microsoft.Win32.OpenFileDialog();
                     openFileDialog.FileName = string.Empty;
 
-                    openFileDialog.Filter = @"Beldedor文件(*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + ";*."+ GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
+                    openFileDialog.Filter = @"Beldedor文件(*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + ")|*."+ GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt;
                     // FilterIndex is one-based and the filter string above defines a single
                     // description/pattern pair, so this index does not match any entry in it.
                     openFileDialog.FilterIndex = 2;
