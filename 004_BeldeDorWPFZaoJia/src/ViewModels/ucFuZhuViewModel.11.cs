@@ -522,7 +522,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (gcljssItem != value)
                 {
                     gcljssItem = value;
-                    OnPropertyChanged("selGcljss");
+                    OnPropertyChanged("SelectedCostItem");
                 }
             }
         }
