@@ -401,7 +401,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     ProjectQuantityItem gcljss = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
                     // A row whose DataItem is not a ProjectQuantityItem throws here, and the catch
                     // then stops the loop. Rows already processed keep their new text.
-                    gcljss.Jss = DistributionViewModel.RegStrReplaceEx(gcljss.Jss, "[ ]*" + StrOldBLMC + "[ ]*", " " + StrNewBLMC + " ");
+                    gcljss.Jss = DistributionViewModel.RegStrReplaceEx(gcljss.Jss, "[ ]*(?<!\\w)" + StrOldBLMC + "(?!\\w)[ ]*", " " + StrNewBLMC + " ");
                 }
             }
             catch (Exception )
