@@ -221,9 +221,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var idObj = Clipboard.GetDataObject();
             string ss = (string)idObj.GetData(DataFormats.StringFormat);
             if (string.IsNullOrEmpty(ss)) return;
-            // Lines are split on '\r' only, so with "\r\n" line ends every piece after the first
-            // starts with '\n'.
-            string[] pieces = ss.Split('\r');
+            // "\r\n" line ends are first reduced to '\r', and lines are then split on '\r'.
+            string[] pieces = ss.Replace("\r\n", "\r").Split('\r');
             // The rows are inserted starting at the selected row, pushing that row and the ones
             // below it down.
             int startRow = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row;
