@@ -252,12 +252,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 								if(flag)
 								{
-									for(int i = row0 + 1; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
+									for(int i = row0 + 2; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 									{
 										ProjectQuantityItem temp = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
 										if(temp.Jss.IndexOf("J") >= 0)
 										{
-											temp.Jss = RegReplaceJSS(temp.Jss, row0 + 1, true); 
+											temp.Jss = RegReplaceJSS(temp.Jss, row0 + 2, true); 
 										}
 									}
 								}
@@ -354,7 +354,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch(lx)
             {
                 case 0:
-				    colorstr = BeldeDor.WPF.ZaoJia.Views.frmColorPicker.ShowColorPicker(selZaoJia_GC_Gcljss.Color);
+				    colorstr = BeldeDor.WPF.ZaoJia.Views.frmColorPicker.ShowColorPicker(selZaoJia_GC_Gcljss == null ? "" : selZaoJia_GC_Gcljss.Color);
                     break;
                 case 1:
                     colorstr = "#D3D3D3";
