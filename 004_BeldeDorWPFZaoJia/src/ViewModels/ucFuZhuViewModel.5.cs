@@ -20,7 +20,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Nothing is done when the last row is selected, because the code below reads row i +
             // 1.
-            if (AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count - 1 == AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row) return;
+            if (AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count - 1 == AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row || AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row < 0) return;
             if (SelectedCostItem == null) return;
             var i = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row; //要移动的数据行
             var gcljss = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem; //获取选中的工程量加数
@@ -77,7 +77,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             // Nothing is done when the first row is selected, because the code below reads row i -
             // 1.
-            if (AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count < 1 || AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row == 0) return;
+            if (AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count < 1 || AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row <= 0) return;
             if (SelectedCostItem == null) return;
             var i = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row; //要移动的数据行
             var gcljss = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem; //获取选中的工程量加数
@@ -208,6 +208,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 ResetChildAndParent(DistributionViewModel.SelectedItem.ListGclJss);
                 AuxiliaryView.GongchengliangView.dg_Jss.Select(rowIndex,columnIndex);
+                for (int i = rowIndex + 2; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count; i++)
+                {
+                    var gcljssl = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
+                    if (gcljssl.Jss.IndexOf("@L") >= 0)
+                    {
+                        gcljssl.Jss = RegReplaceJSS(gcljssl.Jss, rowIndex + 2, true);
+                    }
+                }
                 // Current-row quantities are recalculated so that the new subtotal gets a value
                 // immediately.
                 DistributionViewModel.JiSuanDQH_GCL(true);
