@@ -111,7 +111,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 this.AuxiliaryView.MobanGjView.dg_gj.IsEnabled = false;
                 ZaoJia_De_Mbgj dataItem = this.AuxiliaryView.MobanGjView.dg_gj.Rows[this.AuxiliaryView.MobanGjView.dg_gj.Selection.Row].DataItem as ZaoJia_De_Mbgj;
                 bool flag = !dataItem.IsHasXz;
-                foreach (Row row in this.AuxiliaryView.MobanGjView.dg_mb.Rows)
+                foreach (Row row in this.AuxiliaryView.MobanGjView.dg_gj.Rows)
                 {
                     ZaoJia_De_Mbgj item = row.DataItem as ZaoJia_De_Mbgj;
                     item.IsHasXz = false;
