@@ -99,9 +99,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             ListItemEntry tb = SelQdtz;
             // The flag is flipped back to its pre-click value so the UndoRedoData built next
             // records the old state; it is flipped again once the snapshot is taken.
-            tb.IsShow = !tb.IsShow;
-            // Outside view kind 1 the flip above is never reversed, so the row ends up with the
-            // opposite of the checkbox state and no undo entry.
+            if (AuxiliaryView.viewKind == 1) tb.IsShow = !tb.IsShow;
+            // Outside view kind 1 no flip is made, so the row keeps the checkbox state and no
+            // undo entry is recorded.
             if (AuxiliaryView.viewKind == 1)
             {
                 //实例化undo×redo
@@ -134,7 +134,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             ListItemEntry tb = SelQdtz;
             // The same capture pattern as XmtzIsShow_Click: the value goes back to the old state
             // for the undo snapshot, then forward again at the matching toggle below.
-            tb.IsHuan = !tb.IsHuan;
+            if (AuxiliaryView.viewKind == 1) tb.IsHuan = !tb.IsHuan;
             if (AuxiliaryView.viewKind == 1)
             {
                 //实例化undo×redo
@@ -239,7 +239,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             WorkContentEntry tb = SelQdGznr;
             // This reverts to the pre-click value so the undo data captures the old state of the
             // work-content line.
-            tb.IsShow = !tb.IsShow;
+            if (AuxiliaryView.viewKind == 1) tb.IsShow = !tb.IsShow;
             if (AuxiliaryView.viewKind == 1)
             {
                 //实例化undo×redo
@@ -272,7 +272,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             WorkContentEntry tb = SelQdGznr;
             // Same order as GznrIsShow_Click: old value for the snapshot, then the new value
             // before saving.
-            tb.IsHuan = !tb.IsHuan;
+            if (AuxiliaryView.viewKind == 1) tb.IsHuan = !tb.IsHuan;
             if (AuxiliaryView.viewKind == 1)
             {
                 //实例化undo×redo
