@@ -438,7 +438,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(@"(^[0-9]\d*$)|(^[0-9]\d*\.[0-9]+$)|(^[0-9]\d*\.[0-9]$)|(^[0-9]\d*\.[0-9]$|^[0-9]\d*$|^[0-9]\d*\.[0-9]$)");
 
-                        if (re.IsMatch(pp.ValueAsString))
+                        if (!re.IsMatch(pp.ValueAsString))
                         {
                             bolBaoHu = true;
 
@@ -471,9 +471,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     break;
                 case "招投标报费文件":
-                    // Answering No sets BolCancelChange_ZY. The next change event on this row then
-                    // skips the confirmation and only clears the flag, so one confirmation is
-                    // asked per user change.
+                    // Answering No sets BolCancelChange_ZY and restores the earlier value. The change
+                    // event raised by that restore then skips the confirmation and only clears the
+                    // flag, so one confirmation is asked per user change.
                     if (!BolCancelChange_ZY)
                     {
                         if (MessageBox.Show("确定使用的专业类别为" + pp.ValueAsString + "？", "问题提示", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -487,6 +487,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         else
                         {
                             BolCancelChange_ZY = true;
+                            pp.Value = strOldValue;
                         }
                        
                     }
@@ -615,7 +616,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
 
                         PropertyGridPropertyItem pp = (PropertyGridPropertyItem)pm2.ElementAt(0);
-                        if (pp.Value.ToString() != "")
+                        if (pp.Value != null && pp.Value.ToString() != "")
                         {
 
                             // Empty values are not stored, and neither are 取费说明 and 评标价. Rows are
@@ -654,7 +655,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (pmStand.Count() > 0)
                             {
                                 PropertyGridPropertyItem pp = (PropertyGridPropertyItem)pmStand.ElementAt(0);
-                                if (pp.Value.ToString() != "")
+                                if (pp.Value != null && pp.Value.ToString() != "")
                                 {
                                     if (ResultMx.Mc != "取费说明" && ResultMx.Mc != "评标价") gcxxDb.AddGcxx(ResultMx.Bm, ResultMx.Mc, pp.Value.ToString());
                                 }
