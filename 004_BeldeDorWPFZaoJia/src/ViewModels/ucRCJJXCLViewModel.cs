@@ -283,7 +283,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string cell_column = dgInfo.Columns[b.Column].BoundPropertyName;
             // Price, rate and delivery mode columns are blocked for items flagged IsJg, IsZg or
             // IsLock. Other descriptive columns stay editable for such items.
-            if ((cell_column == "Xxj" || cell_column == "Hsdj" || cell_column == "Csdj" || cell_column == "Sjfl" || cell_column == "DeliveryMode") && (rcj.IsJg || rcj.IsZg || rcj.IsLock))
+            if ((cell_column == "Xxj" || cell_column == "Hsdj" || cell_column == "Csdj" || cell_column == "Sjfl" || cell_column == "Cbffl" || cell_column == "DeliveryMode") && (rcj.IsJg || rcj.IsZg || rcj.IsLock))
             {
                 b.Cancel = true;
                 return;
@@ -340,6 +340,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     undo_redo = new UndoRedoRcjHz(ObjType.RenCaiJi, rcj, false, lisInfo, Operate.UpdateProperty, rcjjxcl.gongchengView.vm.rcjhz.vm.RcjTreeSel, NeedCal.Yes);
                     break;
                 case "Cbffl":
+                    lisInfo.Add("Cbffl");
                     lisInfo.Add("Xxj");
                     lisInfo.Add("Csdj");
                     lisInfo.Add("Hsdj");
