@@ -34,11 +34,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // same guard.
             if (this.FlexGridCurrent.Selection.Row < 0) return;
             List<RcjRecord> list = GetSelectedVisibleRcj(FlexGridCurrent);
-            // All three totals count only rows with RcjLb == 1, whatever category the first
-            // selected row has.
-            decimal sumItem= list.Where(q => q.RcjLb == 1).Select(q => q.GcHj).Sum();
-            decimal sumItemZg = list.Where(q => q.RcjLb == 1).Select(q => q.ZgHj).Sum();
-            decimal sumItemZc = list.Where(q => q.RcjLb == 1).Select(q => q.Jchj).Sum();
+            // All three totals count only rows with the same RcjLb as the first selected row.
+            decimal sumItem= list.Where(q => q.RcjLb == list[0].RcjLb).Select(q => q.GcHj).Sum();
+            decimal sumItemZg = list.Where(q => q.RcjLb == list[0].RcjLb).Select(q => q.ZgHj).Sum();
+            decimal sumItemZc = list.Where(q => q.RcjLb == list[0].RcjLb).Select(q => q.Jchj).Sum();
             // The message wording follows the category of the first selected row; an empty
             // selection list would throw here.
             var q1 = list[0];
@@ -216,7 +215,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             argslist.Add("切换暂差 " + this.GetType().Name);
             bool needRefresh = false;
             List<RcjRecord> rcjList = GetSelectedVisibleRcj(FlexGridCurrent);
-            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.Where(q => q.IsZg == false && q.IsJg == false && q.RcjLbMx != 1 && q.RcjLbMx != 2 && q.RcjLbMx != 3).ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
+            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
             foreach (var item in rcjList)
             {
                 // Rows in 工日 or 台班 units are skipped here without setting the warning flag.
@@ -258,7 +257,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             argslist.Add("切换暂差 " + this.GetType().Name);
             bool needRefresh = false;
             List<RcjRecord> rcjList = GetSelectedVisibleRcj(FlexGridCurrent);
-            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.Where(q => q.IsZg == false && q.IsJg == false && q.RcjLbMx != 1 && q.RcjLbMx != 2 && q.RcjLbMx != 3).ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
+            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
             foreach (var item in rcjList)
             {
                 if (item.Dw == "工日" || item.Dw == "台班")
@@ -270,7 +269,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     needRefresh = true;
                     continue;
                 }
-                // 4 marks 审价, toggled the same way as 市报; 4 is outside the snapshot filter's 1–3,
+                // 4 marks 审价, toggled the same way as 市报; the snapshot holds every selected row,
                 // so marked rows are still recorded in the undo entry.
                 if (item.RcjLbMx == 4) { SetRowMark(item, 0); item.RcjLbMx = 0; }
                 else { SetRowMark(item, 4); item.RcjLbMx = 4; }
