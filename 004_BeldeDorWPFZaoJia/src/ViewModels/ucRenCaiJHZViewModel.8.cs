@@ -205,6 +205,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var columns = GetSelectedVisibleRcj(FlexGridCurrent);
             List<string> _proList = new List<string>();
             _proList.Add("IsZg");
+            _proList.Add("IsJg");
             _proList.Add("GlIsZg");
             _proList.Add("Zgbjsdms");
             _proList.Add("Zhdj");
