@@ -356,16 +356,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         /// <summary>
         /// Column 5 holds the item that the tax rates depend on. After it is edited, Fzsc and Gysg
-        /// are read again from the selected 装卸 quota's _Jjcx, and then the material price is
+        /// are read again from the selected 装卸 quota's Qfid, and then the material price is
         /// recalculated.
         /// </summary>
         private void OnZbysCellEditEnded(object a, CellEditEventArgs b)
         {
-            // The guard tests ClysjSel but then writes through ClZcdeSel.
-            if (b.Column == 5 && ClysjSel != null)
+            // The guard tests ClZbysdeSel and then writes through it.
+            if (b.Column == 5 && ClZbysdeSel != null)
             {
-                ClZcdeSel.Fzsc = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_FZ, ClZcdeSel._Jjcx);
-                ClZcdeSel.Gysg = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_GYJS, ClZcdeSel._Jjcx);
+                ClZbysdeSel.Fzsc = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_FZ, ClZbysdeSel.Qfid);
+                ClZbysdeSel.Gysg = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_GYJS, ClZbysdeSel.Qfid);
             }
 
             if (ClysjSel != null) CalClYsj(ClysjSel);
