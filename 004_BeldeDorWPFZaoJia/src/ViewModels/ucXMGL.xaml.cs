@@ -243,9 +243,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (intXhTemp != value)
                 {
                     intXhTemp = value;
-                    // The event name differs from the property name Index, so bindings to Index
-                    // are not notified by it.
-                    base.OnPropertyChanged("IntXh");
+                    // The event name matches the property name Index, so bindings to Index
+                    // are notified by it.
+                    base.OnPropertyChanged("Index");
                 }
             }
         }
