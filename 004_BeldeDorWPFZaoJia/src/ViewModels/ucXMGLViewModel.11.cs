@@ -36,7 +36,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     break;
             }
 
-            string gzStr = InputBox.ShowInputBox("请输入下浮公式,如5*0.8 或者 50%", "下浮公式", GlobalZaoJia.gSet.SoftInfo.Precision.PreGLJXxj.ToString());
+            string gzStr = InputBox.ShowInputBox("请输入下浮公式,如5*0.8 或者 50%", "下浮公式", "1");
             if (gzStr.Length == 0)
                 return;
 
