@@ -161,6 +161,10 @@ public partial class ucXMGLViewModel : ModelBase, IDisposable
                 // The old lock list is cleared before it is rebuilt, so no entry appears twice. A
                 // row that is no longer locked also drops out.
                 gc.dwgc_data.gGchz.gDicRcjLock.Clear();
+                rcjLockAll.AddRange((from r in bhs
+                                     join h in gc.dwgc_data.gGchz.gDicRcjHz on r.Bh equals h.Bh
+                                     where h.IsLock
+                                     select h).Distinct().ToList().DeepCopyObjectWithSerializable<List<RcjRecord>>());
                 if (needSelBhs.Any())
                 {
                     rcjLockAll.AddRange(needSelBhs.Where(x => x.IsLock).Select(x => x.c2).ToList().DeepCopyObjectWithSerializable<List<RcjRecord>>());
