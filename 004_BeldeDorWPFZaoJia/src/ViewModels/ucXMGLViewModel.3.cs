@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         #region 自定义方法
         /// <summary>
-        /// Commits an edited "Zzj" cell from cellEditText, the string captured when the edit began,
+        /// Commits an edited "Zzj" cell from the text in the grid's active editor,
         /// then cancels the grid's own commit so the bound value is set only here.
         /// </summary>
         private void ApplyCellValue(object a, CellEditEventArgs b)
@@ -103,7 +103,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch (bdstr)
             { 
                 case "Zzj":
-                    gcms.Zzj = MathExtension.StringToDecimal(cellEditText);
+                    var editor = src.ActiveEditor as Border;
+                    var box = editor != null ? editor.Child as TextBox : null;
+                    gcms.Zzj = MathExtension.StringToDecimal(box != null ? box.Text : cellEditText);
                     b.Cancel = true;
                     break;
             }
