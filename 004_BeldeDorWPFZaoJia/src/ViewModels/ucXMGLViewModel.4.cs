@@ -112,14 +112,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // The apply flag is cleared before the dialog appears. Because of this, a nested
                 // XxjChange triggered while the prompt is open will not ask a second time. After
-                // Cancel, the flag stays cleared and the pending changes are neither applied nor
-                // asked about again.
+                // Cancel, the flag is set again so the pending changes stay pending.
                 SetApplyEnabled(false);
                 // 询问用户，修改了数据是否要应用
                 MessageBoxResult isok = MessageBoxResult.Yes;
                 isok = MessageBox.Show("前存在没有应用的工程，是否应用？", Strings.友情提示, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                 // No leaves the flag cleared, so the changes are dropped. Yes applies them through
-                // ApplyClick(true). Cancel does nothing further.
+                // ApplyClick(true). Cancel restores the flag.
                 if (isok == MessageBoxResult.No)
                 {
                     SetApplyEnabled(false);
@@ -127,6 +126,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 else if (isok == MessageBoxResult.Yes)
                 {
                     ApplyClick(true);
+                }
+                else
+                {
+                    SetApplyEnabled(true);
                 }
             }
         }
