@@ -194,8 +194,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         /// <summary>
         /// Warns when the unit's Ysid is lower than the largest absolute Ysid among its sub-item,
-        /// general-measure and unit-price-measure entries. Max throws when all three collections
-        /// are empty.
+        /// general-measure and unit-price-measure entries. Nothing is compared when all three
+        /// collections are empty.
         /// </summary>
         private void CheckYsid(ZaoJia_Property item)
         {
@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // Math.Abs is applied to the maximum only, so a negative maximum is compared by
                 // its magnitude.
-                if (item.dwgc_data.Ysid < Math.Abs(jsBf.Max(bf => bf.Ysid)))
+                if (jsBf.Any() && item.dwgc_data.Ysid < Math.Abs(jsBf.Max(bf => bf.Ysid)))
                 {
                     //你的加载代码未通过版本优化，请和所属公司联系进行更新处理!
                     ExpMessageBox.Show(null, "你的加载代码未通过版本优化，请和所属公司联系进行更新处理", "警告", MessageBoxButton.OK, MessageBoxImage.Warning, true, MessageBoxResult.None);
