@@ -175,8 +175,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels {
 							StringTable.StringLookup.GetString(13110), System.Windows.MessageBoxButton.OK,
 							System.Windows.MessageBoxImage.Exclamation);
 						// This stops the whole loop. Rows already recycled earlier in this pass
-						// stay removed, and the tree refresh and recalculation below are skipped.
-						return;
+						// stay removed, and the tree refresh and recalculation below still run.
+						break;
 					}
 					XmProject_Data xm = projectView.Xmpage.GetXm();
 					//将源项目文件信息复制到创建的文件中
