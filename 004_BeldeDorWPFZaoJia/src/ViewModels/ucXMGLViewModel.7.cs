@@ -71,9 +71,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 ((CostCalculator)Data1.cal).UpdateDWGCZJ();
 
-                // The result of saving is not checked here, and the success message below is shown
-                // either way.
-                if (!GcOpenSave.SerializeXmProject(sFileName, Data1, false, false, false)) { }
+                // A failed save is reported and the success message below is not shown.
+                if (!GcOpenSave.SerializeXmProject(sFileName, Data1, false, false, false))
+                {
+                    System.Windows.MessageBox.Show("动态工程【" + SelectedProject.Mc + "】导出失败！", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                    return;
+                }
                 projectView.fgXMTree.Invalidate();
                 System.Windows.MessageBox.Show("动态工程【" + SelectedProject.Mc + "】导出成功！路径:" + saveFileDialog.FileName, "提示", MessageBoxButton.OK, MessageBoxImage.Information);
             }
@@ -476,8 +479,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 listMoveGc.ForEach(node => listGc.Remove(node));//将当前选择的工程移除数据
 
             }
-            // Every node is inserted at the same index num.
-            listMoveGc.ForEach(node => listGc.Insert(num, node));//调整顺序，插入真正位置
+            // Nodes are inserted from index num onward, keeping their order.
+            listMoveGc.ForEach(node => listGc.Insert(num++, node));//调整顺序，插入真正位置
             return true;
         }
         /// <summary>
