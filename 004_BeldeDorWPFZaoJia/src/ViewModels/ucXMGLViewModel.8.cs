@@ -228,11 +228,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 case "管理费调整":
                 case "人材费调增":
                 case "利润调整":
-                    // This pattern also includes - and +. A value with none of these characters
+                    // This pattern also includes - and +. A value with any of these characters
                     // counts as not numeric, and the old value is put back, or 0 when the old
                     // value was blank.
                     oRegex = new System.Text.RegularExpressions.Regex(@"(<)|(>)|(/)|(\|)|(\\)|(:)|(\*)|(\?)|("")|(-)|(\+)");
-                    if (!oRegex.IsMatch(propertyItem.ValueAsString))
+                    if (oRegex.IsMatch(propertyItem.ValueAsString))
                     {
                         //必须是数值型
                         MessageBox.Show(propertyItem.DisplayName + "必须为数值型!", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
