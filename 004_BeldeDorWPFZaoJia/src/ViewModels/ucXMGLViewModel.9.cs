@@ -63,7 +63,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (this.SelectedProject.Lb == 1)
                 {
                     // The splash is shown only when some file still has to be deserialized. It is
-                    // closed on the success path and on the early returns, but not when an
+                    // closed on the success path, on the early returns and when an
                     // exception is caught.
                     if (ListXmtree.Any(m => m.dwgc_data == null))
                     {
@@ -264,6 +264,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             catch (Exception ex)
             {
+                WaitingDlg.ExitSplasher();
                 MessageBox.Show("请先保存待计算的工程文件! \n详细信息：" + ex.Message + "\n检查工程文件是否有效!", "信息", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             finally
