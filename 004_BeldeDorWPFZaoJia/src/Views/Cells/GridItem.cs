@@ -18,9 +18,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Cells
             set
             {
                 isSel = value;
-                // The raised name differs from the property name, so bindings to IsSelected get no
+                // The raised name matches the property name, so bindings to IsSelected get the
                 // change notice.
-                OnPropertyChanged("IsSel");
+                OnPropertyChanged("IsSelected");
             }
         }
 
