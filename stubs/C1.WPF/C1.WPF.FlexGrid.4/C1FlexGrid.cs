@@ -104,6 +104,8 @@ namespace C1.WPF.FlexGrid
         public event EventHandler<CellRangeEventArgs> DraggedColumn;
         public event MouseButtonEventHandler Click;
         public event MouseButtonEventHandler DoubleClick;
+        /// <summary>Raised before the rows are rebuilt from the source.</summary>
+        public event EventHandler<CancelEventArgs> LoadingRows;
 
         #region Selection
 
@@ -316,6 +318,7 @@ namespace C1.WPF.FlexGrid
         /// <summary>Rebuilds the rows from the source: a GroupRow per view group, then a row per item.</summary>
         private void LoadRows()
         {
+            LoadingRows?.Invoke(this, new CancelEventArgs());
             _loadingRows = true;
             try
             {

@@ -12,6 +12,17 @@ namespace BeldeDor.WPF.ZaoJia.Views.FlexGrid2
         public YssFlexGrid()
         {
             customGroupRows = new List<CustomGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (customGroupRows != null)
+                {
+                    foreach (var item in customGroupRows)
+                    {
+                        item.Dispose();
+                    }
+                    customGroupRows.Clear();
+                }
+            };
         }
         /// <summary>
         /// Every bound row gets a CustomGroupRow, so data-item changes reach the row's visibility
