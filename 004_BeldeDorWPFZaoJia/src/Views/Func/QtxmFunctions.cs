@@ -102,7 +102,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Func
                         ServiceFeeItem brother = GetBrother(zcbfwf.Items[0], item);
                         if (brother.Xmlb >= zcbfwf.Items[0].Xmlb)
                         {
-                            brother.Items.AddRange(zcbfwf.Items);
+                            brother.Parent.Items.AddRange(zcbfwf.Items);
                             zcbfwf.Items.ForEach(o => o.Parent = brother.Parent);
                         }
                         else
