@@ -198,7 +198,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Func
                             if (nextZhys.Fbcch == 0 || nextZhys.Fbcch > selZhys.Fbcch)
                             {
                                 selZhys.Children.AddRange(lastZhys.Children);
-                                selZhys.Children.ForEach(o => o.Parent = selZhys);
+                                selZhys.Children.ForEach(o => { o.Parent = selZhys; o.PYsid = selZhys.Ysid; });
                                 lastZhys.Children.Clear();
                             }
                         }
@@ -347,9 +347,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Func
                     }
                     if (lastZhys.Children != null && lastZhys.Children.Count > 0)
                     {
-                        // The children are re-parented before being moved, but PYsid is not
-                        // updated here.
-                        lastZhys.Children.ForEach(o => o.Parent = selZhys);
+                        // The children are re-parented before being moved, and PYsid is
+                        // updated with them.
+                        lastZhys.Children.ForEach(o => { o.Parent = selZhys; o.PYsid = selZhys.Ysid; });
                         selZhys.Children.AddRange(lastZhys.Children);
                         lastZhys.Children.Clear();
                     }
