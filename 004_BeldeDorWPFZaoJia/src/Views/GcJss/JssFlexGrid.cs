@@ -19,13 +19,24 @@ namespace BeldeDor.WPF.ZaoJia.Views.GcJss
             : base()
         {
             m_LstCustomRow = new List<CustomGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (m_LstCustomRow != null)
+                {
+                    foreach (var item in m_LstCustomRow)
+                    {
+                        item.Dispose();
+                    }
+                    m_LstCustomRow.Clear();
+                }
+            };
         }
 
         protected override C1.WPF.FlexGrid.Row CreateBoundRow(object dataItem)
         {
             BoundRow row = new BoundRow(dataItem);
-            // Every wrapper is kept here so that Dispose can detach its handler; rows are never
-            // removed from this list.
+            // Every wrapper is kept here so that Dispose can detach its handler; the list is
+            // emptied when the grid reloads its rows.
             m_LstCustomRow.Add(new CustomGroupRow(row));
             ProjectQuantityItem gcljss = (row as Row).DataItem as ProjectQuantityItem;
             // The call is made only for the colouring it applies.
