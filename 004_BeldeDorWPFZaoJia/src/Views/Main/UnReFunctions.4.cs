@@ -248,8 +248,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
             else
             {
-                // Redo in list mode handles only RcjRecord and CostItem; provisional and
-                // contractor material rows restored by undo are not reapplied here.
+                // Redo in list mode handles RcjRecord, provisional material, contractor material
+                // and CostItem rows, mirroring undo.
                 if (unreData.IsList)
                 {
                     object[] newClone = unreData.NewClone as object[];
@@ -304,6 +304,34 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                                     if (!UpdateLogSblb.Contains(name)) continue;
                                     changeHzJe = true;
                                     changeHz.Add(zaoJiaGCRcjHz);
+                                }
+                            }
+                        }
+                        if (oldClone[i] is GcZgjclRecord)
+                        {
+                            GcZgjclRecord zaoJiaGCZgjclb0 = unreData.CurrentGc.dwgc_data.gGchz.gDicZgjcl.Where(r => r.Id == (oldClone[i] as GcZgjclRecord).Id).FirstOrDefault();
+                            if (zaoJiaGCZgjclb0 != null)
+                            {
+                                GcZgjclRecord newClone1 = newClone[i] as GcZgjclRecord;
+                                foreach (string name in unreData.BoundName)
+                                {
+                                    PropertyInfo myPI = zaoJiaGCZgjclb0.GetType().GetProperty(name);
+                                    PropertyInfo myPI1 = newClone1.GetType().GetProperty(name);
+                                    myPI.SetValue(zaoJiaGCZgjclb0, myPI1.GetValue(newClone1, null), null);
+                                }
+                            }
+                        }
+                        if (oldClone[i] is ContractorMaterialItem)
+                        {
+                            ContractorMaterialItem zaoJiaGCCetzb0 = unreData.CurrentGc.dwgc_data.gGchz.gCetzb.Where(r => r.Id == (oldClone[i] as ContractorMaterialItem).Id).FirstOrDefault();
+                            if (zaoJiaGCCetzb0 != null)
+                            {
+                                ContractorMaterialItem newClone1 = newClone[i] as ContractorMaterialItem;
+                                foreach (string name in unreData.BoundName)
+                                {
+                                    PropertyInfo myPI = zaoJiaGCCetzb0.GetType().GetProperty(name);
+                                    PropertyInfo myPI1 = newClone1.GetType().GetProperty(name);
+                                    myPI.SetValue(zaoJiaGCCetzb0, myPI1.GetValue(newClone1, null), null);
                                 }
                             }
                         }
