@@ -326,11 +326,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
 
             int j = 0;
-            // When the slot is past the end of the filtered group, the item goes before the last
-            // element of the full list, not after it.
+            // When the slot is past the end of the filtered group, the item goes right after the
+            // group's last element in the full list, or at the end if the group is empty.
             if (i > vlst.Count - 1)
             {
-                j = a.CurrentGc.dwgc_data.gJjcx.gJjcx.Count - 1;
+                j = vlst.Count == 0 ? a.CurrentGc.dwgc_data.gJjcx.gJjcx.Count : a.CurrentGc.dwgc_data.gJjcx.gJjcx.IndexOf(vlst[vlst.Count - 1]) + 1;
             }
             else
             {
