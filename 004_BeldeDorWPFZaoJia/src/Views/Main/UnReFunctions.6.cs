@@ -148,6 +148,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                     oldChildrens[num].Tzbz = newClone.Tzbz;
                     oldChildrens[num].EditFlag = newClone.EditFlag;
                     oldChildrens[num].Ysid = newClone.Ysid;
+                    oldChildrens[num].Children.ForEach(child => child.PYsid = oldChildrens[num].Ysid);
                     return true;
                 }
             }
@@ -192,6 +193,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                 if (childrens[num].Key == proto.Key)
                 {
                     var protoChapter = childrens[num];
+                    var protoList = childrens;
+                    var protoNum = num;
 
                     // GetZhysChildren collects the entry together with its sub-chapters. The whole
                     // block is taken out and put back as one piece so the hierarchy stays intact.
@@ -219,6 +222,12 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                     num = FindPositionAfterKey(childrens, currentKey);
                     if (num == -1)
                     {
+                        foreach (var item in childrenChapters)
+                        {
+                            protoList.Insert(protoNum++, item);
+                        }
+                        protoList.ForEach(zhys => func.CalculateZhysLine(0, 0, 0, false, zhys.ListRcj));
+                        Dwgc_Data.ResetChildAndParent(0, protoList);
                         return false;
                     }
 
