@@ -154,9 +154,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 }
             
                
-                // This takes the first template whose Jjyj matches the current basis, not the
-                // entry selected in mbList.
-                MubanList m = GlobalZaoJia.gSet.DeData.MbList.FirstOrDefault(a => a.Jjyj == Jiyj);
+                // This takes the template for the current basis at the position selected in mbList.
+                MubanList m = GlobalZaoJia.gSet.DeData.MbList.Where(a => a.Jjyj == Jiyj).ElementAtOrDefault(mbList.SelectedIndex);
                 string f = DirHelper.DataDir + m.File;
                 
 
@@ -225,8 +224,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 saveFileDialog.Filter = "工程文件(*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ")|*." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
                 saveFileDialog.DefaultExt = "." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt;
                 saveFileDialog.RestoreDirectory = true;
-                // As in the insert branch, the template file is the first one matching the basis.
-                MubanList mb = GlobalZaoJia.gSet.DeData.MbList.FirstOrDefault(a => a.Jjyj == Jiyj);
+                // As in the insert branch, the template file is the one selected for the basis.
+                MubanList mb = GlobalZaoJia.gSet.DeData.MbList.Where(a => a.Jjyj == Jiyj).ElementAtOrDefault(mbList.SelectedIndex);
 
                 var f = DirHelper.DataDir+  mb.File;
                 // The dialog's result is nullable, so the comparison with true also treats a
