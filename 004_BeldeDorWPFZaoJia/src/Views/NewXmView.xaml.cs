@@ -96,9 +96,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     //0标准定额
                     foreach (var item in GlobalZaoJia.gSet.DeData.jjyjLists)
                     {
-                        // This case compares Czzt to a standard-type name rather than a work-state
-                        // name, unlike the other cases.
-                        if (item.Czzt == EnumBZLX.云计价平台_北京.ToString()) cbJjyj.Items.Add(item.Mc);
+                        // This case matches Czzt against any of the three work states offered below.
+                        if (item.Czzt == EnumCZZT.新增.ToString() || item.Czzt == EnumCZZT.拆除.ToString() || item.Czzt == EnumCZZT.拆除再安.ToString()) cbJjyj.Items.Add(item.Mc);
                     }
                     cbczzt.Items.Add(EnumCZZT.新增.ToString());
                     cbczzt.Items.Add(EnumCZZT.拆除.ToString());
