@@ -215,15 +215,22 @@ namespace BeldeDor.WPF.ZaoJia.Views
         {
             // Uses the working area of the screen that holds the window, while the off-screen Y
             // comes from the primary screen height.
-            Rectangle rect = new Rectangle((int)this.Left, (int)this.Top, (int)this.ActualWidth, (int)this.ActualHeight);
+            double scaleX = 1, scaleY = 1;
+            PresentationSource source = PresentationSource.FromVisual(this);
+            if (source != null && source.CompositionTarget != null)
+            {
+                scaleX = source.CompositionTarget.TransformToDevice.M11;
+                scaleY = source.CompositionTarget.TransformToDevice.M22;
+            }
+            Rectangle rect = new Rectangle((int)(this.Left * scaleX), (int)(this.Top * scaleY), (int)(this.ActualWidth * scaleX), (int)(this.ActualHeight * scaleY));
             rect = Screen.GetWorkingArea(rect);
 
-            this.Left = rect.Right - this.ActualWidth - m_LeftOffset;
+            this.Left = rect.Right / scaleX - this.ActualWidth - m_LeftOffset;
 
             // m_iOpenY is the position below the screen that the window slides away to; m_iNormalY
             // is the resting position above the bottom edge of the working area.
             m_iOpenY = SystemParameters.PrimaryScreenHeight;
-            m_iNormalY = rect.Bottom - this.ActualHeight;
+            m_iNormalY = rect.Bottom / scaleY - this.ActualHeight;
 
             if (isOpen)
                 Top = m_iNormalY;
