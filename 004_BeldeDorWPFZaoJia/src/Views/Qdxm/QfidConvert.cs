@@ -17,10 +17,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Qdxm
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // A missing active project is only logged; the lookup below then fails on it.
+            // A missing active project is logged and shows as empty text.
             if (GlobalZaoJia.gActiveXm.gActiveDwgc == null)
             {
                 GlobalZaoJia.WriteLog("工程为null");
+                return "";
             }
 
             CheckedList data =
