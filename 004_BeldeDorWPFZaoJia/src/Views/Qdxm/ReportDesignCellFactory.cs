@@ -305,7 +305,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Qdxm
                             // prefix such as "Prop[3]" against bound property names. The timestamp
                             // is added only on such a clash, so two live columns never share a
                             // heading.
-                            if (firstsetinfo.ListCols.Any(h => h != colinfotemp && h.ColInfo.ToString().Equals(firstfind.ColName) && this.c1flexgrid.Columns.Any(h1 => h1.BoundPropertyName.StartsWith(string.Concat(cb.strColBidingName.Split('[')[0], "[", firstsetinfo.ListCols.IndexOf(h), "]")))))
+                            if (firstsetinfo.ListCols.Any(h => h != colinfotemp && h.ColInfo.ToString().Equals(firstfind.ColName) && this.c1flexgrid.Columns.Any(h1 => h1.BoundPropertyName != null && h1.BoundPropertyName.StartsWith(string.Concat(cb.strColBidingName.Split('[')[0], "[", firstsetinfo.ListCols.IndexOf(h), "]")))))
                             {
                                 colinfotemp.ColInfo = firstfind.ColName + "_" + strdate;
                             }
