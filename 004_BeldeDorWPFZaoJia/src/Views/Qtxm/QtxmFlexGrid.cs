@@ -26,6 +26,17 @@ namespace BeldeDor.WPF.ZaoJia.Views.Qtxm
         public QtxmFlexGrid()
         {
             m_LstRow = new List<CustomGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (m_LstRow != null)
+                {
+                    foreach (var item in m_LstRow)
+                    {
+                        item.Dispose();
+                    }
+                    m_LstRow.Clear();
+                }
+            };
         }
         /// <summary>
         /// 重写绘制行
@@ -35,8 +46,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Qtxm
         protected override Row CreateBoundRow(Object dataItem)
         {
             BoundRow br = new BoundRow(dataItem);
-            // Each row gets a visibility tracker tied to its item; these are released only through
-            // Dispose.
+            // Each row gets a visibility tracker tied to its item; these are released when the grid
+            // reloads its rows, and through Dispose.
             m_LstRow.Add(new CustomGroupRow(br));
             return br;
         }
