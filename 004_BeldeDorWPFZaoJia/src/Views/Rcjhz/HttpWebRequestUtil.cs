@@ -76,10 +76,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
                     HttpWebResponse HttpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                     StreamReader streamReader = new StreamReader(HttpWebResponse.GetResponseStream(), Encoding.UTF8);
                     strPostRes = streamReader.ReadToEnd();
-                    // All spaces are removed along with line breaks, including spaces inside
-                    // returned values, so callers get a compacted body.
-                    strPostRes = strPostRes.Replace("\r\n", "").Replace("\n", "")
-                                            .Replace(" ", "");
+                    // Line breaks are removed; spaces inside returned values are kept.
+                    strPostRes = strPostRes.Replace("\r\n", "").Replace("\n", "");
 
                     int nStatuscode = (int)HttpWebResponse.StatusCode;//返回结果的状态码，判断是否http post正确，ok为200
 
@@ -141,10 +139,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
                 HttpWebResponse HttpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 StreamReader streamReader = new StreamReader(HttpWebResponse.GetResponseStream(), Encoding.UTF8);
                 strGetRes = streamReader.ReadToEnd();
-                // The same compaction as Post: line breaks and every space are removed from the
-                // body.
-                strGetRes = strGetRes.Replace("\r\n", "").Replace("\n", "")
-                                        .Replace(" ", "");
+                // The same compaction as Post: line breaks are removed from the body.
+                strGetRes = strGetRes.Replace("\r\n", "").Replace("\n", "");
                 int nStatuscode = (int)HttpWebResponse.StatusCode;//返回结果的状态码，判断是否http get正确，ok为200
 
                 //关闭受限资源，释放内存
