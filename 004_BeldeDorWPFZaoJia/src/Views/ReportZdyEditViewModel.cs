@@ -99,14 +99,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// </summary>
         public void SaveZdySet()
         {
+            if (reportselview.fg.Rows.Count == 0) return;
             string strBbfile = System.IO.Path.Combine(DirHelper.DataDir, "BBList.xml");
             string strsavefile = System.IO.Path.Combine(DirHelper.DataDir, "temp", Guid.NewGuid().ToString());
             File.Copy(strBbfile, strsavefile);
 
 
-            // The current row's Remark picks the "/BGList{Remark}" section, so every row is
-            // assumed to share that one section.
-            ReportModel m = reportselview.fg.Rows[reportselview.fg.Selection.Row].DataItem as ReportModel;
+            // The current row's Remark (the first row's when none is selected) picks the
+            // "/BGList{Remark}" section, so every row is assumed to share that one section.
+            ReportModel m = reportselview.fg.Rows[Math.Max(reportselview.fg.Selection.Row, 0)].DataItem as ReportModel;
             XmlHelper xh = new XmlHelper(strBbfile, false);
             XmlNodeList xnlBbList = xh.doc.SelectNodes("/BGList" + m.Remark + "/BG");
             if (xnlBbList == null) return;
