@@ -246,7 +246,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             foreach (var colSet in vm.SecondaryColumns)
             {
                 var item = GlobalZaoJia.gSet.UserDef.CsxmColSet.FirstOrDefault(h => h.Key == colSet.Key);
-                if (item.Visible != colSet.Visible)
+                if (item != null && item.Visible != colSet.Visible)
                 {
                     flag = true;
                     item.Visible = colSet.Visible;
