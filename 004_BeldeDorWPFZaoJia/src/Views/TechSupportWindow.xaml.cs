@@ -75,7 +75,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
             string strUri = h.NavigateUri.ToString();
             if (strUri != "")
             {
-                System.Diagnostics.Process.Start(@"IEXPLORE.EXE http://" + strUri);
+                // A link without a scheme gets http:// in front, so the shell opens it in the browser.
+                Shell(h.NavigateUri.IsAbsoluteUri ? strUri : "http://" + strUri);
             }
         }
     }
