@@ -86,7 +86,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 // When the save prompt is turned off, closing always behaves as Yes and saves.
                 MessageBoxResult result = MessageBoxResult.Yes;
                 if (GlobalZaoJia.gSet.UserDef.Basic.IsSaveOnExit)
-                    result = MessageBox.Show(project.GetValue("specialname", "1") + "是否保存?", "造价专家提醒您", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+                    result = MessageBox.Show(project?.GetValue("specialname", "1") + "是否保存?", "造价专家提醒您", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Cancel) //操作 取消
                 {
                     e.Cancel = true;
