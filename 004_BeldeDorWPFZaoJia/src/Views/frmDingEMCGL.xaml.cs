@@ -149,15 +149,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 string sDebh = (StrDEBH ?? "").Replace("'", "''");
                 if (nDemc == "")
                 {
-                    // With no non-empty names left, only demc1 is cleared and demc is left as it
-                    // was.
-                    DbEntrance.getInstance().SetSqlUpdate(strDekid, "update dwgj set demc1='' where debh='" + sDebh + "'");
+                    // With no non-empty names left, demc1 is cleared and demc is reset to
+                    // Rowdemc.
+                    DbEntrance.getInstance().SetSqlUpdate(strDekid, "update dwgj set demc1='',demc=Rowdemc where debh='" + sDebh + "'");
                 }
                 else
                 {
                     // Names are joined with a leading '|', e.g. "A" and "B" give "|A|B"; demc is
                     // then rebuilt as demc1 followed by Rowdemc.
-                    DbEntrance.getInstance().SetSqlUpdate(strDekid, "update dwgj set demc1='" + nDemc.Replace("'", "''") + "',demc=demc1||Rowdemc where debh='" + sDebh + "'");
+                    DbEntrance.getInstance().SetSqlUpdate(strDekid, "update dwgj set demc1='" + nDemc.Replace("'", "''") + "',demc='" + nDemc.Replace("'", "''") + "'||Rowdemc where debh='" + sDebh + "'");
                 }
                 // The window closes only when the update does not throw; a failure leaves it open
                 // with no message.
