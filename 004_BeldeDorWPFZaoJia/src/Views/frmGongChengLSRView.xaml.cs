@@ -98,6 +98,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void RibbonWindow_ContentRendered(object sender, System.EventArgs e)
         {
+            // 窗口显示后未按确定关闭时视为放弃退出；不显示窗口时保留传入的模式
+            ChoiceKind = 3;
             initPara();
         }
 
