@@ -55,6 +55,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void dg_Jss_KeyUp(object sender, KeyEventArgs e)
         {
             C1FlexGrid c1FlexGrid = sender as C1FlexGrid;
+            if (c1FlexGrid.Selection.Column < 0)
+            {
+                return;
+            }
             String cloumnName = c1FlexGrid.Columns[c1FlexGrid.Selection.Column].ColumnName;
             switch (cloumnName)
             {
