@@ -732,10 +732,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 }
 
                 // Saves the project files touched here that the main program does not hold. The
-                // right-hand project is excluded.
-                if (ListXmtree.Any(h => h.IsSelected && h.Xmpro.m_path != _XmproRight.m_path))
+                // left-hand project is excluded.
+                if (ListXmtree.Any(h => h.IsSelected && h.Xmpro.m_path != this._XmproLeft.m_path))
                 {
-                    foreach (XmProject_Data j in ListXmtree.Where(h => h.IsSelected && GlobalZaoJia.LstXm.IndexOf(h.Xmpro) < 0 && h.Xmpro.m_path != _XmproRight.m_path).Select(h => h.Xmpro).Distinct())
+                    foreach (XmProject_Data j in ListXmtree.Where(h => h.IsSelected && GlobalZaoJia.LstXm.IndexOf(h.Xmpro) < 0 && h.Xmpro.m_path != this._XmproLeft.m_path).Select(h => h.Xmpro).Distinct())
                     {
                         if (!GcOpenSave.SerializeXmProject(j.m_path, j, false, false, false))
                         {
