@@ -172,6 +172,7 @@ public class frmReportDataSrcViewModel : ModelBase
     {
         _view.dg_ShowData.Rows.Clear();
         _view.dg_ShowData.Columns.Clear();
+        m_ReportReturn = null;
         if (!SelecteItem())
         {
             return;
