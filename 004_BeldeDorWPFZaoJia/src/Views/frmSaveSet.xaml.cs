@@ -352,7 +352,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 XmlElement tabNode = node as XmlElement;
                 if (tabNode.GetAttribute("Category") != "自定义报表")//只处理自定义报表
                     continue;
-                foreach (XmlNode namenode in tabNode.ChildNodes)
+                foreach (XmlNode namenode in tabNode.SelectNodes("Files/File"))
                 {
                     XmlElement local_tabNode = xmlHelper.GetNode("Reports/Tabs/Tab[@Header='" + tabNode.GetAttribute("Header") + "']") as XmlElement;
                     XmlElement local_nameNode = xmlHelper.GetNode("Reports/Tabs/Tab[@Header='" + tabNode.GetAttribute("Header") + "']/Files/File[@Name='" + namenode.Attributes["Name"].Value + "']") as XmlElement;
@@ -360,7 +360,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     {
                         if (local_node_custom != null && namenode != null)
                         {
-                            string sourcePath = path + namenode.Attributes["Name"].Value;
+                            string sourcePath = Path.Combine(path, namenode.Attributes["Name"].Value);
                             string reportsDir = Path.GetFullPath(DirHelper.DataDir + @"Reports" + @"\");
                             string destpath = Path.GetFullPath(DirHelper.DataDir + @"Reports" + @"\" + namenode.Attributes["Name"].Value);
                             if (!destpath.StartsWith(reportsDir, StringComparison.OrdinalIgnoreCase) || destpath.Length == reportsDir.Length)
@@ -369,7 +369,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                             }
                             File.Copy(sourcePath, destpath, true);
                             XmlNode node1 = local_tabNode.OwnerDocument.ImportNode(namenode, true);
-                            local_tabNode.AppendChild(node1);
+                            (local_tabNode.SelectSingleNode("Files") ?? local_tabNode).AppendChild(node1);
                         }
 
                     }
