@@ -59,10 +59,10 @@ namespace BeldeDor.WPF.ZaoJia.Views {
                 case "序号:":
                 case "高程:":
                 case "地址ID:":
-                    // A value matching this pattern (up to 20 digits, optionally 1 or 2 decimals,
-                    // e.g. "12.5") raises the warning; a value that does not match shows nothing.
+                    // A value not matching this pattern (up to 20 digits, optionally 1 or 2 decimals,
+                    // e.g. "12.5") raises the warning; a value that matches shows nothing.
                     System.Text.RegularExpressions.Regex r1 = new System.Text.RegularExpressions.Regex(@"^\d{1,20}(?:\.\d{1,2})?$");
-                    if (r1.IsMatch(obj.ValueAsString))
+                    if (!r1.IsMatch(obj.ValueAsString))
                     {
                         MessageBox.Show(obj.DisplayName + "请输入数字," + r1.Match(obj.ValueAsString) + "请重新输入.", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
