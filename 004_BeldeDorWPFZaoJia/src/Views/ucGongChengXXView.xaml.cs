@@ -180,7 +180,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // 获取原始鼠标点处的 UI 元素
             DependencyObject depObj = e.OriginalSource as DependencyObject;
 
-            // 沿可视树向上查找 PropertyGridDataAccessorItem 类型的祖先，找到后展开其下拉并停止查找
+            // 沿可视树向上查找 PropertyGridDataAccessorItem 类型的祖先，找到后停止查找；该节点本身是 ComboBox 时才展开其下拉
             while (depObj != null)
             {
                 // The search starts at the parent, so a click directly on the item element itself
@@ -191,9 +191,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     // 判断当前节点是否是目标类型
                     if (depObj.GetType().Name == "PropertyGridDataAccessorItem")
                     {
-                        (depObj as ComboBox).IsDropDownOpen = true;
-                        // Stops at the nearest matching ancestor, so only the innermost item's
-                        // drop-down opens.
+                        ComboBox combo = depObj as ComboBox;
+                        if (combo != null) combo.IsDropDownOpen = true;
+                        // Stops at the nearest matching ancestor. That element is not itself a
+                        // ComboBox, so no drop-down opens and nothing else is done.
                         break;
                     }
                 }
