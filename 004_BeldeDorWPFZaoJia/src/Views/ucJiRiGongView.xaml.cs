@@ -60,8 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 return;
             }
 
-            // When the selected row has no listed Xmlb, model stays null and is still passed on to
-            // sort, select and undo.
+            // When the selected row has no listed Xmlb, model stays null and nothing is added.
             ZaoJia_GC_Jrg model = null;
 
             // Xmlb 2, 3 and 4 are the material, machinery and labour headers, and 5/12, 6/14 and
@@ -125,6 +124,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
             }
 
 
+            if (model == null)
+            {
+                return;
+            }
+
             // The list is sorted again after each insert, so the row is selected by the model's
             // new index, not by where it was inserted.
             qtxmFunctions.SortJrg(gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrg);
@@ -169,6 +173,11 @@ namespace BeldeDor.WPF.ZaoJia.Views
             {
                 model = SetValueJrg(3);
                 gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrg.Insert(JrgGrid.Selection.Row, model);
+            }
+
+            if (model == null)
+            {
+                return;
             }
 
             qtxmFunctions.SortJrg(gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrg);
@@ -417,24 +426,22 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     }
                     else
                     {
-                        int start = model.Mc.IndexOf("数量系数×") + 2;
+                        int start = model.Mc.IndexOf("数量系数×") + 5;
                         int end = model.Mc.IndexOf('%');
                         decimal decNew = 0;
                         try
                         {
                             // Name parsing takes the text between the first "数量系数×" and the first
-                            // '%'; the +2 skips only two characters of that marker, so the parse
-                            // usually fails and decNew stays 0, and any parse error is swallowed.
+                            // '%'; any parse error is swallowed and decNew stays 0.
                             decNew = decimal.Parse(model.Mc.Substring(start, end - start));
                         }
                         catch
                         {
                         }
-                        // The second parse looks for "数量系数%" followed by the text up to '的'; when
-                        // the marker is absent IndexOf gives -1 and start becomes 2, and Substring
-                        // errors are swallowed, leaving qfjsjcNew empty.
-                        start = model.Mc.IndexOf("数量系数%") + 3;
-                        end = model.Mc.IndexOf('的');
+                        // The second parse takes the basis between "供材材料设备" and "数量系数×";
+                        // Substring errors are swallowed, leaving qfjsjcNew empty.
+                        start = model.Mc.IndexOf("供材材料设备") + 6;
+                        end = model.Mc.IndexOf("数量系数×");
                         string qfjsjcNew = string.Empty;
                         try
                         {
