@@ -570,9 +570,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     // If the reference is already on the chain, this is a cycle, e.g. row 1 "[3]"
                     // and row 3 "[1]". The item stays at 10000, so IsExistCHeck reports a loop.
                     if (qtxmname.IndexOf("[" + ss + "]", StringComparison.Ordinal) >= 0) return false;
-                    // int.Parse assumes that everything between brackets is a number. Text like
-                    // "[a]" in Jsjc throws here.
-                    if (int.Parse(ss) > qt_items.Count) return false;
+                    // Text between brackets that is not a number, like "[a]", is not a row
+                    // reference and is skipped here.
+                    int refNo;
+                    if (int.TryParse(ss, out refNo) && refNo > qt_items.Count) return false;
                 }
                 //3、获取此项计算基础所引用的各项
                 var tmp = qt_items.Where(p => !string.IsNullOrEmpty(p.Sjxh.ToString()) &&
