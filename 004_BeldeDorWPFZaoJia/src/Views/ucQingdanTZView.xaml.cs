@@ -128,7 +128,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
             
            
             //手动调整
-            string[] strrows2 = textbox.Text.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            string[] strrows2 = textbox.Text.ToString().Split(new string[] { " \n  " }, StringSplitOptions.None);
 
             for (int j2 = 0; j2 < strrows2.Length ; j2++)
             {
