@@ -941,7 +941,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 blzjf = c.dwgc_data.gGchz.gDicZgjcl.Where(w => w.Blbh == "0102").Sum(s => s.Hj);
                 c.dwgc_data.gGchz.gDicQfbl[ResourceStrings.Get(287032)].Blsz = blzjf;
                 //机械价差（机械价差）
-                blzjf = c.dwgc_data.gGchz.gDicRcjHz.Where(w => w.Blbh == "0103").Sum(s => s.Hj);
+                blzjf = c.dwgc_data.gGchz.gDicZgjcl.Where(w => w.Blbh == "0103").Sum(s => s.Hj);
                 c.dwgc_data.gGchz.gDicQfbl[ResourceStrings.Get(272122)].Blsz = blzjf;
 
                 //暂列金额
