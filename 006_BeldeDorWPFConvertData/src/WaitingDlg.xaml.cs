@@ -199,7 +199,7 @@ namespace BeldeDor.WPF.ConvertData
                 {
                     // A maximized owner's Left and Top are not its visible position, so the
                     // startup location is used instead.
-                    diag.WindowStartupLocation = _mWindowStartupLocation;
+                    diag.WindowStartupLocation = _mWindowStartupLocation == WindowStartupLocation.Manual ? WindowStartupLocation.CenterScreen : _mWindowStartupLocation;
                 }
                 else
                 {
