@@ -33,7 +33,7 @@ namespace BeldeDor.WPF.ConvertData
         {
             m_frmInputPW.btnOk.Click += new RoutedEventHandler(btnOk_Click);
             m_frmInputPW.btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
-            m_frmInputPW.pwbInputPassWord.KeyUp += new KeyEventHandler(pwbInputPassWord_KeyUp);
+            m_frmInputPW.pwbInputPassWord.KeyDown += new KeyEventHandler(pwbInputPassWord_KeyUp);
             m_frmInputPW.Loaded += new RoutedEventHandler(m_frmInputPW_Loaded);
           
         }
