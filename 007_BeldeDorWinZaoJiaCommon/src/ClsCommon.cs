@@ -666,6 +666,10 @@ namespace BeldeDor.Win.ZaoJia.Common
             {
                 case "t":
                 case "100kg":
+                    if (strZdjDw == "100kg" && strGcclDw == "kg")
+                    {
+                        return decZdj / 100;
+                    }
                     if (strGcclDw == "kg" || strGcclDw == "10kg" || strGcclDw == "元")
                     {
                         // For example, a price of 5000 per t becomes 5 per kg.
@@ -683,13 +687,13 @@ namespace BeldeDor.Win.ZaoJia.Common
                 case "100m":
                     if (strGcclDw == "10m")
                     {
-                        return decZdj / 100;
+                        return decZdj / 10;
                     }
                     break;
                 case "10m":
                     if (strGcclDw == "100m")
                     {
-                        return decZdj * 100;
+                        return decZdj * 10;
                     }
                     break;
                 case "m2100":
