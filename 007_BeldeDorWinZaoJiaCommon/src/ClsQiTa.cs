@@ -131,6 +131,10 @@ namespace BeldeDor.WPF.ZaoJia.Common
                 {
                     // Waits for ipconfig to finish before releasing it; the reader is closed after
                     // the process.
+                    if (reader != null)
+                    {
+                        reader.ReadToEnd();
+                    }
                     cmdProcess.WaitForExit();
                     cmdProcess.Close();
                 }
