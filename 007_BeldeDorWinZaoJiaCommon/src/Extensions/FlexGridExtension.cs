@@ -238,7 +238,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         {
             // The grid needs at least two fixed rows, because header text is written to rows 0 and
             // 1.
-            fg.AllowMerging = AllowMergingEnum.Spill;
+            fg.AllowMerging = AllowMergingEnum.FixedOnly;
             for (int i = 0; i < fg.Cols.Count; i++)
             {
                 if (fg.Cols[i].Caption.Contains("<nr>"))
