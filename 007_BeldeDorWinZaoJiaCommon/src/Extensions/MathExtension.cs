@@ -56,10 +56,10 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
             string strNewdata = "";
             for (int i = 0; i <= strData.Length - 4; i++)
             {
-                strNewdata += strData.Substring(i, 1) + "毫万千百十亿千百十万千百十元角分".Substring(strData.Length - 4 - i, 1);
+                strNewdata += strData.Substring(i, 1) + "毫万千百十亿千百十万千百十元角分".Substring(17 - strData.Length + i, 1);
             }
 
-            if (strData.Substring(strData.Length - 3, 3) != "00")
+            if (strData.Substring(strData.Length - 2, 2) != "00")
             {
                 strNewdata += strData.Substring(strData.Length - 2, 1) + "角" + strData.Substring(strData.Length - 1, 1) + "分";
             }
@@ -298,13 +298,13 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static decimal RoundHalfUp(decimal d, int n)
         {
-            // Negative values are shifted up by half a unit in the next place before rounding, so
-            // ties move towards positive. For example, -1.25 with n = 1 becomes -1.20 and rounds
-            // to -1.2.
+            // Negative values are shifted up by half a unit in the next place and then rounded
+            // down, so ties move towards positive. For example, with n = 1, -1.25 becomes -1.20
+            // and gives -1.2, and -1.27 becomes -1.22 and gives -1.3.
             if (d >= 0)
                 return Math.Round(d, n, MidpointRounding.AwayFromZero);//最后一位大于等于5，则入，小于五则舍。
             else
-                return Math.Round(d + 5 / (decimal)Math.Pow(10, n + 1), n, MidpointRounding.AwayFromZero);
+                return Math.Floor((d + 5 / (decimal)Math.Pow(10, n + 1)) * (decimal)Math.Pow(10, n)) / (decimal)Math.Pow(10, n);
         }
         /// <summary>
         /// 处理数字类型的小数近似值(四舍五入，负数的五向正方向进位)
