@@ -269,6 +269,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                     {
                         sheet.PageSetup.PrintTitleRows = "$1:$" + kv.Value.HeadNum;
                         var IsFind = false;
+                        var headerText = string.Empty;
                         for (int i = 0; i < kv.Value.HeadNum; i++)
                         {
                             for (int j = 0; j < sheet.Cells.MaxDataColumn + 1; j++)
@@ -276,6 +277,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                                 if (sheet.Cells.Rows[i][j].Value != null && sheet.Cells.Rows[i][j].Value.ToString().Contains("报价人"))
                                 {
                                     IsFind = true;
+                                    headerText = sheet.Cells.Rows[i][j].Value.ToString();
                                     sheet.Cells[i, j].PutValue("");
                                     break;
                                 }
@@ -285,7 +287,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                         {
                             //设置页眉
                             sheet.PageSetup.HeaderMargin = 2.3;
-                            sheet.PageSetup.SetHeader(2, "&\"宋体\"&7 错误！未找到要创建数据透视表的数据源。");
+                            sheet.PageSetup.SetHeader(2, "&\"宋体\"&7 " + headerText);
                         }
                     }
 
