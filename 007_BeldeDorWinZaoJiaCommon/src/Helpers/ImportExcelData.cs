@@ -287,9 +287,8 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
             bool exist_dwzj = false;
             if (dicReport.Count > 0)
             {
-                // True only when every key contains "单位装卷": integer division gives 1 only when the
-                // matching count equals dicReport.Count, and 0 otherwise.
-                exist_dwzj = ((dicReport.Count(u => u.Key.Contains("单位装卷"))) / dicReport.Count) > 0;
+                // True when at least one key contains "单位装卷".
+                exist_dwzj = dicReport.Any(u => u.Key.Contains("单位装卷"));
             }
 
             if (IsDelEmptyRowAndCol)
@@ -456,8 +455,8 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
 
             foreach (Aspose.Cells.Worksheet sheet1 in workbook.Worksheets)
             {
-                // Once a sheet name contains the name part of any entry, all entries are written
-                // into that sheet, not only the entries naming it.
+                // Once a sheet name contains the name part of any entry, only the entries naming
+                // it are written into that sheet.
                 if (ListInfo.Any(t => sheet1.Name.Contains(t.Split('@')[0])))
                 {
                     foreach (string item in ListInfo)
@@ -469,6 +468,10 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                         // non-numeric row or column, or a bad true/false value, throws
                         // FormatException.
                         if (arr.Count() != 4)
+                        {
+                            continue;
+                        }
+                        if (!sheet1.Name.Contains(arr[0]))
                         {
                             continue;
                         }
