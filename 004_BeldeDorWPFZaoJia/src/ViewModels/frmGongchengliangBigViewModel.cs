@@ -1580,6 +1580,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void btnTiHuanAll_Click(object sender, EventArgs e)
         {
             string str = this._frmgongchengliangbigview.keyword.Text;
+            if (string.IsNullOrEmpty(str)) return;
             string strReplace = this._frmgongchengliangbigview.tihuannr.Text;
             int sel = this._frmgongchengliangbigview.dg_Jss.Selection.Row;
             MessageBoxResult msR = MessageBox.Show("确认替换工作表中所有满足的条件,进行更改?", "提示", MessageBoxButton.YesNo,
