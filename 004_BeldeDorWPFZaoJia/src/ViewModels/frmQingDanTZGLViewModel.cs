@@ -300,6 +300,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         private void DeleteList_Click(object sender, RoutedEventArgs e)
         {
+            if (_frmqingdantzhgl.fgQingDan.Selection.Row < 0) return;
             var itemQdXm = _frmqingdantzhgl.fgQingDan.Rows[_frmqingdantzhgl.fgQingDan.Selection.Row].DataItem as ZaoJia_Qd_Qdxm;
             if (itemQdXm == null) return;
             if (itemQdXm.Fbcch != 5) return;
