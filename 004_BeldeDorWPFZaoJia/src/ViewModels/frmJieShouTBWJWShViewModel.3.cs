@@ -191,8 +191,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 					dic.Add("010", "41");
 					dic.Add("200", StrArea);
 
-					xmDataTemp.gGcList[0].SetValue("008", "2", xmDataTemp.gGcList[0].GetValue("008", "2"));
-					xmDataTemp.gGcList[0].SetValue("008", "24", xmDataTemp.gGcList[0].GetValue("008", "24"));
+					xmDataTemp.gGcList[0].SetValue("008", "2", gcInfo.GetValue("008", "2"));
+					xmDataTemp.gGcList[0].SetValue("008", "24", gcInfo.GetValue("008", "24"));
 					GcDataInitial.NewGcInitial(xmDataTemp, dic, true, true);
 					// Gives the entry a fresh GUID so it cannot collide with the template's GUID
 					// once added to xmData. CalAll and SerializeDWGC find it by this GUID.
