@@ -142,10 +142,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     dicInfo.Add(StringMb.PorpProvince, StringMb.PorpSdzf);
                     dicInfo.Add("sgwj", "3");
                     dicInfo.Add("Area", StrArea);
-                    // These lines write the template's own calculation method and constructor type
-                    // back to themselves before initialisation.
-                    TempData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpJsff, TempData.gGcList[0].GetValue(StringMb.PorpPrjInfo, StringMb.PorpJsff));
-                    TempData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpSgwj, TempData.gGcList[0].GetValue(StringMb.PorpPrjInfo, StringMb.PorpSgwj));
+                    // These lines copy the project's calculation method and constructor type into
+                    // the template before initialisation.
+                    TempData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpJsff, XmData.gGcList[0].GetValue(StringMb.PorpPrjInfo, StringMb.PorpJsff));
+                    TempData.gGcList[0].SetValue(StringMb.PorpPrjInfo, StringMb.PorpSgwj, XmData.gGcList[0].GetValue(StringMb.PorpPrjInfo, StringMb.PorpSgwj));
 
 
                     GcDataInitial.NewGcInitial(TempData, dicInfo, true, true);
