@@ -199,8 +199,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         d1.Add(StringLookup.GetString(49252), StrArea);
                         d1.Add(StringLookup.GetString(49348), StringLookup.GetString(49164));
 
-                        xmProjectDataGcMb.gGcList[0].SetValue("CCJE", "ccbs", xmProjectDataGcMb.gGcList[0].GetValue("CCJE", "ccbs"));
-                        xmProjectDataGcMb.gGcList[0].SetValue("CCJE", "sglb", xmProjectDataGcMb.gGcList[0].GetValue("CCJE", "sglb"));
+                        xmProjectDataGcMb.gGcList[0].SetValue("CCJE", "ccbs", xmProjectData.gGcList[0].GetValue("CCJE", "ccbs"));
+                        xmProjectDataGcMb.gGcList[0].SetValue("CCJE", "sglb", xmProjectData.gGcList[0].GetValue("CCJE", "sglb"));
 
                         GcDataInitial.NewGcInitial(xmProjectDataGcMb,d1 ,true, true);
                         // A new Guid stops units built from the same template from sharing an id.
