@@ -261,8 +261,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     dicAttr.Add(GcConst.BiaoZhunValue.Field_dwbb, "5");
 
-                    XmProjectcg.gGcList[0].SetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_jsff, XmProjectcg.gGcList[0].GetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_jsff));
-                    XmProjectcg.gGcList[0].SetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_sgwj, XmProjectcg.gGcList[0].GetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_sgwj));
+                    XmProjectcg.gGcList[0].SetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_jsff, Z1Proper.GetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_jsff));
+                    XmProjectcg.gGcList[0].SetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_sgwj, Z1Proper.GetValue(GcConst.BiaoZhunValue.Table_Name, GcConst.BiaoZhunValue.Field_sgwj));
                     // Initializes the unit template with the attribute overrides above before its
                     // unit is taken out of it.
                     GcDataInitial.NewGcInitial(XmProjectcg, dicAttr, true, true);
