@@ -76,31 +76,38 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return;
                 }
 
-                // An exportMode outside 1 to 5 writes nothing, yet the window still closes and
-                // tmpPath is still opened.
+                // An exportMode outside 1 to 5 writes nothing and is reported like a failed
+                // conversion.
+                object converted = null;
                 if (exportMode == 1)
                 {
-                    JieShouZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
+                    converted = JieShouZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
                 }
                 else if (exportMode == 2)
                 {
-                    JieShouXCZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
+                    converted = JieShouXCZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
                 }
                 else if ((exportMode == 3) || (exportMode == 4))
                 {
                     if (!useFallback)
                     {
-                        JieShouHFZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
+                        converted = JieShouHFZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
                     }
                     else
                     {
                         // The fallback passes string 64404, while every other branch passes 63890.
-                        JieShouWJZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(64404), true);
+                        converted = JieShouWJZbFile(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(64404), true);
                     }
                 }
                 else if (exportMode == 5)
                 {
-                    JieShouBB_Zb2023File(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
+                    converted = JieShouBB_Zb2023File(tmpPath, DwgcList.ToList(), StringTable.StringLookup.GetString(63890), true);
+                }
+
+                if (converted == null)
+                {
+                    MessageBox.Show("导入招标文件失败！", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                    return;
                 }
 
 
