@@ -89,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void dgZb_CellEditEnded(object sender, CellEditEventArgs e)
         {
             C1FlexGrid grid = sender as C1FlexGrid;
-            if (e.Row >= grid.Rows.Count || e.Row <= 0)
+            if (e.Row >= grid.Rows.Count || e.Row < 0)
                 return;
             if (e.Column >= grid.Columns.Count || e.Column < 0)
                 return;
