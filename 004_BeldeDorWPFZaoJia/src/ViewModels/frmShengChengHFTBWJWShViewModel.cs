@@ -129,9 +129,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         void dgTb_BeginningEdit(object sender, CellEditEventArgs e)
         {
             C1FlexGrid _flex = sender as C1FlexGrid;
-            // Edit events for the header row (row 0) or for out-of-range cells are passed through
-            // unchanged.
-            if (e.Row >= _flex.Rows.Count || e.Row <= 0 || e.Column >= _flex.Columns.Count || e.Column < 0)
+            // Edit events for out-of-range cells are passed through unchanged.
+            if (e.Row >= _flex.Rows.Count || e.Row < 0 || e.Column >= _flex.Columns.Count || e.Column < 0)
             {
                 return;
             }
