@@ -112,8 +112,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void dgTb_BeginningEdit(object sender, CellEditEventArgs e)
         {
             C1FlexGrid dgTb = sender as C1FlexGrid;
-            // Row 0 and out-of-range cells are never edited.
-            if (e.Row >= dgTb.Rows.Count || e.Row <= 0) return;
+            // Out-of-range cells are never edited.
+            if (e.Row >= dgTb.Rows.Count || e.Row < 0) return;
             if (e.Column >= dgTb.Columns.Count || e.Column < 0) return;
 
             // Rows without a data item, such as group rows, are not editable.
