@@ -198,8 +198,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void flexData_BeginningEdit(object sender, CellEditEventArgs e)
         {
             var gcGrid = sender as C1FlexGrid;
-            // Row 0 is not treated as an editable data row.
-            if (e.Row >= gcGrid.Rows.Count || e.Row <= 0)
+            if (e.Row >= gcGrid.Rows.Count || e.Row < 0)
             {
                 //行号无效
                 return;
