@@ -166,7 +166,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 newItem.UnitProjectName = _zjProperty.GetValue("013", "zty_DWGCMC");
                 newItem.ProjectName = _zjProperty.GetValue("013", "zty_DWGCMC");
-                newItem.FilePath = _view.XmProject.m_path;
+                newItem.FilePath = _xmProjectData.m_path;
                 newItem.ZaoJiaProperty = _zjProperty;
                 DwgcList.Add(newItem);
             }
