@@ -969,6 +969,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             if (_view.dgZb.Rows.Count - 1 == _view.dgZb.Selection.Row)
                 return;
+            if (_view.dgZb.Selection.Row < 0)
+                return;
             int num = _view.dgZb.Selection.Row;
             ZaoJia_Property_Xz selGc = _view.dgZb.Rows[num].DataItem as ZaoJia_Property_Xz;
             //移动文件
