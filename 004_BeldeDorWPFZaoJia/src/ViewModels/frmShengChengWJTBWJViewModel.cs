@@ -705,7 +705,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 XmlNode nProject = xmlDocument.SelectSingleNode(StringTable.StringLookup.GetString(65752));
                 zaoJiaZtb.SystemInfo(xmlDocument, nProject);
-                zaoJiaZtb.CostBasis(xmlDocument, nProject, this._shengcheng.XmProject.gGcList[2].GetValue("info23758", "info61370"), ClsCZZhaoTouBiaoXML.ZtbList);
+                zaoJiaZtb.CostBasis(xmlDocument, nProject, this.TbDwgcList.First(h => h.ZaoJiaProperty.Lb == 3).ZaoJiaProperty.GetValue("info23758", "info61370"), ClsCZZhaoTouBiaoXML.ZtbList);
                 foreach (ZaoJia_Property_Xz zaoJiaProperty_Xz in this.DwgcList)
                 {
                     // 如果当前节点是工程文件，继续
