@@ -338,6 +338,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The item list is rebuilt first, so the dialog shows items from the units that are
             // ticked now.
             RebuildZhys();
+            if (refreshGridPending)
+                return;
             frmLockQd form = new frmLockQd(filteredZhys);
             form.Owner = view;
             form.ShowDialog();
