@@ -349,9 +349,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         item.UnitProjectName = p.GetValue(SheetConstString.m_Xmbgb, XmJiaBenXX.m_GCMC);
                     }
                     item.ProjectName = p.GetValue(SheetConstString.m_Xmbgb, XmJiaBenXX.m_GCMC);
-                    // FilePath is always taken from the form's project, not the pProject argument,
-                    // even when the unit comes from another file.
-                    item.FilePath = this.m_frmView.XmProject.m_path;
+                    item.FilePath = pXmProject.m_path;
                     item.ZaoJiaProperty = p;
                     TbDwgcList.Add(item);
                 }
