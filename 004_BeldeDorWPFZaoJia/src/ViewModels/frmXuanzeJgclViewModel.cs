@@ -549,7 +549,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								}
 								if (index <= ListRcj.Count)
 								{
-										_ucjgcl.dg_cl.Select(index - 1, _ucjgcl.dg_cl.Selection.Column);
+										_ucjgcl.dg_cl.Select(index > 0 ? _ucjgcl.dg_cl.Rows.First(r => r.DataItem == ListRcj[index - 1]).Index : -1, _ucjgcl.dg_cl.Selection.Column);
 								}
 						}
 				}

@@ -415,7 +415,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             RcjRecord rcjfind = ListRcj.FirstOrDefault(IsSelJgclMatch);
             if (rcjfind != null)
             {
-                m_UcJgcl.dg_cl.Select(ListRcj.IndexOf(rcjfind), m_UcJgcl.dg_cl.Selection.Column);
+                m_UcJgcl.dg_cl.Select(m_UcJgcl.dg_cl.Rows.First(r => r.DataItem == rcjfind).Index, m_UcJgcl.dg_cl.Selection.Column);
 
             }
             else
@@ -450,7 +450,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 // When no row reaches Dj, rowindex stays 0 and the select receives -1.
                 if (rowindex <= ListRcj.Count)
-                    m_UcJgcl.dg_cl.Select(rowindex - 1, m_UcJgcl.dg_cl.Selection.Column);
+                    m_UcJgcl.dg_cl.Select(rowindex > 0 ? m_UcJgcl.dg_cl.Rows.First(r => r.DataItem == ListRcj[rowindex - 1]).Index : -1, m_UcJgcl.dg_cl.Selection.Column);
             }
 
         }

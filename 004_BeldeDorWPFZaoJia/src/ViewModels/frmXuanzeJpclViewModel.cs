@@ -499,7 +499,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
              && rcj.Xxj == SelJpcl.Dj && rcj.RcjLb == 2);
             if (selcl != null)
             {
-                _window.MaterialGrid.Select(ListRcj.IndexOf(selcl), _window.MaterialGrid.Selection.Column);
+                _window.MaterialGrid.Select(_window.MaterialGrid.Rows.First(r => r.DataItem == selcl).Index, _window.MaterialGrid.Selection.Column);
                 return;
             }
 
@@ -525,7 +525,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
             if (objindex > ListRcj.Count) return;
-            _window.MaterialGrid.Select(objindex - 1, _window.MaterialGrid.Selection.Column);
+            _window.MaterialGrid.Select(objindex > 0 ? _window.MaterialGrid.Rows.First(r => r.DataItem == ListRcj[objindex - 1]).Index : -1, _window.MaterialGrid.Selection.Column);
             return;
         }
 

@@ -544,11 +544,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // When no row reaches Dj, selIndex stays 0, and the row passed to Select is -1.
                 if (selIndex <= ListRcj.Count)
-                    _UcJgcl.dg_cl.Select(selIndex - 1, _UcJgcl.dg_cl.Selection.Column);
+                    _UcJgcl.dg_cl.Select(selIndex > 0 ? _UcJgcl.dg_cl.Rows.First(r => r.DataItem == ListRcj[selIndex - 1]).Index : -1, _UcJgcl.dg_cl.Selection.Column);
             }
             else
             {
-                _UcJgcl.dg_cl.Select(ListRcj.IndexOf(rcjhz),  _UcJgcl.dg_cl.Selection.Column);
+                _UcJgcl.dg_cl.Select(_UcJgcl.dg_cl.Rows.First(r => r.DataItem == rcjhz).Index,  _UcJgcl.dg_cl.Selection.Column);
             }
         }
         #endregion
