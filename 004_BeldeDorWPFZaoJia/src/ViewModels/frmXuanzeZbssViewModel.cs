@@ -334,7 +334,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // The comparison is on the text of the cell, so an edit that leaves the text the same
             // does not set the changed flag.
-            if (_ucjgcl.dg_jgcl.Cells[e.Row, e.Column].ToString() == oldValue) return;
+            if (_ucjgcl.dg_jgcl.Cells[e.Row, e.Column]?.ToString() == oldValue) return;
 
             _ucjgcl.gongchengView.vm.Dwgc_property.dwgc_data.gDicIsCal = true;
         }
