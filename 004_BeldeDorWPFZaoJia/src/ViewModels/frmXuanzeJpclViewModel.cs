@@ -1097,12 +1097,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         CostJpclbItem curfzcxz = SelJpcl;
                         bool bolShow = false;
                         string strBh = GetJJpclbmbh(rcjmx.Bm, ref bolShow);
-                        // An empty code means the user declined the duplicate; it is still written
-                        // to the row, but nothing is recorded for undo.
-                        curfzcxz.Bh = strBh;
+                        // An empty code means the user declined the duplicate, and the row is left
+                        // unchanged.
                         if (strBh.Length > 0)
                         {
                             _undoData = new UndoRedoData(curfzcxz, Operate.Change, false);
+                            curfzcxz.Bh = strBh;
                             curfzcxz.Mc = rcjmx.Mc;
                             curfzcxz.Gg = "";
                             curfzcxz.Dw = rcjmx.Dw;
