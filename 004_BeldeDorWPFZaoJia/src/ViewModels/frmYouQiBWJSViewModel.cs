@@ -321,11 +321,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     _frmYouQiBWJS.CmboChuXiu.Items.Add("波纹管");
                     _frmYouQiBWJS.CmboChuXiu.Items.Add("钢绞线/钢束");
 
-                    // The default is set first, then replaced by the saved text. If the saved text
-                    // is empty or unknown, the default may not hold.
+                    // The default is set first, then replaced by the saved text when that text is
+                    // in the list.
                     _frmYouQiBWJS.CmboChuXiu.SelectedItem = ((YongChuJJ)0).ToString();
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "出膨胀", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboChuXiu.Text = s;
+                    if (_frmYouQiBWJS.CmboChuXiu.Items.Contains(s))
+                        _frmYouQiBWJS.CmboChuXiu.Text = s;
                 }
                 // The lists are rebuilt on every load. "无" is added first so each fitting box has
                 // a selection even when the section stays disabled or no data exists.
@@ -456,13 +457,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                     }
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "波纹管类型", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboBWCLX.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboBWCLX.Items.Contains(s))
+                        _frmYouQiBWJS.CmboBWCLX.SelectedItem = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "波纹管长度", DirHelper.RootDir + @"\Config\造价工具配置.ini");
                     // The saved length text is restored as-is and is parsed again only when OK is
                     // pressed.
                     _frmYouQiBWJS.TxtBWCHD.Text = s;
                     s = RWIniHelper.ReadValue("将出膨胀管道附加压浆件", "波纹管对齿类型", DirHelper.RootDir + @"\Config\造价工具配置.ini");
-                    _frmYouQiBWJS.CmboBHCLX.SelectedItem = s;
+                    if (_frmYouQiBWJS.CmboBHCLX.Items.Contains(s))
+                        _frmYouQiBWJS.CmboBHCLX.SelectedItem = s;
                 }
             }
             catch (Exception)
