@@ -624,9 +624,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         /// <summary>
-        /// This performs the move into measures. Returns false if it stops early. When a
-        /// first-level measure is missing or an error occurs, rows already moved stay moved and are
-        /// recorded as one undo step; on other early stops their undo steps are lost.
+        /// This performs the move into measures. Returns false if it stops early; rows already
+        /// moved then stay moved and are recorded as one undo step.
         /// </summary>
         private bool CommonFunHuanSuanDe()
         {
@@ -664,6 +663,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 if (item.Label == "")
                                 {
                                     MessageBox.Show("请重新选择资源： " + (i + 1) + "行资源的转预位置", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                    SavePartialMove(ListhszhysxzTemp);
                                     return false;
                                 }
                             }
@@ -815,6 +815,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             else
                             {
                                 MessageBox.Show("请重新选择资源： " + (i + 1) + "行资源的转预位置", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                SavePartialMove(ListhszhysxzTemp);
                                 return false;
                             }
                         }
