@@ -136,10 +136,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             argslist.Add("切换暂差 " + this.GetType().Name);
             bool needRefresh = false;
             List<RcjRecord> rcjList = GetSelectedVisibleRcj(FlexGridCurrent);
-            // The snapshot leaves out rows whose RcjLbMx is already 1–3, yet the loop below can
-            // clear such a row back to 0; the quota items it touches are still recorded through
-            // SetRowMark.
-            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.Where(q => q.IsZg == false && q.IsJg == false && q.RcjLbMx != 1 && q.RcjLbMx != 2 && q.RcjLbMx != 3).ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
+            // The snapshot holds every selected row, so a row the loop below clears back to 0 is
+            // recorded too; the quota items it touches are recorded through SetRowMark.
+            this.undoRedo = new UndoRedoRcjHz(ObjType.RcjHz, rcjList.ToArray(), true, argslist, Operate.Update, RcjTreeSel, NeedCal.L1);
             foreach (var item in rcjList)
             {
                 // Rows in 工日 or 台班 units never change; they only trigger the warning shown after
