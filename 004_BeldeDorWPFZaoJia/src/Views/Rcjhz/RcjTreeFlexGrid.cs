@@ -17,6 +17,17 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
         public RcjTreeFlexGrid()
         {
             m_LstRow = new List<CustomGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (m_LstRow != null)
+                {
+                    foreach (var item in m_LstRow)
+                    {
+                        item.Dispose();
+                    }
+                    m_LstRow.Clear();
+                }
+            };
         }
         #region override OnRefreshed
         /// <summary>
@@ -28,7 +39,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
         {
             BoundRow br = new BoundRow(dataItem);
             // Every bound row is tracked so its visibility binding can be released in Dispose; the
-            // list grows with each refresh until then.
+            // list is emptied when the grid reloads its rows.
             m_LstRow.Add(new CustomGroupRow(br));
             //分类品和子项
             if (dataItem is RcjLeibie)
