@@ -21,6 +21,17 @@ namespace BeldeDor.WPF.ZaoJia.Views.Xmxx
             // Each bound row's XmGroupRow is kept here so its change handler can be detached when
             // the grid is disposed.
             rws = new List<XmGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (rws != null)
+                {
+                    foreach (var item in rws)
+                    {
+                        item.Dispose();
+                    }
+                    rws.Clear();
+                }
+            };
 
             this.SetResourceReference(C1.WPF.FlexGrid.C1FlexGrid.StyleProperty, "MyC1FlexGridStyle");
         }
@@ -31,8 +42,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.Xmxx
             BoundRow r = new BoundRow(dataItem);
             XmGroupRow xmr = new XmGroupRow(r);
             
-            // A wrapper is added for every row the grid creates and is removed only by Dispose.
-            // The list grows with each regeneration.
+            // A wrapper is added for every row the grid creates; the list is emptied when the grid
+            // reloads its rows, and by Dispose.
             rws.Add(xmr);
 
 
