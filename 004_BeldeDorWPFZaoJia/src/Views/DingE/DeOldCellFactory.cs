@@ -40,7 +40,8 @@ namespace BeldeDor.WPF.ZaoJia.Views.DingE
     public class DeOldFlexGrid : C1FlexGrid
     {
         /// <summary>
-        /// Holds one CustomDeGroupRow per bound row created; Dispose releases them all.
+        /// Holds one CustomDeGroupRow per bound row created; a reload of the rows and Dispose
+        /// release them.
         /// </summary>
         List<CustomDeGroupRow> _customRowList;
 
@@ -50,6 +51,17 @@ namespace BeldeDor.WPF.ZaoJia.Views.DingE
         public DeOldFlexGrid():base()
         {
             _customRowList = new List<CustomDeGroupRow>();
+            LoadingRows += (s, e) =>
+            {
+                if (_customRowList != null)
+                {
+                    foreach (var item in _customRowList)
+                    {
+                        item.Dispose();
+                    }
+                    _customRowList.Clear();
+                }
+            };
         }
         /// <summary>
         ///  注册多表头逻辑
