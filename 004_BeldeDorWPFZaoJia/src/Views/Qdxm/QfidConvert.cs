@@ -37,6 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Qdxm
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (GlobalZaoJia.gActiveXm.gActiveDwgc == null) return 0;
             CheckedList data =
                 GlobalZaoJia.gActiveXm.gActiveDwgc.dwgc_data.gJjcx.gJjcxList.FirstOrDefault(o => o.Mc == (string) value);
             if (data == null || data.Qfid <= 0)
