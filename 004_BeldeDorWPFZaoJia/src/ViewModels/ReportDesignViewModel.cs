@@ -1536,7 +1536,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // If another cell in this row already carries the same field name, and
                         // that cell is still bound to a grid column, the date is appended so the
                         // names stay distinct.
-                        if (fieldsetsrcinfo.ListCols.Any(h => h != colinfotemp && h.ColInfo.ToString().Equals(fieldsrc.ColName) && m_View.dgReportSet.Columns.Any(h1=> h1.BoundPropertyName.StartsWith(strColBidingName.Split('[')[0] + "(" + fieldsetsrcinfo.ListCols.IndexOf(h) + ")")))) //去重检验
+                        if (fieldsetsrcinfo.ListCols.Any(h => h != colinfotemp && h.ColInfo.ToString().Equals(fieldsrc.ColName) && m_View.dgReportSet.Columns.Any(h1=> h1.BoundPropertyName != null && h1.BoundPropertyName.StartsWith(strColBidingName.Split('[')[0] + "(" + fieldsetsrcinfo.ListCols.IndexOf(h) + ")")))) //去重检验
                         {
                             colinfotemp.ColInfo = fieldsrc.ColName + ",显示日期" + strShowDate;
                         }
