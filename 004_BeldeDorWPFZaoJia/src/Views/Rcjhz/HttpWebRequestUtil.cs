@@ -200,8 +200,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
                 HttpWebResponse HttpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 StreamReader streamReader = new StreamReader(HttpWebResponse.GetResponseStream(), Encoding.UTF8);
                 strPostRes = streamReader.ReadToEnd();
-                strPostRes = strPostRes.Replace("\r\n", "").Replace("\n", "")
-                                        .Replace(" ", "");
+                strPostRes = strPostRes.Replace("\r\n", "").Replace("\n", "");
 
                 int nStatuscode = (int)HttpWebResponse.StatusCode;//返回结果的状态码，判断是否http post正确，ok为200
 
