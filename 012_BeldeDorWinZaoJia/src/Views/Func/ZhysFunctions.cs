@@ -211,7 +211,7 @@ namespace BeldeDor.Win.ZaoJia.Views.Func
                     //1 该节点 有children属性，那么将 前一节点的children 给他自己
                     //2 并且让 他自己所有的children属性里面的parent 设置为自己
                     selZhys.Children.AddRange(item.Children);
-                    selZhys.Children.ForEach(o => o.Parent = selZhys);
+                    selZhys.Children.ForEach(o => { o.Parent = selZhys; o.PYsid = selZhys.Ysid; });
                     item.Children.Clear();
                 }
                 // After a takeover, selZhys is item's only child.
@@ -232,7 +232,7 @@ namespace BeldeDor.Win.ZaoJia.Views.Func
                 // item's children now follow selZhys in row order, so they move under it.
                 if (item.Children != null && item.Children.Count > 0)
                 {
-                    item.Children.ForEach(o => o.Parent = selZhys);
+                    item.Children.ForEach(o => { o.Parent = selZhys; o.PYsid = selZhys.Ysid; });
                     selZhys.Children.AddRange(item.Children);
                     item.Children.Clear();
                 }
