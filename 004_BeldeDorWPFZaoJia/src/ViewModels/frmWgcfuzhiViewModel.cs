@@ -1365,7 +1365,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 if (a == 1)
                 {
-                    itemqddtl = listSelWgcQd.FirstOrDefault(h => h.Bh == item.Bh);
+                    itemqddtl = FindMatchItem(listSelWgcQd, item, a);
                     if (itemqddtl != null) copyChildren = EntityHelper.DeepCopyObjectWithSerializable(itemqddtl.Children);
                 }
 
