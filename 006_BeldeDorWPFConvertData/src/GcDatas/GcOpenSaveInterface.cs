@@ -317,7 +317,17 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                     else
                     {
                         Thread t1 = new Thread
-                            (() => dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data)
+                            (() =>
+                            {
+                                try
+                                {
+                                    dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                                }
+                                catch (Exception ex)
+                                {
+                                    GlobalZaoJia.WriteLog(System.DateTime.Now + "  LoadDwgcDataByTread_Inter：" + ex.Message);
+                                }
+                            }
                         );
                         t1.Start();
                     }
@@ -357,7 +367,7 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
             gcProperty.dwgc_data.gZhys.gDicDezc.Clear();
 
             int fileversion = gcProperty.dwgc_data.m_fileinfo.FileVersion;
-            datafbfx = gcProperty.serbyte_fbfx == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_fbfx);
+            datafbfx = gcProperty.serbyte_fbfx == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_fbfx);
             datadezc = gcProperty.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(gcProperty.serbyte_dezc);
 
             foreach (byte[] t in datafbfx)
