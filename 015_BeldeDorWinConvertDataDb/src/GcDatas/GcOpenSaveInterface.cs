@@ -484,7 +484,7 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
 
             int src_filever = dwgc.dwgc_data.m_fileinfo.FileVersion;
             //分项分析和定额数组字节中反序列化
-            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
             lstbyte_dezc = dwgc.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (byte[] buff in lstbyte_fbfx)
@@ -530,7 +530,7 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
 
             int src_filever = dwgc.dwgc_data.m_fileinfo.FileVersion;
             //分项分析和定额数组字节中反序列化
-            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? new List<byte[]>() : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
             lstbyte_dezc = dwgc.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (byte[] buff in lstbyte_fbfx)
@@ -576,7 +576,7 @@ namespace BeldeDor.Win.ConvertDataDb.GcDatas
 
             int src_filever = dwgc.dwgc_data.m_fileinfo.FileVersion;
             //分项分析和定额数组字节中反序列化
-            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstbyte_fbfx = dwgc.serbyte_fbfx == null ? new List<byte[]>() : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
             lstbyte_dezc = dwgc.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)BeldeDor.WPF.ZaoJia.Common.Helpers.SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (byte[] buff in lstbyte_fbfx)
