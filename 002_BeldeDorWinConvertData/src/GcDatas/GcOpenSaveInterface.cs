@@ -509,7 +509,14 @@ namespace BeldeDor.Win.ConvertData.GcDatas
                     if (dwgc == null) return true;
                     Thread thread = new Thread(() =>
                     {
-                        dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                        try
+                        {
+                            dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                        }
+                        catch (Exception ex)
+                        {
+                            GlobalZaoJia.WriteLog("载入单位工程失败:" + ex.Message + "。单位工程名称为：" + dwgc.GetValue("label2", "text"));
+                        }
                     });
                     thread.Start();
 
@@ -587,7 +594,7 @@ namespace BeldeDor.Win.ConvertData.GcDatas
 
             int version = dwgc.dwgc_data.m_fileinfo.FileVersion;
 
-            lstgzdzfbfx = dwgc.serbyte_fbfx == null ? null : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
+            lstgzdzfbfx = dwgc.serbyte_fbfx == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_fbfx);
             lstgzdzdezc = dwgc.serbyte_dezc == null ? new List<byte[]>() : (List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dezc);
 
             foreach (var item in lstgzdzfbfx)

@@ -391,7 +391,14 @@ namespace BeldeDor.Win.ConvertData.Import
 
                     new Thread(delegate()
                                    {
-                                       dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                                       try
+                                       {
+                                           dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null ? null : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                                       }
+                                       catch (Exception ex)
+                                       {
+                                           GlobalZaoJia.WriteLog(DateTime.Now + "   反序列化单位工程出错：" + ex.Message + "   " + dwgc.GetValue("MC", ""));
+                                       }
                                    })
                     {
                     }.Start();

@@ -385,9 +385,16 @@ namespace BeldeDor.Win.ConvertData.Import
                     if (dwgc == null) return true;
                     Thread tr_bf = new Thread(delegate ()
                     {
-                        dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null
-                            ? null
-                            : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                        try
+                        {
+                            dwgc.dwgc_data = dwgc.serbyte_dwgc_data == null
+                                ? null
+                                : (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(dwgc.serbyte_dwgc_data);
+                        }
+                        catch (Exception ex)
+                        {
+                            GlobalZaoJia.WriteLog(DateTime.Now + "反序列化数据出现问题：" + ex.Message);
+                        }
                     });
                     tr_bf.Start();
 
