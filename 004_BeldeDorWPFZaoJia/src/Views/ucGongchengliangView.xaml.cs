@@ -29,6 +29,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void dg_Jss_KeyUp(object sender, KeyEventArgs e)
         {
             C1FlexGrid DataGrid = sender as C1FlexGrid;
+            if (DataGrid.Selection.Column < 0)
+            {
+                return;
+            }
             string ColName = DataGrid.Columns[DataGrid.Selection.Column].ColumnName;
             switch (ColName)
             {
