@@ -679,6 +679,10 @@ namespace BeldeDor.Win.ZaoJia.Common
                 case "kg":
                 case "10kg":
                 case "元":
+                    if (strZdjDw == "kg" && strGcclDw == "100kg")
+                    {
+                        return decZdj * 100;
+                    }
                     if (strGcclDw == "t" || strGcclDw == "100kg")
                     {
                         return decZdj * 1000;
