@@ -144,6 +144,10 @@ namespace BeldeDor.Win.ZaoJia.Common
             {
                 if (p != null)
                 {
+                    if (reader != null)
+                    {
+                        reader.ReadToEnd();
+                    }
                     p.WaitForExit();
                     p.Close();
                 }
