@@ -487,8 +487,8 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
             foreach (Worksheet sheet1 in book.Worksheets)
             {
                 
-                // A sheet qualifies when its name contains the key of any entry. Every well-formed
-                // entry is then written to that sheet, not just the entry whose key matched.
+                // A sheet qualifies when its name contains the key of any entry. Only the
+                // well-formed entries whose key it contains are then written to that sheet.
                 if (ListInfo.Any(h => sheet1.Name.Contains(h.Split(new char[] { '@' })[0])))
                 {
                     foreach (string str in ListInfo)
@@ -498,6 +498,10 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
                         // exactly four parts are skipped. A bad number or flag makes Parse throw.
                         string[] strValue = str.Split(new char[] {'@'});
                         if (strValue.Count() != 4)
+                        {
+                            continue;
+                        }
+                        if (!sheet1.Name.Contains(strValue[0]))
                         {
                             continue;
                         }
