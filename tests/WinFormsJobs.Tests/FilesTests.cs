@@ -180,6 +180,15 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewProjectReadsAUnitProjectStoredWithoutItemRows()
+        {
+            // The merge reads each chosen unit project from its bytes (NewXm: GcOpenSave.DeserializeDWGC).
+            var unit = new WinModels.ZaoJia_Property { Lb = 3, serbyte_dwgc_data = SaveOpenManager.SaveObj2byteZip(new WinModels.Dwgc_Data()) };
+            Assert.True(BeldeDor.Win.ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(unit, true, false, false));
+            Assert.Empty(unit.dwgc_data.gZhys.gDicFbfx);
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
