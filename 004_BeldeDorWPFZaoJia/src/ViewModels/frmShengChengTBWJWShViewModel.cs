@@ -150,16 +150,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         /// <summary>
-        /// Cancels editing on any tender grid row past the first that has no data item, or whose
-        /// item came from a .tbwj file. This keeps codes and names read from a bid file unchanged.
+        /// Cancels editing on any tender grid row that has no data item, or whose item came from
+        /// a .tbwj file. This keeps codes and names read from a bid file unchanged.
         /// </summary>
         void dgTb_BeginningEdit(object sender, CellEditEventArgs e)
         {
             C1FlexGrid grid = sender as C1FlexGrid;
-            // Row 0 and out-of-range rows and columns are left to the grid's default handling.
+            // Out-of-range rows and columns are left to the grid's default handling.
             if (e.Row < grid.Rows.Count)
             {
-                if (e.Row > 0)
+                if (e.Row >= 0)
                 {
                     if (e.Column < grid.Columns.Count && !(e.Column < 0))
                     {
