@@ -82,9 +82,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             //单位工程及副本和补充工程列是能编辑的，其余是禁止编辑的
             var flex = sender as C1FlexGrid;
-            // Row 0 is excluded, as are indexes outside the grid, so only data rows reach the type
-            // check.
-            if (e.Row < flex.Rows.Count && e.Row > 0)
+            // Indexes outside the grid are excluded, so only data rows reach the type check.
+            if (e.Row < flex.Rows.Count && e.Row >= 0)
             {
                 if (e.Column < flex.Columns.Count && e.Column >= 0)
                 {
