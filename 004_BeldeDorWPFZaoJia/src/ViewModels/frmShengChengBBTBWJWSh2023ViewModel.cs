@@ -119,9 +119,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void TableGrid_BeginningEdit(object s, CellEditEventArgs e)
         {
             C1FlexGrid grid = s as C1FlexGrid;
-            // Row 0 is excluded from editing, and only rows holding a ZaoJia_Property_Xz are
-            // editable.
-            if (e.Row < grid.Rows.Count && e.Row > 0)
+            // Only rows holding a ZaoJia_Property_Xz are editable.
+            if (e.Row < grid.Rows.Count && e.Row >= 0)
             {
                 if (e.Column < grid.Columns.Count && e.Column >= 0)
                 {
