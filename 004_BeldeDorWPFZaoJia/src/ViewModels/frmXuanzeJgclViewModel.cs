@@ -818,7 +818,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								// The old cell text is kept for three uses: the no-change check,
 								// the rollback of a duplicate code, and rebuilding the material's
 								// old identity.
-								_OldValue = grid.Cells[e.Row, e.Column].ToString();
+								_OldValue = grid.Cells[e.Row, e.Column]?.ToString();
 								EmployerMaterialItem item = _ucjgcl.dg_jgcl.Rows[e.Row].DataItem as EmployerMaterialItem;
 								// The undo record is created before the value changes, so it holds
 								// the item's state from before the edit.
@@ -842,7 +842,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 	            _IsEditCell = false;
 						// Skips the undo entry and gDicIsCal when the text did not change.
-						if (_ucjgcl.dg_jgcl.Cells[e.Row, e.Column].ToString() == _OldValue)
+						if (_ucjgcl.dg_jgcl.Cells[e.Row, e.Column]?.ToString() == _OldValue)
 						{
 								return;
 						}
