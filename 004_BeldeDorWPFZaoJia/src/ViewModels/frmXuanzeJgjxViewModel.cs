@@ -662,7 +662,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // The old text is kept so that an edit leaving the value unchanged does not
                     // mark the project for recalculation.
-                    strOldJgcl = grid.Cells[e.Row, e.Column].ToString();
+                    strOldJgcl = grid.Cells[e.Row, e.Column]?.ToString();
                 }
             }
         }
@@ -675,7 +675,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             else
             {
                 opUdicTjg = false;
-                if (m_UcJgcl.dg_jgcl.Cells[e.Row, e.Column].ToString() == strOldJgcl)
+                if (m_UcJgcl.dg_jgcl.Cells[e.Row, e.Column]?.ToString() == strOldJgcl)
                 {
                     return;
                 }
