@@ -807,7 +807,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 && e.Column >= 0)
                 {
                     //记录单元格原数据  避免退出编辑状态时重复撤销
-                    _oldCellValue = g2IntFGrid.Cells[e.Row, e.Column].ToString();
+                    _oldCellValue = g2IntFGrid.Cells[e.Row, e.Column]?.ToString();
 
                     // The row is snapshotted before editing starts, so the undo step restores the
                     // values as they were before the binding writes the new one.
@@ -840,7 +840,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // An edit that left the text unchanged records nothing, so leaving edit mode never
             // adds an empty undo step.
-            if (_window.ProcessGrid.Cells[e.Row, e.Column].ToString() == _oldCellValue)
+            if (_window.ProcessGrid.Cells[e.Row, e.Column]?.ToString() == _oldCellValue)
             {
                 return;
             }//避免退出编辑状态重复撤销
