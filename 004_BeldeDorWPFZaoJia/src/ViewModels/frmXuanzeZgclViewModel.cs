@@ -830,7 +830,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 if (e.Column < fg.Columns.Count && e.Column >= 0)
                 {
-                    _UnReStr = fg.Cells[e.Row, e.Column].ToString();
+                    _UnReStr = fg.Cells[e.Row, e.Column]?.ToString();
 
                     var dataItem = _UcJgcl.dg_zgjcl.Rows[e.Row].DataItem as GcZgjclRecord;
                     undoRedoRcjHz = new UndoRedoRcjHz(ObjType.甲供材料表, dataItem, false, null, Operate.修改, dataItem);
@@ -857,7 +857,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
             _Blloaded = false;
-            if (_UcJgcl.dg_zgjcl.Cells[e.Row, e.Column].ToString() == _UnReStr)
+            if (_UcJgcl.dg_zgjcl.Cells[e.Row, e.Column]?.ToString() == _UnReStr)
             {
                 return;
             }
