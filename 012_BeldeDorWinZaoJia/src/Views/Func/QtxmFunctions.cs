@@ -100,7 +100,7 @@ namespace BeldeDor.Win.ZaoJia.Views.Func
                     ZaoJia_GC_Zcbfwf brother = GetBrother(zcbfwf.Items[0], upitem);
                     if (brother.Xmlb >= zcbfwf.Items[0].Xmlb)
                     {
-                        brother.Items.AddRange(zcbfwf.Items);
+                        brother.Parent.Items.AddRange(zcbfwf.Items);
                         zcbfwf.Items.ForEach(o => o.Parent = brother.Parent);
                     }
                     else
