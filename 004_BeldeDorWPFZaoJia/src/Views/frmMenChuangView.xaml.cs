@@ -46,12 +46,16 @@ namespace BeldeDor.WPF.ZaoJia.Views
             this.DataContext = this.vm;
         }
         /// <summary>
-        /// Shared by both grids; it reads the column name from the current selection, so the grid
-        /// must have a selected column.
+        /// Shared by both grids; it reads the column name from the current selection and does
+        /// nothing when no column is selected.
         /// </summary>
         private void dg_Jss_KeyUp(object sender, KeyEventArgs e)
         {
             C1FlexGrid sdr = sender as C1FlexGrid;
+            if (sdr.Selection.Column < 0)
+            {
+                return;
+            }
             string sColName = sdr.Columns[sdr.Selection.Column].ColumnName;
             switch (sColName)
             {

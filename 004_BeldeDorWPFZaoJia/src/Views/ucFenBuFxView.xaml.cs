@@ -289,6 +289,10 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void dg_zhys_KeyUp(object sender, KeyEventArgs e)
         {
             var ctr = sender as C1FlexGrid;
+            if (ctr.Selection.Column < 0)
+            {
+                return;
+            }
             var name = ctr.Columns[ctr.Selection.Column].ColumnName;
             switch (name)
             {
