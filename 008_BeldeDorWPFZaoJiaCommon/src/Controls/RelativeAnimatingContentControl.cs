@@ -285,7 +285,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Controls
                 }
                 UpdateKeys();
 
-                // Every state's storyboard is begun again, not only the current one. A running
+                // The current state's storyboard in each group is begun again. A running
                 // storyboard keeps the values it was begun with and would not show the rescaled
                 // ones.
                 foreach (VisualStateGroup group in VisualStateManager.GetVisualStateGroups(this))
@@ -295,7 +295,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Controls
 
                     foreach (VisualState state in group.States)
                     {
-                        if (state != null)
+                        if (state != null && state == group.CurrentState)
                         {
                             Storyboard storyboard = state.Storyboard;
 
