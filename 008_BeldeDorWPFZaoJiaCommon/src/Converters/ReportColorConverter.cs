@@ -52,8 +52,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
                 }
             }
             // At least four pairs are needed, or indexing throws. Extra pairs are ignored.
-            // "#ff008040" gives "#255,0,128,64".
-            return string.Format("#{0},{1},{2},{3}", rightVal[0], rightVal[1], rightVal[2], rightVal[3]);
+            // "#ff008040" gives "255,0,128,64".
+            return string.Format("{0},{1},{2},{3}", rightVal[0], rightVal[1], rightVal[2], rightVal[3]);
         }
     }
 
