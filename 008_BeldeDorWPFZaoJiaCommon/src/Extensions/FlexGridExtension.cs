@@ -17,7 +17,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             int rows = flex.Rows.Count;
             // With wrap on, tries reaches rows, so the start row is checked again last; for 5 rows
             // from row 3 the order is 3,4,0,1,2,3.
-            for (int tries = 0; tries <= rows; tries++)
+            for (int tries = 0; rows > 0 && tries <= rows; tries++)
             {
                 // Without wrap the search stops at the last row and never goes back to rows above
                 // startRow.
@@ -255,8 +255,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// <param name="isCollapsed"></param>
         public static void GroupRowCollapsed(this C1FlexGrid fg, int row, bool isCollapsed)
         {
-            // The row at index row and every row above it must be a GroupRow, or the cast yields
-            // null and the call fails.
+            // The row at index row must be a GroupRow, or the cast yields null and the call fails;
+            // ordinary rows above it are skipped.
             var rwo = fg.Rows[row] as GroupRow;
             rwo.IsCollapsed = isCollapsed;
             var level = rwo.Level;
@@ -265,7 +265,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             for (int i = row - 1; i >= 0; i--)
             {
                 var rowEntity = fg.Rows[i] as GroupRow;
-                if (rowEntity.Level < level)
+                if (rowEntity != null && rowEntity.Level < level)
                 {
                     rowEntity.IsCollapsed = isCollapsed;
                     level = rowEntity.Level;
