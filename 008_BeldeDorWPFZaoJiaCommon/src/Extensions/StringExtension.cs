@@ -59,7 +59,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
 
           public static String DateConvert(this String date) {
                StringBuilder sbDate = new StringBuilder();
-               if (!new Regex(@"\d{4}/\d{2}/\d{2}|\d{4}-\d{2}-\d{2}").IsMatch(date)) {
+               if (!new Regex(@"^(\d{4}/\d{2}/\d{2}|\d{4}-\d{2}-\d{2})$").IsMatch(date)) {
                     return ParseToChineseDate(date);
                }
                String[] arrDate = null;
