@@ -65,8 +65,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
 
             // The copy has the source's runtime type, which needs a public parameterless
-            // constructor plus public GetEnumerator and Add methods. Each element is copied with
-            // DeepCopyObj into a fresh instance of its own runtime type.
+            // constructor plus public GetEnumerator and Add methods. Strings and value types are
+            // added as they are; each other element is copied with DeepCopyObj into a fresh
+            // instance of its own runtime type.
             Type newType = oSource.GetType();
 
             object newObj = Activator.CreateInstance(newType);
@@ -83,9 +84,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
             {
 
-                object obj = Activator.CreateInstance(IEnum.Current.GetType());
+                object obj = IEnum.Current;
 
-                DeepCopyObj(IEnum.Current, obj);
+                if (!(obj is string) && !obj.GetType().IsValueType)
+                {
+                    obj = Activator.CreateInstance(IEnum.Current.GetType());
+
+                    DeepCopyObj(IEnum.Current, obj);
+                }
 
 
 
@@ -258,12 +264,12 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 TResultModel tResultModel = new TResultModel();
                 TResult tResult = new TResult();
                 // propertyInfos holds PropertyInfo objects from both types; each one is applied
-                // only where its name also exists on the target type.
+                // only to an object of the type it was read from.
                 propertyInfos.ForEach(p =>
                 {
                     if (row[p.Name] != DBNull.Value)
                     {
-                        if (strs1.Contains(p.Name))
+                        if (strs1.Contains(p.Name) && p.ReflectedType == resultvmType)
                         {
                             p.SetValue(tResultModel, row[p.Name], null);
                         }
@@ -274,7 +280,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 {
                     if (row[p.Name] != DBNull.Value)
                     {
-                        if (strs.Contains(p.Name))
+                        if (strs.Contains(p.Name) && p.ReflectedType == resultType)
                         {
                             p.SetValue(tResult, row[p.Name], null);
                         }
@@ -326,9 +332,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 PropertyInfo oPropInfo = aProper[i];
 
-                // Properties typed List or IList are rebuilt item by item; other non-System types
-                // recurse into the target's existing value, and System types are copied as they
-                // are.
+                // Properties typed List or IList are rebuilt item by item; other non-System
+                // reference types recurse into the target's value, created when it is missing;
+                // non-System value types and writable System properties are copied as they are.
                 if (oPropInfo.PropertyType.Name == "IList`1" || oPropInfo.PropertyType.Name == "List`1")
 
                     oPropInfo.SetValue(oNewObj, CreateListFromList(oPropInfo.GetValue(oSource, null)), null);
@@ -337,11 +343,26 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 {
 
-                    DeepCopyObj(oPropInfo.GetValue(oSource, null), oPropInfo.GetValue(oNewObj, null));
+                    object oSrcVal = oPropInfo.GetValue(oSource, null);
+                    object oNewVal = oPropInfo.GetValue(oNewObj, null);
+                    if (oPropInfo.PropertyType.IsValueType && oPropInfo.CanWrite)
+                    {
+                        oPropInfo.SetValue(oNewObj, oSrcVal, null);
+                    }
+                    else if (oNewVal == null && oSrcVal != null && oPropInfo.CanWrite)
+                    {
+                        oNewVal = Activator.CreateInstance(oSrcVal.GetType());
+                        DeepCopyObj(oSrcVal, oNewVal);
+                        oPropInfo.SetValue(oNewObj, oNewVal, null);
+                    }
+                    else
+                    {
+                        DeepCopyObj(oSrcVal, oNewVal);
+                    }
 
                 }
 
-                else
+                else if (oPropInfo.CanWrite)
 
                 {
 
@@ -562,7 +583,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 propertyInfos.Add(p);
 
-                dataTable.Columns.Add(p.Name, p.PropertyType);
+                dataTable.Columns.Add(p.Name, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
 
             });
 
@@ -572,7 +593,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 DataRow dataRow = dataTable.NewRow();
 
-                propertyInfos.ForEach(p => dataRow[p.Name] = p.GetValue(item, null));
+                propertyInfos.ForEach(p => dataRow[p.Name] = p.GetValue(item, null) ?? DBNull.Value);
 
                 dataTable.Rows.Add(dataRow);
 
@@ -677,9 +698,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 case "System.DateTime":
                     pi.SetValue(entity, Convert.ToDateTime(Value), null);
                     break;
-                // Char and Int16 share Int16 parsing; Byte shares Int64. Setting a Char or Byte
-                // property with these boxed values throws ArgumentException.
+                // Char and Byte are parsed into their own types.
                 case "System.Char":
+                    pi.SetValue(entity, Convert.ToChar(Value), null);
+                    break;
                 case "System.Int16":
                     pi.SetValue(entity, Convert.ToInt16(Value), null);
                     break;
@@ -687,8 +709,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     pi.SetValue(entity, Convert.ToInt32(Value), null);
                     break;
                 case "System.Int64":
-                case "System.Byte":
                     pi.SetValue(entity, Convert.ToInt64(Value), null);
+                    break;
+                case "System.Byte":
+                    pi.SetValue(entity, Convert.ToByte(Value), null);
                     break;
                 case "System.UInt64":
                     pi.SetValue(entity, Convert.ToUInt64(Value), null);
@@ -767,13 +791,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 case "System.Int64":
                 case "System.Byte":
                 case "System.UInt64":
-                case "System.Byte[]":
                 case "System.Decimal":
                 case "System.Double":
                 case "System.Single":
-                    // Numeric types get a zero of their own type through ChangeType; Byte[] is not
-                    // primitive and gets a boxed int 0.
+                    // Numeric types get a zero of their own type through ChangeType.
                     pi.SetValue(entity, pi.PropertyType.IsPrimitive || pi.PropertyType == typeof(decimal) ? Convert.ChangeType(0, pi.PropertyType) : 0, null);
+                    break;
+                case "System.Byte[]":
+                    pi.SetValue(entity, new byte[0], null);
                     break;
                 case "System.Boolean":
                     pi.SetValue(entity, Convert.ToBoolean(false), null);
