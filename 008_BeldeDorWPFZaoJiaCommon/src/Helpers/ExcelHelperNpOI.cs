@@ -130,9 +130,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         {
             if (ls_sheet != null)
             {
-                // This takes the first physical row and assumes it exists. A sheet with no rows
-                // would throw here.
+                // This takes the first physical row. A sheet with no rows leaves the table with
+                // no columns.
                 NPOI.SS.UserModel.IRow headerRow = ls_sheet.GetRow(ls_sheet.FirstRowNum);
+                if (headerRow == null)
+                    return;
                 List<int> stringColumnList = new List<int>();
                 // At least 20 columns are always created when the header has 10 cells or fewer.
                 // For example, a header with 8 cells still yields 20 columns, and one with 14
@@ -274,8 +276,21 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 case NPOI.SS.UserModel.CellType.Error:
                     return choice.ErrorCellValue;
                 default:
-                    // Formula cells and any other type come back as the formula text with a
-                    // leading "=", not the computed result.
+                    // Formula cells come back as their cached result. Other types, and formulas
+                    // without a numeric, text or boolean result, come back as the formula text
+                    // with a leading "=".
+                    if (choice.CellType == NPOI.SS.UserModel.CellType.Formula)
+                    {
+                        switch (choice.CachedFormulaResultType)
+                        {
+                            case NPOI.SS.UserModel.CellType.Numeric:
+                                return choice.NumericCellValue;
+                            case NPOI.SS.UserModel.CellType.String:
+                                return choice.StringCellValue;
+                            case NPOI.SS.UserModel.CellType.Boolean:
+                                return choice.BooleanCellValue;
+                        }
+                    }
                     return "=" + choice.CellFormula;
             }
         }
