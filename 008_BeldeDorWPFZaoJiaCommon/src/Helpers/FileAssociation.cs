@@ -29,9 +29,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 RegistryKey regKeyShell = regKeyFileType.CreateSubKey("shell");
                 RegistryKey regKeyOpen = regKeyShell.CreateSubKey("open");
                 RegistryKey regKeyCommand = regKeyOpen.CreateSubKey("command");
-                // The program path is written unquoted. A path containing spaces would then be
+                // The program path is written quoted, so a path containing spaces is not
                 // split when the shell runs the command.
-                regKeyCommand.SetValue("", filePath + " \"%1\"");
+                regKeyCommand.SetValue("", "\"" + filePath + "\" \"%1\"");
 
                 //在注册表中注册文件特征字符串 
                 RegistryKey regKeyConnect = Registry.ClassesRoot.CreateSubKey(fileFormat);
