@@ -123,8 +123,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 ftp.UsePassive = true;
 
                 FtpWebResponse response = (FtpWebResponse)ftp.GetResponse();
-                // The response is never closed. Failures rethrow with the stack trace reset.
+                // The response is closed after reading its status. Failures rethrow with the stack trace reset.
                 string responseStatusDescription = response.StatusDescription;
+                response.Close();
 
             }
             catch (Exception ex)
@@ -143,18 +144,20 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         /// <param name="fileName"></param>
         public void Download(string userId, string pwd, string ftpPath, string filePath, string fileName)
         {
+            FileStream outputStream = null;
+            FtpWebResponse response = null;
             try
             {
                 FtpWebRequest ftp;
                 // The local file is created or truncated before the request, so a failed download
                 // leaves an empty or partial file.
-                FileStream outputStream = new FileStream(filePath + "\\" + fileName, FileMode.Create);
+                outputStream = new FileStream(filePath + "\\" + fileName, FileMode.Create);
                 ftp = (FtpWebRequest)WebRequest.Create(new Uri(ftpPath + fileName));
                 ftp.Method = WebRequestMethods.Ftp.DownloadFile;
                 ftp.UseBinary = true;
                 ftp.Credentials = new NetworkCredential(userId, pwd);
                 ftp.UsePassive = true;
-                FtpWebResponse response = (FtpWebResponse)ftp.GetResponse();
+                response = (FtpWebResponse)ftp.GetResponse();
                 Stream ftpStream = response.GetResponseStream();
                 long cl = response.ContentLength;
                 int bufferSize = 2048;
@@ -173,6 +176,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (response != null) response.Close();
+                if (outputStream != null) outputStream.Close();
             }
         }
 
