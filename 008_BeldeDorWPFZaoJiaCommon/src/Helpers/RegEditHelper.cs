@@ -28,11 +28,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             string registData = string.Empty;
 
             RegistryKey hklm = Registry.LocalMachine;
-            RegistryKey software = hklm.OpenSubKey("SOFTWARE", true);
+            RegistryKey software = hklm.OpenSubKey("SOFTWARE", false);
 
             if (software != null)
             {
-                RegistryKey aimdir = software.OpenSubKey(_onlyKey, true);
+                RegistryKey aimdir = software.OpenSubKey(_onlyKey, false);
                 if (aimdir != null) registData = Convert.ToString(aimdir.GetValue(name));
             }
 
@@ -106,10 +106,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             bool _exit = false;
             string[] subkeyNames;
             RegistryKey hklm = Registry.LocalMachine;
-            RegistryKey software = hklm.OpenSubKey("SOFTWARE", true);
+            RegistryKey software = hklm.OpenSubKey("SOFTWARE", false);
             if (software != null)
             {
-                RegistryKey aimdir = software.OpenSubKey(_onlyKey, true);
+                RegistryKey aimdir = software.OpenSubKey(_onlyKey, false);
                 if (aimdir != null)
                 {
                     subkeyNames = aimdir.GetSubKeyNames();
