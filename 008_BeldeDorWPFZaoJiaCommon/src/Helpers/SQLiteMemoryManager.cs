@@ -143,8 +143,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         public object Clone()
         {
             // Each copy builds a new instance, which opens a fresh in-memory connection. The field
-            // copy below then overwrites it with the source's connection, so the two objects share
-            // one database and disposing either one closes it for both.
+            // copy below then backs up the source's database into that connection, so the copy
+            // holds its own database with the same data.
             Object obj = System.Activator.CreateInstance(GetType());
             // GetFields returns only public instance fields. Both arrays are matched by index,
             // which works only because both come from the same runtime type.
@@ -157,7 +157,16 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 {
                     // A field declared as ICloneable but holding null would throw here.
                     ICloneable clone = (ICloneable)field.GetValue(this);
-                    objFieldInfos[cnt].SetValue(obj, clone.Clone());
+                    SQLiteConnection sourceConnection = (object)clone as SQLiteConnection;
+                    SQLiteConnection targetConnection = objFieldInfos[cnt].GetValue(obj) as SQLiteConnection;
+                    if (sourceConnection != null && targetConnection != null)
+                    {
+                        sourceConnection.BackupDatabase(targetConnection, "main", "main", -1, null, 0);
+                    }
+                    else
+                    {
+                        objFieldInfos[cnt].SetValue(obj, clone.Clone());
+                    }
                 }
                 else
                 {
