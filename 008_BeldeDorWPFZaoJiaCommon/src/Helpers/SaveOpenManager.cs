@@ -119,7 +119,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     BinaryFormatter bFormat = new BinaryFormatter();
                     bFormat.Serialize(gs, uTarget);
                 }
-                bs = mm.GetBuffer();
+                bs = mm.ToArray();
             }
 
             return bs;
