@@ -88,9 +88,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         {
             try
             {
-                if (zip.CurrentOperation.ToString() != "xcoUnzip")
+                if (zip.CurrentOperation != XceedZipLib.xcdCurrentOperation.xcoIdle)
                 {
-                    return true;
+                    return false;
                 }
                 bool BolReGlod = true;
                 if (ZipFileExist(StrZipFile, StrUnZipFile, ref StrComment))
@@ -98,14 +98,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     bool BolCommentFolder = IsTempSubFolder(StrComment);
                     if (BolOpenGC && BolCommentFolder && File.Exists(AppDomain.CurrentDomain.BaseDirectory + @"temp\" + StrComment + @"\" + StrUnZipFile))
                     {
-                        if (MessageBox.Show("该文件已经存在，已经上次上传的历史记录，是否需要覆盖并重新打开？","投标文件",MessageBoxButton.YesNo,MessageBoxImage.Warning) == MessageBoxResult.Yes)
+                        if (MessageBox.Show("该文件已经存在，已经上次上传的历史记录，是否需要覆盖并重新打开？","投标文件",MessageBoxButton.YesNo,MessageBoxImage.Warning) == MessageBoxResult.No)
                         {
                             BolReGlod = false;
                         }
                         else
                         {
                             Directory.Delete(AppDomain.CurrentDomain.BaseDirectory + @"temp\" + StrComment, true);
-                            return true;
+                            BolReGlod = true;
                         }
                     }
                     if (BolReGlod)
