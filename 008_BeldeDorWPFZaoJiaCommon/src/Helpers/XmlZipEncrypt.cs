@@ -111,11 +111,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             using (FileStream fs = new FileStream(fileUrl, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
                 byte[] byteFile = new byte[fs.Length];
-                using (BinaryWriter btwriter = new BinaryWriter(fs))
+                using (BinaryReader btreader = new BinaryReader(fs))
                 {
 
-                    btwriter.Write(byteFile);
-                    btwriter.Close();
+                    byteFile = btreader.ReadBytes(byteFile.Length);
+                    btreader.Close();
                 }
                 return byteFile;
             }
@@ -133,6 +133,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         /// <param name="comment">压缩包的注释</param>
         public static string MakeZipFile(string routePath, string[] filenameToZip, string Zipedfiledname, int CompressionLevel, string password, string comment)
         {
+            ZipOutputStream zipOutStream = null;
+            FileStream fileStream = null;
             try
             {
                 //如果不是XWT了.
@@ -143,7 +145,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     return "1";
                 }
 
-                ZipOutputStream zipOutStream = new ZipOutputStream(System.IO.File.Open(Zipedfiledname, System.IO.FileMode.OpenOrCreate));
+                zipOutStream = new ZipOutputStream(System.IO.File.Open(Zipedfiledname, System.IO.FileMode.Create));
 
                 // Entries are encrypted only when a non-empty password is given. An empty or null
                 // password produces a plain archive.
@@ -161,7 +163,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                     string filePath = fileNmae;
 
-                    FileStream fileStream = System.IO.File.OpenRead(filePath);
+                    fileStream = System.IO.File.OpenRead(filePath);
 
                     // The entry name is the file path with the first routePath.Length characters
                     // removed. For "C:\w\new.dll" with routePath "C:\w", the entry is "\new.dll".
@@ -206,6 +208,12 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             }
             catch (Exception ex)
             {
+                if (fileStream != null)
+                    fileStream.Close();
+                if (zipOutStream != null)
+                {
+                    try { zipOutStream.Close(); } catch (Exception) { }
+                }
                 System.IO.File.Delete(Zipedfiledname);
                 throw ex;
             }
