@@ -150,9 +150,9 @@ namespace BeldeDor.Interface.GcDatas
         private string LoadCsxmRecords(BeldeDor.WPF.ZaoJia.Models.ZaoJia_Property zaojia)
         {
             CostCategory dek = new CostCategory();
-            // Before the reload, entries are cleared unless their Fbcch is 0 or 5. Only those two
-            // levels survive; everything else is rebuilt from the table below.
-            zaojia.dwgc_data.gZhys.gDicDjCsxm.RemoveAll(x => x.Fbcch != 0 && x.Fbcch != 5);
+            // Before the reload, entries are cleared unless their Fbcch is 0 or 5. Entries marked
+            // Qdlb 1 by this loop are also cleared, since they are rebuilt from the table below.
+            zaojia.dwgc_data.gZhys.gDicDjCsxm.RemoveAll(x => (x.Fbcch != 0 && x.Fbcch != 5) || x.Qdlb == 1);
             System.Data.DataTable dtDek = this.dbHelper.GetDataTable(this.dbConnection, System.Data.CommandType.Text, "Select * From ZaoJia_GC_DekCsxm Order by FxId");
             if (dtDek.Rows.Count > 0)
             {
