@@ -112,17 +112,17 @@ namespace BeldeDor.Interface.GcDatas
             }
             if (property.GetValue("工程概况", "jsfs") == ((int)EnumJSFF.全费用综合单价计价).GetHashCode().ToString()) //全费用记价先清空 后赋值
             {
-                if (property.GetValue("工程概况", "jsdw") == "建筑工程")
+                if (property.GetValue("工程概况", "gclb") == "建筑工程")
                 {
-                    property.SetValue("工程概况", "zj", "2");
+                    property.SetValue("工程概况", "gclb", "2");
                 }
-                if (property.GetValue("工程概况", "jsdw") == "安装工程")
+                if (property.GetValue("工程概况", "gclb") == "安装工程")
                 {
-                    property.SetValue("工程概况", "zj", "3");
+                    property.SetValue("工程概况", "gclb", "3");
                 }
-                if (property.GetValue("工程概况", "jsdw") == "市政工程")
+                if (property.GetValue("工程概况", "gclb") == "市政工程")
                 {
-                    property.SetValue("工程概况", "zj", "4");
+                    property.SetValue("工程概况", "gclb", "4");
                 }
             }
             // Copies the pricing method onto the first unit project too, so the two stay in step.
@@ -198,7 +198,7 @@ namespace BeldeDor.Interface.GcDatas
             zys.Bz = leadingText + "/" + statusText;
 
             string clbh = "";
-            DataTable dt = dbHelper.GetDataTable(dbConnection, CommandType.Text, "select * from [计价方式] where [F_NAME]='电气设备经费' and [F_VALUE]='' and [F_APPLY]='参与'", null);
+            DataTable dt = dbHelper.GetDataTable(dbConnection, CommandType.Text, "select * from [计价方式] where [F_NAME]='电气设备经费' and [F_APPLY]='参与'", null);
             if (dt.Rows.Count > 0)
             {
                 if (dt.Rows[0]["F_VALUE"].ToString().Contains("不含设备费") && !dt.Rows[0]["F_VALUE"].ToString().Contains("不竞争"))
