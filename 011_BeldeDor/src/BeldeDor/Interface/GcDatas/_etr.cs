@@ -250,7 +250,7 @@ namespace BeldeDor.Interface.GcDatas
                     var strCodeType = drs[0]["SetValue"].ToString();
                     // Only this exact discipline value is accepted; any other value is reported
                     // back to the caller in the message.
-                    if (strCodeType != "1.33AJ&G")
+                    if (strCodeType != "普通园林工程")
                         return string.Format("该数据是{0}版！", strCodeType);
                 }
 
