@@ -32,7 +32,7 @@ namespace ExcelMerge
                 int MinDataColumn = cells[firstColumnName + 1].Column;//第一列第一行所在坐标
                 // The row and column counts run from the start cell to the last used cell, so
                 // empty trailing rows and columns are not exported.
-                dt = cells.ExportDataTableAsString(MinDataRow, MinDataColumn, cells.MaxDataRow + 1, cells.MaxDataColumn + 1, true);
+                dt = cells.ExportDataTableAsString(MinDataRow, MinDataColumn, cells.MaxDataRow + 1 - MinDataRow, cells.MaxDataColumn + 1 - MinDataColumn, true);
 
                 // Only a sheet with at least one data row below the header counts as success;
                 // header-only or empty sheets return false.
@@ -253,14 +253,12 @@ namespace ExcelMerge
                         if (infos.Count() < 2) continue;
                         // Sheets are matched by exact, case-sensitive name.
                         Worksheet worksheet = GetWorksheetByName(wookbookSrc, infos[0]);
+                        if (worksheet == null) continue;
 
-                        // An empty row spec becomes the "不设置" sentinel before being prefixed
-                        // below.
+                        // An empty row spec becomes the "不设置" sentinel, which leaves the print
+                        // title rows as they are.
                         if (infos[1] == "") infos[1] = "不设置";
-                        // The prefixed string, not infos[1] alone, is what the two-argument
-                        // SetPageSetup receives.
-                        string rowInfo = "&!&!&/&C" + infos[1];
-                        SetPageSetup(worksheet, rowInfo);
+                        SetPageSetup(worksheet, infos[1]);
                     }
                 }
 
