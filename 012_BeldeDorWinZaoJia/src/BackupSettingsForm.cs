@@ -39,7 +39,8 @@ namespace BeldeDor.Win.ZaoJia
         {
             // Only plain digits pass: empty text, signs, spaces and decimals are rejected, while 0
             // is accepted.
-            if (Regex.IsMatch(txtBackTime.Text, @"^\d+$") == false)
+            int backTime;
+            if (Regex.IsMatch(txtBackTime.Text, @"^\d+$") == false || int.TryParse(txtBackTime.Text, out backTime) == false)
             {
                 MessageBox.Show("请检查输入的数字格式是否正确", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // A rejected entry restores the last accepted value, so save always holds the last
@@ -53,7 +54,8 @@ namespace BeldeDor.Win.ZaoJia
         }
         private void txtBackNum_Leave(object sender, EventArgs e)
         {
-            if (Regex.IsMatch(txtBackNum.Text, @"^\d+$") == false)
+            int backNum;
+            if (Regex.IsMatch(txtBackNum.Text, @"^\d+$") == false || int.TryParse(txtBackNum.Text, out backNum) == false)
             {
                 MessageBox.Show("请检查输入的数字格式是否正确", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 txtBackNum.Text = save.BackupNum.ToString();
