@@ -285,7 +285,7 @@ namespace BeldeDor.Win.ZaoJia
                 var addDGRCJ = true;
                 var isSpecialDWRE = false;
                 var isSHABY = false;
-                XmlNode node = xmldoc.SelectSingleNode("JBY_INFO");
+                XmlNode node = xmldoc.SelectSingleNode("GCGLDom/JBY_INFO");
                 if (node != null)
                 {
                     // addDGRCJ turns false only when JBY_INFO exists without TLBJJB. If there is
