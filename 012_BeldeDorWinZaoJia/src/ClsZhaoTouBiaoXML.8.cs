@@ -151,7 +151,7 @@ namespace BeldeDor.Win.ZaoJia
             if (string.IsNullOrEmpty(xsdPath))
             {
                 var extension = Path.GetExtension(StrXMLFile);
-                if ((extension.ToLower().EndsWith(".zb") || extension.ToLower().EndsWith(".zbx")) && !extension.ToLower().StartsWith(".z"))
+                if (extension.ToLower().EndsWith(".zb") || extension.ToLower().EndsWith(".zbx"))
                 {
                     xsdPath = DirHelper.DataDir + @"NewZF_Describe_5_1_9.xsd";
                 }
