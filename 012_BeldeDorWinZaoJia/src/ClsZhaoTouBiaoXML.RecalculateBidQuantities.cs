@@ -20,7 +20,7 @@ namespace BeldeDor.Win.ZaoJia
             var DezcRcj = (from rcjhz in zaojiaProperty.dwgc_data.gGchz.gDicRcjHz
                           join dezc in zaojiaProperty.dwgc_data.gZhys.gDicDezc
                            on rcjhz.Bh equals dezc.Rcj_id
-                          select new { Bh = rcjhz.Bh, Mc = rcjhz.Mc, Dw = rcjhz.Dw, Dej = rcjhz.Dej, Xxj = rcjhz.Xxj, RcjLb = rcjhz.RcjLb, RcjLbMx = rcjhz.RcjLb, oriRcjListItem = dezc })
+                          select new { Bh = rcjhz.Bh, Mc = rcjhz.Mc, Dw = rcjhz.Dw, Dej = rcjhz.Dej, Xxj = rcjhz.Xxj, RcjLb = rcjhz.RcjLb, RcjLbMx = rcjhz.RcjLbMx, oriRcjListItem = dezc })
                           .ToList();
 
             // DezcRcj is a list built by ToList, so removing rows from gDicDezc inside this loop
@@ -58,11 +58,11 @@ namespace BeldeDor.Win.ZaoJia
                     var firsttemp = temp.Max(t => t.Dej);
                     if (temp.Any(t => t.Dej == 0M))
                         firsttemp = temp.Min(t => t.Dej);
-                    var tempdezc = zaojiaProperty.dwgc_data.gZhys.gDicDezc.FirstOrDefault(t => t.Dej == firsttemp);
+                    var tempdezc = temp.FirstOrDefault(t => t.Dej == firsttemp);
                     // With values 5 and 8 the row with 8 is removed; with 0 and 8 the row with 0
                     // is removed. Only one row per resource is removed on each pass. The search
-                    // runs over the whole gDicDezc list, so the first row with that Dej value is
-                    // taken.
+                    // runs over this resource's rows only, so the first of them with that Dej
+                    // value is taken.
                     zaojiaProperty.dwgc_data.gZhys.gDicDezc.Remove(tempdezc);
                 }
             }
@@ -162,7 +162,7 @@ namespace BeldeDor.Win.ZaoJia
                 }
             }
 
-            var dHzRcjNeedFycs2 = zaojiaProperty.dwgc_data.gGchz.gDicRcjHz.Where(p => p.RcjLbMx == 3).ToList();
+            var dHzRcjNeedFycs2 = zaojiaProperty.dwgc_data.gGchz.gDicRcjHz.Where(p => p.RcjLbMx == 3 || p.RcjLbMx == 11).ToList();
             foreach (var item in dHzRcjNeedFycs2)
             {
                 item.Xxj = 0;
