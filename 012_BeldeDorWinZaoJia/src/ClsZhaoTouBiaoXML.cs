@@ -197,7 +197,7 @@ namespace BeldeDor.Win.ZaoJia
                     // nTemp is not.
                     dwgc.SetValue(CSNames.DwgcDataAlical, "Dwgc_Bh", nDwgc.Attributes.GetNamedItem("编号").Value);
                     dwgc.SetValue(CSNames.DwgcDataAlical, "Dwgc_Mc", nDwgc.Attributes.GetNamedItem("名称").Value);
-                    dwgc.SetValue(CSNames.DwgcDataAlical, "Dwgc_Zy", nDwgc.Attributes.GetNamedItem("名称").Value);
+                    dwgc.SetValue(CSNames.DwgcDataAlical, "Dwgc_Zy", StrZY);
                     string strJjyj = nDwgc.Attributes.GetNamedItem("计价依据").Value;
                     // A value not listed here leaves Dwgc_Jjfs unchanged.
                     switch (strJjyj)
