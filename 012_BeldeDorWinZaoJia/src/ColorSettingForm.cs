@@ -525,7 +525,7 @@ namespace BeldeDor.Win.ZaoJia
             //颜色定义-需要加结果的荧光笔颜色
             for (int j = 0; j < 5; j++)
             {
-                string strColName = "Color" + (j + 1);
+                string strColName = "ColorL" + (j + 1);
                 // Colours are written as "#AARRGGBB", e.g. FromArgb(255, 240, 180, 180) becomes
                 // "#FFF0B4B4".
                 string strValue = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", ListColor[j].value.A, ListColor[j].value.R, ListColor[j].value.G, ListColor[j].value.B);
@@ -561,7 +561,7 @@ namespace BeldeDor.Win.ZaoJia
             //字体颜色
             for (int i = 0; i < 5; i++)
             {
-                string strColName = "ColorFont" + (i + 1);
+                string strColName = "ColorFontL" + (i + 1);
                 string strValue = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", ListFontColor[i].value.A, ListFontColor[i].value.R, ListFontColor[i].value.G, ListFontColor[i].value.B);
                 XElement xpColor = xh.XElement("UserDef").Elements().Where(o => o.Name.ToString() == strColName).FirstOrDefault();
                 if (xpColor != null)
