@@ -762,7 +762,7 @@ namespace BeldeDor.Win.ZaoJia
             using (System.IO.MemoryStream memoryStream = workbook.SaveToStream())
             {
                 byte[] array = memoryStream.ToArray();
-                using (System.IO.FileStream fileStream = new System.IO.FileStream(filename, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write))
+                using (System.IO.FileStream fileStream = new System.IO.FileStream(filename, System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
                     fileStream.Write(array, 0, array.Length);
                     fileStream.Close();
@@ -950,7 +950,7 @@ namespace BeldeDor.Win.ZaoJia
             using (MemoryStream memoryStream = workbook.SaveToStream())
             {
                 byte[] array = memoryStream.ToArray();
-                using (FileStream fileStream = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream fileStream = new FileStream(filename, FileMode.Create, FileAccess.Write))
                 {
                     fileStream.Write(array, 0, array.Length);
                     fileStream.Close();
