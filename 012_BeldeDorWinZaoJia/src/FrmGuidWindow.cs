@@ -35,9 +35,9 @@ namespace BeldeDor.Win.ZaoJia
 
             this.flxList.SetGridDefault(SelectionModeEnum.Row);
             flxList.Styles.Normal.WordWrap = false;
-            // This context-menu item is wired here, not in the designer, and shows the selected
-            // file in Explorer.
-            M_C_ShanChu.Click+=new EventHandler(M_C_ShanChu_Click);
+            // This context-menu item is wired here, not in the designer, and removes the selected
+            // entry from the recent list.
+            M_C_ShanChu.Click+=new EventHandler(btnMDFs_Click);
             ShowRecentFile();
         }
 
@@ -406,7 +406,7 @@ namespace BeldeDor.Win.ZaoJia
             this.btnMDFs.Text = "定位文件";
             this.btnMDFs.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnMDFs.UseVisualStyleBackColor = true;
-            this.btnMDFs.Click += new System.EventHandler(this.btnMDFs_Click);
+            this.btnMDFs.Click += new System.EventHandler(this.M_C_ShanChu_Click);
             // 
             // btn_TOTO
             // 
