@@ -550,6 +550,7 @@ namespace BeldeDor.Win.ZaoJia
                 catch (Exception ex)
                 {
                     MessageBox.Show(@"出现异常" + ex.Message + "。请保存文件为新工程或者处理异常后再关闭窗体。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return false;
                 }
                 finally
                 {
