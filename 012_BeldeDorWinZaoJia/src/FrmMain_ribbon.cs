@@ -356,6 +356,7 @@ namespace BeldeDor.Win.ZaoJia
 			if (text.Contains("FilesBeldedor"))
 			{
 				MessageBox.Show("【FilesBeldedor】内的文件为不向用户提供的计算文件，将不会打开！！！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
 			}
 			// Paths starting with two backslashes are started directly, without an existence
 			// check.
