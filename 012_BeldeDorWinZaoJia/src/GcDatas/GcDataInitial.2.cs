@@ -322,8 +322,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             zaojiaCsxm = xmproject.gGcList.FirstOrDefault(f => f.Mc == "总概算格式");
             if (zaojiaCsxm != null)
             {
-                zaojiaCsxm.SetValue("编制说明", "编制人姓名", "编制人 " + CheckerName);
-                zaojiaCsxm.SetValue("编制说明", "审核人姓名", ZBR);
+                zaojiaCsxm.SetValue("编制说明", "编制人姓名", "编制人 " + ZBR);
+                zaojiaCsxm.SetValue("编制说明", "审核人姓名", CheckerName);
             }
         }
 
