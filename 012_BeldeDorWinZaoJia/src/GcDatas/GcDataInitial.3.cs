@@ -45,7 +45,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 						}
 						// An operand with no Jscx entry is written as 0. The invariant culture
 						// keeps '.' as the decimal point, whatever the locale.
-						retval = retval.Replace(str1, str3.ToString(System.Globalization.CultureInfo.InvariantCulture));
+						retval = Regex.Replace(retval, "(?<![0-9A-Za-z_.])" + Regex.Escape(str1) + "(?![0-9A-Za-z_.])", str3.ToString(System.Globalization.CultureInfo.InvariantCulture));
 					}
                     else if (RegNumber.IsMatch(str1))
                     {
@@ -129,7 +129,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 					// New serials continue after the highest three-digit suffix among Dlak == 1
 					// items. For example, if Dl is "0101" and the maximum suffix is 007, two
 					// manual items become 0101008 and 0101009.
-					var Max = gro.Where(m => m.Dlak == 1).Max(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3)));
+					var Max = gro.Where(m => m.Dlak == 1).Select(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3))).DefaultIfEmpty(0).Max();
 					foreach (var item in gro.Where(m => m.Dlak == 0))
 					{
 						Max++;
@@ -155,7 +155,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 			{
 				if (gro.Count(m => m.Dlak == 0) > 0) //手工输入的
 				{
-					var Max = gro.Where(m => m.Dlak == 1).Max(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3)));
+					var Max = gro.Where(m => m.Dlak == 1).Select(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3))).DefaultIfEmpty(0).Max();
 					foreach (var item in gro.Where(m => m.Dlak == 0))
 					{
 						Max++;
@@ -178,7 +178,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 			{
 				if (gro.Count(m => m.Dlak == 0) > 0) //手工输入的
 				{
-					var Max = gro.Where(m => m.Dlak == 1).Max(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3)));
+					var Max = gro.Where(m => m.Dlak == 1).Select(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3))).DefaultIfEmpty(0).Max();
 					foreach (var item in gro.Where(m => m.Dlak == 0))
 					{
 						Max++;
@@ -202,7 +202,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 			{
 				if (gro.Count(m => m.Dlak == 0) > 0) //手工输入的
 				{
-					var Max = gro.Where(m => m.Dlak == 1).Max(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3)));
+					var Max = gro.Where(m => m.Dlak == 1).Select(m => Convert.ToInt32(m.Bh.Substring(m.Bh.Length - 3))).DefaultIfEmpty(0).Max();
 					foreach (var item in gro.Where(m => m.Dlak == 0))
 					{
 						Max++;
