@@ -57,7 +57,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 			string StrQFID = string.Empty;
 			string StrGclx = string.Empty;
 			int IntZylb = 0;
-            StrZy = dic["StrQFID"];
+            StrZy = dic["StrZY"];
             StrQFID = dic["FileQFID"];
             StrGclx = dic["计税方法"];
 			ZaoJia_Property fileDt = xmproject.gGcList.FirstOrDefault(o => o.gClasstype == EnumTreeItemType.单位工程.ToString());
