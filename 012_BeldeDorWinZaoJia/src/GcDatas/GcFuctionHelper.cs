@@ -87,7 +87,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     //【3】 dXX-XX-XX dxname[_][HX][YY][GXH][509#] 替换电缆三级头
                     //【4】 dXX-XX 替换电缆终端头
                     if (((YuanZFC.Left(1).ToUpper() == "D") && ((new Regex("^\\s*[0-9]+-[0-9]+-[0-9]+\\s*$").IsMatch(sMc)) || (new Regex("^\\s*[0-9]+-[0-9]+\\s*$").IsMatch(sMc)))) ||
-                        (YuanZFC.Left(1).ToUpper() == "d" && (new Regex("^\\s*[dD][0-9]+-[0-9]+\\s*$").IsMatch(sMc))))
+                        (YuanZFC.Left(1).ToUpper() == "D" && (new Regex("^\\s*[dD][0-9]+-[0-9]+\\s*$").IsMatch(sMc))))
                     {
                         // Skips leading digits and underscores, then keeps the rest from the first
                         // other character (codes 48–57 are '0'–'9') and puts sMc in front. The
@@ -242,7 +242,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         break;
                     //单层扩号
                     case 3:
-                        aa = strLeft + "｛" + sSelect + "）" + strRitht;
+                        aa = strLeft + "｛" + sSelect + "｝" + strRitht;
                         if (SelText == "")
                             SelStart = SelStart + 2;
                         else
@@ -641,7 +641,19 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 streamReader = new StreamReader(stream);
 
                 //----将服务器传过来的数据全部读到abyByte字节数组中---
-                byte[] abyBytes = new byte[fileCount];
+                byte[] abyBytes;
+                if (fileCount < 0)
+                {
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        stream.CopyTo(ms);
+                        abyBytes = ms.ToArray();
+                    }
+                }
+                else
+                {
+                    abyBytes = new byte[fileCount];
+                }
 
                 //----repDataLen保存尚未读取的长度,将repDataLen初始化为应该读取的总长度---
                 int repDataLen = abyBytes.Length;
