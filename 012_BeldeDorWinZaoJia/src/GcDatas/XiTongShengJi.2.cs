@@ -67,10 +67,10 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     dBHelperZB.OpenConn();
                     //DeTxlx
                     int zbTxlx = 0;
-                    DataTable dtabTxlx = dBHelperZB.ExecuteDataTable("Select * from DeTxlx order by DeTxlx");
+                    DataTable dtabTxlx = dBHelperZB.ExecuteDataTable("Select * from DeTxlx order by DeTxlx desc");
                     if (dtabTxlx.Rows.Count > 0)
                     {
-                        // The query sorts ascending, so Rows[0] holds the lowest value. Each
+                        // The query sorts descending, so Rows[0] holds the highest value. Each
                         // counter is incremented before use, so the first new id is that value
                         // plus one. An empty table leaves the counter at 0, and the first id is
                         // then 1.
@@ -78,7 +78,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     }
                     //Dicgd
                     int zbwdgd = 0;
-                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select DeGdId from DicGd order by DeGdId");
+                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select DeGdId from DicGd order by DeGdId desc");
                     if (dtabTxlx.Rows.Count > 0)
                     {
                         // This and the two reads below fetch their column through the same lookup
@@ -87,14 +87,14 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     }
                     //Dicwz
                     int zbwz = 0;
-                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select Dewzwzid from Dicwz order by Dewzwzid");
+                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select Dewzwzid from Dicwz order by Dewzwzid desc");
                     if (dtabTxlx.Rows.Count > 0)
                     {
                         zbwz = dtabTxlx.Rows[0][StringLookup.GetString(68748)].ToString().StringToInt();
                     }
                     //DicGz
                     int zbGz = 0;
-                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select id from DicGz order by id");
+                    dtabTxlx = dBHelperZB.ExecuteDataTable("Select id from DicGz order by id desc");
                     if (dtabTxlx.Rows.Count > 0)
                     {
                         zbGz = dtabTxlx.Rows[0][StringLookup.GetString(68748)].ToString().StringToInt();
@@ -102,7 +102,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     string strsql = "";
                     listsql.Clear();
                     string aa = dBHelperZB.ConnectionString;
-                    int indexx = aa.IndexOf("\\");
+                    int indexx = aa.IndexOf("=");
                     string newstr = "ATTACH DATABASE '" + ToSqlText(dBHelperZB.ConnectionString.Substring(indexx + 1, dBHelperZB.ConnectionString.Length - indexx - 1).Trim()) + "' AS Zb;#";
                     // SQLite rejects ATTACH inside an open transaction. Zb is therefore attached
                     // here, before the queued batch starts, and detached only after that batch has
@@ -143,7 +143,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         {
                             foreach (DataRow dryRows in dryDataTable.Rows)
                             {
-                                // zbwz counts only Ditm rows. It starts from the lowest Dewzwzid
+                                // zbwz counts only Ditm rows. It starts from the highest Dewzwzid
                                 // in the library's Dicwz.
                                 zbwz += 1;
                                 strsql = StringLookup.GetString(69798) + zbwz +
@@ -384,7 +384,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         listsql.Add(strsql);
                     }
                     // Only rows with dd2jjbh 0 and gzId from 964 to 968 inclusive are picked up
-                    // here. Each gets its own zbTxlx id, counting up from the library's lowest
+                    // here. Each gets its own zbTxlx id, counting up from the library's highest
                     // DeTxlx.
                     dryDataTable = dBHelper.ExecuteDataTable("select * from Diradd2 where dd2jjbh=0 " +
                         "and gzId>=964 and gzId<=968");
