@@ -46,7 +46,6 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
           //追加属性列 
           strSqls.Add(StringLookup.GetString(86582));
           strSqls.Add(StringLookup.GetString(86720));
-          strSqls.Add(StringLookup.GetString(86720));
           strSqls.Add(StringLookup.GetString(86950));
           strSqls.Add(StringLookup.GetString(87162));
           strSqls.Add(StringLookup.GetString(87352));
