@@ -52,6 +52,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 foreach (XmlNode xmlNode in nodeList)
                 {
                     XmlNode newNode = node.OwnerDocument.ImportNode(xmlNode, true);
+                    if (node.SelectNodes("ZjRsBhDatas").Cast<XmlNode>().Any(n => n.OuterXml == newNode.OuterXml)) continue;
                     node.AppendChild(newNode);
                 }
                 #endregion
@@ -239,9 +240,9 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         // Fee rows with calculation method 'func' are switched to 'struct'. Rows
                         // with any other method are left alone.
                         sqlList.Add(@"update fee set flcalcmeth = 'struct' where flcalcmeth = 'func' ");
-                        sqlList.Add(@"update fee set  calcmeth<>'fix',val=REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(val,'131',523),'141',551),'142',555),'151',547),'152',560),'161',552),'162',557),'181',519),'182',527)");
+                        sqlList.Add(@"update fee set val=REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(val,'131',523),'141',551),'142',555),'151',547),'152',560),'161',552),'162',557),'181',519),'182',527) where calcmeth<>'fix'");
                         // 换一种方式更新
-                        string sqlLocal = @"update ZaoJiaData set ZaoJiaStr01= 0 ";
+                        string sqlLocal = @"1";
                         // Appends one factor per column FEEI518 to FEEI561 inclusive, which is 44
                         // factors. Each factor is (1 + FEEIn/100) raised to ZaoJiaIColumnS, so
                         // FEEI518 = 5 with ZaoJiaIColumnS = 2 gives 1.05² = 1.1025.
