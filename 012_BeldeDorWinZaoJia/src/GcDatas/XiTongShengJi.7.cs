@@ -54,7 +54,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 
                         sqls.Clear();
 
-                        int index = edbhelper.ConnectionString.IndexOf(";");
+                        int index = edbhelper.ConnectionString.IndexOf("=");
 
                         string attachsql = " ATTACH DATABASE '" + edbhelper.ConnectionString.Substring(index + 1, edbhelper.ConnectionString.Length - index - 1).Trim() + "' AS sourceDB;";
 
@@ -63,7 +63,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         // The unqualified deaper is changed in the copied database; the insert
                         // below reads sourceDB.deaper, where the GGKK/SSKK rows are still
                         // unchanged.
-                        string sql = "UPDATE  deaper SET deaper.VRC_id = 'OK99',deaper.VRC_con = '干燥地'   WHERE deaper.VRC_id in ('GGKK','SSKK') and deaper.VIL_id in ('JCCC','JCCD','JCCE','JCCF','JCCG','JCCH');";
+                        string sql = "UPDATE  deaper SET VRC_id = 'OK99',VRC_con = '干燥地'   WHERE deaper.VRC_id in ('GGKK','SSKK') and deaper.VIL_id in ('JCCC','JCCD','JCCE','JCCF','JCCG','JCCH');";
 
                         sqls.Add(sql);
 
@@ -222,7 +222,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 
                     sqls.Clear();
 
-                    int index = edbhelper.ConnectionString.IndexOf(";");
+                    int index = edbhelper.ConnectionString.IndexOf("=");
 
                     string attachsql = " ATTACH DATABASE '" + edbhelper.ConnectionString.Substring(index + 1, edbhelper.ConnectionString.Length - index - 1).Trim() + "' AS sourceDB;";
 
