@@ -192,7 +192,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                                 }
                             }
                         }
-                        connfp.Execute_Trans_SQLite(fxgjDel);
+                        db.Execute_Trans_SQLite(fxgjDel);
 
                         db.ExecuteNonQuery("VACUUM");
 
@@ -305,8 +305,10 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                                 }
                             }
                         }
-                        // These fixed statements are appended after the range deletes and are sent
-                        // in the same call.
+                        zpdb.Execute_Trans_SQLite(zpDel);
+                        zpDel.Clear();
+                        // These fixed statements are sent in a separate call after the range
+                        // deletes.
                         zpDel.Add(StringTable.StringLookup.GetString(130528));
                         zpDel.Add(StringTable.StringLookup.GetString(130620));
                         zpDel.Add(StringTable.StringLookup.GetString(130844));
