@@ -70,7 +70,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // btnClearAll
             // 
-            this.btnClearAll.Location = new System.Drawing.Point(96, 716);
+            this.btnClearAll.Location = new System.Drawing.Point(96, 591);
             this.btnClearAll.Name = "btnClearAll";
             this.btnClearAll.Size = new System.Drawing.Size(85, 30);
             this.btnClearAll.TabIndex = 99;
@@ -81,7 +81,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // btnCheckSelected
             // 
-            this.btnCheckSelected.Location = new System.Drawing.Point(5, 716);
+            this.btnCheckSelected.Location = new System.Drawing.Point(5, 591);
             this.btnCheckSelected.Name = "btnCheckSelected";
             this.btnCheckSelected.Size = new System.Drawing.Size(85, 30);
             this.btnCheckSelected.TabIndex = 98;
@@ -96,7 +96,7 @@ namespace BeldeDor.Win.ZaoJia
             this.chkImportDx.BorderColor = System.Drawing.Color.Transparent;
             this.chkImportDx.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.chkImportDx.ForeColor = System.Drawing.Color.Black;
-            this.chkImportDx.Location = new System.Drawing.Point(187, 725);
+            this.chkImportDx.Location = new System.Drawing.Point(187, 600);
             this.chkImportDx.Name = "chkImportDx";
             this.chkImportDx.Padding = new System.Windows.Forms.Padding(1);
             this.chkImportDx.Size = new System.Drawing.Size(95, 18);

@@ -57,6 +57,8 @@ namespace BeldeDor.Win.ZaoJia
                 btnClearAll.Visible = true;
                 gridProjects.Cols["IS_SEL"].Visible = true;
                 chkImportDx.Visible = true;
+                // The tick buttons take the place of the refresh option, which only single selection reads.
+                chkRefreshReport.Visible = false;
             }
 
             // 不能编辑名称、子目名称
