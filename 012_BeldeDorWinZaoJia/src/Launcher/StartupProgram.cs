@@ -778,7 +778,7 @@ namespace Launcher
                      (Environment.Is64BitProcess ? "1" : "0"), "",
                      RWIniHelper.ShowCommands.SW_SHOWNORMAL);
 
-                    DllAPIHelp.WritePrivateProfileString("系统参数", "IsSetupX64", Environment.Is64BitProcess ? "True" : "False", Application.StartupPath + @"/RunDll/XdSetting.ini");
+                    DllAPIHelp.WritePrivateProfileString("系统参数", "IsSetupX64", Environment.Is64BitProcess ? "False" : "True", Application.StartupPath + @"/RunDll/XdSetting.ini");
                     RelaunchPending = false;
                 }
                 catch (Exception ex)
