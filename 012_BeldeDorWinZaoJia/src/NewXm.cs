@@ -348,7 +348,7 @@ namespace BeldeDor.Win.ZaoJia
 
                         #endregion
                     }
-                    else if (fileitem.filepath.ToLower().IndexOf(".zaojia") > 0)//读取组价文件
+                    else if (fileitem.filepath.ToLower().EndsWith(".zaojia"))//读取组价文件
                     {
                         //直接读造价文件
                         WinModels.XmProject_Data xmpro = new WinModels.XmProject_Data(true);
@@ -1098,7 +1098,7 @@ namespace BeldeDor.Win.ZaoJia
             // ".gczb、.zaojia、". It is shown in the refusal message and stored on xmproject.
             foreach (var item in xmproject.ListXmpro.Where(h => h.filepath != null))
             {
-                if (!houzui.Contains(Path.GetExtension(item.filepath)))
+                if (!houzui.Contains(Path.GetExtension(item.filepath).ToLower() + "、"))
                 {
                     houzui = houzui + Path.GetExtension(item.filepath).ToLower() + "、";
                 }
@@ -1108,7 +1108,7 @@ namespace BeldeDor.Win.ZaoJia
             var gcTXbID = 0;
 
             if (houzui.Contains(".gczb") || houzui.Contains(".zaojiaweb") || houzui.Contains(".zaojiaweb")) gcTXbID++;
-            if (houzui.Contains(".指标文件") || houzui.Contains(".zaojiaventity") || houzui.Contains(".zaojia")) gcTXbID++;
+            if (houzui.Contains(".指标文件") || houzui.Contains(".zaojiaventity") || houzui.Contains(".zaojia、")) gcTXbID++;
 
 
             if (gcTXbID >= 2)
