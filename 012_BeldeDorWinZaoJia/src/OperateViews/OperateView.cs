@@ -584,7 +584,7 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
             }
             void SetColor(int b, string c, decimal d)
             {
-                if (c.Contains("YH"))
+                if (c.Contains("Yhsjb"))
                 {
                     // Here a value must pass a dead band of g_DecCel / 100. With the default 15
                     // the band is ±0.15, so −0.10 and 0.10 take styleZero while −0.20 takes
