@@ -57,10 +57,10 @@ namespace BeldeDor.Win.ZaoJia
                     break;
                 case "isAutoZRFDPI":
                     MessageBox.Show("设置成功.设置程序界面是否被电脑分辨率自动放大显示,如果电脑分辨率大于1568X1024时,界面会自动放大显示,点击'是(Y)'开启自动放大显示;点击'否(N)',程序正常显示. 请重启软件生效!..", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    // Stores the inverse of the flag loaded at startup rather than reading the
-                    // checkbox, so the ini value is "normal DPI" (auto-scaling off). It takes
+                    // Stores the inverse of the checkbox state, so the ini value is
+                    // "normal DPI" (auto-scaling off). It takes
                     // effect only after a restart.
-                    RWIniHelper.WriteValue("Config", "IsNormalSetDPI", (!OperateView.m_IsNormalSetDPI).ToString(), System.IO.Path.Combine(DirHelper.RootDir, "Config.ini"));
+                    RWIniHelper.WriteValue("Config", "IsNormalSetDPI", (!isAutoZRFDPI.Checked).ToString(), System.IO.Path.Combine(DirHelper.RootDir, "Config.ini"));
                     break;
 
                 #endregion
