@@ -36,7 +36,7 @@ namespace BeldeDor.Win.ZaoJia.Views.Xmxx
                 if (isSel != value)
                 {
                     isSel = value;
-                    OnPropertyChanged("IsSel");
+                    OnPropertyChanged("IsSelected");
                 }
             }
         }
