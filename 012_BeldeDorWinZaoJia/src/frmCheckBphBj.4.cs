@@ -16,6 +16,7 @@ namespace BeldeDor.Win.ZaoJia
 {
 	public partial class frmCheckBphBj : C1RibbonForm
 	{
+		private string[] detailDefaultCaptions;
 		/// <summary>
 		/// Returns total minus deduction minus the sum of child amounts, e.g. 1000 - 100 - (300 +
 		/// 200) = 400. When the summary node is absent it warns and returns zero.
@@ -181,6 +182,12 @@ namespace BeldeDor.Win.ZaoJia
 				((C1.Win.C1FlexGrid.RowCol)DetailGrid.Cols[StringTable.StringLookup.GetString(12980)]).Visible = true;
 				((C1.Win.C1FlexGrid.RowCol)DetailGrid.Cols[StringTable.StringLookup.GetString(12996)]).Visible = true;
 				((C1.Win.C1FlexGrid.RowCol)DetailGrid.Cols[StringTable.StringLookup.GetString(13010)]).Visible = true;
+				if (detailDefaultCaptions == null)
+				{
+					detailDefaultCaptions = new string[] { ((C1FlexGridBase)DetailGrid).Cols[StringTable.StringLookup.GetString(12950)].Caption, ((C1FlexGridBase)DetailGrid).Cols[StringTable.StringLookup.GetString(2144)].Caption };
+				}
+				((C1FlexGridBase)DetailGrid).Cols[StringTable.StringLookup.GetString(12950)].Caption = detailDefaultCaptions[0];
+				((C1FlexGridBase)DetailGrid).Cols[StringTable.StringLookup.GetString(2144)].Caption = detailDefaultCaptions[1];
 				// All six columns were made visible just above, so the hiding below starts fresh
 				// for each selection and never carries over from the previous category.
 				if (SelectedRow.Keyword == StringTable.StringLookup.GetString(12186))
