@@ -149,7 +149,7 @@ namespace BeldeDor.Win.ZaoJia
             // Each name here needs a matching case in the switch below. A name without one is read
             // and then ignored.
             List<string> list = new List<string> { 
-                "tb_variance.Text", "tb_addwell.Text", "tb_nomoney.Text", "tb_done.Text", "tb_jg.Text", "tb_zjfwf.Text", "tb_gf.Text", "tb_cl.Text", "tb_zhtj.Text", "cb_jt.Checked", "cb_other2.Checked", "cb_yhzb.Checked", "cb_other1.Checked", "cb_zjfwf.Checked", "cb_rg.Checked"
+                "tb_variance.Text", "tb_addwell.Text", "tb_nomoney.Text", "tb_done.Text", "tb_jg.Text", "tb_zjfwf.Text", "tb_gf.Text", "tb_cl.Text", "tb_zhtj.Text", "tb_zf.Text", "cb_jt.Checked", "cb_other2.Checked", "cb_yhzb.Checked", "cb_other1.Checked", "cb_zjfwf.Checked", "cb_rg.Checked"
              };
             foreach (string str2 in list)
             {
@@ -187,6 +187,9 @@ namespace BeldeDor.Win.ZaoJia
                             break;
                         case "tb_zhtj.Text":
                             this.Ratio1Box.Text = str;
+                            break;
+                        case "tb_zf.Text":
+                            this.Ratio2Box.Text = str;
                             break;
                         case "cb_jt.Checked":
                             this.FifthCheckBox.Checked = str.StringToBool();
