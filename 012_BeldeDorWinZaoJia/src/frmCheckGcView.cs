@@ -266,6 +266,7 @@ namespace BeldeDor.Win.ZaoJia
                 ys.Yssl = d.Yssl;//预算数量
                 ys.KzjDj = d.KzjDj;//单价
                 ys.Qdlb = d.Qdlb;//清单类别
+                ys.Fbcch = d.Fbcch;//层次
 
                 /*以下2个字段用于多项目比较查看*/
                 ys.Jsjc = gc.GcGuid;
