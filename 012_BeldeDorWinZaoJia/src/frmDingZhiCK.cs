@@ -55,9 +55,10 @@ namespace BeldeDor.Win.ZaoJia
                 }
             }
 
-            // This needs at least one file entry with xmcz false. With none, the list is empty and
-            // index 0 throws.
-            cmbxmlx.SelectedIndex = 0;
+            // The first project type is selected when there is one. With no file entry with xmcz
+            // false, the list is empty and nothing is selected.
+            if (cmbxmlx.Items.Count > 0)
+                cmbxmlx.SelectedIndex = 0;
             cmbjhyear.SelectedIndex = 0;
             cmbtzyear.SelectedIndex = 0;
             cmbszstype.SelectedIndex = 0;
