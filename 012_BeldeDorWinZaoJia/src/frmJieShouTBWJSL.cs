@@ -252,9 +252,9 @@ namespace BeldeDor.Win.ZaoJia
                 if (unitNode != null)
                 {
                     //编号信息
-                    ZaoJiaGcPropertyVendor.SetValue(ResDll.lang_编号信息, ResDll.lang_单位工程编码, unitNode.NodeValue["mc"]);
+                    ZaoJiaGcPropertyVendor.SetValue(ResDll.lang_编号信息, ResDll.lang_单位工程编码, unitNode.NodeValue["bh"]);
                     //工程名称
-                    ZaoJiaGcPropertyVendor.SetValue(ResDll.lang_编号信息, ResDll.lang_单位工程名称, unitNode.NodeValue["bh"]);
+                    ZaoJiaGcPropertyVendor.SetValue(ResDll.lang_编号信息, ResDll.lang_单位工程名称, unitNode.NodeValue["mc"]);
                    
                     if (cb_gcdl != null)
                     {
@@ -345,7 +345,7 @@ namespace BeldeDor.Win.ZaoJia
                         if (subNode != null)
                         {
                             //压缩格式中是"jt"；解压格式中是"yhje"；此处启用压缩格式中的字段
-                            gcProperty.Zlje = subNode.Attributes.GetNamedItem("jt").Value.StringToDecimal();
+                            gcProperty.Zlje = xmlNodeList.Cast<XmlNode>().Sum(n => n.Attributes.GetNamedItem("jt").Value.StringToDecimal());
                             xmProject_Data.gGcList[0].Zlje = gcProperty.Zlje;
                             xmProject_Data.gGcList[1].Zlje = gcProperty.Zlje;
                         }
@@ -409,7 +409,8 @@ namespace BeldeDor.Win.ZaoJia
                     continue;
                 // Each value is turned into a string and parsed back by SetValue, so both steps
                 // use the current culture.
-                SetValue<T1>(newSource, newpropInfo, propertyInfo.GetValue(oSource, null).ToString()); 
+                var value = propertyInfo.GetValue(oSource, null);
+                SetValue<T1>(newSource, newpropInfo, value is byte[] ? Convert.ToBase64String((byte[])value) : value is Color ? string.Format("{0},{1},{2},{3}", ((Color)value).A, ((Color)value).R, ((Color)value).G, ((Color)value).B) : value.ToString()); 
             }
         }
 
@@ -463,7 +464,7 @@ namespace BeldeDor.Win.ZaoJia
                         }
                         else
                         {
-                            pi.SetValue(entity, Value == null  ? "" : Value, null);
+                            pi.SetValue(entity, Color.FromName(Value == null  ? "" : Value), null);
                         }
                         break;
                     }
