@@ -273,7 +273,7 @@ namespace BeldeDor.Win.ZaoJia
                         }
                         bProperty.Zlje = zlj;
                     }
-                    if (outnode != null)
+                    else if (outnode != null)
                     {
 
                         bProperty.Zzj = outnode.NodeValue["zhzjj"].StringToDecimal();
@@ -437,7 +437,8 @@ namespace BeldeDor.Win.ZaoJia
                 {
                     continue;
                 }
-                SetValue<T1>(newSource, target1, propertyInfo.GetValue(oSource, null).ToString());
+                var srcValue = propertyInfo.GetValue(oSource, null);
+                SetValue<T1>(newSource, target1, srcValue is Color ? string.Format("{0},{1},{2},{3}", ((Color)srcValue).A, ((Color)srcValue).R, ((Color)srcValue).G, ((Color)srcValue).B) : srcValue.ToString());
             }
         }
 
@@ -504,7 +505,7 @@ namespace BeldeDor.Win.ZaoJia
                         if (colorvalue.Count() == 4)
                             pi.SetValue(entity, Color.FromArgb(Convert.ToByte(colorvalue[0]), Convert.ToByte(colorvalue[1]), Convert.ToByte(colorvalue[2]), Convert.ToByte(colorvalue[3])), null);
                         else
-                            pi.SetValue(entity, Value ?? "", null);
+                            pi.SetValue(entity, Color.FromName(Value ?? ""), null);
                     }; break;
                 case "Inkey:Visibility":
                     {
