@@ -257,7 +257,7 @@ namespace BeldeDor.Win.ZaoJia
             {
                 isChangeFount = true;
             }
-            if (this._fontOld.Underline != GlobalZaoJia.gSet.UserDef.Fonts.YssFont.Underline)
+            if (this._fontOld.Underline != GlobalZaoJia.gSet.UserDef.Fonts.YssFont.Underline || this._fontOld.Strikeout != GlobalZaoJia.gSet.UserDef.Fonts.YssFont.Strikeout || this._fontOld.Name != GlobalZaoJia.gSet.UserDef.Fonts.YssFont.Name)
             {
                 isChangeFount = true;
             }
