@@ -137,6 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     listTextInfo_itext.AddRange(strategy.TextLocationInfo);
 
                 }
+                reader.Close();
                 reader = null;
             }
 
