@@ -154,7 +154,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                             // The new row is added first so padding covers it;
                                             // earlier rows on the page are padded again and only
                                             // ever grow.
-                                            PadAllRows(Row_list, colcount + 1);
+                                            PadAllRows(Row_list, Math.Max(colcount + 1, listcell.Count));
                                             var textcell = listcell[j];
                                             Row_list[Row_list.Count - 1].ListStr[j] = textcell;
                                             // Both keywords must sit in one whitespace-free piece
