@@ -302,7 +302,18 @@ namespace BeldeDor.WPF.ZaoJia.Common
                 XmlDocument xmldoc = new XmlDocument();
                 // With no resolver, external DTDs and entities are not fetched while loading.
                 xmldoc.XmlResolver = null;
-                xmldoc.Load(StrXMLFile);
+                // A declaration naming "ANSI" cannot be loaded from the file directly, so such a
+                // file is read as text in the system code page and loaded from that string.
+                string rawText = File.ReadAllText(StrXMLFile, Encoding.Default);
+                int declarationEnd = rawText.IndexOf("?>");
+                if (declarationEnd > 0 && rawText.IndexOf("ANSI", 0, declarationEnd) >= 0)
+                {
+                    xmldoc.LoadXml(rawText);
+                }
+                else
+                {
+                    xmldoc.Load(StrXMLFile);
+                }
                 int j = xmldoc.InnerXml.IndexOf("ANSI");
                 bool fleg;
                 if (j == -1)
