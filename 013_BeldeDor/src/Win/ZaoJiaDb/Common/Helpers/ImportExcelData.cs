@@ -97,7 +97,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
                         strb.Append(StringDecoder.Decode("9dH57Jl26vWKI20ZBaOwmg=="));
                     }
 
-                    strb.Append("select * from");
+                    strb.Append("select * from ");
                     strb.Append(strName + StringDecoder.Decode("SvDFyJXxqfvCZnHs.vZ2uR/DJkd/9Q"));
                     strb.Append(" ");
                 }
@@ -269,6 +269,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
                 {
                     // One table is added per requested name, in list order.
                     dt = new DataTable();
+                    sheet = null;
                     foreach (Worksheet shet in book.Worksheets)
                     {
                         if (shet.Name == strsheetName)
