@@ -173,7 +173,16 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
                 {
                     //是ICloneable类型，继续Clone
                     ICloneable valueTemp = (ICloneable)finfoTemp.GetValue(this);
-                    finfoSource[index].SetValue(objClone, valueTemp.Clone());
+                    SQLiteConnection connTarget = finfoSource[index].GetValue(objClone) as SQLiteConnection;
+                    if ((object)valueTemp is SQLiteConnection && connTarget != null)
+                    {
+                        //内存数据库连接，复制数据到新连接
+                        ((SQLiteConnection)(object)valueTemp).BackupDatabase(connTarget, @"main", @"main", -1, null, 0);
+                    }
+                    else
+                    {
+                        finfoSource[index].SetValue(objClone, valueTemp.Clone());
+                    }
                 }
                 else
                 {
