@@ -187,6 +187,10 @@ namespace BeldeDor.Win.ZaoJiaDb.Common.Helpers
         private static bool IsUnderFolder(string baseDir, string target)
         {
             string fullBase = Path.GetFullPath(baseDir);
+            if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                fullBase += Path.DirectorySeparatorChar;
+            }
             string fullTarget = Path.GetFullPath(target);
             return fullTarget.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
         }
