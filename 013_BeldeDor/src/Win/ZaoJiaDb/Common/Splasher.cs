@@ -145,7 +145,7 @@ namespace BeldeDor.Win.ZaoJiaDb.Common
             if (!string.IsNullOrEmpty(m_StartStatus))
                 m_SpashFormImplement.SetStatusInfo(m_StartStatus);
             if (!string.IsNullOrEmpty(m_Backgroup))
-                m_SpashFormImplement.SetStatusInfo(m_Backgroup);
+                m_SpashFormImplement.SetBackgroup(m_Backgroup);
         }
     }
 }
