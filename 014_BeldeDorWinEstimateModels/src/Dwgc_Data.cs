@@ -141,6 +141,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// 换算信息，为节约内存只在序列化时临时存储
         /// </summary>
         private ObservableCollection<ZaoJia_GC_HuanSuan> lsthsxx;
+        /// <summary>
+        /// 安装费用，只在序列化时临时存储
+        /// </summary>
+        [NonSerialized]
+        private List<InstallFeeCalc> lstazfy;
         #endregion
 
         /// <summary>
@@ -181,6 +186,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gZhys.gDicQdtz = lstqdtz;
             gZhys.gDicQdGznr = lstgznr;
             gZhys.gDicHuanSuan = lsthsxx;
+            gAzfy = lstazfy;
         }
 
         /// <summary>
@@ -207,8 +213,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             gZhys.gDicQdtz = gZhys.gDicQdtz.Where(s => list.Contains(s.Ysid)).ToList();
             gZhys.gDicQdGznr = gZhys.gDicQdGznr.Where(s => list.Contains(s.Ysid)).ToList();
             gZhys.gDicHuanSuan = new ObservableCollection<ZaoJia_GC_HuanSuan>(gZhys.gDicHuanSuan.Where(s => list.Contains(s.Ysid)));
-            // gAzfy is not held aside, so the trimmed fee list stays trimmed in memory after
-            // saving.
+            // gAzfy is held aside as well, so AfterSerialize restores the full fee list.
+            lstazfy = gAzfy;
             gAzfy = gAzfy.Where(s => list.Contains(s.CalcId)).ToList();
         }
 
