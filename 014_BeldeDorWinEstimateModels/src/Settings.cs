@@ -867,13 +867,14 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 var xmlHelperMPS = new XmlHelper(configFile, false);
 
                 //保存DeList
+                var deListElements = xmlHelperMPS.GetNode("DeList").ChildNodes.OfType<XmlElement>().ToList();
                 for (var i = 0; i < GlobalZaoJia.gSet.DeData.DeList.Count; i++)
                 {
-                    // Item i is written to the i-th child node of DeList, so the in-memory list
+                    // Item i is written to the i-th child element of DeList, so the in-memory list
                     // must keep the file's order. It also must not hold more items than there are
-                    // child nodes. A child node with no attribute collection, such as a comment,
-                    // is passed over, and the list item at that index is not written.
-                    XmlAttributeCollection xnl = xmlHelperMPS.GetNode("DeList").ChildNodes[i].Attributes;
+                    // child elements. Child nodes that are not elements, such as comments, are
+                    // passed over and do not shift the indices.
+                    XmlAttributeCollection xnl = deListElements[i].Attributes;
                     if (xnl != null)
                     {
                         xnl["DekId"].Value = GlobalZaoJia.gSet.DeData.DeList[i].DekId;
