@@ -145,7 +145,10 @@ namespace BeldeDor.Win.ZaoJia.Models
 
         public void OnSaveProjectEvent(XmProject_Data xm)
         {
-            SaveXM(xm);
+            if (SaveXM != null)
+            {
+                SaveXM(xm);
+            }
         }
 
 
