@@ -51,7 +51,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             {
                 // Text longer than 255 characters is ignored without notice, and the previous
                 // remark stays.
-                if (_Bz != value && value.Length <= 255)
+                if (_Bz != value && (value == null || value.Length <= 255))
                 {
                     _Bz = value;
                     OnPropertyChanged("Bz");
@@ -75,7 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Units longer than 20 characters are ignored and the old unit stays.
-                if (_Dw != value && value.Length <= 20)
+                if (_Dw != value && (value == null || value.Length <= 20))
                 {
                     _Dw = value;
                     OnPropertyChanged("Dw");
@@ -190,7 +190,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Names longer than 255 characters are ignored.
-                if (_Mc != value && value.Length <= 255)
+                if (_Mc != value && (value == null || value.Length <= 255))
                 {
                     // _Mc must be stored before property is assigned. property writes back into
                     // Mc, and that call stops at the equality check only because _Mc already holds
@@ -243,7 +243,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
             set
             {
-                this.Mc = value.ToString();
+                this.Mc = value == null ? null : value.ToString();
                 OnPropertyChanged("property");
             }
         }
@@ -282,7 +282,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Numbers longer than 10 characters are ignored.
-                if (_Xh != value && value.Length <= 10)
+                if (_Xh != value && (value == null || value.Length <= 10))
                 {
                     _Xh = value;
                     OnPropertyChanged("Xh");
