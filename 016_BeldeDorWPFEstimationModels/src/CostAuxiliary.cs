@@ -83,8 +83,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         /// <summary>
-        /// Like CostMaterial, this raises "Jjcx" rather than "Qfid", so a binding on Qfid does not
-        /// refresh.
+        /// Like CostMaterial, this raises "Jjcx"; it also raises "Qfid" so a binding on Qfid
+        /// refreshes.
         /// </summary>
         public int Qfid
         {
@@ -94,6 +94,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawCategory != value)
                 {
                     RawCategory = value;
+                    this.OnPropertyChanged("Qfid");
                     this.OnPropertyChanged("Jjcx");
                 }
             }
