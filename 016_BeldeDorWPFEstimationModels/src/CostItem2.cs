@@ -644,9 +644,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 // QdtzEnable and IsDj, for example, come back false unless the file holds them.
                 ZaoJia_GC_Zhys zhys = new ZaoJia_GC_Zhys(1);
                 zhys.Azlb = br.ReadInt32();
-                // Bh is read before Fbcch, so Fbcch is still 0 here and the 80-character limit in
-                // the Bh setter applies. A longer stored code is silently not assigned.
-                zhys.Bh = br.ReadString();
+                // Bh is read here but assigned only after Fbcch is loaded, so the 80-character
+                // limit in the Bh setter applies only when the stored Fbcch is 0.
+                string strBh = br.ReadString();
                 zhys.Bz = br.ReadString();
                 zhys.Bzbh = br.ReadString();
                 zhys.BzXs = br.ReadString();
@@ -673,6 +673,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 zhys.EditFlag = br.ReadInt32();
 
                 zhys.Fbcch = br.ReadInt32();
+                zhys.Bh = strBh;
                 zhys.Fcf = br.ReadDecimal();
                 zhys.Fcjc = br.ReadDecimal();
                 zhys.Fcjj = br.ReadDecimal();
