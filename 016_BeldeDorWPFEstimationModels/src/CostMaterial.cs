@@ -95,8 +95,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
         }
         /// <summary>
-        /// Qfid stores into RawCategory but raises "Jjcx", so a binding on "Qfid" is never told of
-        /// the change. Only a listener watching the name "Jjcx" sees it.
+        /// Qfid stores into RawCategory and raises both "Qfid" and "Jjcx", so a binding on either
+        /// name is told of the change.
         /// </summary>
         public int Qfid
         {
@@ -106,6 +106,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (RawCategory != value)
                 {
                     RawCategory = value;
+                    this.OnPropertyChanged("Qfid");
                     this.OnPropertyChanged("Jjcx");
                 }
             }
