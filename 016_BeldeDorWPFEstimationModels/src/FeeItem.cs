@@ -59,7 +59,7 @@ return this._FyMc;
 }
 set
 {
-if (_FyMc != value && value.Length <= 255)
+if (_FyMc != value && (value == null || value.Length <= 255))
 _FyMc = value;
 OnPropertyChanged("FyMc");
 }
@@ -179,7 +179,7 @@ return this._Xh;
 set
 {
 // A value longer than 10 characters is ignored and the old Xh is kept.
-if (_Xh != value && value.Length <= 10)
+if (_Xh != value && (value == null || value.Length <= 10))
 {
 _Xh = value;
 OnPropertyChanged("Xh");
