@@ -26,9 +26,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return (_Xh == null) ? string.Empty : _Xh; }
             set
             {
-                // A null value that differs from the stored one throws on value.Length, and a
+                // A null value clears the stored one, and a
                 // 21-character code is silently ignored with no notification.
-                if (_Xh != value && value.Length <= 20)
+                if (_Xh != value && (value == null || value.Length <= 20))
                 {
                     _Xh = value;
                     base.OnPropertyChanged("Xh");
@@ -42,7 +42,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return (_Bh == null) ? string.Empty : _Bh; }
             set
             {
-                if (_Bh != value && value.Length <= 20)
+                if (_Bh != value && (value == null || value.Length <= 20))
                 {
                      _Bh = value;
                     base.OnPropertyChanged("Bh");
@@ -58,7 +58,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             {
                 // Bz, Gg and Mc accept up to 255 characters; longer input
                 // leaves the old value in place.
-                if (_Bz != value && value.Length <= 255)
+                if (_Bz != value && (value == null || value.Length <= 255))
                 {
                     _Bz = value;
                     base.OnPropertyChanged("Bz");
@@ -84,7 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return (_Dw == null) ? string.Empty : _Dw; }
             set
             {
-                if (_Dw != value && value.Length <= 20)
+                if (_Dw != value && (value == null || value.Length <= 20))
                 {
                     _Dw = value;
                     base.OnPropertyChanged("Dw");
@@ -97,7 +97,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return (_Gg == null) ? string.Empty : _Gg; }
             set
             {
-                if (_Gg != value && value.Length <= 255)
+                if (_Gg != value && (value == null || value.Length <= 255))
                 {
                     _Gg = value;
                     base.OnPropertyChanged("Gg");
@@ -127,7 +127,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return (_Mc == null) ? string.Empty : _Mc; }
             set
             {
-                if (_Mc != value && value.Length <= 255)
+                if (_Mc != value && (value == null || value.Length <= 255))
                 {
                     _Mc = value;                  
                     base.OnPropertyChanged("Mc");
