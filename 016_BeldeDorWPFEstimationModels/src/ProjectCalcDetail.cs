@@ -238,7 +238,7 @@ return this.Wz;
 }
 set
 {
-this.Wz = value.ToString();
+this.Wz = value == null ? null : value.ToString();
 OnPropertyChanged("property");
 }
 }
