@@ -39,7 +39,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             { 
                 // A value longer than 20 characters is ignored and the old value is kept. For
                 // example, a 21-character string leaves SequenceNo unchanged.
-                if(_SequenceNo != value && value.Length <= 20)
+                if(_SequenceNo != value && (value == null || value.Length <= 20))
                 {
                     _SequenceNo = value; 
                     OnPropertyChanged("Xh"); 
