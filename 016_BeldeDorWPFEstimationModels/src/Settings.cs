@@ -956,7 +956,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// </summary>
         public bool SaveConfigDeData()
         {
-            // Writes DeList back by position: the i-th in-memory entry goes to the i-th child node
+            // Writes DeList back by position: the i-th in-memory entry goes to the i-th child element
             // of DeList. The file must keep the order it was loaded in, and every attribute named
             // below must exist on each node, or the indexer returns null and the write throws.
             var returnSaveAll = true;
@@ -964,12 +964,13 @@ namespace BeldeDor.WPF.ZaoJia.Models
             {
                 string file = System.IO.Path.Combine(DirHelper.DataDir, "Config\\DeData.xml");
                 var xml = new XmlHelper(file, false);
+                var deListElements = xml.GetNode("DeList").ChildNodes.OfType<XmlElement>().ToList();
                 for (int i = 0; i < GlobalZaoJia.gSet.DeData.DeList.Count; i++)
                 {
                     XmlAttributeCollection xmlAttributesCollDeList =
-                        xml.GetNode("DeList").ChildNodes[i].Attributes;
-                    // Child nodes that are not elements, such as comments, have no attribute
-                    // collection and are skipped. The index still counts them.
+                        deListElements[i].Attributes;
+                    // Only element children are counted, so comments and other non-element nodes
+                    // do not shift the index.
                     if (xmlAttributesCollDeList == null)
                         continue;
                     xmlAttributesCollDeList["DekId"].Value = GlobalZaoJia.gSet.DeData.DeList[i].DekId;
@@ -1201,7 +1202,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         {
             string file = System.IO.Path.Combine(DirHelper.DataDir, "Config\\SoftInfo.xml");
             var xml = new XmlHelper(file, 1);
-            xml.PropSavetoElementAttrs<SoftInfo_BasicInfo>(xml.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo);
+            xml.PropSavetoElements<SoftInfo_BasicInfo>(xml.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo, "value");
             xml.save(false);
             xml = null;
             return true;
