@@ -56,7 +56,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Remarks longer than 255 characters are ignored and the old one stays.
-                if (_Bz != value && value.Length <= 255)
+                if (_Bz != value && (value == null || value.Length <= 255))
                 {
                     _Bz = value;
                     OnPropertyChanged("Bz");
@@ -180,7 +180,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return _Mc; }
             set
             {
-                if (_Mc != value && value.Length <= 255)
+                if (_Mc != value && (value == null || value.Length <= 255))
                 {
                     // _Mc is stored before property is assigned. property calls back into Mc, and
                     // only the equality check on the stored value ends that loop.
@@ -230,7 +230,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
             set
             {
-                this.Mc = value.ToString();
+                this.Mc = value == null ? null : value.ToString();
                 OnPropertyChanged("property");
             }
         }
@@ -269,7 +269,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             set
             {
                 // Numbers longer than 10 characters are ignored.
-                if (_Xh != value && value.Length <= 10)
+                if (_Xh != value && (value == null || value.Length <= 10))
                 {
                     _Xh = value;
                     OnPropertyChanged("Xh");
