@@ -164,7 +164,10 @@ public event ActiveXmEvent MyActiveXmEvent;
 
         public void OnSaveProjectEvent(XmProject_Data xm)
         {
-            this.SaveXM(xm);
+            if (this.SaveXM != null)
+            {
+                this.SaveXM(xm);
+            }
         }
 
         /// <summary>
