@@ -51,6 +51,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public XtSet_UserDef()
         {
             Basic = new UserDefBasic();
+            Colors = new UserDef_Colors();
             Watchdog = new UserDef_Dog();
             Save = new UserDef_Save();
             CommonUnits = new List<UserDef_CyDwList>();
