@@ -157,11 +157,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return _Cd; }
             set
             {
-                // Over 255 characters the value is dropped silently and the old one stays.
-                // Assigning null while _Cd is non-null throws on the Length check.
-                if (_Cd != value && value.Length <= 255)
+                // Over 255 characters the value is cut to its first 255 characters.
+                // Null is stored as given.
+                if (_Cd != value)
                 {
-                    _Cd = value;
+                    _Cd = value == null ? null : value.Left(255);
                     OnPropertyChanged("Cd");
                 }
             }
@@ -306,11 +306,11 @@ namespace BeldeDor.WPF.ZaoJia.Models
             get { return _Gys; }
             set
             {
-                // Gys has the same 255 limit and null rule as Cd: longer input is ignored without
-                // error.
-                if (_Gys != value && value.Length <= 255)
+                // Gys has the same 255 limit and null rule as Cd: longer input is cut to 255
+                // characters.
+                if (_Gys != value)
                 {
-                    _Gys = value;
+                    _Gys = value == null ? null : value.Left(255);
                     OnPropertyChanged("Gys");
                 }
             }
