@@ -212,9 +212,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
             }
             set
             {
-                // This throws on a null value, and "property" is raised even when Mc did not
+                // A null value clears Mc, and "property" is raised even when Mc did not
                 // change.
-                Mc = value.ToString();
+                Mc = value == null ? null : value.ToString();
 
                 OnPropertyChanged("property");
 
