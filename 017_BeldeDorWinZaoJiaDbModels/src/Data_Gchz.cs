@@ -186,9 +186,15 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     }
 
                     // Each entry is matched to a public field by its exact name. If the name has
-                    // no such field, or the value cannot be assigned, the exception stops the loop
-                    // at that entry. Later entries are then left unset.
-                    ThisType.GetField(item.Name).SetValue(this, item.Value);
+                    // no such field, or the value cannot be assigned, that entry is skipped and
+                    // the loop goes on with the next one.
+                    try
+                    {
+                        ThisType.GetField(item.Name).SetValue(this, item.Value);
+                    }
+                    catch
+                    {
+                    }
                 }
             }
             catch
