@@ -133,10 +133,10 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
         public void RemoveCalculate()
         {
             // The events are cleared before the projects are disposed, so no handler fires during
-            // disposal. ListXmpro is enumerated without a null check.
+            // disposal. ListXmpro is enumerated only when it is not null.
             this.MyActiveXmEvent = null;
             this.MyActiveDwgcEvent = null;
-            foreach (var m_xmFile in this.ListXmpro)
+            foreach (var m_xmFile in this.ListXmpro ?? Enumerable.Empty<XmProject_Data>())
             {
                 m_xmFile.Dispose();
             }
