@@ -538,10 +538,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 propertyInfos.Add(p);
 
-                // A nullable property type makes DataColumn throw NotSupportedException, and a
-                // null value assigned to a row throws ArgumentException because DataRow needs
-                // DBNull.
-                dataTable.Columns.Add(p.Name, p.PropertyType);
+                dataTable.Columns.Add(p.Name, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType);
 
             });
 
@@ -553,7 +550,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                 var value = dataTable.NewRow();
 
-                propertyInfos.ForEach(p => value[p.Name] = p.GetValue(obj, null));
+                propertyInfos.ForEach(p => value[p.Name] = p.GetValue(obj, null) ?? DBNull.Value);
 
                 dataTable.Rows.Add(value);
 
