@@ -86,7 +86,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             var header = string.Empty;
 
             using (var conn =
-                new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties=\"Excel 8.0;" + header + "HDR=Yes;IMEX=1\" ; Data Source=" + strFile +
+                new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties=\"Excel 8.0;" + header + "HDR=" + (firstRowIsHeader ? "Yes" : "No") + ";IMEX=1\" ; Data Source=" + strFile +
                                     ";"))
             {
                 try
