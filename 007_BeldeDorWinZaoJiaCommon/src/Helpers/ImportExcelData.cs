@@ -27,7 +27,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
 
                 // Jet 4.0 with "Excel 8.0" reads the .xls format and runs only in a 32-bit
                 // process.
-                using (OleDbConnection mycon = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + strFile + ";Extended Properties=Excel 8.0;"))
+                using (OleDbConnection mycon = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + strFile + ";Extended Properties=\"Excel 8.0;HDR=" + (firstRowIsHeader ? "Yes" : "No") + "\";"))
                 {
                     try
                     {
@@ -77,7 +77,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                 DataSet pds = new DataSet();
                 string strCon = string.Empty;
 
-                using (OleDbConnection mycon = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + strFile+ ";Extended Properties=Excel 8.0;"))
+                using (OleDbConnection mycon = new OleDbConnection("provider=microsoft.jet.oledb.4.0;data source=" + strFile+ ";Extended Properties=\"Excel 8.0;HDR=" + (firstRowIsHeader ? "Yes" : "No") + "\";"))
                 {
                     try
                     {
