@@ -112,6 +112,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                 FtpWebResponse response;
                 response = (FtpWebResponse)request.GetResponse();
                 string describe = response.StatusDescription;
+                response.Close();
             }
             catch (Exception ex)
             {
@@ -121,10 +122,12 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
 
        public void Download(string userId, string pwd, string ftpPath, string filePath, string fileName)
         {
+            FileStream outputStream = null;
+            FtpWebResponse response = null;
             try
             {
                 //1、创建文件流
-                FileStream outputStream = new FileStream(filePath + @"\" + fileName, FileMode.Create);
+                outputStream = new FileStream(filePath + @"\" + fileName, FileMode.Create);
                 //2、创建下载的请求，创建获取FTP服务器返回的响应
                 FtpWebRequest request;
                 request = (FtpWebRequest)WebRequest.Create(new Uri(ftpPath + fileName));
@@ -134,7 +137,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
                 request.Credentials = new NetworkCredential(userId, pwd);
                 request.UsePassive = true;
                 //4、获取FTP服务器返回的响应
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response = (FtpWebResponse)request.GetResponse();
                 Stream ftpStream = response.GetResponseStream();
                 long cl = response.ContentLength;
                 //3、开一缓冲区
@@ -156,6 +159,11 @@ namespace BeldeDor.Win.ZaoJia.Common.Helpers
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (response != null) response.Close();
+                if (outputStream != null) outputStream.Close();
             }
         }
 
