@@ -205,10 +205,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         {
             List<T> lstItem = new List<T>();
             PropertyInfo[] properties = typeof(T).GetProperties();
-            // Every child node becomes one object, including any comment or text node. T needs a
-            // public parameterless constructor.
+            // Every child node that can carry attributes becomes one object; comment and text
+            // nodes are skipped. T needs a public parameterless constructor.
             foreach (XmlNode item in xNode.ChildNodes)
             {
+                if (item.Attributes == null) continue;
                 T objT = (T)Activator.CreateInstance(typeof(T));
                 foreach (PropertyInfo p in properties.Where(c => !c.DeclaringType.Name.Equals("ModelBase")))
                 {
