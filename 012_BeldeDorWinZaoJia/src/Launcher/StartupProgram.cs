@@ -750,8 +750,8 @@ namespace Launcher
             try
             {
                 Process curProcess = Process.GetCurrentProcess();
-                FileAssociation.CreateFileAssociation("." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt, DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe", DirHelper.RootDir + @"bin/" + curProcess.MainModule.ModuleName, GlobalZaoJia.gSet.Version.IntSoft == 1 ? softTitle + @"智能审核文件" : @"智能审核文件");
-                FileAssociation.CreateFileAssociation("." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt, DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe", DirHelper.RootDir + @"bin/" + curProcess.MainModule.ModuleName, GlobalZaoJia.gSet.Version.IntSoft == 1 ? softTitle + @"智能审核文件" : @"智能审核文件");
+                FileAssociation.CreateFileAssociation("." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt, "\"" + DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe\"", DirHelper.RootDir + @"bin/" + curProcess.MainModule.ModuleName, GlobalZaoJia.gSet.Version.IntSoft == 1 ? softTitle + @"智能审核文件" : @"智能审核文件");
+                FileAssociation.CreateFileAssociation("." + GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt, "\"" + DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe\"", DirHelper.RootDir + @"bin/" + curProcess.MainModule.ModuleName, GlobalZaoJia.gSet.Version.IntSoft == 1 ? softTitle + @"智能审核文件" : @"智能审核文件");
                 FileAssociation.CreateFileAssociation(".Art", "", DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe", @"Art文型文件");
                 FileAssociation.CreateFileAssociation(".SCFJ", "", DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe", @"算量文件");
                 FileAssociation.CreateFileAssociation(".xsave", "", DirHelper.RootDir + @"bin/" + curProcess.ProcessName + ".exe", @"审核文件");
