@@ -18,7 +18,10 @@ namespace WpfProgram.Tests
     /// </summary>
     public class ExcelImportTests
     {
-        /// <summary>A workbook with one sheet per array of rows; numeric text becomes a number cell, codes with a leading 0 stay text.</summary>
+        /// <summary>
+        /// A workbook with one sheet per array of rows; numeric text becomes a number cell, codes with a leading 0 stay text,
+        /// and text that starts with "=" a formula, saved with its result as Excel saves it.
+        /// </summary>
         private static string Workbook(params string[][][] sheets)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
@@ -32,11 +35,13 @@ namespace WpfProgram.Tests
                     for (int c = 0; c < sheets[s][r].Length; c++)
                     {
                         if (sheets[s][r][c] == "") continue;
-                        if (!sheets[s][r][c].StartsWith("0") && double.TryParse(sheets[s][r][c], out double d)) row.CreateCell(c).SetCellValue(d);
+                        if (sheets[s][r][c].StartsWith("=")) row.CreateCell(c).SetCellFormula(sheets[s][r][c].Substring(1));
+                        else if (!sheets[s][r][c].StartsWith("0") && double.TryParse(sheets[s][r][c], out double d)) row.CreateCell(c).SetCellValue(d);
                         else row.CreateCell(c).SetCellValue(sheets[s][r][c]);
                     }
                 }
             }
+            XSSFFormulaEvaluator.EvaluateAllFormulaCells(book);
             using (var fs = File.Create(path)) book.Write(fs);
             return path;
         }
@@ -118,6 +123,30 @@ namespace WpfProgram.Tests
 
             Assert.Equal(new[] { "C001|水泥|P.O42.5|t|452|400", "C002|黄砂||m3|120|" },
                 prices.Select(h => string.Join("|", h.CLBM, h.CLMC, h.GGXH, h.Unit, h.TaxPrice, h.UnTaxPrice)));
+        }
+
+        [Fact]
+        public void A_formula_cell_is_read_as_its_result()
+        {
+            string path = Workbook(new[]
+            {
+                new[] { "序号", "材料编码", "材料名称", "规格型号", "单位", "数量", "单价(元)", "合价(元)" },
+                new[] { "1", "C0001", "水泥", "P.O 42.5", "t", "20", "450", "=F2*G2" },
+            });
+            DataTable table = ExcelHelperNpOI.GetExcelToDataSet(path, "Sheet1").Tables[0];
+
+            Assert.Equal(9000m, ExcelSheetRows.ReadMaterials<ZaoJia_GC_Jgclb>(table, ExcelSheetRows.FindHeaderRow(table)).Single().Hj);
+        }
+
+        [Fact]
+        public void An_empty_sheet_gives_no_rows_and_the_other_sheets_are_still_read()
+        {
+            string path = Workbook(new[] { new[] { "编码", "名称", "单位", "单价" }, new[] { "C002", "黄砂", "m3", "120" } }, new string[0][]);
+            DataSet ds = ExcelHelperNpOI.GetExcelToDataSetMax(path, ExcelHelperNpOI.GetExcelSheetsOfNpOI(path));
+
+            var prices = ds.Tables.Cast<DataTable>().SelectMany(t => ExcelSheetRows.ReadPrices(t, ExcelSheetRows.FindHeaderRow(t))).ToList();
+
+            Assert.Equal(new[] { "C002|黄砂|120" }, prices.Select(h => string.Join("|", h.CLBM, h.CLMC, h.TaxPrice)));
         }
     }
 }
