@@ -189,6 +189,20 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void BackupPageRefusesACountPastTheIntegerRange()
+        {
+            List<string> seen = OpenSettings("xtsz2", f =>
+            {
+                var page = ProgramUi.Find<BackupSettingsForm>(f, "_frmBCSZ");
+                Type(page, "txtBackNum", "99999999999", "txtBackTime");
+                Assert.Equal("5", ProgramUi.Find<Control>(page, "txtBackNum").Text);
+            }, "btnOk", Answer.Message("请检查输入的数字格式是否正确"));
+
+            Assert.Single(seen, s => s.Contains("请检查"));
+            Assert.Equal(5, ReadBack().Save.BackupNum);
+        }
+
+        [Fact]
         public void CancelLeavesTheSettingsAsTheyWere()
         {
             OpenSettings("xtsz2", f => Type(ProgramUi.Find<BackupSettingsForm>(f, "_frmBCSZ"), "txtBackTime", "7", "txtBackNum"), "btnCancel");
