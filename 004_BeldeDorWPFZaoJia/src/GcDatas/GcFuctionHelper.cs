@@ -1244,9 +1244,21 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 Stream getstream = res.GetResponseStream();//创建数据流
                 StreamReader sr = new StreamReader(getstream);//流内数据
-                // The buffer is sized from Content-Length, so a response without a length (-1)
-                // fails here. A short read leaves the rest of the buffer zero-filled.
-                byte[] nbytes = new byte[length];//创建一个 byte数组
+                // The buffer is sized from Content-Length; a response without a length (-1) is
+                // read whole instead. A short read leaves the rest of the buffer zero-filled.
+                byte[] nbytes;
+                if (length < 0)
+                {
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        getstream.CopyTo(ms);
+                        nbytes = ms.ToArray();
+                    }
+                }
+                else
+                {
+                    nbytes = new byte[length];//创建一个 byte数组
+                }
                 int nReadSize = nbytes.Length;
                 int newPos = 0;
                 while (length > 0)
