@@ -224,6 +224,18 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void ExportOverALargerFileLeavesNoneOfItsBytes()
+        {
+            string path = Path.Combine(open.Folder, "旧单位工程.xls");
+            const int old = 4 << 20;
+            File.WriteAllBytes(path, Enumerable.Repeat((byte)0x55, old).ToArray());
+            // The save dialog asks whether to replace the file: yes.
+            ProgramUi.Run(() => ProgramUi.Command(main, "q0ng"), Answer.File(path), Box(DialogResult.Yes), Box());
+            Assert.True(new System.IO.FileInfo(path).Length < old);
+            Assert.Equal(10, Sheets(path).Count);
+        }
+
+        [Fact]
         public void ExportOfAllUnitProjectsWritesTheirReportsInOneWorkbook()
         {
             string path = Path.Combine(open.Folder, "全部.xls");
