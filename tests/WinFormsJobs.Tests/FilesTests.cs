@@ -292,6 +292,22 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void LocateFileOfTheStartPageKeepsTheRecentEntry()
+        {
+            string path = MakeProject("传达室.SJE");
+            OpenThroughRibbon(path);
+            CloseProjects();
+            ProgramUi.Run(() => main.OpenGuidWindow(), Answer.Window<FrmGuidWindow>(f =>
+            {
+                var grid = ProgramUi.Find<C1.Win.C1FlexGrid.C1FlexGrid>(f, "flxList");
+                grid.Row = Enumerable.Range(1, grid.Rows.Count - 1).First(r => (string)grid[r, "Location"] == path);
+                ProgramUi.Click(f, "定位文件");
+                f.Close();
+            }));
+            Assert.Contains(ProgramUi.Call(() => Launcher_RecentDocuments()), d => d.StartsWith(path + "|"));
+        }
+
+        [Fact]
         public void OpenBackupRestoresWhatTheBackupTimerWrote()
         {
             string path = MakeProject("锅炉房.SJE");
