@@ -85,7 +85,7 @@ namespace BeldeDor.Win.ZaoJia.Views.Func
             // listZhys is the flat row order; the row just above selZhys decides where its
             // children go.
             int bh = listZhys.IndexOf(selZhys);
-            if (bh == -1)
+            if (bh < 1)
             {
                 return;
             }
