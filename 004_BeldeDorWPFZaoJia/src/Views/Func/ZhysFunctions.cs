@@ -91,14 +91,13 @@ namespace BeldeDor.WPF.ZaoJia.Views.Func
         {
             //1 获取删除结点的上一个层次预算结点
             int selIndex = listZhys.IndexOf(selZhys);
-            if(selIndex == -1)
+            // At index 0, or when the row is not found, no links are built.
+            if(selIndex < 1)
             {
 
             }
             else
             {
-                // This assumes the deleted row is never the first row, because index 0 would read
-                // index -1 here.
                 CostItem3 lastZhys = listZhys[selIndex - 1];
                 //删除的结点比上一个结点大！或 删除的结点本身是0类别的节点
                 if ((lastZhys.Fbcch < selZhys.Fbcch || selZhys.Fbcch == 0) && lastZhys.Fbcch != 0)
