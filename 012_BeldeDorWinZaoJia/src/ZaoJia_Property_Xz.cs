@@ -109,9 +109,7 @@ namespace BeldeDor.Win.ZaoJia
                 if (this.isSelected != value)
                 {
                     this.isSelected = value;
-                    // The event carries the name "IsSel", not the property name. A listener
-                    // matching on the string must use "IsSel".
-                    base.OnPropertyChanged("IsSel");
+                    base.OnPropertyChanged("IsSelected");
                 }
             }
         }
