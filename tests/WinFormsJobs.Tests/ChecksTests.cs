@@ -225,6 +225,38 @@ namespace WinFormsJobs.Tests
             ProgramUi.Call(() => { form.Dispose(); return true; });
         }
 
+        [Fact]
+        public void BidCheckRestoresItsRatioOptionsOnTheNextCheck()
+        {
+            // The folder the window saves its options into on closing, named as it names it.
+            string cache = AppDomain.CurrentDomain.BaseDirectory + @"..\ConfigCache";
+            Directory.CreateDirectory(cache);
+            try
+            {
+                ProgramUi.Call(() =>
+                {
+                    var first = new frmCheckBphBj(Project(Unit("土建工程")), null);
+                    ProgramUi.Find<TextBox>(first, "Ratio2Box").Text = "7";
+                    typeof(frmCheckBphBj).GetMethod("SaveSettings", Private).Invoke(first, null);
+                    first.Dispose();
+                    return true;
+                });
+                string ratio = ProgramUi.Call(() =>
+                {
+                    var next = new frmCheckBphBj(Project(Unit("土建工程")), null);
+                    typeof(frmCheckBphBj).GetMethod("LoadSettings", Private).Invoke(next, null);
+                    string text = ProgramUi.Find<TextBox>(next, "Ratio2Box").Text;
+                    next.Dispose();
+                    return text;
+                });
+                Assert.Equal("7", ratio);
+            }
+            finally
+            {
+                Directory.Delete(cache, true);
+            }
+        }
+
         /// <summary>Opens the project check from the ribbon (数据对比) and gives its two grids' rows.</summary>
         private List<string>[] RunProjectCheck(Action<frmCheckGcView> before = null)
         {
