@@ -438,7 +438,7 @@ namespace BeldeDor.Win.ZaoJia
                     continue;
                 }
                 var srcValue = propertyInfo.GetValue(oSource, null);
-                SetValue<T1>(newSource, target1, srcValue is Color ? string.Format("{0},{1},{2},{3}", ((Color)srcValue).A, ((Color)srcValue).R, ((Color)srcValue).G, ((Color)srcValue).B) : srcValue.ToString());
+                SetValue<T1>(newSource, target1, srcValue is byte[] ? Convert.ToBase64String((byte[])srcValue) : srcValue is Color ? string.Format("{0},{1},{2},{3}", ((Color)srcValue).A, ((Color)srcValue).R, ((Color)srcValue).G, ((Color)srcValue).B) : srcValue.ToString());
             }
         }
 
