@@ -279,6 +279,28 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void FilterWindowOpensWithNoProjectTypeWhenEveryFileIsTheReference()
+        {
+            ProgramUi.Call(() => Show(2));
+            List<fileinfo> compared = ProgramUi.Call(() => Doc.filelist.Where(f => !f.xmcz).ToList());
+            ProgramUi.Call(() => { compared.ForEach(f => f.xmcz = true); return true; });
+            try
+            {
+                ProgramUi.Run(() => ProgramUi.Command(main, "reset"));
+                frmDingZhiCK filter = ProgramUi.Call(() => Application.OpenForms.OfType<frmDingZhiCK>().Single());
+                Assert.Equal(0, ProgramUi.Call(() => ProgramUi.Find<ComboBox>(filter, "cmbxmlx").Items.Count));
+            }
+            finally
+            {
+                ProgramUi.Run(() =>
+                {
+                    compared.ForEach(f => f.xmcz = false);
+                    Application.OpenForms.OfType<frmDingZhiCK>().ToList().ForEach(f => f.Close());
+                });
+            }
+        }
+
+        [Fact]
         public void MoveUpOpensTheProjectFilesOfTheDocument()
         {
             ProgramUi.Run(() => ProgramUi.Command(main, "set6"), Answer.Window<NewXm>(f =>
