@@ -293,7 +293,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.UndoRedos
                         zhys = CurrentGc.dwgc_data.gZhys.gDicDjCsxm;
                     index = zhys.IndexOf(zhysItem);
                     //前一个给空
-                    if (index != 0)
+                    if (index > 0)
                     {
                         // The neighbour may never have been keyed yet, so it is keyed here before
                         // its Key is stored as the anchor. Otherwise the anchor would be 0.
