@@ -260,7 +260,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
                     // 1 stands for the head of the list; for example an item at position 3 is
                     // anchored by the Key of the item at 2, which is numbered first if it had
                     // none.
-                    if (pos != 0)
+                    if (pos > 0)
                     {
                         if (col[pos-1].Key==0)
                         {
