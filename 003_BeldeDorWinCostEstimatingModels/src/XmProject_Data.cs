@@ -153,7 +153,10 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
         /// </summary>
         public void OnSaveProjectEvent(XmProject_Data xm)
         {
-            this.SaveXM.Invoke(xm);
+            if (this.SaveXM != null)
+            {
+                this.SaveXM.Invoke(xm);
+            }
         }
 
         public void RemoveCalculate()
