@@ -91,5 +91,16 @@ namespace Models.Tests
             Assert.NotNull(unit.ur.InsertInUnDoRedo(cmd, "修改名称", entry.Mc));
             Assert.Single(unit.OpHistory);
         }
+
+        [Fact]
+        public void A_change_of_a_row_outside_the_unit_lists_is_recorded()
+        {
+            var unit = UnitWithRow(out _);
+            var row = new ZaoJia_GC_Zhys { Bh = "010101003001", Mc = "挖沟槽土方" };
+
+            var cmd = new UndoRedoData(row, Operate.Change, unit);
+
+            Assert.Equal(1, cmd.GetCount());
+        }
     }
 }
