@@ -39,5 +39,17 @@ namespace Models.Tests
             var data = (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(bytes.serbyte_dwgc_data);
             Assert.Equal(1.5m, data.gQtxm.gDicZcbfwf.Single().Fl);
         }
+
+        [Fact]
+        public void Saving_a_unit_leaves_its_unlinked_install_fee_rows_in_memory()
+        {
+            var data = new Dwgc_Data();
+            data.gAzfy.Add(new InstallFeeCalc { CalcId = 7 });
+
+            var saved = (Dwgc_Data)SaveOpenManager.Loadbyte2ObjZip(SaveOpenManager.SaveObj2byteZip(data));
+
+            Assert.Empty(saved.gAzfy);
+            Assert.Equal(7, data.gAzfy.Single().CalcId);
+        }
     }
 }
