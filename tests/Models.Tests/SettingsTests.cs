@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.Win.ZaoJiaDb.Models;
 using Xunit;
 
@@ -36,6 +38,28 @@ namespace Models.Tests
             Assert.Equal(1, range.Fw1);
             Assert.Equal(3, range.Fw2);
             Assert.Equal(26m, bill.JsffList.First(j => j.eJsff == EnumJSFF.增值税一般计税).JjcxFlList.First().Fl);
+        }
+
+        [Fact]
+        public void A_rate_book_change_is_saved_when_the_list_holds_a_comment()
+        {
+            string path = Path.Combine(DirHelper.DataDir, "Config", "DeData.xml");
+            byte[] shipped = File.ReadAllBytes(path);
+            try
+            {
+                File.WriteAllText(path, File.ReadAllText(path).Replace("<DeList>", "<DeList>\n    <!-- 定额库 -->"));
+                Settings.getInstance().ReadAllSettings();
+                GlobalZaoJia.gSet.DeData.DeList[0].Alias = "土建";
+
+                Assert.True(Settings.getInstance().SaveConfigDeData());
+                Settings.getInstance().ReadAllSettings();
+                Assert.Equal("土建", GlobalZaoJia.gSet.DeData.DeList.Single().Alias);
+            }
+            finally
+            {
+                File.WriteAllBytes(path, shipped);
+                Settings.getInstance().ReadAllSettings();
+            }
         }
     }
 }
