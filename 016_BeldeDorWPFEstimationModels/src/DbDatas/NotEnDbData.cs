@@ -190,9 +190,17 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
                             // The id is recorded before the three loads. The loaders read through
                             // dbhelper_DEK, which already points at the new file at this point.
                             m_StrDekID = StrDekID;
-                            list_De_Dwgj = GetDeDwgj(StrDekID);
-                            list_De_Detree = Getlist_De_Detree(StrDekID);
-                            list_De_RcjMx = GetDeRcjMx(StrDekID);
+                            try
+                            {
+                                list_De_Dwgj = GetDeDwgj(StrDekID);
+                                list_De_Detree = Getlist_De_Detree(StrDekID);
+                                list_De_RcjMx = GetDeRcjMx(StrDekID);
+                            }
+                            catch
+                            {
+                                dbhelper_DEK.connection_sqlite.Close();
+                                throw;
+                            }
 
 
                             // The entry is added only after all three loads return. If a load
@@ -1923,7 +1931,7 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
             lstDezc.AddRange(EntityHelper.DatabTableToList<QuotaMain>(dbhelper_DEK.ExecuteDataTable(strsql)));
 
             // For mix rows, PbLb is chaifenstyle. In this query that is always 1.
-            strsql = "select aa.debh as DeBh,bb.pbbh as Bh,bb.pbmc as Mc,bb.dw as Dw,bb.pbdj as Dj,aa.sl as Sl,2 as RcjLb,0 as RcjLbMx,chaifenstyle as PbLb,IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3,aa.Mchbz as Mchbz from jd_gujiacl aa inner join jd_peibi bb on aa.rcjid=bb.rcjid  where UPPER(aa.debh)='" + EscapeSql(strDebh.ToUpper()) + "' and aa.chaifenstyle=1";
+            strsql = "select aa.debh as DeBh,bb.pbbh as Bh,bb.pbmc as Mc,bb.dw as Dw,bb.pbdj as Dj,aa.sl as Sl,2 as RcjLb,0 as RcjLbMx,chaifenstyle as PbLb,IsChaiFen as IsChaiFen,bb.Hsdj,bb.Sjfl,bb.Csdj,bb.Hsdj2,bb.Sjfl2,bb.Csdj2,bb.Hsdj3,bb.Sjfl3,bb.Csdj3,aa.Mchbz as Mchbz from jd_gujiacl aa inner join jd_peibi bb on aa.rcjid=bb.rcjid  where UPPER(aa.debh)='" + EscapeSql(strDebh.ToUpper()) + "' and aa.chaifenstyle=1";
             dt = dbhelper_DEK.ExecuteDataTable(strsql);
             lstDezc.AddRange(EntityHelper.DatabTableToList<QuotaMain>(dt));
             // Materials use chaifenstyle 0 and keep their subcategory from the quota. Equipment
