@@ -1793,9 +1793,17 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                     m_StrDekID = StrDekID;
                     // Unit costs, the quota tree and the resource list are read once per library
                     // and kept for the life of this object.
-                    list_De_Dwgj = GetDeDwgj(StrDekID);
-                    list_De_Detree = Getlist_De_Detree(StrDekID);
-                    list_De_RcjMx = GetDeRcjMx(StrDekID);
+                    try
+                    {
+                        list_De_Dwgj = GetDeDwgj(StrDekID);
+                        list_De_Detree = Getlist_De_Detree(StrDekID);
+                        list_De_RcjMx = GetDeRcjMx(StrDekID);
+                    }
+                    catch
+                    {
+                        dbhelper_DEK.connection_sqlite.Close();
+                        throw;
+                    }
                     DicDekInfo.Add(StrDekID, new DekInfo
                     {
                         dbhelper_DEK = dbhelper_DEK,
