@@ -279,9 +279,17 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.DbDatas
                 // through dbhelper_DEK. The entry is cached only after all three have loaded.
                 dbhelper_DEK.OpenConn();
                 m_StrDekID = StrDekID;
-                list_De_Dwgj = GetDeDwgj(StrDekID);
-                list_De_Detree = Getlist_De_Detree(StrDekID);
-                list_De_RcjMx = GetDeRcjMx(StrDekID);
+                try
+                {
+                    list_De_Dwgj = GetDeDwgj(StrDekID);
+                    list_De_Detree = Getlist_De_Detree(StrDekID);
+                    list_De_RcjMx = GetDeRcjMx(StrDekID);
+                }
+                catch
+                {
+                    dbhelper_DEK.connection_sqlite.Close();
+                    throw;
+                }
 
                 DicDekInfo.Add(StrDekID, new DekInfo() { dbhelper_DEK = dbhelper_DEK, list_De_Dwgj = list_De_Dwgj, list_De_Detree = list_De_Detree, list_De_RcjMx = list_De_RcjMx });
             }
