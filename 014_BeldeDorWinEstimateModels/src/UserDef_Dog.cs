@@ -76,7 +76,13 @@ namespace BeldeDor.Win.ZaoJia.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = IsNet.GetHashCode();
+                hash = hash * 31 + (Ip == null ? 0 : Ip.GetHashCode());
+                hash = hash * 31 + Port.GetHashCode();
+                return hash;
+            }
         }
     }
 }
