@@ -73,12 +73,15 @@ namespace BeldeDor.Win.ZaoJiaDb.Models
 
             return true;
         }
-        /// <summary>
-        /// The hash comes from ModelBase and is not computed from IsNet, Ip or Port.
-        /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = IsNet.GetHashCode();
+                hash = hash * 31 + (Ip == null ? 0 : Ip.GetHashCode());
+                hash = hash * 31 + Port.GetHashCode();
+                return hash;
+            }
         }
     }
 }
