@@ -50,7 +50,12 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models {
         }
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            unchecked {
+                int hash = IsNet.GetHashCode();
+                hash = hash * 31 + (Ip == null ? 0 : Ip.GetHashCode());
+                hash = hash * 31 + Port.GetHashCode();
+                return hash;
+            }
         }
     }
 }
