@@ -33,12 +33,12 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// </summary>
         public List<ReportTip> ReportSetTips;
         /// <summary>
-        /// Creates every member except Colors, which stays null until it is assigned. The lists
-        /// start empty.
+        /// Creates every member. The lists start empty.
         /// </summary>
         public XtSet_UserDef()
         {
             Basic = new UserDefBasic();
+            Colors = new UserDef_Colors();
             this.Dog = new UserDef_Dog();
             this.Save = new UserDef_Save();
             this.lstCydw = new List<UserDef_CyDwList>();
