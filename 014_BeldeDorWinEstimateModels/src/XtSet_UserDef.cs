@@ -25,6 +25,7 @@ namespace BeldeDor.Win.ZaoJia.Models
         public XtSet_UserDef()
         {
             Basic = new UserDefBasic();
+            Colors = new UserDef_Colors();
             Dog = new UserDef_Dog();
             Save = new UserDef_Save();
             lstCydw = new List<UserDef_CyDwList>();
