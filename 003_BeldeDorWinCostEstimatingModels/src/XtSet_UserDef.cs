@@ -29,12 +29,12 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
         public List<ReportTip> ReportSetTips;
 
         /// <summary>
-        /// Every list starts empty. Colors is the one member not created here, so it is null on a
-        /// new instance until assigned.
+        /// Every list starts empty.
         /// </summary>
         public XtSet_UserDef()
         {
             Basic = new UserDefBasic();
+            Colors = new UserDef_Colors();
             Dog = new UserDef_Dog();
             Save = new UserDef_Save();
             lstCydw = new List<UserDef_CyDwList>();
