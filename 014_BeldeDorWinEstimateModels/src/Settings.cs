@@ -1088,7 +1088,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         {
             string configFile = Path.Combine(DirHelper.DataDir, @"Config\SoftInfo.xml");
             var xmlHelperMPS = new XmlHelper(configFile, false);
-            xmlHelperMPS.PropSavetoElementAttrs<SoftInfo_BasicInfo>(xmlHelperMPS.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo);
+            xmlHelperMPS.PropSavetoElements<SoftInfo_BasicInfo>(xmlHelperMPS.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo, "value");
             xmlHelperMPS.save(false);
             xmlHelperMPS = null;
             return true;
