@@ -834,12 +834,13 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
             {
                 string path = Path.Combine(DirHelper.DataDir, "Config\\DeData.xml");
                 Xml xhelper = new Xml(path, false);
+                var deListElements = xhelper.GetNode("DeList").ChildNodes.OfType<XmlElement>().ToList();
                 for (int i = 0; i < GlobalZaoJia.gSet.DeData.DeList.Count; i++)
                 {
-                    // Entries are matched by position. The i-th child of DeList is assumed to be
-                    // the i-th loaded entry. Extra child nodes stay unchanged, and fewer nodes
+                    // Entries are matched by position. The i-th child element of DeList is assumed
+                    // to be the i-th loaded entry. Extra child nodes stay unchanged, and fewer nodes
                     // than entries makes the indexer throw, which is reported as a failed save.
-                    XmlAttributeCollection Attr = xhelper.GetNode("DeList").ChildNodes[i].Attributes;
+                    XmlAttributeCollection Attr = deListElements[i].Attributes;
                     if (Attr != null)
                     {
                         // The attribute names must already exist on the node. A missing one gives
@@ -1026,7 +1027,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models
             string path = Path.Combine(DirHelper.DataDir, "Config\\SoftInfo.xml");
             var xhelper = new Xml(path, 1);
             // Only BasicInfo is written. The Precision values read at startup are not saved back.
-            xhelper.PropSavetoElementAttrs<SoftInfo_BasicInfo>(xhelper.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo);
+            xhelper.PropSavetoElements<SoftInfo_BasicInfo>(xhelper.GetNode("BasicInfo"), GlobalZaoJia.gSet.SoftInfo.BasicInfo, "value");
             xhelper.save(false);
             xhelper = null;
             return true;
