@@ -42,5 +42,19 @@ namespace Models.Tests
             byte[] row = ((List<byte[]>)SaveOpenManager.Loadbyte2ObjZip(bytes.serbyte_fbfx)).Single();
             Assert.Equal(1, ZaoJia_GC_Zhys.ReadFromStream(new MemoryStream(row), data.m_fileinfo.FileVersion).Ysid);
         }
+
+        [Fact]
+        public void A_layer_row_keeps_a_code_over_80_characters_when_written_and_read_back()
+        {
+            string code = new string('A', 90);
+            var row = new ZaoJia_GC_Zhys { Fbcch = 1 };
+            row.Bh = code;
+            var stream = new MemoryStream();
+
+            ZaoJia_GC_Zhys.WriteToStream(row, stream);
+            stream.Position = 0;
+
+            Assert.Equal(code, ZaoJia_GC_Zhys.ReadFromStream(stream, GlobalZaoJia.g_AppVar.DwgcDataVersion).Bh);
+        }
     }
 }
