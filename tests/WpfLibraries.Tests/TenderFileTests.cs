@@ -67,5 +67,20 @@ namespace WpfLibraries.Tests
             Assert.Equal(new[] { "921429.htzb" }, Directory.GetFiles(target).Select(Path.GetFileName).ToArray());
             Assert.Equal("content of 921429.htzb", File.ReadAllText(Path.Combine(target, "921429.htzb")));
         }
+
+        [Fact]
+        public void ABidFileMadeAgainOverALargerOneHoldsOnlyTheNewBid()
+        {
+            string bid = Path.Combine(dir, "投标.XWT");
+            File.WriteAllText(Path.Combine(dir, "new.dll"), new string('x', 5000));
+            new XceedZipCompressClass().ZipToubiaoXML(dir, bid);
+            File.WriteAllText(Path.Combine(dir, "new.dll"), "second bid");
+            new XceedZipCompressClass().ZipToubiaoXML(dir, bid);
+
+            byte[] wrapped = File.ReadAllBytes(bid);
+            using (var zip = new ZipFile(new MemoryStream(wrapped, 256, wrapped.Length - 512)) { Password = "ZIP_PASSWORD_PLACEHOLDER" })
+            using (var reader = new StreamReader(zip.GetInputStream(zip[0])))
+                Assert.Equal("second bid", reader.ReadToEnd());
+        }
     }
 }
