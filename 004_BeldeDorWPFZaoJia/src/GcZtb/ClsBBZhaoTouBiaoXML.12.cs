@@ -290,7 +290,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
       // children are grouped by ClID and price and their Sjsl summed, the other unsplit labour and material
       // lines are written one by one; machine lines (3, no sub-category) are grouped when they are roots and
       // written one by one when they hang under a parent, split and unsplit lines apart; lines in the two
-      // special units form the last pass. The classification is the one CostCalculator.34 uses for the same lines.
+      // special units form the last pass. The classification is the one CostCalculator.DelegateCacheLevelSubtotals uses for the same lines.
       internal bool IsTypeOneRootItem(CostItem dezc) => dezc.RcjLb == 1 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && !dezc.IsChaiFen && (dezc.PbParent != null || dezc.Children != null);
 
       internal bool IsTypeTwoLeaf(CostItem dezc) => dezc.RcjLb == 2 && !(dezc.Dw == StringTable.StringLookup.GetString(44336) || dezc.Dw == StringTable.StringLookup.GetString(60182)) && dezc.PbParent == null && dezc.Children == null;

@@ -17,7 +17,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
             /// <summary>
             /// Provisional-material rows and bill resources pair on price, code, name and unit, the
-            /// fields the bill-resource flagging of CostCalculator.24 joins on.
+            /// fields the bill-resource flagging of CostCalculator.ResourceSummary joins on.
             /// </summary>
             internal CodeKey<decimal, string, string, string> CreateZgjclbNameRecord(GcZgjclRecord c1) => new CodeKey<decimal, string, string, string>(c1.Dej, c1.Bh, c1.Mc, c1.Dw);
 
@@ -282,10 +282,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
             internal DezcLink<RcjRecord> WrapRcjHzB(CostItem c1, RcjRecord c2) => new DezcLink<RcjRecord>(c2);
 
-            // The delegates of ApplyDezcFlags (CostCalculator.23): quota lines are paired with the provisional
+            // The delegates of ApplyDezcFlags (CostCalculator.ConsumptionAndFlags): quota lines are paired with the provisional
             // and client-supplied material lists on price, code, name and unit, and with the locked summary rows
             // on code, name, unit, price, category and sub-category, the keys the bill-resource flagging of
-            // CostCalculator.24 uses. Materials (category 2) and the material parts of machines (category 3
+            // CostCalculator.ResourceSummary uses. Materials (category 2) and the material parts of machines (category 3
             // with a sub-category) carry the provisional and supplied flags.
             internal bool IsLevel2Or3WithMx(CostItem dezc) => dezc.RcjLb == 2 || (dezc.RcjLb == 3 && dezc.RcjLbMx != 0);
 
