@@ -187,7 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// 公式转换,返回公式值
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string EvaluateFormula(string com, Dictionary<string, ZaoJia_GC_Qfblb> dicbl, List<CostItem3> ListCode, ref bool b)
+        private string EvaluateFormula(string com, Dictionary<string, ZaoJia_GC_Qfblb> dicbl, List<CostItem3> ListCode, ref bool reportMissing)
         {
             // The formula is cleaned in the same way in ExtractOperands, so both see the same
             // operands.
@@ -222,10 +222,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             Qfblb = dicbl.FirstOrDefault(codeFilter.MatchesBlLbKey).Value;
                             if (Qfblb == null)
                             {
-                                // b is shared by reference across calls, so a missing code is
+                                // reportMissing is shared by reference across calls, so a missing code is
                                 // reported only once; the code is then still replaced with a fixed
                                 // value so the formula can be evaluated.
-                                if (b)
+                                if (reportMissing)
                                 {
                                     string error = string.Empty;
                                     if (g_BolAddTSInfo)
@@ -237,7 +237,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                         error = StringTable.StringLookup.GetString(168972) + str1 + StringTable.StringLookup.GetString(168990);
                                     }
                                     ExpMessageBox.Show(null, error, StringTable.StringLookup.GetString(13110), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, true);
-                                    b = false;
+                                    reportMissing = false;
                                 }
                                 strcom = strcom.Replace(str1, StringTable.StringLookup.GetString(15304));
                             }

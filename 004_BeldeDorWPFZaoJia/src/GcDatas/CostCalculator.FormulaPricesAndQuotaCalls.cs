@@ -14,92 +14,92 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 {
 	public partial class CostCalculator : ICalculate
 	{
-		private CostItem3 FindTopAncestor (CostItem3 a, bool b = true)
+		private CostItem3 FindTopAncestor (CostItem3 item, bool stopBelowMinusOne = true)
 		{
 			// In this mode the climb stops below any parent whose Fbcch is -1. The result is the
 			// highest ancestor reached without crossing into such a parent.
-			if (b)
+			if (stopBelowMinusOne)
 			{
-				if (a.Parent != null && a.Parent.Fbcch != - 1)
+				if (item.Parent != null && item.Parent.Fbcch != - 1)
 				{
-					return FindTopAncestor (a.Parent, b);
+					return FindTopAncestor (item.Parent, stopBelowMinusOne);
 				}
 				else
 				{
-					return a;
+					return item;
 				}
 			}
 			else
 			{
-				if (a.Parent != null)
+				if (item.Parent != null)
 				{
-					return FindTopAncestor (a.Parent, b);
+					return FindTopAncestor (item.Parent, stopBelowMinusOne);
 				}
 				else
 				{
-					return a;
+					return item;
 				}
 			}
 			;
 		}
 
-		private void UpdateCodeReferences (ZaoJia_Property a, List<CostItem3> ListParentCodeZhys, List<CostItem3> listcodeHasZhys, string b)
+		private void UpdateCodeReferences (ZaoJia_Property property, List<CostItem3> ListParentCodeZhys, List<CostItem3> listcodeHasZhys, string code)
 		{
-			foreach (CostItem3 d in listcodeHasZhys)
+			foreach (CostItem3 codeItem in listcodeHasZhys)
 			{
-				List<CostItem3> e = GetAncestors (d);
-				List<CostItem3> g = e.Where(item => item.Fbcch == - 1).ToList();
-				List<CostItem3> h = g.Where(HasMatchingEntry).ToList();
-				if (String.IsNullOrEmpty(d.Jsjc))
+				List<CostItem3> ancestors = GetAncestors (codeItem);
+				List<CostItem3> minusOneAncestors = ancestors.Where(item => item.Fbcch == - 1).ToList();
+				List<CostItem3> matchedAncestors = minusOneAncestors.Where(HasMatchingEntry).ToList();
+				if (String.IsNullOrEmpty(codeItem.Jsjc))
 				{
-					d.Jsjc = d.Jsgs;
+					codeItem.Jsjc = codeItem.Jsgs;
 				}
-				if (!d.Jsjc.Contains(StringTable.StringLookup.GetString(169082)))
+				if (!codeItem.Jsjc.Contains(StringTable.StringLookup.GetString(169082)))
 				{
-					d.Jsjc += StringTable.StringLookup.GetString(169174);
+					codeItem.Jsjc += StringTable.StringLookup.GetString(169174);
 					// Zhhj is reset once per matching ancestor, so any match at all leaves it at
 					// zero.
-					foreach (var n in h)
+					foreach (var n in matchedAncestors)
 					{
-						d.Zhhj = 0m;
+						codeItem.Zhhj = 0m;
 					}
 				}
-				// The code b is appended only once, so repeated calls do not duplicate it.
-				if (!d.Jsjc.Contains (b))
+				// The code is appended only once, so repeated calls do not duplicate it.
+				if (!codeItem.Jsjc.Contains (code))
 				{
-					d.Jsjc = d.Jsjc + StringTable.StringLookup.GetString(18464) + b;
+					codeItem.Jsjc = codeItem.Jsjc + StringTable.StringLookup.GetString(18464) + code;
 				}
-				if (!ListParentCodeZhys.Contains (d))
+				if (!ListParentCodeZhys.Contains (codeItem))
 				{
 					// The marker is stripped again from items that are not in ListParentCodeZhys.
-					d.Jsjc = d.Jsjc.Replace(StringTable.StringLookup.GetString(169174), "");
+					codeItem.Jsjc = codeItem.Jsjc.Replace(StringTable.StringLookup.GetString(169174), "");
 				}
 			}
 			;
 		}
 
-		private void CalculateItemPrices (ZaoJia_Property a, List<CostItem3> ListSortZhys, List<CostItem3> ListCode)
+		private void CalculateItemPrices (ZaoJia_Property property, List<CostItem3> ListSortZhys, List<CostItem3> ListCode)
 		{
 			
 			if (ListSortZhys.Any())
 			{
-				string c = String.Empty;
-				bool d = true;
+				string formula = String.Empty;
+				bool reportMissing = true;
                 // When true, the total is the unit price times Yssl. When false, the formula
                 // result is taken as the total and the unit price is derived from Sjgcl.
-                bool isCalcZhhj = a.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(23782)) == StringTable.StringLookup.GetString(132600); ;
+                bool isCalcZhhj = property.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(23782)) == StringTable.StringLookup.GetString(132600); ;
                 foreach (CostItem3 jsItem in ListSortZhys)
                 {
-                    c = jsItem.Jsgs ?? "";
-                    if (c == "")
+                    formula = jsItem.Jsgs ?? "";
+                    if (formula == "")
                     {
                         CalculateParentPrice(jsItem);
                     }
                     else
                     {
-                        // The flag d is shared by reference across all items in this loop.
-                        c = EvaluateFormula(c, a.dwgc_data.gGchz.gDicQfbl, ListCode, ref d);
-                        jsItem.Jsjs = MathExtension.Round(g_CalEngine.Evaluate(c), GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                        // The flag reportMissing is shared by reference across all items in this loop.
+                        formula = EvaluateFormula(formula, property.dwgc_data.gGchz.gDicQfbl, ListCode, ref reportMissing);
+                        jsItem.Jsjs = MathExtension.Round(g_CalEngine.Evaluate(formula), GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
                         jsItem.Txf = decimal.Zero;
                         if (isCalcZhhj)
                         {
@@ -114,18 +114,18 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             // dividing.
                             jsItem.Zhdj = jsItem.Sjgcl == decimal.Zero ? jsItem.Zhhj : MathExtension.Round(jsItem.Zhhj / jsItem.Sjgcl, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
                         }
-                        if (a.dwgc_data.gZhys.gDicFtmx.Any())
+                        if (property.dwgc_data.gZhys.gDicFtmx.Any())
                         {
-                            List<ZaoJia_GC_FtMb> n = a.dwgc_data.gZhys.gDicFtmx.Where(h => h.ListFtMb.Any()).SelectMany(h => h.ListFtMb, (h, i) => i).ToList();
+                            List<ZaoJia_GC_FtMb> templateShares = property.dwgc_data.gZhys.gDicFtmx.Where(h => h.ListFtMb.Any()).SelectMany(h => h.ListFtMb, (h, i) => i).ToList();
                             // This is the sum of every apportioned amount aimed at this item. It
                             // is 0 when no template entry matches.
-                            decimal o = n.Where(h => h.Ysid == jsItem.Ysid).Sum(h => h.Zhje);
-                            jsItem.Txf = o;
+                            decimal sharedAmount = templateShares.Where(h => h.Ysid == jsItem.Ysid).Sum(h => h.Zhje);
+                            jsItem.Txf = sharedAmount;
                             jsItem.Zhhj += jsItem.Txf;
-                            List<ZaoJia_GC_FtY> p = a.dwgc_data.gZhys.gDicFtmx.Where(h => h.ListFty.Any()).SelectMany(h => h.ListFty, (h, i) => i).ToList();
+                            List<ZaoJia_GC_FtY> sourceShares = property.dwgc_data.gZhys.gDicFtmx.Where(h => h.ListFty.Any()).SelectMany(h => h.ListFty, (h, i) => i).ToList();
                             // Items listed as apportioning sources (ListFty) keep IsTxy but end
                             // with a zero total, even after their share was added above.
-                            if (p.Any(h => h.Ysid == jsItem.Ysid))
+                            if (sourceShares.Any(h => h.Ysid == jsItem.Ysid))
                             {
                                 jsItem.IsTxy = true;
                                 jsItem.Txf = decimal.Zero;
@@ -147,44 +147,44 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     // the updated totals.
                     if (jsItem.IsZd)
                     {
-                        SetSummaryTotal(a);
+                        SetSummaryTotal(property);
                     }
                 }
             }
         }
 
-        private void CalculateParentPrice (CostItem3 a)
+        private void CalculateParentPrice (CostItem3 item)
 		{
-			if(!String.IsNullOrEmpty(a.Jsgs))
+			if(!String.IsNullOrEmpty(item.Jsgs))
 				return;
-            decimal b = a.Children.Sum(c => c.Zhhj);
+            decimal childrenTotal = item.Children.Sum(c => c.Zhhj);
             // Each parent value comes from the sum of its children's totals. A zero Sjgcl or Yssl
             // counts as 1, so the division is never by zero. Zhdj is rounded to 2 places, but Zhhj
             // is left unrounded. For example, children summing to 300 with Sjgcl 3 and Yssl 6 give
             // Zhdj 100 and Zhhj 600.
-            a.Zhdj = MathExtension.Round(b / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl), 2);
-            a.Zhhj = b * (a.Yssl == decimal.Zero ? decimal.One : a.Yssl) / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl);
-            UpdateDeviationRate(a);
+            item.Zhdj = MathExtension.Round(childrenTotal / (item.Sjgcl == decimal.Zero ? decimal.One : item.Sjgcl), 2);
+            item.Zhhj = childrenTotal * (item.Yssl == decimal.Zero ? decimal.One : item.Yssl) / (item.Sjgcl == decimal.Zero ? decimal.One : item.Sjgcl);
+            UpdateDeviationRate(item);
         }
 
-        private void CalculateChildrenPrices (List<CostItem3> ListJsgs, CostItem3 a)
+        private void CalculateChildrenPrices (List<CostItem3> ListJsgs, CostItem3 item)
 		{
 			// An item with its own formula is skipped together with its whole subtree. Its
 			// children are then not recalculated by this pass.
-			if (ListJsgs.Contains (a))
+			if (ListJsgs.Contains (item))
 			{
 			}
 			else
 			{
-				foreach (var d in a.Children)
+				foreach (var child in item.Children)
 				{
-					CalculateChildrenPrices (ListJsgs, d);
+					CalculateChildrenPrices (ListJsgs, child);
 				}
 				;
-				decimal b = a.Children.Sum(c => c.Zhhj);
-                a.Zhdj = MathExtension.Round(b / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl), 2);
-                a.Zhhj = b * (a.Yssl == decimal.Zero ? decimal.One : a.Yssl) / (a.Sjgcl == decimal.Zero ? decimal.One : a.Sjgcl);
-                UpdateDeviationRate(a);
+				decimal childrenTotal = item.Children.Sum(c => c.Zhhj);
+                item.Zhdj = MathExtension.Round(childrenTotal / (item.Sjgcl == decimal.Zero ? decimal.One : item.Sjgcl), 2);
+                item.Zhhj = childrenTotal * (item.Yssl == decimal.Zero ? decimal.One : item.Yssl) / (item.Sjgcl == decimal.Zero ? decimal.One : item.Sjgcl);
+                UpdateDeviationRate(item);
 			}
 		}
 
@@ -192,60 +192,60 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 		{
 			// Parent and child links are rebuilt first, because the sums below walk Items.
 			GcDataArrange.ResetChildAndParent (pData.gGcList);
-			foreach (var a in pData.gGcList)
+			foreach (var unit in pData.gGcList)
 			{
 				// Leaf entries (Lb 3) are only sources for the sums and are never assigned totals.
-				if (a.Lb != 3)
+				if (unit.Lb != 3)
 				{
-					a.Zzj = SumPropertyValue (a, StringTable.StringLookup.GetString(60576));
-					a.FbfxHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169192));
-					a.CsxmHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169208));
-					a.QtxmHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169224));
-					a.GfHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169240));
-					a.SjHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169252));
-					a.Aqwm = SumPropertyValue (a, StringTable.StringLookup.GetString(169264));
-					a.Zgj = SumPropertyValue (a, StringTable.StringLookup.GetString(97042));
-					a.Zlje = SumPropertyValue (a, StringTable.StringLookup.GetString(86384));
-					a.Zygczgj = SumPropertyValue (a, StringTable.StringLookup.GetString(169276));
-					a.JrgHj = SumPropertyValue (a, StringTable.StringLookup.GetString(169294));
-					a.Zcbfwf = SumPropertyValue (a, StringTable.StringLookup.GetString(87476));
+					unit.Zzj = SumPropertyValue (unit, StringTable.StringLookup.GetString(60576));
+					unit.FbfxHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169192));
+					unit.CsxmHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169208));
+					unit.QtxmHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169224));
+					unit.GfHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169240));
+					unit.SjHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169252));
+					unit.Aqwm = SumPropertyValue (unit, StringTable.StringLookup.GetString(169264));
+					unit.Zgj = SumPropertyValue (unit, StringTable.StringLookup.GetString(97042));
+					unit.Zlje = SumPropertyValue (unit, StringTable.StringLookup.GetString(86384));
+					unit.Zygczgj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169276));
+					unit.JrgHj = SumPropertyValue (unit, StringTable.StringLookup.GetString(169294));
+					unit.Zcbfwf = SumPropertyValue (unit, StringTable.StringLookup.GetString(87476));
 				}
 			}
 			;
 		}
 
-		private decimal SumPropertyValue (ZaoJia_Property a, string b)
+		private decimal SumPropertyValue (ZaoJia_Property unit, string propertyName)
 		{
 			// Entries with Lb 3 are leaves. They read a decimal property by name through
 			// reflection, and a missing or read-only property yields 0. Other entries sum their
 			// Items recursively.
-			if (a.Lb == 3)
+			if (unit.Lb == 3)
 			{
-				decimal g;
-				g = 0;
-				PropertyInfo[] h = typeof (ZaoJia_Property).GetProperties();
-				PropertyInfo i = h.FirstOrDefault(j => j.Name == b);
-				if (i != null && i.CanWrite)
+				decimal value;
+				value = 0;
+				PropertyInfo[] properties = typeof (ZaoJia_Property).GetProperties();
+				PropertyInfo property = properties.FirstOrDefault(j => j.Name == propertyName);
+				if (property != null && property.CanWrite)
 				{
-					string m = i.PropertyType.ToString();
+					string m = property.PropertyType.ToString();
 					string n = m;
 					string o = n;
 					if (o == StringTable.StringLookup.GetString(168482) || o == StringTable.StringLookup.GetString(168514))
 					{
-						g = ((decimal) i.GetValue (a, null));
+						value = ((decimal) property.GetValue (unit, null));
 					}
 					;
 				}
-				return MathExtension.Round(g, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+				return MathExtension.Round(value, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
 			}
 			else
 			{
-				decimal d = 0;
-				foreach (var s in a.Items)
+				decimal total = 0;
+				foreach (var child in unit.Items)
 				{
-					d += SumPropertyValue (s, b);
+					total += SumPropertyValue (child, propertyName);
 				}
-				return d;
+				return total;
 			}
 		}
 
@@ -262,18 +262,18 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 		public bool CalCsRate (string GcGuid, bool bolcalGcfy = true)
 		{
 			string a = string.Empty;
-			ZaoJia_Property b = null;
+			ZaoJia_Property dwgc = null;
 			// Only the first project with a matching Ysid is used. If none matches, false is
 			// returned and nothing is calculated.
 			if (pData.gGcList.Where(cgc => cgc.Ysid == GcGuid).Any())
 			{
-				b = pData.gGcList.Where(cgc => cgc.Ysid == GcGuid).ElementAt(0);
+				dwgc = pData.gGcList.Where(cgc => cgc.Ysid == GcGuid).ElementAt(0);
 			}
 			else
 				return false;
 			if (bolcalGcfy)
 			{
-				CalculateCosts(b);
+				CalculateCosts(dwgc);
 			}
 			return true;
 		}

@@ -72,9 +72,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // These lists are built after PrepareGcData has run. The same two lists are passed
                 // to CalculateGcCost and to both CalculateCost calls, so rows added after this
                 // point are not included.
-                var Mpeca = ListQd.Where(x => ListYsid.Contains(x.Ysid)).ToList();
-                var Mdemander = dwgc.dwgc_data.gZhys.gDicDezc.Where(x => ListYsid.Contains(x.Ysid)).ToList();
-                Msg = CalculateGcCost(dwgc, Mpeca, Mdemander);
+                var listSelZhys = ListQd.Where(x => ListYsid.Contains(x.Ysid)).ToList();
+                var listSelDezcs = dwgc.dwgc_data.gZhys.gDicDezc.Where(x => ListYsid.Contains(x.Ysid)).ToList();
+                Msg = CalculateGcCost(dwgc, listSelZhys, listSelDezcs);
                 if (Msg != "")
                 {
                     MessageBox.Show("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -97,7 +97,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 // CalculateCost runs twice. This call passes the DEZC rows. The one after
                 // RecalculateCosts passes only the bill rows with a false flag.
-                Msg = CalculateCost(dwgc, Mpeca, Mdemander);
+                Msg = CalculateCost(dwgc, listSelZhys, listSelDezcs);
                 if (Msg != "")
                 {
                     MessageBox.Show("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -111,7 +111,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     GlobalZaoJia.WriteLog("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。"); GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                Msg = CalculateCost(dwgc, Mpeca, false);
+                Msg = CalculateCost(dwgc, listSelZhys, false);
                 if (Msg != "")
                 {
                     MessageBox.Show("计算安装定额，出错：" + Msg + "。校验计算公式和按照规范重新计算。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
