@@ -84,7 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 ExcludedYsidFilter ysidFilter = new ExcludedYsidFilter();
                 // This writes the value that FixBlankCodeRows compares against. After this method
                 // runs, that method will therefore act.
-                remover.Property.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620), ((EnumJJFF)2).GetHashCode().ToString());
+                remover.Property.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620), EnumJJFF.清单计价法.GetHashCode().ToString());
                 List<CostItem3> bgZhys = remover.Property.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.HasQdlb).ToList();
                 if (bgZhys.Any())
                 {
@@ -238,7 +238,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
         private string FixBlankCodeRows(ZaoJia_Property dwgc)
         {
-            if (dwgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620)) == ((EnumJJFF)2).GetHashCode().ToString())
+            if (dwgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620)) == EnumJJFF.清单计价法.GetHashCode().ToString())
             {
                 IEnumerable<CostItem3> all = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm).Union(dwgc.dwgc_data.gZhys.gDicDjCsxm);
                 // Only the first blank row's name appears in the question, but a Yes answer
