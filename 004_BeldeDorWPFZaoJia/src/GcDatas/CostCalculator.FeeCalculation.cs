@@ -264,8 +264,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             string[] operators = strcom.Split(new[] { '+', '-', '*', '/', '(', ')', '^' });
             // Empty pieces from the split, such as those between adjacent operators, are removed
             // here; EvaluateFormula instead skips them inside its loop.
-            List<string> ListVari = GcDataInitial.ResetListBlSort(operators.ToList()).Where(DelegateCache.Instance.HasText).ToList();
-            return ListVari;
+            return GcDataInitial.ResetListBlSort(operators.ToList()).Where(DelegateCache.Instance.HasText).ToList();
         }
     }
 }

@@ -227,10 +227,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 				PropertyInfo property = properties.FirstOrDefault(j => j.Name == propertyName);
 				if (property != null && property.CanWrite)
 				{
-					string m = property.PropertyType.ToString();
-					string n = m;
-					string o = n;
-					if (o == StringTable.StringLookup.GetString(168482) || o == StringTable.StringLookup.GetString(168514))
+					string typeName = property.PropertyType.ToString();
+					if (typeName == StringTable.StringLookup.GetString(168482) || typeName == StringTable.StringLookup.GetString(168514))
 					{
 						value = ((decimal) property.GetValue (unit, null));
 					}

@@ -198,8 +198,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     if (dwgc == null) return false;
                 }
                 else return false;
-                var IsReturn = ValidateProperty(dwgc);
-                return IsReturn;
+                return ValidateProperty(dwgc);
             }
             catch (Exception ex)
             {
@@ -285,8 +284,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 ListQd.Add(Qd);
                 // A single item is wrapped in a list and handled by the list overload, so both
                 // paths compute the same way.
-                var IsReturn = CalQingDanValue(GcGuid, ListQd);
-                return IsReturn;
+                return CalQingDanValue(GcGuid, ListQd);
             }
             catch (Exception ex)
             {
@@ -360,8 +358,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     ListYsId.AddRange(CalQingDan(GcGuid, item));
                 }
                 ListYsId = ListYsId.Distinct().ToList();
-                var IsReturn = CalDingEValue(GcGuid, ListYsId);
-                return IsReturn;
+                return CalDingEValue(GcGuid, ListYsId);
             }
             catch (Exception ex)
             {
