@@ -136,8 +136,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         {
             EntityHelper.DeepCopyObject(jrg, data);
 
-            bool b = GlobalZaoJia.gActiveXm.cal.CalQtxmSwitch(arg.CurrentGc.GcGuid, 7);
-            return b;
+            return GlobalZaoJia.gActiveXm.cal.CalQtxmSwitch(arg.CurrentGc.GcGuid, 7);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

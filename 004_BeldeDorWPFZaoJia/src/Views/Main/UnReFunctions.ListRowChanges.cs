@@ -75,8 +75,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         private bool ApplyZgjclChange(UnReData a, object b, object c, ulong d)
         {
             ObservableCollection<GcZgjclRecord> lst = a.CurrentGc.dwgc_data.gGchz.gDicZgjcl;
-            bool result = ReplaceAfterQuote<GcZgjclRecord>(lst, b as GcZgjclRecord, c as GcZgjclRecord, d);
-            return result;
+            return ReplaceAfterQuote<GcZgjclRecord>(lst, b as GcZgjclRecord, c as GcZgjclRecord, d);
         }
         //  处理移除材料
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -114,8 +113,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         {
 
             ObservableCollection<ContractorMaterialItem> lst = a.CurrentGc.dwgc_data.gGchz.gCetzb;
-            bool result = ReplaceAfterQuote<ContractorMaterialItem>(lst, b as ContractorMaterialItem, c as ContractorMaterialItem, d);
-            return result;
+            return ReplaceAfterQuote<ContractorMaterialItem>(lst, b as ContractorMaterialItem, c as ContractorMaterialItem, d);
         }
 
         //  处理移除措施费
