@@ -118,14 +118,14 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         /// 返回传入的正确位置序号
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private int FindPositionAfterKey<T>(IList<T> lst, ulong a) where T : IKey
+        private int FindPositionAfterKey<T>(IList<T> lst, ulong quote) where T : IKey
         {
-            if (a == 1)//传入的值为1，则说明是位置一
+            if (quote == 1)//传入的值为1，则说明是位置一
                 return 0;
 
             for (var i = lst.Count - 1; i >= 0; i--)
             {
-                if (lst[i].Key == a)
+                if (lst[i].Key == quote)
                     return i + 1;
             }
             return -1;

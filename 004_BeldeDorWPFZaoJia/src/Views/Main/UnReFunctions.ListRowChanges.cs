@@ -16,18 +16,18 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
     {
         //  按Key查索引
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private int GetPositionByKey(IList<CostItem> lst, ulong a)
+        private int GetPositionByKey(IList<CostItem> lst, ulong quote)
         {
             // Key 0 means "no predecessor", so the position is 0 and the entry goes to the head of
             // the list.
-            if (a == 0)
+            if (quote == 0)
                 return 0;
 
             // Returns the slot just after the matching key, not the key's own index. Example: if
             // the key sits at index 3, the result is 4. If nothing matches, the result is -1.
             for (int i = lst.Count - 1; i >= 0; i--)
             {
-                if (lst[i].Key == a)
+                if (lst[i].Key == quote)
                 {
                     return i + 1;
                 }
@@ -38,119 +38,119 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         //  重新汇总人材机
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RecalcListChanges(UnReData a, bool b = true)
+        private bool RecalcListChanges(UnReData arg, bool useNewClone = true)
         {
             List<int> lst = new List<int>();
-            // b selects which snapshot drives the recalculation: true uses the new state (redo),
+            // useNewClone selects which snapshot drives the recalculation: true uses the new state (redo),
             // false uses the old state (undo). Only list-type records carry a CostItem[] clone.
-            if (b)
+            if (useNewClone)
             {
-                if (a.IsList)
+                if (arg.IsList)
                 {
-                    CostItem[] obj = a.NewClone as CostItem[];
+                    CostItem[] obj = arg.NewClone as CostItem[];
                     // Each Ysid is passed once, however many clone items share it.
                     lst.AddRange(obj.Select(x => x.Ysid).Distinct());
                 }
             }
             else
             {
-                if (a.IsList)
+                if (arg.IsList)
                 {
-                    CostItem[] obj = a.OldClone as CostItem[];
+                    CostItem[] obj = arg.OldClone as CostItem[];
                     lst.AddRange(obj.Select(x => x.Ysid).Distinct());
                 }
             }
 
             // The summary rebuild runs only for NeedCal.All. Other levels still return true
             // without recalculating.
-            if (a.ReCal == NeedCal.All)
+            if (arg.ReCal == NeedCal.All)
             {
-                a.CurrentGc.dwgc_data.OnRcjhzChange(lst, true, false, false, false, (List<RcjRecord>)null);
+                arg.CurrentGc.dwgc_data.OnRcjhzChange(lst, true, false, false, false, (List<RcjRecord>)null);
             }
             return true;
         }
 
         //  处理替换材料
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ApplyZgjclChange(UnReData a, object b, object c, ulong d)
+        private bool ApplyZgjclChange(UnReData arg, object old, object data, ulong quote)
         {
-            ObservableCollection<GcZgjclRecord> lst = a.CurrentGc.dwgc_data.gGchz.gDicZgjcl;
-            return ReplaceAfterQuote<GcZgjclRecord>(lst, b as GcZgjclRecord, c as GcZgjclRecord, d);
+            ObservableCollection<GcZgjclRecord> lst = arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl;
+            return ReplaceAfterQuote<GcZgjclRecord>(lst, old as GcZgjclRecord, data as GcZgjclRecord, quote);
         }
         //  处理移除材料
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveZgjclAndSort(UnReData a, ulong b = 0UL)
+        private bool RemoveZgjclAndSort(UnReData arg, ulong quote = 0UL)
         {
-            GcZgjclRecord zgjclb = a.Proto as GcZgjclRecord;
-            bool result = RemoveEntryAfterQuote<GcZgjclRecord>(a.CurrentGc.dwgc_data.gGchz.gDicZgjcl, zgjclb, b);
+            GcZgjclRecord zgjclb = arg.Proto as GcZgjclRecord;
+            bool result = RemoveEntryAfterQuote<GcZgjclRecord>(arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl, zgjclb, quote);
             // The list is left unsorted if the removal did not happen.
             if (!result) return result;
 
             QtxmFunctions func = new QtxmFunctions();
             // The material list must be re-sorted after every structural change so that its
             // display order stays stable.
-            func.SortZgjclb(a.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
+            func.SortZgjclb(arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
 
             return true;
         }
         //  处理插入材料
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool AddZgjclAndSort(UnReData a, ulong b = 0UL)
+        private bool AddZgjclAndSort(UnReData arg, ulong quote = 0UL)
         {
-            GcZgjclRecord zgjclb = a.Proto as GcZgjclRecord;
+            GcZgjclRecord zgjclb = arg.Proto as GcZgjclRecord;
 
-            bool result = InsertAfterQuote<GcZgjclRecord>(a.CurrentGc.dwgc_data.gGchz.gDicZgjcl, zgjclb, b);
+            bool result = InsertAfterQuote<GcZgjclRecord>(arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl, zgjclb, quote);
             if (!result) return result;
 
             QtxmFunctions func = new QtxmFunctions();
-            func.SortZgjclb(a.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
+            func.SortZgjclb(arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
             return true;
         }
 
         //  处理替换措施费
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ApplyCetzbChange(UnReData a, object b, object c, ulong d)
+        private bool ApplyCetzbChange(UnReData arg, object old, object data, ulong quote)
         {
 
-            ObservableCollection<ContractorMaterialItem> lst = a.CurrentGc.dwgc_data.gGchz.gCetzb;
-            return ReplaceAfterQuote<ContractorMaterialItem>(lst, b as ContractorMaterialItem, c as ContractorMaterialItem, d);
+            ObservableCollection<ContractorMaterialItem> lst = arg.CurrentGc.dwgc_data.gGchz.gCetzb;
+            return ReplaceAfterQuote<ContractorMaterialItem>(lst, old as ContractorMaterialItem, data as ContractorMaterialItem, quote);
         }
 
         //  处理移除措施费
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveCetzbAndSort(UnReData a, ulong b = 0UL)
+        private bool RemoveCetzbAndSort(UnReData arg, ulong quote = 0UL)
         {
-            ContractorMaterialItem cetzb = a.Proto as ContractorMaterialItem;
+            ContractorMaterialItem cetzb = arg.Proto as ContractorMaterialItem;
 
-            bool result = RemoveEntryAfterQuote<ContractorMaterialItem>(a.CurrentGc.dwgc_data.gGchz.gCetzb, cetzb, b);
+            bool result = RemoveEntryAfterQuote<ContractorMaterialItem>(arg.CurrentGc.dwgc_data.gGchz.gCetzb, cetzb, quote);
             if (!result) return result;
 
             QtxmFunctions func = new QtxmFunctions();
-            func.SortCbrzyclb(a.CurrentGc.dwgc_data.gGchz.gCetzb);
+            func.SortCbrzyclb(arg.CurrentGc.dwgc_data.gGchz.gCetzb);
 
             return true;
         }
         //  处理插入措施费
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool AddCetzbAndSortZgjcl(UnReData a, ulong b = 0UL)
+        private bool AddCetzbAndSortZgjcl(UnReData arg, ulong quote = 0UL)
         {
-            ContractorMaterialItem cetzb = a.Proto as ContractorMaterialItem;
+            ContractorMaterialItem cetzb = arg.Proto as ContractorMaterialItem;
 
-            bool result = InsertAfterQuote<ContractorMaterialItem>(a.CurrentGc.dwgc_data.gGchz.gCetzb, cetzb, b);
+            bool result = InsertAfterQuote<ContractorMaterialItem>(arg.CurrentGc.dwgc_data.gGchz.gCetzb, cetzb, quote);
             if (!result) return result;
 
             QtxmFunctions func = new QtxmFunctions();
             // This re-sorts the material list, not gCetzb, after the insert into gCetzb.
-            func.SortZgjclb(a.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
+            func.SortZgjclb(arg.CurrentGc.dwgc_data.gGchz.gDicZgjcl);
             return true;
         }
 
         //  处理移除单位
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveDwhzByKey(UnReData a, GcDwhzRecord a_data, ulong b)
+        private bool RemoveDwhzByKey(UnReData arg, GcDwhzRecord data, ulong quote)
         {
-            ObservableCollection<GcDwhzRecord> lst = a.CurrentGc.dwgc_data.gGchz.gDicDwhz;
-            int i = FindPositionAfterKey<GcDwhzRecord>(lst, b);
+            ObservableCollection<GcDwhzRecord> lst = arg.CurrentGc.dwgc_data.gGchz.gDicDwhz;
+            int i = FindPositionAfterKey<GcDwhzRecord>(lst, quote);
             // The computed slot can equal Count when the predecessor is the last entry. The bounds
             // check keeps lst[i] from throwing in that case.
             if (i != -1 && i < lst.Count)
@@ -158,7 +158,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                 // The entry is removed only if the slot really holds the recorded entry. If the
                 // key differs, the list has changed since this step was saved, and nothing is
                 // removed.
-                if (a_data.Key == lst[i].Key)
+                if (data.Key == lst[i].Key)
                 {
                     lst.RemoveAt(i);
                     return true;
@@ -168,10 +168,10 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             return false;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InsertDwhz(UnReData a, GcDwhzRecord a_data, ulong b)
+        private bool InsertDwhz(UnReData arg, GcDwhzRecord data, ulong quote)
         {
-            ObservableCollection<GcDwhzRecord> lst = a.CurrentGc.dwgc_data.gGchz.gDicDwhz;
-            int i = FindPositionAfterKey<GcDwhzRecord>(lst, b);
+            ObservableCollection<GcDwhzRecord> lst = arg.CurrentGc.dwgc_data.gGchz.gDicDwhz;
+            int i = FindPositionAfterKey<GcDwhzRecord>(lst, quote);
             // A missing predecessor key means the anchor is gone, so the insert is refused rather
             // than placed somewhere arbitrary.
             if (i == -1)
@@ -180,23 +180,23 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
             else
             {
-                lst.Insert(i, a_data);
+                lst.Insert(i, data);
             }
 
             return true;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReplaceDwhz(UnReData a, GcDwhzRecord a_data, GcDwhzRecord b_data, ulong b)
+        private bool ReplaceDwhz(UnReData arg, GcDwhzRecord old, GcDwhzRecord data, ulong quote)
         {
-            ObservableCollection<GcDwhzRecord> lst = a.CurrentGc.dwgc_data.gGchz.gDicDwhz;
-            int i = FindPositionAfterKey<GcDwhzRecord>(lst, b);
+            ObservableCollection<GcDwhzRecord> lst = arg.CurrentGc.dwgc_data.gGchz.gDicDwhz;
+            int i = FindPositionAfterKey<GcDwhzRecord>(lst, quote);
             if (i != -1 && i < lst.Count)
             {
-                if (a_data.Key == lst[i].Key)
+                if (old.Key == lst[i].Key)
                 {
                     // The stored snapshot is copied onto the existing entry instead of swapping
                     // the object, so bindings that hold the live instance keep working.
-                    b_data.DeepCopyObject<GcDwhzRecord>(lst[i]);
+                    data.DeepCopyObject<GcDwhzRecord>(lst[i]);
                     return true;
                 }
             }
@@ -207,9 +207,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         //  处理移除计价程式（有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveNextJjcxList(UnReData a, CheckedList item, int Qfid)
+        private bool RemoveNextJjcxList(UnReData arg, CheckedList item, int Qfid)
         {
-            ObservableCollection<CheckedList> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcxList;
+            ObservableCollection<CheckedList> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcxList;
             int n = -1;
             for (int i = 0; i < lst.Count; i++)
             {
@@ -237,9 +237,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
         //  处理插入计价程式（有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InsertJjcxListAfter(UnReData a, CheckedList item, int Qfid)
+        private bool InsertJjcxListAfter(UnReData arg, CheckedList item, int Qfid)
         {
-            ObservableCollection<CheckedList> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcxList;
+            ObservableCollection<CheckedList> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcxList;
             int n = -1;
             for (int i = 0; i < lst.Count; i++)
             {
@@ -265,9 +265,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
         //  处理替换计价程式（有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReplaceNextJjcxList(UnReData a, CheckedList item, CheckedList resver, int Qfid)
+        private bool ReplaceNextJjcxList(UnReData arg, CheckedList item, CheckedList resver, int Qfid)
         {
-            ObservableCollection<CheckedList> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcxList;
+            ObservableCollection<CheckedList> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcxList;
             int n = -1;
             for (int i = 0; i < lst.Count; i++)
             {
@@ -288,21 +288,21 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
         //  处理移除计价程式（没有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveJjcxByKey(UnReData a, CostItem2 oldData, ulong b)
+        private bool RemoveJjcxByKey(UnReData arg, CostItem2 oldData, ulong quote)
         {
             var oldClone = oldData;
-            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcx;
             // Position keys are relative to entries that share the same Cxid, so the search runs
             // on that filtered copy. Removal then goes by reference from the full list.
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
 
             //  找出要移除对象在集合lst中的位置
-            int i = FindPositionAfterKey<CostItem2>(vlst, b);
+            int i = FindPositionAfterKey<CostItem2>(vlst, quote);
             if (i != -1 && i < vlst.Count)
             {
                 if (oldClone.Key == vlst[i].Key)
                 {
-                    a.CurrentGc.dwgc_data.gJjcx.gJjcx.Remove(vlst[i]);
+                    arg.CurrentGc.dwgc_data.gJjcx.gJjcx.Remove(vlst[i]);
                     return true;
                 }
             }
@@ -311,13 +311,13 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
         //  处理插入计价程式（没有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReinsertJjcx(UnReData a, CostItem2 oldData, ulong b)
+        private bool ReinsertJjcx(UnReData arg, CostItem2 oldData, ulong quote)
         {
             var oldClone = oldData;
-            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcx;
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
 
-            int i = FindPositionAfterKey<CostItem2>(vlst, b);
+            int i = FindPositionAfterKey<CostItem2>(vlst, quote);
             if (i == -1)
             {
                 return false;
@@ -328,26 +328,26 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             // group's last element in the full list, or at the end if the group is empty.
             if (i > vlst.Count - 1)
             {
-                j = vlst.Count == 0 ? a.CurrentGc.dwgc_data.gJjcx.gJjcx.Count : a.CurrentGc.dwgc_data.gJjcx.gJjcx.IndexOf(vlst[vlst.Count - 1]) + 1;
+                j = vlst.Count == 0 ? arg.CurrentGc.dwgc_data.gJjcx.gJjcx.Count : arg.CurrentGc.dwgc_data.gJjcx.gJjcx.IndexOf(vlst[vlst.Count - 1]) + 1;
             }
             else
             {
                 // This maps the filtered position back to the index in the full list.
-                j = a.CurrentGc.dwgc_data.gJjcx.gJjcx.IndexOf(vlst[i]);
+                j = arg.CurrentGc.dwgc_data.gJjcx.gJjcx.IndexOf(vlst[i]);
             }
-            a.CurrentGc.dwgc_data.gJjcx.gJjcx.Insert(j, oldClone);
+            arg.CurrentGc.dwgc_data.gJjcx.gJjcx.Insert(j, oldClone);
 
             return true;
         }
         //  处理替换计价程式（没有前缀的）
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReplaceJjcx(UnReData a, CostItem2 oldData, CostItem2 saveData, ulong b)
+        private bool ReplaceJjcx(UnReData arg, CostItem2 oldData, CostItem2 saveData, ulong quote)
         {
             var oldClone = oldData;
-            List<CostItem2> lst = a.CurrentGc.dwgc_data.gJjcx.gJjcx;
+            List<CostItem2> lst = arg.CurrentGc.dwgc_data.gJjcx.gJjcx;
             var vlst = lst.Where(x => x.Cxid == oldClone.Cxid).ToList();
 
-            int i = FindPositionAfterKey<CostItem2>(vlst, b);
+            int i = FindPositionAfterKey<CostItem2>(vlst, quote);
             if (i != -1 && i < vlst.Count)
             {
                 if (oldClone.Key == vlst[i].Key)
@@ -362,9 +362,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         //  处理插入取费文件中的子项的操作
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InsertQdtz(UnReData a, ListItemEntry item, int i_in)
+        private bool InsertQdtz(UnReData arg, ListItemEntry item, int i_in)
         {
-            List<ListItemEntry> lst = a.CurrentGc.dwgc_data.gZhys.gDicQdtz;
+            List<ListItemEntry> lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdtz;
 
             // i_in is an absolute index recorded when the step was saved. It is not checked, so it
             // must still be within 0..Count.
@@ -372,9 +372,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             return true;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReplaceQdtz(UnReData a, ListItemEntry item, ListItemEntry clone, int n)
+        private bool ReplaceQdtz(UnReData arg, ListItemEntry item, ListItemEntry clone, int n)
         {
-            var lst = a.CurrentGc.dwgc_data.gZhys.gDicQdtz;
+            var lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdtz;
             // Tzid is used as the identity check before the stored clone is written back at index
             // n.
             if (item.Tzid != lst[n].Tzid)
@@ -388,9 +388,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveQdtz(UnReData a, ListItemEntry item, int n)
+        private bool RemoveQdtz(UnReData arg, ListItemEntry item, int n)
         {
-            var lst = a.CurrentGc.dwgc_data.gZhys.gDicQdtz;
+            var lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdtz;
             // Removal requires reference identity with the element at n. An equal copy is not
             // enough.
             if ((object)item != (object)lst[n])
@@ -404,9 +404,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveQdGznr(UnReData a, WorkContentEntry item, int i_in)
+        private bool RemoveQdGznr(UnReData arg, WorkContentEntry item, int i_in)
         {
-            var lst = a.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
+            var lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
             if ((object)item != (object)lst[i_in])
             {
                 return false;
@@ -418,16 +418,16 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InsertQdGznr(UnReData a, WorkContentEntry item, int i_in)
+        private bool InsertQdGznr(UnReData arg, WorkContentEntry item, int i_in)
         {
-            var lst = a.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
+            var lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
             lst.Insert(i_in, item);
             return true;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReplaceQdGznr(UnReData a, WorkContentEntry item, WorkContentEntry clone, int n)
+        private bool ReplaceQdGznr(UnReData arg, WorkContentEntry item, WorkContentEntry clone, int n)
         {
-            var lst = a.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
+            var lst = arg.CurrentGc.dwgc_data.gZhys.gDicQdGznr;
             // Work content entries are matched by their Gznr text.
             if (item.Gznr != lst[n].Gznr)
             {
@@ -441,7 +441,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RestoreGcljss(UnReData a, ProjectQuantityItem ljss, ProjectQuantityItem clone)
+        private bool RestoreGcljss(UnReData arg, ProjectQuantityItem ljss, ProjectQuantityItem clone)
         {
             // This overwrites the quantity item's fields in place with the saved clone.
             clone.DeepCopyObject<ProjectQuantityItem>(ljss);
@@ -450,7 +450,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         //  删除子项
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveZhysNode(ZaoJia_Property dwgc, CostItem3 oldData, ulong a)
+        private bool RemoveZhysNode(ZaoJia_Property dwgc, CostItem3 oldData, ulong quote)
         {
             CostItem3 fb_list_item = oldData;
 
@@ -459,7 +459,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             var qd = (fb_list_item.Qdlb == 0 ? dwgc.dwgc_data.gZhys.gDicFbfx : dwgc.dwgc_data.gZhys.gDicZjCsxm);
             if (fb_list_item.Qdlb == 1) qd = dwgc.dwgc_data.gZhys.gDicDjCsxm;
 
-            int i = FindPositionAfterKey<CostItem3>(qd, a);
+            int i = FindPositionAfterKey<CostItem3>(qd, quote);
             if (i != -1)
             {
                 if (fb_list_item.Key == qd[i].Key)
@@ -499,12 +499,12 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
 
         //  插入子项
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InsertZhysNode(ZaoJia_Property dwgc, CostItem3 zhys, ulong a)
+        private bool InsertZhysNode(ZaoJia_Property dwgc, CostItem3 zhys, ulong quote)
         {
             var qd = (zhys.Qdlb == 0 ? dwgc.dwgc_data.gZhys.gDicFbfx : dwgc.dwgc_data.gZhys.gDicZjCsxm);
             if (zhys.Qdlb == 1) qd = dwgc.dwgc_data.gZhys.gDicDjCsxm;
 
-            int i = FindPositionAfterKey<CostItem3>(qd, a);
+            int i = FindPositionAfterKey<CostItem3>(qd, quote);
             if (i == -1)
             {
                 return false;
