@@ -13,14 +13,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 		/// <summary>
         /// 重新计算材料和机械的消耗量，返回消耗量是否发生变化
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="dwgc"></param>
         /// <returns></returns>
-        private bool RecalculateGcCosts(ZaoJia_Property a)
+        private bool RecalculateGcCosts(ZaoJia_Property dwgc)
         {          
             //先记录原始的消耗量，用来判断，如果是没有发生变化的就不去计算。
             {
                 #region 先记录原始的消耗量，用来判断，如果是没有发生变化的就不去计算。
-                foreach (RcjRecord pRcjHz in a.dwgc_data.gGchz.gDicRcjHz.Where(t => t.IsJs == true))
+                foreach (RcjRecord pRcjHz in dwgc.dwgc_data.gGchz.gDicRcjHz.Where(t => t.IsJs == true))
                 {
                     // Only rows marked true are visited and reset, so a row stays true only when
                     // it matches a usage row below.
@@ -28,8 +28,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 }
                 // Marks summary rows that have a material usage row with the same code (Bh).
                 // Duplicate matches only set the same flag again.
-                var calCltz = (from c in a.dwgc_data.gGchz.gDicRcjHz
-                            join c1 in a.dwgc_data.gGchz.gDicClysj
+                var calCltz = (from c in dwgc.dwgc_data.gGchz.gDicRcjHz
+                            join c1 in dwgc.dwgc_data.gGchz.gDicClysj
                             on c.Bh equals c1.Bh
                             select new
                             {
@@ -43,8 +43,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                 // Same marking for machine usage rows; a row found here and in the material pass
                 // is simply set true twice.
-                var calJxtz = (from c in a.dwgc_data.gGchz.gDicRcjHz
-                            join c1 in a.dwgc_data.gGchz.gDicJxysj
+                var calJxtz = (from c in dwgc.dwgc_data.gGchz.gDicRcjHz
+                            join c1 in dwgc.dwgc_data.gGchz.gDicJxysj
                             on c.Bh equals c1.Bh
                             select new
                             {
@@ -67,17 +67,17 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             #region 材料消耗量计算
            
 
-            foreach (ZaoJia_GC_Clysj p in a.dwgc_data.gGchz.gDicClysj)
+            foreach (ZaoJia_GC_Clysj p in dwgc.dwgc_data.gGchz.gDicClysj)
             {
                 decimal oldXxl = 0;
                 // Only the first summary row with the same key is compared; if none exists, the
                 // recalculation still runs but cannot set the change flag.
-                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
+                RcjRecord xh = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
                 if (xh != null)
                 {
                     oldXxl = xh.Xxj;
                 }
-                CalClYsj(a, p);
+                CalClYsj(dwgc, p);
                 if (xh != null && oldXxl != xh.Xxj)
                     isChange = true;
             }
@@ -85,15 +85,15 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             #region 机械消耗量计算
             // Runs after the material pass, so a summary row shared by both keys is compared
             // against the value the material pass left.
-            foreach (ZaoJia_GC_Jxysj p in a.dwgc_data.gGchz.gDicJxysj)
+            foreach (ZaoJia_GC_Jxysj p in dwgc.dwgc_data.gGchz.gDicJxysj)
             {
                 decimal oldXxl = 0;
-                RcjRecord xh = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
+                RcjRecord xh = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(t => t.Bh == p.Bh);
                 if (xh != null)
                 {
                     oldXxl = xh.Xxj;
                 }
-                CalJxysj(a, p);
+                CalJxysj(dwgc, p);
                 if (xh != null && oldXxl != xh.Xxj)
                     isChange = true;
             }
@@ -102,7 +102,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 #region 增加机械的时候怎么办。
                 // Called even when a change is already found, so missing machine records are
                 // always added; its result only matters when nothing else changed.
-                bool ret = addJxYsj(a);
+                bool ret = addJxYsj(dwgc);
                 #endregion
                 if (!isChange)
                     isChange = ret;                     
@@ -148,14 +148,14 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <summary>
         /// 更新定额行的暂估、甲供和锁定标志
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="dwgc"></param>
         /// <param name="ListYsid"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string ApplyDezcFlags(ZaoJia_Property a, List<int> ListYsid)
+        private string ApplyDezcFlags(ZaoJia_Property dwgc, List<int> ListYsid)
         {
             DezcRemoveScope pScope = new DezcRemoveScope();
-            pScope.dwgc = a;
+            pScope.dwgc = dwgc;
             pScope.ListYsid = ListYsid;
             try
             {

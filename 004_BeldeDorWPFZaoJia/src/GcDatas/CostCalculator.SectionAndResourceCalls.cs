@@ -157,102 +157,102 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// Later steps then do not run.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ValidateProperty(ZaoJia_Property a)
+        private bool ValidateProperty(ZaoJia_Property dwgc)
         {
             try
             {
                 string strEditCheckResult = string.Empty;
                 // The data check runs before any calculation, so invalid input is reported without
                 // the totals being changed.
-                strEditCheckResult = ValidatePropertyData(a);
+                strEditCheckResult = ValidatePropertyData(dwgc);
                 if (strEditCheckResult != "")
                 {
                     MessageBox.Show("造价有误:" + strEditCheckResult + ",请调整！！！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("造价有误:" + strEditCheckResult + ",请调整！！！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
 
                 #region 预处理，计算工程对象数据
                 // ListYs and ListRcj are captured once and reused by the later steps. Items added
                 // during the steps are therefore not in these lists.
-                List<CostItem3> ListYs = a.dwgc_data.gZhys.gDicFbfx.Union(a.dwgc_data.gZhys.gDicZjCsxm).Union(a.dwgc_data.gZhys.gDicDjCsxm).ToList();
-                List<CostItem> ListRcj = a.dwgc_data.gZhys.gDicDezc;
+                List<CostItem3> ListYs = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm).Union(dwgc.dwgc_data.gZhys.gDicDjCsxm).ToList();
+                List<CostItem> ListRcj = dwgc.dwgc_data.gZhys.gDicDezc;
                 #endregion
 
                 #region 执行全部计算
 
                 string strCheck = string.Empty;
 
-                strCheck = RecalculateProperty(a);
+                strCheck = RecalculateProperty(dwgc);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算公式时失败！提示：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算公式时失败！:" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
 
                 // Each step reads values written by the earlier ones, so the order matters:
                 // formulas, main materials, labour/material/machine costs, unit prices, non-quota
                 // items, summary, and fees last.
-                strCheck = CheckProperty(a);
+                strCheck = CheckProperty(dwgc);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算主材用量及价格时出现异常！提示：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算主材用量及价格时出现异常！:" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
 
-                strCheck = CalculateGcCost(a, ListYs, ListRcj);
+                strCheck = CalculateGcCost(dwgc, ListYs, ListRcj);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算人材机：" + strCheck + "爱你出现异常！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算人材机：" + strCheck + "爱你出现异常！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                strCheck = CalculateCost(a, false);
+                strCheck = CalculateCost(dwgc, false);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算主材单价或价差失败！：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算主材单价或价差失败：" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                strCheck = Calculate(a);
+                strCheck = Calculate(dwgc);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算单价出现异常：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算单价出现异常：" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                strCheck = CalculateCost(a, ListYs, ListRcj);
+                strCheck = CalculateCost(dwgc, ListYs, ListRcj);
                 if (strCheck != "")
                 {
                     MessageBox.Show("处理非定额人材机时出现异常：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("处理非定额人材机时出现异常：" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
-                strCheck = CalCsfxm(a);
+                strCheck = CalCsfxm(dwgc);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算汇总价时出现异常：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算汇总价时出现异常：" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
                 // The final fee pass passes true. The first CalculateCost overload above is called
                 // with false.
-                strCheck = CalculateCost(a, ListYs, true);
+                strCheck = CalculateCost(dwgc, ListYs, true);
                 if (strCheck != "")
                 {
                     MessageBox.Show("计算费用时出现异常：" + strCheck + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     GlobalZaoJia.WriteLog("计算费用时出现异常：" + strCheck + "！");
-                    GcDataInitial.SetEditFlagErrorFirtHang(a);
+                    GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                     return false;
                 }
                 #endregion
@@ -264,7 +264,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 // logged, and marks the first row.
                 MessageBox.Show("计算时出现异常：" + ex.Message + "！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 GlobalZaoJia.WriteLog("计算时出现异常:" + ex.Message + "！");
-                GcDataInitial.SetEditFlagErrorFirtHang(a);
+                GcDataInitial.SetEditFlagErrorFirtHang(dwgc);
                 return false;
             }
         }

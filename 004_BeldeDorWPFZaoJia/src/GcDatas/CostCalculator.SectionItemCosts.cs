@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         /// <summary>
         /// 分部分项费用计算
         /// </summary>
-        private string CalculateCost(ZaoJia_Property a, List<CostItem3> ListSelZhys, List<CostItem> ListSelDezcs)
+        private string CalculateCost(ZaoJia_Property dwgc, List<CostItem3> ListSelZhys, List<CostItem> ListSelDezcs)
         {
             try
             {
@@ -193,7 +193,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 SpecLb1 = ListSelDezcs.Where(c => c.Lvx == 0 && c.SpecLB == 1 && c.GLJ != decimal.Zero).ToList();
                 if (SpecLb1.Any())
                 {
-                    var dic = a.dwgc_data.gZhys.gDicFbfx.Union(a.dwgc_data.gZhys.gDicZjCsxm).Union(a.dwgc_data.gZhys.gDicDjCsxm);
+                    var dic = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm).Union(dwgc.dwgc_data.gZhys.gDicDjCsxm);
                     foreach (var result in SpecLb1)
                     {
                         result.DeParent.Rgf -= result.XHj;
@@ -226,7 +226,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 SpecLb1 = ListSelDezcs.Where(c => c.Lvx == 0 && c.SpecLB == 11 && c.GLJ != decimal.Zero).ToList();
                 if (SpecLb1.Any())
                 {
-                    var dic = a.dwgc_data.gZhys.gDicFbfx.Union(a.dwgc_data.gZhys.gDicZjCsxm).Union(a.dwgc_data.gZhys.gDicDjCsxm);
+                    var dic = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm).Union(dwgc.dwgc_data.gZhys.gDicDjCsxm);
                     foreach (var result in SpecLb1)
                     {
                         result.Xxj = decimal.Zero;
@@ -254,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 SpecLb1 = ListSelDezcs.Where(c => c.Lvx == 0 && c.SpecLB == 21 && c.GLJ != decimal.Zero).ToList();
                 if (SpecLb1.Any())
                 {
-                    var dic = a.dwgc_data.gZhys.gDicFbfx.Union(a.dwgc_data.gZhys.gDicZjCsxm).Union(a.dwgc_data.gZhys.gDicDjCsxm);
+                    var dic = dwgc.dwgc_data.gZhys.gDicFbfx.Union(dwgc.dwgc_data.gZhys.gDicZjCsxm).Union(dwgc.dwgc_data.gZhys.gDicDjCsxm);
                     foreach (var result in SpecLb1)
                     {
                         result.Xxj = decimal.Zero;
