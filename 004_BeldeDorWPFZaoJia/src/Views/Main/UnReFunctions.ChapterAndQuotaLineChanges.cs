@@ -330,7 +330,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         {
             // Fbfx is searched first, and then both measure lists. The result is null when no
             // chapter has the item's RcyKey. The callers wrapped in try/catch then return false;
-            // RemoveDezcFromParent has no such guard.
+            // ReinsertDezcNode has no such guard.
             return 
                 gc.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(cd => cd.Key == dezc.RcyKey) ??
                 gc.dwgc_data.gZhys.gDicZjCsxm.Union(gc.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(cd => cd.Key == dezc.RcyKey);
@@ -376,11 +376,11 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
         }
 
         /// <summary>
-        /// Despite its name, this puts the item back at the quote position and queues it, its
+        /// Puts the item back at the quote position and queues it, its
         /// PbParent chain and its chapter for recalculation.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool RemoveDezcFromParent(ZaoJia_Property gc, CostItem model, ulong quote)
+        private bool ReinsertDezcNode(ZaoJia_Property gc, CostItem model, ulong quote)
         {
             CostItem proto = model;
             var zhys = FindZhysByDezc(gc, proto);

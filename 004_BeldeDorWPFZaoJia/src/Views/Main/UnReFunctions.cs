@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                         {
                             case Operate.Add:
                                 {
-                                    return RemoveDezcFromParent(data.CurrentGc, data.Proto as CostItem, data.Quote);
+                                    return ReinsertDezcNode(data.CurrentGc, data.Proto as CostItem, data.Quote);
                                 }
                             case Operate.Delete:
                                 {
@@ -430,7 +430,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
                                 }
                             case Operate.Delete:
                                 {
-                                    return RemoveDezcFromParent(data.CurrentGc, data.Proto as CostItem, data.Quote);
+                                    return ReinsertDezcNode(data.CurrentGc, data.Proto as CostItem, data.Quote);
                                 }
                             case Operate.Modify:
                                 {
