@@ -196,7 +196,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             public List<int> listYsid;
             public GuidOwnerFilter GuidFilter;
 
-            internal void AddChildYsids(CostItem3 s)
+            internal void AddDescendantYsids(CostItem3 s)
             {
                 // AddRange appends the ysids without removing duplicates. A node reached from two
                 // sources adds its ysid twice. Contains-based filters are unaffected by the
@@ -204,10 +204,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 listYsid.AddRange(GuidFilter.Owner.GetDescendants(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidB));
             }
 
-            internal void AddDescendantYsids(CostItem3 s)
+            internal void AddAncestorYsids(CostItem3 s)
             {
-                // Despite the method name, this adds the ysids of GetAncestors. It reads each one
-                // through GetYsidC, while AddChildYsids uses GetYsidB.
+                // This adds the ysids of GetAncestors. It reads each one
+                // through GetYsidC, while AddDescendantYsids uses GetYsidB.
                 listYsid.AddRange(GuidFilter.Owner.GetAncestors(s).Select<CostItem3, int>(DelegateCache.Instance.GetYsidC));
             }
         }
