@@ -72,11 +72,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             internal GroupTotals<GroupKey8<CostItem>, decimal, decimal, decimal> SumGroupTotals(IGrouping<GroupKey8<CostItem>, CostItem> g)
             {
                 // Each selector delegate is created on first use and then reused on later calls.
-                decimal xhj = g.Sum(CachedLambda081 ?? (CachedLambda081 = new Func<CostItem, decimal>(Instance.GetXhj)));
+                decimal xhj = g.Sum(XhjSelector ?? (XhjSelector = new Func<CostItem, decimal>(Instance.GetXhj)));
                 // Each item is rounded before the group is summed, so the parent's total is the
                 // sum of the rounded child amounts rather than the rounded sum of raw products.
-                decimal csdj = g.Sum(CachedLambda082 ?? (CachedLambda082 = new Func<CostItem, decimal>(Instance.GetCsdjRounded)));
-                decimal hsdj = g.Sum(CachedLambda083 ?? (CachedLambda083 = new Func<CostItem, decimal>(Instance.GetHsdjRounded)));
+                decimal csdj = g.Sum(CsdjRoundedSelector ?? (CsdjRoundedSelector = new Func<CostItem, decimal>(Instance.GetCsdjRounded)));
+                decimal hsdj = g.Sum(HsdjRoundedSelector ?? (HsdjRoundedSelector = new Func<CostItem, decimal>(Instance.GetHsdjRounded)));
                 return new GroupTotals<GroupKey8<CostItem>, decimal, decimal, decimal>(g.Key, xhj, csdj, hsdj);
             }
 

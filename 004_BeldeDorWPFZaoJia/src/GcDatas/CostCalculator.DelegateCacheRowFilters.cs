@@ -13,13 +13,13 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 			public static readonly DelegateCache Instance = new DelegateCache();
 			public static Func<ZaoJia_GC_Mbgj, decimal> AmountSelector;
 			public static Func<ZaoJia_GC_Mbgj, decimal> AmountSelector2;
-			public static Func<CostItem3, bool> CachedLambda002;
-			public static Func<CostItem3, bool> CachedLambda003;
-			public static Func<CostItem3, bool> CachedLambda030;
-			public static Func<CostItem3, bool> CachedLambda036;
-			public static Func<CostItem, decimal> CachedLambda081;
-			public static Func<CostItem, decimal> CachedLambda082;
-			public static Func<CostItem, decimal> CachedLambda083;
+			public static Func<CostItem3, bool> ZeroCodeChecker;
+			public static Func<CostItem3, bool> NonZeroCodeChecker;
+			public static Func<CostItem3, bool> TopCodeChecker;
+			public static Func<CostItem3, bool> ZeroCodeChildChecker;
+			public static Func<CostItem, decimal> XhjSelector;
+			public static Func<CostItem, decimal> CsdjRoundedSelector;
+			public static Func<CostItem, decimal> HsdjRoundedSelector;
 			public static Func<CostItem, decimal> ChaiFenSubtotalOfItem;
 			public static Func<CostItem, decimal> ChaiFenSubtotalOfItemByParent;
 			public static Func<GroupSum2<GroupKey<string, string, string, decimal, decimal, int, int, int>, decimal>, decimal> SubtotalOfGroup;
@@ -40,8 +40,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 				// Fbcch == 0 row and at least one non-zero row; an empty Children yields false.
 				// The predicates are cached on first use, so the same delegate instance is reused
 				// across recalculations.
-				return zhys.Children.Any(CachedLambda002 ?? (CachedLambda002 = Instance.IsZeroCode))
-					&& zhys.Children.Any(CachedLambda003 ?? (CachedLambda003 = Instance.IsNonZeroCode));
+				return zhys.Children.Any(ZeroCodeChecker ?? (ZeroCodeChecker = Instance.IsZeroCode))
+					&& zhys.Children.Any(NonZeroCodeChecker ?? (NonZeroCodeChecker = Instance.IsNonZeroCode));
 			}
 
 			internal bool IsZeroCode(CostItem3 h)
@@ -203,7 +203,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 			internal bool HasUnassignedChildren(CostItem3 zhys)
 			{
 				// Children at level 0 while the item has no Qfid assigned yet.
-				return zhys.Children.Any(CachedLambda030 ?? (CachedLambda030 = Instance.IsTopCode)) && zhys.Qfid == 0;
+				return zhys.Children.Any(TopCodeChecker ?? (TopCodeChecker = Instance.IsTopCode)) && zhys.Qfid == 0;
 			}
 
 			internal bool IsTopCode(CostItem3 h)
@@ -233,7 +233,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
 			internal bool HasZeroCodeChild(CostItem3 zhys)
 			{
-				return zhys.Children.Any(CachedLambda036 ?? (CachedLambda036 = Instance.IsZeroCodeChild));
+				return zhys.Children.Any(ZeroCodeChildChecker ?? (ZeroCodeChildChecker = Instance.IsZeroCodeChild));
 			}
 
 			internal bool IsZeroCodeChild(CostItem3 h)
