@@ -50,7 +50,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                    Mc = zhy.Mcgg,
                                    Dw = zhy.Dw,
                                    Xxj = zhy.Dej,
-                                   RcjLbMx = (int)zhy.Lb,
+                                   RcjLbMx = zhy.Lb,
                                }
                                select new { tArm.ClID, zhy }
                                ).ToList();
@@ -70,7 +70,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                     Mc = zhy.Mcgg,
                                     Dw = zhy.Dw,
                                     Xxj = zhy.Dej,
-                                    RcjLbMx = (int)zhy.Lb,
+                                    RcjLbMx = zhy.Lb,
                                 }
                                 select new { tArm.ClID, zhy }
                               ).ToList();
@@ -89,7 +89,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
             // Discounted items are grouped only by number, name and category, so rows with
             // different units or prices merge into one record whose quantity is their total.
-            var yitaDEZC = (from ss in zaoJia_Data.dwgc_data.gZhys.gDicDezc where ss.IsYt == true group ss by new { Bh = ss.RcjBh, Mc = ss.Mcgg, RcjLb = (int)ss.Lb } into g select new { g.Key, c_Sl = g.Sum(ss => ss.Sl) }).ToList();
+            var yitaDEZC = (from ss in zaoJia_Data.dwgc_data.gZhys.gDicDezc where ss.IsYt == true group ss by new { Bh = ss.RcjBh, Mc = ss.Mcgg, RcjLb = ss.Lb } into g select new { g.Key, c_Sl = g.Sum(ss => ss.Sl) }).ToList();
 
             foreach (var item in yitaDEZC)
             {
@@ -110,8 +110,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 gg_data.IsZycl = false;
                 gg_data.IsZg = false;
                 gg_data.IsChaiFen = false;
-                // RcjLbMx is 0 here, and the join below compares it with (int)zhy.Lb, so only
-                // materials whose Lb converts to 0 receive these ClIDs.
+                // RcjLbMx is 0 here, and the join below compares it with zhy.Lb, so only
+                // materials whose Lb is 0 receive these ClIDs.
                 gg_data.RcjLbMx = 0;
                 gg_data.RcjLb = item.Key.RcjLb;
                 LaborMaterialSummaries.Add(gg_data);
@@ -120,7 +120,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 {
                                     Bh = zhy.RcjBh,
                                     Mc = zhy.Mcgg,
-                                    RcjLbMx = (int)zhy.Lb,
+                                    RcjLbMx = zhy.Lb,
                                 }
                                 select new { tArm, zhy }
                                ).ToList();
@@ -137,7 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
             // Split items keep unit and both prices in the key, so each distinct price gives its
             // own record.
-            var yitaDEZC_chaifen = (from ss in zaoJia_Data.dwgc_data.gZhys.gDicDezc where ss.IsZgYt == true group ss by new { Bh = ss.RcjBh, Mc = ss.Mcgg, ss.Dw, ss.Dej, ss.Xxj, RcjLb = (int)ss.Lb } into g select new { g.Key, c_Sl = g.Sum(ss => ss.Sl) }).ToList();
+            var yitaDEZC_chaifen = (from ss in zaoJia_Data.dwgc_data.gZhys.gDicDezc where ss.IsZgYt == true group ss by new { Bh = ss.RcjBh, Mc = ss.Mcgg, ss.Dw, ss.Dej, ss.Xxj, RcjLb = ss.Lb } into g select new { g.Key, c_Sl = g.Sum(ss => ss.Sl) }).ToList();
 
             foreach (var item in yitaDEZC_chaifen)
             {
@@ -168,7 +168,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                     Dw = zhy.Dw,
                                     Dej = zhy.Dej,
                                     Xxj = zhy.Xxj,
-                                    RcjLbMx = (int)zhy.Lb,
+                                    RcjLbMx = zhy.Lb,
                                 }
                                 select new { tArm, zhy }
                                ).ToList();

@@ -204,7 +204,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
 
-                decimal aa = (decimal)item.Sjsl;
+                decimal aa = item.Sjsl;
                 if (aa == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));

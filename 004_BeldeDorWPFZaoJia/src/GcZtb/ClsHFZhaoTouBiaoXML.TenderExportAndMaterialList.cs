@@ -99,9 +99,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     childElement.SetAttribute("cd", item2.Cd ?? "");
                     childElement.SetAttribute("gys", item2.Gys ?? "");
                     childElement.SetAttribute("RcjLx", item2.RcjLb.ToString());
-                    childElement.SetAttribute("isjg", item2.IsJg ? ((string)("True")) : ((string)("False")));
-                    childElement.SetAttribute("iszycl", item2.IsZycl ? ((string)("True")) : ((string)("False")));
-                    childElement.SetAttribute("iszg", item2.IsZg ? ((string)("True")) : ((string)("False")));
+                    childElement.SetAttribute("isjg", item2.IsJg ? "True" : "False");
+                    childElement.SetAttribute("iszycl", item2.IsZycl ? "True" : "False");
+                    childElement.SetAttribute("iszg", item2.IsZg ? "True" : "False");
                     // IsGlcl is "True" only when RcjLb is 2 and RcjLbMx is 1. The flag is
                     // recomputed for every record, so nothing carries over from the previous one.
                     if (item2.RcjLb == 2 && item2.RcjLbMx == 1)

@@ -37,7 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 GcDataOperate gcDataOperate = new GcDataOperate();
 
                 // 单位工程汇总
-                DanWeiHuiZongXML = (XmlNode)DanWeiGCXML.SelectSingleNode("WorksheetQDList/WorksheetGC");
+                DanWeiHuiZongXML = DanWeiGCXML.SelectSingleNode("WorksheetQDList/WorksheetGC");
                 if (DanWeiHuiZongXML == null)
                 {
                     MessageBox.Show("结算书" + ProjectNumber + "项目工程项目数据不存在！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -54,7 +54,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 string tzgcName = "";
                 string xmlb = "";
 
-                fSectionNodeXML = (XmlNode)DanWeiGCXML.SelectSingleNode("WorksheetFBList/Worksheet");
+                fSectionNodeXML = DanWeiGCXML.SelectSingleNode("WorksheetFBList/Worksheet");
                 if (fSectionNodeXML != null)
                 {
                     // The unit summary is rebuilt from scratch on each import. It is cleared only
@@ -186,7 +186,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 // Only the section named "分部分项工程" expands into the tree list. Its
                                 // children become level 2 and their WorksheetFB nodes become level
                                 // 3.
-                                XmlNode fbfxTreeNode = (XmlNode)DanWeiGCXML.SelectSingleNode("WorksheetFBTreeList");
+                                XmlNode fbfxTreeNode = DanWeiGCXML.SelectSingleNode("WorksheetFBTreeList");
                                 if (fbfxTreeNode != null)
                                 {
                                     for (int pntz = 1; pntz <= fbfxTreeNode.ChildNodes.Count; pntz++)
