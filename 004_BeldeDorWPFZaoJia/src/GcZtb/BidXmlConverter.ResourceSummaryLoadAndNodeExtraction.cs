@@ -166,35 +166,35 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         }
 
         /// <summary>
-        /// c == 1 adds a provisional-material row to gDicZgjcl; any other value adds an
+        /// listType 1 adds a provisional-material row to gDicZgjcl; any other value adds an
         /// employer-supplied row to gDicJgcl. Unlike the summary, this reads the name from CLMC;
         /// the spec and unit come from CLGG and DW, as in the summary.
         /// </summary>
-        private void AddMaterialItem(ZaoJia_Property a, XmlNode b, int c = 1)
+        private void AddMaterialItem(ZaoJia_Property dwgc, XmlNode node, int listType = 1)
         {
-            if (c == 1)
+            if (listType == 1)
             {
                 GcZgjclRecord zaiZGCLB = new GcZgjclRecord();
-                zaiZGCLB.Bh = b.Attributes.GetNamedItem("BH").Value;
-                zaiZGCLB.Mc = b.Attributes.GetNamedItem("CLMC").Value;
-                zaiZGCLB.Gg = b.Attributes.GetNamedItem("CLGG").Value;
-                zaiZGCLB.Dw = b.Attributes.GetNamedItem("DW").Value;
-                zaiZGCLB.Dj = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("SVDJ").Value);
-                zaiZGCLB.Sl = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("ZCSL").Value);
-                zaiZGCLB.Bz = b.Attributes.GetNamedItem("MEMO").Value;
-                a.dwgc_data.gGchz.gDicZgjcl.Add(zaiZGCLB);
+                zaiZGCLB.Bh = node.Attributes.GetNamedItem("BH").Value;
+                zaiZGCLB.Mc = node.Attributes.GetNamedItem("CLMC").Value;
+                zaiZGCLB.Gg = node.Attributes.GetNamedItem("CLGG").Value;
+                zaiZGCLB.Dw = node.Attributes.GetNamedItem("DW").Value;
+                zaiZGCLB.Dj = MathExtension.StringToDecimal(node.Attributes.GetNamedItem("SVDJ").Value);
+                zaiZGCLB.Sl = MathExtension.StringToDecimal(node.Attributes.GetNamedItem("ZCSL").Value);
+                zaiZGCLB.Bz = node.Attributes.GetNamedItem("MEMO").Value;
+                dwgc.dwgc_data.gGchz.gDicZgjcl.Add(zaiZGCLB);
             }
             else
             {
                 EmployerMaterialItem zaiJGCLB = new EmployerMaterialItem();
-                zaiJGCLB.Bh = b.Attributes.GetNamedItem("BH").Value;
-                zaiJGCLB.Mc = b.Attributes.GetNamedItem("CLMC").Value;
-                zaiJGCLB.Gg = b.Attributes.GetNamedItem("CLGG").Value;
-                zaiJGCLB.Dw = b.Attributes.GetNamedItem("DW").Value;
-                zaiJGCLB.Dj = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("SVDJ").Value);
-                zaiJGCLB.Sl = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("ZCSL").Value);
-                zaiJGCLB.Bz = b.Attributes.GetNamedItem("MEMO").Value;
-                a.dwgc_data.gGchz.gDicJgcl.Add(zaiJGCLB);
+                zaiJGCLB.Bh = node.Attributes.GetNamedItem("BH").Value;
+                zaiJGCLB.Mc = node.Attributes.GetNamedItem("CLMC").Value;
+                zaiJGCLB.Gg = node.Attributes.GetNamedItem("CLGG").Value;
+                zaiJGCLB.Dw = node.Attributes.GetNamedItem("DW").Value;
+                zaiJGCLB.Dj = MathExtension.StringToDecimal(node.Attributes.GetNamedItem("SVDJ").Value);
+                zaiJGCLB.Sl = MathExtension.StringToDecimal(node.Attributes.GetNamedItem("ZCSL").Value);
+                zaiJGCLB.Bz = node.Attributes.GetNamedItem("MEMO").Value;
+                dwgc.dwgc_data.gGchz.gDicJgcl.Add(zaiJGCLB);
             }
         }
         //从_src.xml生成.xml(将共他数据合生成子标文件)

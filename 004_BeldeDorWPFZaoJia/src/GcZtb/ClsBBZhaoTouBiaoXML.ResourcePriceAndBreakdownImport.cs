@@ -14,12 +14,12 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 解析单位工程人材机委托价。
         /// </summary>
-        /// <param name="a">XML节点操作类。</param>
-        /// <param name="b">人材机类别。</param>
-        /// <param name="c">当前工程量计算规则。</param>
-        /// <param name="d">添加类型。</param>
+        /// <param name="unitNode">XML节点操作类。</param>
+        /// <param name="nType">人材机类别。</param>
+        /// <param name="dwgc">当前工程量计算规则。</param>
+        /// <param name="sectionName">添加类型。</param>
         /// <returns></returns>
-        private bool ImportPriceItems(ref XmlNode a, int b, ZaoJia_Property c = null, string d = null)
+        private bool ImportPriceItems(ref XmlNode unitNode, int nType, ZaoJia_Property dwgc = null, string sectionName = null)
         {
             try
             {
@@ -28,14 +28,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 bool sfsb = false;
 
                 // Only the PriceOut section marks its summary rows as equipment (IsSb).
-                if (d == "PriceOut")
+                if (sectionName == "PriceOut")
                 {
                     sfsb = true;
                 }
 
                 // A missing section is not an error. It returns true, so callers carry on with the
                 // next section.
-                ele = a.SelectSingleNode(d);
+                ele = unitNode.SelectSingleNode(sectionName);
                 if (ele == null)
                 {
                     return true;
@@ -52,7 +52,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     model.Bh = item.Attributes.GetNamedItem("Code").Value;
                     model.Mc = item.Attributes.GetNamedItem("Name").Value;
 
-                    if (d == "Machines")
+                    if (sectionName == "Machines")
                     {
                         model.Gg = item.Attributes.GetNamedItem("Specification").Value;
                     }
@@ -65,13 +65,13 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                     // Each row is added to two lists: the price summary and the resource summary.
                     // Neither list is checked for duplicates.
-                    c.dwgc_data.gGchz.gDicZgjcl.Add(model);
+                    dwgc.dwgc_data.gGchz.gDicZgjcl.Add(model);
 
                     RcjRecord fModel = new RcjRecord();
                     fModel.ClID = item.Attributes.GetNamedItem("Id").Value;
                     fModel.Bh = item.Attributes.GetNamedItem("Code").Value;
 
-                    if (d == "Machines")
+                    if (sectionName == "Machines")
                     {
                         fModel.Gg = item.Attributes.GetNamedItem("Specification").Value;
 
@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     fModel.Sl = item.Attributes.GetNamedItem("Quantity").Value.StringToDecimal();
                     fModel.XHj = item.Attributes.GetNamedItem("SumPrice").Value.StringToDecimal();
                     // Both branches set category 2. Only non-machine rows also get sub-category 2.
-                    if (d == "Machines")
+                    if (sectionName == "Machines")
                     {
                         fModel.RcjLb = 2;
                     }
@@ -120,7 +120,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // Every row from these sections is flagged IsZg.
                     fModel.IsZg = true;
 
-                    c.dwgc_data.gGchz.gDicRcjHz.Add(fModel);
+                    dwgc.dwgc_data.gGchz.gDicRcjHz.Add(fModel);
                 }
 
                 return true;
@@ -135,10 +135,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 解析单位工程人材机含量。
         /// </summary>
-        /// <param name="a">XML节点操作类</param>
-        /// <param name="b">当前工程量计算规则。</param>
+        /// <param name="unitNode">XML节点操作类</param>
+        /// <param name="dwgc">当前工程量计算规则。</param>
         /// <returns></returns>
-        private bool ImportSplitItems(ref XmlNode a, ZaoJia_Property b = null)
+        private bool ImportSplitItems(ref XmlNode unitNode, ZaoJia_Property dwgc = null)
         {
             try
             {
@@ -146,7 +146,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 XmlNode item = null;
                 string strRcjrGClbText = string.Empty;
 
-                ele = a.SelectSingleNode("Resources");
+                ele = unitNode.SelectSingleNode("Resources");
                 // Unlike the price sections, a missing Resources node fails the import.
                 if (ele == null)
                 {
@@ -238,7 +238,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {
                         // This lookup uses Code (Bh), not Id, as the ResourceId. Only a control
                         // item that also has a Fee entry is reclassified as category 2/2.
-                        if (a.SelectSingleNode("Fees/Fee[@ResourceId='" + model.Bh + "']") != null)
+                        if (unitNode.SelectSingleNode("Fees/Fee[@ResourceId='" + model.Bh + "']") != null)
                         {
                             model.RcjLb = 2;
                             model.RcjLbMx = 2;
@@ -259,7 +259,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     {//不符合工料机的数据不要
                     }
                     else
-                        b.dwgc_data.gGchz.gDicRcjHz.Add(model);
+                        dwgc.dwgc_data.gGchz.gDicRcjHz.Add(model);
                 }
 
                 return true;
@@ -274,11 +274,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 解析分部分项的明细节点
         /// </summary>
-        /// <param name="a">单位工程实例</param>
-        /// <param name="b">对应的措施节点</param>
-        /// <param name="c">全局信息节点</param>
-        /// <param name="d">对应的措施项对象</param>
-        private void AddDecompositionItems(ZaoJia_Property a, XmlNode b, XmlNode c, CostItem3 d)
+        /// <param name="dwgc">单位工程实例</param>
+        /// <param name="measureNode">对应的措施节点</param>
+        /// <param name="globalInfoNode">全局信息节点</param>
+        /// <param name="zhys">对应的措施项对象</param>
+        private void AddDecompositionItems(ZaoJia_Property dwgc, XmlNode measureNode, XmlNode globalInfoNode, CostItem3 zhys)
         {
             XmlNode node = null;
             XmlNode node1 = null;
@@ -287,11 +287,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // database, not the XML, and FixedPriceCompositions is ignored.
             if (SkipSummary && !string.IsNullOrEmpty(ProjectId))
             {
-                gcOperate.AddGjItemsFromDb(XmProjectData, a, ProjectId, HardwareInfo.MingChengChuLi(d.Bh), d, Decimal.One, null);
+                gcOperate.AddGjItemsFromDb(XmProjectData, dwgc, ProjectId, HardwareInfo.MingChengChuLi(zhys.Bh), zhys, Decimal.One, null);
             }
             else
             {
-                node = b.SelectSingleNode("FixedPriceCompositions");
+                node = measureNode.SelectSingleNode("FixedPriceCompositions");
                 if (node != null)
                 {
                     for (int i = 1; i <= node.ChildNodes.Count; i++)
@@ -300,26 +300,26 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         if (node1 != null)
                         {
                             CostItem fModel = new CostItem();
-                            fModel.Ysid = d.Ysid;
+                            fModel.Ysid = zhys.Ysid;
                             fModel.ClID = node1.Attributes.GetNamedItem("CpsItemId").Value;
                             // When m_InttbBzJk is 1, or the item quantity is zero, RcjQty is taken
                             // as it stands, so no division by the item quantity happens.
-                            if (m_InttbBzJk == 1 || d.Yssl == 0)
+                            if (m_InttbBzJk == 1 || zhys.Yssl == 0)
                             {
                                 fModel.Sl = node1.Attributes.GetNamedItem("RcjQty").Value.StringToDecimal();
                             }
                             else
                             {
-                                // Dividing by d.Yssl converts the file's total resource quantity
+                                // Dividing by zhys.Yssl converts the file's total resource quantity
                                 // into a per-unit content, rounded to the configured
                                 // material-quantity precision. For example, a quantity of 12 with
                                 // Yssl 4 stores 3. A zero Yssl never reaches this branch.
-                                fModel.Sl = Decimal.Round(node1.Attributes.GetNamedItem("RcjQty").Value.StringToDecimal() / d.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
+                                fModel.Sl = Decimal.Round(node1.Attributes.GetNamedItem("RcjQty").Value.StringToDecimal() / zhys.Yssl, GlobalZaoJia.gSet.SoftInfo.Precision.PreZCSl);
                             }
                             fModel.Desl = fModel.Sl;
 
-                            a.dwgc_data.gZhys.gDicDezc.Add(fModel);
-                            AddSplitChildren(a, fModel, c, fModel.ClID);
+                            dwgc.dwgc_data.gZhys.gDicDezc.Add(fModel);
+                            AddSplitChildren(dwgc, fModel, globalInfoNode, fModel.ClID);
                         }
                     }
                 }
@@ -368,18 +368,18 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// <summary>
         /// 按措施项匹配人材机，添加数量为1的组成。
         /// </summary>
-        /// <param name="a">单位工程实例</param>
-        /// <param name="b">措施项对象</param>
-        private void AddFallbackDecomposition(ZaoJia_Property a, CostItem3 b)
+        /// <param name="dwgc">单位工程实例</param>
+        /// <param name="zhys">措施项对象</param>
+        private void AddFallbackDecomposition(ZaoJia_Property dwgc, CostItem3 zhys)
         {
             ZhysKeyMatcher matcher = new ZhysKeyMatcher();
-            matcher.zhysde = b;
+            matcher.zhysde = zhys;
             // This first tries the stricter MatchesBhAndMc predicate, then falls back to
             // ContainsBhAndMc. If neither matches, nothing is added.
-            var linqZhj2 = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(new Func<RcjRecord, bool>(matcher.MatchesBhAndMc));
+            var linqZhj2 = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(new Func<RcjRecord, bool>(matcher.MatchesBhAndMc));
             if (linqZhj2 == null)
             {
-                linqZhj2 = a.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(new Func<RcjRecord, bool>(matcher.ContainsBhAndMc));
+                linqZhj2 = dwgc.dwgc_data.gGchz.gDicRcjHz.FirstOrDefault(new Func<RcjRecord, bool>(matcher.ContainsBhAndMc));
             }
             if (linqZhj2 != null)
             {
@@ -389,7 +389,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // The fallback line always has quantity 1, standing in for the whole item.
                 szqReg1.Sl = Decimal.One;
                 szqReg1.Desl = szqReg1.Sl;
-                a.dwgc_data.gZhys.gDicDezc.Add(szqReg1);
+                dwgc.dwgc_data.gZhys.gDicDezc.Add(szqReg1);
             }
         }
     }

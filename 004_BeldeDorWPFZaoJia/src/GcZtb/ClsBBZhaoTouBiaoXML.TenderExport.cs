@@ -61,31 +61,31 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 日科进汇总节点生成编号,预算列表序号重新生成
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RebuildCostRows(ZaoJia_Property a = null)
+        private void RebuildCostRows(ZaoJia_Property dwgc = null)
         {
             var n = 1;
-            // The parameter a must not be null despite its default, since it is dereferenced at
+            // The parameter dwgc must not be null despite its default, since it is dereferenced at
             // once. Summary rows get ClIDs 1..N, and n keeps counting so generated rows below
             // never reuse a number.
-            foreach (var m in a.dwgc_data.gGchz.gDicRcjHz)
+            foreach (var m in dwgc.dwgc_data.gGchz.gDicRcjHz)
             {
                 m.ClID = n++.ToString();
             }
 
             // All links are cleared first so that no stale ClID survives. The last join also
             // relies on an empty ClID to mean "not yet linked".
-            foreach (var m in a.dwgc_data.gZhys.gDicDezc)
+            foreach (var m in dwgc.dwgc_data.gZhys.gDicDezc)
             {
                 m.ClID = "";
             }
-            foreach (var m in a.dwgc_data.gZhys.gDicQdRcj)
+            foreach (var m in dwgc.dwgc_data.gZhys.gDicQdRcj)
             {
                 m.ClID = "";
             }
 
             //处理定额主材
-            var DezcRcjhzSQ = from dwzjRcj in GcDataInitial.RcjhzListBySl(a)
-                              join qdDezc in a.dwgc_data.gZhys.gDicDezc
+            var DezcRcjhzSQ = from dwzjRcj in GcDataInitial.RcjhzListBySl(dwgc)
+                              join qdDezc in dwgc.dwgc_data.gZhys.gDicDezc
                               on new { dwzjRcj.Bh, dwzjRcj.Mc, dwzjRcj.Dw, dwzjRcj.Dej, dwzjRcj.RcjLb, SDType = 0 }
                               equals
                               new { qdDezc.Bh, qdDezc.Mc, qdDezc.Dw, qdDezc.Dej, qdDezc.RcjLb, qdDezc.SDType }
@@ -99,8 +99,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 t.qdDezc.ClID = t.ClID;
             }
 
-            var QdRcjhzSQ = from dwzjRcj in GcDataInitial.RcjhzListBySl(a)
-                            join qdRcj in a.dwgc_data.gZhys.gDicQdRcj
+            var QdRcjhzSQ = from dwzjRcj in GcDataInitial.RcjhzListBySl(dwgc)
+                            join qdRcj in dwgc.dwgc_data.gZhys.gDicQdRcj
                             on new { dwzjRcj.Bh, dwzjRcj.Mc, dwzjRcj.Dw, dwzjRcj.Dej, dwzjRcj.RcjLb, SDType = 0 }
                             equals
                             new { qdRcj.Bh, qdRcj.Mc, qdRcj.Dw, qdRcj.Dej, qdRcj.RcjLb, qdRcj.SDType }
@@ -113,7 +113,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             }
 
             //定额子目未关联
-            var rcjHzGroup = from qdDeHj in a.dwgc_data.gZhys.gDicDezc
+            var rcjHzGroup = from qdDeHj in dwgc.dwgc_data.gZhys.gDicDezc
                              where qdDeHj.Sl >0
                              group qdDeHj by new
                              {
@@ -154,7 +154,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // Every record with Sl > 0 that matches Bh/Mc/RcjLb and is not yet linked gets the
             // lump row's ClID. Links set by the earlier join are kept.
             var qdDezcs = (from gcList1 in generatedRows
-                           join dwgcRcj in a.dwgc_data.gZhys.gDicDezc
+                           join dwgcRcj in dwgc.dwgc_data.gZhys.gDicDezc
                            on new { gcList1.Bh, gcList1.Mc, gcList1.RcjLb }
                            equals
                            new { dwgcRcj.Bh, dwgcRcj.Mc, dwgcRcj.RcjLb }
@@ -166,7 +166,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             }
 
             //未关联定额子目
-            var rcjHzGroupChaifen = from qdDeHj in a.dwgc_data.gZhys.gDicDezc
+            var rcjHzGroupChaifen = from qdDeHj in dwgc.dwgc_data.gZhys.gDicDezc
                                     where qdDeHj.Sl>0
                                     group qdDeHj by new
                                     {
@@ -210,7 +210,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // match. Only records not linked by the summary joins above are linked, including
             // those that only hold a lump row's ClID.
             var qdDezcss = (from gcList1 in generatedRows
-                            join dwgcRcj in a.dwgc_data.gZhys.gDicDezc
+                            join dwgcRcj in dwgc.dwgc_data.gZhys.gDicDezc
                             on new { gcList1.Bh, gcList1.Mc, gcList1.Dw, gcList1.Dej, gcList1.Xxj, gcList1.RcjLb }
                             equals
                             new { dwgcRcj.Bh, dwgcRcj.Mc, dwgcRcj.Dw, Dej = dwgcRcj.Dej + dwgcRcj.Lzj, Xxj = dwgcRcj.Dej + dwgcRcj.Lzj, dwgcRcj.RcjLb }

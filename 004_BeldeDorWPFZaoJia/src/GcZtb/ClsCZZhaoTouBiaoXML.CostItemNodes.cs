@@ -26,11 +26,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 写入工程子节点
         /// </summary>
         /// <param name="fbitem"></param> 工程
-        /// <param name="a"></param> 清单表   
-        /// <param name="b"></param> 清单子节点
-        /// <param name="c"></param> 父级定额的唯一代号
+        /// <param name="xmlDoc"></param> 清单表   
+        /// <param name="parentElement"></param> 清单子节点
+        /// <param name="parentGuid"></param> 父级定额的唯一代号
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteCostItems(List<CostItem3> fbitem, XmlDocument a, XmlElement b, string c = null)
+        private void WriteCostItems(List<CostItem3> fbitem, XmlDocument xmlDoc, XmlElement parentElement, string parentGuid = null)
         {
             // 没有数据
             if (fbitem == null)
@@ -47,11 +47,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // 代号
                     string strGuid = Guid.NewGuid().ToString();
 
-                    XmlElement ChildrenN = a.CreateElement(StringTable.StringLookup.GetString(156474));
+                    XmlElement ChildrenN = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156474));
 
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(63986), strGuid);
-                    // c is null for top-level items, so their parent attribute has no value.
-                    ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156486), c);
+                    // parentGuid is null for top-level items, so their parent attribute has no value.
+                    ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156486), parentGuid);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156506), item.Bh);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156526), item.Mc);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156546), item.Dw);
@@ -91,7 +91,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     LieJi.Add(StringTable.StringLookup.GetString(156750));
                     LieJi.Add(StringTable.StringLookup.GetString(156758));
 
-                    XmlElement ListSN = a.CreateElement(StringTable.StringLookup.GetString(156768));
+                    XmlElement ListSN = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156768));
                     ListSN.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
 
                     // Sub-items and the formula node are added only for items priced as small
@@ -101,7 +101,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         // 当项目为小清单输入工程时，加入小清单的材料单价
                         if (item.Jsgs != "")
                         {
-                            XmlElement Bwz = a.CreateElement(StringTable.StringLookup.GetString(156802));
+                            XmlElement Bwz = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156802));
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(15784), item.Mc);
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(156820), item.Jsgs);
@@ -115,7 +115,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             if (v.ListRcj.Count == 1 && v.ListRcj[0].IsZg)
                             {
                                 // 将子组加进来
-                                XmlElement Aiwez = a.CreateElement(StringTable.StringLookup.GetString(156840));
+                                XmlElement Aiwez = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156840));
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(122038), v.Bh);
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(15784), v.Mc);
@@ -143,7 +143,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                                 // With true, the child's column values are written without
                                 // division by quantity.
-                                XmlElement ListBZ = this.BuildCostElement(a, v, LieJi, true);
+                                XmlElement ListBZ = this.BuildCostElement(xmlDoc, v, LieJi, true);
                                 Aiwez.AppendChild(ListBZ);
                                 ListSN.AppendChild(Aiwez);
                             }
@@ -153,7 +153,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // ListSN is attached even when nothing was added to it.
                     ChildrenN.AppendChild(ListSN);
 
-                    XmlElement ListqW = a.CreateElement(StringTable.StringLookup.GetString(156954));
+                    XmlElement ListqW = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156954));
                     ListqW.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
 
                     foreach (var prop in properties)
@@ -162,7 +162,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         // gets the same constant amount rather than the item's own value.
                         if (LieJi.Contains(prop.Name.ToUpper()))
                         {
-                            XmlElement lbMX = a.CreateElement(StringTable.StringLookup.GetString(156984));
+                            XmlElement lbMX = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156984));
                             lbMX.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                             lbMX.SetAttribute(StringTable.StringLookup.GetString(157004), prop.Name.ToUpper());
                             lbMX.SetAttribute(StringTable.StringLookup.GetString(156582), string.Format(StringTable.StringLookup.GetString(23700), StringTable.StringLookup.GetString(15304)));
@@ -172,13 +172,13 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                     ChildrenN.AppendChild(ListqW);
 
-                    b.AppendChild(ChildrenN);
+                    parentElement.AppendChild(ChildrenN);
 
                     // Children are written only after this node is attached to its parent. Each
                     // child receives this node's GUID as its parent reference. A row with Fbcch of
                     // 0 is skipped together with its whole subtree, because the recursion sits
                     // inside the check.
-                    this.WriteCostItems(item.Children, a, ChildrenN, strGuid);
+                    this.WriteCostItems(item.Children, xmlDoc, ChildrenN, strGuid);
                 }
             }
         }
@@ -187,11 +187,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 写入工程子节点，并附加子项明细
         /// </summary>
         /// <param name="fbitem"></param> 工程
-        /// <param name="a"></param> 清单表   
-        /// <param name="b"></param> 清单子节点
-        /// <param name="c"></param> 父级定额的唯一代号
+        /// <param name="xmlDoc"></param> 清单表   
+        /// <param name="parentElement"></param> 清单子节点
+        /// <param name="parentGuid"></param> 父级定额的唯一代号
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteCostItemsWithSummary(List<CostItem3> fbitem, XmlDocument a, XmlElement b, string c = null, string d = null)
+        private void WriteCostItemsWithSummary(List<CostItem3> fbitem, XmlDocument xmlDoc, XmlElement parentElement, string parentGuid = null, string unitType = null)
         {
             if (fbitem == null)
                 return;
@@ -206,11 +206,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // 代号
                     string strGuid = Guid.NewGuid().ToString();
 
-                    XmlElement ChildrenN = a.CreateElement(StringTable.StringLookup.GetString(156474));
+                    XmlElement ChildrenN = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156474));
 
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(63986), strGuid);
-                    // c is null for top-level items, so their parent attribute has no value.
-                    ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156486), c);
+                    // parentGuid is null for top-level items, so their parent attribute has no value.
+                    ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156486), parentGuid);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156506), item.Bh);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156526), item.Mc);
                     ChildrenN.SetAttribute(StringTable.StringLookup.GetString(156546), item.Dw);
@@ -245,7 +245,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     LieJi.Add(StringTable.StringLookup.GetString(156750));
                     LieJi.Add(StringTable.StringLookup.GetString(156758));
 
-                    XmlElement ListSN = a.CreateElement(StringTable.StringLookup.GetString(156768));
+                    XmlElement ListSN = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156768));
                     ListSN.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
 
                     if (GcDataInitial.IsLittleQd(item, false))
@@ -253,7 +253,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         // 当项目为小清单输入工程时，加入小清单的材料单价
                         if (item.Jsgs != "")
                         {
-                            XmlElement Bwz = a.CreateElement(StringTable.StringLookup.GetString(156802));
+                            XmlElement Bwz = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156802));
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(15784), item.Mc);
                             Bwz.SetAttribute(StringTable.StringLookup.GetString(156820), item.Jsgs);
@@ -267,7 +267,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             if (v.ListRcj.Count == 1 && v.ListRcj[0].IsZg)
                             {
                                 // 将子组加进来
-                                XmlElement Aiwez = a.CreateElement(StringTable.StringLookup.GetString(156840));
+                                XmlElement Aiwez = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156840));
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(122038), v.Bh);
                                 Aiwez.SetAttribute(StringTable.StringLookup.GetString(15784), v.Mc);
@@ -292,7 +292,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
 
                                 // With true, the child's column values are written without
                                 // division by quantity.
-                                XmlElement ListBZ = this.BuildCostElement(a, v, LieJi, true);
+                                XmlElement ListBZ = this.BuildCostElement(xmlDoc, v, LieJi, true);
                                 Aiwez.AppendChild(ListBZ);
                                 ListSN.AppendChild(Aiwez);
                             }
@@ -305,7 +305,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         {
                             foreach (var itemYs in item.Children)
                             {
-                                XmlElement ListSNNULL = this.BuildItemElement(a, itemYs, LieJi,d);
+                                XmlElement ListSNNULL = this.BuildItemElement(xmlDoc, itemYs, LieJi,unitType);
                                 ListSN.AppendChild(ListSNNULL);
                             }
                         }
@@ -314,16 +314,16 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     ChildrenN.AppendChild(ListSN);
 
                     // With false, the item's column values are divided by its quantity, or by one.
-                    XmlElement ListqW = this.BuildCostElement(a, item, LieJi, false);
+                    XmlElement ListqW = this.BuildCostElement(xmlDoc, item, LieJi, false);
 
                     ChildrenN.AppendChild(ListqW);
 
-                    b.AppendChild(ChildrenN);
+                    parentElement.AppendChild(ChildrenN);
 
                     // Children are written only after this node is attached. They receive this
-                    // node's GUID as their parent reference, and the same d is passed down
+                    // node's GUID as their parent reference, and the same unitType is passed down
                     // unchanged. A skipped Fbcch 0 row drops its whole subtree.
-                    this.WriteCostItemsWithSummary(item.Children, a, ChildrenN, strGuid,d);
+                    this.WriteCostItemsWithSummary(item.Children, xmlDoc, ChildrenN, strGuid,unitType);
                 }
             }
         }
@@ -333,12 +333,12 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// property whose upper-cased name is in CostList.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private XmlElement BuildCostElement(XmlDocument a, CostItem3 b, List<string> CostList, bool c)
+        private XmlElement BuildCostElement(XmlDocument xmlDoc, CostItem3 item, List<string> CostList, bool asTotals)
         {
             // 获取工程实体中所有的属性
             PropertyInfo[] properties = typeof(CostItem3).GetProperties();
 
-            XmlElement ListqW = a.CreateElement(StringTable.StringLookup.GetString(156954));
+            XmlElement ListqW = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156954));
             ListqW.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
 
             // The order of the output follows the order GetProperties returns, not the order of
@@ -349,15 +349,15 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // only take effect if they equal an upper-cased CostItem3 property name.
                 if (CostList.Contains(prop.Name.ToUpper()))
                 {
-                    XmlElement lbMX = a.CreateElement(StringTable.StringLookup.GetString(156984));
+                    XmlElement lbMX = xmlDoc.CreateElement(StringTable.StringLookup.GetString(156984));
                     lbMX.SetAttribute(StringTable.StringLookup.GetString(63986), Guid.NewGuid().ToString());
                     lbMX.SetAttribute(StringTable.StringLookup.GetString(157004), prop.Name.ToUpper());
                     // The column value is read through reflection, turned into text and parsed
-                    // back as a decimal. When c is false it is divided by GetQuantityOrOne,
+                    // back as a decimal. When asTotals is false it is divided by GetQuantityOrOne,
                     // turning a total into a per-unit figure. For example, a column total of 1200
-                    // on an item with quantity 10 gives 120. When c is true the value is divided
+                    // on an item with quantity 10 gives 120. When asTotals is true the value is divided
                     // by one and stays as it is.
-                    lbMX.SetAttribute(StringTable.StringLookup.GetString(156582), string.Format(StringTable.StringLookup.GetString(23700), ((prop.GetValue(b, null).ToString().StringToDecimal()) /(c ? decimal.One : this.GetQuantityOrOne(b)))));
+                    lbMX.SetAttribute(StringTable.StringLookup.GetString(156582), string.Format(StringTable.StringLookup.GetString(23700), ((prop.GetValue(item, null).ToString().StringToDecimal()) /(asTotals ? decimal.One : this.GetQuantityOrOne(item)))));
 
                     ListqW.AppendChild(lbMX);
                 }
@@ -366,13 +366,13 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         }
 
         /// <summary>
-        /// 子项的费用列节点：各列按子项数量折成单价，并带上单位工程的类别 d（G416 的 Type）。
+        /// 子项的费用列节点：各列按子项数量折成单价，并带上单位工程的类别 unitType（G416 的 Type）。
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private XmlElement BuildItemElement(XmlDocument a, CostItem3 b, List<string> CostList, string d)
+        private XmlElement BuildItemElement(XmlDocument xmlDoc, CostItem3 item, List<string> CostList, string unitType)
         {
-            XmlElement element = this.BuildCostElement(a, b, CostList, false);
-            element.SetAttribute("Type", d);
+            XmlElement element = this.BuildCostElement(xmlDoc, item, CostList, false);
+            element.SetAttribute("Type", unitType);
             return element;
         }
 

@@ -230,12 +230,12 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         }
         // 뎔땡혐잉角딜애뚤퓟딩櫓딜애敬댕둥鑒
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void EnsureDefaultQuantity(CostItem3 a)
+        private void EnsureDefaultQuantity(CostItem3 item)
         {
             // Only a zero quantity is replaced. Negative or nonzero values are kept as they are.
-            if(a.Yssl == 0){
-                a.Yssl = 1;
-                a.Cysl = 1;            
+            if(item.Yssl == 0){
+                item.Yssl = 1;
+                item.Cysl = 1;            
             }
         }
         //뒵못숲逃꽉鑒変鑒

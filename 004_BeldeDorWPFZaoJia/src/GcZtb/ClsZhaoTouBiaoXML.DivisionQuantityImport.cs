@@ -404,15 +404,15 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 工程量为0时置为1
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void EnsureNonZeroQuantity(CostItem3 a)
+        private void EnsureNonZeroQuantity(CostItem3 item)
         {
             // Only an exact zero is replaced. Negative quantities stay as they are. In the main
             // loop the converted quantity is recomputed right afterwards from the quantity and the
             // conversion factor.
-            if (a.Yssl == decimal.Zero)
+            if (item.Yssl == decimal.Zero)
             {
-                a.Yssl = 1;
-                a.Cysl = 1;
+                item.Yssl = 1;
+                item.Cysl = 1;
             }
         }
 
@@ -420,20 +420,20 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// 读取单位工程汇总项并加入汇总表
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddUnitSummary(ZaoJia_Property a, XmlNode b)
+        private void AddUnitSummary(ZaoJia_Property dwgc, XmlNode node)
         {
             // All six attributes must be present. GetNamedItem returns null for a missing one, so
             // reading Value throws.
             GcDwhzRecord entity = new GcDwhzRecord();
-            entity.Xh = b.Attributes.GetNamedItem("BH").Value;
-            entity.FyBh = b.Attributes.GetNamedItem("DefineFeeNumber").Value;
-            entity.FyMc = b.Attributes.GetNamedItem("Name").Value;
+            entity.Xh = node.Attributes.GetNamedItem("BH").Value;
+            entity.FyBh = node.Attributes.GetNamedItem("DefineFeeNumber").Value;
+            entity.FyMc = node.Attributes.GetNamedItem("Name").Value;
             // The amount text is converted with StringToDecimal before it is stored.
-            entity.Je = MathExtension.StringToDecimal(b.Attributes.GetNamedItem("Money").Value);
-            entity.Jsyj = b.Attributes.GetNamedItem("Remark").Value;
-            entity.Xmlb = b.Attributes.GetNamedItem("Type").Value;
+            entity.Je = MathExtension.StringToDecimal(node.Attributes.GetNamedItem("Money").Value);
+            entity.Jsyj = node.Attributes.GetNamedItem("Remark").Value;
+            entity.Xmlb = node.Attributes.GetNamedItem("Type").Value;
 
-            a.dwgc_data.gGchz.gDicDwhz.Add(entity);
+            dwgc.dwgc_data.gGchz.gDicDwhz.Add(entity);
         }
 
         #endregion
