@@ -254,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// Loads the provisional-material list from "zgjcllb". When the node is absent it returns
         /// false without a message and keeps the current list.
         /// </summary>
-        private bool LoadLaborItems(ref XmlNode DanWeiGCXML, ZaoJia_Property dwgc = null)
+        private bool LoadProvisionalMaterials(ref XmlNode DanWeiGCXML, ZaoJia_Property dwgc = null)
         {
             try
             {

@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// root/ZD_RCJHZ, one RcjRecord per child node, in document order. Returns false after
         /// showing a message when the node is missing or any read fails.
         /// </summary>
-        private bool LoadLaborItems2(ref XmlNode X, ZaoJia_Property nPropery = null)
+        private bool LoadRcjSummary(ref XmlNode DanWeiGCXML, ZaoJia_Property dwgc = null)
         {
             try
             {
@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 XmlNode dejbdxx_i_n = null;
                 string StrMxGuid = string.Empty;
 
-                dejbdxxNode = X.SelectSingleNode("root/ZD_RCJHZ");
+                dejbdxxNode = DanWeiGCXML.SelectSingleNode("root/ZD_RCJHZ");
                 if (dejbdxxNode == null)
                 {
                     MessageBox.Show("该单位工程序号为" + ProjectCode + "没有发现下承载的工料机汇总~！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -35,7 +35,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 // Only the summary list is cleared. gDicZgjcl and gDicJgcl are appended to by
                 // AddMaterialItem and never cleared here, so loading a unit project twice doubles
                 // those entries.
-                nPropery.dwgc_data.gGchz.gDicRcjHz.Clear();
+                dwgc.dwgc_data.gGchz.gDicRcjHz.Clear();
 
                 for (int i = 1; i <= dejbdxxNode.ChildNodes.Count; i++)
                 {
@@ -143,17 +143,17 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     if (dejbdxx_i_n.Attributes.GetNamedItem("MEMO4").Value == "Y")
                     {
                         zai.IsJg = true;
-                        AddMaterialItem(nPropery, dejbdxx_i_n, 2);
+                        AddMaterialItem(dwgc, dejbdxx_i_n, 2);
                     }
                     if (dejbdxx_i_n.Attributes.GetNamedItem("MEMO3").Value == "Y")
                     {
                         zai.IsZg = true;
-                        AddMaterialItem(nPropery, dejbdxx_i_n, 1);
+                        AddMaterialItem(dwgc, dejbdxx_i_n, 1);
                     }
 
                     #endregion
                
-                    nPropery.dwgc_data.gGchz.gDicRcjHz.Add(zai);
+                    dwgc.dwgc_data.gGchz.gDicRcjHz.Add(zai);
                 }
 
                 return true;

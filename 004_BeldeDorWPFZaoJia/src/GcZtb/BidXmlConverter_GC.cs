@@ -298,18 +298,18 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 #endregion 记录单位工程的基本信息【单位名称】
 
                 #region 记录当前单位工程指标信息
-                // The order is fixed: items, then labor, then equipment; the first step that
+                // The order is fixed: items, then provisional materials, then equipment; the first step that
                 // returns false stops the rest.
                 if (!LoadDivisionItems(ref oNode_StrDWGCBH, nType, dwgc))//dwgc
                     return false;
-                if (!LoadLaborItems(ref oNode_StrDWGCBH, dwgc))//dwgc
+                if (!LoadProvisionalMaterials(ref oNode_StrDWGCBH, dwgc))//dwgc
                     return false;
                 if (!LoadEquipmentItems(ref oNode_StrDWGCBH, dwgc))//dwgc
                     return false;
 
-                // Only nType 1 adds the second labor load.
+                // Only nType 1 adds the labour, material and machine summary.
                 if (nType == 1)//最高投标限价带人材机信息
-                    if (!LoadLaborItems2(ref oNode_StrDWGCBH, dwgc))//dwgc
+                    if (!LoadRcjSummary(ref oNode_StrDWGCBH, dwgc))//dwgc
                         return false;
                 if (!SkipRebuild) RefreshGcData(dwgc);
                 // gDicIsCal is set after the loads and the optional rebuild; it is reached only
