@@ -165,7 +165,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         /// </summary>
         /// <param name="zhys"></param>
         /// <returns></returns>
-        private string GetQuotaCode(CostItem3 zhys)
+        private string GetTransportMode(CostItem3 zhys)
         {
             string result = "";
             // Items of this type return their own label without looking up a quota.
