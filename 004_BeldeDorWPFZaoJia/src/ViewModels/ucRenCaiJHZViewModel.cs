@@ -38,7 +38,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private ZaoJia_GC_Jxysj jxysjCurrent;
         private RenGongZdjXX _renGongZdjXx;
         private frmChaKanRCJFB chaKanForm;
-        // The stores behind the summary lists of ucRenCaiJHZViewModel.2.
+        // The stores behind the summary lists of ucRenCaiJHZViewModel.SummaryListsAndLoading.cs.
         private List<string> changeYsfsList;
         private List<string> cachedStringsB;
         private ObservableCollection<RcjLeibie> rcjLeibieCache;
