@@ -60,7 +60,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private bool isApplying = false;
 
-        // The stores behind the command properties and the material tree of ucXMGLViewModel.3/.4.
+        // The stores behind the command properties and the material tree of ucXMGLViewModel.CommandsAndTreeSelection.cs and
+        // ucXMGLViewModel.ListsAndProjectLoading.cs.
         private System.Windows.Input.ICommand applyCommand;
         private System.Windows.Input.ICommand cmdGetQtgc;
         private System.Windows.Input.ICommand cmdQjgwj;
