@@ -28,22 +28,22 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // quantity rounded to 2 places, e.g. price 12.345 × qty 3 = 37.035 → 37.04, so a
             // stored 37.03 is reported. The comparison is exact, so any difference after rounding
             // counts.
-            var todoCyTypeGcList = zt.dwgc_data.gZhys.gDicFbfx.Where(w => w.Fbcch != 0 && string.IsNullOrEmpty(w.Xmlb) &&
+            var wrongTotalItems = zt.dwgc_data.gZhys.gDicFbfx.Where(w => w.Fbcch != 0 && string.IsNullOrEmpty(w.Xmlb) &&
                                                                           IsLeafQualifying(w) && w.Zhhj != (w.Zhdj * w.Yssl).Round(2))
                 .ToList(); //小清单，综合单价与工程量不符 
-            foreach (var g in todoCyTypeGcList)
+            foreach (var g in wrongTotalItems)
                 ListAllJcxm.Add(new InspectionItem2(zt.Mc, "清单", "计算有误", g.Xh, g.Bh, g.Zhmc, "#CC0000", "#FF4940", g,
                     (g.Zhdj * g.Yssl).Round(2).ToString(), g.Zhhj.ToString()));
-            var todoCyTypeDataList = new List<CostItem3>();
+            var leafItems = new List<CostItem3>();
             // Every entry matching IsUnassignedEntry is checked against the sum of the qualifying
             // leaves beneath it. The list is cleared first because CollectLeafItems only appends.
             foreach (var g in zt.dwgc_data.gZhys.gDicFbfx.Where(IsUnassignedEntry).ToList())
             {
-                todoCyTypeDataList.Clear();
-                CollectLeafItems(g, todoCyTypeDataList);
-                if (g.Zhhj != todoCyTypeDataList.Sum(s => s.Zhhj))
+                leafItems.Clear();
+                CollectLeafItems(g, leafItems);
+                if (g.Zhhj != leafItems.Sum(s => s.Zhhj))
                     ListAllJcxm.Add(new InspectionItem2(zt.Mc, "清单", "计算有误", g.Xh, g.Bh, g.Zhmc, "#CC0000", "#FF4940", g,
-                        todoCyTypeDataList.Sum(s => s.Zhhj).ToString(), g.Zhhj.ToString()));
+                        leafItems.Sum(s => s.Zhhj).ToString(), g.Zhhj.ToString()));
             }
 
             // The first Fbcch == 0 entry is treated as the measures root. Its total must equal its
@@ -91,9 +91,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // The list is reused: clear it before collecting the leaves under the measures
                 // root. t3 stays 0 when there is no root, so any nonzero t is then reported.
-                todoCyTypeDataList.Clear();
-                CollectLeafItems(fbFirst, todoCyTypeDataList);
-                t3 = todoCyTypeDataList.Sum(w => w.Zhhj);
+                leafItems.Clear();
+                CollectLeafItems(fbFirst, leafItems);
+                t3 = leafItems.Sum(w => w.Zhhj);
             }
             if (t != t3)
                 ListAllJcxm.Add(new InspectionItem2(zt.Mc, "措施项目", "费用比较", "", "", "", "#CC0000", "#FF4940", null, t3.ToString(),

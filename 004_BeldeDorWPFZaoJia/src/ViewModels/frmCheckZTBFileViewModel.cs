@@ -248,14 +248,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         //解析招标文件
-        private void ImportXmlFile2(String a)
+        private void ImportXmlFile2(String filePath)
         {
             List<ZaoJia_Property_Xz> listgc = new List<ZaoJia_Property_Xz>();
             XmlDocument doc = new XmlDocument();
             // Clearing the resolver stops external DTDs and entities from being fetched while the
             // exchange file loads.
             doc.XmlResolver = null;
-            doc.Load(a);
+            doc.Load(filePath);
             XmlNode root = null;
             XmlNode ChildNode = null;
             XmlNode ChildNode2 = null;
@@ -263,7 +263,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             string dbdwgcbh = string.Empty;
             //单项工程名称
             string dbdwgcmc = string.Empty;
-            var strExten = Path.GetExtension(a).ToLower();
+            var strExten = Path.GetExtension(filePath).ToLower();
             var ztbtype = ztbFilters.FirstOrDefault(s => s.ZbFilter == strExten).Level;
             if (ztbtype == 1)
             {
@@ -282,7 +282,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // In this layout the name is passed first, so newProp stores the Name
                         // attribute as UnitProjectCode and the BidSection as UnitProjectName and
                         // ProjectName.
-                        var gcinfo = newProp(dbdwgcmc, dbdwgcbh, a, a, 2);
+                        var gcinfo = newProp(dbdwgcmc, dbdwgcbh, filePath, filePath, 2);
                         listgc.Add(gcinfo);
                     }
                     if (ChildNode.Name == "Item_ListCategory")
@@ -294,7 +294,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 var dbbh = ChildNode2.Attributes["ID"].Value;
                                 var dbmc = ChildNode2.Attributes["Name"].Value;
-                                var gcinfo = newProp(dbmc, dbbh, a, a, 3);
+                                var gcinfo = newProp(dbmc, dbbh, filePath, filePath, 3);
                                 listgc.Add(gcinfo);
                             }
                         }
@@ -330,7 +330,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // also differs from the level 1 branch, where the name is passed
                             // first.
                             var gcinfo = newProp(ChildNode.Attributes.GetNamedItem("id").Value,
-                                ChildNode.Attributes.GetNamedItem("name").Value, a, a, 3);
+                                ChildNode.Attributes.GetNamedItem("name").Value, filePath, filePath, 3);
                             listgc.Add(gcinfo);
                         }
                     }
@@ -349,7 +349,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         if (ChildNode.Name == "children")
                         {
                             var gcinfo = newProp(ChildNode.Attributes.GetNamedItem("code").Value,
-                                ChildNode.Attributes.GetNamedItem("name").Value, a, a, 2);
+                                ChildNode.Attributes.GetNamedItem("name").Value, filePath, filePath, 2);
                             listgc.Add(gcinfo);
                             // Every child of a children node is taken as a level 3 unit project,
                             // whatever its element name. A child without code or name attributes,
@@ -358,7 +358,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 ChildNode2 = ChildNode.ChildNodes.Item(j - 1);
                                 var gcinfo2 = newProp(ChildNode2.Attributes.GetNamedItem("code").Value,
-                                ChildNode2.Attributes.GetNamedItem("name").Value, a, a, 3);
+                                ChildNode2.Attributes.GetNamedItem("name").Value, filePath, filePath, 3);
                                 listgc.Add(gcinfo2);
                             }
                         }
@@ -378,13 +378,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (ChildNode.Name == "children")
                     {
                         var gcinfo = newProp(ChildNode.Attributes.GetNamedItem("code").Value,
-                            ChildNode.Attributes.GetNamedItem("name").Value, a, a, 2);
+                            ChildNode.Attributes.GetNamedItem("name").Value, filePath, filePath, 2);
                         listgc.Add(gcinfo);
                         for (int j = 1; j <= ChildNode.ChildNodes.Count; j++)
                         {
                             ChildNode2 = ChildNode.ChildNodes.Item(j - 1);
                             var gcinfo2 = newProp(ChildNode2.Attributes.GetNamedItem("code").Value,
-                            ChildNode2.Attributes.GetNamedItem("name").Value, a, a, 3);
+                            ChildNode2.Attributes.GetNamedItem("name").Value, filePath, filePath, 3);
                             listgc.Add(gcinfo2);
                         }
                     }
@@ -403,13 +403,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (ChildNode.Name == "children")
                     {
                         var gcinfo = newProp(ChildNode.Attributes.GetNamedItem("code").Value,
-                            ChildNode.Attributes.GetNamedItem("name").Value, a, a, 2);
+                            ChildNode.Attributes.GetNamedItem("name").Value, filePath, filePath, 2);
                         listgc.Add(gcinfo);
                         for (int j = 1; j <= ChildNode.ChildNodes.Count; j++)
                         {
                             ChildNode2 = ChildNode.ChildNodes.Item(j - 1);
                             var gcinfo2 = newProp(ChildNode2.Attributes.GetNamedItem("code").Value,
-                            ChildNode2.Attributes.GetNamedItem("name").Value, a, a, 3);
+                            ChildNode2.Attributes.GetNamedItem("name").Value, filePath, filePath, 3);
                             listgc.Add(gcinfo2);
                         }
                     }
@@ -420,21 +420,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         }
 
         /// <summary>
-        /// Builds one tree entry for the import. c and d both receive the same source path in every
-        /// call shown. e becomes Lb: 2 for single-item nodes and 3 for unit projects.
+        /// Builds one tree entry for the import. filePath and tempFilePath both receive the same
+        /// source path in every call shown. lb becomes Lb: 2 for single-item nodes and 3 for unit projects.
         /// </summary>
-        private ZaoJia_Property_Xz newProp(string a, string b, string c, string d, int e)
+        private ZaoJia_Property_Xz newProp(string code, string name, string filePath, string tempFilePath, int lb)
         {
             ZaoJia_Property_Xz tempgc = new ZaoJia_Property_Xz();
             // A fresh GUID per entry keeps entries distinct even when two nodes share a code.
             tempgc.StrGcGuid = System.Guid.NewGuid().ToString();
-            tempgc.UnitProjectCode = a;
-            tempgc.UnitProjectName = b;
-            tempgc.ProjectName = b;
-            tempgc.FilePath = c;
-            tempgc.FileTempPath = d;
+            tempgc.UnitProjectCode = code;
+            tempgc.UnitProjectName = name;
+            tempgc.ProjectName = name;
+            tempgc.FilePath = filePath;
+            tempgc.FileTempPath = tempFilePath;
             var gcsx = new ZaoJia_Property();
-            gcsx.Lb = e;
+            gcsx.Lb = lb;
             tempgc.ZaoJiaProperty = gcsx;
             return tempgc;
         }
