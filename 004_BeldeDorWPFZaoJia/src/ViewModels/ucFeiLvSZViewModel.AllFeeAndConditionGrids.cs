@@ -25,21 +25,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 变化的项目
         /// </summary>
-        /// <param name="a">变化的Fydm</param>
-        /// <param name="b">选择的费率</param>
-        /// <param name="c">取费列表所有行</param>
-        void UpdateFlRate(string a, CostItem2 b, ZaoJia_GC_QfflList c)
+        /// <param name="StrFLBZ">变化的Fydm</param>
+        /// <param name="everyfl">选择的费率</param>
+        /// <param name="dataItem">取费列表所有行</param>
+        void UpdateFlRate(string StrFLBZ, CostItem2 everyfl, ZaoJia_GC_QfflList dataItem)
         {
 
             ucFeiLvSZViewModel ufl = this;
-            string StrFLBZ = a;
-            CostItem2 everyfl = b;
-            ZaoJia_GC_QfflList dataItem = c;
 
 
-            // Finds the fee standard whose code is a, then the rate row matching this list row's
-            // trimmed name and coefficient. First() throws when no fee standard has that code; a
-            // missing rate row leaves b unchanged.
+            // Finds the fee standard whose code is StrFLBZ, then the rate row matching this list
+            // row's trimmed name and coefficient. First() throws when no fee standard has that code;
+            // a missing rate row leaves everyfl unchanged.
             var ff = GlobalZaoJia.gSet.DeData.GetJjff(ufl.GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
                 .Where(v => v.FyDm == StrFLBZ).First().JjcxFlList.
                 Where(v => v.FyName == dataItem.Mc.Trim() && v.XsName == dataItem.Khxishu).FirstOrDefault();
@@ -89,7 +86,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         /*选择状态发生变化后，如果一个状态，显示费率列表，如果两个状态，显示状态列表*/
 
-        void OnQfflSelectionChanged(object ado, CellRangeEventArgs eventArgs)
+        void OnQfflSelectionChanged(object sender, CellRangeEventArgs e)
         {
             ucFeiLvSZViewModel uf = this;
 
@@ -198,7 +195,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 选择相应的清单时，显示取费条件
         /// </summary>
-        void OnAllFlSelectionChanged(object ado, CellRangeEventArgs eventArgs)
+        void OnAllFlSelectionChanged(object sender, CellRangeEventArgs e)
         {
             if (FeeRateView.dg_flAll.Selection.Row < 0) { return; }
 
@@ -221,10 +218,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// cell开始编辑
         /// </summary>
-        void OnCellEditStarting3(object ado, CellEditEventArgs eventArgs)
+        void OnCellEditStarting3(object sender, CellEditEventArgs e)
         {
-            var grid = ado as C1.WPF.FlexGrid.C1FlexGrid;
-            C1.WPF.FlexGrid.CellEditEventArgs e = eventArgs;
+            var grid = sender as C1.WPF.FlexGrid.C1FlexGrid;
 
             // Out-of-range cells return without cancelling and before IsEditPending is set, so the
             // edit-ending handler will then cancel.
@@ -277,20 +273,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         /* cell编辑状态结束后触发  */
 
-        void OnCellEditEnding(object ado, CellEditEventArgs eventArgs)
+        void OnCellEditEnding(object sender, CellEditEventArgs e)
         {
             string strfeiLv = string.Empty;
             // 如果是不是Cell被编辑过，直接退出
             if (!IsEditPending)
             {
-                eventArgs.Cancel = true;
+                e.Cancel = true;
                 return;
             }
             // Cleared first so that each edit-start is paired with at most one ending.
             IsEditPending = false;
 
-            var grid = ado as C1.WPF.FlexGrid.C1FlexGrid;
-            C1.WPF.FlexGrid.CellEditEventArgs e = eventArgs;
+            var grid = sender as C1.WPF.FlexGrid.C1FlexGrid;
 
             if (e.Row >= grid.Rows.Count || e.Row < 0)
             {
@@ -333,10 +328,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 查找取费条件对应的费类
         /// </summary>
-        void SelectFlCategory(int a, string b)
+        void SelectFlCategory(int intQfid, string strGclb)
         {
-            int intQfid = a;
-            string strGclb = b;
 
             // The matching category is looked up but not used.
             var flItem = FlCategoryItems.FirstOrDefault(v => v.Qfid == intQfid && v.Label == strGclb);
@@ -348,7 +341,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// 鼠标双击
         /// </summary>
 
-        void OnFlmxMouseUp(object ado, MouseButtonEventArgs eventArgs)
+        void OnFlmxMouseUp(object sender, MouseButtonEventArgs e)
         {
         }
 
@@ -357,7 +350,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         #region dg_flmx 鼠标双击
         /*将选中的计算基数添加到计算式中*/
 
-        void OnAppendJsgsClick(object ado, MouseButtonEventArgs eventArgs)
+        void OnAppendJsgsClick(object sender, MouseButtonEventArgs e)
         {
 
             #region 提问
@@ -370,7 +363,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             #endregion
 
-            var grid = ado as C1.WPF.FlexGrid.C1FlexGrid;
+            var grid = sender as C1.WPF.FlexGrid.C1FlexGrid;
 
             // 首先取得当前选中的工程计算式费类行
             var item = ((C1.WPF.FlexGrid.Row)FeeRateView.dg_flmx.Rows[FeeRateView.dg_flmx.Selection.Row]).DataItem as CostItem2;
