@@ -26,8 +26,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var ur = new UndoRedoData();
             // Only rows with RcjLb 2 that are flagged IsZg or IsJg are used. A row flagged as both
             // goes only to the provisional-price list, because IsZg is checked first.
-            var AA = GcDataInitial.RcjhzListBySl(GetDwgcProperty()).Where(c => c.RcjLb == 2 && (c.IsZg || c.IsJg));
-            foreach (var rcjhz in AA)
+            var flaggedMaterials = GcDataInitial.RcjhzListBySl(GetDwgcProperty()).Where(c => c.RcjLb == 2 && (c.IsZg || c.IsJg));
+            foreach (var rcjhz in flaggedMaterials)
             {
                 // EditFlag 1 marks the row as touched during this rebuild.
                 rcjhz.EditFlag = 1;

@@ -274,11 +274,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// The checkbox state is stored as the text of a nullable bool ("True" or "False"). Every
         /// machinery row is then recalculated, because each one reads this setting.
         /// </summary>
-        private void OnBjylfChecked(object a, RoutedEventArgs b)
+        private void OnBjylfChecked(object sender, RoutedEventArgs e)
         {
             var vm = view;
 
-            var cb = a as CheckBox;
+            var cb = sender as CheckBox;
 
             vm.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费","是否计算便道与便桥增加费", cb.IsChecked.ToString());
 
@@ -291,11 +291,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// This fires on every keystroke. Each change writes the raw text and recalculates all
         /// machinery rows, even while the value is only partly typed.
         /// </summary>
-        private void OnBbfboxTextChanged(object a, TextChangedEventArgs b)
+        private void OnBbfboxTextChanged(object sender, TextChangedEventArgs e)
         {
             var vm = view;
 
-            var txt = a as TextBox;
+            var txt = sender as TextBox;
 
             vm.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费", "便道与便桥增加费标准", txt.Text);
 
@@ -306,7 +306,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         }
 
-        private void OnDgJxjsCellEditEnded(object a, CellEditEventArgs b)
+        private void OnDgJxjsCellEditEnded(object sender, CellEditEventArgs e)
         {
             if (JxysjSel != null) CalJxysj(JxysjSel);
 
@@ -316,9 +316,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// Machinery rows are recalculated even when the selection is empty. In that case the
         /// stored value stays as it was.
         /// </summary>
-        private void OnCcsmcSelectionChanged(object a, SelectionChangedEventArgs b)
+        private void OnCcsmcSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var cb = a as ComboBox;
+            var cb = sender as ComboBox;
             if (cb.SelectedItem != null && cb.SelectedItem.ToString() != "")
             {
                 view.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费","超还渣石方运距加价", cb.SelectedItem.ToString());
@@ -329,11 +329,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
 
-        private void OnTabClSelectionChanged(object a, SelectionChangedEventArgs b)
+        private void OnTabClSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
         }
 
-        private void OnTabDeSelectionChanged(object a, SelectionChangedEventArgs b)
+        private void OnTabDeSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (view.zczbTa.IsSelected)
             {
@@ -348,7 +348,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
 
-        private void OnGljCellEditEnded(object a, CellEditEventArgs b)
+        private void OnGljCellEditEnded(object sender, CellEditEventArgs e)
         {
             if (ClysjSel != null) CalClYsj(ClysjSel);
 
@@ -359,10 +359,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// are read again from the selected 装卸 quota's Qfid, and then the material price is
         /// recalculated.
         /// </summary>
-        private void OnZbysCellEditEnded(object a, CellEditEventArgs b)
+        private void OnZbysCellEditEnded(object sender, CellEditEventArgs e)
         {
             // The guard tests ClZbysdeSel and then writes through it.
-            if (b.Column == 5 && ClZbysdeSel != null)
+            if (e.Column == 5 && ClZbysdeSel != null)
             {
                 ClZbysdeSel.Fzsc = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_FZ, ClZbysdeSel.Qfid);
                 ClZbysdeSel.Gysg = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_GYJS, ClZbysdeSel.Qfid);
@@ -371,9 +371,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (ClysjSel != null) CalClYsj(ClysjSel);
 
         }
-        private void OnZcdeCellEditEnded(object a, CellEditEventArgs b)
+        private void OnZcdeCellEditEnded(object sender, CellEditEventArgs e)
         {
-            if (b.Column == 5 && ClysjSel != null)
+            if (e.Column == 5 && ClysjSel != null)
             {
                 ClZcdeSel.Fzsc = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_FZ, ClZcdeSel._Jjcx);
                 ClZcdeSel.Gysg = GetJjcxFl(GlobalZaoJia.stringLs.CLDE_ZC_GYJS, ClZcdeSel._Jjcx);
@@ -383,13 +383,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         }
 
-        private void OnDgYsjsCellEditEnded(object a, CellEditEventArgs b)
+        private void OnDgYsjsCellEditEnded(object sender, CellEditEventArgs e)
         {
             if (ClysjSel != null) CalClYsj(ClysjSel);
 
         }
 
-        private void OnYjYunfeiCellEditEnded(object a, CellEditEventArgs b)
+        private void OnYjYunfeiCellEditEnded(object sender, CellEditEventArgs e)
         {
             if (ClysjSel != null) CalClYsj(ClysjSel);
             // ListChangeYsfs[1] is 普通运输，公路等级二级. For any other transport mode, the attached
@@ -400,7 +400,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
 
-        private void OnYjYunfeiSelectedItemChanged(object a, EventArgs b)
+        private void OnYjYunfeiSelectedItemChanged(object sender, EventArgs e)
         {
            
         }
