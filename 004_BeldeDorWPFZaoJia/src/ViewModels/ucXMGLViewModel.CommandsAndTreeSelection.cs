@@ -90,15 +90,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// Commits an edited "Zzj" cell from the text in the grid's active editor,
         /// then cancels the grid's own commit so the bound value is set only here.
         /// </summary>
-        private void ApplyCellValue(object a, CellEditEventArgs b)
+        private void ApplyCellValue(object sender, CellEditEventArgs e)
         {
-            C1FlexGrid src = a as C1FlexGrid;
+            C1FlexGrid src = sender as C1FlexGrid;
             // Out-of-range row or column indexes (for example -1 when no cell is targeted) end the
             // handler before any row or column lookup.
-            if ( b.Row >= src.Rows.Count || b.Row < 0) return;
-            if ( b.Column >= src.Columns.Count || b.Column < 0) return;
-            ZaoJia_Property gcms = src.Rows[b.Row].DataItem as ZaoJia_Property;
-            string bdstr = src.Columns[b.Column].BoundPropertyName;
+            if ( e.Row >= src.Rows.Count || e.Row < 0) return;
+            if ( e.Column >= src.Columns.Count || e.Column < 0) return;
+            ZaoJia_Property gcms = src.Rows[e.Row].DataItem as ZaoJia_Property;
+            string bdstr = src.Columns[e.Column].BoundPropertyName;
             
             switch (bdstr)
             { 
@@ -106,7 +106,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var editor = src.ActiveEditor as Border;
                     var box = editor != null ? editor.Child as TextBox : null;
                     gcms.Zzj = MathExtension.StringToDecimal(box != null ? box.Text : cellEditText);
-                    b.Cancel = true;
+                    e.Cancel = true;
                     break;
             }
         }
@@ -114,20 +114,20 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// Before a new edit starts, any edit still open in another grid is finished, so only one
         /// grid is ever the active edit target.
         /// </summary>
-        private void BeginCellEdit(object a, CellEditEventArgs b)
+        private void BeginCellEdit(object sender, CellEditEventArgs e)
         { 
-            C1FlexGrid src = a as C1FlexGrid;
+            C1FlexGrid src = sender as C1FlexGrid;
             if (GlobalZaoJia.ActiveFlexGrid != null)
             {
                 GlobalZaoJia.ActiveFlexGrid.FinishEditing();
             }
             GlobalZaoJia.ActiveFlexGrid = src;
 
-            if (b.Row >= src.Rows.Count || b.Row < 0) return;
-            if (b.Column >= src.Columns.Count || b.Column < 0) return;
+            if (e.Row >= src.Rows.Count || e.Row < 0) return;
+            if (e.Column >= src.Columns.Count || e.Column < 0) return;
 
-            ZaoJia_Property gcms = src.Rows[b.Row].DataItem as ZaoJia_Property;
-            string bdstr = src.Columns[b.Column].BoundPropertyName;
+            ZaoJia_Property gcms = src.Rows[e.Row].DataItem as ZaoJia_Property;
+            string bdstr = src.Columns[e.Column].BoundPropertyName;
             
             switch (bdstr)
             { 

@@ -369,7 +369,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // A project moves together with all its descendants, so the block stays
                 // contiguous.
                 CollectSubtree(moveGc, gcljss);
-                ThreadAdjustPositions(true, gcljss, moveGc, ListXmtree);
+                AdjustPositions(true, gcljss, moveGc, ListXmtree);
                 SelectedProject = moveGc;
             }
             else if (moveGc.Lb == 3)
@@ -400,7 +400,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 List<ZaoJia_Property> gcljss = new List<ZaoJia_Property>();
 
                 CollectSubtree(moveGc, gcljss);
-                ThreadAdjustPositions(false, gcljss, moveGc, ListXmtree);
+                AdjustPositions(false, gcljss, moveGc, ListXmtree);
 
                 //单项工程连同子节点一起移动后重新选择
                 projectView.fgXMTree.Select(ListXmtree.IndexOf(moveGc), projectView.fgXMTree.Selection.Column);
@@ -432,19 +432,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 调整动态工程的上下顺序
         /// </summary>
-        /// <param name="A"></param>
+        /// <param name="moveUp"></param>
         /// <param name="listMoveGc"></param>
-        /// <param name="b"></param>
+        /// <param name="moveGc"></param>
         /// <param name="listGc"> ListXmtree </param>
-        private bool ThreadAdjustPositions(bool A, List<ZaoJia_Property> listMoveGc, ZaoJia_Property b, ObservableCollection<ZaoJia_Property> listGc)
+        private bool AdjustPositions(bool moveUp, List<ZaoJia_Property> listMoveGc, ZaoJia_Property moveGc, ObservableCollection<ZaoJia_Property> listGc)
         {
             int num = -1;
             int i = -1;
 
-            if (!A)
+            if (!moveUp)
             {
                 //下移
-                i = listGc.IndexOf(b);
+                i = listGc.IndexOf(moveGc);
                 // Skips over the moved block, whose size includes the node itself.
                 i = i + listMoveGc.Count;//i指向要移动的节点之后的第一个节点
                 if (i >= listGc.Count) return true;//已经是最后，直接返回
@@ -463,7 +463,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             else
             {
                 //上移
-                i = listGc.IndexOf(b);
+                i = listGc.IndexOf(moveGc);
                 // Index 0 is the top level and index 1 the first entry under it, so neither can go
                 // higher.
                 if (i <= 1) return true;//如果选择的是第一个单项工程则直接返回
