@@ -31,13 +31,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         void UpdateFlRate(string StrFLBZ, CostItem2 everyfl, ZaoJia_GC_QfflList dataItem)
         {
 
-            ucFeiLvSZViewModel ufl = this;
-
 
             // Finds the fee standard whose code is StrFLBZ, then the rate row matching this list
             // row's trimmed name and coefficient. First() throws when no fee standard has that code;
             // a missing rate row leaves everyfl unchanged.
-            var ff = GlobalZaoJia.gSet.DeData.GetJjff(ufl.GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
+            var ff = GlobalZaoJia.gSet.DeData.GetJjff(GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
                 .Where(v => v.FyDm == StrFLBZ).First().JjcxFlList.
                 Where(v => v.FyName == dataItem.Mc.Trim() && v.XsName == dataItem.Khxishu).FirstOrDefault();
 
@@ -48,7 +46,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // list.
                 if (dataItem.SelectStr == "施工取费")
                 {
-                    var ffsg = GlobalZaoJia.gSet.DeData.GetJjff(ufl.GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
+                    var ffsg = GlobalZaoJia.gSet.DeData.GetJjff(GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
                         .Where(v => v.FyDm == StrFLBZ).First().JjcxFlList.
                        Where(v => v.FyName == "施工取费" && v.XsName == dataItem.Khxishu).FirstOrDefault();
                     if (ffsg != null)
@@ -88,8 +86,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         void OnQfflSelectionChanged(object sender, CellRangeEventArgs e)
         {
-            ucFeiLvSZViewModel uf = this;
-
             // A negative row means nothing is selected; the remarks box is left untouched in that
             // case.
             if (FeeRateView.dg_flcs.Selection.Row < 0) { return; }
@@ -105,7 +101,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // box.
                 if (qfflitem.Mc == "企业管理费")
                 {
-                    var qyglfblist = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
+                    var qyglfblist = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
                     if (qyglfblist != null)
                     {
                         FeeRateView.TextBz.Text = qyglfblist.Bz.Replace(Environment.NewLine, "\x0A");
@@ -113,7 +109,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    var xmfl = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == uf.GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
+                    var xmfl = GlobalZaoJia.gSet.DeData.DjYjdqList.FirstOrDefault(v => v.JjCxId == GetXmProjectData().gGcList[0].GetValue("Xmxx", "Searchffs"));
                     if (xmfl != null)
                     {
                         FeeRateView.TextBz.Text = xmfl.Bz.Replace(Environment.NewLine, "\x0A");
@@ -127,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // The base-price source setting decides whether hidden regions are offered.
                     // Only the "北京" source lists every region, others skip NotShow entries. A
                     // source not found in jjyjLists makes jjyjitem null here.
-                    var jjyj = uf.GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(49240));
+                    var jjyj = GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(49240));
                     var jjyjitem = GlobalZaoJia.gSet.DeData.jjyjLists.FirstOrDefault(v => v.Jjyj == jjyj);
                     ListChangeGcfl = new ObservableCollection<string>();
                     if (jjyjitem.Dq == "北京")
@@ -155,7 +151,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    var ff = uf.GetDwgcProperty().dwgc_data.gJjcx.Listcsfl.FirstOrDefault(v => v.FyDm == qfflitem.Fvz);
+                    var ff = GetDwgcProperty().dwgc_data.gJjcx.Listcsfl.FirstOrDefault(v => v.FyDm == qfflitem.Fvz);
                     // With two or more choices a pick list is shown; with fewer the list is
                     // emptied and SelectMode switches to direct rate entry. ff is null when no
                     // rate row has code Fvz.

@@ -128,7 +128,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                            // Fdz and FlList are parallel lists, so the rate is taken from the same
                            // position as the selected text. If the text is not in Fdz, FindIndex
                            // gives -1 and the indexer throws.
-                           var abc = obj.FlList[obj.Fdz.FindIndex(s => s == dataItem.SelectStr)].StringToDecimal(); everyfl.Fl = abc;
+                           everyfl.Fl = obj.FlList[obj.Fdz.FindIndex(s => s == dataItem.SelectStr)].StringToDecimal();
                        }
                    }
                    GetDwgcProperty().dwgc_data.gJjcx.gBoolJjcxfl = true;
