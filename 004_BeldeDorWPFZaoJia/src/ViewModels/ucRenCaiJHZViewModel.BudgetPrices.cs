@@ -175,7 +175,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // Row < 0 means nothing is selected in the material price grid.
                 if (view.dg_ysjs.Selection.Row < 0) return;          
-                var clysj = ((C1FlexGrid) view.dg_ysjs).Rows[view.dg_ysjs.Selection.Row].DataItem as ZaoJia_GC_Clysj;       
+                var clysj = view.dg_ysjs.Rows[view.dg_ysjs.Selection.Row].DataItem as ZaoJia_GC_Clysj;       
                 ClYsjs.Remove(clysj);
                 //设置材料汇总项 选择状态
                 var rcjhz = ListRcj.FirstOrDefault(obj => obj.Bh == clysj.Bh);

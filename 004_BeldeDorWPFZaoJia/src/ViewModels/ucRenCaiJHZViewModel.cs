@@ -276,11 +276,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         private void OnBjylfChecked(object sender, RoutedEventArgs e)
         {
-            var vm = view;
-
             var cb = sender as CheckBox;
 
-            vm.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费","是否计算便道与便桥增加费", cb.IsChecked.ToString());
+            view.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费","是否计算便道与便桥增加费", cb.IsChecked.ToString());
 
             foreach (var zaoJiaGcJxjsCl00 in JxYsjs)
             {
@@ -293,11 +291,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         private void OnBbfboxTextChanged(object sender, TextChangedEventArgs e)
         {
-            var vm = view;
-
             var txt = sender as TextBox;
 
-            vm.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费", "便道与便桥增加费标准", txt.Text);
+            view.vm.gongChengViewModel.Dwgc_property.SetValue("施工临时措施费", "便道与便桥增加费标准", txt.Text);
 
             foreach (var zaoJiaGcJxjsCl00 in JxYsjs)
             {
