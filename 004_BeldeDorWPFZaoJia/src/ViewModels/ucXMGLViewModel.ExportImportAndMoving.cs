@@ -225,10 +225,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 XmProject_Data Data2 = projectView.Xmpage.GetXm();
                 foreach (string filename in openFileDialog.FileNames)
                 {
-                    string sFileName = filename;
                     XmProject_Data Data1 = null;
                     //从文件中反序列化构造XmProject对象
-                    if (!GcOpenSave.DeserializeXmProject(sFileName, ref Data1, false, true, false))
+                    if (!GcOpenSave.DeserializeXmProject(filename, ref Data1, false, true, false))
                     {
                         System.Windows.MessageBox.Show("反序列化工程，出现未知失败！", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                         // A file that fails to load stops the import of all remaining selected

@@ -84,8 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var newlist = new List<StrcutRcjHz>();
                 newlist.AddRange(ListRg);
 
-                bool b1 = result;
-                if (b1)
+                if (result)
                 {
                     // Mark-up materials (Rclx == jrcl) in the adjustable list get the same labour
                     // unit price as the labour items.
