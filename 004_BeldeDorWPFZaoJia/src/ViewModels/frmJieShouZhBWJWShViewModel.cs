@@ -484,7 +484,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             int xh = 1;
             foreach (ZaoJia_Property_Xz xzItem in DwgcList)
             {
-                if (xzItem.ZaoJiaProperty.Lb == 2)
+                if (xzItem.ZaoJiaProperty.Lb == (int)ZaoJia_Property.LbItems.dxgc)
                 {
                     xzItem.SerialNo = "";
                 }
@@ -554,7 +554,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // Items with Lb 3 always start with the recommendation text shown, independent of any
             // requirement check.
-            if (Lb == 3)
+            if (Lb == (int)ZaoJia_Property.LbItems.dwgc)
             {
                 _Xz.SummaryDisplay = "行业推荐";
             }
