@@ -34,8 +34,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public List<string> ListQfid
         {
-            get { return cachedStringsB; }
-            set { cachedStringsB = value; }
+            get { return qfidList; }
+            set { qfidList = value; }
         }
 
         /// <summary>
@@ -167,8 +167,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public ObservableCollection<ZaoJia_GC_Jxysj> JxysjStore
         {
-            get { return jxysj2; }
-            set { jxysj2 = value; }
+            get { return jxysjList; }
+            set { jxysjList = value; }
         }
         public ObservableCollection<ZaoJia_GC_Jxysj> JxYsjs
         {

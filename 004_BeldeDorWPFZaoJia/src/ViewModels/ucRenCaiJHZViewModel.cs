@@ -40,14 +40,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private frmChaKanRCJFB chaKanForm;
         // The stores behind the summary lists of ucRenCaiJHZViewModel.SummaryListsAndLoading.cs.
         private List<string> changeYsfsList;
-        private List<string> cachedStringsB;
+        private List<string> qfidList;
         private ObservableCollection<RcjLeibie> rcjLeibieCache;
         private ObservableCollection<ZaoJia_GC_ClYzf> clYzf;
         private ObservableCollection<ZaoJia_GC_ClZcde> clZcde;
         private ObservableCollection<ZaoJia_GC_ClZbysde> clZbysde;
         private ObservableCollection<ZaoJia_GC_DeRcjXs> clDercjxs;
         private ObservableCollection<ZaoJia_GC_Clysj> clysjList;
-        private ObservableCollection<ZaoJia_GC_Jxysj> jxysj2;
+        private ObservableCollection<ZaoJia_GC_Jxysj> jxysjList;
 
         public ObservableCollection<RcjRecord> ListRcj
         {
