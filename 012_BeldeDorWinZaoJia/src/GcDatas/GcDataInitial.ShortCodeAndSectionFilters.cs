@@ -7,7 +7,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
   public partial class GcDataInitial
   {
       // The filters and keys of the renumbering of short codes (three-letter prefix) and of the
-      // section checks, beside the ones in GcDataInitial.7.
+      // section checks, beside the ones in GcDataInitial.DelegateCachePredicates.
       private sealed partial class DelegateCache
       {
           internal bool FbcchIs6(CostRecord h) => h.Fbcch == 6;
