@@ -173,8 +173,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             // unchanged.
             if (intlx == 1)
             {
-                List<ZaoJia_GC_RcjHz> Newlist = new List<ZaoJia_GC_RcjHz>(Listrcjhz.OrderBy(a => a.Strbm));
-                return Newlist;
+                return new List<ZaoJia_GC_RcjHz>(Listrcjhz.OrderBy(a => a.Strbm));
             }
             else
             {

@@ -442,8 +442,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             {
                 // The text names the version, not the file path. It is also returned when the copy
                 // or an open fails.
-                string mstr = "文件升级错误  错误数据库为：" + version + "原因：" + ex.Message + "";
-                return mstr;
+                return "文件升级错误  错误数据库为：" + version + "原因：" + ex.Message + "";
             }
             return "";
         }

@@ -319,8 +319,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             catch (Exception ex)
             {
                 // Files saved by earlier steps are not rolled back when a later step fails.
-                string err = StringTable.StringLookup.GetString(125452) + ex.Message + StringTable.StringLookup.GetString(68496);
-                return err;
+                return StringTable.StringLookup.GetString(125452) + ex.Message + StringTable.StringLookup.GetString(68496);
             }
         }
     }

@@ -43,8 +43,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                String s = "升级时出错，错误信息如下：" + ex.Message + "。";
-                return s;
+                return "升级时出错，错误信息如下：" + ex.Message + "。";
             }
         }
 
@@ -139,8 +138,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                String s = "升级时出错，错误信息如下：" + ex.Message + "。";
-                return s;
+                return "升级时出错，错误信息如下：" + ex.Message + "。";
             }
         }
 
@@ -234,8 +232,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                String s = "升级时出错，错误信息如下：" + ex.Message + "。";
-                return s;
+                return "升级时出错，错误信息如下：" + ex.Message + "。";
             }
         }
 
@@ -306,8 +303,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                String s = "升级时出错，错误信息如下：" + ex.Message + "。";
-                return s;
+                return "升级时出错，错误信息如下：" + ex.Message + "。";
             }
         }
 
@@ -426,8 +422,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                String s = "升级时出错，错误信息如下：" + ex.Message + "。";
-                return s;
+                return "升级时出错，错误信息如下：" + ex.Message + "。";
             }
         }
     }

@@ -153,8 +153,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
       }
       catch (Exception ex)
       {
-        string errAfhsbxcxs = StringLookup.GetString(89828) + ex.Message + StringLookup.GetString(68496);
-        return errAfhsbxcxs;
+        return StringLookup.GetString(89828) + ex.Message + StringLookup.GetString(68496);
       }
     }
     #endregion
@@ -294,8 +293,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
       }
       catch (Exception ex)
       {
-        string errAfhsbxcxs = StringLookup.GetString(93922) + ex.Message + StringLookup.GetString(68496);
-        return errAfhsbxcxs;
+        return StringLookup.GetString(93922) + ex.Message + StringLookup.GetString(68496);
       }
     }
     #endregion
@@ -349,8 +347,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
       {
         // The caller treats any non-empty string as failure. The message embeds ex.Message between
         // two fixed texts.
-        string errAfhsbxcxs =StringLookup.GetString(94538)+ ex.Message + StringLookup.GetString(68496);
-        return errAfhsbxcxs;
+        return StringLookup.GetString(94538)+ ex.Message + StringLookup.GetString(68496);
       }
     }
     #endregion

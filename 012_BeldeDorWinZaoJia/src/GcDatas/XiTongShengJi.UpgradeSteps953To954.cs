@@ -168,8 +168,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ee)
             {
-                string err = "系统升级953发生错误！" + ee.Message + Environment.NewLine;
-                return err;
+                return "系统升级953发生错误！" + ee.Message + Environment.NewLine;
             }
         }
 
@@ -329,8 +328,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ee)
             {
-                string err = "系统升级954发生错误！" + ee.Message + Environment.NewLine;
-                return err;
+                return "系统升级954发生错误！" + ee.Message + Environment.NewLine;
             }
         }
     }

@@ -65,8 +65,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                string RetMsg = "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
-                return RetMsg;
+                return "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
             }
         }
         private string UpgradeTo960()
@@ -105,8 +104,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                string RetMsg = "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
-                return RetMsg;
+                return "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
             }
         }
         private string UpgradeTo961()
@@ -212,8 +210,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                string RetMsg = "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
-                return RetMsg;
+                return "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
             }
         }
         private string UpgradeTo962()
@@ -289,8 +286,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                string RetMsg = "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
-                return RetMsg;
+                return "升级失败,错误信息:" + ex.Message + "\r\n" + "请手动修改！";
             }
         }
     }

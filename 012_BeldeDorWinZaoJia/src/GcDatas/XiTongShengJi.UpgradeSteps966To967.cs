@@ -231,8 +231,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             catch (Exception ex)
             {
                 // The number in the message identifies this upgrade step; 967 uses 73.
-                string mss = "提示\t更新失败！ 23\r\n" + ex.Message + "\r\n";
-                return mss;
+                return "提示\t更新失败！ 23\r\n" + ex.Message + "\r\n";
             }
         }
 
@@ -274,8 +273,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
             }
             catch (Exception ex)
             {
-                string mss = "提示\t更新失败！ 73\r\n" + ex.Message + "\r\n";
-                return mss;
+                return "提示\t更新失败！ 73\r\n" + ex.Message + "\r\n";
             }
         }
 

@@ -260,8 +260,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 // Any exception from reading the settings or from a step becomes a message with
                 // its text and a request to restart and upgrade again. Nothing is rethrown, and
                 // this method rolls back none of the steps that finished before the failure.
-                string tex = "系统升级发生错误\n" + ex.Message + "\n请重新启动程序登录进系统重新升级";
-                return tex;
+                return "系统升级发生错误\n" + ex.Message + "\n请重新启动程序登录进系统重新升级";
             }
         }
     }
