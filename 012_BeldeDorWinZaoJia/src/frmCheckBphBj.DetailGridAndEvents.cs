@@ -22,15 +22,15 @@ namespace BeldeDor.Win.ZaoJia
 		/// 200) = 400. When the summary node is absent it warns and returns zero.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private decimal CalculateBalance(XmlDocument b)
+		private decimal CalculateBalance(XmlDocument doc)
 		{
 			decimal result;
-			decimal c = default(decimal);
+			decimal zero = default(decimal);
 			// Reset before the lookup so a missing node leaves these at zero. ChildAmountSum is
 			// only reset inside the branch and keeps its previous value otherwise.
 			ProjectSumA = default(decimal);
 			DeductionAmount = default(decimal);
-			XmlNode xmlNode = b.DocumentElement.SelectSingleNode(StringTable.StringLookup.GetString(7108));
+			XmlNode xmlNode = doc.DocumentElement.SelectSingleNode(StringTable.StringLookup.GetString(7108));
 			if (xmlNode != null)
 			{
 				// The node must carry both attributes; a missing one makes the indexer return null
@@ -38,7 +38,7 @@ namespace BeldeDor.Win.ZaoJia
 				ProjectSumA = xmlNode.Attributes[StringTable.StringLookup.GetString(8850)].Value.StringToDecimal();
 				DeductionAmount = xmlNode.Attributes[StringTable.StringLookup.GetString(2050)].Value.StringToDecimal();
 				ChildAmountSum = default(decimal);
-				XmlNodeList xmlNodeList = b.DocumentElement.SelectNodes(StringTable.StringLookup.GetString(6752));
+				XmlNodeList xmlNodeList = doc.DocumentElement.SelectNodes(StringTable.StringLookup.GetString(6752));
 				foreach (XmlNode xmlNode2 in xmlNodeList)
 				{
 					ChildAmountSum += xmlNode2.Attributes[StringTable.StringLookup.GetString(2438)].Value.StringToDecimal();
@@ -48,7 +48,7 @@ namespace BeldeDor.Win.ZaoJia
 			else
 			{
 				MessageBox.Show(StringTable.StringLookup.GetString(13880), StringTable.StringLookup.GetString(3186), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-				result = c;
+				result = zero;
 			}
 			return result;
 		}
@@ -116,12 +116,12 @@ namespace BeldeDor.Win.ZaoJia
 				// own. Any other level leaves the list empty.
 				if (SelectedRow.GetLevel() == 0)
 				{
-					List<string> selectedMcValues = (from @class in SummaryRows
-						where @class.GetLevel() == 1
-						select @class.Name).ToList();
-					IEnumerable<GcItem> enumerable = from @class in AllItems
-						where selectedMcValues.Contains(@class.GetKey())
-						select @class;
+					List<string> selectedMcValues = (from row in SummaryRows
+						where row.GetLevel() == 1
+						select row.Name).ToList();
+					IEnumerable<GcItem> enumerable = from item in AllItems
+						where selectedMcValues.Contains(item.GetKey())
+						select item;
 					enumerable.ToList().ForEach((GcItem e) =>
 					{
 						FilteredItems.Add(e);
@@ -256,7 +256,7 @@ namespace BeldeDor.Win.ZaoJia
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnDetailRowsAutoSize(object b, RowColEventArgs c)
+		private void OnDetailRowsAutoSize(object sender, RowColEventArgs e)
 		{
 			// Starts at row 1 so the header row keeps its own height.
 			DetailGrid.AutoSizeRows(1, 1, ((C1.Win.C1FlexGrid.RowColCollection)DetailGrid.Rows).Count - 1, 2, AutoSizeFlags.IgnoreHidden, 5);
@@ -266,30 +266,30 @@ namespace BeldeDor.Win.ZaoJia
 		/// mismatch, so an unchanged row is not rewritten on each paint.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnDetailOwnerDraw(object b, OwnerDrawCellEventArgs c)
+		private void OnDetailOwnerDraw(object sender, OwnerDrawCellEventArgs e)
 		{
-			if (c.Row != 0 && (DetailGrid.Rows[c.Row][0] == null || ((object)DetailGrid.Rows[c.Row][0]).ToString().StringToInt() != c.Row))
+			if (e.Row != 0 && (DetailGrid.Rows[e.Row][0] == null || ((object)DetailGrid.Rows[e.Row][0]).ToString().StringToInt() != e.Row))
 			{
-				DetailGrid.Rows[c.Row][0] = c.Row;
+				DetailGrid.Rows[e.Row][0] = e.Row;
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnTreeRowsAutoSize(object b, RowColEventArgs c)
+		private void OnTreeRowsAutoSize(object sender, RowColEventArgs e)
 		{
 			LeftGrid.AutoSizeRows(1, 1, ((C1.Win.C1FlexGrid.RowColCollection)LeftGrid.Rows).Count - 1, 1, AutoSizeFlags.IgnoreHidden, 5);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnTreeSelectionChanged(object b, RangeEventArgs c)
+		private void OnTreeSelectionChanged(object sender, RangeEventArgs e)
 		{
 			RebuildDetailGrid();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnCloseClick(object b, EventArgs c)
+		private void OnCloseClick(object sender, EventArgs e)
 		{
 			Close();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnRefreshClick(object b, EventArgs c)
+		private void OnRefreshClick(object sender, EventArgs e)
 		{
 			RefreshReport();
 		}
@@ -298,17 +298,17 @@ namespace BeldeDor.Win.ZaoJia
 		/// replaced with a fixed default value.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void ValidateAmountBox(TextBox b)
+		private void ValidateAmountBox(TextBox box)
 		{
 			decimal d = default(decimal);
-			if (decimal.TryParse(b.Text, out d))
+			if (decimal.TryParse(box.Text, out d))
 			{
-				d = b.Text.StringToDecimal();
+				d = box.Text.StringToDecimal();
 			}
 			else
 			{
 				MessageBox.Show(StringTable.StringLookup.GetString(13990), StringTable.StringLookup.GetString(3186));
-				b.Text = StringTable.StringLookup.GetString(5814);
+				box.Text = StringTable.StringLookup.GetString(5814);
 			}
 		}
 	}

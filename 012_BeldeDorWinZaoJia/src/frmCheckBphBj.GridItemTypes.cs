@@ -202,21 +202,21 @@ namespace BeldeDor.Win.ZaoJia
 
             public string Name { get; set; }
         }
-        private void AddItem(GcItem b)
+        private void AddItem(GcItem item)
         {
-            this.FilteredItems.Add(b);
+            this.FilteredItems.Add(item);
         }
 
-        private bool MatchesQuery(GcItem b)
+        private bool MatchesQuery(GcItem item)
         {
             // Case-sensitive ordinal string equality. A null SelectedRow throws here, and a null
             // key matches only a row whose Name is also null.
-            return b.GetKey() == SelectedRow.Name;
+            return item.GetKey() == SelectedRow.Name;
         }
 
-        private void AppendItem(GcItem b)
+        private void AppendItem(GcItem item)
         {
-            this.FilteredItems.Add(b);
+            this.FilteredItems.Add(item);
         }
 
         private sealed class ProjectFilter
