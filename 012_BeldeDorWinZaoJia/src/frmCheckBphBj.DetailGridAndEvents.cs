@@ -268,7 +268,7 @@ namespace BeldeDor.Win.ZaoJia
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnDetailOwnerDraw(object sender, OwnerDrawCellEventArgs e)
 		{
-			if (e.Row != 0 && (DetailGrid.Rows[e.Row][0] == null || ((object)DetailGrid.Rows[e.Row][0]).ToString().StringToInt() != e.Row))
+			if (e.Row != 0 && (DetailGrid.Rows[e.Row][0] == null || DetailGrid.Rows[e.Row][0].ToString().StringToInt() != e.Row))
 			{
 				DetailGrid.Rows[e.Row][0] = e.Row;
 			}
