@@ -21,7 +21,7 @@ namespace BeldeDor.Win.ZaoJia
                 && GetProvisionalMaterials(ref DanWeiGCXML, dwgc)
                 && GetJGCL(ref DanWeiGCXML, dwgc)
                 && GetCBRGYCL(ref DanWeiGCXML, dwgc)
-                && ReadMainItems(ref DanWeiGCXML, dwgc)
+                && ReadProvisionalWorks(ref DanWeiGCXML, dwgc)
                 && GetJiRiGong(ref DanWeiGCXML, dwgc)
                 && GetZongChengBaoFWF(ref DanWeiGCXML, dwgc);
         }

@@ -19,7 +19,7 @@ namespace BeldeDor.Win.ZaoJia
         /// every child needs Xh, Mc, Gcnr, Je and Bz attributes.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool ReadMainItems(ref XmlNode danWeiGCXML, ZaoJia_Property dwgc = null)
+        private bool ReadProvisionalWorks(ref XmlNode danWeiGCXML, ZaoJia_Property dwgc = null)
         {
             try
             {
