@@ -19,7 +19,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
         /// nothing is thrown to the caller. Version 957 is recorded only when every step before it
         /// completes.
         /// </summary>
-        private string ApplyUpgrade()
+        private string UpgradeTo957()
         {
             try
             {

@@ -165,7 +165,7 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                 }
                 if (sysUpdateVersion < 957)
                 {
-                    retStr = ApplyUpgrade();
+                    retStr = UpgradeTo957();
                     if (retStr != "")
                     {
                         return retStr;
