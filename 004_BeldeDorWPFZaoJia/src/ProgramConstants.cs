@@ -433,7 +433,7 @@ namespace BeldeDor.WPF.ZaoJia
         public const int YMBH = 3;
     }
 
-    /// <summary>Row kinds of the bill (ZaoJia_GC_Zhys.Flg); 2 is 分部分项 as ReportData.6 states.</summary>
+    /// <summary>Row kinds of the bill (ZaoJia_GC_Zhys.Flg); 2 is 分部分项 as ReportData.FeeRateAndBreakdownReports states.</summary>
     public static class Unitcodetype
     {
         public const int 分部分项 = 2;
