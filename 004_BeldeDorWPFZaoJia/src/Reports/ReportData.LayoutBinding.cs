@@ -567,7 +567,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                             // widths 2 + 3 give 10.
                             double di =
                                 _columnList.Where(l => l["是否表头"].ToString() == "true")
-                                           .Join(strColName, l => l[nameKey], l => (object) l,
+                                           .Join(strColName, l => l[nameKey], l => l,
                                                  (l, i) => MathExtension.StringToDouble(l["宽度"].ToString()))
                                            .Sum();
                             double dsz = page.Width/sumwidth*di;

@@ -208,7 +208,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Yssl is recomputed from the rounded Cysl so the two stay consistent; e.g.
                     // Cysl 12.35 with Zhxs 10 gives Yssl 1.235. A Zhxs of zero makes this division
                     // throw and ends the loop in the catch, leaving earlier items already rounded.
-                    itemqd.Yssl = itemqd.Cysl / (decimal)itemqd.Zhxs;
+                    itemqd.Yssl = itemqd.Cysl / itemqd.Zhxs;
                     isg_zhys = true;
                 }
                 }

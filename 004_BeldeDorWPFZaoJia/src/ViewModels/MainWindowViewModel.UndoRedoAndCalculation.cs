@@ -125,7 +125,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //完成属性界面编辑
                 if (GlobalZaoJia.ActivePropertyGrid != null && GlobalZaoJia.PropertyGridEditing)
                 {
-                    ((UIElement)GlobalZaoJia.ActivePropertyGrid).Focus();
+                    GlobalZaoJia.ActivePropertyGrid.Focus();
                     GlobalZaoJia.PropertyGridEditing = false;
                 }
                 ucGongChengView ucGC = null;
@@ -191,7 +191,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //完成属性界面编辑
                 if (GlobalZaoJia.ActivePropertyGrid != null && GlobalZaoJia.PropertyGridEditing)
                 {
-                    ((UIElement)GlobalZaoJia.ActivePropertyGrid).Focus();
+                    GlobalZaoJia.ActivePropertyGrid.Focus();
                     GlobalZaoJia.PropertyGridEditing = false;
                 }
                 if (GlobalZaoJia.gActiveXm.gActiveDwgc != null)
@@ -239,7 +239,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     //完成属性界面编辑
                     if (GlobalZaoJia.ActivePropertyGrid != null && GlobalZaoJia.PropertyGridEditing)
                     {
-                        ((UIElement)GlobalZaoJia.ActivePropertyGrid).Focus();
+                        GlobalZaoJia.ActivePropertyGrid.Focus();
                         GlobalZaoJia.PropertyGridEditing = false;
                     }
                     ResetXmTabSelection();
@@ -378,7 +378,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //完成属性界面编辑
             if (GlobalZaoJia.ActivePropertyGrid != null && GlobalZaoJia.PropertyGridEditing)
             {
-                ((UIElement)GlobalZaoJia.ActivePropertyGrid).Focus();
+                GlobalZaoJia.ActivePropertyGrid.Focus();
                 GlobalZaoJia.PropertyGridEditing = false;
             }
             // The active sub-project's data must be loaded and recalculated before the report

@@ -22,13 +22,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
         public void SetOnlyPageHeader()
         {
-            GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader = (bool)(reportView.chkDelEmpty.IsChecked ?? false);
+            GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader = reportView.chkDelEmpty.IsChecked ?? false;
             Settings.getInstance().SaveConfigUserDefBasicSingle("IsOnlyPageHeader");
         }
 
         public void SetAutoRows()
         {
-            GlobalZaoJia.gSet.UserDef.Basic.IsImproveSizeRow = (bool)(reportView.chkAutoRows.IsChecked ?? false);
+            GlobalZaoJia.gSet.UserDef.Basic.IsImproveSizeRow = reportView.chkAutoRows.IsChecked ?? false;
             Settings.getInstance().SaveConfigUserDefBasicSingle("IsImproveSizeRow");
         }
 
