@@ -129,8 +129,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Regex reg1 = new Regex(@"(-?\d+.?\d*)[Ee]{1}(-?\d+)");
             var resolvedata = Str.Split(new char[] { '+', '-', '*', '/', '(', ')', '^' });//需要考虑+-()*/ ^这些，特殊情况
             List<string> FindStr = GcDataInitial.ResetListBlSort(resolvedata.ToList()).Where(x => double.TryParse(x, out var ss) == false).ToList();
-            bool BG = FindStr.Where(x => NavigationHelper.dictBGVariable.Keys.Contains(x) == false).Any();
-            return BG;
+            return FindStr.Where(x => NavigationHelper.dictBGVariable.Keys.Contains(x) == false).Any();
         }
 
     }
