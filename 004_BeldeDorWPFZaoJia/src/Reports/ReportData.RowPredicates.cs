@@ -119,7 +119,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             internal bool IsPropertyLbThree(ZaoJia_Property h)
             {
                 // Property rows of category 3.
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsXmlbMatchB(CostItem3 h)
@@ -167,7 +167,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             internal bool IsPropertyLbThreeB(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsXmlbMatchH(CostItem3 h)

@@ -167,14 +167,14 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             info.Xmmc = projectData.gGcList[0].Mc;
             // Lb 2 takes the project name from gc itself; Lb 3 takes it from the parent and also
             // fills the unit name and total amount.
-            if (gc.Lb == 2)  info.Dxgcmc = gc.GetValue(PropertyTName.tzgsgc,PropertyOptions.Mc);
-            if (gc.Lb == 3)
+            if (gc.Lb == (int)CL_GcType.ZJ_DXGC)  info.Dxgcmc = gc.GetValue(PropertyTName.tzgsgc,PropertyOptions.Mc);
+            if (gc.Lb == PropertyLbs.Item_dwgc)
             {
                 info.Dxgcmc = gc.Parent.GetValue(PropertyTName.tzgsgc,PropertyOptions.Mc);
                 info.Dwgcmc = gc.GetValue(DwgcTName.dwgc_dwgczb,DwgcOptions.dwgc_dwmc);
             }
             rpt.GcInfo.Add(info);
-            if (gc.Lb == 3) FillCapitalAmount(gc, info);
+            if (gc.Lb == PropertyLbs.Item_dwgc) FillCapitalAmount(gc, info);
             rpt.Data = GetShowSysDataList(gc, model);
             return rpt;
         }

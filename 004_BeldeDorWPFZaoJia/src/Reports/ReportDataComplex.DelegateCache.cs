@@ -75,9 +75,9 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             internal bool IsFbcchZeroSeventh(CostItem3 a) => a.Fbcch == 0;
 
-            internal bool IsLbThree(ZaoJia_Property h) => h.Lb == 3;
+            internal bool IsLbThree(ZaoJia_Property h) => h.Lb == PropertyLbs.Item_dwgc;
 
-            internal bool IsLbThreeAlt(ZaoJia_Property h) => h.Lb == 3;
+            internal bool IsLbThreeAlt(ZaoJia_Property h) => h.Lb == PropertyLbs.Item_dwgc;
 
             /// <summary>
             /// Compares Xmlb to a looked-up table string by exact, case-sensitive equality; a null
@@ -87,7 +87,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
             internal bool IsLittleQdItem(CostItem3 h) => GcDataInitial.IsLittleQd(h, false);
 
-            internal bool IsLbThreeOther(ZaoJia_Property h) => h.Lb == 3;
+            internal bool IsLbThreeOther(ZaoJia_Property h) => h.Lb == PropertyLbs.Item_dwgc;
 
             internal bool IsXmlbMatchB(CostItem3 h) => h.Xmlb == StringTable.StringLookup.GetString(21838);
 

@@ -23,7 +23,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             List<QbdTbhz> gcclDataTbHzList = new List<QbdTbhz>();
             // Only projects with Lb 3 are taken, in groups of four, because each summary sheet has
             // four amount columns (Dwje1 to Dwje4).
-            var listBjData = projectData.gGcList.Where(p => p.Lb == 3).ToList();
+            var listBjData = projectData.gGcList.Where(p => p.Lb == PropertyLbs.Item_dwgc).ToList();
             var bjGcList = SplitIntoGroups(listBjData, 4);
             foreach (var gcDataItem in bjGcList)
             {

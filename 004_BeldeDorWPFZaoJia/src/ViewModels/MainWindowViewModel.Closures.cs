@@ -27,32 +27,32 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             /// </summary>
             internal bool IsStageThreeFirst(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsStageThreeSecond(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsStageThreeThird(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsStageThreeFourth(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsStageThreeFifth(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsStageThreeSixth(ZaoJia_Property h)
             {
-                return h.Lb == 3;
+                return h.Lb == PropertyLbs.Item_dwgc;
             }
 
             internal bool IsListRegistered(DeList h)

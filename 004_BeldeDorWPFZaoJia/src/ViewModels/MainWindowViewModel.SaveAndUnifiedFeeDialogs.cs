@@ -337,7 +337,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // Only entries with Lb 3 and loaded dwgc_data are written; other entries
                         // are stored only through the project file.
-                        if (item.Lb == 3 && item.dwgc_data != null)
+                        if (item.Lb == PropertyLbs.Item_dwgc && item.dwgc_data != null)
                         {
                             if (!isZdBf) GcDataInitial.CheckDwgcZzj(item);
                             // The first failing sub-project stops the loop, so later sub-projects

@@ -124,7 +124,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // gets its own worker thread. The section that finishes last starts the save.
                 if (IsHasThreadCreate)
                 {
-                    ReportSectionModel gcItemXM = exportlistGC.FirstOrDefault(f => f.Dwgc.Lb == 2);
+                    ReportSectionModel gcItemXM = exportlistGC.FirstOrDefault(f => f.Dwgc.Lb == (int)CL_GcType.ZJ_DXGC);
                     if (gcItemXM != null)
                     {
                         RenderSection(gcItemXM, exportlistBB);
@@ -136,7 +136,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             FinishExportOnUiThread(exportlistGC_NeedAll, intlx, intfileType, intExportlx, strFilePath);
                         }
                     }
-                    foreach (ReportSectionModel mxItemGC in exportlistGC.ToList().Where(ff => ff.Dwgc.Lb == 3))
+                    foreach (ReportSectionModel mxItemGC in exportlistGC.ToList().Where(ff => ff.Dwgc.Lb == PropertyLbs.Item_dwgc))
                     {
                         try
                         {
@@ -490,7 +490,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     try
                     {
                         //保存监控需要从单项加载 -单位只改内存单位工程件，然后再工程章节内存报表刷新显示工程件内的量
-                        if (itemGC.Dwgc.dwgc_data == null && itemGC.Dwgc.Lb == 3)
+                        if (itemGC.Dwgc.dwgc_data == null && itemGC.Dwgc.Lb == PropertyLbs.Item_dwgc)
                         {
                             GcOpenSave.DeserializeDWGC(itemGC.Dwgc, false, false, true);
                         }
@@ -532,7 +532,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
             //占用内存，需要时再导出
-            if (itemGC.Dwgc.Lb == 3 && !itemGC.Dwgc.IsDwgcOpen)
+            if (itemGC.Dwgc.Lb == PropertyLbs.Item_dwgc && !itemGC.Dwgc.IsDwgcOpen)
             {
                 if (itemGC.Dwgc.dwgc_data != null)
                 {
@@ -549,7 +549,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             StiReport rpt = null;
             //内召时监控自动保存 需要再次加载工程量，保持数据一致… 工程量汇总项目没关单工程监控能自动保存，关闭时候再加载
-            if (dwgcsave.dwgc_data == null && dwgcsave.Lb == 3)
+            if (dwgcsave.dwgc_data == null && dwgcsave.Lb == PropertyLbs.Item_dwgc)
             {
                 GcOpenSave.DeserializeDWGC(dwgcsave, false, false, true);
             }

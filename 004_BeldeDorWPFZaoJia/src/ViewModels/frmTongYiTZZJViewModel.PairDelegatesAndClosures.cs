@@ -181,7 +181,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal bool IsPropertyLb3(ZaoJia_Property h) => 
-                (h.Lb == 3);
+                (h.Lb == PropertyLbs.Item_dwgc);
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal bool IsItemSelected(ZaoJia_PropertyXz h) => 
@@ -244,7 +244,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal bool IsDwgcLb3Selected(ZaoJia_PropertyXz h) => 
-                ((h.UnitProject.Lb == 3) && h.IsSelected);
+                ((h.UnitProject.Lb == PropertyLbs.Item_dwgc) && h.IsSelected);
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal decimal DwgcZzj(ZaoJia_PropertyXz h) => 
@@ -252,7 +252,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal bool IsDwgcLb3(ZaoJia_PropertyXz h) => 
-                (h.UnitProject.Lb == 3);
+                (h.UnitProject.Lb == PropertyLbs.Item_dwgc);
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal decimal DwgcZzjValue(ZaoJia_PropertyXz h) => 
