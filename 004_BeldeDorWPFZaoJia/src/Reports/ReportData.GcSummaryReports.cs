@@ -11,56 +11,56 @@ namespace BeldeDor.WPF.ZaoJia.Reports
     public partial class ReportData : DataAccess.IReportBuilder<Stimulsoft.Report.StiReport>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ListAndMeasureReport<GcZgjclRecord> BuildGcSummaryReport(ZaoJia_Property a, string b)
+        private ListAndMeasureReport<GcZgjclRecord> BuildGcSummaryReport(ZaoJia_Property property, string templet)
         {
             // Material rows for which IsNotSb holds; BuildGcListReport takes the IsSb rows, so
             // together the two reports split the same collection.
             ListAndMeasureReport<GcZgjclRecord> returnData = new ListAndMeasureReport<GcZgjclRecord>();
             RptGcInfo gcInfo = new RptGcInfo();
-            gcInfo.Dwgcmc = a.GetValue("UnitName", "");
+            gcInfo.Dwgcmc = property.GetValue("UnitName", "");
             // The project name always comes from the first entry of gGcList, so an empty list
             // throws here.
             gcInfo.Xmmc = this.projectData.gGcList[0].Mc;
             returnData.GcInfo.Add(gcInfo);
             List<GcZgjclRecord> returnSub = new List<GcZgjclRecord>();
-            returnSub = a.dwgc_data.gGchz.gDicZgjcl.Where(PredicateCache.Instance.IsNotSb).ToList();
+            returnSub = property.dwgc_data.gGchz.gDicZgjcl.Where(PredicateCache.Instance.IsNotSb).ToList();
             returnData.Data = returnSub;
             return returnData;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ListAndMeasureReport<GcZgjclRecord> BuildGcListReport(ZaoJia_Property a, string b)
+        private ListAndMeasureReport<GcZgjclRecord> BuildGcListReport(ZaoJia_Property property, string templet)
         {
             ListAndMeasureReport<GcZgjclRecord> returnData = new ListAndMeasureReport<GcZgjclRecord>();
             RptGcInfo gcInfo = new RptGcInfo();
-            gcInfo.Dwgcmc = a.GetValue("UnitName", "");
+            gcInfo.Dwgcmc = property.GetValue("UnitName", "");
             gcInfo.Xmmc = this.projectData.gGcList[0].Mc;
             returnData.GcInfo.Add(gcInfo);
             List<GcZgjclRecord> returnSub = new List<GcZgjclRecord>();
             // Same source as BuildGcSummaryReport but with IsSb, giving the other group of
             // material rows.
-            returnSub = a.dwgc_data.gGchz.gDicZgjcl.Where(PredicateCache.Instance.IsSb).ToList();
+            returnSub = property.dwgc_data.gGchz.gDicZgjcl.Where(PredicateCache.Instance.IsSb).ToList();
             returnData.Data = returnSub;
             return returnData;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ListAndMeasureReport<CostItem3> BuildGcFbfxReport(ZaoJia_Property a, string b)
+        private ListAndMeasureReport<CostItem3> BuildGcFbfxReport(ZaoJia_Property property, string templet)
         {
             ListAndMeasureReport<CostItem3> returnData = new ListAndMeasureReport<CostItem3>();
             RptGcInfo gcInfo = new RptGcInfo();
-            gcInfo.Dwgcmc = a.GetValue("UnitName", "");
+            gcInfo.Dwgcmc = property.GetValue("UnitName", "");
             gcInfo.Xmmc = this.projectData.gGcList[0].Mc;
             returnData.GcInfo.Add(gcInfo);
             List<CostItem3> returnSub = new List<CostItem3>();
             // Only rows for which IsLittleQdZd holds reach the itemised work report.
-            returnSub = a.dwgc_data.gZhys.gDicFbfx.Where(PredicateCache.Instance.IsLittleQdZd).ToList();
+            returnSub = property.dwgc_data.gZhys.gDicFbfx.Where(PredicateCache.Instance.IsLittleQdZd).ToList();
             returnData.Data = returnSub;
             return returnData;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ListAndMeasureReport<CostItem3> BuildGcItemsReport(ZaoJia_Property a)
+        private ListAndMeasureReport<CostItem3> BuildGcItemsReport(ZaoJia_Property property)
         {
             ListAndMeasureReport<CostItem3> returnData = new ListAndMeasureReport<CostItem3>();
             RptGcInfo gcInfo = new RptGcInfo();
@@ -96,18 +96,18 @@ namespace BeldeDor.WPF.ZaoJia.Reports
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ListAndMeasureReport<CostItem3> BuildGcChildItemsReport(ZaoJia_Property a, string b)
+        private ListAndMeasureReport<CostItem3> BuildGcChildItemsReport(ZaoJia_Property property, string templet)
         {
             ListAndMeasureReport<CostItem3> returnData = new ListAndMeasureReport<CostItem3>();
             RptGcInfo gcInfo = new RptGcInfo();
-            gcInfo.Dwgcmc = a.GetValue("UnitName", "");
+            gcInfo.Dwgcmc = property.GetValue("UnitName", "");
             gcInfo.Xmmc = this.projectData.gGcList[0].Mc;
             returnData.GcInfo.Add(gcInfo);
             List<CostItem3> returnSub = new List<CostItem3>();
 
             // Only the IsXmlbMatchB section is copied into the overview, as its own row followed
             // by its children.
-            var spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchB);
+            var spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchB);
             if (spa != null)
             {
                 returnSub.Add(spa); returnSub.AddRange(spa.Children);
@@ -118,18 +118,18 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             }
             // The C to G lookups only warn when a section is missing; a section that is found adds
             // no rows.
-            spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchC);
+            spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchC);
             if (spa == null) { ShowMessage("没有内容，查不到数据", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None); }
-            spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchD);
+            spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchD);
             if (spa == null) { ShowMessage("没有内容，查不到数据", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None); }
-            spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchE);
+            spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchE);
             if (spa == null) { ShowMessage("没有内容，查不到数据", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None); }
-            spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchF);
+            spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchF);
             if (spa == null) { ShowMessage("没有内容，查不到数据", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None); }
-            spa = a.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchG);
+            spa = property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(PredicateCache.Instance.IsXmlbMatchG);
             if (spa == null) { ShowMessage("没有内容，查不到数据", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.None); }
             // Rows for which HasOtherXmlb holds are appended after the B section, in source order.
-            returnSub.AddRange(a.dwgc_data.gZhys.gDicFbfx.Where(PredicateCache.Instance.HasOtherXmlb));
+            returnSub.AddRange(property.dwgc_data.gZhys.gDicFbfx.Where(PredicateCache.Instance.HasOtherXmlb));
 
             // Rows are copied into new objects so that the renumbering, blanked codes and zeroed
             // amounts below do not alter the project's own data.

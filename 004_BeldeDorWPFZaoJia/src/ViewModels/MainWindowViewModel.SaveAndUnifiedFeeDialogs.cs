@@ -450,18 +450,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// 删除数据目录下的同名文件
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RemoveStaleDataFile(string a, string b)
+        private void RemoveStaleDataFile(string savedPath, string fileName)
         {
             try
             {
                 // The stale file is looked up in the data directory under the project's current
                 // name, which save-as has already updated.
                 string htemp = DirHelper.DataDir + StringTable.StringLookup.GetString(17392);
-                htemp += b;
+                htemp += fileName;
                 // The copy in the data directory is deleted only when it is a different file from
                 // the one just saved, so saving into the data directory never removes the saved
                 // file.
-                if (File.Exists(htemp) && a != htemp)
+                if (File.Exists(htemp) && savedPath != htemp)
                 {
                     File.Delete(htemp);
                 }

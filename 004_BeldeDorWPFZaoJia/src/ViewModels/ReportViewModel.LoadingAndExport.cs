@@ -75,26 +75,26 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// excel转换，设置每个表格名和原对象的ID
         /// </summary>
-        /// <param name="a">excel转换为StiReport</param>
-        /// <param name="b">表格名</param>
-        /// <param name="c">原对象ID</param>
-        private void SetPagesSheetName(StiReport a, string b, string c = "")
+        /// <param name="report">excel转换为StiReport</param>
+        /// <param name="sheetName">表格名</param>
+        /// <param name="objectId">原对象ID</param>
+        private void SetPagesSheetName(StiReport report, string sheetName, string objectId = "")
         {
-            foreach (StiPage p in a.Pages)
+            foreach (StiPage p in report.Pages)
             {
-                p.ExcelSheet.Value = b;
+                p.ExcelSheet.Value = sheetName;
             }
 
-            setinfoSheetlist(b, c);
+            setinfoSheetlist(sheetName, objectId);
         }
         /// <summary>
         /// 设置使用到的有关联表格信息和关联名
         /// </summary>
-        /// <param name="a">表格名</param>
-        /// <param name="b">原对象ID</param>
-        private void setinfoSheetlist(string a, string b = "")
+        /// <param name="sheetName">表格名</param>
+        /// <param name="objectId">原对象ID</param>
+        private void setinfoSheetlist(string sheetName, string objectId = "")
         {
-            string ReportGuid = b;
+            string ReportGuid = objectId;
             // An ID of the form "x@guid" uses only the part after the first '@'. An ID with no '@'
             // is used whole, and an empty ID skips the lookup.
             string[] guid = ReportGuid.Split('@');
@@ -112,7 +112,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     var info = infolist.FirstOrDefault(t => t.ReportGuid == ReportGuid);
                     if (info != null)
                     {
-                        info.ListSheetName.Add(a);
+                        info.ListSheetName.Add(sheetName);
                     }
                 }
                 catch (Exception ex)
@@ -124,16 +124,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 设置使用到的有关联表格信息和关联名；excel表从渲染表转换
         /// </summary>
-        /// <param name="a">渲染后的报表</param>
-        /// <param name="b">表格名</param>
-        /// <param name="c">原对象ID</param>
-        private void SetRenderedPagesSheetName(StiReport a, string b, string c = "")
+        /// <param name="report">渲染后的报表</param>
+        /// <param name="sheetName">表格名</param>
+        /// <param name="objectId">原对象ID</param>
+        private void SetRenderedPagesSheetName(StiReport report, string sheetName, string objectId = "")
         {
-            foreach (StiPage p in a.RenderedPages)
+            foreach (StiPage p in report.RenderedPages)
             {
-                p.ExcelSheetValue = b;
+                p.ExcelSheetValue = sheetName;
             }
-            setinfoSheetlist(b, c);
+            setinfoSheetlist(sheetName, objectId);
         }
 
         /// <summary>
@@ -311,38 +311,38 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 报表转换输出
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        /// <param name="c"></param>
-        private void ConvertreportTopath(StiReport a, StiExportFormat b, string c)
+        /// <param name="report"></param>
+        /// <param name="format"></param>
+        /// <param name="filePath"></param>
+        private void ConvertreportTopath(StiReport report, StiExportFormat format, string filePath)
         {
             // ExcelXmlTable goes through the page-splitting path. All other formats export
             // directly.
-            if (b == StiExportFormat.ExcelXmlTable)
+            if (format == StiExportFormat.ExcelXmlTable)
             {
-                ExportExcelWithPageSplit(a, c);
+                ExportExcelWithPageSplit(report, filePath);
             }
             else
             {
-                a.ExportDocument(b, c);
+                report.ExportDocument(format, filePath);
             }
         }
         /// <summary>
         /// 生成excel格式中间转换为excel
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void ExportExcelWithPageSplit(StiReport a, string b)
+        /// <param name="report"></param>
+        /// <param name="filePath"></param>
+        private void ExportExcelWithPageSplit(StiReport report, string filePath)
         {
             // Splitting is needed only when single-header mode is on and at least one page hides
             // gridlines. Otherwise the whole report goes out as one ExcelXmlTable export.
-            if (!GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader || !a.RenderedPages.Items.Any(t => t.ExcelSheetHideGridLines == true))
+            if (!GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader || !report.RenderedPages.Items.Any(t => t.ExcelSheetHideGridLines == true))
             {
                 StiExcelExportSettings settings = new StiExcelExportSettings();
                 if (GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader)
                     settings.UseOnePageHeaderAndFooter = true;//生成excel使用一个表头
 
-                a.ExportDocument(StiExportFormat.ExcelXmlTable, b, settings);
+                report.ExportDocument(StiExportFormat.ExcelXmlTable, filePath, settings);
             }
             else
             {
@@ -351,7 +351,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // is exported to its own file. For example, sheets A, B, X(隐藏网格), C give three
                 // files: [A,B], [X], [C].
                 string strPagesum = string.Empty;
-                var listsheetname = a.RenderedPages.Items.Select(t => t.ExcelSheetValue).Distinct().ToList();
+                var listsheetname = report.RenderedPages.Items.Select(t => t.ExcelSheetValue).Distinct().ToList();
                 List<string> listsheet经文件 = new List<string>();
                 int start = 0;
                 for (int i = 0; i < listsheetname.Count; i++)
@@ -368,7 +368,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // only the selected rendered pages, so it carries no pages of its own.
                             doc2.LoadDocument(Path.Combine(DirHelper.DataDir, "ReportDesign.mrt"));
                             doc2.RenderedPages.Clear();
-                            doc2.RenderedPages.AddRange(a.RenderedPages.Items.Where(t => strPagesum.Contains("_" + t.ExcelSheetValue + "_")).ToArray());
+                            doc2.RenderedPages.AddRange(report.RenderedPages.Items.Where(t => strPagesum.Contains("_" + t.ExcelSheetValue + "_")).ToArray());
                             // start counts every page copied into a part file. It is compared with
                             // the source page count afterwards to detect pages that fell into no
                             // part.
@@ -389,7 +389,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         doc3.RenderedPages.Clear();
                         // The hide-gridline sheet is exported with default settings and without
                         // the single-header option, unlike the ordinary runs.
-                        doc3.RenderedPages.AddRange(a.RenderedPages.Items.Where(t => t.ExcelSheetValue == sheetname).ToArray());
+                        doc3.RenderedPages.AddRange(report.RenderedPages.Items.Where(t => t.ExcelSheetValue == sheetname).ToArray());
                         start += doc3.RenderedPages.Count;
                         if (doc3.RenderedPages.Count > 0)
                         {
@@ -415,7 +415,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             StiReport doc3 = new StiReport();
                             doc3.LoadDocument(Path.Combine(DirHelper.DataDir, "ReportDesign.mrt"));
                             doc3.RenderedPages.Clear();
-                            doc3.RenderedPages.AddRange(a.RenderedPages.Items.Where(t => strPagesum.Contains("_" + t.ExcelSheetValue + "_")).ToArray());
+                            doc3.RenderedPages.AddRange(report.RenderedPages.Items.Where(t => strPagesum.Contains("_" + t.ExcelSheetValue + "_")).ToArray());
                             start += doc3.RenderedPages.Count;
                             if (doc3.RenderedPages.Count > 0)
                             {
@@ -433,30 +433,30 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // A mismatch only warns the user. The merge and copy below still run with whatever
                 // part files were produced.
-                if (start != a.RenderedPages.Count)
+                if (start != report.RenderedPages.Count)
                 {
                     MessageBox.Show("csv转换xls异常！", "提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 }
                 string csvpath = ImportExcelData.ExcelsMerge(listsheet经文件);
                 // The merged file replaces the target path; overwrite is allowed because the save
                 // dialog already asked the user.
-                File.Copy(csvpath, b, true);
+                File.Copy(csvpath, filePath, true);
             }
-            // Runs for both branches, so the workbook at b gets the sheet settings from
+            // Runs for both branches, so the workbook at filePath gets the sheet settings from
             // G_ListReportExcelInfo and the header/row options either way.
-            ImportExcelData.ResetExcelSet(b, ReportData.G_ListReportExcelInfo, GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader, GlobalZaoJia.gSet.UserDef.Basic.IsImproveSizeRow);
+            ImportExcelData.ResetExcelSet(filePath, ReportData.G_ListReportExcelInfo, GlobalZaoJia.gSet.UserDef.Basic.IsOnlyPageHeader, GlobalZaoJia.gSet.UserDef.Basic.IsImproveSizeRow);
         }
         /// <summary>
         /// 是否存在选择的表头
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="section"></param>
         /// <returns></returns>
-        private bool HasReportsForSection(ReportSectionModel a)
+        private bool HasReportsForSection(ReportSectionModel section)
         {
             var reporttits = _reportlist.Where(t => t.IsChecked).ToList();
             if (reporttits.Any(b =>
             {
-                return IsDirectChildReport(a, b);
+                return IsDirectChildReport(section, b);
             })
             )
             {
@@ -467,14 +467,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 是否存在表头显示
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
+        /// <param name="section"></param>
+        /// <param name="report"></param>
         /// <returns></returns>
-        private bool IsDirectChildReport(ReportSectionModel a, ReportModel b)
+        private bool IsDirectChildReport(ReportSectionModel section, ReportModel report)
         {
             // A template belongs directly under a section when its Type is exactly one level below
             // the section's ReportLevel.
-            if (b.Type == a.ReportLevel + 1) return true;
+            if (report.Type == section.ReportLevel + 1) return true;
             else return false;
         }
         /// <summary>

@@ -379,12 +379,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string CreateExportFolder(string e)
+        private string CreateExportFolder(string rootFolder)
         {
             //创建工作簿根目录
-            if (!Directory.Exists(e))
+            if (!Directory.Exists(rootFolder))
             {
-                Directory.CreateDirectory(e);
+                Directory.CreateDirectory(rootFolder);
             }
 
             // The project file name without its extension becomes the subfolder name. If that
@@ -396,7 +396,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             string exportFilePath = string.Empty;
 
-            exportFilePath = e + "\\" + xmMC;
+            exportFilePath = rootFolder + "\\" + xmMC;
             //判断子文件夹是否存在
             if (!Directory.Exists(exportFilePath))
             {
