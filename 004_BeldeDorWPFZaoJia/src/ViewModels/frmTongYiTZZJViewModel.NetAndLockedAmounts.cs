@@ -31,28 +31,28 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         ///	需要调整的单位工程中人材机的金额合计值Y4；
         ///	再扣除未选清单中对应人材机的金额后返回。
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="unitEntry"></param>
         /// <param name="listzhysQd"></param>
         /// <param name="listRcjAllowTzTemp"></param>
         /// <returns></returns>
-        private decimal CalculateNetAmount(ZaoJia_PropertyXz a, List<CostItem3> listzhysQd, List<RcjRecord> listRcjAllowTzTemp)
+        private decimal CalculateNetAmount(ZaoJia_PropertyXz unitEntry, List<CostItem3> listzhysQd, List<RcjRecord> listRcjAllowTzTemp)
         {
             // With no bills chosen and nothing locked, the net amount comes straight from four
             // fee-rate entries, two added and two subtracted. Each key must be present in gDicQfbl
             // or the indexer throws.
             if (ExistingZhys.Count == 0 && lockedRcjList.Count == 0)
-                return a.UnitProject.dwgc_data.gGchz.gDicQfbl["scbtyssxsj"].Blsz + a.UnitProject.dwgc_data.gGchz.gDicQfbl["ssfwfclrsj"].Blsz - a.UnitProject.dwgc_data.gGchz.gDicQfbl["jtsxsdsl"].Blsz - a.UnitProject.dwgc_data.gGchz.gDicQfbl["dsj"].Blsz;
+                return unitEntry.UnitProject.dwgc_data.gGchz.gDicQfbl["scbtyssxsj"].Blsz + unitEntry.UnitProject.dwgc_data.gGchz.gDicQfbl["ssfwfclrsj"].Blsz - unitEntry.UnitProject.dwgc_data.gGchz.gDicQfbl["jtsxsdsl"].Blsz - unitEntry.UnitProject.dwgc_data.gGchz.gDicQfbl["dsj"].Blsz;
             var Y4 = listRcjAllowTzTemp.Where(rcjHz => rcjHz.Tzbz == "2").Select(rcjHz => rcjHz.Jrhj - rcjHz.Hj).Sum();
             var listzhystemp = new List<CostItem3>();
             foreach (var qd in listzhysQd)
             {
                 // Bz holds the unit project Guid joined to the project path, so only bills that
                 // belong to this unit project are used.
-                if (qd.Bz != a.UnitProject.GcGuid + a.Xmpro.m_path)
+                if (qd.Bz != unitEntry.UnitProject.GcGuid + unitEntry.Xmpro.m_path)
                 {
                     continue;
                 }
-                var zhysTempx = a.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(a.UnitProject.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(zhys => qd.ZhyId == zhys.Id);
+                var zhysTempx = unitEntry.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(unitEntry.UnitProject.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(zhys => qd.ZhyId == zhys.Id);
                 if (zhysTempx == null) continue;
                 listzhystemp.Add(zhysTempx);
             }
@@ -76,7 +76,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             decimal deductSum = 0;
             // Leaf sub-items of the unit project that are not among this unit's selected bills;
             // their adjustable resources are taken out of Y4.
-            var leafList = a.UnitProject.dwgc_data.gZhys.gDicFbfx.Where(zhys => !zhys.Children.Any() && !listzhystemp.Contains(zhys)).ToList();
+            var leafList = unitEntry.UnitProject.dwgc_data.gZhys.gDicFbfx.Where(zhys => !zhys.Children.Any() && !listzhystemp.Contains(zhys)).ToList();
             if (leafList.Any())
             {
                 var dezcList = new List<CostItem>();
@@ -92,18 +92,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             return Y4 - deductSum;
         }
 
-        private decimal CalculateLockedAmount(ZaoJia_PropertyXz a, List<CostItem3> listzhysQd, List<RcjRecord> listRcjLockTemp)
+        private decimal CalculateLockedAmount(ZaoJia_PropertyXz unitEntry, List<CostItem3> listzhysQd, List<RcjRecord> listRcjLockTemp)
         {
             ///锁定的人材机
             var listzhystemp = new List<CostItem3>();
 
             foreach (var qd in listzhysQd)
             {
-                if (qd.Bz != a.UnitProject.GcGuid + a.Xmpro.m_path)
+                if (qd.Bz != unitEntry.UnitProject.GcGuid + unitEntry.Xmpro.m_path)
                 {
                     continue;
                 }
-                var zhysTempx = a.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(a.UnitProject.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(zhys => qd.ZhyId == zhys.Id);
+                var zhysTempx = unitEntry.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(unitEntry.UnitProject.dwgc_data.gZhys.gDicDjCsxm).FirstOrDefault(zhys => qd.ZhyId == zhys.Id);
                 if (zhysTempx == null) continue;
                 listzhystemp.Add(zhysTempx);
             }
@@ -127,7 +127,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var rcjsits = rcjlist.Join(listRcjLockTemp, rcj => new { rcj.Id, rcj.Bgsbl, rcj.Sjf, rcj.Sl, rcj.Jrf, rcj.Jrsl }, rcjhz => new { rcjhz.Id, rcjhz.Bgsbl, rcjhz.Sjf, rcjhz.Sl, rcjhz.Jrf, rcjhz.Jrsl }, (rcj, rcjhz) => rcj).Distinct().ToList();
                 // Locked resources that sit under child items are summed across all bills before
                 // they are priced, so they are deducted only once.
-                Y2 -= CalcDezcCost(a.UnitProject, rcjsits);
+                Y2 -= CalcDezcCost(unitEntry.UnitProject, rcjsits);
             }
             return Y2;
         }
@@ -135,16 +135,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 按费率计算管理费、利润、其他项目及税金的合计金额
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="unitProject"></param>
         /// <param name="listzhystemp"></param>
         /// <returns></returns>
-        private decimal CalculateDeductionAmount(ZaoJia_Property a, List<CostItem3> listzhystemp)
+        private decimal CalculateDeductionAmount(ZaoJia_Property unitProject, List<CostItem3> listzhystemp)
         {
             decimal hjsum = 0;
             // Bills with JjCsxm 42 are left out of the fee and tax amount.
             foreach (var zhystemp in listzhystemp.Where(zhystemp => zhystemp.JjCsxm != 42).ToList())
             {
-                var list = a.dwgc_data.gJjcx.gJjcx.Where(jjcx => jjcx.Qfid == zhystemp.Qfid).ToList();
+                var list = unitProject.dwgc_data.gJjcx.gJjcx.Where(jjcx => jjcx.Qfid == zhystemp.Qfid).ToList();
                 decimal hjsumglf = list.Where(jjcx => jjcx.Param == "glf").Sum(item => item.TzSumRoundx);
                 decimal hjsumlr = list.Where(jjcx => jjcx.Param == "lr").Sum(item => item.TzSumRoundx);
                 decimal hjsumqtgc = list.Where(jjcx => jjcx.Param == "qtgc").Sum(item => item.TzSumRoundx);

@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 {
     public partial class frmTongYiTZZJViewModel : ModelBase
     {
-        private decimal CalculateRebate(ZaoJia_Property a, string ze, string type, string typecj)
+        private decimal CalculateRebate(ZaoJia_Property unitProject, string ze, string type, string typecj)
         {
             // The "(+)" marker is removed before splitting, so "A+B(+)+C" yields codes A, B and C.
             // Empty segments match no fee code and are ignored.
@@ -21,12 +21,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             decimal sumqf = 0;
             if (type == "JPCL")
             {
-                foreach (var jpclb in a.dwgc_data.gGchz.gDicJpcl)
+                foreach (var jpclb in unitProject.dwgc_data.gGchz.gDicJpcl)
                 {
                         {
                             // This throws if no Dezc entry has the item's DeBh, because
                             // FirstOrDefault returns null before DeParent is read.
-                            CostItem3 dzc = a.dwgc_data.gZhys.gDicDezc.FirstOrDefault(ccc => ccc.DeBh == jpclb.DeBh).DeParent;
+                            CostItem3 dzc = unitProject.dwgc_data.gZhys.gDicDezc.FirstOrDefault(ccc => ccc.DeBh == jpclb.DeBh).DeParent;
                             //价
                             var pro1 = typeof(CostJpclbItem).GetProperties();
                             //构件数据
@@ -57,7 +57,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     // Ratio example: _all1 = 200 and _all2 = 50 give (200 + 50) /
                                     // 200 = 1.25. The _all1 != 0 check keeps this from dividing by
                                     // zero.
-                                    sumqf = ExpandFormula(a, sss, sumqf, jpclb, "RCJJC", typecj, _all1, _all2 == 0 ? 1 : ((_all1 + _all2) / _all1));
+                                    sumqf = ExpandFormula(unitProject, sss, sumqf, jpclb, "RCJJC", typecj, _all1, _all2 == 0 ? 1 : ((_all1 + _all2) / _all1));
                                 }
 
                             }
@@ -67,7 +67,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             else if (type == "JZFIXED")
             {
                 // Only these five fixed-cost codes are weighted; every other Fbfx item is skipped.
-                foreach (var dz in a.dwgc_data.gZhys.gDicFbfx.Where(p => p.DeBh == "FBFX169" || p.DeBh == "FBFX53" || p.DeBh == "FBFX175" || p.DeBh == "FBFX176" || p.DeBh == "FBFX177"))
+                foreach (var dz in unitProject.dwgc_data.gZhys.gDicFbfx.Where(p => p.DeBh == "FBFX169" || p.DeBh == "FBFX53" || p.DeBh == "FBFX175" || p.DeBh == "FBFX176" || p.DeBh == "FBFX177"))
                 {
                         {
                             CostItem3 zc = dz;
@@ -88,7 +88,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 // The fee rows are deep-copied because the calculation rewrites
                                 // their formulas, and the shared list must stay as it was.
-                                List<CostItem2> _zhys = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(a.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == zc.Qfid).ToList());
+                                List<CostItem2> _zhys = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(unitProject.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == zc.Qfid).ToList());
                                 // Each item's nested total is scaled by its quantity Yssl.
                                 sumqf += CalculateNestedTotal(_zhys, sss, "JZFIXED", typecj, _all1, zc.Jxjc == 0 ? 1 : ((zc.Jxjj + zc.Jxjc) / zc.Jxjj)) * zc.Yssl;
                             }
@@ -97,7 +97,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             else
             { //游标
-                foreach (var dz in a.dwgc_data.gZhys.gDicFbfx.Where(p => p.DeBh == "FBFX169" || p.DeBh == "FBFX53" || p.DeBh == "FBFX175" || p.DeBh == "FBFX176" || p.DeBh == "FBFX177"))
+                foreach (var dz in unitProject.dwgc_data.gZhys.gDicFbfx.Where(p => p.DeBh == "FBFX169" || p.DeBh == "FBFX53" || p.DeBh == "FBFX175" || p.DeBh == "FBFX176" || p.DeBh == "FBFX177"))
                 {
                         {
                             CostItem3 zc = dz;
@@ -115,7 +115,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             }
                             if (_all1 != 0 && zc.Qfid != 20)
                             {
-                                List<CostItem2> _zhys = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(a.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == zc.Qfid).ToList());
+                                List<CostItem2> _zhys = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(unitProject.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == zc.Qfid).ToList());
                                 // Here the ratio comes from the typecj field, not from Jxjj and
                                 // Jxjc.
                                 sumqf += CalculateNestedTotal(_zhys, sss, type, typecj, _all1, _all2 == 0 ? 1 : ((_all1 + _all2) / _all1)) * zc.Yssl;
@@ -129,12 +129,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// Expands one material item's fee formulas and adds their weighted result to sumqf. Qf is
         /// the item's value; Jxjj is the ratio passed in, 1 when the adjustment field is zero.
         /// </summary>
-        private decimal ExpandFormula(ZaoJia_Property a, string[] ze, decimal sumqf, CostJpclbItem zhystemp, string type, string typecj, decimal Qf, decimal Jxjj)
+        private decimal ExpandFormula(ZaoJia_Property unitProject, string[] ze, decimal sumqf, CostJpclbItem zhystemp, string type, string typecj, decimal Qf, decimal Jxjj)
         {
             //取值
-            var dezcparent = a.dwgc_data.gZhys.gDicDezc.FirstOrDefault(p => p.DeBh == zhystemp.DeBh).DeParent;
+            var dezcparent = unitProject.dwgc_data.gZhys.gDicDezc.FirstOrDefault(p => p.DeBh == zhystemp.DeBh).DeParent;
             //计价程序中的存在的数据
-            var bc = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(a.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == dezcparent.Qfid).ToList());
+            var bc = EntityHelper.DeepCopyObjectWithSerializable<List<CostItem2>>(unitProject.dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == dezcparent.Qfid).ToList());
             List<CostItem2> jjcxparnet = new List<CostItem2>();
             List<CostItem2> jjcxparnetend = new List<CostItem2>();
             List<CostItem2> jjcxparnetzf = new List<CostItem2>();
