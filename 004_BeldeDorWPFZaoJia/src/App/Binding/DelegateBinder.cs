@@ -29,13 +29,13 @@ namespace App.Binding
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DelegateBinder()
         {
-            k7ZWV2k2GLRCBnDQXr.Bootstrap.Warmup();
+            Startup.Bootstrap.Warmup();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static DelegateBinder()
         {
-            k7ZWV2k2GLRCBnDQXr.Bootstrap.Warmup();
+            Startup.Bootstrap.Warmup();
             // Set after Warmup, before any BindDelegates call.
             ContainingModule = typeof(DelegateBinder).Assembly.ManifestModule;
         }

@@ -1,4 +1,4 @@
-namespace k7ZWV2k2GLRCBnDQXr
+namespace App.Startup
 {
     internal class Bootstrap
     {
