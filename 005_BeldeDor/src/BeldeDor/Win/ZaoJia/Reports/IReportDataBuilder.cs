@@ -1,7 +1,7 @@
 using BeldeDor.Win.ZaoJia.Reports;
 using BeldeDor.Win.ZaoJiaSJ.Models;
 
-namespace mopZPMi9aA2HVxJZIh
+namespace BeldeDor.Win.ZaoJia.Reports
 {
     /// <summary>
     /// Covariant in T (out), so a builder of a derived result type can be used where one of a base
