@@ -519,7 +519,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 dwgcx.ZyMark = remark;
                 // For specialty rows, ZYMARK is read as an integer id and mapped to the specialty
                 // name. This replaces the default name.
-                string tmplb = GcDataInitial.GetZYLBById((int)remark.StringToInt());
+                string tmplb = GcDataInitial.GetZYLBById(remark.StringToInt());
                 dwgcx.Specialty = tmplb;
             }
             dwgc = new ZaoJia_Property();

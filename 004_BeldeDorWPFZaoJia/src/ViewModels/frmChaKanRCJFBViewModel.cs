@@ -152,9 +152,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var temp = frmckrcjfb.dg_de.SelectedItems.Cast<CostItem3>().Select(item => item).ToList();
             foreach (CostItem3 it in temp)
             {
-                // Yssl is cast to decimal before adding, so the total is built in decimal
-                // arithmetic.
-                yssl += (decimal)it.Yssl;
+                yssl += it.Yssl;
             }
             frmckrcjfb.LblHJ.Text = "合计工程量：" + yssl;
         }

@@ -1237,22 +1237,22 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         OperateView.SetOneRowColor(itemlist, rowi);
                     }
 
-                    _view.dg_cl.Select(0, (int)0);
+                    _view.dg_cl.Select(0, 0);
                 }
 
                 if (_view.dg_rg.Rows.Count > 0)
                 {
-                    _view.dg_rg.Select(0, (int)0);
+                    _view.dg_rg.Select(0, 0);
                 }
 
                 if (_view.dg_jx.Rows.Count > 0)
                 {
-                    _view.dg_jx.Select(0, (int)0);
+                    _view.dg_jx.Select(0, 0);
                 }
 
                 if (_view.dg_jxcl.Rows.Count > 0)
                 {
-                    _view.dg_jxcl.Select(0, (int)0);
+                    _view.dg_jxcl.Select(0, 0);
                 }
             }
             catch (Exception e)

@@ -69,9 +69,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // The row with the first ticked entry is selected, keeping the current column,
                     // and then scrolled into view so the earlier choice is visible on opening.
-                    mbgjview.MobanGjView.dg_mb.Select(listmb.IndexOf(mb), (int) mbgjview.MobanGjView.dg_mb.Selection.Column);
-                    FlexGridExtension.ScrollIntoView(mbgjview.MobanGjView.dg_mb, (int) mbgjview.MobanGjView.dg_mb.Selection.Row,
-                        (int) mbgjview.MobanGjView.dg_mb.Selection.Column, false);
+                    mbgjview.MobanGjView.dg_mb.Select(listmb.IndexOf(mb), mbgjview.MobanGjView.dg_mb.Selection.Column);
+                    FlexGridExtension.ScrollIntoView(mbgjview.MobanGjView.dg_mb, mbgjview.MobanGjView.dg_mb.Selection.Row,
+                        mbgjview.MobanGjView.dg_mb.Selection.Column, false);
                 }
             }
             if (listgj.Any())
@@ -79,9 +79,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var gj = listgj.FirstOrDefault(h => h.IsHasXz);
                 if (gj!=null)
                 {
-                    mbgjview.MobanGjView.dg_gj.Select(listgj.IndexOf(gj), (int)mbgjview.MobanGjView.dg_gj.Selection.Column);
-                    FlexGridExtension.ScrollIntoView(mbgjview.MobanGjView.dg_gj, (int)mbgjview.MobanGjView.dg_gj.Selection.Row,
-                        (int)mbgjview.MobanGjView.dg_gj.Selection.Column, false);
+                    mbgjview.MobanGjView.dg_gj.Select(listgj.IndexOf(gj), mbgjview.MobanGjView.dg_gj.Selection.Column);
+                    FlexGridExtension.ScrollIntoView(mbgjview.MobanGjView.dg_gj, mbgjview.MobanGjView.dg_gj.Selection.Row,
+                        mbgjview.MobanGjView.dg_gj.Selection.Column, false);
                 }
             }
         }
