@@ -134,8 +134,8 @@ namespace BeldeDor.Win.ZaoJia.OperateViews
                                 // Assigning a font equal to the current one is not a change, so
                                 // the grid goes to a smaller size first and then back, forcing a
                                 // real font change at the current DPI.
-                                c.Font = new Font(c.Font.Name, (float)(oldSize - 2)); //减少字号
-                                c.Font = new Font(c.Font.Name, (float)(oldSize)); //增加字号
+                                c.Font = new Font(c.Font.Name, oldSize - 2); //减少字号
+                                c.Font = new Font(c.Font.Name, oldSize); //增加字号
                                 //重设字段宽度，原始宽度大于0的字段才需要设置
                                 if (!m_ListHandle.Contains(c.Handle.ToString() + c.Name))
                                 {
