@@ -309,14 +309,14 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
                     {
                         // The colour is parsed before the comparison, so an unparseable Color
                         // string throws even when the background already shows that text.
-                        object obj2 = ColorConverter.ConvertFromString(row.Color);
+                        object color = ColorConverter.ConvertFromString(row.Color);
                         // Compares against the raw Color string, so the brush is rebuilt whenever
                         // the stored text differs from the brush's text form, even for the same
                         // colour.
                         if(row23.Background == null ||    row23.Background.ToString() !=row.Color)
                         {
-                            if (obj2 != null)
-                                row23.Background = new SolidColorBrush((Color)obj2);
+                            if (color != null)
+                                row23.Background = new SolidColorBrush((Color)color);
                         }
                      }
                 }

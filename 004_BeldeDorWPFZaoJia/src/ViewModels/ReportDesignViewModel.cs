@@ -1700,9 +1700,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // A new column's cell always goes at the end of every row's ListCols, so its binding
             // index is the old count. Where the grid column is inserted is separate from where the
             // data lives: inserting at grid position 0 can still bind to ListCols[7].
-            int num1 = listsetinfo[0].ListCols.Count;
-            AddReportCols(num1, false);
-            Binding bindingRecord1 = new Binding("ListCols[" + num1  + "].ColInfo");
+            int colIndex = listsetinfo[0].ListCols.Count;
+            AddReportCols(colIndex, false);
+            Binding bindingRecord1 = new Binding("ListCols[" + colIndex  + "].ColInfo");
             if (intlx == 1 || intlx == 2)
             {
                 if (intlx == 2)

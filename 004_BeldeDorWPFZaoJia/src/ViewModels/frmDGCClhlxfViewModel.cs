@@ -316,22 +316,22 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //初始化界面
                 _view.IsEnabled = false;
                 _view.Cursor = Cursors.Wait;
-                bool flag = false;
-                bool flag2=false;
-                // flag2 records that at least one coefficient differs from 1. flag records a zero
+                bool hasZero = false;
+                bool anyChanged=false;
+                // anyChanged records that at least one coefficient differs from 1. hasZero records a zero
                 // coefficient, and the loop stops at the first zero.
                 foreach (StrcutRcjHz item in lstrcj.Where(h => h.Xfxs != 1))
                 {
-                    flag2 = true;
+                    anyChanged = true;
                     if (item.Xfxs == 0)
                     {
-                        flag = true;
+                        hasZero = true;
                         break;
                     }
                 }
 
                 // When every coefficient is still 1, there is nothing to apply.
-                if (!flag2)
+                if (!anyChanged)
                 {
                     MessageBox.Show("没有修改任何费用系数", "询问", MessageBoxButton.YesNo,
                         MessageBoxImage.Question);
@@ -342,7 +342,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 // A zero coefficient would multiply a resource's factor to 0, so the user must
                 // confirm.
-                if (flag)
+                if (hasZero)
                 {
                     MessageBoxResult results = MessageBox.Show("系数为0的无法调整对应人材机 确认操作？", "询问", MessageBoxButton.YesNo,
                     MessageBoxImage.Question);

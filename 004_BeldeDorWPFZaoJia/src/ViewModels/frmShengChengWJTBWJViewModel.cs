@@ -1078,16 +1078,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // The displayed provisional-sum total adds Zzj over every Lb 3 row on the right,
             // unrounded, and ignores the left list.
-            decimal num2 = 0;
+            decimal provisionalTotal = 0;
 
             foreach (ZaoJia_Property_Xz zaoJia_Property_Xz2 in this.TbDwgcList)
             {
                 if (zaoJia_Property_Xz2.ZaoJiaProperty.Lb == 3)
                 {
-                    num2 += zaoJia_Property_Xz2.ZaoJiaProperty.Zzj;
+                    provisionalTotal += zaoJia_Property_Xz2.ZaoJiaProperty.Zzj;
                 }
             }
-            this._shengcheng.txtzzj.Text = "暂估价合计：" + num2;
+            this._shengcheng.txtzzj.Text = "暂估价合计：" + provisionalTotal;
         }
 
         public void BtnClose()

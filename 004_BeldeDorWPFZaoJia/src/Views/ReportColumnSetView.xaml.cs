@@ -165,7 +165,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     if (nodeList1 == null) return;
 
                     var path1 = string.Empty;
-                    bool flag3;
+                    bool widthSet;
                     foreach (var nodeb in nodeList1.Cast<XmlNode>().Where(nodeb => nodeb != null))
                     {
                         // Only project entries whose "bz" is "p3" are updated.
@@ -180,7 +180,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                             // are not updated.
                             if (xnodebt == null) return;
                             var xmlNodeList = xnodebt.ChildNodes;
-                            flag3 = false;
+                            widthSet = false;
                             foreach (XmlNode nodebg in xmlNodeList)
                             {
                                 XmlNode oCurrentNodebg = nodebg;
@@ -212,12 +212,12 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                 if (oCurrentNodebg.Attributes != null && l != null)
                                 {
                                     oCurrentNodebg.Attributes["width"].Value = l.Width.ToString(CultureInfo.InvariantCulture);
-                                    flag3 = true;
+                                    widthSet = true;
                                 }
                             }
                             // A project file is saved only if at least one of its header widths
                             // was set.
-                            if (flag3) doc.Save(path1);
+                            if (widthSet) doc.Save(path1);
                         }
                     }
                     MessageBox.Show("所有项目的上传、量价汇总报表已经更新！", Constants.AppName, MessageBoxButton.OK, MessageBoxImage.Information);

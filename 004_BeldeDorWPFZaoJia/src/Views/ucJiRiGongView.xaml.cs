@@ -574,7 +574,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// entry, which is matched by the row name. When the row is locked, the name is not
         /// changed.
         /// </summary>
-        private void SetGclList(string text1, string text2, bool isLock)
+        private void SetGclList(string lx, string sz, bool isLock)
         {
             ZaoJia_GC_Jrg gcl = this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrg.FirstOrDefault(h => h.Xmlb == 10);
 
@@ -598,7 +598,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                 // The new name has the form "供材材料设备" + basis + "数量系数×" + rate +
                                 // "%的"; for example, basis "总价×" and rate "5" give
                                 // "供材材料设备总价×数量系数×5%的".
-                                string mc = "供材材料设备" + text1 + "数量系数×" + text2 + "%的";
+                                string mc = "供材材料设备" + lx + "数量系数×" + sz + "%的";
                                 ZaoJia_GC_JrgFl model = this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrgFl.FirstOrDefault(h => h.Name == gcl.Mc);
 
                                 if (model != null)
@@ -606,8 +606,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                     ur_data.AddData(model, Operate.Edit);
 
                                     model.Name = mc;
-                                    model.Fl = text2.StringToDecimal();
-                                    model.Jsjc = text1;
+                                    model.Fl = sz.StringToDecimal();
+                                    model.Jsjc = lx;
                                 }
                                 else
                                 {
@@ -617,13 +617,13 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                     ZaoJia_GC_JrgFl newModel = new ZaoJia_GC_JrgFl();
                                     newModel.Name = gcl.Mc;
                                     newModel.Fl = 0;
-                                    newModel.Jsjc = text1;
+                                    newModel.Jsjc = lx;
                                     this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrgFl.Add(newModel);
 
                                     ur_data.AddData(newModel, Operate.Edit);
 
                                     newModel.Name = mc;
-                                    newModel.Fl = text2.StringToDecimal();
+                                    newModel.Fl = sz.StringToDecimal();
                                 }
 
                                 gcl.Mc = mc;
@@ -656,7 +656,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                         {
                             ur_data.AddData(gcl, Operate.Edit);
 
-                            string mc = "供材材料设备" + text1 + "数量系数×" + text2 + "%的";
+                            string mc = "供材材料设备" + lx + "数量系数×" + sz + "%的";
                             ZaoJia_GC_JrgFl model = this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrgFl.FirstOrDefault(h => h.Name == gcl.Mc);
 
                             if (model != null)
@@ -664,21 +664,21 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                 ur_data.AddData(model, Operate.Edit);
 
                                 model.Name = mc;
-                                model.Fl = text2.StringToDecimal();
-                                model.Jsjc = text1;
+                                model.Fl = sz.StringToDecimal();
+                                model.Jsjc = lx;
                             }
                             else
                             {
                                 ZaoJia_GC_JrgFl newModel = new ZaoJia_GC_JrgFl();
                                 newModel.Name = gcl.Mc;
                                 newModel.Fl = 0;
-                                newModel.Jsjc = text1;
+                                newModel.Jsjc = lx;
                                 this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrgFl.Add(newModel);
 
                                 ur_data.AddData(newModel, Operate.Edit);
 
                                 newModel.Name = mc;
-                                newModel.Fl = text2.StringToDecimal();
+                                newModel.Fl = sz.StringToDecimal();
                             }
 
                             gcl.Mc = mc;
@@ -696,20 +696,20 @@ namespace BeldeDor.WPF.ZaoJia.Views
                         {
                             ur_data.AddData(item, Operate.Edit);
 
-                            item.Fl = text2.StringToDecimal();
-                            item.Jsjc = text1;
+                            item.Fl = sz.StringToDecimal();
+                            item.Jsjc = lx;
                         }
                         else
                         {
                             ZaoJia_GC_JrgFl newModel = new ZaoJia_GC_JrgFl();
                             newModel.Name = gcl.Mc;
                             newModel.Fl = 0;
-                            newModel.Jsjc = text1;
+                            newModel.Jsjc = lx;
                             this.gongchengView.vm.Dwgc_property.dwgc_data.gQtxm.gDicJrgFl.Add(newModel);
 
                             ur_data.AddData(newModel, Operate.Edit);
 
-                            newModel.Fl = text2.StringToDecimal();
+                            newModel.Fl = sz.StringToDecimal();
                         }
                     }
                     //插入更改记录

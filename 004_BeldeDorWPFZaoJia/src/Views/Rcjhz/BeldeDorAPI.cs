@@ -317,9 +317,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
                 // The year is taken as the text before '年' in the "yyyy年" format.
                 var TimeStr2 = TimeStr1.Split('年');
                 string sYear = TimeStr2[0];
-                int num = eYear.StringToInt();
-                int num1 = sYear.StringToInt();
-                for (int i = num1; i >= num; i--)
+                int firstYear = eYear.StringToInt();
+                int thisYear = sYear.StringToInt();
+                for (int i = thisYear; i >= firstYear; i--)
                 {
                     YearList.Add(i.ToString());
                 }
