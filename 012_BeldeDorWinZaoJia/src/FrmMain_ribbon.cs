@@ -173,9 +173,9 @@ namespace BeldeDor.Win.ZaoJia
 				// Each window gets an equal slice of the working-area height. For example, a
 				// height of 1040 shared by 3 windows gives 346 each, and the 2-pixel remainder
 				// stays unused.
-				int num = height / list.Count<FrmMain>();
-				int num2 = 0;
-				int num3 = 0;
+				int rowHeight = height / list.Count<FrmMain>();
+				int top = 0;
+				int left = 0;
 				using (List<FrmMain>.Enumerator enumerator = list.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -184,10 +184,10 @@ namespace BeldeDor.Win.ZaoJia
 						// The window is set to Normal first, because bounds set on a maximized or
 						// minimized form do not move it on screen.
 						frmMain.WindowState = FormWindowState.Normal;
-						frmMain.Top = num2;
-						num2 += num;
-						frmMain.Height = num;
-						frmMain.Left = num3;
+						frmMain.Top = top;
+						top += rowHeight;
+						frmMain.Height = rowHeight;
+						frmMain.Left = left;
 						frmMain.Width = width;
 					}
 				}
@@ -195,20 +195,20 @@ namespace BeldeDor.Win.ZaoJia
 			if (intlx == 2)
 			{
 				// For example, a width of 1920 shared by 4 windows gives columns of 480.
-				int num = width / list.Count<FrmMain>();
-				int num2 = 0;
-				int num4 = 0;
+				int colWidth = width / list.Count<FrmMain>();
+				int top = 0;
+				int left = 0;
 				using (List<FrmMain>.Enumerator enumerator = list.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						FrmMain frmMain2 = enumerator.Current;
 						frmMain2.WindowState = FormWindowState.Normal;
-						frmMain2.Top = num2;
+						frmMain2.Top = top;
 						frmMain2.Height = height;
-						frmMain2.Left = num4;
-						num4 += num;
-						frmMain2.Width = num;
+						frmMain2.Left = left;
+						left += colWidth;
+						frmMain2.Width = colWidth;
 					}
 				}
 			}
@@ -217,21 +217,21 @@ namespace BeldeDor.Win.ZaoJia
 				// Each next window steps 30 pixels down and right, and the step is capped so it
 				// never exceeds the working area. Every cascaded window is two thirds of the area,
 				// so 1920x1040 gives 1280x693.
-				int num5 = (width < 30) ? width : 30;
-				int num6 = (height < 30) ? height : 30;
-				int num2 = 0;
-				int num3 = 0;
+				int topStep = (width < 30) ? width : 30;
+				int leftStep = (height < 30) ? height : 30;
+				int top = 0;
+				int left = 0;
 				using (List<FrmMain>.Enumerator enumerator = list.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						FrmMain frmMain3 = enumerator.Current;
 						frmMain3.WindowState = FormWindowState.Normal;
-						frmMain3.Top = num2;
-						num2 += num5;
+						frmMain3.Top = top;
+						top += topStep;
 						frmMain3.Height = height * 2 / 3;
-						frmMain3.Left = num3;
-						num3 += num6;
+						frmMain3.Left = left;
+						left += leftStep;
 						frmMain3.Width = width * 2 / 3;
 					}
 				}
@@ -365,19 +365,19 @@ namespace BeldeDor.Win.ZaoJia
 				Process.Start(text);
 				return;
 			}
-			string text2 = string.Concat(new string[]
+			string examplePath = string.Concat(new string[]
 			{
 				DirHelper.DataDir,
 				"\\计算文件示例\\",
 				text
 			});
 			// A missing example file falls back to the web help window.
-			if (!File.Exists(text2))
+			if (!File.Exists(examplePath))
 			{
 				this.ShowWebHelp();
 				return;
 			}
-			this.OpenExe(text2);
+			this.OpenExe(examplePath);
 		}
 
 		/// <summary>
@@ -422,18 +422,18 @@ namespace BeldeDor.Win.ZaoJia
 				{
 					string environmentVariable = Environment.GetEnvironmentVariable("ProgramW6432");
 					// The target folder depends on OS bitness and is built from ProgramW6432.
-					string text2 = Environment.Is64BitOperatingSystem ? (environmentVariable + "\\Microsoft Office\\Office14") : (environmentVariable + "\\Microsoft Office\\Office12");
+					string officeDir = Environment.Is64BitOperatingSystem ? (environmentVariable + "\\Microsoft Office\\Office14") : (environmentVariable + "\\Microsoft Office\\Office12");
 					try
 					{
 						// Copy and registration errors are swallowed so the tool still starts.
 						// Registration runs in its own process and is not waited for.
-						File.Copy(DirHelper.GongYongDir + "\\Microsoft.Vbe.Interop.dll", text2 + "\\Microsoft.Vbe.Interop.dll", true);
+						File.Copy(DirHelper.GongYongDir + "\\Microsoft.Vbe.Interop.dll", officeDir + "\\Microsoft.Vbe.Interop.dll", true);
 					}
 					catch (Exception)
 					{
 					}
-					string text3 = text2 + "\\Microsoft.Vbe.Interop.dll";
-					Process.Start(DirHelper.GongYongDir + "\\regsvr32.exe", text3 + " /s");
+					string interopPath = officeDir + "\\Microsoft.Vbe.Interop.dll";
+					Process.Start(DirHelper.GongYongDir + "\\regsvr32.exe", interopPath + " /s");
 				}
 				catch
 				{
