@@ -788,7 +788,7 @@ namespace BeldeDor.Win.ZaoJia
             string folder = this.strdatafiles + Encoding.UTF8.GetString(Convert.FromBase64String("XA==")) + Guid.NewGuid().ToString() + Encoding.UTF8.GetString(Convert.FromBase64String("XA=="));
             string text = string.Empty;
             Directory.CreateDirectory(folder);
-            string text2 = folder + filename + Encoding.UTF8.GetString(Convert.FromBase64String("Lnhscw=="));
+            string mergedPath = folder + filename + Encoding.UTF8.GetString(Convert.FromBase64String("Lnhscw=="));
             // The project detail report is included only for the first unit project (ifilecount
             // 0).
             if (ifilecount == 0)
@@ -828,8 +828,8 @@ namespace BeldeDor.Win.ZaoJia
             list.Add(text);
             // The merged per-unit workbook path is collected for CombineExcelFiles. The single
             // report files stay in the temporary folder.
-            this.MergeExcelFiles(list, text2, ifilecount);
-            this._listexcel_xm.Add(text2);
+            this.MergeExcelFiles(list, mergedPath, ifilecount);
+            this._listexcel_xm.Add(mergedPath);
         }
         /// <summary>
         /// 导出单位工程中选中的报表
@@ -849,7 +849,7 @@ namespace BeldeDor.Win.ZaoJia
             string folder = this.strdatafiles + Encoding.UTF8.GetString(Convert.FromBase64String("XA==")) + Guid.NewGuid().ToString() + Encoding.UTF8.GetString(Convert.FromBase64String("XA=="));
             string text = string.Empty;
             Directory.CreateDirectory(folder);
-            string text2 = folder + filename + Encoding.UTF8.GetString(Convert.FromBase64String("Lnhscw=="));
+            string mergedPath = folder + filename + Encoding.UTF8.GetString(Convert.FromBase64String("Lnhscw=="));
             if (ifilecount == 0)
             {
                 text = folder + filename + Encoding.UTF8.GetString(Convert.FromBase64String("6aG555uu57uT5p6c6KGoLnhscw=="));
@@ -899,11 +899,11 @@ namespace BeldeDor.Win.ZaoJia
                     '_'
                 })[1].Contains(xm)) != null)
                 {
-                    string text3 = list.FirstOrDefault((string x) => System.IO.Path.GetFileName(x).Split(new char[]
+                    string matchedFile = list.FirstOrDefault((string x) => System.IO.Path.GetFileName(x).Split(new char[]
                     {
                         '_'
                     })[1].Replace("-Excel.xls", "") == xm);
-                    if (!string.IsNullOrEmpty(text3))
+                    if (!string.IsNullOrEmpty(matchedFile))
                     {
                         list3.Add(list.FirstOrDefault((string x) => System.IO.Path.GetFileName(x).Split(new char[]
                         {
@@ -918,8 +918,8 @@ namespace BeldeDor.Win.ZaoJia
             {
                 return;
             }
-            this.MergeExcelFiles(list3, text2, ifilecount);
-            this._listexcel_xm.Add(text2);
+            this.MergeExcelFiles(list3, mergedPath, ifilecount);
+            this._listexcel_xm.Add(mergedPath);
         }
         /// <summary>
         /// 合并并存储
@@ -1363,8 +1363,8 @@ namespace BeldeDor.Win.ZaoJia
             {
                 string text = string.Empty;
                 // A cancelled dialog returns an empty path and ends the export.
-                string text2 = this.ChooseFolderPath(this.m_dwgcCz.Mc + Encoding.UTF8.GetString(Convert.FromBase64String("5oqY5ZCI566A5piT6K6h566XLXh8E4yqgQ==")));
-                if (text2 == "") return;
+                string mergedPath = this.ChooseFolderPath(this.m_dwgcCz.Mc + Encoding.UTF8.GetString(Convert.FromBase64String("5oqY5ZCI566A5piT6K6h566XLXh8E4yqgQ==")));
+                if (mergedPath == "") return;
                 List<string> list = new List<string>();
                 string folder = this.strdatafiles + Encoding.UTF8.GetString(Convert.FromBase64String("XA==")) + Guid.NewGuid().ToString() + Encoding.UTF8.GetString(Convert.FromBase64String("XA=="));
                 Directory.CreateDirectory(folder);
@@ -1400,7 +1400,7 @@ namespace BeldeDor.Win.ZaoJia
                 list.Add(text);
                 // Index 1 makes every sheet name end in 2. Unlike in the batch export, the project
                 // detail report is always included here.
-                this.MergeExcelFiles(list, text2, 1);
+                this.MergeExcelFiles(list, mergedPath, 1);
                 MessageBox.Show(this, Encoding.UTF8.GetString(Convert.FromBase64String("5a+85Ye65a6M5oiQ77yf")), Encoding.UTF8.GetString(Convert.FromBase64String("5o+Q56S6")), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
