@@ -13,7 +13,7 @@ namespace FennoRia.ViewModels
     {
         #region
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int num;
+        private int _rowID;
         /// <summary>
         /// Row number for display or ordering. It is a plain int, so an unset row reads as 0, not
         /// null.
@@ -22,17 +22,17 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.num;
+                return this._rowID;
             }
             set
             {
-                this.num = value;
+                this._rowID = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text01;
+        private string _priceRowGuid;
         /// <summary>
         /// Identifier strings such as this are stored exactly as given. No format check is done,
         /// and null is allowed.
@@ -41,32 +41,32 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.text01;
+                return this._priceRowGuid;
             }
             set
             {
-                this.text01 = value;
+                this._priceRowGuid = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text02;
+        private string _areaGuid;
         public string AreaGuid
         {
             get
             {
-                return this.text02;
+                return this._areaGuid;
             }
             set
             {
-                this.text02 = value;
+                this._areaGuid = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text03;
+        private string _yearFlag;
         /// <summary>
         /// Year and Month are strings, not numbers, so sorting them compares text. For example,
         /// "10" sorts before "9".
@@ -75,257 +75,257 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.text03;
+                return this._yearFlag;
             }
             set
             {
-                this.text03 = value;
+                this._yearFlag = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text04;
+        private string _areaName;
         public string AreaName
         {
             get
             {
-                return this.text04;
+                return this._areaName;
             }
             set
             {
-                this.text04 = value;
+                this._areaName = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text05;
+        private string _periodGuid;
         public string PeriodGuid
         {
             get
             {
-                return this.text05;
+                return this._periodGuid;
             }
             set
             {
-                this.text05 = value;
+                this._periodGuid = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text06;
+        private string _title;
         public string Title
         {
             get
             {
-                return this.text06;
+                return this._title;
             }
             set
             {
-                this.text06 = value;
+                this._title = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text07;
+        private string _month;
         public string Month
         {
             get
             {
-                return this.text07;
+                return this._month;
             }
             set
             {
-                this.text07 = value;
+                this._month = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text08;
+        private string _fLGuid;
         public string FLGuid
         {
             get
             {
-                return this.text08;
+                return this._fLGuid;
             }
             set
             {
-                this.text08 = value;
+                this._fLGuid = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text09;
+        private string _fLCode;
         public string FLCode
         {
             get
             {
-                return this.text09;
+                return this._fLCode;
             }
             set
             {
-                this.text09 = value;
+                this._fLCode = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text10;
+        private string _cLGuid;
         public string CLGuid
         {
             get
             {
-                return this.text10;
+                return this._cLGuid;
             }
             set
             {
-                this.text10 = value;
+                this._cLGuid = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text11;
+        private string _cLBase_Guid;
         public string CLBase_Guid
         {
             get
             {
-                return this.text11;
+                return this._cLBase_Guid;
             }
             set
             {
-                this.text11 = value;
+                this._cLBase_Guid = value;
             }
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text12;
+        private string _clCategoryCode;
         public string ClCategoryCode
         {
             get
             {
-                return this.text12;
+                return this._clCategoryCode;
             }
             set
             {
-                this.text12 = value;
+                this._clCategoryCode = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text13;
+        private string _cLName;
         public string CLName
         {
             get
             {
-                return this.text13;
+                return this._cLName;
             }
             set
             {
-                this.text13 = value;
+                this._cLName = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text14;
+        private string _specModel;
         public string SpecModel
         {
             get
             {
-                return this.text14;
+                return this._specModel;
             }
             set
             {
-                this.text14 = value;
+                this._specModel = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text15;
+        private string _cLKey;
         public string CLKey
         {
             get
             {
-                return this.text15;
+                return this._cLKey;
             }
             set
             {
-                this.text15 = value;
+                this._cLKey = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text16;
+        private string _unit;
         public string Unit
         {
             get
             {
-                return this.text16;
+                return this._unit;
             }
             set
             {
-                this.text16 = value;
+                this._unit = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text17;
+        private string _remark;
         public string Remark
         {
             get
             {
-                return this.text17;
+                return this._remark;
             }
             set
             {
-                this.text17 = value;
+                this._remark = value;
             }
         }
 
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text18;
+        private string _version;
         public string Version
         {
             get
             {
-                return this.text18;
+                return this._version;
             }
             set
             {
-                this.text18 = value;
+                this._version = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string text19;
+        private string _customBH;
         public string CustomBH
         {
             get
             {
-                return this.text19;
+                return this._customBH;
             }
             set
             {
-                this.text19 = value;
+                this._customBH = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private DateTime? dateTime;
+        private DateTime? _updateTime;
         /// <summary>
         /// Null means no update time was recorded, which is different from DateTime.MinValue.
         /// </summary>
@@ -333,17 +333,17 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.dateTime;
+                return this._updateTime;
             }
             set
             {
-                this.dateTime = value;
+                this._updateTime = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private decimal? dec01;
+        private decimal? _guidePrice;
         /// <summary>
         /// The three prices are nullable so that a missing price stays apart from a real price of
         /// 0. Read them with a null check, or use GetValueOrDefault only where 0 is an acceptable
@@ -353,32 +353,32 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.dec01;
+                return this._guidePrice;
             }
             set
             {
-                this.dec01 = value;
+                this._guidePrice = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private decimal? dec02;
+        private decimal? _supplyPrice;
         public decimal? SupplyPrice
         {
             get
             {
-                return this.dec02;
+                return this._supplyPrice;
             }
             set
             {
-                this.dec02 = value;
+                this._supplyPrice = value;
             }
         }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private decimal? dec03;
+        private decimal? _unTaxPrice;
         /// <summary>
         /// Holds the price without tax, kept next to GuidePrice and SupplyPrice. No tax figure is
         /// worked out here.
@@ -387,11 +387,11 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.dec03;
+                return this._unTaxPrice;
             }
             set
             {
-                this.dec03 = value;
+                this._unTaxPrice = value;
             }
         }
 
@@ -399,7 +399,7 @@ namespace FennoRia.ViewModels
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int? intt;
+        private int? _sortSQ;
         /// <summary>
         /// Null means no sort order was given. Code that sorts on this must choose where null rows
         /// go.
@@ -408,11 +408,11 @@ namespace FennoRia.ViewModels
         {
             get
             {
-                return this.intt;
+                return this._sortSQ;
             }
             set
             {
-                this.intt = value;
+                this._sortSQ = value;
             }
         }
         string _cLType;
