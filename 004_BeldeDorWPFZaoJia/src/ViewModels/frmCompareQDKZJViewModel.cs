@@ -1266,8 +1266,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // the end, so memory and state go back to how they were.
             if (dwgc.dwgc_data == null)
             {
-                bool flag = ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(dwgc, false, false, true);
-                if (!flag)
+                if (!ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(dwgc, false, false, true))
                 {
                     MessageBox.Show("解析数据报错。", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
@@ -1834,8 +1833,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 if (itemGc.dwgc_data == null)
                 {
-                    bool flag = ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(itemGc, false, false, true);
-                    if (!flag)
+                    if (!ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(itemGc, false, false, true))
                     {
                         // A project that fails to load stops the remaining projects too. Those
                         // already done stay saved.
@@ -2220,8 +2218,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     if (itemGc.dwgc_data == null)
                     {
-                        bool flag = ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(itemGc, false, false, true);
-                        if (!flag)
+                        if (!ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(itemGc, false, false, true))
                         {
                             return;
                         }

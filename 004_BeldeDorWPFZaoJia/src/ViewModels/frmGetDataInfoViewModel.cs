@@ -159,8 +159,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // Loads the unit project data only when it is not already in memory.
                             // If a load fails, the method stops there, and the entries gathered so
                             // far are still summed by the caller.
-                            bool blo = GcOpenSave.DeserializeDWGC(item, false, false, true);
-                            if (!blo)
+                            if (!GcOpenSave.DeserializeDWGC(item, false, false, true))
                             {
                                 return;
                             }
