@@ -267,15 +267,15 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
         /// <param name="Gr"></param>
         public static void SetOneJssRowColor(ProjectQuantityItem gcljss, Row Gr)
         {
-            Row row23 = Gr;
+            Row gridRow = Gr;
             ProjectQuantityItem row = gcljss;
             if (row != null)
             {
                 if (row.IsLock)
                 {
-                    if(row23.Background == null ||   row23.Background.ToString() != Color.FromRgb(220, 0xda, 210).ToString())
+                    if(gridRow.Background == null ||   gridRow.Background.ToString() != Color.FromRgb(220, 0xda, 210).ToString())
                    {
-                       row23.Background = new SolidColorBrush(Color.FromRgb(220, 0xda, 210));
+                       gridRow.Background = new SolidColorBrush(Color.FromRgb(220, 0xda, 210));
                    }
                    
                 }
@@ -287,21 +287,21 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
                     {
                         if (row.Cch == 1)
                         {
-                            if(row23.Background == null || row23.Background.ToString() !=  Color.FromRgb(100, 230, 0xc9).ToString())
-                            row23.Background = new SolidColorBrush(Color.FromRgb(100, 230, 0xc9));
+                            if(gridRow.Background == null || gridRow.Background.ToString() !=  Color.FromRgb(100, 230, 0xc9).ToString())
+                            gridRow.Background = new SolidColorBrush(Color.FromRgb(100, 230, 0xc9));
                         }
                         else if (row.Isxj)
                         {
-                            if(row23.Background == null ||  row23.Background.ToString() != Color.FromRgb(180, 0xff, 180).ToString())
+                            if(gridRow.Background == null ||  gridRow.Background.ToString() != Color.FromRgb(180, 0xff, 180).ToString())
                            { 
-                               row23.Background = new SolidColorBrush(Color.FromRgb(180, 0xff, 180));
+                               gridRow.Background = new SolidColorBrush(Color.FromRgb(180, 0xff, 180));
                            }
                         }
                         else
                         {
-                            if(row23.Background == null ||    row23.Background.ToString() != Brushes.White.ToString())
+                            if(gridRow.Background == null ||    gridRow.Background.ToString() != Brushes.White.ToString())
                            { 
-                                row23.Background = Brushes.White;
+                                gridRow.Background = Brushes.White;
                            }
                         }
                     }
@@ -313,10 +313,10 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
                         // Compares against the raw Color string, so the brush is rebuilt whenever
                         // the stored text differs from the brush's text form, even for the same
                         // colour.
-                        if(row23.Background == null ||    row23.Background.ToString() !=row.Color)
+                        if(gridRow.Background == null ||    gridRow.Background.ToString() !=row.Color)
                         {
                             if (color != null)
-                                row23.Background = new SolidColorBrush((Color)color);
+                                gridRow.Background = new SolidColorBrush((Color)color);
                         }
                      }
                 }
@@ -627,13 +627,13 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
                                 pi.IsReadOnly = true;
                             break;
                         case "省标国标扩展计价方式":
-                            List<string> ite21 = new List<string>();
+                            List<string> choices = new List<string>();
 
                             
-                            ite21.Add(EnumGFJJZT.规费优先广联达模式.ToString());
-                            ite21.Add(EnumGFJJZT.省标管理费优先广联达模式.ToString());
-                            ite21.Add(EnumGFJJZT.造价费用模式.ToString());
-                            pi.StandardValues = ite21;
+                            choices.Add(EnumGFJJZT.规费优先广联达模式.ToString());
+                            choices.Add(EnumGFJJZT.省标管理费优先广联达模式.ToString());
+                            choices.Add(EnumGFJJZT.造价费用模式.ToString());
+                            pi.StandardValues = choices;
                             pi.IsLimitedToStandardValues = true;
                             break;
 

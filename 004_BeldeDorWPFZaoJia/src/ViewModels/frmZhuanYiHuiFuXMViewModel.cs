@@ -715,53 +715,53 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 if (deltxm == "生产人员")
                                 {
-                                    CostItem3 di22 = new CostItem3();
-                                    di22.Ysid = maxid;
-                                    di22.Zybj = "";
-                                    di22.Bh = "00010101";
-                                    di22.Tzbz = "";
-                                    di22.Zhmc = deltxm + "-" + strAdd;
-                                    di22.Cgdw = item.Data.Cgdw;
-                                    di22.Dw = item.Data.Cgdw;
-                                    di22.Yssl = 1;
-                                    di22.Cysl = 1;
-                                    di22.Zhxs = 1;
-                                    di22.Bzbh = "";
-                                    di22.Mc = deltxm;
-                                    di22.Qdtz = strAdd;
-                                    di22.QdGznr = "";
-                                    di22.Fbcch = 5;
-                                    di22.QdtzEnable = true;
-                                    di22.Qdlb = 1;
-                                    view.dwgc.dwgc_data.gZhys.gDicDjCsxm.Add(di22);
+                                    CostItem3 measureItem = new CostItem3();
+                                    measureItem.Ysid = maxid;
+                                    measureItem.Zybj = "";
+                                    measureItem.Bh = "00010101";
+                                    measureItem.Tzbz = "";
+                                    measureItem.Zhmc = deltxm + "-" + strAdd;
+                                    measureItem.Cgdw = item.Data.Cgdw;
+                                    measureItem.Dw = item.Data.Cgdw;
+                                    measureItem.Yssl = 1;
+                                    measureItem.Cysl = 1;
+                                    measureItem.Zhxs = 1;
+                                    measureItem.Bzbh = "";
+                                    measureItem.Mc = deltxm;
+                                    measureItem.Qdtz = strAdd;
+                                    measureItem.QdGznr = "";
+                                    measureItem.Fbcch = 5;
+                                    measureItem.QdtzEnable = true;
+                                    measureItem.Qdlb = 1;
+                                    view.dwgc.dwgc_data.gZhys.gDicDjCsxm.Add(measureItem);
                                     // SortQd is given a copied list made by ToList, so any
                                     // ordering it applies does not reach gDicDjCsxm itself.
                                     GcDataInitial.SortQd(view.dwgc.dwgc_data.gZhys.gDicDjCsxm.ToList());
-                                    udodata.AddData(di22, Operate.Aad, false, NeedCal.No);
+                                    udodata.AddData(measureItem, Operate.Aad, false, NeedCal.No);
                                 }
                                 else
                                 {
-                                    CostItem3 di22 = new CostItem3();
-                                    di22.Ysid = maxid;
-                                    di22.Zybj = "";
-                                    di22.Bh = "00010101";
-                                    di22.Tzbz = "";
-                                    di22.Zhmc = deltxm + "-" + strAdd;
-                                    di22.Cgdw = "元";
-                                    di22.Dw = "元";
-                                    di22.Yssl = 1;
-                                    di22.Cysl = 1;
-                                    di22.Zhxs = 1;
-                                    di22.Bzbh = "";
-                                    di22.Mc = deltxm;
-                                    di22.Qdtz = strAdd;
-                                    di22.QdGznr = "";
-                                    di22.Fbcch = 5;
-                                    di22.QdtzEnable = true;
-                                    di22.Qdlb = 1;
-                                    view.dwgc.dwgc_data.gZhys.gDicDjCsxm.Add(di22);
+                                    CostItem3 measureItem = new CostItem3();
+                                    measureItem.Ysid = maxid;
+                                    measureItem.Zybj = "";
+                                    measureItem.Bh = "00010101";
+                                    measureItem.Tzbz = "";
+                                    measureItem.Zhmc = deltxm + "-" + strAdd;
+                                    measureItem.Cgdw = "元";
+                                    measureItem.Dw = "元";
+                                    measureItem.Yssl = 1;
+                                    measureItem.Cysl = 1;
+                                    measureItem.Zhxs = 1;
+                                    measureItem.Bzbh = "";
+                                    measureItem.Mc = deltxm;
+                                    measureItem.Qdtz = strAdd;
+                                    measureItem.QdGznr = "";
+                                    measureItem.Fbcch = 5;
+                                    measureItem.QdtzEnable = true;
+                                    measureItem.Qdlb = 1;
+                                    view.dwgc.dwgc_data.gZhys.gDicDjCsxm.Add(measureItem);
                                     GcDataInitial.SortQd(view.dwgc.dwgc_data.gZhys.gDicDjCsxm.ToList());
-                                    udodata.AddData(di22, Operate.Aad, false, NeedCal.No);
+                                    udodata.AddData(measureItem, Operate.Aad, false, NeedCal.No);
                                 }
 
                                 item.Index = maxid;
