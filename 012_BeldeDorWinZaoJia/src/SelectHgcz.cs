@@ -52,21 +52,21 @@ namespace BeldeDor.Win.ZaoJia
             // Row 0 is the header, so data rows start at 1 and the count is one more than the item
             // count.
             this.c1FlexGrid1.Rows.Count = prodata.gGcList.Count + 1;
-            foreach (var cy05 in prodata.gGcList)
+            foreach (var gcItem in prodata.gGcList)
             {
                          RecordInfo info2=new RecordInfo();
                          this.c1FlexGrid1[k, 0] = k;
                          this.c1FlexGrid1[k, 1] = false;
-                         this.c1FlexGrid1[k, 2] = cy05.Mc;  
+                         this.c1FlexGrid1[k, 2] = gcItem.Mc;  
                          // Column layout: 0 is the row number, 1 is the tick flag, 2 is the name
                          // (the tree column), and 3 is the total rounded to two decimals.
-                         this.c1FlexGrid1[k, 3] = Math.Round(cy05.Zzj, 2);
+                         this.c1FlexGrid1[k, 3] = Math.Round(gcItem.Zzj, 2);
                          this.c1FlexGrid1.Rows[k].IsNode = true;
                          // Lb runs 1 to 3 and maps to tree levels 0 to 2. The tick logic relies on
                          // level 0 being the root and level 2 the lowest items.
-                         this.c1FlexGrid1.Rows[k].Node.Level = cy05.Lb - 1;
+                         this.c1FlexGrid1.Rows[k].Node.Level = gcItem.Lb - 1;
                          this.c1FlexGrid1.AutoSizeRow(k);
-                        if (cy05.Lb == 3)
+                        if (gcItem.Lb == 3)
                         {
                             this.c1FlexGrid1.SetCellImage(k, 1, Properties.Resources.f1);
                         }
@@ -77,9 +77,9 @@ namespace BeldeDor.Win.ZaoJia
                         // RowId ties the record to its grid row. btnOk_Click looks records up by
                         // it, so rows must not be reordered or inserted after loading.
                         info2.RowId = k;
-                        info2.Guid= cy05.GcGuid;
-                        info2.Category = cy05.Lb;
-                        info2.Code = cy05.Mc;         
+                        info2.Guid= gcItem.GcGuid;
+                        info2.Category = gcItem.Lb;
+                        info2.Code = gcItem.Mc;         
                          this.hgczinfolist.Add(info2);
                          k++;
              }
@@ -89,17 +89,17 @@ namespace BeldeDor.Win.ZaoJia
         {
             int k = 1;
             this.c1FlexGrid1.Rows.Count = prodata.gGcList.Count + 1;
-            foreach (var cy05 in prodata.gGcList)
+            foreach (var gcItem in prodata.gGcList)
             {
                 RecordInfo info2 = new RecordInfo();
                 this.c1FlexGrid1[k, 0] = k;
                 this.c1FlexGrid1[k, 1] = false;
-                this.c1FlexGrid1[k, 2] = cy05.Mc;
-                this.c1FlexGrid1[k, 3] = Math.Round(cy05.Zzj, 2);
+                this.c1FlexGrid1[k, 2] = gcItem.Mc;
+                this.c1FlexGrid1[k, 3] = Math.Round(gcItem.Zzj, 2);
                 this.c1FlexGrid1.Rows[k].IsNode = true;
-                this.c1FlexGrid1.Rows[k].Node.Level = cy05.Lb - 1;
+                this.c1FlexGrid1.Rows[k].Node.Level = gcItem.Lb - 1;
                 this.c1FlexGrid1.AutoSizeRow(k);
-                if (cy05.Lb == 3)
+                if (gcItem.Lb == 3)
                 {
                     this.c1FlexGrid1.SetCellImage(k, 1, Properties.Resources.f1);
                 }
@@ -108,9 +108,9 @@ namespace BeldeDor.Win.ZaoJia
                     this.c1FlexGrid1.SetCellImage(k, 1, Properties.Resources.f2);
                 }
                 info2.RowId = k;
-                info2.Guid = cy05.GcGuid;
-                info2.Category = cy05.Lb;
-                info2.Code = cy05.Mc;
+                info2.Guid = gcItem.GcGuid;
+                info2.Category = gcItem.Lb;
+                info2.Code = gcItem.Mc;
                 this.hgczinfolist.Add(info2);
                 k++;
             }
@@ -120,17 +120,17 @@ namespace BeldeDor.Win.ZaoJia
         {
             int k = 1;
             this.c1FlexGrid1.Rows.Count = prodata.gGcList.Count + 1;
-            foreach (BeldeDor.Win.ZaoJia.Models.ZaoJia_Property cy05 in prodata.gGcList)
+            foreach (BeldeDor.Win.ZaoJia.Models.ZaoJia_Property gcItem in prodata.gGcList)
             {
                 RecordInfo info2 = new RecordInfo();
                 this.c1FlexGrid1[k, 0] = k;
                 this.c1FlexGrid1[k, 1] = false;
-                this.c1FlexGrid1[k, 2] = cy05.Mc;
-                this.c1FlexGrid1[k, 3] = Math.Round(cy05.Zzj, 2);
+                this.c1FlexGrid1[k, 2] = gcItem.Mc;
+                this.c1FlexGrid1[k, 3] = Math.Round(gcItem.Zzj, 2);
                 this.c1FlexGrid1.Rows[k].IsNode = true;
-                this.c1FlexGrid1.Rows[k].Node.Level = cy05.Lb - 1;
+                this.c1FlexGrid1.Rows[k].Node.Level = gcItem.Lb - 1;
                 this.c1FlexGrid1.AutoSizeRow(k);
-                if (cy05.Lb == 3)
+                if (gcItem.Lb == 3)
                 {
                     this.c1FlexGrid1.SetCellImage(k, 1, Properties.Resources.f1);
                 }
@@ -139,8 +139,8 @@ namespace BeldeDor.Win.ZaoJia
                     this.c1FlexGrid1.SetCellImage(k, 1, Properties.Resources.f2);
                 }
                 info2.RowId = k;
-                info2.Guid = cy05.GcGuid;
-                info2.Category = cy05.Lb;
+                info2.Guid = gcItem.GcGuid;
+                info2.Category = gcItem.Lb;
                 this.hgczinfolist.Add(info2);
                 k++;
             }
