@@ -1166,10 +1166,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 // Mark and category are taken from the project's first unit only. With no unit,
                 // both attributes stay empty.
-                ZaoJia_Property test = this.ParentView.XmProject.gGcList.FirstOrDefault(p => p.Lb == 3);
-                if (test != null)
+                ZaoJia_Property firstUnit = this.ParentView.XmProject.gGcList.FirstOrDefault(p => p.Lb == 3);
+                if (firstUnit != null)
                 {
-                    string sZMark = test.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726));
+                    string sZMark = firstUnit.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726));
                     if (sZMark == StringTable.StringLookup.GetString(81216))
                     {
                         inFoNum1 = StringTable.StringLookup.GetString(21838);
@@ -1179,7 +1179,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         inFoNum1 = StringTable.StringLookup.GetString(21844);
                     }
 
-                    string sZyLb = test.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738));
+                    string sZyLb = firstUnit.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738));
                     if (sZyLb == StringTable.StringLookup.GetString(81204))
                     {
                         mingZhengStr = StringTable.StringLookup.GetString(21838);

@@ -628,14 +628,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return;
                 var rcjhz = _UcJgcl.dg_cl.Rows[_UcJgcl.dg_cl.Selection.Row].DataItem as RcjRecord;
 
-                var tmp1 = _UcJgcl.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => rcjhz != null && (h.Mc == rcjhz.Mc && h.Dw == rcjhz.Dw && h.Gg == rcjhz.Gg && h.Dej == rcjhz.Dej && h.RcjLb == rcjhz.RcjLb && h.RcjLbMx == rcjhz.RcjLbMx)).Select(h => h.Ysid).Distinct().ToList();
+                var ysids = _UcJgcl.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => rcjhz != null && (h.Mc == rcjhz.Mc && h.Dw == rcjhz.Dw && h.Gg == rcjhz.Gg && h.Dej == rcjhz.Dej && h.RcjLb == rcjhz.RcjLb && h.RcjLbMx == rcjhz.RcjLbMx)).Select(h => h.Ysid).Distinct().ToList();
                 m_ChaKanRcjDyde.m_strbh = rcjhz.Bh;
                 m_ChaKanRcjDyde.m_strmc = rcjhz.Mc;
                 m_ChaKanRcjDyde.m_strdw = rcjhz.Dw;
                 m_ChaKanRcjDyde.m_decdj = rcjhz.Dej;
                 m_ChaKanRcjDyde.m_Rcjlb = rcjhz.RcjLb;
                 m_ChaKanRcjDyde.m_rcjlbmx = rcjhz.RcjLbMx;
-                m_ChaKanRcjDyde.listYsid = tmp1;
+                m_ChaKanRcjDyde.listYsid = ysids;
                 m_ChaKanRcjDyde.XianshiData();
             }
         }

@@ -630,8 +630,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     var temp = itemftmx.ListFty.Join(this._ucfentanview.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx, c => c.Ysid, c2 => c2.Ysid, (c1, c2) => new { c1, c2 }).ToList();
                     listYsid.AddRange(temp.Select(c => c.c1.Ysid));
-                    var temp1 = itemftmx.ListFtMb.Join(this._ucfentanview.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx, c => c.Ysid, c2 => c2.Ysid, (c1, c2) => new { c1, c2 }).ToList();
-                    listYsid.AddRange(temp1.Select(c => c.c1.Ysid));
+                    var matched = itemftmx.ListFtMb.Join(this._ucfentanview.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx, c => c.Ysid, c2 => c2.Ysid, (c1, c2) => new { c1, c2 }).ToList();
+                    listYsid.AddRange(matched.Select(c => c.c1.Ysid));
                 }
                 // Only notes on items that appear in no entry as a source or a target are cleared.
                 // Items that are still in use keep the note written by the last calculation.
