@@ -715,7 +715,7 @@ namespace BeldeDor.WPF.ZaoJia
     }
 }
 
-// ucFenBuFxViewModel.27 names this class BeldeDor.WPF.ZaoJia.Models.ConstVars (alias ConstsVar).
+// ucFenBuFxViewModel.ResourcePasteAndMainMaterialNames names this class BeldeDor.WPF.ZaoJia.Models.ConstVars (alias ConstsVar).
 namespace BeldeDor.WPF.ZaoJia.Models
 {
     public static class ConstVars

@@ -1842,7 +1842,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
         #endregion
 
-        /// <summary>The code a template item names a linked row by: the row's Hang (see ucFenBuFxViewModel.11, whose
+        /// <summary>The code a template item names a linked row by: the row's Hang (see ucFenBuFxViewModel.LinkedTemplateRecalc, whose
         /// source entries point at the linked row through Ysfxid == Hang).</summary>
         public static string GetDwgcRowRelevanceID(CostItem3 zhys) => zhys.Hang;
 
