@@ -20,14 +20,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void mun_QdName_Click()
         {
-            CostItem rrzz = this.gongChengViewModel.DivisionAuxView.vm.SelDjzc;
-            if (rrzz == null)
+            CostItem selDjzc = this.gongChengViewModel.DivisionAuxView.vm.SelDjzc;
+            if (selDjzc == null)
             {
                 MessageBox.Show("请先选择人材机再进行挂接清单!", "cost.example　客服热线：000-000-0000", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
             }
             
-            if (rrzz.RcjID == -10)
+            if (selDjzc.RcjID == -10)
             {
                 MessageBox.Show("提示：" + "暂估价不能挂接！", "cost.example　客服热线：000-000-0000", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
@@ -35,7 +35,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             // This message repeats the provisional-price text, but the check itself rejects any
             // non-material resource.
-            if (rrzz.RcjLb != 2)
+            if (selDjzc.RcjLb != 2)
             {
                 MessageBox.Show("提示：" + "暂估价不能挂接！", "cost.example　客服热线：000-000-0000", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 return;
@@ -48,7 +48,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // **** 查询零星 **** start
                 frmZhuCaiQQDMCView frm =
-                    new frmZhuCaiQQDMCView(rrzz, this.gongChengViewModel);
+                    new frmZhuCaiQQDMCView(selDjzc, this.gongChengViewModel);
                 frm.Owner = this.gongChengViewModel.main;
                 frm.ShowDialog();
 

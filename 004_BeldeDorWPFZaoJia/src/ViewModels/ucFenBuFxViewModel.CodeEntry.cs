@@ -230,13 +230,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 decimal dcb;
                 decimal Sstxs;
                 bool isCt;
-                Calcengine Drhs = new Calcengine();
+                Calcengine calcEngine = new Calcengine();
 
                 dcb = 1;
                 Sstxs = 1;
                 isCt = false;
                 // A backquote splits the code from a multiplier expression. With "1-1-1`2*1.5",
-                // Drhs evaluates "2*1.5" to 3 and the code becomes "1-1-1". A second backquote
+                // calcEngine evaluates "2*1.5" to 3 and the code becomes "1-1-1". A second backquote
                 // after the first sets isCt, which routes the row through ApplyDwgjRowChange
                 // instead of ApplyRowChange.
                 intX = StrBianHao.IndexOf("`");
@@ -246,7 +246,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         isCt = true;
                     }
-                    Sstxs = Drhs.Evaluate(StrBianHao.Substring(intX + 1, StrBianHao.Length - intX - 1).Replace("`", ""));
+                    Sstxs = calcEngine.Evaluate(StrBianHao.Substring(intX + 1, StrBianHao.Length - intX - 1).Replace("`", ""));
                     dcb = Sstxs;
                     // The multiplier is kept to three decimals. Only the rounded value dcb is
                     // passed on, while Sstxs keeps the unrounded result.

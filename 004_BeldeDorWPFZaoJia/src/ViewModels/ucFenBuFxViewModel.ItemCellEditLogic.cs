@@ -218,7 +218,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
             //重新计算工程量和预算数量
-            decimal d3v = 0;
+            decimal oldYssl = 0;
 
             if (string.Equals(colName, "Cysl", StringComparison.CurrentCultureIgnoreCase))
             {
@@ -235,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // Capture the quantity before it is replaced so the linked quantity change can
                 // scale from the old value to the new one.
-                d3v = dataItem.Yssl;
+                oldYssl = dataItem.Yssl;
                 dataItem.Cysl = cysl;
                 // Cysl and Yssl are kept in step through Zhxs: Cysl = Yssl * Zhxs. For example,
                 // Cysl 30 with Zhxs 3 gives Yssl 10. A zero Zhxs throws here.
@@ -257,9 +257,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 dataItem.Yssl = yssl;
                 // For Yssl edits the previous value comes from the text captured before the edit,
-                // because the row's own Yssl has already been overwritten; d3v feeds the linked
+                // because the row's own Yssl has already been overwritten; oldYssl feeds the linked
                 // quantity update below.
-                d3v = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(blankText);//获取修改前的值
+                oldYssl = ZaoJia.Common.Extensions.MathExtension.StringToDecimal(blankText);//获取修改前的值
                 dataItem.Cysl = dataItem.Yssl * dataItem.Zhxs;
                 //清空工程量公式
                 dataItem.Gcljss = "";
@@ -278,7 +278,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 decimal yssl = 0;
                 yssl = EvaluateAmount(temp, true);
-                d3v = dataItem.Yssl;
+                oldYssl = dataItem.Yssl;
                 // A formula that does not match FormulaValuenRegex is rounded to the precision of
                 // the row's unit; a matching one keeps the value exactly as evaluated.
                 if (!new Regex(ExpParseHelper.FormulaValuenRegex).IsMatch(dataItem.Gcljss))
@@ -418,7 +418,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else if (GlobalZaoJia.gSet.UserDef.Basic.IsQdDeGclRelate)
                 {
-                    ApplyQuantityChange(rIn, d3v, newYssl, false);
+                    ApplyQuantityChange(rIn, oldYssl, newYssl, false);
                 }
             }
             #endregion
@@ -484,9 +484,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <summary>
         /// 改变选择
         /// </summary>
-        /// <param name="sendr"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnSelectedItemChanged(object sendr, CellRangeEventArgs e)
+        void OnSelectedItemChanged(object sender, CellRangeEventArgs e)
         {
             // Selection events also fire when the same item is reselected; returning early avoids
             // repeating the panel refresh.

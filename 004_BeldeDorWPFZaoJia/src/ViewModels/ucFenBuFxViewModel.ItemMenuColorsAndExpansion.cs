@@ -221,12 +221,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             cmd = new UndoRedoData();
             // Only rows with a section level above zero are changed; rows at level zero or below
             // are left as they are.
-            var jhitzf = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(row => row.Fbcch > 0).ToList();
+            var parentRows = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(row => row.Fbcch > 0).ToList();
             // The rows' old state is captured before they are modified, and SaveNewState then
             // records the new state. Registering both lets undo restore the previous colour. The
             // capture must stay ahead of the loop.
-            cmd.AddData(jhitzf.ToArray(), Operate.UPDATE, true, NeedCal.All);
-            foreach (var zj in jhitzf)
+            cmd.AddData(parentRows.ToArray(), Operate.UPDATE, true, NeedCal.All);
+            foreach (var zj in parentRows)
             {
                 // An empty string means no colour.
                 zj.ZmColor = "";
@@ -248,7 +248,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             cmd = new UndoRedoData();
             // Same row filter as ClearZmColor: only rows with a section level above zero are
             // coloured.
-            var jhitzf = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(row => row.Fbcch > 0).ToList();
+            var parentRows = DistributionView.dg_zhys.SelectedItems.Cast<CostItem3>().Where(row => row.Fbcch > 0).ToList();
             string clr = string.Empty;
             // 1, 2 and 3 are fixed colours. 0 opens the picker seeded with the current item's
             // colour. Any other value leaves clr empty and returns.
@@ -271,8 +271,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // unknown lx leaves no undo entry.
             if (string.IsNullOrEmpty(clr))
                 return;
-            cmd.AddData(jhitzf.ToArray(), Operate.UPDATE, true, NeedCal.All);
-            foreach (var zj in jhitzf)
+            cmd.AddData(parentRows.ToArray(), Operate.UPDATE, true, NeedCal.All);
+            foreach (var zj in parentRows)
             {
                 zj.ZmColor = clr;
             }

@@ -242,8 +242,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // negative row.
             if (e.Row == -1) return;
 
-            ProjectQuantityItem zjgcWrfsJss = flex.Rows[e.Row].DataItem as ProjectQuantityItem;
-            if (zjgcWrfsJss == null)
+            ProjectQuantityItem gcljss = flex.Rows[e.Row].DataItem as ProjectQuantityItem;
+            if (gcljss == null)
             {
                 return;
             }
@@ -270,35 +270,35 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             switch (columname)
             {
                 case "Cl":
-                    if (zjgcWrfsJss.IsBt)
+                    if (gcljss.IsBt)
                     {
                         e.Cancel = true;
                         return;
                     }
 
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     // For this column the comparison in the end handler uses IsCaogao, not the
                     // displayed cell text.
-                    blankText = zjgcWrfsJss.IsCaogao.ToString();
+                    blankText = gcljss.IsCaogao.ToString();
                     break;
                 case "XHSL":
                     e.Cancel = true;
                     return;
                 case "Jss":
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     break;
                 case "Bl":
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     break;
                 case "Cysl":
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     // For this column the comparison in the end handler uses Xtsl, not the
                     // displayed cell text.
-                    blankText = zjgcWrfsJss.Xtsl.ToString();
+                    blankText = gcljss.Xtsl.ToString();
                     break;
 
                 case "Sl":
@@ -306,12 +306,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     return;
                 case "Wz":
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     break;
 
                 case "Mc":
                     cmd = new UndoRedoData(SelectedItem, Operate.EditData, gongChengViewModel.Dwgc_property);
-                    cmd.AddData(zjgcWrfsJss, Operate.EditData);
+                    cmd.AddData(gcljss, Operate.EditData);
                     break;
 
                 default:
@@ -355,12 +355,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (flex[e.Row, e.Column].ToString() == blankText)
                 return;
 
-            ProjectQuantityItem zjgcWrfsJss = flex.Rows[e.Row].DataItem as ProjectQuantityItem;
+            ProjectQuantityItem gcljss = flex.Rows[e.Row].DataItem as ProjectQuantityItem;
             string columname = flex.Columns[e.Column].BoundPropertyName;
             switch (columname)
             {
                 case "Cl":
-                    if (zjgcWrfsJss.IsCaogao.ToString() == blankText)
+                    if (gcljss.IsCaogao.ToString() == blankText)
                     {
                         return;
                     }
@@ -368,7 +368,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     strtip = "修改计算/暂估";
                     break;
                 case "Sl":
-                    if (zjgcWrfsJss.IsJiSuan.ToString() == blankText)
+                    if (gcljss.IsJiSuan.ToString() == blankText)
                     {
                         return;
                     }
@@ -376,51 +376,51 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     strtip = "修改计算/纳入";
                     break;
                 case "Jss":
-                    if (zjgcWrfsJss.Jss == blankText)
+                    if (gcljss.Jss == blankText)
                     {
                         return;
                     }
                     //修复清单计算式中(A)未替换的问题
-                    zjgcWrfsJss.Jss = zjgcWrfsJss.Jss.Replace("（", "(");
+                    gcljss.Jss = gcljss.Jss.Replace("（", "(");
                     JiSuanDQH_GCL(true);
                     strtip = "修改计算式";
                     break;
                 case "XHSL":
-                    if (zjgcWrfsJss.Sl.ToString() == blankText)
+                    if (gcljss.Sl.ToString() == blankText)
                     {
                         return;
                     }
                     strtip = "修改消耗量";
                     break;
                 case "Bl":
-                    if (zjgcWrfsJss.Bl == blankText)
+                    if (gcljss.Bl == blankText)
                     {
                         return;
                     }
-                    zjgcWrfsJss.Bl = zjgcWrfsJss.Bl.Trim();
-                    if (zjgcWrfsJss.Bl != "")
+                    gcljss.Bl = gcljss.Bl.Trim();
+                    if (gcljss.Bl != "")
                     {
                         /*bug2781 输入的编号只能为0-9，英文字母用数字或者英文代换*/
-                        if (!IsCalcExpressionValid(zjgcWrfsJss.Bl))
+                        if (!IsCalcExpressionValid(gcljss.Bl))
                         {
                             MessageBox.Show("请输入正确的编号,如还未清单表中已存在等错误", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
                             // On a rejected number the previous text is restored and no undo entry
                             // is saved.
-                            zjgcWrfsJss.Bl = blankText;
+                            gcljss.Bl = blankText;
                             return;
                         }
 
                         //修改编号与以前重复则取消编辑
-                        if (gongChengViewModel.DivisionAuxView.vm.HasRepeatBL(zjgcWrfsJss.Bl, gongChengViewModel.DivisionAuxView.GongchengliangView.dg_Jss.Selection.Row))
+                        if (gongChengViewModel.DivisionAuxView.vm.HasRepeatBL(gcljss.Bl, gongChengViewModel.DivisionAuxView.GongchengliangView.dg_Jss.Selection.Row))
                         {
                             MessageBox.Show("编号已经存在！", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
-                            zjgcWrfsJss.Bl = blankText;
+                            gcljss.Bl = blankText;
                             return;
                         }
 
                         // References to the old number in the other expressions are renamed before
                         // everything is recalculated.
-                        gongChengViewModel.DivisionAuxView.vm.ReplaceJiSuanBL(blankText, zjgcWrfsJss.Bl);
+                        gongChengViewModel.DivisionAuxView.vm.ReplaceJiSuanBL(blankText, gcljss.Bl);
 
                         JiSuanGCL();
                     }
@@ -428,7 +428,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     strtip = "修改编号";
                     break;
                 case "Cysl":
-                    if (zjgcWrfsJss.Xtsl.ToString() == blankText)
+                    if (gcljss.Xtsl.ToString() == blankText)
                     {
                         return;
                     }
@@ -437,7 +437,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     break;
 
                 case "Wz":
-                    if (zjgcWrfsJss.Wz == blankText)
+                    if (gcljss.Wz == blankText)
                     {
                         return;
                     }
@@ -445,7 +445,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     break;
 
                 case "Mc":
-                    if (zjgcWrfsJss.Mc == blankText)
+                    if (gcljss.Mc == blankText)
                     {
                         return;
                     }

@@ -349,49 +349,49 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		private string XGBianHao()
 		{
 			var StrBZj = "";
-			int iI_DIN = 0;
-			var iSO_MO = 0;
+			int rowIndex = 0;
+			var maxNum = 0;
 			// Only rows whose Zmlb is "1" or "3" take part. Their Bh has every "Z" and "B" removed
 			// before parsing, so "Z0012" counts as 12, and values of 10000 or more are ignored.
-			for (iI_DIN = 0; iI_DIN < DistributionView.dg_zhys.Rows.Count; iI_DIN++)
+			for (rowIndex = 0; rowIndex < DistributionView.dg_zhys.Rows.Count; rowIndex++)
 			{
-				if (DistributionView.dg_zhys[iI_DIN, "Zmlb"] != null)
+				if (DistributionView.dg_zhys[rowIndex, "Zmlb"] != null)
 				{
-					if (DistributionView.dg_zhys[iI_DIN, "Zmlb"].ToString().Equals("3") ||
-					    DistributionView.dg_zhys[iI_DIN, "Zmlb"].ToString().Equals("1"))
+					if (DistributionView.dg_zhys[rowIndex, "Zmlb"].ToString().Equals("3") ||
+					    DistributionView.dg_zhys[rowIndex, "Zmlb"].ToString().Equals("1"))
 					{
-                        StrBZj = DistributionView.dg_zhys[iI_DIN, "Bh"].ToString().Replace("Z", "").Replace("B", "");
+                        StrBZj = DistributionView.dg_zhys[rowIndex, "Bh"].ToString().Replace("Z", "").Replace("B", "");
 
 					    var iNum = StrBZj.StringToInt();
 					    if (iNum < 10000)
 					    {
-					        if (iSO_MO < iNum)
-					            iSO_MO = iNum;
+					        if (maxNum < iNum)
+					            maxNum = iNum;
 					    }
 					}
 				}
 			}
 			// The new number is one above the largest found. For example, if the largest is 12 the
 			// result is "Z0013", and on a grid with no such rows the result is "Z0001".
-			iSO_MO = iSO_MO + 1;
+			maxNum = maxNum + 1;
 
 			// The number is padded to four digits after "Z". Once it reaches 10000, an empty
 			// string is returned instead of a code.
-			if (iSO_MO < 10) //自动生成一个编号
+			if (maxNum < 10) //自动生成一个编号
 			{
-				return "Z000" + iSO_MO;
+				return "Z000" + maxNum;
 			}
-			else if (iSO_MO >= 10 && iSO_MO < 100)
+			else if (maxNum >= 10 && maxNum < 100)
 			{
-				return "Z00" + iSO_MO;
+				return "Z00" + maxNum;
 			}
-			else if (iSO_MO >= 100 && iSO_MO < 1000)
+			else if (maxNum >= 100 && maxNum < 1000)
 			{
-				return "Z0" + iSO_MO;
+				return "Z0" + maxNum;
 			}
-			else if (iSO_MO >= 1000 && iSO_MO < 10000)
+			else if (maxNum >= 1000 && maxNum < 10000)
 			{
-				return "Z" + iSO_MO;
+				return "Z" + maxNum;
 			}
 			else
 				return "";
@@ -439,7 +439,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		/// <returns></returns>
 		public bool ShuaXinYSS_JX(string StrBianHao, int Row, string StrDekid)
 		{
-			var dzjDGTJD = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
+			var rowItem = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
 
 		    bool isZysxzy;
 			// A trailing "@Y" marks a free material choice. It is removed before the lookup and
@@ -464,12 +464,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 				// The existing sub-items must be cleared successfully before the row is changed;
 				// on failure the method returns false before anything else is modified.
-				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, dzjDGTJD, cmd
+				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, rowItem, cmd
 					)) return false;
 
 			    ApplyRowChange(dercjmx, Row, (isZysxzy ? 7 : 4), StrDekid, 1);
 				gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;
-				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, dzjDGTJD);
+				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, rowItem);
 				DistributionView.dg_zhys.Invalidate();
 				StrHasShow = "";
 				RefreshActiveTab();
@@ -488,17 +488,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		public bool ShuaXinYSS_PB(string StrBianHao, int Row, string StrDekid)
 		{
 			var dercjmx = DbEntrance.getInstance().GetRcjZm(StrDekid, StrBianHao).FirstOrDefault();
-			var dzjDGTJD = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
+			var rowItem = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
 
 			if (dercjmx != null)
 			{
 				GcDataArrange.SetYgzDej(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, dercjmx);
-				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, dzjDGTJD, cmd
+				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, rowItem, cmd
 					)) return false;
 
 				ApplyRowChange(dercjmx, Row, 5, StrDekid, 1);
 				gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;
-				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, dzjDGTJD);
+				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, rowItem);
 				DistributionView.dg_zhys.Invalidate();
 				StrHasShow = "";
 				RefreshActiveTab();
@@ -520,19 +520,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 			if (dercjmx == null)
                 dercjmx = DbEntrance.getInstance().GetRcjZm(StrDekid, StrBianHao).FirstOrDefault();
 			
-		    var dzjDGTJD = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
+		    var rowItem = DistributionView.dg_zhys.Rows[Row].DataItem as CostItem3;
 
 			if (dercjmx != null)
 			{
 				GcDataArrange.SetYgzDej(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, dercjmx);
-				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, dzjDGTJD, cmd
+				if (!gongChengViewModel.gcdataoperrate.ShanChuDYJL_wgcl(gongChengViewModel.Dwgc_property, rowItem, cmd
 					)) return false;
 
 			    // A material code beginning with "FB" is applied with change type 6, and any other
 			    // code with type 3.
 			    ApplyRowChange(dercjmx, Row, dercjmx.Bm.Left(2) == "FB" ? 6 : 3, StrDekid, 1);
 				gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;
-				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, dzjDGTJD);
+				gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, rowItem);
 				DistributionView.dg_zhys.Invalidate();
 				StrHasShow = "";
 				RefreshActiveTab();

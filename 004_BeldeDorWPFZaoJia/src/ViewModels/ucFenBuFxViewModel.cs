@@ -178,9 +178,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     if (dataItem.Ysid_Gl != 0 || isPt)//如果存在预算费或分部分项费
                                     {
 
-                                        var resultrrrj = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                                        var answer = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
 
-                                        switch (resultrrrj)
+                                        switch (answer)
                                         {
                                             case MessageBoxResult.Yes:
                                                 // Yes opens the linked-fee view instead and cancels
@@ -235,9 +235,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 {
                                     if (dataItem.Ysid_Gl != 0 || isYs)//有分析费或预算
                                     {
-                                        var resultrrrj = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                                        var answer = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
 
-                                        switch (resultrrrj)
+                                        switch (answer)
                                         {
                                             case MessageBoxResult.Yes:
                                                 munMBGJDYZM_Click();
@@ -277,8 +277,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 {
                                     if (dataItem.Ysid_Gl != 0 || isGc)//有分析费或预算
                                     {
-                                        var resultrrrj = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
-                                        switch (resultrrrj)
+                                        var answer = MessageBox.Show("存在几天不参与拼凑的表达式取费或分部分项取费", "提示信息", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                                        switch (answer)
                                         {
                                             case MessageBoxResult.Yes:
                                                 munMBGJDYZM_Click();

@@ -15,7 +15,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
     {
 
         /// <summary>代码: the button names no action that the view model holds, and it does nothing.</summary>
-        private void AUMPWEigL4q()
+        private void DaiMaClick()
         {
         }
 
@@ -76,7 +76,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         gznrFangda();   //放大
                         break;
                     case "daima":
-                        AUMPWEigL4q();   //代码
+                        DaiMaClick();   //代码
                         break;
                     case "jineiback":
                         HideOrShowCol();   //金额费
@@ -115,7 +115,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         gznrDelete();   //-                       
                         break;
                     case "daima":
-                        AUMPWEigL4q();   //代码
+                        DaiMaClick();   //代码
                         break;
                     case "jineiback":
                         HideOrShowCol();   //金额费

@@ -299,9 +299,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void Grid_SelectionChanged(object a, CellRangeEventArgs b)
         {
-            C1FlexGrid sgla = a as C1FlexGrid;
+            C1FlexGrid grid = a as C1FlexGrid;
             // Each newly selected row is resized to fit its content, which can span several lines.
-            if (sgla != null) sgla.AutoSizeRow(sgla.Selection.Row);
+            if (grid != null) grid.AutoSizeRow(grid.Selection.Row);
         }
 
         public void dg_Jss_PreviewKeyDown(object sender, KeyEventArgs e)
