@@ -400,7 +400,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     gcljss.Bl = gcljss.Bl.Trim();
                     if (gcljss.Bl != "")
                     {
-                        /*bug2781 输入的编号只能为0-9，英文字母用数字或者英文代换*/
+                        /*输入的编号只能为0-9，英文字母用数字或者英文代换*/
                         if (!IsCalcExpressionValid(gcljss.Bl))
                         {
                             MessageBox.Show("请输入正确的编号,如还未清单表中已存在等错误", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
