@@ -295,7 +295,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // In this library, numbers whose first two characters form an integer from 11
                     // to 19 count as special quotas.
-                    int dbBh = ((string)StringExtension.Left(StrBH, 2)).StringToInt();
+                    int dbBh = StringExtension.Left(StrBH, 2).StringToInt();
                     if (dbBh > 10 && dbBh < 20)
                     {
                         return true;
@@ -328,7 +328,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // The two characters read by Mid at offset 2 must form an integer from 1
                         // to 6, and "PBCX" is excluded.
-                        var iTemp = ((string)StringExtension.Mid(StrBH, 2, 2)).StringToInt();
+                        var iTemp = StringExtension.Mid(StrBH, 2, 2).StringToInt();
                         if (iTemp > 0 && iTemp < 7)
                         {
                             if (StrBH != "PBCX") return true;

@@ -95,7 +95,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // From a zero old quantity the child is rebuilt as Fl times the
                                 // new quantity. Example: Fl 0.25 with new 40 gives Yssl 10. A
                                 // child with Fl 0 is left as it is.
-                                item.Yssl = (decimal)(item.Fl * DblNewGCL).Round(6);
+                                item.Yssl = (item.Fl * DblNewGCL).Round(6);
                             }
                         }
                         else if (DblNewGCL == 0)
@@ -105,18 +105,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // Before zeroing, the per-unit factor is saved so a later nonzero
                                 // quantity can restore it. Example: Yssl 10 with old 40 gives Fl
                                 // 0.25.
-                                item.Fl = (decimal)(item.Yssl / dblOldGCL).Round(4);
+                                item.Fl = (item.Yssl / dblOldGCL).Round(4);
                             }
                             item.Yssl = 0;
                         }
                         else
                         {
-                            item.Yssl = (decimal)(item.Yssl * decBiLi).Round(6);
+                            item.Yssl = (item.Yssl * decBiLi).Round(6);
                         }
 
                         // Cysl is always Yssl times Zhxs, and the expression is cleared, so a
                         // ratio-driven child no longer carries a formula.
-                        item.Cysl = (decimal)(item.Yssl * (Decimal)item.Zhxs).Round(6);
+                        item.Cysl = (item.Yssl * (Decimal)item.Zhxs).Round(6);
                         item.Gcljss = "";
                     }
                 }

@@ -383,11 +383,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // When the quantity formula column is shown, zeros are passed so the change is
                     // driven by the bound quantity rather than by the old/new difference.
-                    ApplyQuantityChange((int)DistributionView.dg_zhys.Selection.Row, 0, 0, false);
+                    ApplyQuantityChange(DistributionView.dg_zhys.Selection.Row, 0, 0, false);
                 }
                 else
                 {
-                    ApplyQuantityChange((int)DistributionView.dg_zhys.Selection.Row, decOld, decNew, false);
+                    ApplyQuantityChange(DistributionView.dg_zhys.Selection.Row, decOld, decNew, false);
                 }
             }
             #endregion
