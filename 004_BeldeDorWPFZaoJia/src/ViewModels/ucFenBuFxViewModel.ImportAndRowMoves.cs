@@ -504,8 +504,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    bool move = MoveSiblings(up, listzhys, zhystemp, Listzhys);
-                    return move;
+                    return MoveSiblings(up, listzhys, zhystemp, Listzhys);
                 }
             }
             catch (Exception ex)

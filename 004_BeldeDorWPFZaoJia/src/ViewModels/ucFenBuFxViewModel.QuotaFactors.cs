@@ -368,8 +368,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
           }
         }
-        Calcengine calThd = new Calcengine();
-        return calThd.EvaluateComplex(replace);
+        return new Calcengine().EvaluateComplex(replace);
       }
       catch
       {

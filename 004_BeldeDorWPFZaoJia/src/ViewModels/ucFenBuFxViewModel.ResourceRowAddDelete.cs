@@ -401,8 +401,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
 
 
-            var tmpM = new CostItem() { Ysid = SelectedItem.Ysid, RcjID = max };
-            return tmpM;
+            return new CostItem() { Ysid = SelectedItem.Ysid, RcjID = max };
         }
         #endregion
 

@@ -45,8 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // Ysid is read before any field is written and then stored back, so the
                         // row keeps its id while everything else is refilled.
                         var ysid = gj.Ysid;
-                        var zybj = de.Zybj;
-                        gj.Zybj = zybj;
+                        gj.Zybj = de.Zybj;
                         gj.DekID = dedwgj.DekID;
                         gj.Ysid = ysid;
                         // A factor other than 1 is appended to the code so the row shows the
@@ -347,8 +346,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (de != null)
                     {
                         var ysid = gj.Ysid;
-                        var zybj = de.Zybj;
-                        gj.Zybj = zybj;
+                        gj.Zybj = de.Zybj;
                         gj.DekID = dedwgj.DekID;
                         gj.Ysid = ysid;
                         gj.Bh = dedwgj.Debh + (xishu1 == 1 ? "" : "*" + xishu1.ToString("##0.0"));
