@@ -1,4 +1,4 @@
-using ShowProgressByProcesss = BeldeDor.WPF.ZaoJia.Common.DllAPI;
+using BeldeDor.WPF.ZaoJia.Common.DllAPI;
 using System;
 
 namespace ShowProgressByProcess
@@ -18,7 +18,7 @@ namespace ShowProgressByProcess
         {
             // Thin wrappers over DllAPIHelp so callers depend on this class only; return values
             // pass through unchanged.
-            return ShowProgressByProcesss.DllAPIHelp.FindWindow(lpClassName, lpWindowName);
+            return DllAPIHelp.FindWindow(lpClassName, lpWindowName);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace ShowProgressByProcess
         /// <returns></returns>
         public static bool InternetGetConnectedState(out int dwFlag, int dwReserved)
         {
-            return ShowProgressByProcesss.DllAPIHelp.InternetGetConnectedState(out dwFlag, dwReserved);
+            return DllAPIHelp.InternetGetConnectedState(out dwFlag, dwReserved);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace ShowProgressByProcess
             uint dwExtraInfo  // 0
         )
         {
-            ShowProgressByProcesss.DllAPIHelp.keybd_event(bVk, bScan, dwFlags, dwExtraInfo);
+            DllAPIHelp.keybd_event(bVk, bScan, dwFlags, dwExtraInfo);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace ShowProgressByProcess
         /// <returns>如果在此之前窗口有激活的情况下返回值非零。 如果在此之前没有窗口被激活，返回值为零。</returns>
         public static IntPtr SetActiveWindow(IntPtr hWnd)
         {
-            return ShowProgressByProcesss.DllAPIHelp.SetActiveWindow(hWnd);
+            return DllAPIHelp.SetActiveWindow(hWnd);
         }
 
         /// <summary>
@@ -63,12 +63,12 @@ namespace ShowProgressByProcess
         /// <returns></returns>
         public static bool SetForegroundWindow(IntPtr hWnd)
         {
-            return ShowProgressByProcesss.DllAPIHelp.SetForegroundWindow(hWnd);
+            return DllAPIHelp.SetForegroundWindow(hWnd);
         }
 
         public static int SetProcessWorkingSetSize(IntPtr proc, int min, int max)
         {
-            return ShowProgressByProcesss.DllAPIHelp.SetProcessWorkingSetSize(proc, min, max);
+            return DllAPIHelp.SetProcessWorkingSetSize(proc, min, max);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace ShowProgressByProcess
         /// <returns></returns>
         public static bool ShowWindow(IntPtr hWnd)
         {
-            return ShowProgressByProcesss.DllAPIHelp.ShowWindow(hWnd);
+            return DllAPIHelp.ShowWindow(hWnd);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace ShowProgressByProcess
         /// <returns></returns>
         public static bool ShowWindowAsync(IntPtr hWnd, int nCmdShow)
         {
-            return ShowProgressByProcesss.DllAPIHelp.ShowWindowAsync(hWnd, nCmdShow);
+            return DllAPIHelp.ShowWindowAsync(hWnd, nCmdShow);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace ShowProgressByProcess
         /// </summary>
         public static int ColseByHandle(IntPtr handle)
         {
-            return ShowProgressByProcesss.DllAPIHelp.SendMessage(handle, 0x10, IntPtr.Zero, IntPtr.Zero);
+            return DllAPIHelp.SendMessage(handle, 0x10, IntPtr.Zero, IntPtr.Zero);
         }
     }
 }
