@@ -18,8 +18,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         {
             // Every bound item becomes a GroupRow rather than a plain row, so each record can show
             // an expander and hold children.
-            GroupRow r = new GroupRow { DataItem = dataItem };
-            return r;
+            return new GroupRow { DataItem = dataItem };
         }
 
     }

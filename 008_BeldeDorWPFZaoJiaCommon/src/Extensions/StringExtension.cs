@@ -17,8 +17,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
           public static Byte Asc(String character) {
                if (character.Length == 1) {
                     ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-                    Byte IntCode = (Byte)asciiEncoding.GetBytes(character)[0];
-                    return IntCode;
+                    return asciiEncoding.GetBytes(character)[0];
                } else {
                     return 0;
                }
@@ -26,8 +25,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
 
           public static Char[] Chrs(Byte[] asccode) {
                ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-               Char[] Cstr = asciiEncoding.GetChars(asccode);
-               return Cstr;
+               return asciiEncoding.GetChars(asccode);
           }
 
           public static String CutStr(String stringToSub, Int32 length) {
@@ -81,8 +79,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions {
           private static String ParseToChineseDate(String b) {
                try {
                     DateTime d = DateTime.Parse(b);
-                    String temp = d.ToString("yyyy年M月d日");
-                    return temp;
+                    return d.ToString("yyyy年M月d日");
 
                } catch (Exception) {
                     return b;

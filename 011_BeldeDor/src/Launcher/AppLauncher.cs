@@ -152,8 +152,7 @@ namespace Launcher
         static Process Exists(string proName)
         {
             Process[] myPro = Process.GetProcessesByName(proName);
-            Process cur = myPro.FirstOrDefault();
-            return cur;
+            return myPro.FirstOrDefault();
         }
         /// <summary>
         /// 读取配置文件

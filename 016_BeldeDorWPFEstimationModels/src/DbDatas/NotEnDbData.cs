@@ -1679,8 +1679,7 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
                     // queries themselves match exactly.
                     if (list_De_RcjMx.Any(o => o.ResourceCode.Equals(Bm, StringComparison.CurrentCultureIgnoreCase)))       //查询统一材料机械库
                     {
-                        List<ResourceDetail> temprc = GetRcjFromRgClJx(DekID, Bm);
-                        return temprc;
+                        return GetRcjFromRgClJx(DekID, Bm);
                     }
 
                     return new List<ResourceDetail>();

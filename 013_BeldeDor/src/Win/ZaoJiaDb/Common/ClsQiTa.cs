@@ -148,8 +148,7 @@ namespace BeldeDor.WPF.ZaoJia.Common
         {
             try
             {
-                string HostName = Dns.GetHostName();
-                return HostName;
+                return Dns.GetHostName();
             }
             catch (Exception ex)
             {
