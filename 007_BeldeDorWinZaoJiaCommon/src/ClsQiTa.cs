@@ -347,36 +347,36 @@ namespace BeldeDor.WPF.ZaoJia.Common
         {
             try
             {
-                int int1 = -1;
-                int int2 = -1;
-                int int3 = -1;
-                int int4 = -1;
+                int intDash = -1;
+                int intLineDash = -1;
+                int intStar = -1;
+                int intBracket = -1;
                 int intEnd = -1;
                 string strOut = string.Empty;
                 string strlast = string.Empty;
                 // All spaces are removed before searching, so the returned name has no inner
                 // spaces either.
                 strInput = strInput.Replace(" ", "");
-                int1 = strInput.IndexOf("-");
-                int2 = strInput.IndexOf("─");
+                intDash = strInput.IndexOf("-");
+                intLineDash = strInput.IndexOf("─");
                 // Takes whichever of "-" and "─" comes first, using "─" when there is no "-".
-                if (int2 < int1 && int2 >= 0 || int1 == -1)
+                if (intLineDash < intDash && intLineDash >= 0 || intDash == -1)
                 {
-                    int1 = int2;
+                    intDash = intLineDash;
                 }
-                int3 = strInput.IndexOf("*");
-                int4 = strInput.IndexOf("（");
-                intEnd = int1;
+                intStar = strInput.IndexOf("*");
+                intBracket = strInput.IndexOf("（");
+                intEnd = intDash;
                 // The cut point becomes the earliest of the dash, "*" and full-width "（". A result
                 // of 0 or -1 is replaced by the next candidate, so a separator at index 0 does not
                 // empty the name.
-                if (intEnd > int3 & int3 >= 0 || intEnd <= 0)
+                if (intEnd > intStar & intStar >= 0 || intEnd <= 0)
                 {
-                    intEnd = int3;
+                    intEnd = intStar;
                 }
-                if (intEnd > int4 & int4 >= 0 || intEnd <= 0)
+                if (intEnd > intBracket & intBracket >= 0 || intEnd <= 0)
                 {
-                    intEnd = int4;
+                    intEnd = intBracket;
                 }
                 // With no separator found, the whole string is kept. For example, "钢管-DN20" gives
                 // "钢管".
@@ -419,24 +419,24 @@ namespace BeldeDor.WPF.ZaoJia.Common
         {
             try
             {
-                int int1 = -1;
-                int int2 = -1;
-                int int3 = -1;
+                int intDash = -1;
+                int intLineDash = -1;
+                int intEnd = -1;
                 string strOut = string.Empty;
                 string strlast = string.Empty;
                 strInput = strInput.Replace(" ", "");
-                int1 = strInput.IndexOf("-");
-                int2 = strInput.IndexOf("─");
+                intDash = strInput.IndexOf("-");
+                intLineDash = strInput.IndexOf("─");
                 // Same dash choice as MingChengChuLi, but "*" and "（" do not end the name here.
-                if (int2 < int1 && int2 >= 0 || int1 == -1)
+                if (intLineDash < intDash && intLineDash >= 0 || intDash == -1)
                 {
-                    int1 = int2;
+                    intDash = intLineDash;
                 }
-                int3 = int1;
+                intEnd = intDash;
                 // Unlike MingChengChuLi, a dash at index 0 gives an empty result.
-                if (int3 >= 0)
+                if (intEnd >= 0)
                 {
-                    strOut = strInput.Substring(0, int3);
+                    strOut = strInput.Substring(0, intEnd);
                 }
                 else
                 {
