@@ -2677,8 +2677,7 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
                 if (string.IsNullOrEmpty(strSql)) return true;
                 if (ConnectDEK(DekID))
                 {
-                    string str1 = strSql;
-                    dbhelper_DEK.ExecuteNonQuery(str1);
+                    dbhelper_DEK.ExecuteNonQuery(strSql);
                 }
                 else
                 {
@@ -2704,8 +2703,7 @@ namespace BeldeDor.WPF.Estimation.Models.DbDatas
                 if (string.IsNullOrEmpty(strSql)) return;
                 if (ConnectQDK(strQdGf))
                 {
-                    string str1 = strSql;
-                    dbhelper_QDK.ExecuteNonQuery(str1);
+                    dbhelper_QDK.ExecuteNonQuery(strSql);
                 }
                 else
                 {
