@@ -173,8 +173,8 @@ namespace BeldeDor.WPF.ZaoJia.Models
             string[] clxs = azfy_de.Clxs.Split(split.ToArray(), StringSplitOptions.RemoveEmptyEntries);
             string[] jxxs = azfy_de.Jxxs.Split(split.ToArray(), StringSplitOptions.RemoveEmptyEntries);
             string[] jsjs = azfy_de.Jsjs.Split(split.ToArray(), StringSplitOptions.RemoveEmptyEntries);
-            var cc = shuomin.Count();
-            for (int i = 0; i < cc; i++)
+            var count = shuomin.Count();
+            for (int i = 0; i < count; i++)
             {
                 CostFeeValue model = new CostFeeValue()
                 {

@@ -312,18 +312,18 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         private void FillMissingRows(List<LocationTextExtractionStrategyEx.TextInfo> listtextinfo, int needcol)
         {
 
-            int ddddddd = 0;
+            int firstRowCount = 0;
             if (listtextinfo.Any())
             {
 
-                ddddddd = listtextinfo[0].ListStr.Count;
+                firstRowCount = listtextinfo[0].ListStr.Count;
             }
 
             for (int i = listtextinfo.Count; i < needcol; i++)
             {
                 var zzTextInfo = new LocationTextExtractionStrategyEx.TextInfo();
                 listtextinfo.Add(zzTextInfo);
-                PadRow(zzTextInfo, ddddddd);
+                PadRow(zzTextInfo, firstRowCount);
             }
         }
 
