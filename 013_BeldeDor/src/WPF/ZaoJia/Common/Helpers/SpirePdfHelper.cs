@@ -101,7 +101,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
                         if (IsaddExtraText)
                         {
-                            bool fsadfdas = false;
+                            bool titleFound = false;
                             int intindex = 0;
                             int intindexofend = 0;
                             LocationTextExtractionStrategyEx.TextInfo TableTitle = null;
@@ -119,7 +119,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                     // After the title row, the inner loop takes every remaining
                                     // line, starting with the current one, and then leaves the
                                     // outer loop.
-                                    if (fsadfdas)
+                                    if (titleFound)
                                     {
                                         for (int j = i; j < addtabletext.Length; j++)
                                         {
@@ -127,15 +127,15 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                             var listcell2 = Regex.Split(addrowtext2, @"\s{1,}", RegexOptions.IgnoreCase).Where(h => !string.IsNullOrEmpty(h)).Select(h => h.Trim()).ToList();
                                             if (listcell2.Any())
                                             {
-                                                int indfdas = addrowtext2.IndexOf(addrowtext2.FirstOrDefault(h => h != ' '));
-                                                string[] ssssssf = Regex.Split(addrowtext2, strRegex);
-                                                if (ssssssf.Any())//表格最后这行有说明数据
+                                                int firstCharIndex = addrowtext2.IndexOf(addrowtext2.FirstOrDefault(h => h != ' '));
+                                                string[] noteParts = Regex.Split(addrowtext2, strRegex);
+                                                if (noteParts.Any())//表格最后这行有说明数据
                                                 {
                                                     // Only lines whose first non-space character is less
                                                     // than 5 characters right of the 特别说明 position, or
                                                     // anywhere left of it, add their first word to the
                                                     // title cell.
-                                                    if ((indfdas - intindexofend) < 5)
+                                                    if ((firstCharIndex - intindexofend) < 5)
                                                     {
                                                         TableTitle.ListStr[intindex] += listcell2[0];
                                                     }
@@ -162,7 +162,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                             if (textcell.Contains("特别说明") && (textcell.Contains("工程名称") || textcell.Contains("全过程工程")))
                                             {
                                                 TableTitle = Row_list[Row_list.Count - 1];
-                                                fsadfdas = true;
+                                                titleFound = true;
                                                 intindex = j;
                                             }
                                         }
@@ -255,16 +255,16 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             if (firsttext != null && morethanfivesampletext != null)
             {
 
-                var dsadsaadsads = morethanfivesampletext.ListStr.FirstOrDefault(h => h.Contains("水电") && h.Contains("站"));
-                if (dsadsaadsads != null)
+                var shuiDianCell = morethanfivesampletext.ListStr.FirstOrDefault(h => h.Contains("水电") && h.Contains("站"));
+                if (shuiDianCell != null)
                 {
-                    var indfdas = morethanfivesampletext.ListStr.IndexOf(dsadsaadsads);
+                    var cellIndex = morethanfivesampletext.ListStr.IndexOf(shuiDianCell);
                     // The pieces overwrite the matched cell and the cells to its right, one piece
                     // per cell.
-                    var list = dsadsaadsads.Split(' ').ToList();
+                    var list = shuiDianCell.Split(' ').ToList();
                     for (int i = 0; i < list.Count; i++)
                     {
-                        morethanfivesampletext.ListStr[indfdas + i] = list[i];
+                        morethanfivesampletext.ListStr[cellIndex + i] = list[i];
                     }
                 }
             }
@@ -321,9 +321,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
             for (int i = listtextinfo.Count; i < needcol; i++)
             {
-                var zzTextInfo = new LocationTextExtractionStrategyEx.TextInfo();
-                listtextinfo.Add(zzTextInfo);
-                PadRow(zzTextInfo, firstRowCount);
+                var missingRow = new LocationTextExtractionStrategyEx.TextInfo();
+                listtextinfo.Add(missingRow);
+                PadRow(missingRow, firstRowCount);
             }
         }
 
