@@ -17,8 +17,6 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         /// </summary>
         public void ZipFile(string strFile, string strZip)
         {
-            int FileEndIndex = strFile.Length;
-            char iii = strFile[FileEndIndex - 1];
             // A trailing separator is added so the recursive walk and the entry-name prefix both
             // see the folder in one consistent form.
             if (strFile[strFile.Length - 1] != Path.DirectorySeparatorChar)
