@@ -118,7 +118,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
 
             // The unit table has 13 entries, so numbers longer than 13 digits throw
             // IndexOutOfRangeException.
-            string[] strccc = { "", "十", "百", "千", "万", "十", "百", "千", "亿", "十", "百", "千", "万" };
+            string[] strUnit = { "", "十", "百", "千", "万", "十", "百", "千", "亿", "十", "百", "千", "万" };
             string[] strnum = { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九", "十" };
             string str = "";
             int number = 0;
@@ -127,7 +127,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
                 number = int.Parse(strNumber[strNumber.Length - 1 - i].ToString());
                 if (number != 0)
                 {
-                    str = str.Insert(0, (strnum[number]) + (strccc[i]));
+                    str = str.Insert(0, (strnum[number]) + (strUnit[i]));
                 }
                 else
                 {
@@ -135,7 +135,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
                     // 一万.
                     if (i % 4 == 0)
                     {
-                        str = str.Insert(0, (strccc[i]));
+                        str = str.Insert(0, (strUnit[i]));
                     }
                     else
                     {
@@ -143,7 +143,7 @@ namespace BeldeDor.Win.ZaoJia.Common.Extensions
                         // starts with 零 or a unit. For example, "105" gives 一百零五.
                         if (str.Length > 0 && str.Substring(0, 1) != (strnum[0]))
                         {
-                            if (!strccc.Any(o => o == str.Substring(0, 1)))
+                            if (!strUnit.Any(o => o == str.Substring(0, 1)))
                             {
                                 str = str.Insert(0, (strnum[0]));
                             }
