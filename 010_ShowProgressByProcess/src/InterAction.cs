@@ -93,12 +93,12 @@ namespace ShowProgressByProcess
         }
 
         /// <summary>
-        /// Message 0x10 is WM_CLOSE, so the target window is asked to close as if the user closed
+        /// Sends WM_CLOSE, so the target window is asked to close as if the user closed
         /// it; returns the window's reply.
         /// </summary>
         public static int ColseByHandle(IntPtr handle)
         {
-            return DllAPIHelp.SendMessage(handle, 0x10, IntPtr.Zero, IntPtr.Zero);
+            return DllAPIHelp.SendMessage(handle, DllAPIHelp.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
         }
     }
 }
