@@ -193,8 +193,8 @@ namespace ShowProgressByProcess
             if (args.Length < 6) return;
 
             //[0]窗体宽度 [1]窗体高度 [2]窗体x坐标 [3]窗体y坐标  [4]是否最大化  [5]文字提示信息
-            windows.Width = (double)StringToDouble(args[0]);
-            windows.Height = (double)StringToDouble(args[1]);
+            windows.Width = StringToDouble(args[0]);
+            windows.Height = StringToDouble(args[1]);
 
             if (args[4].ToString() == "MaxWindow")
             {
@@ -205,8 +205,8 @@ namespace ShowProgressByProcess
             }
             else
             {
-                windows.Left = (double)StringToDouble(args[2]);
-                windows.Top = (double)StringToDouble(args[3]);
+                windows.Left = StringToDouble(args[2]);
+                windows.Top = StringToDouble(args[3]);
             }
 
             string strTitleInfo = args[5];
