@@ -15,7 +15,7 @@ namespace Models.Tests
         [Fact]
         public void The_level_buttons_fold_the_tree_and_tell_the_rows_below_the_level()
         {
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "004_BeldeDorWPFZaoJia", "Data", "01.xml");
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "BeldeDor.WPF.ZaoJia", "Data", "01.xml");
             var tree = ((ZaoJia_File)SaveOpenManager.LoadObjZipNoEncrypt(file)).Xmproject.gGcList;
             var told = new List<int>();
             foreach (var gc in tree)

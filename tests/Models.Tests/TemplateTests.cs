@@ -11,7 +11,7 @@ namespace Models.Tests
     // The WPF program's project templates (004 Data), read through the WPF-free build of its models as the program loads them.
     public class TemplateTests
     {
-        private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "004_BeldeDorWPFZaoJia", "Data");
+        private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "BeldeDor.WPF.ZaoJia", "Data");
 
         private static ZaoJia_File Load(string name)
         {
