@@ -1,7 +1,7 @@
 namespace BeldeDor.WPF.ZaoJia.Common
 {
     /// <summary>
-    /// Constants of the common library that 004 reads. Their texts (property keys, material categories) are hidden
+    /// Constants of the common library that the WPF program reads. Their texts (property keys, material categories) are hidden
     /// like the program's other strings: each constant holds its own name as text.
     /// </summary>
     public static class Constant
@@ -16,7 +16,7 @@ namespace BeldeDor.WPF.ZaoJia.Common
     }
 
     /// <summary>
-    /// The obfuscator's string decoder that 004 calls (YanMao.Base(code, radix)); its table is absent, so it hands
+    /// The obfuscator's string decoder that the WPF program calls (YanMao.Base(code, radix)); its table is absent, so it hands
     /// back its argument as text.
     /// </summary>
     public static class YanMao
@@ -31,7 +31,7 @@ namespace BeldeDor.WPF.ZaoJia.Common
 namespace BeldeDor.WPF.ZaoJia.Common.Local
 {
     /// <summary>
-    /// The library's string resources that 004 reads (Local.Strings); their resource file is absent, so, like the
+    /// The library's string resources that the WPF program reads (Local.Strings); their resource file is absent, so, like the
     /// program's other hidden strings, each one is its own name as text.
     /// </summary>
     public static class Strings

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-// Members the WPF program (004) reads on the model classes under its own names, where the models held none of that
+// Members the WPF program (BeldeDor.WPF.ZaoJia) reads on the model classes under its own names, where the models held none of that
 // name: plain values, or, where the model holds the value under another spelling (Bh/bh, Mc/Name, ...), a property
-// that reads and writes that one. Built in both 016 builds; each class is declared partial in its file.
+// that reads and writes that one. Built in both builds of BeldeDor.WPF.ZaoJia.Models; each class is declared partial in its file.
 namespace BeldeDor.WPF.ZaoJia.Models
 {
     public class PbjzInfo

@@ -7,7 +7,7 @@ using BeldeDor.Win.ZaoJia.Common.Helpers;
 #endif
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
 
-// Methods and static names the WPF program (004) calls on the models in the forms it calls them.
+// Methods and static names the WPF program (BeldeDor.WPF.ZaoJia) calls on the models in the forms it calls them.
 namespace BeldeDor.WPF.ZaoJia.Models
 {
     public static class ModelExtensions

@@ -1,6 +1,6 @@
 namespace BeldeDor.WPF.ZaoJia.Models
 {
-    // Constant classes that 004 names in this namespace. Their texts are hidden strings of the program: each
+    // Constant classes that the WPF program names in this namespace. Their texts are hidden strings of the program: each
     // constant is its own name as text.
 
     public static class AuxGlo

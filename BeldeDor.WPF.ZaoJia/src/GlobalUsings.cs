@@ -1,4 +1,4 @@
-// The names this program's files give the model classes of BeldeDor.WPF.ZaoJia.Models (016), each joined here
+// The names this program's files give the model classes of BeldeDor.WPF.ZaoJia.Models, each joined here
 // to the one model class it stands for (checked by the members the files read and by the lists they come from).
 global using CostItem3 = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Zhys;
 global using CostItem = BeldeDor.WPF.ZaoJia.Models.ZaoJia_GC_Dezc;

@@ -25,7 +25,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.Xml;
 using System.Xml.Schema;
 
-// WPF build (no WINFORMS): the WPF common's HardwareInfo, as 004 names it.
+// WPF build (no WINFORMS): the WPF common's HardwareInfo, as the WPF program names it.
 #if WINFORMS
 namespace BeldeDor.Win.ZaoJia.Common
 #else

@@ -1,4 +1,4 @@
-// Stand-in for the DotZLib compressor (outside code that can't be had): the two calls of 008's ZlibHelper,
+// Stand-in for the DotZLib compressor (outside code that can't be had): the two calls of BeldeDor.WPF.ZaoJia.Common's ZlibHelper,
 // written from that caller. A file is compressed to, or restored from, the zlib (deflate) format by SharpZipLib.
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;

@@ -1,8 +1,8 @@
-// Stand-in for the UpYun cloud-storage client (class UpYun) that 004's cloud save (frmCloudSaveViewModel)
+// Stand-in for the UpYun cloud-storage client (class UpYun) that the WPF program's cloud save (frmCloudSaveViewModel)
 // calls; the service can't be had. It keeps the files in a local folder instead: the environment variable
 // UPYUN_FOLDER, else <temp>/UpYun. A path "/user/name" is the file <folder>/user/name. The bucket, operator
-// and password name the service's space and sign-in, which the folder stands for. Compiled into 004 by path
-// (ZaoJia.csproj), because readDir hands back 004's own FolderItem (ViewModels/ucXMGL.xaml.cs).
+// and password name the service's space and sign-in, which the folder stands for. Compiled into the WPF program by path
+// (ZaoJia.csproj), because readDir hands back its own FolderItem (ViewModels/ucXMGL.xaml.cs).
 using System;
 using System.Collections;
 using System.IO;

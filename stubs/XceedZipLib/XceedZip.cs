@@ -1,4 +1,4 @@
-// Stand-in for the Xceed Zip COM library (outside code that can't be had): the members that 008's XceedZipHelper
+// Stand-in for the Xceed Zip COM library (outside code that can't be had): the members that BeldeDor.WPF.ZaoJia.Common's XceedZipHelper
 // calls, written from that caller. The zip work is handed on to SharpZipLib.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for ZaoJiaSels.exe, the packer that 004's Helper32 starts from <program folder>\bin (outside code that
+// Stand-in for ZaoJiaSels.exe, the packer that the WPF program's Helper32 starts from <program folder>\bin (outside code that
 // can't be had), written from those callers. Its argument is "<name>.<operation>"; the request file
 // <program folder>\CacheDir\<name> holds paths joined by single spaces: for "spit" the archive, then the files to
 // zip into it under their file names; for "compresszlib" / "decompresszlib" the source and the target file. On

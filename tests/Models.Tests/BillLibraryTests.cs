@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Models.Tests
 {
-    // The bill library as the WPF unit window's AddOneQd reads it (016, assembly BeldeDor.WPF.ZaoJia.Models).
+    // The bill library as the WPF unit window's AddOneQd reads it (assembly BeldeDor.WPF.ZaoJia.Models).
     public class BillLibraryTests
     {
         [Fact]

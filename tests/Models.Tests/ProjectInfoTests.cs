@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Models.Tests
 {
-    // 016's project entries as the WPF unit window reads them: the calculation entries under GcqdName (the group
+    // BeldeDor.WPF.ZaoJia.Models' project entries as the WPF unit window reads them: the calculation entries under GcqdName (the group
     // TaxMethod reads), and the info pane's rows by StrIsVisable.
     public class ProjectInfoTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Models.Tests
 {
-    // The models of the WPF program as the WinForms side builds them (016, assembly BeldeDor.WPF.ZaoJia.Models).
+    // The models of the WPF program as the WinForms side builds them (assembly BeldeDor.WPF.ZaoJia.Models).
     public class RateBookTests
     {
         // A bill feature as the WPF program's feature dialog reads it.

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Models.Tests
 {
-    // The WPF program's project templates (004 Data), read through the WPF-free build of its models as the program loads them.
+    // The WPF program's project templates (BeldeDor.WPF.ZaoJia/Data), read through the WPF-free build of its models as the program loads them.
     public class TemplateTests
     {
         private static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "BeldeDor.WPF.ZaoJia", "Data");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Models.Tests
 {
-    // 016's UndoRedo (the same file builds the undo stacks of every model assembly). The program hands in
+    // BeldeDor.WPF.ZaoJia.Models' UndoRedo (the same file builds the undo stacks of every model assembly). The program hands in
     // UndoRedo.m_fun, which puts a recorded state back on the edited row; here it puts back the name.
     public class UndoRedoTests
     {
