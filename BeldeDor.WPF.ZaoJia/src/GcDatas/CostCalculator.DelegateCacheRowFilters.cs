@@ -164,7 +164,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 				// Converts the consumed quantity back by the rate and compares it with Yssl; a gap
 				// above 0.01 counts as a deviation. Example: Cysl 10.05, Zhxs 1, Yssl 10 gives
 				// 0.05, so true. A Zhxs of 0 throws DivideByZeroException.
-				return Math.Abs(h.Cysl / (decimal)h.Zhxs - h.Yssl) > 0.01m;
+				return Math.Abs(h.Cysl / h.Zhxs - h.Yssl) > 0.01m;
 			}
 
 			internal bool IsColSetKeyMatch(ColSet h)

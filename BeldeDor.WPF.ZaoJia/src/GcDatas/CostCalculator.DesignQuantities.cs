@@ -60,7 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             // 30.
                             resultmx.Yssl = (source.Sjgcl * source.Yssl * resultmx.Glxs / (resultmx.Sjgcl == 0 ? 1 : resultmx.Sjgcl))
                                 .Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeSl);//计算预算量
-                            resultmx.Cysl = (source.Sjgcl * source.Yssl * resultmx.Glxs / (resultmx.Sjgcl == 0 ? 1 : resultmx.Sjgcl) * (decimal)resultmx.Zhxs)
+                            resultmx.Cysl = (source.Sjgcl * source.Yssl * resultmx.Glxs / (resultmx.Sjgcl == 0 ? 1 : resultmx.Sjgcl) * resultmx.Zhxs)
                                 .Round(4);//计算成员量
                         }
                         resultmx.Mc = resultmx.Zhmc;
@@ -107,7 +107,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         source.Yssl = resultmx.gcl;
                         // The member quantity follows the new Yssl. Example: Yssl 4 × Zhxs 0.5
                         // gives 2.
-                        source.Cysl = (source.Yssl * (decimal)source.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+                        source.Cysl = (source.Yssl * source.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
                     }
                 }
                 //4.工料机(到这一步 只处理子目直接录入的工料机)

@@ -256,7 +256,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
             zhysitem.Cysl = s1;
             // Quantity per combination unit, rounded to 6 places. For example, Cysl 12.5 with Zhxs
             // 100 gives 0.125.
-            zhysitem.Yssl = ZaoJia.Common.Extensions.MathExtension.Round(zhysitem.Cysl / (decimal)zhysitem.Zhxs, 6);
+            zhysitem.Yssl = ZaoJia.Common.Extensions.MathExtension.Round(zhysitem.Cysl / zhysitem.Zhxs, 6);
             zhysitem.Gcljss = string.Empty;
 
             return true;

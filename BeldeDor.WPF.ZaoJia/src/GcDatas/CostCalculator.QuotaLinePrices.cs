@@ -45,8 +45,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                 {
                                     item.c2.Csdj = item.c2.Xxj;
                                     item.c2.Hsdj = item.c2.Xxj;
-                                    item.c2.Sjfl = (decimal)0;
-                                    item.c2.Cbffl = (decimal)0;
+                                    item.c2.Sjfl = 0;
+                                    item.c2.Cbffl = 0;
                                 }
                                 else
                                 {
@@ -69,8 +69,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                                 {
                                     item.c2.Csdj = item.c2.Xxj;
                                     item.c2.Hsdj = item.c2.Xxj;
-                                    item.c2.Sjfl = (decimal)0;
-                                    item.c2.Cbffl = (decimal)0;
+                                    item.c2.Sjfl = 0;
+                                    item.c2.Cbffl = 0;
                                 }
                                 else
                                 {
@@ -229,8 +229,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             item.c1.Xxj = item.Xxj;
                             // These parents keep only Xxj from the child sum; both unit prices are
                             // cleared to zero, and the summary pass below may set them again.
-                            item.c1.Csdj = (decimal)0;
-                            item.c1.Hsdj = (decimal)0;
+                            item.c1.Csdj = 0;
+                            item.c1.Hsdj = 0;
                             item.c1.XHj = (item.c1.Xxj * item.c1.Sjsl).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCXhj);
                         }
                     }

@@ -244,7 +244,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 					}
 				}
 
-				zh = CalData.Where(q => (string)q.TagData == disMainControl.PAGES_CLASSIC_GCDATA 
+				zh = CalData.Where(q => q.TagData == disMainControl.PAGES_CLASSIC_GCDATA 
 								&& ("入账" == q.Zmlb 
                                     || ("调整" == q.Zmlb && q.Xh == "999")
                                     || disMainControl.pages_Control.VailGcFbType(q.FBGCLX) == false

@@ -25,7 +25,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 			try
 			{
 				//主要材料可以不计算含量
-				Boolean bIsNoCalZysClYl = (String)pData.gGcList[0].GetValue("Qdrcfzt", "") == EnumBZLX.GJZBJX_Second.ToString()
+				Boolean bIsNoCalZysClYl = pData.gGcList[0].GetValue("Qdrcfzt", "") == EnumBZLX.GJZBJX_Second.ToString()
 					&& pProperty.GetValue("Split", "") == "器材";
 				foreach (ZaoJia_GC_Zhys item in pProperty.dwgc_data.gZhys.gDicFbfx
 					.Where(g => (ListYsid.Count > 0 && ListYsid.Contains(g.Ysid)) || ListYsid.Count == 0).ToList())
@@ -62,7 +62,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 							// rounded to four places rather than the configured precision.
 							resultmx.Cysl = (resultParent.Sjgcl *
 								resultParent.Yssl * resultmx.Glxs / (resultmx.Sjgcl == 0 ? 1 : resultmx.Sjgcl) *
-								(decimal)resultmx.Zhxs).Round(4);
+								resultmx.Zhxs).Round(4);
 						}
 						resultmx.Mc = resultmx.Zhmc;
 					}
@@ -103,7 +103,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 					if (result != null)
 					{
 						result.Yssl = resultmx.gcl;
-						result.Cysl = (result.Yssl * (decimal)result.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+						result.Cysl = (result.Yssl * result.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
 					}
 				}
 
