@@ -77,7 +77,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             char[] charArray = youhaoFHYP_PF.ToCharArray();
                             if (charArray.Length == 0) continue;
 
-                            int asc = (int)charArray[0];
+                            int asc = charArray[0];
                             if ((asc < 48 || asc > 57) && youhaoFHYP_PF != ".")
                             {
                                 str = YuanZFC.Mid(i, YuanZFC.Length - i + 1);
@@ -107,7 +107,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         char[] charArray = youhaoFHYP_PF.ToCharArray();
                         if (charArray.Length == 0) continue;
 
-                        int asc = (int)charArray[0];
+                        int asc = charArray[0];
                         if ((asc < 48 || asc > 57) && youhaoFHYP_PF != ".")
                         {
                             str = YuanZFC.Mid(i, YuanZFC.Length - i + 1);
@@ -228,7 +228,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
 
                             // Cysl is always recomputed from the new Yssl times Zhxs. Gcljss is
                             // cleared, so the quantity no longer follows its old calculation text.
-                            item.Cysl = (item.Yssl * (decimal)item.Zhxs).Round(6);
+                            item.Cysl = (item.Yssl * item.Zhxs).Round(6);
                             // Clearing the calculation text means a later recalculation cannot
                             // overwrite the quantity just set.
                             item.Gcljss = "";
