@@ -130,7 +130,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             materialNode.SetAttribute(StringTable.StringLookup.GetString(158726), clId);
             // The amount is written through a looked-up format string, so its formatting is set by
             // that entry.
-            materialNode.SetAttribute(StringTable.StringLookup.GetString(158740), string.Format(StringTable.StringLookup.GetString(79286), (object)amount));
+            materialNode.SetAttribute(StringTable.StringLookup.GetString(158740), string.Format(StringTable.StringLookup.GetString(79286), amount));
         }
 
         /// <summary>
