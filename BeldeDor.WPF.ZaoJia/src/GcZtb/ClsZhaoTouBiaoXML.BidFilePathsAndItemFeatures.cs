@@ -468,13 +468,13 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             if (dr.Dw.Left(2) == "10")
                             {
                                 dr.Zhxs = 10;
-                                dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                                dr.Cysl = (dr.Yssl) * dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 2);
                             }
                             if (dr.Dw.Left(3) == "100")
                             {
                                 dr.Zhxs = 100;
-                                dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                                dr.Cysl = (dr.Yssl) * dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 3);
                             }
                             // "10^" alone sets factor 100, and "10^3" then raises it to 1000. So
@@ -482,19 +482,19 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             if (dr.Dw.Left(3) == "10^")
                             {
                                 dr.Zhxs = 100;
-                                dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                                dr.Cysl = (dr.Yssl) * dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 3);
                             }
                             if (dr.Dw.Left(4) == "10^3")
                             {
                                 dr.Zhxs = 1000;
-                                dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                                dr.Cysl = (dr.Yssl) * dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                             }
                             if (dr.Dw.Left(4) == "10^4")
                             {
                                 dr.Zhxs = 10000;
-                                dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                                dr.Cysl = (dr.Yssl) * dr.Zhxs;
                                 dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                             }
                         }
@@ -519,31 +519,31 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         if (dr.Dw.Left(2) == "10")
                         {
                             dr.Zhxs = 10;
-                            dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                            dr.Cysl = (dr.Yssl) * dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 2);
                         }
                         if (dr.Dw.Left(3) == "100")
                         {
                             dr.Zhxs = 100;
-                            dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                            dr.Cysl = (dr.Yssl) * dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 3);
                         }
                         if (dr.Dw.Left(3) == "10^")
                         {
                             dr.Zhxs = 100;
-                            dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                            dr.Cysl = (dr.Yssl) * dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 3);
                         }
                         if (dr.Dw.Left(4) == "10^3")
                         {
                             dr.Zhxs = 1000;
-                            dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                            dr.Cysl = (dr.Yssl) * dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                         }
                         if (dr.Dw.Left(4) == "10^4")
                         {
                             dr.Zhxs = 10000;
-                            dr.Cysl = (dr.Yssl) * (decimal)dr.Zhxs;
+                            dr.Cysl = (dr.Yssl) * dr.Zhxs;
                             dr.Cgdw = dr.Dw.Right(dr.Dw.Length - 4);
                         }
                     }

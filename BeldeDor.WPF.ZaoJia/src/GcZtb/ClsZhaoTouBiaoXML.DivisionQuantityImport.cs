@@ -330,7 +330,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // original and the converted unit equals the original unit. Each prefix check
                     // below overrides this, and a later match wins over an earlier one.
                     t.Zhxs = 1;
-                    t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                    t.Cysl = t.Yssl * t.Zhxs;
                     t.Cgdw = t.Dw;
                     if (t.Dw.Left(2) == "分部")
                     {
@@ -338,31 +338,31 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         // 10. That gives a converted quantity of 25, and the unit text loses its
                         // first two characters.
                         t.Zhxs = 10;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cysl = t.Yssl * t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 2);
                     }
                     if (t.Dw.Left(4) == "100米")
                     {
                         t.Zhxs = 100;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cysl = t.Yssl * t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 3);
                     }
                     if (t.Dw.Left(4) == "100m")
                     {
                         t.Zhxs = 100;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cysl = t.Yssl * t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 3);
                     }
                     if (t.Dw.Left(5) == "1000m")
                     {
                         t.Zhxs = 1000;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cysl = t.Yssl * t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 4);
                     }
                     if (t.Dw.Left(6) == "10000m")
                     {
                         t.Zhxs = 10000;
-                        t.Cysl = t.Yssl * (decimal)t.Zhxs;
+                        t.Cysl = t.Yssl * t.Zhxs;
                         t.Cgdw = t.Dw.Right(t.Dw.Length - 5);
                     }
 
