@@ -127,7 +127,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     //计算工程量
                     c1s.Xmpro.cal.CalAll(c1s.UnitProject.GcGuid, false, true);
-                    ucGongChengView ucView = OperateView.GetGongChengView(c1s.Xmpro, c1s.UnitProject) as ucGongChengView;
+                    ucGongChengView ucView = OperateView.GetGongChengView(c1s.Xmpro, c1s.UnitProject);
                     if (ucView != null)
                     {
                         ucView.vm.ShuaXinGcData(c1s.UnitProject);
@@ -288,7 +288,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Rebuilds derived tables from the freshly loaded data before recalculating.
                     GcDataInitial.GcDtInitial(c1s.UnitProject, true);
                     c1s.Xmpro.cal.CalAll(c1s.UnitProject.GcGuid, false, false);
-                    ucGongChengView ucView = OperateView.GetGongChengView(c1s.Xmpro, c1s.UnitProject) as ucGongChengView;
+                    ucGongChengView ucView = OperateView.GetGongChengView(c1s.Xmpro, c1s.UnitProject);
                     if (ucView != null)
                     {
                         ucView.vm.ShuaXinGcData(c1s.UnitProject);
