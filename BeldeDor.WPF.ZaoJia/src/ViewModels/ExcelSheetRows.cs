@@ -131,8 +131,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 .Select(c => new CL_PriceModel
                 {
                     CLBM = c[0], CLMC = c[1], GGXH = c[2], Unit = c[3],
-                    UnTaxPrice = c[4] == "" ? (decimal?)null : c[4].StringToDecimal(),
-                    TaxPrice = c[5] == "" ? (decimal?)null : c[5].StringToDecimal()
+                    UnTaxPrice = c[4] == "" ? null : c[4].StringToDecimal(),
+                    TaxPrice = c[5] == "" ? null : c[5].StringToDecimal()
                 }).ToList();
         }
     }
