@@ -60,7 +60,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         public ImportProjectViewModel(ProjectPickWindow _jswgc)
         {
              mView = _jswgc;
-             m_activeXmData = (XmProject_Data)GlobalZaoJia.gActiveXm;
+             m_activeXmData = GlobalZaoJia.gActiveXm;
             mView.dg_zlje.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.RowRange);
             mView.dg_zygczgj.SetFgDefault(C1.WPF.FlexGrid.SelectionMode.RowRange);
             ListZlje = new ObservableCollection<ZaoJia_GC_ZljeXZ>();
