@@ -296,11 +296,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.CreateTree(this.ListFontColor, 0);//树层级转换
             this.YssFont = EntityHelper.DeepCopyObject(GlobalZaoJia.gSet.UserDef.Fonts.YssFont);
             this.CyDwRecords = new ObservableCollection<UserDef_CyDwList>();
-            GlobalZaoJia.gSet.UserDef.lstCydw.ForEach(r => this.CyDwRecords.Add((UserDef_CyDwList)EntityHelper.DeepCopyObject(r)));
+            GlobalZaoJia.gSet.UserDef.lstCydw.ForEach(r => this.CyDwRecords.Add(EntityHelper.DeepCopyObject(r)));
             this.DwWsRecords = new ObservableCollection<UserDef_DwWsList>();
-            GlobalZaoJia.gSet.UserDef.lstDwWs.ForEach(r => this.DwWsRecords.Add((UserDef_DwWsList)EntityHelper.DeepCopyObject(r)));
+            GlobalZaoJia.gSet.UserDef.lstDwWs.ForEach(r => this.DwWsRecords.Add(EntityHelper.DeepCopyObject(r)));
             this.DwZhRecords = new ObservableCollection<UserDef_DwZhList>();
-            GlobalZaoJia.gSet.UserDef.lstDwZh.ForEach(r => this.DwZhRecords.Add((UserDef_DwZhList)EntityHelper.DeepCopyObject(r)));
+            GlobalZaoJia.gSet.UserDef.lstDwZh.ForEach(r => this.DwZhRecords.Add(EntityHelper.DeepCopyObject(r)));
             this.Save = EntityHelper.DeepCopyObject(GlobalZaoJia.gSet.UserDef.Save);
             this.McList = new List<string> { "YHDH", "YHMC", "YHZH", "DWMC", "BZ", "SHRY", "SHENHERY", "ZDRY", "FZRY", "SGRQ_START" ,
                 "SGRQ_END", "ZDRQ", "ZBRY", "SBRY", "GGINFO", "GGXH", "GGDJ", "GGHT" };
