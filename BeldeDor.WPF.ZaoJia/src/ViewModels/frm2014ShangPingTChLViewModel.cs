@@ -308,7 +308,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                         //处理定额分析
                         UndoRedo.AddData(temp.Data);
-                        foreach (var z in (thisView.intLx == 2 ? (IEnumerable<CostItem3>)thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm : thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx).Where(h => h.Ysid == temp.Data.Ysid))
+                        foreach (var z in (thisView.intLx == 2 ? thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm : thisView.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx).Where(h => h.Ysid == temp.Data.Ysid))
                         {
                             z.Zhmc = z.Zhmc.Replace("(上传价)", "");
                             z.Zhmc = z.Zhmc.Replace("(不含税价)", "");
