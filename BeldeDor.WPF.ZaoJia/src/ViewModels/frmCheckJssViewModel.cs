@@ -123,7 +123,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             if (index < 0)
                 return;
             var item = frmckrcjfb.dg_qd.Rows[index].DataItem as CostItem3;
-            CostItem3 item1 = item.Parent as CostItem3;
+            CostItem3 item1 = item.Parent;
             // Only items of the 清单 kind are located; for other kinds the double click does
             // nothing.
             if (item1.Qdlb == (int)QuanDingGcDataInitial.quanDingQingDanLeiBie.清单)
@@ -168,7 +168,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var cmd = frmckrcjfb.gongChengView.vm.DivisionAnalysisView.vm.cmd;
                 foreach (var item in list)
                 {
-                    CostItem3 item1 = item.Parent as CostItem3;
+                    CostItem3 item1 = item.Parent;
                     int row = frmckrcjfb.gongChengView.vm.DivisionAnalysisView.vm.ListZhys.IndexOf(item1);
                     if (row >= 0)
                     {
