@@ -180,7 +180,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     DwgcList.Add(zj_property_dwgc);
                     for (int j = 1; j <= w_node.ChildNodes.Count; j++)
                     {
-                        b_node = (XmlNode)w_node.ChildNodes.Item(j - 1);
+                        b_node = w_node.ChildNodes.Item(j - 1);
                         // Every child of a Workbook must carry BillId, Analysis and ZYID
                         // attributes. The BillId becomes this row's code, and CheckMingXi_DWGC
                         // later looks it up as an AnotherId.
