@@ -235,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // The quantity is recomputed from the kept Cysl: Cysl 12 with Zhxs 4
                             // gives Yssl 3. A Zhxs of 0 throws a decimal divide-by-zero, which the
                             // catch below reports.
-                            ZhysZHZFM.Yssl = ZhysZHZFM.Cysl / (decimal)ZhysZHZFM.Zhxs;
+                            ZhysZHZFM.Yssl = ZhysZHZFM.Cysl / ZhysZHZFM.Zhxs;
                             ZhysZHZFM.ListGclJss.Clear();
                             // The list is cleared first so the copy does not keep the source's
                             // entries next to the target's.
