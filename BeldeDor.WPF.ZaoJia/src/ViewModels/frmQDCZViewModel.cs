@@ -984,7 +984,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     copyQdGznr = EntityHelper.DeepCopyObjectWithSerializable<List<ZaoJia_GC_QdGznr>>(listqdgznr);
                     List<ZaoJia_GC_Dezc> remainDezc = copyDezc.ToList();
 
-                    cmd = new UndoRedoData((object)null, Operate.Modify, this.Gcproperty, false, NeedCal.Auto);
+                    cmd = new UndoRedoData(null, Operate.Modify, this.Gcproperty, false, NeedCal.Auto);
 
                     droIndex = ucFenbufx.vm.ListZhys.IndexOf(view.fg_CurrentQd.Rows[view.fg_CurrentQd.Selection.Row].DataItem as ZaoJia_GC_Zhys) + 1;
                     ZaoJia_GC_Zhys currentQdSelRow = view.fg_CurrentQd.Rows[view.fg_CurrentQd.Selection.Row].DataItem as ZaoJia_GC_Zhys;
@@ -1088,7 +1088,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // rebuilt from the scaled Yssl. For example, Yssl 2, ratio 1.5 and Zhxs 10
                         // give Yssl 3 and Cysl 30, each rounded to its own precision.
                         item.Yssl = MathExtension.Round(item.Yssl * dHuanSuanBl, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeSl);
-                        item.Cysl = MathExtension.Round(item.Yssl * (decimal)item.Zhxs, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+                        item.Cysl = MathExtension.Round(item.Yssl * item.Zhxs, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
                         // The quantity formula is kept only when that column is visible and the
                         // formula holds the marker string. Otherwise it is cleared, because the
                         // scaled quantity would no longer match it.
@@ -1151,7 +1151,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             && GcDataInitial.IsLittleQd(item.Parent, false))
                         {
                             item.Cysl = getHzbldoubleFrmString(item, item.Gcljss);
-                            item.Yssl = item.Cysl / (decimal)item.Zhxs;
+                            item.Yssl = item.Cysl / item.Zhxs;
                         }
                     }
 
@@ -1178,7 +1178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // When copying into other items, the undo command belongs to the unit chosen
                     // in the combo, not the current one.
-                    cmd = new UndoRedoData((object)null, Operate.Modify, dwgc, false, NeedCal.Auto);
+                    cmd = new UndoRedoData(null, Operate.Modify, dwgc, false, NeedCal.Auto);
 
                     List<ZaoJia_GC_Zhys> lstQdxmcopyed = new List<ZaoJia_GC_Zhys>();
                     foreach (ZaoJia_GC_Zhys item in ListCopyedQD)
@@ -1291,7 +1291,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (dHuanSuanBl != 1)
                             {
                                 item.Yssl = MathExtension.Round(item.Yssl * dHuanSuanBl, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeSl);
-                                item.Cysl = MathExtension.Round(item.Yssl * (decimal)item.Zhxs, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+                                item.Cysl = MathExtension.Round(item.Yssl * item.Zhxs, GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
                                 item.Gcljss = "";
                             }
 
