@@ -457,7 +457,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 		{
 			// The extra 100 on the maximum keeps the bar short of full until the final step sets
 			// it to the maximum.
-			this.frmrencaijkgl.progressbar.Maximum = (double)(this.frmrencaijkgl.fg_rcjkgl.Rows.Count + 100);
+			this.frmrencaijkgl.progressbar.Maximum = this.frmrencaijkgl.fg_rcjkgl.Rows.Count + 100;
 			this.frmrencaijkgl.progressbar.Value = 0.0;
 			IEnumerable<DeRcjDetail> newRcjs = from h in this.ListAllCl
 				where h.DjBh == "-999999990101"
