@@ -1055,7 +1055,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (sp.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                 {
                     sp.Cysl = CalcGcljss(sp, sp.Gcljss);
-                    sp.Yssl = sp.Cysl / (decimal)sp.Zhxs;
+                    sp.Yssl = sp.Cysl / sp.Zhxs;
                 }
             }
 
@@ -1433,7 +1433,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // The quantity is rounded to the quota-quantity precision first, and the
                         // adjusted quantity is then derived from the rounded value times Zhxs.
                         child.Yssl = (child.Yssl * rate).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeSl);
-                        child.Cysl = (child.Yssl * (decimal)child.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+                        child.Cysl = (child.Yssl * child.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
                         // The quantity formula is kept only when it references the parent token
                         // and the labour column is shown. Any other formula is dropped, because
                         // the quantities were already scaled.
@@ -1592,7 +1592,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (item.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                 {
                     item.Cysl = CalcGcljss(item, item.Gcljss);
-                    item.Yssl = item.Cysl / (decimal)item.Zhxs;
+                    item.Yssl = item.Cysl / item.Zhxs;
                 }
             }
 
