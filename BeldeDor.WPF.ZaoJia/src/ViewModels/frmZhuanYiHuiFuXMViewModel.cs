@@ -950,7 +950,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 udodata.AddData(zhyslist, Operate.Modify, false, NeedCal.No);
                                 zhyslist.Cysl = GcFuctionHelper.GetGCLFormat(dblCysl, zhyslist.Cgdw, true);
-                                zhyslist.Yssl = zhyslist.Cysl / (decimal)zhyslist.Zhxs;
+                                zhyslist.Yssl = zhyslist.Cysl / zhyslist.Zhxs;
                                 zhyslist.IsBengsong = false;
                             }
                         }
@@ -960,7 +960,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             {
                                 udodata.AddData(zhyslist, Operate.Modify, false, NeedCal.No);
                                 zhyslist.Cysl = GcFuctionHelper.GetGCLFormat(dblCysl, zhyslist.Cgdw, true);
-                                zhyslist.Yssl = zhyslist.Cysl / (decimal)zhyslist.Zhxs;
+                                zhyslist.Yssl = zhyslist.Cysl / zhyslist.Zhxs;
                                 zhyslist.IsBengsong = true;
                             }
                         }
@@ -1008,7 +1008,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         udodata.AddData(zhyslist, Operate.Modify, false, NeedCal.No);
                         zhyslist.Cysl = GcFuctionHelper.GetGCLFormat(dblCysl, zhyslist.Cgdw, true);
-                        zhyslist.Yssl = zhyslist.Cysl / (decimal)zhyslist.Zhxs;
+                        zhyslist.Yssl = zhyslist.Cysl / zhyslist.Zhxs;
                         zhyslist.IsBengsong = false;
                     }
                 }
@@ -1018,7 +1018,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         udodata.AddData(zhyslist, Operate.Modify, false, NeedCal.No);
                         zhyslist.Cysl = GcFuctionHelper.GetGCLFormat(dblCysl, zhyslist.Cgdw, true);
-                        zhyslist.Yssl = zhyslist.Cysl / (decimal)zhyslist.Zhxs;
+                        zhyslist.Yssl = zhyslist.Cysl / zhyslist.Zhxs;
                         zhyslist.IsBengsong = true;
                     }
                 }
@@ -1065,7 +1065,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (firstitem.IsBzj)
                             {
                                 item.Data.Yssl = item.Data.Yssl / (item.Data.Sjgcl == 0 ? 1 : item.Data.Sjgcl);
-                                item.Data.Cysl = item.Data.Yssl * (decimal)item.Data.Zhxs;
+                                item.Data.Cysl = item.Data.Yssl * item.Data.Zhxs;
                             }
                             // The link is cleared only when the origin has Fbcch other than 0.
                             // Rows under an Fbcch 0 origin keep it.
