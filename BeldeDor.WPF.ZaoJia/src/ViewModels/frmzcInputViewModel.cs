@@ -167,7 +167,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // Recorded for undo only when a command recorder was supplied; with none,
                         // the change stays but cannot be undone.
-                        frmZcinput.cmd.AddData((Object)jx,BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Insert ,false,BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.All);
+                        frmZcinput.cmd.AddData(jx,BeldeDor.WPF.ZaoJia.Models.UndoRedos.Operate.Insert ,false,BeldeDor.WPF.ZaoJia.Models.UndoRedos.NeedCal.All);
                     }
                 }
             }
