@@ -512,7 +512,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // The quantity is derived from the other amount and the combination factor. A factor
             // of zero makes this division throw.
-            SelectedItem.Yssl = SelectedItem.Cysl / (decimal)SelectedItem.Zhxs;
+            SelectedItem.Yssl = SelectedItem.Cysl / SelectedItem.Zhxs;
             return true;
         }
 

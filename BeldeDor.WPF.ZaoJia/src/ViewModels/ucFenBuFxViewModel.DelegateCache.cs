@@ -305,7 +305,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // Zhxs is cast to decimal so the product keeps decimal precision, matching the
                 // quantity sum beside it.
-                return h.Sjgcl * (decimal)h.Zhxs;
+                return h.Sjgcl * h.Zhxs;
             }
 
             internal bool IsYsidMinusOne(ZaoJia_GC_Mbgj h)
@@ -340,7 +340,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             internal decimal SjgclTimesZhxsAlt(CostItem3 h)
             {
-                return h.Sjgcl * (decimal)h.Zhxs;
+                return h.Sjgcl * h.Zhxs;
             }
 
             internal bool IsYsidMinusOneAlt(ZaoJia_GC_Mbgj h)

@@ -98,8 +98,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     iZhuXs = qdtemp.Zhxs;
                     decWj = yqbw.vm.m_DblWaiJing;
                     StrBWGG = zaojia_yqbw.BaoWenLx;
-                    LngBWHD = (decimal)yqbw.vm.m_LngBWCHD;
-                    decXs = (decimal)yqbw.vm.m_LngBHCHD;
+                    LngBWHD = yqbw.vm.m_LngBWCHD;
+                    decXs = yqbw.vm.m_LngBHCHD;
                     if (yqbw.vm.m_StrCXBH != "")
                     {
                         // n advances before every insert, so each sub-item goes directly below the

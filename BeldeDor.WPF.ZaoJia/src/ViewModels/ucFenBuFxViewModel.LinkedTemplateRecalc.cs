@@ -376,7 +376,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // bundled parent with Yssl 4 gives 3. A zero multiplier yields zero
                         // instead of throwing DivideByZeroException.
                         Tag_Zhang_Zhys.Yssl = (dblXname == decimal.Zero ? decimal.Zero : dblSumGcl / dblXname).Round(6);
-                        Tag_Zhang_Zhys.Cysl = Tag_Zhang_Zhys.Yssl * (decimal)Tag_Zhang_Zhys.Zhxs;
+                        Tag_Zhang_Zhys.Cysl = Tag_Zhang_Zhys.Yssl * Tag_Zhang_Zhys.Zhxs;
                         Tag_Zhang_Zhys.Zhhj = Tag_Zhang_Zhys.Zhdj * Tag_Zhang_Zhys.Yssl;
                         // The calculation details are cleared because the quantity is now derived
                         // rather than entered.

@@ -247,7 +247,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (item.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                     {
                         item.Cysl = EvaluateQuantityExpression(item, item.Gcljss);
-                        item.Yssl = item.Cysl / (decimal)item.Zhxs;
+                        item.Yssl = item.Cysl / item.Zhxs;
                     }
                 }
                 // The undo entry is built after the data is added and before recalculation.
@@ -355,7 +355,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (item.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                     {
                         item.Cysl = EvaluateQuantityExpression(item, item.Gcljss);
-                        item.Yssl = item.Cysl / (decimal)item.Zhxs;
+                        item.Yssl = item.Cysl / item.Zhxs;
                     }
                 }
                 cmd = new UndoRedoData();

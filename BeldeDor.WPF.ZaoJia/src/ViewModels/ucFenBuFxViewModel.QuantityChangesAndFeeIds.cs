@@ -77,7 +77,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             item.Cysl = EvaluateQuantityExpression(item, item.Gcljss);
                             // Yssl is Cysl divided by Zhxs. If Zhxs is zero this division throws.
-                            item.Yssl = (item.Cysl / (Decimal)item.Zhxs);
+                            item.Yssl = (item.Cysl / item.Zhxs);
                             UpdateGclByYsid(item.Ysid, item.Yssl, "", false, true);
                             bolIsAddGS = true;
                         }
@@ -116,7 +116,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                         // Cysl is always Yssl times Zhxs, and the expression is cleared, so a
                         // ratio-driven child no longer carries a formula.
-                        item.Cysl = (item.Yssl * (Decimal)item.Zhxs).Round(6);
+                        item.Cysl = (item.Yssl * item.Zhxs).Round(6);
                         item.Gcljss = "";
                     }
                 }

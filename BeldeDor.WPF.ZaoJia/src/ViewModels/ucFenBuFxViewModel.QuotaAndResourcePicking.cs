@@ -71,7 +71,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // This is the unit conversion factor from the child's unit to the parent's
                     // unit. The parent quantity is divided by it, so for example a parent Cysl of
                     // 100 with a factor of 10 gives a default of "10".
-                    decimal decdwzhxs = (decimal)GcFuctionHelper.GetUnitConversionFactor(SelectedItem.Cgdw, SelectedItem.Parent.Cgdw);
+                    decimal decdwzhxs = GcFuctionHelper.GetUnitConversionFactor(SelectedItem.Cgdw, SelectedItem.Parent.Cgdw);
                     // A zero factor would make the division throw, so in that case strJSSJSB stays
                     // empty and no default quantity is offered.
                     if (decdwzhxs != 0)
@@ -156,7 +156,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 SelectedItem.Cysl = decgcl;//工程量
                 // Yssl is Cysl divided by Zhxs. For example, Cysl 50 with Zhxs 10 gives Yssl 5. A
                 // Zhxs of 0 would throw here, while EvaluateAmount substitutes 1 for it.
-                SelectedItem.Yssl = decgcl / (decimal)SelectedItem.Zhxs;
+                SelectedItem.Yssl = decgcl / SelectedItem.Zhxs;
 
                 CheckConversionFactor();
             }
@@ -190,7 +190,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 // b true means a is already the quantity. Otherwise it is scaled by Zhxs before
                 // being checked against the existing item breakdown.
-                decimal xs = b ? ret : ret * (decimal)SelectedItem.Zhxs;
+                decimal xs = b ? ret : ret * SelectedItem.Zhxs;
                 // When the entered total differs from the breakdown, only the Yes answer keeps the
                 // breakdown. Any other result clears ListGclJss.
                 if (!IsTotalMatching(SelectedItem, xs))
@@ -254,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // A Zhxs of zero is treated as 1, so the raw result is returned unchanged
                     // rather than dividing by zero.
-                    ret = ret / (decimal)(SelectedItem.Zhxs == 0 ? 1 : SelectedItem.Zhxs);
+                    ret = ret / (SelectedItem.Zhxs == 0 ? 1 : SelectedItem.Zhxs);
                 }
 
                 StrHasShow = StrHasShow.Replace("工料", "");

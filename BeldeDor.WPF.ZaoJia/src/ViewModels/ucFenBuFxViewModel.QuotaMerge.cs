@@ -444,7 +444,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // The quantity is reset to Sjgcl, and Cysl is recomputed from it. For
                         // example, Sjgcl 10 with Zhxs 0.5 gives Yssl 10 and Cysl 5.
                         ysmodel.Yssl = ysmodel.Sjgcl;
-                        ysmodel.Cysl = ysmodel.Sjgcl * (decimal)ysmodel.Zhxs;
+                        ysmodel.Cysl = ysmodel.Sjgcl * ysmodel.Zhxs;
                         // Each item is inserted directly after the container. As a result, items
                         // end up in reverse order of processing beneath it.
                         gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm.Insert(gongChengViewModel.Dwgc_property.dwgc_data.gZhys.gDicDjCsxm.IndexOf(xmzj) + 1, ysmodel);

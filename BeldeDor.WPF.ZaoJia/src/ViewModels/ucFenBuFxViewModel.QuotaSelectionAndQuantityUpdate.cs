@@ -157,7 +157,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // The default quantity is the parent's Cysl converted into the chosen unit.
                     // When the conversion factor is 0 the quantity stays empty instead of being
                     // divided by zero.
-                    decimal tZhxs = (decimal)GcFuctionHelper.GetUnitConversionFactor(StrDW, zhys.Cgdw);
+                    decimal tZhxs = GcFuctionHelper.GetUnitConversionFactor(StrDW, zhys.Cgdw);
                     if (tZhxs != 0)
                     {
                         strGcl = (zhys.Cysl / tZhxs).ToString(CultureInfo.InvariantCulture);
@@ -302,7 +302,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 selZhys.Cysl = gclcys;
                 // Yssl is always kept equal to Cysl divided by Zhxs. For example, Cysl 12 with
                 // Zhxs 4 gives Yssl 3.
-                selZhys.Yssl = selZhys.Cysl / (decimal)selZhys.Zhxs;
+                selZhys.Yssl = selZhys.Cysl / selZhys.Zhxs;
                 CheckConversionFactor();
                 // Extra entries from the database are added only when the quantity is non-zero and
                 // the item is not flagged IsBengsong.
@@ -438,8 +438,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     DblNewGCL = gclbzl == 0 ? 0 : DblNewGCL / gclbzl;
                     // The linked quantity is the scaled quantity times Glxs times Zhxs, rounded to
                     // 3 places. For example, 10 × 0.5 × 1 gives Cysl 5.000.
-                    zyssvar.Cysl = (DblNewGCL * zyssvar.Glxs * (decimal)zyssvar.Zhxs).Round(3);
-                    zyssvar.Yssl = zyssvar.Cysl / (decimal)zyssvar.Zhxs;
+                    zyssvar.Cysl = (DblNewGCL * zyssvar.Glxs * zyssvar.Zhxs).Round(3);
+                    zyssvar.Yssl = zyssvar.Cysl / zyssvar.Zhxs;
                     zyssvar.Ysid_Gl = LngYSID;
                     zyssvar.Gcljss = "";
                     gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, zyssvar);

@@ -247,8 +247,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             dezc.Mc = SelectedItem.Zhmc;
             dezc.Dw = SelectedItem.Cgdw;
             // Sl and Bzqsl both start from the budget item's Zhxs.
-            dezc.Sl = (decimal)SelectedItem.Zhxs;
-            dezc.Bzqsl = (decimal)SelectedItem.Zhxs;
+            dezc.Sl = SelectedItem.Zhxs;
+            dezc.Bzqsl = SelectedItem.Zhxs;
 
 
             if (dezcSel.RcjID == -10)

@@ -420,7 +420,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         targetItem.Cysl = amount;
                         // Yssl is Cysl divided by Zhxs, e.g. 12 with Zhxs 4 gives 3; Zhxs of 0
                         // would throw.
-                        targetItem.Yssl = targetItem.Cysl / (decimal)targetItem.Zhxs;
+                        targetItem.Yssl = targetItem.Cysl / targetItem.Zhxs;
                     }
                 }
             }

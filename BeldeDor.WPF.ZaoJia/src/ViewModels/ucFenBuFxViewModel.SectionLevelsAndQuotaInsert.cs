@@ -175,7 +175,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 				if (GcDataInitial.IsLittleQd(DingeListNew.Parent,false) && GcFuctionHelper.IsSameCgdw( DingeListNew.Cgdw,DingeListNew.Parent.Cgdw))
 				{//如果是小清单的子清单 并且单位一样 直接绑定Cysl的值 
 					DingeListNew.Cysl = DingeListNew.Parent.Cysl;
-					DingeListNew.Yssl = DingeListNew.Cysl / (decimal)DingeListNew.Zhxs;
+					DingeListNew.Yssl = DingeListNew.Cysl / DingeListNew.Zhxs;
 				}
 				gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;
 
@@ -351,7 +351,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 					if (SameCgdwValue != 0)
 					{
 						jsjg.Cysl = SameCgdwValue;
-						jsjg.Yssl = jsjg.Cysl / (decimal)jsjg.Zhxs;
+						jsjg.Yssl = jsjg.Cysl / jsjg.Zhxs;
 						gongChengViewModel.xmProject_Data.cal.CalDingEValue(gongChengViewModel.Dwgc_property.GcGuid, jsjg);
 						gongChengViewModel.Dwgc_property.dwgc_data.gDicIsCal = true;
 					}

@@ -98,7 +98,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             SelectedItem.Ysid_Gl = LngYSID_GL;
             SelectedItem.Glxs = sl;
             // Cysl is the quantity times the Zhxs factor. For example, 10 times 1.2 gives 12.
-            SelectedItem.Cysl = SelectedItem.Yssl * (decimal)SelectedItem.Zhxs;
+            SelectedItem.Cysl = SelectedItem.Yssl * SelectedItem.Zhxs;
             // Cleared so the scaled value is not recalculated from the old quantity formula.
             SelectedItem.Gcljss = "";
            
@@ -178,7 +178,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             SelectedItem.Ysid_Gl = rlYsid;
             SelectedItem.Glxs = decSl;
-            SelectedItem.Cysl = SelectedItem.Yssl * (decimal)SelectedItem.Zhxs;
+            SelectedItem.Cysl = SelectedItem.Yssl * SelectedItem.Zhxs;
             SelectedItem.Gcljss = "";
             #endregion
             #region  步骤3：清单则移动位置

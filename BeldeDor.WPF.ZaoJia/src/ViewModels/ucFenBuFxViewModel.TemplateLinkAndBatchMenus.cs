@@ -140,7 +140,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // Zhxs. Gcljss is blanked so a stale formula cannot override the
                                 // linked value.
                                 firstzhys.Yssl = ceshiL2 * firstzhys.Glxs;
-                                firstzhys.Cysl = firstzhys.Yssl * (decimal)firstzhys.Zhxs;
+                                firstzhys.Cysl = firstzhys.Yssl * firstzhys.Zhxs;
                                 //置空计算过程
                                 firstzhys.Gcljss = "";
                             }
@@ -195,7 +195,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 }
                                 ceshiL2 = ceshiL1 == 0M ? 0M : ceshiL2 / ceshiL1; //除以小清单或编制办工程量从定额工程量转换过来
                                 firstzhys.Yssl = ceshiL2;
-                                firstzhys.Cysl = firstzhys.Yssl * (decimal)firstzhys.Zhxs;
+                                firstzhys.Cysl = firstzhys.Yssl * firstzhys.Zhxs;
                                 //置空计算过程
                                 firstzhys.Gcljss = "";
                             }

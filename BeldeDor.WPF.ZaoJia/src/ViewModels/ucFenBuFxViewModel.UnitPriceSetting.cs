@@ -235,7 +235,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Zhxs is truncated to an integer and becomes the new row's quantity. For
                     // example, Zhxs 10 and a = 500 give Sl = 10 and Dej = 50, so Sl × Dej still
                     // equals a.
-                    int zhxs = (int)zhys.Zhxs;
+                    int zhxs = zhys.Zhxs;
                     NewDezc.Sl = zhxs;
                     NewDezc.Bzqsl = zhxs;
                     NewDezc.Dej = (a / NewDezc.Sl).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreZCDj);
@@ -349,7 +349,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     NewDezc.Bh = zhys.Bh.Left(1) + "AE001";
                     NewDezc.Mc = zhys.Zhmc;
                     NewDezc.Dw = zhys.Cgdw;
-                    var zhxs = (int)zhys.Zhxs;
+                    var zhxs = zhys.Zhxs;
                     NewDezc.Sl = zhxs;
                     NewDezc.Bzqsl = zhxs;
                     // The new row's unit price is a itself, while its quantity is still Zhxs. With

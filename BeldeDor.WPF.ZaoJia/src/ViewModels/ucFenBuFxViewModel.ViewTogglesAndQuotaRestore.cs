@@ -468,7 +468,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // child's per-unit quantity by the parent quantity to get a total;
                                 // the conversion factor Zhxs then gives Cysl from the new Yssl.
                                 zhys2.Yssl *= zhys2.Parent.Yssl;
-                                zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
+                                zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
                         else if (zhys1.Yssl != 0M)
@@ -479,7 +479,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 // Yssl of 2.5; toggling back multiplies 2.5 by 4 to restore 10,
                                 // provided the parent quantity has not changed in between.
                                 zhys2.Yssl /= zhys2.Parent.Yssl;
-                                zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
+                                zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
                         // In the multi-selection branch the flag is flipped only for items that
@@ -501,7 +501,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             foreach (CostItem3 zhys2 in _zhys.Children)
                             {
                                 zhys2.Yssl *= zhys2.Parent.Yssl;
-                                zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
+                                zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
                         else if (_zhys.Yssl != 0M)
@@ -509,7 +509,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             foreach (CostItem3 zhys2 in _zhys.Children)
                             {
                                 zhys2.Yssl /= zhys2.Parent.Yssl;
-                                zhys2.Cysl = zhys2.Yssl * (decimal)zhys2.Zhxs;
+                                zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
                     }

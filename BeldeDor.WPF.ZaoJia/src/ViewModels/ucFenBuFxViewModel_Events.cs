@@ -48,7 +48,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (gongChengViewModel.QuotaView.CmbDEK.SelectedItem != null)
                         {
-                            var strPath = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(d => d == this.gongChengViewModel.QuotaView.CmbDEK.SelectedItem) as DeList;
+                            var strPath = GlobalZaoJia.gSet.DeData.DeList.FirstOrDefault(d => d == this.gongChengViewModel.QuotaView.CmbDEK.SelectedItem);
                             if (strPath != null)
                             {
                                 strZybj = strPath.Zybj;
@@ -188,7 +188,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                         // The evaluated amount is divided by the item's Zhxs, so
                                         // with a result of 12 and Zhxs 4 the cell gets 3; a Zhxs
                                         // of zero gives 0.
-                                        decimal deczhdj = item.Zhxs != 0 ? calc.Evaluate(nums) / (decimal)item.Zhxs : 0;
+                                        decimal deczhdj = item.Zhxs != 0 ? calc.Evaluate(nums) / item.Zhxs : 0;
                                         if (deczhdj != 0)
                                         {
                                             filterText = nums;
