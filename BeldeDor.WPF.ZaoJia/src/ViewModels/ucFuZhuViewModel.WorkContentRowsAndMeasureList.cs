@@ -446,7 +446,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             TextBox textBox = border.Child as TextBox;
                             // The caret position is passed by ref, so the caret lands where
                             // InsertBrackets reports after the text is rewritten.
-                            int selindex = (int)textBox.SelectionStart;
+                            int selindex = textBox.SelectionStart;
                             // Mode 2 inserts a left bracket, mode 1 a right bracket and mode 3 a
                             // pair, as the F7, F8 and F9 notes say.
                             textBox.Text = GcFuctionHelper.InsertBrackets(textBox.Text, 2, ref selindex, textBox.SelectedText);
@@ -465,7 +465,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
 
                             TextBox textBox = border.Child as TextBox;
-                            int selindex = (int)textBox.SelectionStart;
+                            int selindex = textBox.SelectionStart;
                             textBox.Text = GcFuctionHelper.InsertBrackets(textBox.Text, 1, ref selindex, textBox.SelectedText);
                             textBox.SelectionStart = selindex;
                         }
@@ -482,7 +482,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
 
                             TextBox textBox = border.Child as TextBox;
-                            int selindex = (int)textBox.SelectionStart;
+                            int selindex = textBox.SelectionStart;
                             textBox.Text = GcFuctionHelper.InsertBrackets(textBox.Text, 3, ref selindex, textBox.SelectedText);
                             textBox.SelectionStart = selindex;
                         }
