@@ -33,13 +33,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Func<string, string> GetClIdByZyName = name => lsAll.FirstOrDefault(t => t.Item2 == name)?.Item1;
 
             //找到类别 所有明细项名称
-            var zyList = lsAll.Select((Func<Tuple<string, string>, string>)(h => h.Item2)).Distinct().ToList();
+            var zyList = lsAll.Select(h => h.Item2).Distinct().ToList();
             //增加工料机汇总
 
             zyList.Add(GcDataArrange.GetZyBjByDekID(GcDataArrange.GetDekIDbyMc(this.GetDwgcProperty().GetValue("WenJianMing"))));
 
             //去掉为工料机汇总的类别，超高费的类别
-            zyList = zyList.Where((Func<string, bool>)(h =>
+            zyList = zyList.Where(h =>
                 //qdhzb.ClId 不为1040超高费的类别
                 (GetClIdByZyName(h) != "1040"
                  && (GetClIdByZyName(h) != "1030")) && (GetClIdByZyName(h) != "2000") &&
@@ -54,7 +54,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                  h != ("绿色施工") &&
                  h != ("工程排污费")) &&
                     List_nmf.List_NotMatch.Select(w => w.Value).Contains(h) == false
-                && h != "材料费外运")).ToList();
+                && h != "材料费外运").ToList();
 
             //符合条件的qdzyb的人材机汇总行，并删去其中重复的用量
             zyList = zyList.Distinct().ToList();
