@@ -65,7 +65,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Main
             // without recalculating.
             if (arg.ReCal == NeedCal.All)
             {
-                arg.CurrentGc.dwgc_data.OnRcjhzChange(lst, true, false, false, false, (List<RcjRecord>)null);
+                arg.CurrentGc.dwgc_data.OnRcjhzChange(lst, true, false, false, false, null);
             }
             return true;
         }
