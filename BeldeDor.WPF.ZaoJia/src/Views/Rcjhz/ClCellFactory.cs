@@ -85,7 +85,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Rcjhz
                                             // default foreground set by the base call.
                                             if (item1.Xxj > item1.Dej)
                                             {
-                                                style1.Foreground = new SolidColorBrush(Color.FromRgb((byte)0, (byte)0, (byte)255));
+                                                style1.Foreground = new SolidColorBrush(Color.FromRgb(0, 0, 255));
                                                 style1.Apply(bdr);
                                             }
                                             else if (item1.Xxj < item1.Dej)
