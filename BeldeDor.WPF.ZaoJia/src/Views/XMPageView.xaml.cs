@@ -127,7 +127,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                 int xmselindex = -1;
                                 if (xmgl.vm.SelectedProject != null)
                                 {
-                                    xmselindex = xmProject_Data.gGcList.IndexOf(xmgl.vm.SelectedProject as ZaoJia_Property);
+                                    xmselindex = xmProject_Data.gGcList.IndexOf(xmgl.vm.SelectedProject);
                                 }
                                 if (p_tabitem.dwgc_data != null)
                                 {
@@ -230,7 +230,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                         C1.WPF.C1TabItem tbItem = (C1.WPF.C1TabItem)tb.SelectedItem;
                         var urlview = tbItem.Content as ucXMGLView;
                         if (urlview != null)
-                            xmData1 = urlview.Xmpage.GetXm() as XmProject_Data;
+                            xmData1 = urlview.Xmpage.GetXm();
                     }
                     else
                     {
@@ -238,7 +238,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                         if (tbItemMain.Content is ucXMGLView)
                         {
                             var xmgl = tbItemMain.Content as ucXMGLView;
-                            xmData1 = xmgl.Xmpage.GetXm() as XmProject_Data;
+                            xmData1 = xmgl.Xmpage.GetXm();
                         }
                     }
                    
