@@ -295,7 +295,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     // The summed quantity travels as text in Jsjc. Cysl is derived as Yssl × Zhxs;
                     // for example, 12.5 × 2 gives 25.
                     h.Yssl = Common.Extensions.MathExtension.StringToDecimal(h.Jsjc);
-                    h.Cysl = h.Yssl * (decimal)h.Zhxs;
+                    h.Cysl = h.Yssl * h.Zhxs;
                     h.Gcljss = "";//合并的工程量不替换
                 }
             });
@@ -616,7 +616,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                                 if (count != 1)
                                 {
                                     RcjItem.Yssl = (RcjItem.Yssl * count).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeSl);
-                                    RcjItem.Cysl = (RcjItem.Yssl * (decimal)RcjItem.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
+                                    RcjItem.Cysl = (RcjItem.Yssl * RcjItem.Zhxs).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeCySl);
                                 }
                                 RcjItem.Jsjs = count;
                                 dwgcRight.dwgc_data.gZhys.gDicFbfx.Insert(j, RcjItem);
@@ -705,9 +705,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
                         if (amt.Gcljss.IndexOf(ZaoJiaConstants._P_ParentGcl, StringComparison.Ordinal) >= 0 && GcDataInitial.IsLittleQd(amt.Parent, false))
                         {
                             amt.Cysl = GetCalcSl(amt, amt.Gcljss);
-                            amt.Yssl = amt.Cysl / (decimal)amt.Zhxs;
+                            amt.Yssl = amt.Cysl / amt.Zhxs;
                             amt.Cysl = GcFuctionHelper.GetGCLFormat(amt.Cysl, amt.Cgdw, true);
-                            amt.Yssl = amt.Cysl / (decimal)amt.Zhxs;
+                            amt.Yssl = amt.Cysl / amt.Zhxs;
                         }
                     }
                     else
