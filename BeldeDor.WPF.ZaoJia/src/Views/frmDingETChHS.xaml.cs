@@ -64,7 +64,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 // Combobox rows show the chosen result rather than a normal cell, so their text is
                 // measured with Measuresize at the column width instead of through the cell
                 // factory.
-                if (column.ColumnName == "Dzsz" && (row.DataItem as DeHuanSuan).Label as string == "Combobox")
+                if (column.ColumnName == "Dzsz" && (row.DataItem as DeHuanSuan).Label == "Combobox")
                 {
                     Measuresize.Text = (row.DataItem as DeHuanSuan).Result.ToString();
                     Measuresize.Measure(new Size(column.ActualWidth, double.PositiveInfinity));
@@ -113,13 +113,13 @@ namespace BeldeDor.WPF.ZaoJia.Views
             // CheckBox row flips its Result from any column.
             if (fg.Selection.Column == fg.Columns["Dzsz"].Index)
             {
-                if (dh.Label as string == "Combobox")
+                if (dh.Label == "Combobox")
                 {
                     if (!dh.isdropdownopen) dh.isdropdownopen = true;
                     else dh.isdropdownopen = false;
                 }
             }
-            if (dh.Label as string == "CheckBox")
+            if (dh.Label == "CheckBox")
             {
                 if ((bool)dh.Result) dh.Result = false;
                 else dh.Result = true;
@@ -158,7 +158,7 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
             if (fg.Selection.Column == fg.Columns["Dzsz"].Index)
             {
-                if (dh.Label as string == "Combobox")
+                if (dh.Label == "Combobox")
                 {
                     // Only the edited row is resized after a Combobox value changes.
                     SetRowHeight(fg, fg.Rows.Where(h=>h.Index == e.Row), 5);
