@@ -527,7 +527,7 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                 if (dwgc.Lb != 3)
                     return false;
 
-                dwgc.serbyte_dwgc_data = dwgc.dwgc_data == null ? dwgc.serbyte_dwgc_data : (byte[])SaveOpenManager.SaveObj2byteZip(dwgc.dwgc_data);
+                dwgc.serbyte_dwgc_data = dwgc.dwgc_data == null ? dwgc.serbyte_dwgc_data : SaveOpenManager.SaveObj2byteZip(dwgc.dwgc_data);
                 if (bolShowProcess)
                     WaitingDlg.SetProgress(40);
                 #region 将分部分项和定额组成数据存为文件格式，并存在工程的结构文件里面
@@ -620,8 +620,8 @@ namespace BeldeDor.WPF.ConvertData.GcDatas
                     datadezc.Add(stream.ToArray());
                 }
             }
-            gcProperty.serbyte_fbfx = datafbfx == null ? gcProperty.serbyte_fbfx : (byte[])SaveOpenManager.SaveObj2byteZip(datafbfx);
-            gcProperty.serbyte_dezc = datadezc == null ? gcProperty.serbyte_dezc : (byte[])SaveOpenManager.SaveObj2byteZip(datadezc);
+            gcProperty.serbyte_fbfx = datafbfx == null ? gcProperty.serbyte_fbfx : SaveOpenManager.SaveObj2byteZip(datafbfx);
+            gcProperty.serbyte_dezc = datadezc == null ? gcProperty.serbyte_dezc : SaveOpenManager.SaveObj2byteZip(datadezc);
             datafbfx = null;
             datadezc = null;
             stream = null;
