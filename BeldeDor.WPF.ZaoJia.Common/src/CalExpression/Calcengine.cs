@@ -66,7 +66,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
                 {
                     // Any failure gives 0, so callers cannot tell a failed formula from one that
                     // really evaluates to zero; IsEvaluate exists to make that distinction.
-                    decReturn = (decimal)0;
+                    decReturn = 0;
                 }
             }
             return decReturn;
@@ -96,7 +96,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
                 }
                 catch
                 {
-                    result = (decimal)0;
+                    result = 0;
                     // False only when both the plain parse and the two-decimal fallback fail.
                     return false;
                 }
