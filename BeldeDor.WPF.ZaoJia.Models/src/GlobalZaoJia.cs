@@ -96,7 +96,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
             {
                 // This compares by reference, so an Equals override cannot block a switch.
                 // Assigning the already active project again does not call OnActiveXm.
-                if ((object)_gActiveXm == (object)value) return;
+                if (_gActiveXm == value) return;
                 _gActiveXm = value;
                 // Setting null clears the active project and calls nothing.
                 if (_gActiveXm != null)
