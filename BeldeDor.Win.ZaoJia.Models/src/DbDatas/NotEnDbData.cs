@@ -1359,7 +1359,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.DbDatas
                         // The component's own category is captured before the next line overwrites
                         // it. The sub-level lookup must use the component's category, not the
                         // parent's.
-                        var isjx = (PbOrJx)((mx.RcjLb == (int)RCJLB.Jxj) ? PbOrJx.Jx : PbOrJx.Pb);
+                        var isjx = (mx.RcjLb == (int)RCJLB.Jxj) ? PbOrJx.Jx : PbOrJx.Pb;
                         // Components take the parent's category, so they are grouped with it when
                         // the list is sorted by category.
                         mx.RcjLb = gc.RcjLb;
