@@ -78,7 +78,7 @@ namespace BeldeDor.Interface.GcDatas
                 // driver not being installed.
                 if (conns == null)
                 {
-                    ExpMessageBox.Show((Window)null, "转换数据库必须安装数据库驱动，是否弹出安装文件进行安装？", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation, true, MessageBoxResult.None, MessageBoxOptions.None);
+                    ExpMessageBox.Show(null, "转换数据库必须安装数据库驱动，是否弹出安装文件进行安装？", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation, true, MessageBoxResult.None, MessageBoxOptions.None);
                     // The installer is launched only if its file exists, and false is returned
                     // either way.
                     if (File.Exists(strInstallPath))
