@@ -293,40 +293,40 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                     // 1000, Cysl 2500 and Cgdw "m3". The "10t" check strips the t as well: "10tkm"
                     // gives Zhxs 10 and Cgdw "km".
                     zhys.Zhxs = 1;
-                    zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                    zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                     zhys.Cgdw = zhys.Dw;
                     if ((zhys.Dw.Left(2)) == "10")
                     {
                         zhys.Zhxs = 10;
-                        zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                        zhys.Cysl = zhys.Yssl * zhys.Zhxs;
 
                         zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 2);
                     }
                     if ((zhys.Dw.Left(3)) == "10t")
                     {
                         zhys.Zhxs = 10;
-                        zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                        zhys.Cysl = zhys.Yssl * zhys.Zhxs;
 
                         zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
                     }
                     if ((zhys.Dw.Left(3)) == "100")
                     {
                         zhys.Zhxs = 100;
-                        zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                        zhys.Cysl = zhys.Yssl * zhys.Zhxs;
 
                         zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
                     }
                     if ((zhys.Dw.Left(4)) == "1000")
                     {
                         zhys.Zhxs = 1000;
-                        zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                        zhys.Cysl = zhys.Yssl * zhys.Zhxs;
 
                         zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 4);
                     }
                     if ((zhys.Dw.Left(5)) == "10000")
                     {
                         zhys.Zhxs = 10000;
-                        zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                        zhys.Cysl = zhys.Yssl * zhys.Zhxs;
 
                         zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 5);
                     }
@@ -742,36 +742,36 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             // Dw "100m2" with Yssl 3 gives Zhxs 100, Cysl 300 and Cgdw "m2". A unit without a
             // numeric prefix keeps Zhxs 1, and Cgdw equals Dw.
             zhys.Zhxs = 1;
-            zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+            zhys.Cysl = zhys.Yssl * zhys.Zhxs;
             zhys.Cgdw = zhys.Dw;
             if ((zhys.Dw.Left(2)) == "10")
             {
                 zhys.Zhxs = 10;
-                zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 2);
             }
             if ((zhys.Dw.Left(3)) == "10t")
             {
                 zhys.Zhxs = 10;
-                zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
             }
             if ((zhys.Dw.Left(3)) == "100")
             {
                 zhys.Zhxs = 100;
-                zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
             }
             if ((zhys.Dw.Left(4)) == "1000")
             {
                 zhys.Zhxs = 1000;
-                zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 4);
             }
             if ((zhys.Dw.Left(5)) == "10000")
             {
                 zhys.Zhxs = 10000;
-                zhys.Cysl = zhys.Yssl * (decimal)(zhys.Zhxs);
+                zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 5);
             }
         }
