@@ -215,36 +215,36 @@ namespace BeldeDor.Win.ZaoJia
                     // in order, and a later match overwrites Zhxs, Cysl and Cgdw set by an earlier
                     // one.
                     item.Zhxs = 1;
-                    item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                    item.Cysl = item.Yssl * item.Zhxs;
                     item.Cgdw = item.Dw;
                     if (StringExtension.Left(item.Dw, 2) == "× 10")
                     {
                         item.Zhxs = 10;
-                        item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                        item.Cysl = item.Yssl * item.Zhxs;
                         item.Cgdw = StringExtension.Right(item.Dw, item.Dw.Length - 2);
                     }
                     if (StringExtension.Left(item.Dw, 3) == "× 10")
                     {
                         item.Zhxs = 10;
-                        item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                        item.Cysl = item.Yssl * item.Zhxs;
                         item.Cgdw = StringExtension.Right(item.Dw, item.Dw.Length - 3);
                     }
                     if (StringExtension.Left(item.Dw, 3) == "× 100")
                     {
                         item.Zhxs = 100;
-                        item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                        item.Cysl = item.Yssl * item.Zhxs;
                         item.Cgdw = StringExtension.Right(item.Dw, item.Dw.Length - 3);
                     }
                     if (StringExtension.Left(item.Dw, 4) == "× 1000")
                     {
                         item.Zhxs = 1000;
-                        item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                        item.Cysl = item.Yssl * item.Zhxs;
                         item.Cgdw = StringExtension.Right(item.Dw, item.Dw.Length - 4);
                     }
                     if (StringExtension.Left(item.Dw, 5) == "× 10000")
                     {
                         item.Zhxs = 10000;
-                        item.Cysl = item.Yssl * (decimal)item.Zhxs;
+                        item.Cysl = item.Yssl * item.Zhxs;
                         item.Cgdw = StringExtension.Right(item.Dw, item.Dw.Length - 5);
                     }
                     // Priced entries are tied to the DekID derived from the specialty. Codes

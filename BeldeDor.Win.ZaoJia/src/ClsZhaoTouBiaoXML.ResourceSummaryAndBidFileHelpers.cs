@@ -246,7 +246,7 @@ namespace BeldeDor.Win.ZaoJia
             int num = 0;
             // Stream.Read may return fewer bytes than asked for, so reading repeats until the
             // buffer is full.
-            while ((long)num < (long)fileBytes.Length)
+            while (num < fileBytes.Length)
             {
                 num += a.Read(fileBytes, num, fileBytes.Length - num);
             }
