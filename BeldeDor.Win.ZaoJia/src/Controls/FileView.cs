@@ -236,7 +236,7 @@ namespace BeldeDor.Win.ZaoJia.Controls
             // 
             // btnSee
             // 
-            this.btnSee.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnSee.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.btnSee.Image = global::BeldeDor.Win.ZaoJia.Properties.Resources._20090408212338879;
             this.btnSee.Location = new System.Drawing.Point(325, 3);
             this.btnSee.Name = "btnSee";
@@ -249,7 +249,7 @@ namespace BeldeDor.Win.ZaoJia.Controls
             // 
             // btnDownLoad
             // 
-            this.btnDownLoad.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDownLoad.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.btnDownLoad.Location = new System.Drawing.Point(255, 3);
             this.btnDownLoad.Name = "btnDownLoad";
             this.btnDownLoad.Size = new System.Drawing.Size(64, 23);

@@ -694,9 +694,9 @@ namespace BeldeDor.Win.ZaoJia.Reports
             // 
             // flexGrid
             // 
-            this.flexGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.flexGrid.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            | System.Windows.Forms.AnchorStyles.Right);
             this.flexGrid.AutoResize = true;
             this.flexGrid.ColumnInfo = resources.GetString("flexGrid.ColumnInfo");
             this.flexGrid.ImeMode = System.Windows.Forms.ImeMode.Off;

@@ -684,9 +684,9 @@ namespace BeldeDor.Win.ZaoJia.Reports
             // 
             // gridBt
             // 
-            this.gridBt.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.gridBt.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.gridBt.ColumnInfo = "0,0,0,0,0,85,Columns:";
             this.gridBt.Location = new System.Drawing.Point(0, 0);
             this.gridBt.Name = "gridBt";

@@ -597,9 +597,9 @@ namespace BeldeDor.Win.ZaoJia.Reports
             // 
             // c1FlexGrid1
             // 
-            this.c1FlexGrid1.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom) 
+            this.c1FlexGrid1.Anchor = (((AnchorStyles.Top | AnchorStyles.Bottom) 
             | AnchorStyles.Left) 
-            | AnchorStyles.Right)));
+            | AnchorStyles.Right);
             this.c1FlexGrid1.ColumnInfo = "10,1,0,0,0,95,Columns:";
             this.c1FlexGrid1.Location = new Point(0, 0);
             this.c1FlexGrid1.Name = "c1FlexGrid1";

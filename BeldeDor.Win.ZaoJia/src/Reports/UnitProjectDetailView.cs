@@ -1290,9 +1290,9 @@ namespace BeldeDor.Win.ZaoJia.Reports
             // 
             // fg
             // 
-            this.fg.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.fg.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
             | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            | System.Windows.Forms.AnchorStyles.Right);
             this.fg.AutoResize = true;
             this.fg.ContextMenuStrip = this.contextMenuStrip;
             this.fg.DrawMode = C1.Win.C1FlexGrid.DrawModeEnum.OwnerDraw;
