@@ -1816,7 +1816,7 @@ namespace BeldeDor.Win.ZaoJia
             this.panelClient.BackColor = System.Drawing.Color.White;
             this.panelClient.Cursor = System.Windows.Forms.Cursors.Default;
             this.panelClient.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panelClient.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.panelClient.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.panelClient.Location = new System.Drawing.Point(288, 2);
             this.panelClient.Name = StringTable.StringLookup.GetString(10928);
             this.panelClient.Size = new System.Drawing.Size(910, 776);

@@ -438,7 +438,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // btn_JPPT
             // 
-            this.btn_JPPT.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btn_JPPT.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.btn_JPPT.Image = global::BeldeDor.Win.ZaoJia.Properties.Resources.市场学院32X32;
             this.btn_JPPT.Location = new System.Drawing.Point(455, 430);
             this.btn_JPPT.Name = "btn_JPPT";

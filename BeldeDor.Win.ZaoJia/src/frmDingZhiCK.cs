@@ -397,7 +397,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // tbxmonth2
             // 
-            this.tbxmonth2.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.tbxmonth2.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.tbxmonth2.Location = new System.Drawing.Point(282, 95);
             this.tbxmonth2.Name = StringTable.StringLookup.GetString(20184);
             this.tbxmonth2.ReadOnly = true;
@@ -427,7 +427,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // oneyear
             // 
-            this.oneyear.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.oneyear.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
             this.oneyear.Location = new System.Drawing.Point(193, 95);
             this.oneyear.Name = StringTable.StringLookup.GetString(20252);
             this.oneyear.ReadOnly = true;
@@ -466,7 +466,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // tbxmonth
             // 
-            this.tbxmonth.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.tbxmonth.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.tbxmonth.Location = new System.Drawing.Point(282, 59);
             this.tbxmonth.Name = StringTable.StringLookup.GetString(20382);
             this.tbxmonth.ReadOnly = true;
@@ -496,7 +496,7 @@ namespace BeldeDor.Win.ZaoJia
             // 
             // Year
             // 
-            this.Year.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.Year.Font = new System.Drawing.Font(StringTable.StringLookup.GetString(10920), 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
             this.Year.Location = new System.Drawing.Point(193, 59);
             this.Year.Name = StringTable.StringLookup.GetString(20452);
             this.Year.ReadOnly = true;

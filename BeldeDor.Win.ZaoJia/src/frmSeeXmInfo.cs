@@ -316,7 +316,7 @@ namespace BeldeDor.Win.ZaoJia
             // cmbFileName
             // 
             this.cmbFileName.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbFileName.Font = new System.Drawing.Font(System.Drawing.SystemFonts.DefaultFont.FontFamily, 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.cmbFileName.Font = new System.Drawing.Font(System.Drawing.SystemFonts.DefaultFont.FontFamily, 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.cmbFileName.FormattingEnabled = true;
             this.cmbFileName.Location = new System.Drawing.Point(87, 11);
             this.cmbFileName.Margin = new System.Windows.Forms.Padding(2);
@@ -328,7 +328,7 @@ namespace BeldeDor.Win.ZaoJia
             // lblFileName
             // 
             this.lblFileName.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.lblFileName.Font = new System.Drawing.Font(System.Drawing.SystemFonts.DefaultFont.FontFamily, 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.lblFileName.Font = new System.Drawing.Font(System.Drawing.SystemFonts.DefaultFont.FontFamily, 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.lblFileName.Location = new System.Drawing.Point(12, 12);
             this.lblFileName.Name = "lblFileName";
             this.lblFileName.Size = new System.Drawing.Size(70, 16);
