@@ -458,7 +458,7 @@ namespace BeldeDor.Win.ZaoJia
                 string name = (c as C1.Win.C1Command.C1Command).Text;
                 // The caption is put on the clipboard first, so the simulated Ctrl+V that follows
                 // pastes it into whichever control has focus.
-                System.Windows.Forms.Clipboard.SetDataObject((object)name);
+                System.Windows.Forms.Clipboard.SetDataObject(name);
                 // The key order is Ctrl down, V down, V up, Ctrl up (flag 2 releases a key), which
                 // forms a single paste keystroke.
                 InterAction.keybd_event((byte)Keys.ControlKey, 0, 0, 0);
