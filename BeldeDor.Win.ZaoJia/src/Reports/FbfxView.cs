@@ -712,13 +712,13 @@ namespace BeldeDor.Win.ZaoJia.Reports
                 }
                 if (string.IsNullOrEmpty(GcFbfxDataTableCol)) return;
                 //第一个筛选
-                PcFindSxsh(seltj[1], seltj[2], seltj[3], cyt1, seltj[4].StringToDecimal() / (decimal)100, GcFbfxDataTableCol);
+                PcFindSxsh(seltj[1], seltj[2], seltj[3], cyt1, seltj[4].StringToDecimal() / 100, GcFbfxDataTableCol);
                 // Filters only ever hide rows, so two conditions act as AND. A row stays only if
                 // neither condition hides it.
                 if (seltj.Length > 7)
                 {
                     //第二个筛选
-                    PcFindSxsh(seltj[1], seltj[5], seltj[6], cyt1, seltj[7].StringToDecimal() / (decimal)100, GcFbfxDataTableCol);
+                    PcFindSxsh(seltj[1], seltj[5], seltj[6], cyt1, seltj[7].StringToDecimal() / 100, GcFbfxDataTableCol);
                 }
                 // A PaleGreen background marks a filtered view. The next call sets it back to
                 // white.
