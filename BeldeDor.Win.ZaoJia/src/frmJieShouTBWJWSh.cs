@@ -225,7 +225,7 @@ namespace BeldeDor.Win.ZaoJia
                 }
                 // The template must hold at least three entries; index 2 is the unit project
                 // loaded in full.
-                if (!BeldeDor.Win.ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC((BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_Property)projectObj.gGcList[2], false, false, true))
+                if (!BeldeDor.Win.ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(projectObj.gGcList[2], false, false, true))
                 {
                     return null;
                 }
@@ -291,7 +291,7 @@ namespace BeldeDor.Win.ZaoJia
                     }
                     else
                     {
-                        projectproperty=((BeldeDor.Win.ZaoJiaDb.Models.EnumJSFF)BeldeDor.Win.ZaoJiaDb.Models.EnumJSFF.QingDan).GetHashCode().ToString();
+                        projectproperty=BeldeDor.Win.ZaoJiaDb.Models.EnumJSFF.QingDan.GetHashCode().ToString();
                     }
 
                 }
@@ -314,7 +314,7 @@ namespace BeldeDor.Win.ZaoJia
                         {
                             return null;
                         }
-                        if (!BeldeDor.Win.ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC((BeldeDor.Win.ZaoJiaDb.Models.ZaoJia_Property)dwProjectData.gGcList[2], false, false, true))
+                        if (!BeldeDor.Win.ZaoJia.GcDatas.GcOpenSave.DeserializeDWGC(dwProjectData.gGcList[2], false, false, true))
                         {
                             return null;
                         }
