@@ -213,7 +213,7 @@ namespace Aspose.Cells
             switch (type)
             {
                 case CellType.Numeric:
-                    return DateUtil.IsCellDateFormatted(cell) ? (object)cell.DateCellValue : cell.NumericCellValue;
+                    return DateUtil.IsCellDateFormatted(cell) ? cell.DateCellValue : cell.NumericCellValue;
                 case CellType.String: return cell.StringCellValue;
                 case CellType.Boolean: return cell.BooleanCellValue;
                 case CellType.Error: return FormulaError.ForInt(cell.ErrorCellValue).String;

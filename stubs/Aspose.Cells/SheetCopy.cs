@@ -13,7 +13,7 @@ namespace Aspose.Cells
         /// <summary>A new workbook of the other format holding copies of all sheets.</summary>
         internal static IWorkbook Convert(IWorkbook book, bool xlsx)
         {
-            IWorkbook target = xlsx ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            IWorkbook target = xlsx ? new XSSFWorkbook() : new HSSFWorkbook();
             var styles = new Dictionary<short, ICellStyle>();
             for (int i = 0; i < book.NumberOfSheets; i++)
                 Copy(book, book.GetSheetAt(i), target, target.CreateSheet(book.GetSheetName(i)), styles);
