@@ -17,7 +17,7 @@ namespace C1.WPF.Excel
 
         public static void Save(C1XLBook book, Stream stream, FileFormat format)
         {
-            IWorkbook wb = format == FileFormat.Xlsx ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            IWorkbook wb = format == FileFormat.Xlsx ? new XSSFWorkbook() : new HSSFWorkbook();
             var styles = new Dictionary<XLStyle, ICellStyle>();
             foreach (XLSheet sheet in book.Sheets)
             {
@@ -53,7 +53,7 @@ namespace C1.WPF.Excel
         public static void Load(C1XLBook book, Stream stream, FileFormat format)
         {
             book.Sheets.Clear();
-            IWorkbook wb = format == FileFormat.Xlsx ? (IWorkbook)new XSSFWorkbook(stream) : new HSSFWorkbook(stream);
+            IWorkbook wb = format == FileFormat.Xlsx ? new XSSFWorkbook(stream) : new HSSFWorkbook(stream);
             for (int i = 0; i < wb.NumberOfSheets; i++)
             {
                 ISheet ws = wb.GetSheetAt(i);
@@ -113,7 +113,7 @@ namespace C1.WPF.Excel
             switch (type)
             {
                 case CellType.Numeric:
-                    return DateUtil.IsCellDateFormatted(cell) ? (object)cell.DateCellValue : cell.NumericCellValue;
+                    return DateUtil.IsCellDateFormatted(cell) ? cell.DateCellValue : cell.NumericCellValue;
                 case CellType.String:
                     return cell.StringCellValue;
                 case CellType.Boolean:
