@@ -20,7 +20,7 @@ namespace C1.Win.C1FlexGrid
         /// <summary>Writes the cells (shown text with AsDisplayed, else numbers as numbers) and the merged ranges.</summary>
         public void SaveExcel(string fileName, FileFlags flags)
         {
-            IWorkbook book = (flags & FileFlags.OpenXml) != 0 ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            IWorkbook book = (flags & FileFlags.OpenXml) != 0 ? new XSSFWorkbook() : new HSSFWorkbook();
             ISheet sheet = book.CreateSheet("Sheet1");
             List<int> rows = SavedRows(flags), cols = SavedCols(flags);
             for (int i = 0; i < rows.Count; i++)

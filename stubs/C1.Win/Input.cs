@@ -88,7 +88,7 @@ namespace C1.Win.C1Input
         /// <summary>The check state as a value: true, false, or DBNull when indeterminate.</summary>
         public object Value
         {
-            get { return CheckState == CheckState.Indeterminate ? (object)DBNull.Value : Checked; }
+            get { return CheckState == CheckState.Indeterminate ? DBNull.Value : Checked; }
             set
             {
                 if (value == null || value is DBNull) CheckState = ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
