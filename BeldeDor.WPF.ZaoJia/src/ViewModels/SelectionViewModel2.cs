@@ -100,14 +100,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             this.urc = new UndoRedoRcjHz();
 
             //选择全部工程时，对本工程下全部匹配材料的替换操作
-            if (((frmXuanZeZGJHSFW)m_ucEquation).rdbAllEng.IsChecked == true)
+            if (m_ucEquation.rdbAllEng.IsChecked == true)
             {
                 // Matching needs code, name, unit and unit price all equal to the
                 // original-material fields, and RcjLb equal to 2. Decimal.Parse throws
                 // FormatException on a non-numeric price, which aborts the click before any entry
                 // changes.
-                var dwgcrcjList = m_activeXm.gActiveDwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Bh == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLBH.Text && h.Mc == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLMC.Text
-                    && h.Dw == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDW.Text && h.Dej == Decimal.Parse(((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDJ.Text) && h.RcjLb == 2).ToList();
+                var dwgcrcjList = m_activeXm.gActiveDwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Bh == m_ucEquation.txbYCLBH.Text && h.Mc == m_ucEquation.txbYCLMC.Text
+                    && h.Dw == m_ucEquation.txbYCLDW.Text && h.Dej == Decimal.Parse(m_ucEquation.txbYCLDJ.Text) && h.RcjLb == 2).ToList();
                 // Snapshot the matched entries into the undo record before they are edited, so the
                 // step holds their old values. Moving this below the loop would record the
                 // already-replaced values.
@@ -117,18 +117,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                     // An empty new code keeps each entry's existing code, while name, unit and
                     // price are always overwritten, even with empty text.
-                    if (!string.IsNullOrEmpty(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text))
-                        item.Bh = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text;
-                    item.Mc = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLMC.Text;
-                    item.Dw = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDW.Text;
-                    item.Dej = Decimal.Parse(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDJ.Text);
+                    if (!string.IsNullOrEmpty(m_ucEquation.txbXCLBH.Text))
+                        item.Bh = m_ucEquation.txbXCLBH.Text;
+                    item.Mc = m_ucEquation.txbXCLMC.Text;
+                    item.Dw = m_ucEquation.txbXCLDW.Text;
+                    item.Dej = Decimal.Parse(m_ucEquation.txbXCLDJ.Text);
                     // The market price is reset to the new base price, so a previously adjusted
                     // market price is lost. A new price of 12.50 sets both Dej and Xxj to 12.50.
                     item.Xxj = item.Dej;
                 }
             }
             //复选框选中时，对本工程中所选文件夹下的操作
-            else if (((frmXuanZeZGJHSFW)m_ucEquation).rdbSelectedEng.IsChecked == true)
+            else if (m_ucEquation.rdbSelectedEng.IsChecked == true)
             {
                 // Only ticked sections contribute their child items. If nothing is ticked,
                 // listYsid is empty and no entry matches, but the summary update, undo step and
@@ -142,17 +142,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 var listYsid = listZhys.Select(h => h.Ysid).ToList();
                 // Same match as the all-sections branch, further limited to entries whose Ysid
                 // belongs to a ticked section.
-                var dwgcrcjList = m_activeXm.gActiveDwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Bh == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLBH.Text && h.Mc == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLMC.Text
-                    && listYsid.Contains(h.Ysid) && h.Dw == ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDW.Text && h.Dej == Decimal.Parse(((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDJ.Text) && h.RcjLb == 2).ToList();
+                var dwgcrcjList = m_activeXm.gActiveDwgc.dwgc_data.gZhys.gDicDezc.Where(h => h.Bh == m_ucEquation.txbYCLBH.Text && h.Mc == m_ucEquation.txbYCLMC.Text
+                    && listYsid.Contains(h.Ysid) && h.Dw == m_ucEquation.txbYCLDW.Text && h.Dej == Decimal.Parse(m_ucEquation.txbYCLDJ.Text) && h.RcjLb == 2).ToList();
                 this.urc.AddData(ObjType.DWGC_RC, dwgcrcjList.ToArray(), true, null, Operate.Change, NeedCal.All);
                 foreach (var item in dwgcrcjList)
                 {
 
-                    if (!string.IsNullOrEmpty(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text))
-                        item.Bh = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text;
-                    item.Mc = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLMC.Text;
-                    item.Dw = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDW.Text;
-                    item.Dej = Decimal.Parse(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDJ.Text);
+                    if (!string.IsNullOrEmpty(m_ucEquation.txbXCLBH.Text))
+                        item.Bh = m_ucEquation.txbXCLBH.Text;
+                    item.Mc = m_ucEquation.txbXCLMC.Text;
+                    item.Dw = m_ucEquation.txbXCLDW.Text;
+                    item.Dej = Decimal.Parse(m_ucEquation.txbXCLDJ.Text);
                     item.Xxj = item.Dej;
                 }
             }
@@ -161,21 +161,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             RcjRecord cl = new RcjRecord();
             // Starts from the original code so the summary record keeps it when the new-code box
             // is left empty, matching the per-entry rule above.
-            cl.Bh = ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLBH.Text;
-            if (!string.IsNullOrEmpty(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text))
-                cl.Bh = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLBH.Text;
-            cl.Mc = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLMC.Text;
-            cl.Dw = ((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDW.Text;
-            cl.Dej = Decimal.Parse(((frmXuanZeZGJHSFW)m_ucEquation).txbXCLDJ.Text);
+            cl.Bh = m_ucEquation.txbYCLBH.Text;
+            if (!string.IsNullOrEmpty(m_ucEquation.txbXCLBH.Text))
+                cl.Bh = m_ucEquation.txbXCLBH.Text;
+            cl.Mc = m_ucEquation.txbXCLMC.Text;
+            cl.Dw = m_ucEquation.txbXCLDW.Text;
+            cl.Dej = Decimal.Parse(m_ucEquation.txbXCLDJ.Text);
             cl.Xxj = cl.Dej;
             // Category fields come from the form's m_rcj, not from the text boxes. Quantity and
             // total start at zero.
-            cl.Sjfl = ((frmXuanZeZGJHSFW)m_ucEquation).m_rcj.Sjfl;
-            cl.Cbffl = ((frmXuanZeZGJHSFW)m_ucEquation).m_rcj.Cbffl;
+            cl.Sjfl = m_ucEquation.m_rcj.Sjfl;
+            cl.Cbffl = m_ucEquation.m_rcj.Cbffl;
             cl.Sl = Decimal.Zero;
             cl.XHj = Decimal.Zero;
-            cl.RcjLb = ((frmXuanZeZGJHSFW)m_ucEquation).m_rcj.RcjLb;
-            cl.RcjLbMx = ((frmXuanZeZGJHSFW)m_ucEquation).m_rcj.RcjLbMx;
+            cl.RcjLb = m_ucEquation.m_rcj.RcjLb;
+            cl.RcjLbMx = m_ucEquation.m_rcj.RcjLbMx;
             // The summary is rebuilt after the entries are replaced, and it shares urc so the
             // entry edits and summary changes form a single undo step.
             GcDataArrange.TZRcjHzFromRcj(m_activeXm, m_activeXm.gActiveDwgc, cl, true, urc);
@@ -197,7 +197,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private ObservableCollection<DropdownItem> newZgjXzList()
         {
             //实时更新中分部分项的地材
-            string[] str = new string[] { ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLBH.Text, ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLMC.Text, ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDW.Text, ((frmXuanZeZGJHSFW)m_ucEquation).txbYCLDJ.Text };
+            string[] str = new string[] { m_ucEquation.txbYCLBH.Text, m_ucEquation.txbYCLMC.Text, m_ucEquation.txbYCLDW.Text, m_ucEquation.txbYCLDJ.Text };
             // Collect the Ysid values of list items that use the original material, once each. The
             // price text is parsed inside the predicate, so a non-numeric value throws as soon as
             // an item is tested.
