@@ -14,17 +14,17 @@ public class DwgcDataSJ
     {
         try
         {
-            int num = 0;
-            int num2 = 0;
-            string text = string.Empty;
+            int appVersion = 0;
+            int fileVersion = 0;
+            string result = string.Empty;
             if (dwgc.dwgc_data == null)
             {
                 return string.Empty;
             }
-            num = GlobalZaoJia.g_AppVar.DwgcDataVersion;
+            appVersion = GlobalZaoJia.g_AppVar.DwgcDataVersion;
             if (dwgc.dwgc_data.m_fileinfo != null)
             {
-                num2 = dwgc.dwgc_data.m_fileinfo.FileVersion;
+                fileVersion = dwgc.dwgc_data.m_fileinfo.FileVersion;
             }
             else
             {
@@ -32,113 +32,113 @@ public class DwgcDataSJ
             }
             // A file written by a newer format than this program supports is refused instead of
             // being partly converted.
-            if (num < num2)
+            if (appVersion < fileVersion)
             {
                 return "文件版本过高,请更新软件";
             }
-            // num2 is read once and never re-read, so each later check compares against the
+            // fileVersion is read once and never re-read, so each later check compares against the
             // original file version. A file older than 819 therefore runs every step in order.
             // Each step stamps a version one below its own method suffix, which is the last
             // version this method can produce.
-            if (num2 < 819)
+            if (fileVersion < 819)
             {
                 // The first non-empty result stops the chain, and the file version stays at the
                 // stamp written by the last step that succeeded.
-                text = DwgcDataSJ2013_820(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_820(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 820)
+            if (fileVersion < 820)
             {
-                text = DwgcDataSJ2013_821(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_821(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 821)
+            if (fileVersion < 821)
             {
-                text = DwgcDataSJ2013_822(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_822(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 822)
+            if (fileVersion < 822)
             {
-                text = DwgcDataSJ2013_823(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_823(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 823)
+            if (fileVersion < 823)
             {
-                text = DwgcDataSJ2013_824(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_824(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 824)
+            if (fileVersion < 824)
             {
-                text = DwgcDataSJ2013_825(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_825(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 825)
+            if (fileVersion < 825)
             {
-                text = DwgcDataSJ2013_826(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2013_826(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 826)
+            if (fileVersion < 826)
             {
-                text = DwgcDataSJ2016_827(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2016_827(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 827)
+            if (fileVersion < 827)
             {
-                text = DwgcDataSJ2016_828(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2016_828(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 828)
+            if (fileVersion < 828)
             {
-                text = DwgcDataSJ2016_829(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2016_829(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            if (num2 < 829)
+            if (fileVersion < 829)
             {
-                text = DwgcDataSJ2016_830(dwgc);
-                if (text != "")
+                result = DwgcDataSJ2016_830(dwgc);
+                if (result != "")
                 {
-                    return text;
+                    return result;
                 }
             }
-            // After every step has succeeded, text is empty, and an empty result means the upgrade
+            // After every step has succeeded, result is empty, and an empty result means the upgrade
             // completed.
-            return text;
+            return result;
         }
         catch (Exception ex)
         {
-            string text2 = "升级时发生错误: " + ex.Message + "\n请联系软件商处理,再次运行打开对应工程文件即可";
-            MessageBox.Show(text2, "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-            return text2;
+            string errorMessage = "升级时发生错误: " + ex.Message + "\n请联系软件商处理,再次运行打开对应工程文件即可";
+            MessageBox.Show(errorMessage, "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            return errorMessage;
         }
     }
 
@@ -420,36 +420,36 @@ public class DwgcDataSJ
             }
             // Every summary row is cleared first, so afterwards only rows that match an entry in
             // gDicRcjLock are locked and stale flags do not survive.
-            foreach (var item0 in dwgc.dwgc_data.gGchz.gDicRcjHz)
+            foreach (var hzRow in dwgc.dwgc_data.gGchz.gDicRcjHz)
             {
-                item0.IsLock = false;
+                hzRow.IsLock = false;
             }
             // A row counts as locked only when all seven key fields match, IsChaiFen and both
             // category fields included. A row that differs in any one of them stays unlocked.
-            var result1 = (from c1 in dwgc.dwgc_data.gGchz.gDicRcjLock
-                           join c2 in dwgc.dwgc_data.gGchz.gDicRcjHz on new { c1.Dej, c1.Bh, c1.Mc, c1.Dw, c1.IsChaiFen, c1.RcjLb, c1.RcjLbMx } equals new { c2.Dej, c2.Bh, c2.Mc, c2.Dw, c2.IsChaiFen, c2.RcjLb, c2.RcjLbMx }
-                           select new { c1, c2 }).ToList();
-            if (result1.Any())
+            var lockedHzRows = (from lockRow in dwgc.dwgc_data.gGchz.gDicRcjLock
+                                join hz in dwgc.dwgc_data.gGchz.gDicRcjHz on new { lockRow.Dej, lockRow.Bh, lockRow.Mc, lockRow.Dw, lockRow.IsChaiFen, lockRow.RcjLb, lockRow.RcjLbMx } equals new { hz.Dej, hz.Bh, hz.Mc, hz.Dw, hz.IsChaiFen, hz.RcjLb, hz.RcjLbMx }
+                                select new { lockRow, hz }).ToList();
+            if (lockedHzRows.Any())
             {
-                foreach (var item in result1)
+                foreach (var item in lockedHzRows)
                 {
-                    item.c2.IsLock = true;
+                    item.hz.IsLock = true;
                 }
             }
             // The quota main-material rows get the same clear-then-rematch pass, keyed on the same
             // seven fields as the summary rows.
-            foreach (var item0 in dwgc.dwgc_data.gZhys.gDicDezc)
+            foreach (var dezcRow in dwgc.dwgc_data.gZhys.gDicDezc)
             {
-                item0.IsLock = false;
+                dezcRow.IsLock = false;
             }
-            var result2 = (from c1 in dwgc.dwgc_data.gGchz.gDicRcjLock
-                           join c2 in dwgc.dwgc_data.gZhys.gDicDezc on new { c1.Dej, c1.Bh, c1.Mc, c1.Dw, c1.IsChaiFen, c1.RcjLb, c1.RcjLbMx } equals new { c2.Dej, c2.Bh, c2.Mc, c2.Dw, c2.IsChaiFen, c2.RcjLb, c2.RcjLbMx }
-                           select new { c1, c2 }).ToList();
-            if (result2.Any())
+            var lockedDezcRows = (from lockRow in dwgc.dwgc_data.gGchz.gDicRcjLock
+                                  join dezc in dwgc.dwgc_data.gZhys.gDicDezc on new { lockRow.Dej, lockRow.Bh, lockRow.Mc, lockRow.Dw, lockRow.IsChaiFen, lockRow.RcjLb, lockRow.RcjLbMx } equals new { dezc.Dej, dezc.Bh, dezc.Mc, dezc.Dw, dezc.IsChaiFen, dezc.RcjLb, dezc.RcjLbMx }
+                                  select new { lockRow, dezc }).ToList();
+            if (lockedDezcRows.Any())
             {
-                foreach (var item in result2)
+                foreach (var item in lockedDezcRows)
                 {
-                    item.c2.IsLock = true;
+                    item.dezc.IsLock = true;
                 }
             }
             // 重新汇总 qdrcj
@@ -461,11 +461,11 @@ public class DwgcDataSJ
             // summary flags are rebuilt above, or it would copy the old flags. Only category 2
             // rows are synced. The key leaves out IsChaiFen, so one bill row can match several
             // summary rows, and the last match wins.
-            var result3 = (from h in dwgc.dwgc_data.gGchz.gDicRcjHz
+            var hzQdPairs = (from h in dwgc.dwgc_data.gGchz.gDicRcjHz
                            join qd in dwgc.dwgc_data.gZhys.gDicQdRcj on new { h.Bh, h.Mc, h.Dw, h.Dej, h.RcjLb, h.RcjLbMx } equals new { qd.Bh, qd.Mc, qd.Dw, qd.Dej, qd.RcjLb, qd.RcjLbMx }
                            where qd.RcjLb == 2
                            select new { h, qd }).ToList();
-            foreach (var item in result3)
+            foreach (var item in hzQdPairs)
             {
                 item.qd.IsZycl = item.h.IsZycl;
                 item.qd.IsLock = item.h.IsLock;
