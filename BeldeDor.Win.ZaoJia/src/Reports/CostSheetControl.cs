@@ -108,47 +108,47 @@ namespace BeldeDor.Win.ZaoJia.Reports
 			this.ShowQdmcAndTzxgBtInGrid();
 			// Rows 0–5 are header rows, and data starts at row 6. Resetting the count drops every
 			// previous data row.
-			int num = 6;
-			this.gridBt.Rows.Count = num;
-			int num2 = num;
-			fileinfo fileinfo = (from h in this.Filelist
+			int firstDataRow = 6;
+			this.gridBt.Rows.Count = firstDataRow;
+			int nextItemRow = firstDataRow;
+			fileinfo referenceFile = (from h in this.Filelist
 								 where h.xmcz
 								 select h).FirstOrDefault<fileinfo>();
 			// Without a reference file (xmcz) the grid is left with headers only. IsLoaded is not
 			// changed.
-			if (fileinfo == null)
+			if (referenceFile == null)
 			{
 				return;
 			}
-			CellStyle cellStyle = this.gridBt.Styles.Add("");
-			cellStyle.ForeColor = Color.Green;
-			CellStyle cellStyle2 = this.gridBt.Styles.Add("");
-			cellStyle2.ForeColor = Color.Red;
-			CellStyle cellStyle3 = this.gridBt.Styles.Add("");
-			cellStyle3.ForeColor = Color.Black;
-			List<CostRecord> list = new List<CostRecord>();
-			List<CostRecord> list2 = new List<CostRecord>();
+			CellStyle greenStyle = this.gridBt.Styles.Add("");
+			greenStyle.ForeColor = Color.Green;
+			CellStyle redStyle = this.gridBt.Styles.Add("");
+			redStyle.ForeColor = Color.Red;
+			CellStyle blackStyle = this.gridBt.Styles.Add("");
+			blackStyle.ForeColor = Color.Black;
+			List<CostRecord> combinedList = new List<CostRecord>();
+			List<CostRecord> cszjRecords = new List<CostRecord>();
 			List<CostRecord> tmpZhys_List = new List<CostRecord>();
-			fileinfo fileinfo2 = (from file in this.Filelist
+			fileinfo cszjFile = (from file in this.Filelist
 								  where file.xmlx == "99"
 								  select file).FirstOrDefault<fileinfo>();
-			if (fileinfo2 != null)
+			if (cszjFile != null)
 			{
-				list2.AddRange(this.xmjl_xmhzList(fileinfo2));
-				list.AddRange(list2);
-				tmpZhys_List.AddRange(list2);
-				list2.ForEach(delegate (CostRecord h)
+				cszjRecords.AddRange(this.xmjl_xmhzList(cszjFile));
+				combinedList.AddRange(cszjRecords);
+				tmpZhys_List.AddRange(cszjRecords);
+				cszjRecords.ForEach(delegate (CostRecord h)
 				{
 					// The tag is written onto the records held in the project data, since the list
 					// holds the same objects. The same applies to clearing Bzbh below.
 					h.Bzbh = "Cszj";
 				});
 			}
-			foreach (fileinfo fileinfo3 in this.Filelist)
+			foreach (fileinfo file in this.Filelist)
 			{
-				if (!(fileinfo3.xmlx == "99"))
+				if (!(file.xmlx == "99"))
 				{
-					tmpZhys_List.AddRange(this.xmjl_xmhzList(fileinfo3));
+					tmpZhys_List.AddRange(this.xmjl_xmhzList(file));
 				}
 			}
 			// One record per code plus normalized name, feature and unit is kept, taking the first
@@ -162,73 +162,73 @@ namespace BeldeDor.Win.ZaoJia.Reports
 													 p4 = g.Dw.GetChuliStr()
 												 } into p
 												 select p).Select(g => g.ElementAt(0)).ToList<CostRecord>();
-			List<CostRecord> dongJieZhys_List = groupedZhys_List.Except(list).ToList<CostRecord>();
+			List<CostRecord> dongJieZhys_List = groupedZhys_List.Except(combinedList).ToList<CostRecord>();
 			dongJieZhys_List.ForEach(delegate (CostRecord h)
 			{
 				h.Bzbh = "";
 			});
-			list.AddRange(dongJieZhys_List);
+			combinedList.AddRange(dongJieZhys_List);
 			List<CostRecord> zhysForCsxm = new List<CostRecord>();
-			zhysForCsxm = list;
+			zhysForCsxm = combinedList;
 			// Cszj_List is rebuilt only after the combined list exists, because the matching loop
 			// below consumes it.
-			foreach (fileinfo fileinfo4 in this.Filelist)
+			foreach (fileinfo file in this.Filelist)
 			{
-				fileinfo4.Cszj_List = this.xmjl_xmhzList(fileinfo4);
+				file.Cszj_List = this.xmjl_xmhzList(file);
 			}
 			// This is the 1-based position of the reference file. It is the suffix of its columns,
-			// e.g. "cols6" + num3, and the start that ApplyFilters hides columns from.
-			int num3 = this.Filelist.IndexOf(this.Filelist.FirstOrDefault((fileinfo file) => file.xmcz)) + 1;
-			this.mulColStart = num3;
-			List<fileinfo> list3 = new List<fileinfo>();
-			list3.Add(fileinfo);
-			list3.AddRange(this.Filelist.Where((fileinfo h) => !h.xmcz).ToList<fileinfo>());
-			int num4 = 0;
+			// e.g. "cols6" + referenceIndex, and the start that ApplyFilters hides columns from.
+			int referenceIndex = this.Filelist.IndexOf(this.Filelist.FirstOrDefault((fileinfo file) => file.xmcz)) + 1;
+			this.mulColStart = referenceIndex;
+			List<fileinfo> orderedFiles = new List<fileinfo>();
+			orderedFiles.Add(referenceFile);
+			orderedFiles.AddRange(this.Filelist.Where((fileinfo h) => !h.xmcz).ToList<fileinfo>());
+			int itemNo = 0;
 			foreach (CostRecord canZhao in zhysForCsxm)
 			{
 				// Entries with both an empty code and an empty Zhmc are never shown.
 				if (!(canZhao.Bh == "") || !(canZhao.Zhmc == ""))
 				{
-					// num5 is this item's top row. Every file writes its values starting there.
-					int num5 = num2;
-					this.gridBt.Rows.Count = num2 + 1;
-					num4++;
-					this.gridBt[num2, "cols0"] = num4.ToString();
-					this.gridBt[num2, "cols1"] = canZhao.Bh;
-					this.gridBt[num2, "cols2"] = canZhao.Mc;
-					this.gridBt[num2, "cols3"] = canZhao.Qdtz;
-					this.gridBt[num2, "cols10"] = canZhao.Dw;
+					// itemRow is this item's top row. Every file writes its values starting there.
+					int itemRow = nextItemRow;
+					this.gridBt.Rows.Count = nextItemRow + 1;
+					itemNo++;
+					this.gridBt[nextItemRow, "cols0"] = itemNo.ToString();
+					this.gridBt[nextItemRow, "cols1"] = canZhao.Bh;
+					this.gridBt[nextItemRow, "cols2"] = canZhao.Mc;
+					this.gridBt[nextItemRow, "cols3"] = canZhao.Qdtz;
+					this.gridBt[nextItemRow, "cols10"] = canZhao.Dw;
 					if (_showDinge)
 					{
 						for (int i = 0; i < canZhao.Children.Count; i++)
 						{
 							if (!(canZhao.Children[i].Bh == "") || !(canZhao.Children[i].Zhmc == ""))
 							{
-								num2++;
-								if (num2 >= this.gridBt.Rows.Count)
+								nextItemRow++;
+								if (nextItemRow >= this.gridBt.Rows.Count)
 								{
 									this.gridBt.Rows.Add();
 								}
-								this.gridBt[num2, "cols1"] = canZhao.Children[i].Bh;
-								this.gridBt[num2, "cols2"] = canZhao.Children[i].Zhmc;
-								this.gridBt[num2, "cols10"] = canZhao.Children[i].Dw;
+								this.gridBt[nextItemRow, "cols1"] = canZhao.Children[i].Bh;
+								this.gridBt[nextItemRow, "cols2"] = canZhao.Children[i].Zhmc;
+								this.gridBt[nextItemRow, "cols10"] = canZhao.Children[i].Dw;
 							}
 						}
 					}
-					// The reference file comes first in list3, so its quantity, price and amount
+					// The reference file comes first in orderedFiles, so its quantity, price and amount
 					// cells for this row already exist when the other files compute their
 					// differences against them.
-					foreach (fileinfo fileInfo in list3)
+					foreach (fileinfo fileInfo in orderedFiles)
 					{
 						int gridrow = this.Filelist.IndexOf(fileInfo) + 1;
 						string gridrowindex = gridrow.ToString();
-						List<CostRecord> list4 = fileInfo.Cszj_List;
+						List<CostRecord> fileRecords = fileInfo.Cszj_List;
 						// Matched records are taken out of the file's Cszj_List. Whatever is left
 						// after all items is listed below as rows with no counterpart in the
 						// combined list.
-						List<CostRecord> listfFind = list4.Where(h => h.IsSameQd(canZhao)).ToList<CostRecord>();
+						List<CostRecord> listfFind = fileRecords.Where(h => h.IsSameQd(canZhao)).ToList<CostRecord>();
 						fileInfo.Cszj_List.RemoveAll(h => listfFind.Contains(h));
-						int num6 = num5;
+						int fileRow = itemRow;
 						// Items tagged "Cszj" came from the "99" file: a file lacking one gets the
 						// flag. Other items get the 增加 flag in a file that has them.
 						if (canZhao.Bzbh == "Cszj")
@@ -239,9 +239,9 @@ namespace BeldeDor.Win.ZaoJia.Reports
 								if (!string.IsNullOrEmpty(addDeleteFlag))
 								{
 									C1FlexGrid grid = this.gridBt;
-									grid[num6, "cols12"] = string.Concat(new object[]
+									grid[fileRow, "cols12"] = string.Concat(new object[]
 									{
-										grid[num6, "cols12"],
+										grid[fileRow, "cols12"],
 										"  [",
 										addDeleteFlag,
 										"]"
@@ -256,10 +256,10 @@ namespace BeldeDor.Win.ZaoJia.Reports
 								string addDeleteFlag = this.GetAddDeleteFlag(fileInfo.xmlx);
 								if (!string.IsNullOrEmpty(addDeleteFlag))
 								{
-									C1FlexGrid grid2 = this.gridBt;
-									grid2[num6, "cols12"] = string.Concat(new object[]
+									C1FlexGrid grid = this.gridBt;
+									grid[fileRow, "cols12"] = string.Concat(new object[]
 									{
-										grid2[num6, "cols12"],
+										grid[fileRow, "cols12"],
 										"  增加[",
 										addDeleteFlag,
 										"]"
@@ -287,19 +287,19 @@ namespace BeldeDor.Win.ZaoJia.Reports
 											GcOpenSave.DeserializeDWGC(zaoJia_Property, true, false, true);
 										}
 									}
-									CostRecord zaoJia_GC_Zhys = (from h in zaoJia_Property.dwgc_data.gZhys.gDicDjCsxm
+									CostRecord foundRecord = (from h in zaoJia_Property.dwgc_data.gZhys.gDicDjCsxm
 																 where h.IsSameQd(canZhao)
 																 select h).FirstOrDefault<CostRecord>();
-									if (zaoJia_GC_Zhys != null)
+									if (foundRecord != null)
 									{
 										// This is a deep copy, so zeroing Zhhj below does not
 										// touch the opened project's data.
-										CostRecord zaoJia_GC_Zhys2 = zaoJia_GC_Zhys.DeepCopyObjectWithSerializable<CostRecord>();
-										if (zaoJia_GC_Zhys2 != null)
+										CostRecord recordCopy = foundRecord.DeepCopyObjectWithSerializable<CostRecord>();
+										if (recordCopy != null)
 										{
-											listfFind.Add(zaoJia_GC_Zhys2);
-											zhysByluDinge.Add(zaoJia_GC_Zhys2);
-											zaoJia_GC_Zhys2.Zhhj = decimal.Zero;
+											listfFind.Add(recordCopy);
+											zhysByluDinge.Add(recordCopy);
+											recordCopy.Zhhj = decimal.Zero;
 										}
 									}
 								}
@@ -311,164 +311,164 @@ namespace BeldeDor.Win.ZaoJia.Reports
 							// differences are zero.
 							if (fileInfo.xmcz)
 							{
-								this.gridBt[num6, "cols11" + gridrowindex] = 0;
-								this.gridBt[num6, "cols9" + gridrowindex] = 0;
-								this.gridBt[num6, "cols10" + gridrowindex] = 0;
-								this.gridBt[num6, "cols10" + gridrowindex] = 0;
-								this.gridBt[num6, "cols7" + gridrowindex] = 0;
-								this.gridBt[num6, "cols8" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols11" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols9" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols10" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols10" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols7" + gridrowindex] = 0;
+								this.gridBt[fileRow, "cols8" + gridrowindex] = 0;
 							}
 							else
 							{
-								decimal num7 = default(decimal);
-								decimal num8 = default(decimal);
-								decimal num9 = default(decimal);
-								if (this.gridBt[num6, "cols6" + num3] != null)
+								decimal refAmount = default(decimal);
+								decimal refQuantity = default(decimal);
+								decimal refPrice = default(decimal);
+								if (this.gridBt[fileRow, "cols6" + referenceIndex] != null)
 								{
-									num7 = this.gridBt[num6, "cols6" + num3].ToString().StringToDecimal();
+									refAmount = this.gridBt[fileRow, "cols6" + referenceIndex].ToString().StringToDecimal();
 								}
-								if (this.gridBt[num6, "cols4" + num3] != null)
+								if (this.gridBt[fileRow, "cols4" + referenceIndex] != null)
 								{
-									num8 = this.gridBt[num6, "cols4" + num3].ToString().StringToDecimal();
+									refQuantity = this.gridBt[fileRow, "cols4" + referenceIndex].ToString().StringToDecimal();
 								}
-								if (this.gridBt[num6, "cols5" + num3] != null)
+								if (this.gridBt[fileRow, "cols5" + referenceIndex] != null)
 								{
-									num9 = this.gridBt[num6, "cols5" + num3].ToString().StringToDecimal();
+									refPrice = this.gridBt[fileRow, "cols5" + referenceIndex].ToString().StringToDecimal();
 								}
 								// The item is missing from this file, so each value is the
 								// negative of the reference's: the whole amount counts as removed.
-								this.gridBt[num6, "cols11" + gridrowindex] = -num7;
-								this.gridBt[num6, "cols9" + gridrowindex] = -num8;
-								this.gridBt[num6, "cols10" + gridrowindex] = -num9;
-								this.gridBt[num6, "cols10" + gridrowindex] = -this.GetPclZero(num7);
-								this.gridBt[num6, "cols7" + gridrowindex] = -this.GetPclZero(num8);
-								this.gridBt[num6, "cols8" + gridrowindex] = -this.GetPclZero(num9);
+								this.gridBt[fileRow, "cols11" + gridrowindex] = -refAmount;
+								this.gridBt[fileRow, "cols9" + gridrowindex] = -refQuantity;
+								this.gridBt[fileRow, "cols10" + gridrowindex] = -refPrice;
+								this.gridBt[fileRow, "cols10" + gridrowindex] = -this.GetPclZero(refAmount);
+								this.gridBt[fileRow, "cols7" + gridrowindex] = -this.GetPclZero(refQuantity);
+								this.gridBt[fileRow, "cols8" + gridrowindex] = -this.GetPclZero(refPrice);
 							}
-							this.SetStyle(num6, gridrowindex, cellStyle, cellStyle3, cellStyle2);
-							num6++;
+							this.SetStyle(fileRow, gridrowindex, greenStyle, blackStyle, redStyle);
+							fileRow++;
 						}
-						foreach (CostRecord zaoJia_GC_Zhys3 in listfFind)
+						foreach (CostRecord matched in listfFind)
 						{
-							if (num6 >= this.gridBt.Rows.Count)
+							if (fileRow >= this.gridBt.Rows.Count)
 							{
 								this.gridBt.Rows.Add();
 							}
 							// A record with zero quantity, price and amount is flagged like a
 							// missing one.
-							if (zaoJia_GC_Zhys3.Yssl == decimal.Zero && zaoJia_GC_Zhys3.Zhdj == decimal.Zero && zaoJia_GC_Zhys3.Zhhj == decimal.Zero)
+							if (matched.Yssl == decimal.Zero && matched.Zhdj == decimal.Zero && matched.Zhhj == decimal.Zero)
 							{
-								string addDeleteFlag2 = this.GetAddDeleteFlag(fileInfo.xmlx);
-								if (!string.IsNullOrEmpty(addDeleteFlag2))
+								string addDeleteFlag = this.GetAddDeleteFlag(fileInfo.xmlx);
+								if (!string.IsNullOrEmpty(addDeleteFlag))
 								{
-									C1FlexGrid grid3 = this.gridBt;
-									grid3[num6, "cols12"] = string.Concat(new object[]
+									C1FlexGrid grid = this.gridBt;
+									grid[fileRow, "cols12"] = string.Concat(new object[]
 									{
-										grid3[num6, "cols12"],
+										grid[fileRow, "cols12"],
 										"  [",
-										addDeleteFlag2,
+										addDeleteFlag,
 										"]"
 									});
 								}
 							}
-							this.gridBt[num6, "cols4" + gridrowindex] = zaoJia_GC_Zhys3.Yssl;
-							this.gridBt[num6, "cols5" + gridrowindex] = zaoJia_GC_Zhys3.Zhdj;
-							this.gridBt[num6, "cols6" + gridrowindex] = zaoJia_GC_Zhys3.Zhhj;
-							if (this.gridBt[num6, "cols6" + num3] == null)
+							this.gridBt[fileRow, "cols4" + gridrowindex] = matched.Yssl;
+							this.gridBt[fileRow, "cols5" + gridrowindex] = matched.Zhdj;
+							this.gridBt[fileRow, "cols6" + gridrowindex] = matched.Zhhj;
+							if (this.gridBt[fileRow, "cols6" + referenceIndex] == null)
 							{
-								this.gridBt[num6, "cols11" + gridrowindex] = zaoJia_GC_Zhys3.Zhhj;
+								this.gridBt[fileRow, "cols11" + gridrowindex] = matched.Zhhj;
 							}
 							else
 							{
 								// Difference is this file minus the reference. Example: a
 								// reference amount of 200 against 250 gives 50.
-								this.gridBt[num6, "cols11" + gridrowindex] = (decimal)this.gridBt[num6, "cols6" + gridrowindex] - (decimal)this.gridBt[num6, "cols6" + num3];
+								this.gridBt[fileRow, "cols11" + gridrowindex] = (decimal)this.gridBt[fileRow, "cols6" + gridrowindex] - (decimal)this.gridBt[fileRow, "cols6" + referenceIndex];
 							}
-							if (this.gridBt[num6, "cols4" + num3] == null)
+							if (this.gridBt[fileRow, "cols4" + referenceIndex] == null)
 							{
-								this.gridBt[num6, "cols9" + gridrowindex] = zaoJia_GC_Zhys3.Yssl;
-							}
-							else
-							{
-								this.gridBt[num6, "cols9" + gridrowindex] = (decimal)this.gridBt[num6, "cols4" + gridrowindex] - (decimal)this.gridBt[num6, "cols4" + num3];
-							}
-							if (this.gridBt[num6, "cols5" + num3] == null)
-							{
-								this.gridBt[num6, "cols10" + gridrowindex] = zaoJia_GC_Zhys3.Zhdj;
+								this.gridBt[fileRow, "cols9" + gridrowindex] = matched.Yssl;
 							}
 							else
 							{
-								this.gridBt[num6, "cols10" + gridrowindex] = (decimal)this.gridBt[num6, "cols5" + gridrowindex] - (decimal)this.gridBt[num6, "cols5" + num3];
+								this.gridBt[fileRow, "cols9" + gridrowindex] = (decimal)this.gridBt[fileRow, "cols4" + gridrowindex] - (decimal)this.gridBt[fileRow, "cols4" + referenceIndex];
 							}
-							if (this.gridBt[num6, "cols4" + num3] == null || (decimal)this.gridBt[num6, "cols4" + num3] == decimal.Zero)
+							if (this.gridBt[fileRow, "cols5" + referenceIndex] == null)
 							{
-								this.gridBt[num6, "cols7" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[num6, "cols9" + gridrowindex]);
+								this.gridBt[fileRow, "cols10" + gridrowindex] = matched.Zhdj;
+							}
+							else
+							{
+								this.gridBt[fileRow, "cols10" + gridrowindex] = (decimal)this.gridBt[fileRow, "cols5" + gridrowindex] - (decimal)this.gridBt[fileRow, "cols5" + referenceIndex];
+							}
+							if (this.gridBt[fileRow, "cols4" + referenceIndex] == null || (decimal)this.gridBt[fileRow, "cols4" + referenceIndex] == decimal.Zero)
+							{
+								this.gridBt[fileRow, "cols7" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[fileRow, "cols9" + gridrowindex]);
 							}
 							else
 							{
 								// The ratio is the difference over the reference value, rounded to
 								// 4 places. Example: 50 / 200 = 0.25. A null or zero reference
 								// goes through GetPclZero instead of dividing.
-								this.gridBt[num6, "cols7" + gridrowindex] = Math.Round((decimal)this.gridBt[num6, "cols9" + gridrowindex] / (decimal)this.gridBt[num6, "cols4" + num3], 4);
+								this.gridBt[fileRow, "cols7" + gridrowindex] = Math.Round((decimal)this.gridBt[fileRow, "cols9" + gridrowindex] / (decimal)this.gridBt[fileRow, "cols4" + referenceIndex], 4);
 							}
-							if (this.gridBt[num6, "cols5" + num3] == null || (decimal)this.gridBt[num6, "cols5" + num3] == decimal.Zero)
+							if (this.gridBt[fileRow, "cols5" + referenceIndex] == null || (decimal)this.gridBt[fileRow, "cols5" + referenceIndex] == decimal.Zero)
 							{
-								this.gridBt[num6, "cols8" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[num6, "cols10" + gridrowindex]);
-							}
-							else
-							{
-								this.gridBt[num6, "cols8" + gridrowindex] = Math.Round((decimal)this.gridBt[num6, "cols10" + gridrowindex] / (decimal)this.gridBt[num6, "cols5" + num3], 4);
-							}
-							if (this.gridBt[num6, "cols6" + num3] == null || (decimal)this.gridBt[num6, "cols6" + num3] == decimal.Zero)
-							{
-								this.gridBt[num6, "cols10" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[num6, "cols11" + gridrowindex]);
+								this.gridBt[fileRow, "cols8" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[fileRow, "cols10" + gridrowindex]);
 							}
 							else
 							{
-								this.gridBt[num6, "cols10" + gridrowindex] = Math.Round((decimal)this.gridBt[num6, "cols11" + gridrowindex] / (decimal)this.gridBt[num6, "cols6" + num3], 4);
+								this.gridBt[fileRow, "cols8" + gridrowindex] = Math.Round((decimal)this.gridBt[fileRow, "cols10" + gridrowindex] / (decimal)this.gridBt[fileRow, "cols5" + referenceIndex], 4);
+							}
+							if (this.gridBt[fileRow, "cols6" + referenceIndex] == null || (decimal)this.gridBt[fileRow, "cols6" + referenceIndex] == decimal.Zero)
+							{
+								this.gridBt[fileRow, "cols10" + gridrowindex] = this.GetPclZero((decimal)this.gridBt[fileRow, "cols11" + gridrowindex]);
+							}
+							else
+							{
+								this.gridBt[fileRow, "cols10" + gridrowindex] = Math.Round((decimal)this.gridBt[fileRow, "cols11" + gridrowindex] / (decimal)this.gridBt[fileRow, "cols6" + referenceIndex], 4);
 							}
 							// Reaching this point with no ZaojiaProperty means the record came
 							// from the lookup above. Such a file's Cszj_List is always empty, so
 							// zhysByluDinge is non-null here. The amount columns are blanked
 							// because that copy's Zhhj was zeroed.
-							if (fileInfo.ZaojiaProperty == null && zhysByluDinge.Contains(zaoJia_GC_Zhys3))
+							if (fileInfo.ZaojiaProperty == null && zhysByluDinge.Contains(matched))
 							{
-								this.gridBt[num6, "cols6" + gridrowindex] = null;
-								this.gridBt[num6, "cols11" + gridrowindex] = null;
-								this.gridBt[num6, "cols10" + gridrowindex] = null;
+								this.gridBt[fileRow, "cols6" + gridrowindex] = null;
+								this.gridBt[fileRow, "cols11" + gridrowindex] = null;
+								this.gridBt[fileRow, "cols10" + gridrowindex] = null;
 							}
-							this.SetStyle(num6, gridrowindex, cellStyle, cellStyle3, cellStyle2);
+							this.SetStyle(fileRow, gridrowindex, greenStyle, blackStyle, redStyle);
 							if (_showDinge)
 							{
-								foreach (CostRecord zaoJia_GC_Zhys4 in zaoJia_GC_Zhys3.Children)
+								foreach (CostRecord child in matched.Children)
 								{
-									if (!(zaoJia_GC_Zhys4.Bh == "") || !(zaoJia_GC_Zhys4.Zhmc == ""))
+									if (!(child.Bh == "") || !(child.Zhmc == ""))
 									{
-										num6++;
-										if (num6 >= this.gridBt.Rows.Count)
+										fileRow++;
+										if (fileRow >= this.gridBt.Rows.Count)
 										{
 											this.gridBt.Rows.Add();
 										}
-										this.gridBt[num6, "cols4" + gridrowindex] = zaoJia_GC_Zhys4.Yssl;
-										this.gridBt[num6, "cols5" + gridrowindex] = zaoJia_GC_Zhys4.Zhdj;
-										this.gridBt[num6, "cols6" + gridrowindex] = zaoJia_GC_Zhys4.Zhhj;
+										this.gridBt[fileRow, "cols4" + gridrowindex] = child.Yssl;
+										this.gridBt[fileRow, "cols5" + gridrowindex] = child.Zhdj;
+										this.gridBt[fileRow, "cols6" + gridrowindex] = child.Zhhj;
 									}
 								}
 							}
-							num6++;
+							fileRow++;
 						}
 						// The next item starts below the tallest block any file wrote. Example: an
 						// item at row 6, where file A fills rows 6–7 and file B fills rows 6–8,
-						// leaves num2 at 9. A file that writes exactly to num2 still pushes it
+						// leaves nextItemRow at 9. A file that writes exactly to nextItemRow still pushes it
 						// down by one.
-						if (num6 > num2)
+						if (fileRow > nextItemRow)
 						{
-							num2 = num6;
+							nextItemRow = fileRow;
 						}
 						else
 						{
-							if (num6 == num2)
+							if (fileRow == nextItemRow)
 							{
-								num2++;
+								nextItemRow++;
 							}
 						}
 					}
@@ -477,49 +477,49 @@ namespace BeldeDor.Win.ZaoJia.Reports
 			// Each non-reference file lists its leftovers from the same starting row, side by
 			// side. Their differences equal their own values since the reference has nothing
 			// there. Files without ZaojiaProperty are skipped.
-			foreach (fileinfo fileInfo2 in this.Filelist)
+			foreach (fileinfo file in this.Filelist)
 			{
-				if (fileInfo2.ZaojiaProperty != null)
+				if (file.ZaojiaProperty != null)
 				{
-					if (!fileInfo2.xmcz)
+					if (!file.xmcz)
 					{
-						int gridrow = this.Filelist.IndexOf(fileInfo2) + 1;
+						int gridrow = this.Filelist.IndexOf(file) + 1;
 						string gridrowindex = gridrow.ToString();
-						int num10 = num2;
-						foreach (CostRecord zaoJia_GC_Zhys5 in fileInfo2.Cszj_List)
+						int leftoverRow = nextItemRow;
+						foreach (CostRecord leftover in file.Cszj_List)
 						{
-							if (num10 >= this.gridBt.Rows.Count)
+							if (leftoverRow >= this.gridBt.Rows.Count)
 							{
-								this.gridBt.Rows.Count = num10 + 1;
+								this.gridBt.Rows.Count = leftoverRow + 1;
 							}
-							this.gridBt[num10, "cols4" + gridrowindex] = zaoJia_GC_Zhys5.Yssl;
-							this.gridBt[num10, "cols5" + gridrowindex] = zaoJia_GC_Zhys5.Zhdj;
-							this.gridBt[num10, "cols6" + gridrowindex] = zaoJia_GC_Zhys5.Zhhj;
-							this.gridBt[num10, "cols9" + gridrowindex] = zaoJia_GC_Zhys5.Yssl;
-							this.gridBt[num10, "cols10" + gridrowindex] = zaoJia_GC_Zhys5.Zhdj;
-							this.gridBt[num10, "cols11" + gridrowindex] = zaoJia_GC_Zhys5.Zhhj;
-							this.gridBt[num10, "cols7" + gridrowindex] = this.GetPclZero(zaoJia_GC_Zhys5.Yssl);
-							this.gridBt[num10, "cols8" + gridrowindex] = this.GetPclZero(zaoJia_GC_Zhys5.Zhdj);
-							this.gridBt[num10, "cols10" + gridrowindex] = this.GetPclZero(zaoJia_GC_Zhys5.Zhhj);
-							this.SetStyle(num10, gridrowindex, cellStyle, cellStyle3, cellStyle2);
+							this.gridBt[leftoverRow, "cols4" + gridrowindex] = leftover.Yssl;
+							this.gridBt[leftoverRow, "cols5" + gridrowindex] = leftover.Zhdj;
+							this.gridBt[leftoverRow, "cols6" + gridrowindex] = leftover.Zhhj;
+							this.gridBt[leftoverRow, "cols9" + gridrowindex] = leftover.Yssl;
+							this.gridBt[leftoverRow, "cols10" + gridrowindex] = leftover.Zhdj;
+							this.gridBt[leftoverRow, "cols11" + gridrowindex] = leftover.Zhhj;
+							this.gridBt[leftoverRow, "cols7" + gridrowindex] = this.GetPclZero(leftover.Yssl);
+							this.gridBt[leftoverRow, "cols8" + gridrowindex] = this.GetPclZero(leftover.Zhdj);
+							this.gridBt[leftoverRow, "cols10" + gridrowindex] = this.GetPclZero(leftover.Zhhj);
+							this.SetStyle(leftoverRow, gridrowindex, greenStyle, blackStyle, redStyle);
 							if (_showDinge)
 							{
-								foreach (CostRecord zaoJia_GC_Zhys6 in zaoJia_GC_Zhys5.Children)
+								foreach (CostRecord child in leftover.Children)
 								{
-									if (!(zaoJia_GC_Zhys6.Bh == "") || !(zaoJia_GC_Zhys6.Zhmc == ""))
+									if (!(child.Bh == "") || !(child.Zhmc == ""))
 									{
-										num10++;
-										if (num10 >= this.gridBt.Rows.Count)
+										leftoverRow++;
+										if (leftoverRow >= this.gridBt.Rows.Count)
 										{
 											this.gridBt.Rows.Add();
 										}
-										this.gridBt[num10, "cols4" + gridrowindex] = zaoJia_GC_Zhys6.Yssl;
-										this.gridBt[num10, "cols5" + gridrowindex] = zaoJia_GC_Zhys6.Zhdj;
-										this.gridBt[num10, "cols6" + gridrowindex] = zaoJia_GC_Zhys6.Zhhj;
+										this.gridBt[leftoverRow, "cols4" + gridrowindex] = child.Yssl;
+										this.gridBt[leftoverRow, "cols5" + gridrowindex] = child.Zhdj;
+										this.gridBt[leftoverRow, "cols6" + gridrowindex] = child.Zhhj;
 									}
 								}
 							}
-							num10++;
+							leftoverRow++;
 						}
 					}
 				}
@@ -528,103 +528,103 @@ namespace BeldeDor.Win.ZaoJia.Reports
 			decimal totalMoney = default(decimal);
 			// Header rows whose text in these columns contains "-" are rewritten using the
 			// reference file's xmlx.
-			for (int j = 1; j < num; j++)
+			for (int j = 1; j < firstDataRow; j++)
 			{
 				if (this.gridBt[j, "cols9"] != null && this.gridBt[j, "cols9"].ToString().Contains("-"))
 				{
-					this.gridBt[j, "cols9"] = OperateView.GetJdAutoRowsStr(fileinfo.xmlx + this.gridBt[j, "cols9"]);
+					this.gridBt[j, "cols9"] = OperateView.GetJdAutoRowsStr(referenceFile.xmlx + this.gridBt[j, "cols9"]);
 				}
 				if (this.gridBt[j, "cols10"] != null && this.gridBt[j, "cols10"].ToString().Contains("-"))
 				{
-					this.gridBt[j, "cols10"] = OperateView.GetJdAutoRowsStr(fileinfo.xmlx + this.gridBt[j, "cols10"]);
+					this.gridBt[j, "cols10"] = OperateView.GetJdAutoRowsStr(referenceFile.xmlx + this.gridBt[j, "cols10"]);
 				}
 				if (this.gridBt[j, "cols1"] != null && this.gridBt[j, "cols1"].ToString().Contains("-"))
 				{
-					this.gridBt[j, "cols1"] = OperateView.GetJdAutoRowsStr(fileinfo.xmlx + this.gridBt[j, "cols1"]);
+					this.gridBt[j, "cols1"] = OperateView.GetJdAutoRowsStr(referenceFile.xmlx + this.gridBt[j, "cols1"]);
 				}
 			}
 			// The cols12 flags were built with leading spaces, hence the trim.
-			for (int k = num; k < this.gridBt.Rows.Count; k++)
+			for (int k = firstDataRow; k < this.gridBt.Rows.Count; k++)
 			{
-				this.gridBt[k, "cols9"] = this.gridBt[k, "cols4" + num3];
-				this.gridBt[k, "cols10"] = this.gridBt[k, "cols5" + num3];
-				this.gridBt[k, "cols1"] = this.gridBt[k, "cols6" + num3];
+				this.gridBt[k, "cols9"] = this.gridBt[k, "cols4" + referenceIndex];
+				this.gridBt[k, "cols10"] = this.gridBt[k, "cols5" + referenceIndex];
+				this.gridBt[k, "cols1"] = this.gridBt[k, "cols6" + referenceIndex];
 				if (this.gridBt[k, "cols12"] != null)
 				{
 					this.gridBt[k, "cols12"] = this.gridBt[k, "cols12"].ToString().Trim();
 				}
 			}
 			this.gridBt.Rows.Add();
-			int num11 = this.gridBt.Rows.Count - 1;
+			int totalRow = this.gridBt.Rows.Count - 1;
 			// The reference total must be known before the other files' totals, so it is computed
 			// in a separate, earlier pass.
-			foreach (fileinfo fileinfo6 in this.Filelist)
+			foreach (fileinfo file in this.Filelist)
 			{
-				if (fileinfo6.xmcz)
+				if (file.xmcz)
 				{
-					this.gridBt[num11, "cols2"] = "(The project itself)";
+					this.gridBt[totalRow, "cols2"] = "(The project itself)";
 					decimal tmpMoney = default(decimal);
-					for (int n = num; n < this.gridBt.Rows.Count; n++)
+					for (int n = firstDataRow; n < this.gridBt.Rows.Count; n++)
 					{
-						if (this.gridBt[n, "cols6" + num3] != null)
+						if (this.gridBt[n, "cols6" + referenceIndex] != null)
 						{
-							tmpMoney += (decimal)this.gridBt[n, "cols6" + num3];
+							tmpMoney += (decimal)this.gridBt[n, "cols6" + referenceIndex];
 						}
 					}
 					// A merged-summary file with a zero total shows blanks rather than zeros.
-					if (this.xmlx_IsMergedHzCell(fileinfo6) && tmpMoney == decimal.Zero)
+					if (this.xmlx_IsMergedHzCell(file) && tmpMoney == decimal.Zero)
 					{
-						this.gridBt[num11, "cols1"] = null;
-						this.gridBt[num11, "cols11" + num3] = null;
-						this.gridBt[num11, "cols10" + num3] = null;
-						this.gridBt[num11, "cols6" + num3] = null;
+						this.gridBt[totalRow, "cols1"] = null;
+						this.gridBt[totalRow, "cols11" + referenceIndex] = null;
+						this.gridBt[totalRow, "cols10" + referenceIndex] = null;
+						this.gridBt[totalRow, "cols6" + referenceIndex] = null;
 					}
 					else
 					{
-						this.gridBt[num11, "cols1"] = tmpMoney;
-						this.gridBt[num11, "cols11" + num3] = 0;
-						this.gridBt[num11, "cols10" + num3] = 0;
-						this.gridBt[num11, "cols6" + num3] = tmpMoney;
+						this.gridBt[totalRow, "cols1"] = tmpMoney;
+						this.gridBt[totalRow, "cols11" + referenceIndex] = 0;
+						this.gridBt[totalRow, "cols10" + referenceIndex] = 0;
+						this.gridBt[totalRow, "cols6" + referenceIndex] = tmpMoney;
 					}
 					origenTotalMoney = tmpMoney;
 				}
 			}
-			foreach (fileinfo fileInfo3 in this.Filelist)
+			foreach (fileinfo file in this.Filelist)
 			{
-				if (!fileInfo3.xmcz)
+				if (!file.xmcz)
 				{
-					int num12 = this.Filelist.IndexOf(fileInfo3) + 1;
-					string gridrowindex = num12.ToString();
+					int gridrow = this.Filelist.IndexOf(file) + 1;
+					string gridrowindex = gridrow.ToString();
 					decimal tmpMoney = default(decimal);
-					for (int m = num; m < this.gridBt.Rows.Count; m++)
+					for (int m = firstDataRow; m < this.gridBt.Rows.Count; m++)
 					{
 						if (this.gridBt[m, "cols6" + gridrowindex] != null)
 						{
 							tmpMoney += (decimal)this.gridBt[m, "cols6" + gridrowindex];
 						}
 					}
-					if (this.xmlx_IsMergedHzCell(fileInfo3) && tmpMoney == decimal.Zero)
+					if (this.xmlx_IsMergedHzCell(file) && tmpMoney == decimal.Zero)
 					{
-						this.gridBt[num11, "cols6" + gridrowindex] = null;
-						this.gridBt[num11, "cols11" + gridrowindex] = null;
-						this.gridBt[num11, "cols10" + gridrowindex] = null;
+						this.gridBt[totalRow, "cols6" + gridrowindex] = null;
+						this.gridBt[totalRow, "cols11" + gridrowindex] = null;
+						this.gridBt[totalRow, "cols10" + gridrowindex] = null;
 					}
 					else
 					{
 						totalMoney = tmpMoney;
-						this.gridBt[num11, "cols6" + gridrowindex] = tmpMoney;
-						this.gridBt[num11, "cols11" + gridrowindex] = totalMoney - origenTotalMoney;
+						this.gridBt[totalRow, "cols6" + gridrowindex] = tmpMoney;
+						this.gridBt[totalRow, "cols11" + gridrowindex] = totalMoney - origenTotalMoney;
 						// Example: a reference total of 1000 against 1100 gives a difference of
 						// 100 and a ratio of 0.1. A zero reference total uses GetPclZero.
-						this.gridBt[num11, "cols10" + gridrowindex] = (origenTotalMoney != decimal.Zero) ? Math.Round((totalMoney - origenTotalMoney) / origenTotalMoney, 4) : this.GetPclZero(totalMoney - origenTotalMoney);
+						this.gridBt[totalRow, "cols10" + gridrowindex] = (origenTotalMoney != decimal.Zero) ? Math.Round((totalMoney - origenTotalMoney) / origenTotalMoney, 4) : this.GetPclZero(totalMoney - origenTotalMoney);
 					}
-					this.SetStyle(num11, gridrowindex, cellStyle, cellStyle3, cellStyle2);
+					this.SetStyle(totalRow, gridrowindex, greenStyle, blackStyle, redStyle);
 				}
 			}
 			// Scanning bottom-up keeps unvisited row indexes stable when a row is removed. A row
 			// goes only if every column from 1 on is empty. Column 0 is ignored since drawing
 			// fills it with the row number.
-			for (int i = this.gridBt.Rows.Count - 1; i >= num; i--)
+			for (int i = this.gridBt.Rows.Count - 1; i >= firstDataRow; i--)
 			{
 				for (int j = 1; j < this.gridBt.Cols.Count; j++)
 				{
