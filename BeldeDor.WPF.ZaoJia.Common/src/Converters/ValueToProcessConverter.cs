@@ -54,14 +54,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
             {
                 // The value must be boxed as a double; an int or a string fails the check above
                 // and throws.
-                double num = (double)value;
+                double progress = (double)value;
                 // The parameter gives the gauge size, and the centre and radius are both half of
                 // it, so "200" draws around (100,100) with radius 100.
                 double pad = double.Parse((string)parameter);
                 this.strokeThickness = pad / 2;
                 this.point = new System.Windows.Point(strokeThickness, strokeThickness);
                 //先确定目标数字  
-                return this.CreateAndDrawDrawingGroupBrush(num, 100, strokeThickness, strokeThickness, 8, 1);
+                return this.CreateAndDrawDrawingGroupBrush(progress, 100, strokeThickness, strokeThickness, 8, 1);
             }
             else
                 throw new ArgumentException();
@@ -93,9 +93,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
         /// <param name="endPoint">结束线段坐标</param>  
         /// <param name="r">圆半径</param>  
         /// <param name="r2">线段半径</param>  
-        /// <param name="flag">大小弧线</param>  
+        /// <param name="isLargeArc">大小弧线</param>  
         private System.Windows.Media.Geometry GetGeometry(System.Windows.Point sPoint, System.Windows.Point alvoRio, System.Windows.Point iPoint,
-            System.Windows.Point endPoint, double r, double r2, bool flag)
+            System.Windows.Point endPoint, double r, double r2, bool isLargeArc)
         {
             // Builds a closed ring segment: the outer arc runs clockwise, a line goes inward, and
             // the inner arc runs back counterclockwise to close the band.
@@ -106,7 +106,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
             pathFigure.Segments.Add(new System.Windows.Media.ArcSegment
             {
                 Point = alvoRio,
-                IsLargeArc = flag,
+                IsLargeArc = isLargeArc,
                 Size = new System.Windows.Size(r, r),
                 SweepDirection = System.Windows.Media.SweepDirection.Clockwise
             });
@@ -114,7 +114,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
             pathFigure.Segments.Add(new System.Windows.Media.ArcSegment
             {
                 Point = iPoint,
-                IsLargeArc = flag,
+                IsLargeArc = isLargeArc,
                 Size = new System.Windows.Size(r2, r2),
                 SweepDirection = System.Windows.Media.SweepDirection.Counterclockwise
             });
@@ -126,29 +126,29 @@ namespace BeldeDor.WPF.ZaoJia.Common.Converters
 
         private System.Windows.Media.Geometry CreateGeomtry(double value, double maximum, double radius, double radius2, double r, double r2)
         {
-            bool flag = false;
+            bool isLargeArc = false;
             // Not clamped, so values above the maximum give more than 360 degrees and the arc ends
             // wrap.
-            double num1 = value / maximum;
+            double ratio = value / maximum;
             // Cached here because Draw reads returnData for the label after this call, so
             // CreateGeomtry must run before the text is built.
-            this.returnData = string.Format("{0:n0}%", Math.Round(num1 * 100));
-            double num = num1 * 360;
+            this.returnData = string.Format("{0:n0}%", Math.Round(ratio * 100));
+            double angle = ratio * 360;
             // The large-arc flag is needed once the sweep passes 180 degrees; at 75 the sweep is
             // 270 degrees and the flag is true.
-            if (num > 180) flag = true;
+            if (angle > 180) isLargeArc = true;
 
             double outerRadius = radius;
             // With radius 100, r 8 and r2 1 the inner radius is 93, which gives the 7-unit band.
             double innerRadius = radius - r + r2;
 
             System.Windows.Point startPoint = GetStartxy(this.point, outerRadius, 0);
-            System.Windows.Point endPoint = GetStartxy(this.point, outerRadius, num);
+            System.Windows.Point endPoint = GetStartxy(this.point, outerRadius, angle);
             System.Windows.Point innerPoint = GetStartxy(this.point, innerRadius, 0);
-            System.Windows.Point endInnerPoint = GetStartxy(this.point, innerRadius, num);
+            System.Windows.Point endInnerPoint = GetStartxy(this.point, innerRadius, angle);
 
             //返回几何形状  
-            return GetGeometry(startPoint, endPoint, innerPoint, endInnerPoint, outerRadius, innerRadius, flag);
+            return GetGeometry(startPoint, endPoint, innerPoint, endInnerPoint, outerRadius, innerRadius, isLargeArc);
         }
         private void Draw(System.Windows.Media.DrawingContext context, double value, double maximum, double radius, double radius2, double r, double r2)
         {
