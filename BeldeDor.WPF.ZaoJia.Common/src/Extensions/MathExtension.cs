@@ -20,90 +20,90 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             {
                 return "";
             }
-            string str = "";
-            str = money;
+            string integerPart = "";
+            integerPart = money;
             // Only the integer part is measured against the 16-digit limit, so the decimals do not
             // count toward it.
-            if (str.IndexOf(".") > 0)
+            if (integerPart.IndexOf(".") > 0)
             {
-                str = str.Substring(0, str.IndexOf("."));
+                integerPart = integerPart.Substring(0, integerPart.IndexOf("."));
             }
-            if (str.Length > 16)
+            if (integerPart.Length > 16)
             {
                 MessageBox.Show("参数过大，无法正确转换金额", "系统提示", MessageBoxButton.OK, MessageBoxImage.Information);
                 return "";
             }
             // Parsing the two-decimal text fixes the amount at cents before any digits are read.
-            string x = string.Format("{0:0.00}", decimal.Parse(money));
-            decimal num = decimal.Parse(x);
-            if (num == decimal.Zero)
+            string amountText = string.Format("{0:0.00}", decimal.Parse(money));
+            decimal amount = decimal.Parse(amountText);
+            if (amount == decimal.Zero)
             {
                 return "零元整";
             }
-            if (num < decimal.Zero)
+            if (amount < decimal.Zero)
             {
-                x = string.Format("{0:0.00}", Math.Abs(num));
+                amountText = string.Format("{0:0.00}", Math.Abs(amount));
             }
-            string text = "";
-            for (int i = 0; i <= x.Length - 4; i++)
+            string chinese = "";
+            for (int i = 0; i <= amountText.Length - 4; i++)
             {
-                string text2 = text;
+                string prefix = chinese;
                 // Each integer digit is followed by a unit taken from the table, counted by that
-                // digit's distance from the decimal point, since x always carries exactly two
+                // digit's distance from the decimal point, since amountText always carries exactly two
                 // decimals.
-                text = text2 + x.Substring(i, 1) + "元拾佰仟万拾佰仟亿拾佰仟万拾佰仟".Substring(x.Length - 4 - i, 1);
+                chinese = prefix + amountText.Substring(i, 1) + "元拾佰仟万拾佰仟亿拾佰仟万拾佰仟".Substring(amountText.Length - 4 - i, 1);
             }
-            if (x.Substring(x.Length - 3, 3) != ".00")
+            if (amountText.Substring(amountText.Length - 3, 3) != ".00")
             {
-                text = string.Concat(new string[]
+                chinese = string.Concat(new string[]
                 {
-                    text,
-                    x.Substring(x.Length - 2, 1),
+                    chinese,
+                    amountText.Substring(amountText.Length - 2, 1),
                     "角",
-                    x.Substring(x.Length - 1, 1),
+                    amountText.Substring(amountText.Length - 1, 1),
                     "分"
                 });
             }
             else
             {
-                text += "整";
+                chinese += "整";
             }
-            text = text.Replace("0仟", "0");
-            text = text.Replace("0佰", "0");
-            text = text.Replace("0拾", "0");
-            text = text.Replace("0角", "0");
+            chinese = chinese.Replace("0仟", "0");
+            chinese = chinese.Replace("0佰", "0");
+            chinese = chinese.Replace("0拾", "0");
+            chinese = chinese.Replace("0角", "0");
             // Runs of zeros are collapsed repeatedly, because a single Replace pass can leave new
             // adjacent pairs behind.
-            while (text != text.Replace("00", "0"))
+            while (chinese != chinese.Replace("00", "0"))
             {
-                text = text.Replace("00", "0");
+                chinese = chinese.Replace("00", "0");
             }
             // A zero just before 亿 or 万 is removed so the section unit stands alone.
-            text = text.Replace("0亿", "亿");
-            text = text.Replace("0万", "万");
+            chinese = chinese.Replace("0亿", "亿");
+            chinese = chinese.Replace("0万", "万");
             // For two-digit amounts the leading 壹 is dropped. For example, 15 reads 拾伍 rather than
             // 壹拾伍.
-            if (x.Length == 5 && text.Substring(0, 1) == "1")
+            if (amountText.Length == 5 && chinese.Substring(0, 1) == "1")
             {
-                text = text.Substring(1, text.Length - 1);
+                chinese = chinese.Substring(1, chinese.Length - 1);
             }
-            if (x.Length == 4)
+            if (amountText.Length == 4)
             {
-                text = text.Replace("0元", "");
+                chinese = chinese.Replace("0元", "");
             }
             else
             {
-                text = text.Replace("0元", "元");
+                chinese = chinese.Replace("0元", "元");
             }
             for (int j = 0; j <= 9; j++)
             {
-                text = text.Replace("0123456789".Substring(j, 1), "零壹贰叁肆伍陆柒捌玖".Substring(j, 1));
+                chinese = chinese.Replace("0123456789".Substring(j, 1), "零壹贰叁肆伍陆柒捌玖".Substring(j, 1));
             }
-            if (num < decimal.Zero)
+            if (amount < decimal.Zero)
             {
-                text = "负" + text;
+                chinese = "负" + chinese;
             }
-            return text;
+            return chinese;
         }
         #endregion
         #region 数字转换为中文(亿万元角分)
@@ -120,35 +120,35 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             string[] strBigs = { "", "十", "百", "千", "万", "十", "百", "千", "亿", "十", "百", "千", "万" };
             string[] bigs = strBigs;
             string[] smallNumbers = { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九", "十" };
-            var str = "";
-            var num = 0;
+            var result = "";
+            var digit = 0;
             for (var i = 0; i < strNumber.Length; i++)
             {
                 // Digits are read from the right, so i is the place value and picks the unit from
                 // bigs, with 0 being ones and 4 being 万.
-                num = int.Parse(strNumber[strNumber.Length - 1 - i].ToString());
-                if (num != 0) str = str.Insert(0, smallNumbers[num] + bigs[i]);
+                digit = int.Parse(strNumber[strNumber.Length - 1 - i].ToString());
+                if (digit != 0) result = result.Insert(0, smallNumbers[digit] + bigs[i]);
                 else
                 {
                     // At every fourth place the section unit (万 or 亿) is written even when the
                     // digit is zero, so the grouping marker stays in place.
-                    if (i % 4 == 0) str = str.Insert(0, bigs[i]);
+                    if (i % 4 == 0) result = result.Insert(0, bigs[i]);
                     else
                     {
                         // A single 零 is inserted only when something follows it and that something
                         // is not already a 零 or a unit. For example, "1005" gives 一千零五 rather than
                         // 一千零零五.
-                        if (str.Length > 0 && str.Substring(0, 1) != smallNumbers[0])
+                        if (result.Length > 0 && result.Substring(0, 1) != smallNumbers[0])
                         {
-                            if (!bigs.Any(o => o == str.Substring(0, 1)))
+                            if (!bigs.Any(o => o == result.Substring(0, 1)))
                             {
-                                str = str.Insert(0, smallNumbers[0]);
+                                result = result.Insert(0, smallNumbers[0]);
                             }
                         }
                     }
                 }
             }
-            return str;
+            return result;
         }
         #endregion
         #region 获取小数点位数
@@ -211,11 +211,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
         /// 去除小数点后面的零
         /// </summary>
         /// <returns></returns>
-        public static string RemoveTailZero(decimal b)
+        public static string RemoveTailZero(decimal value)
         {
             // For example, 1.2500 gives "1.25" and 2.00 gives "2". Text with no decimal point is
             // returned as it is.
-            var str = b.ToString();
+            var str = value.ToString();
             if (str.IndexOf(".") < 0) return str;
             var length = str.Length;
             int i = 0;
@@ -272,19 +272,19 @@ namespace BeldeDor.WPF.ZaoJia.Common.Extensions
             return v;
         }
 
-        private static decimal RoundAwayFromZero(decimal b, int c)
+        private static decimal RoundAwayFromZero(decimal value, int decimals)
         {
-            if (b >= 0)
-                return Math.Round(b, c, MidpointRounding.AwayFromZero);
+            if (value >= 0)
+                return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
             else
-                return Math.Round(b + 5 / (decimal)Math.Pow(10, c + 1), c, MidpointRounding.AwayFromZero);
+                return Math.Round(value + 5 / (decimal)Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
         }
-        private static double RoundAwayFromZero(double b, int c)
+        private static double RoundAwayFromZero(double value, int decimals)
         {
-            if (b >= 0)
-                return Math.Round(b, c, MidpointRounding.AwayFromZero);
+            if (value >= 0)
+                return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
             else
-                return Math.Round(b + 5 / Math.Pow(10, c + 1), c, MidpointRounding.AwayFromZero);
+                return Math.Round(value + 5 / Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
         }
         #endregion
         #region 字符串类型转换为int
