@@ -15,13 +15,13 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
     public class ExcelHelper
     {
         #region 基本的导入导出方法
-        private void Export(Action<C1XLBook> action, string b)
+        private void Export(Action<C1XLBook> action, string fileName)
         {
             // The save dialog only opens if unrestricted file IO permission is granted. Otherwise
             // the user only sees a message.
             if (ExcelHelper.IsSecurityValid(new System.Security.Permissions.FileIOPermission(System.Security.Permissions.PermissionState.Unrestricted)))
             {
-                SaveFile(action, b);
+                SaveFile(action, fileName);
             }
             else
             {
@@ -38,101 +38,101 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         public void Save(C1FlexGrid Fg, string FileName, string Title)
         {
             this.Export(delegate (C1XLBook book) {
-                XLStyle style = new XLStyle(book) {
+                XLStyle titleStyle = new XLStyle(book) {
                     AlignHorz = XLAlignHorzEnum.Center,
                     AlignVert = XLAlignVertEnum.Center,
                     Font = new XLFont("楷体", 14f, true, false)
                 };
-                XLStyle style2 = new XLStyle(book) { AlignHorz = XLAlignHorzEnum.Center, 
+                XLStyle headerStyle = new XLStyle(book) { AlignHorz = XLAlignHorzEnum.Center, 
                     AlignVert = XLAlignVertEnum.Center, 
                     BorderBottom = XLLineStyleEnum.Thin, 
                     BorderLeft = XLLineStyleEnum.Thin, 
                     BorderTop = XLLineStyleEnum.Thin, 
                     BorderRight = XLLineStyleEnum.Thin 
                 };
-                XLStyle style3 = new XLStyle(book) 
+                XLStyle cellStyle = new XLStyle(book) 
                 { 
                     BorderBottom = XLLineStyleEnum.Thin, 
                     BorderLeft = XLLineStyleEnum.Thin, 
                     BorderTop = XLLineStyleEnum.Thin, 
                     BorderRight = XLLineStyleEnum.Thin 
                 };
-                int count = Fg.Columns.Count;
-                int num2 = Fg.Rows.Count;
+                int colCount = Fg.Columns.Count;
+                int rowCount = Fg.Rows.Count;
                 XLSheet sheet = book.Sheets[0];
                 // If the grid has no columns or no rows, nothing is written, but the book is still
                 // saved with its blank first sheet.
-                if ((count != 0) && (num2 != 0))
+                if ((colCount != 0) && (rowCount != 0))
                 {
                     // The title spans only the visible columns: one row starting at cell (0,0), as
                     // wide as all columns minus hidden ones. With 10 columns of which 2 are
                     // hidden, it covers 8 sheet columns.
-                    XLCellRange range = sheet.MergedCells.Add(0, 0, 1, count - Fg.Columns.Where<Column>(delegate (Column o) {
+                    XLCellRange range = sheet.MergedCells.Add(0, 0, 1, colCount - Fg.Columns.Where<Column>(delegate (Column o) {
                         return !o.Visible;
                     }).Count<Column>());
                     range.Value = Title;
-                    range.Style = style;
+                    range.Style = titleStyle;
                     sheet.Rows[0].Height = 500;
-                    int num3 = 0;
-                    for (int i = 0; i < count; i++)
+                    int hiddenCount = 0;
+                    for (int i = 0; i < colCount; i++)
                     {
                         if (Fg.Columns[i].Visible)
                         {
-                            // num3 counts the hidden columns seen so far, so i - num3 packs
+                            // hiddenCount counts the hidden columns seen so far, so i - hiddenCount packs
                             // visible columns together with no gaps. Grid column 3 with one hidden
                             // column before it goes to sheet column 2.
-                            sheet.Columns[i - num3].Width = Convert.ToInt32(Fg.Columns[i].Width.Value) * 15;
+                            sheet.Columns[i - hiddenCount].Width = Convert.ToInt32(Fg.Columns[i].Width.Value) * 15;
                             // The width is the grid width times 15, with a floor of 0x5dc. A grid
                             // width of 80 gives 1200, which is raised to 0x5dc.
-                            if (sheet.Columns[i - num3].Width < 0x5dc)
+                            if (sheet.Columns[i - hiddenCount].Width < 0x5dc)
                             {
-                                sheet.Columns[i - num3].Width = 0x5dc;
+                                sheet.Columns[i - hiddenCount].Width = 0x5dc;
                             }
                             // The header text falls back from Header to BoundPropertyName to
                             // ColumnName. If all three are null, the cell stays empty but still
                             // gets the header style.
                             if (Fg.Columns[i].Header != null)
                             {
-                                sheet[1, i - num3].Value = Fg.Columns[i].Header;
+                                sheet[1, i - hiddenCount].Value = Fg.Columns[i].Header;
                             }
                             else if (Fg.Columns[i].BoundPropertyName != null)
                             {
-                                sheet[1, i - num3].Value = Fg.Columns[i].BoundPropertyName;
+                                sheet[1, i - hiddenCount].Value = Fg.Columns[i].BoundPropertyName;
                             }
                             else if (Fg.Columns[i].ColumnName != null)
                             {
-                                sheet[1, i - num3].Value = Fg.Columns[i].ColumnName;
+                                sheet[1, i - hiddenCount].Value = Fg.Columns[i].ColumnName;
                             }
 
-                            sheet[1, i - num3].Style = style2;
+                            sheet[1, i - hiddenCount].Style = headerStyle;
                             // Grid row r is written to sheet row r + 2, because rows 0 and 1 hold
                             // the title and the headers.
-                            for (int j = 2; j < (num2 + 2); j++)
+                            for (int j = 2; j < (rowCount + 2); j++)
                             {
-                                sheet[j, i - num3].Value = Fg.Cells[j - 2, i];
-                                sheet[j, i - num3].Style = style3;
+                                sheet[j, i - hiddenCount].Value = Fg.Cells[j - 2, i];
+                                sheet[j, i - hiddenCount].Style = cellStyle;
                             }
                         }
                         else
                         {
-                            num3++;
+                            hiddenCount++;
                         }
                     }
                 }
             }, FileName);
         }
-        private static void SaveFile(Action<C1XLBook> action, string b)
+        private static void SaveFile(Action<C1XLBook> action, string fileName)
         {
             SaveFileDialog dialog = new SaveFileDialog
             {
                 Filter = "Excel Files(*.xls)|*.xls|Excel Files(*.xlsx)|*.xlsx",
                 DefaultExt = ".xls",
-                FileName = b
+                FileName = fileName
             };
-            bool? nullable = dialog.ShowDialog();
+            bool? dialogResult = dialog.ShowDialog();
             // ShowDialog returns a nullable bool, so only an explicit true continues. Cancel or
             // null does nothing and shows no message.
-            if (nullable.GetValueOrDefault() && nullable.HasValue)
+            if (dialogResult.GetValueOrDefault() && dialogResult.HasValue)
             {
                 // Errors thrown while the sheet is being filled also land in this catch, because
                 // the action runs inside the try.
