@@ -59,7 +59,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
 
 
 
-            string text = string.Empty;
+            string pageText = string.Empty;
             // With IsReadText false the page text stays empty and no text from above the table is
             // added.
             if (IsReadText)
@@ -67,7 +67,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 PdfTextExtractor textExtractor = new PdfTextExtractor(pdf.Pages[pageIndex]);
                 PdfTextExtractOptions textExtractOptions = new PdfTextExtractOptions();
                 textExtractOptions.IsExtractAllText = true;//这里一种是结构化处理，一种是按照布局处理
-                text = textExtractor.ExtractText(textExtractOptions);
+                pageText = textExtractor.ExtractText(textExtractOptions);
             }
             PdfTable[] tables = extractor.ExtractTable(pageIndex);
             if (tables != null && tables.Length > 0)
@@ -76,10 +76,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 if (IsReadText)
                 {
                     // Only the first table is checked for text above it.
-                    PdfTable table23 = tables[0];
+                    PdfTable firstTable = tables[0];
 
-                    int rowcount = table23.GetRowCount();
-                    int colcount = table23.GetColumnCount();
+                    int rowcount = firstTable.GetRowCount();
+                    int colcount = firstTable.GetColumnCount();
 
                     if (rowcount > 0 && colcount > 0)
                     {
@@ -88,15 +88,15 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                         string strRegex = @"(0\.(\d)+)|(1(\.0)?)";//表格嵌套的判断
                         // Cuts the first cell at the first number such as 0.25 or 1, so only its
                         // leading words are looked up in the page text.
-                        string[] FirstCell = Regex.Split(table23.GetText(0, 0), strRegex);
+                        string[] FirstCell = Regex.Split(firstTable.GetText(0, 0), strRegex);
                         // The text counts as extra only when the first cell's leading part is
                         // found after the start of the page text; a match at position 0 means
                         // nothing sits above the table.
-                        if (text.IndexOf(FirstCell[0]) > 0)
+                        if (pageText.IndexOf(FirstCell[0]) > 0)
                         {
                             IsaddExtraText = true;
-                            text = text.Substring(0, text.IndexOf(FirstCell[0]));//第一个单元格内嵌的部分不需要
-                            addtabletext = text.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);//第一个单元格前的文字作为表格的第一列
+                            pageText = pageText.Substring(0, pageText.IndexOf(FirstCell[0]));//第一个单元格内嵌的部分不需要
+                            addtabletext = pageText.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);//第一个单元格前的文字作为表格的第一列
                         }
 
                         if (IsaddExtraText)
@@ -123,12 +123,12 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                     {
                                         for (int j = i; j < addtabletext.Length; j++)
                                         {
-                                            var addrowtext2 = addtabletext[j];
-                                            var listcell2 = Regex.Split(addrowtext2, @"\s{1,}", RegexOptions.IgnoreCase).Where(h => !string.IsNullOrEmpty(h)).Select(h => h.Trim()).ToList();
-                                            if (listcell2.Any())
+                                            var remainingRowText = addtabletext[j];
+                                            var remainingRowCells = Regex.Split(remainingRowText, @"\s{1,}", RegexOptions.IgnoreCase).Where(h => !string.IsNullOrEmpty(h)).Select(h => h.Trim()).ToList();
+                                            if (remainingRowCells.Any())
                                             {
-                                                int firstCharIndex = addrowtext2.IndexOf(addrowtext2.FirstOrDefault(h => h != ' '));
-                                                string[] noteParts = Regex.Split(addrowtext2, strRegex);
+                                                int firstCharIndex = remainingRowText.IndexOf(remainingRowText.FirstOrDefault(h => h != ' '));
+                                                string[] noteParts = Regex.Split(remainingRowText, strRegex);
                                                 if (noteParts.Any())//表格最后这行有说明数据
                                                 {
                                                     // Only lines whose first non-space character is less
@@ -137,7 +137,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                                                     // title cell.
                                                     if ((firstCharIndex - intindexofend) < 5)
                                                     {
-                                                        TableTitle.ListStr[intindex] += listcell2[0];
+                                                        TableTitle.ListStr[intindex] += remainingRowCells[0];
                                                     }
                                                 }
                                             }
@@ -185,9 +185,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                         Row_list.Add(new LocationTextExtractionStrategyEx.TextInfo());
                         for (int j = 0; j < colCount; j++)
                         {
-                            var text2 = table.GetText(i, j);
+                            var cellText = table.GetText(i, j);
                             PadAllRows(Row_list, colCount + 1);
-                            Row_list[Row_list.Count - 1].ListStr[j] = text2;
+                            Row_list[Row_list.Count - 1].ListStr[j] = cellText;
                         }
                     }
                 }
