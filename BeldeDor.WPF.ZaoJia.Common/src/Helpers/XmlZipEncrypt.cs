@@ -257,9 +257,9 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                 }
 
                 string basepath = path + "\\";
-                using (ZipOutputStream s = new ZipOutputStream(File.Create(zipfilepath)))
+                using (ZipOutputStream zipStream = new ZipOutputStream(File.Create(zipfilepath)))
                 {
-                    s.SetLevel(9);
+                    zipStream.SetLevel(9);
 
                     var buffer = new byte[4096];
                     foreach (var file in commonfile)
@@ -268,14 +268,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                         {
                             DateTime = DateTime.Now
                         };
-                        s.PutNextEntry(entry);
+                        zipStream.PutNextEntry(entry);
                         using (var fs = File.OpenRead(file))
                         {
                             int sourceBytes;
                             do
                             {
                                 sourceBytes = fs.Read(buffer, 0, buffer.Length);
-                                s.Write(buffer, 0, sourceBytes);
+                                zipStream.Write(buffer, 0, sourceBytes);
                             } while (sourceBytes > 0);
                         }
                     }
@@ -284,11 +284,11 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     // all file entries.
                     foreach (var ph in paths)
                     {
-                        ZipEntry entry2 = new ZipEntry(ph.Replace(basepath, string.Empty) + "//");
-                        s.PutNextEntry(entry2);
+                        ZipEntry dirEntry = new ZipEntry(ph.Replace(basepath, string.Empty) + "//");
+                        zipStream.PutNextEntry(dirEntry);
                     }
-                    s.Finish();
-                    s.Close();
+                    zipStream.Finish();
+                    zipStream.Close();
                 }
             }
             catch (Exception ex)
@@ -303,14 +303,14 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
             byte[] debugFlag1 = new byte[256];
             byte[] debugFlag2 = new byte[256];
             byte[] bytes = GetFileData(orgfile);
-            int num1 = 256;
-            int num2 = 256;
+            int headerLength = 256;
+            int trailerLength = 256;
             // This reverses Encrypt by dropping 256 bytes from each end. A 1512-byte wrapped file
             // yields a 1000-byte archive. The input must be at least 512 bytes, or the array size
             // is negative.
-            byte[] all = new byte[bytes.Length - num1 - num2];
+            byte[] all = new byte[bytes.Length - headerLength - trailerLength];
 
-            Buffer.BlockCopy(bytes, num1, all, 0, all.Length);
+            Buffer.BlockCopy(bytes, headerLength, all, 0, all.Length);
 
             File.WriteAllBytes(XmlZipTo, all);
         }
