@@ -17,157 +17,157 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         private void AppendGroupedSummaries(XmlDocument document, XmlElement parentElement, CostItem3 summary)
         {
             XmlElement xmlElement = null;
-            var cl_info = summary.ListRcj
+            var levelOneLeafGroups = summary.ListRcj
                 .Where(DelegateCache.Instance.IsLeafLevelOne)
                 .GroupBy(DelegateCache.Instance.CreateClIdAmountKey)
                 .Select(DelegateCache.Instance.SumClIdAmountGroup);
-            foreach (var x in cl_info)
+            foreach (var summed in levelOneLeafGroups)
             {
                 // Rows whose code matches string 15304, rows with an empty code and rows whose
                 // grouped total is zero are skipped.
-                if (x.Key.ClID == StringTable.StringLookup.GetString(15304) || x.Key.ClID == "" || x.sl == decimal.Zero)
+                if (summed.Key.ClID == StringTable.StringLookup.GetString(15304) || summed.Key.ClID == "" || summed.sl == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", x.Key.ClID);
-                xmlElement.SetAttribute("sl", $"{x.sl}");
+                xmlElement.SetAttribute("bh", summed.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{summed.sl}");
             }
             // These rows are not grouped. Each row's quantity is recomputed through its PbParent
             // chain, so each qualifying row gets its own element.
-            var cl_info2 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelOneContainer);
-            foreach (var p2 in cl_info2)
+            var levelOneContainers = summary.ListRcj.Where(DelegateCache.Instance.IsLevelOneContainer);
+            foreach (var row in levelOneContainers)
             {
-                if (p2.ClID == StringTable.StringLookup.GetString(15304) || p2.ClID == "")
+                if (row.ClID == StringTable.StringLookup.GetString(15304) || row.ClID == "")
                 {
                     continue;
                 }
                 // Mode 2 takes the row's own Sjsl at the top of the chain instead of multiplying
                 // it by DeParent.Sjgcl.
-                decimal num = ComputeSettledQuantity(p2, 2);
-                if (num == decimal.Zero)
+                decimal quantity = ComputeSettledQuantity(row, 2);
+                if (quantity == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", p2.ClID);
-                xmlElement.SetAttribute("sl", $"{num}");
+                xmlElement.SetAttribute("bh", row.ClID);
+                xmlElement.SetAttribute("sl", $"{quantity}");
             }
             // The grouping and summing delegates here are the Alt variants, not the ones used in
             // the first pass.
-            var cl_info3 = summary.ListRcj
+            var levelTwoLeafGroups = summary.ListRcj
                 .Where(DelegateCache.Instance.IsLevelTwoLeaf)
                 .GroupBy(DelegateCache.Instance.CreateClIdAmountKeyAlt)
                 .Select(DelegateCache.Instance.SumClIdAmountGroupAlt);
-            foreach (var x2 in cl_info3)
+            foreach (var summed in levelTwoLeafGroups)
             {
-                if (x2.Key.ClID == StringTable.StringLookup.GetString(15304) || x2.Key.ClID == "" || x2.sl == decimal.Zero)
+                if (summed.Key.ClID == StringTable.StringLookup.GetString(15304) || summed.Key.ClID == "" || summed.sl == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", x2.Key.ClID);
-                xmlElement.SetAttribute("sl", $"{x2.sl}");
+                xmlElement.SetAttribute("bh", summed.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{summed.sl}");
             }
-            var cl_info4 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelTwoContainer);
-            foreach (var p3 in cl_info4)
+            var levelTwoContainers = summary.ListRcj.Where(DelegateCache.Instance.IsLevelTwoContainer);
+            foreach (var row in levelTwoContainers)
             {
-                if (p3.ClID == StringTable.StringLookup.GetString(15304) || p3.ClID == "")
+                if (row.ClID == StringTable.StringLookup.GetString(15304) || row.ClID == "")
                 {
                     continue;
                 }
                 // The strict variant returns zero unless every parent in the chain is split and
                 // has PbLb 3. A zero result drops the row.
-                decimal num2 = ComputeSettledQuantityStrict(p3, 2);
-                if (num2 == decimal.Zero)
+                decimal quantity = ComputeSettledQuantityStrict(row, 2);
+                if (quantity == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", p3.ClID);
-                xmlElement.SetAttribute("sl", $"{num2}");
+                xmlElement.SetAttribute("bh", row.ClID);
+                xmlElement.SetAttribute("sl", $"{quantity}");
             }
-            var cl_info5 = summary.ListRcj
+            var chaiFenRootGroups = summary.ListRcj
                 .Where(DelegateCache.Instance.IsLevelThreeRootChaiFen)
                 .GroupBy(DelegateCache.Instance.CreateClIdChaiFenKey)
                 .Select(DelegateCache.Instance.SumChaiFenGroup);
-            foreach (var x3 in cl_info5)
+            foreach (var summed in chaiFenRootGroups)
             {
-                if (x3.Key.ClID == StringTable.StringLookup.GetString(15304) || x3.Key.ClID == "" || x3.sl == decimal.Zero)
+                if (summed.Key.ClID == StringTable.StringLookup.GetString(15304) || summed.Key.ClID == "" || summed.sl == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", x3.Key.ClID);
-                xmlElement.SetAttribute("sl", $"{x3.sl}");
+                xmlElement.SetAttribute("bh", summed.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{summed.sl}");
             }
-            var cl_info6 = summary.ListRcj
+            var nonChaiFenRootGroups = summary.ListRcj
                 .Where(DelegateCache.Instance.IsLevelThreeRootNonChaiFen)
                 .GroupBy(DelegateCache.Instance.CreateClIdChaiFenKeyAlt)
                 .Select(DelegateCache.Instance.SumChaiFenGroupAlt);
-            foreach (var x4 in cl_info6)
+            foreach (var summed in nonChaiFenRootGroups)
             {
-                if (x4.Key.ClID == StringTable.StringLookup.GetString(15304) || x4.Key.ClID == "" || x4.sl == decimal.Zero)
+                if (summed.Key.ClID == StringTable.StringLookup.GetString(15304) || summed.Key.ClID == "" || summed.sl == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", x4.Key.ClID);
-                xmlElement.SetAttribute("sl", $"{x4.sl}");
+                xmlElement.SetAttribute("bh", summed.Key.ClID);
+                xmlElement.SetAttribute("sl", $"{summed.sl}");
             }
-            var cl_info7 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildChaiFen);
-            foreach (var p4 in cl_info7)
+            var chaiFenChildren = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildChaiFen);
+            foreach (var row in chaiFenChildren)
             {
-                if (p4.ClID == StringTable.StringLookup.GetString(15304) || p4.ClID == "")
+                if (row.ClID == StringTable.StringLookup.GetString(15304) || row.ClID == "")
                 {
                     continue;
                 }
-                decimal num3 = ComputeSettledQuantity(p4, 2);
-                if (num3 == decimal.Zero)
+                decimal quantity = ComputeSettledQuantity(row, 2);
+                if (quantity == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", p4.ClID);
-                xmlElement.SetAttribute("sl", $"{num3}");
+                xmlElement.SetAttribute("bh", row.ClID);
+                xmlElement.SetAttribute("sl", $"{quantity}");
             }
-            var cl_info8 = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildNonChaiFen);
-            foreach (var p5 in cl_info8)
+            var nonChaiFenChildren = summary.ListRcj.Where(DelegateCache.Instance.IsLevelThreeChildNonChaiFen);
+            foreach (var row in nonChaiFenChildren)
             {
-                if (p5.ClID == StringTable.StringLookup.GetString(15304) || p5.ClID == "")
+                if (row.ClID == StringTable.StringLookup.GetString(15304) || row.ClID == "")
                 {
                     continue;
                 }
-                decimal num4 = ComputeSettledQuantity(p5, 2);
-                if (num4 == decimal.Zero)
+                decimal quantity = ComputeSettledQuantity(row, 2);
+                if (quantity == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", p5.ClID);
-                xmlElement.SetAttribute("sl", $"{num4}");
+                xmlElement.SetAttribute("bh", row.ClID);
+                xmlElement.SetAttribute("sl", $"{quantity}");
             }
             // Here zero is tested on Sjsl, but the value written is XHj. So a row with nonzero
             // Sjsl still gets an element even when XHj is zero.
-            var cl_info9 = summary.ListRcj.Where(DelegateCache.Instance.IsDwExcluded);
-            foreach (var p6 in cl_info9)
+            var dwExcludedRows = summary.ListRcj.Where(DelegateCache.Instance.IsDwExcluded);
+            foreach (var row in dwExcludedRows)
             {
-                if (p6.ClID == StringTable.StringLookup.GetString(15304) || p6.ClID == "" || p6.Sjsl == decimal.Zero)
+                if (row.ClID == StringTable.StringLookup.GetString(15304) || row.ClID == "" || row.Sjsl == decimal.Zero)
                 {
                     continue;
                 }
                 xmlElement = document.CreateElement("Cl");
                 parentElement.AppendChild(xmlElement);
-                xmlElement.SetAttribute("bh", p6.ClID);
-                xmlElement.SetAttribute("sl", $"{p6.XHj}");
+                xmlElement.SetAttribute("bh", row.ClID);
+                xmlElement.SetAttribute("sl", $"{row.XHj}");
             }
         }
 
@@ -231,84 +231,84 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
         {
             try
             {
-                XmlElement xmlElement = null;
-                XmlElement xmlElement2 = null;
-                XmlElement xmlElement3 = null;
-                xmlElement = document.CreateElement("Jcfy");
-                parentElement.AppendChild(xmlElement);
+                XmlElement jcfyElement = null;
+                XmlElement fxElement = null;
+                XmlElement dkxmElement = null;
+                jcfyElement = document.CreateElement("Jcfy");
+                parentElement.AppendChild(jcfyElement);
                 // sequenceNumber is a shared field, reset here, so FxID values start at 1 for each
                 // call.
                 sequenceNumber = 1;
                 // property defaults to null, and a null value throws here. That exception is
                 // caught below and reported as a save error.
-                var result = property.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.IsCodeInReportSet);
-                foreach (var p2 in result)
+                var feeItems = property.dwgc_data.gZhys.gDicFbfx.Where(DelegateCache.Instance.IsCodeInReportSet);
+                foreach (var feeItem in feeItems)
                 {
-                    string value = "";
-                    xmlElement2 = document.CreateElement("Fx");
-                    xmlElement.AppendChild(xmlElement2);
-                    xmlElement2.SetAttribute("FxID", sequenceNumber.ToString());
-                    xmlElement2.SetAttribute("Name", p2.Zhmc);
+                    string bzlb = "";
+                    fxElement = document.CreateElement("Fx");
+                    jcfyElement.AppendChild(fxElement);
+                    fxElement.SetAttribute("FxID", sequenceNumber.ToString());
+                    fxElement.SetAttribute("Name", feeItem.Zhmc);
                     // The Xmlb test is checked before the Code tests, so a matching Xmlb wins even
                     // when the code is one of the listed ones.
-                    if (p2.Xmlb == StringTable.StringLookup.GetString(19158))
+                    if (feeItem.Xmlb == StringTable.StringLookup.GetString(19158))
                     {
-                        value = StringTable.StringLookup.GetString(15304);
+                        bzlb = StringTable.StringLookup.GetString(15304);
                     }
-                    else if (p2.Code == StringTable.StringLookup.GetString(150846))
+                    else if (feeItem.Code == StringTable.StringLookup.GetString(150846))
                     {
-                        value = StringTable.StringLookup.GetString(21838);
+                        bzlb = StringTable.StringLookup.GetString(21838);
                     }
-                    else if (p2.Code == StringTable.StringLookup.GetString(150854))
+                    else if (feeItem.Code == StringTable.StringLookup.GetString(150854))
                     {
-                        value = StringTable.StringLookup.GetString(21844);
+                        bzlb = StringTable.StringLookup.GetString(21844);
                     }
                     else
                     {
-                        value = StringTable.StringLookup.GetString(21850);
+                        bzlb = StringTable.StringLookup.GetString(21850);
                     }
-                    xmlElement2.SetAttribute("Bzlb", value);
-                    xmlElement2.SetAttribute("Jcyf", string.Format("{0}", p2.Zhhj));
+                    fxElement.SetAttribute("Bzlb", bzlb);
+                    fxElement.SetAttribute("Jcyf", string.Format("{0}", feeItem.Zhhj));
                     // FxID counts only the written Fx items, so the numbers stay consecutive with
                     // no gaps.
                     sequenceNumber++;
                     // Only items with codes 150846, 150854 or 150862 get Dkxm children. Every
                     // other item is written as a bare Fx element.
-                    if (p2.Code != StringTable.StringLookup.GetString(150846)
-                        && p2.Code != StringTable.StringLookup.GetString(150854)
-                        && p2.Code != StringTable.StringLookup.GetString(150862))
+                    if (feeItem.Code != StringTable.StringLookup.GetString(150846)
+                        && feeItem.Code != StringTable.StringLookup.GetString(150854)
+                        && feeItem.Code != StringTable.StringLookup.GetString(150862))
                     {
                         continue;
                     }
-                    for (int j = 0; j < p2.Children.Count; j++)
+                    for (int j = 0; j < feeItem.Children.Count; j++)
                     {
-                        string value2 = "";
-                        xmlElement3 = document.CreateElement("Dkxm");
-                        xmlElement2.AppendChild(xmlElement3);
-                        xmlElement3.SetAttribute("Id", p2.Children[j].Bh);
-                        xmlElement3.SetAttribute("Name", p2.Children[j].Zhmc);
-                        xmlElement3.SetAttribute("Unit", p2.Children[j].Dw);
+                        string childBzlb = "";
+                        dkxmElement = document.CreateElement("Dkxm");
+                        fxElement.AppendChild(dkxmElement);
+                        dkxmElement.SetAttribute("Id", feeItem.Children[j].Bh);
+                        dkxmElement.SetAttribute("Name", feeItem.Children[j].Zhmc);
+                        dkxmElement.SetAttribute("Unit", feeItem.Children[j].Dw);
                         // The child category is derived from the parent's Bzlb value, not from the
                         // child itself. Parent values other than 21838 and 21844 give 21856, and
                         // that includes the Xmlb-matched case whose value is 15304.
-                        if (value == StringTable.StringLookup.GetString(21838))
+                        if (bzlb == StringTable.StringLookup.GetString(21838))
                         {
-                            value2 = StringTable.StringLookup.GetString(19158);
+                            childBzlb = StringTable.StringLookup.GetString(19158);
                         }
-                        else if (value == StringTable.StringLookup.GetString(21844))
+                        else if (bzlb == StringTable.StringLookup.GetString(21844))
                         {
-                            value2 = StringTable.StringLookup.GetString(19164);
+                            childBzlb = StringTable.StringLookup.GetString(19164);
                         }
                         else
                         {
-                            value2 = StringTable.StringLookup.GetString(21856);
+                            childBzlb = StringTable.StringLookup.GetString(21856);
                         }
-                        xmlElement3.SetAttribute("Bzlb", value2);
+                        dkxmElement.SetAttribute("Bzlb", childBzlb);
                         // The numbers are written with string.Format under the current culture, so
                         // the decimal separator follows the machine's settings.
-                        xmlElement3.SetAttribute("Sl", string.Format("{0}", p2.Children[j].Yssl));
-                        xmlElement3.SetAttribute("Dj", string.Format("{0}", p2.Children[j].Zhdj));
-                        xmlElement3.SetAttribute("Jcyf", string.Format("{0}", p2.Children[j].Zhhj));
+                        dkxmElement.SetAttribute("Sl", string.Format("{0}", feeItem.Children[j].Yssl));
+                        dkxmElement.SetAttribute("Dj", string.Format("{0}", feeItem.Children[j].Zhdj));
+                        dkxmElement.SetAttribute("Jcyf", string.Format("{0}", feeItem.Children[j].Zhhj));
                     }
                 }
                 return true;
