@@ -204,130 +204,130 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             #region 工程文件
             #region 项目信息
             //项目全称
-            Zjwjbcdexx item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("项目全称");
+            Zjwjbcdexx entry = new Zjwjbcdexx();
+            entry.Mc = ("项目全称");
             // Project name and total are taken from the first entry of gGcList.
-            item_1.Csz = projectData.gGcList[0].Mc;
-            zjwjbcde.Xmxx.Add(item_1);
+            entry.Csz = projectData.gGcList[0].Mc;
+            zjwjbcde.Xmxx.Add(entry);
 
             //项目名称
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = StringTable.StringLookup.GetString(153638);
-            item_1.Csz = "";
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = StringTable.StringLookup.GetString(153638);
+            entry.Csz = "";
+            zjwjbcde.Xmxx.Add(entry);
 
             //项目金额
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("项目金额");
-            item_1.Csz = projectData.gGcList[0].SjHj.ToString();
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("项目金额");
+            entry.Csz = projectData.gGcList[0].SjHj.ToString();
+            zjwjbcde.Xmxx.Add(entry);
 
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("编制日期");
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153674));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("编制日期");
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153674));
+            zjwjbcde.Xmxx.Add(entry);
 
             //建设单位
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("建设单位");
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153704));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("建设单位");
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153704));
+            zjwjbcde.Xmxx.Add(entry);
 
             //施工单位
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("施工单位");
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("施工单位");
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738));
+            zjwjbcde.Xmxx.Add(entry);
 
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = StringTable.StringLookup.GetString(153730);
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = StringTable.StringLookup.GetString(153730);
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726));
+            zjwjbcde.Xmxx.Add(entry);
 
             //工程规模
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("工程规模");
-            item_1.Csz = "";
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("工程规模");
+            entry.Csz = "";
+            zjwjbcde.Xmxx.Add(entry);
 
             //投资比例
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("投资比例");
-            item_1.Csz = "";
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("投资比例");
+            entry.Csz = "";
+            zjwjbcde.Xmxx.Add(entry);
 
             //建设比例
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("建设比例");
-            item_1.Csz = "";
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("建设比例");
+            entry.Csz = "";
+            zjwjbcde.Xmxx.Add(entry);
 
             //建设期限
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("建设期限");
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153824));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("建设期限");
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153824));
+            zjwjbcde.Xmxx.Add(entry);
 
             //开工日期
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("开工日期");
-            item_1.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153856));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("开工日期");
+            entry.Csz = firstgc.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(153856));
+            zjwjbcde.Xmxx.Add(entry);
 
             //竣工日期
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("竣工日期");
-            item_1.Csz = property.GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(153888));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("竣工日期");
+            entry.Csz = property.GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(153888));
+            zjwjbcde.Xmxx.Add(entry);
 
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("竣工日期");
-            item_1.Csz = property.GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(153888));
-            zjwjbcde.Xmxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("竣工日期");
+            entry.Csz = property.GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(153888));
+            zjwjbcde.Xmxx.Add(entry);
             #endregion
 
             #region 单位工程对比信息
             // 上
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("上");
-            item_1.Csz = property.Mc;
-            zjwjbcde.Dwgcxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("上");
+            entry.Csz = property.Mc;
+            zjwjbcde.Dwgcxx.Add(entry);
 
             //常规要素
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("常规要素");
-            item_1.Csz = "";
-            zjwjbcde.Dwgcxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("常规要素");
+            entry.Csz = "";
+            zjwjbcde.Dwgcxx.Add(entry);
 
             //格式文件
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("格式文件");
-            item_1.Csz = ("造价部分");
-            zjwjbcde.Dwgcxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("格式文件");
+            entry.Csz = ("造价部分");
+            zjwjbcde.Dwgcxx.Add(entry);
 
             //》》全章
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("》》全章");
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("》》全章");
             // The first signing row that passes the name check supplies the value for the
             // whole-document stamp line.
-            item_1.Csz = ocl.FirstOrDefault(PredicateCache.Instance.IsQfflMcMatch)?.SelectStr ?? "";
-            zjwjbcde.Dwgcxx.Add(item_1);
+            entry.Csz = ocl.FirstOrDefault(PredicateCache.Instance.IsQfflMcMatch)?.SelectStr ?? "";
+            zjwjbcde.Dwgcxx.Add(entry);
 
 
             //》》上左
-            item_1 = new Zjwjbcdexx();
-            item_1.Mc = ("》》上左");
-            item_1.Csz = "";
-            zjwjbcde.Dwgcxx.Add(item_1);
+            entry = new Zjwjbcdexx();
+            entry.Mc = ("》》上左");
+            entry.Csz = "";
+            zjwjbcde.Dwgcxx.Add(entry);
 
             // Each signing row is added after the fixed header entries, so the header rows always
             // keep their places.
             foreach (var qf in ocl)
             {
-                item_1 = new Zjwjbcdexx();
-                item_1.Mc = (qf.Mc + "《《");
-                item_1.Csz = qf.SelectStr;
-                zjwjbcde.Dwgcxx.Add(item_1);
+                entry = new Zjwjbcdexx();
+                entry.Mc = (qf.Mc + "《《");
+                entry.Csz = qf.SelectStr;
+                zjwjbcde.Dwgcxx.Add(entry);
             }
             #endregion
             #endregion
@@ -355,14 +355,14 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
                 // Children are split into groups of at most three, which matches the three Mc/Je
                 // column pairs on a breakdown row.
-                var csbz3 = SplitChildrenIntoGroups(gc_wrong, 3);
-                foreach (var qdzf_3 in csbz3)
+                var chaifens = SplitChildrenIntoGroups(gc_wrong, 3);
+                foreach (var chaifen in chaifens)
                 {
                     // An empty group would give a row with no breakdown columns, so it is skipped.
-                    if (qdzf_3.Children.Count == 0)
+                    if (chaifen.Children.Count == 0)
                         continue;
 
-                    var ccgg = qdzf_3.Qd;
+                    var ccgg = chaifen.Qd;
                     var djfxbhj = new CostReportRow
                     {
                         Ysid = ccgg.Ysid,
@@ -377,31 +377,31 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                         Hj = ccgg.Zhhj
                     };
 
-                    var qdchildren = qdzf_3.Children;
+                    var qdchildren = chaifen.Children;
                     // The counter maps the first, second and third child to columns 1, 2 and 3.
                     // Any child after the third is counted but not written.
-                    var num5 = 1;
+                    var column = 1;
                     foreach (var qd in qdchildren)
                     {
-                        if (num5 == 1)
+                        if (column == 1)
                         {
                             djfxbhj.Mc1 = qd.Mc;
                             djfxbhj.Je1 = qd.Zhhj;
                             djfxbhj.Sldw1 = qd.Dw;
                         }
-                        else if (num5 == 2)
+                        else if (column == 2)
                         {
                             djfxbhj.Mc2 = qd.Mc;
                             djfxbhj.Je2 = qd.Zhhj;
                             djfxbhj.Sldw2 = qd.Dw;
                         }
-                        else if (num5 == 3)
+                        else if (column == 3)
                         {
                             djfxbhj.Mc3 = qd.Mc;
                             djfxbhj.Je3 = qd.Zhhj;
                             djfxbhj.Sldw3 = qd.Dw;
                         }
-                        num5++;
+                        column++;
                     }
 
                     djfxhjList.Add(djfxbhj);
@@ -445,13 +445,13 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 
                 // Groups of up to five children match the five Mc/Je column pairs of a unit-price
                 // row.
-                var csbz5 = SplitChildrenIntoGroups(gc_wrong, 5);
-                foreach (var qdzf_5 in csbz5)
+                var chaifens = SplitChildrenIntoGroups(gc_wrong, 5);
+                foreach (var chaifen in chaifens)
                 {
-                    if (qdzf_5.Children.Count == 0)
+                    if (chaifen.Children.Count == 0)
                         continue;
 
-                    var ccgg = qdzf_5.Qd;
+                    var ccgg = chaifen.Qd;
 
                     var djfxbhj = new CostReportRow
                     {
@@ -460,45 +460,45 @@ namespace BeldeDor.WPF.ZaoJia.Reports
                     // Only the first group of an item gets its name, unit and unit price. Later
                     // groups print as continuation rows that carry only the number and child
                     // columns.
-                    if (qdzf_5.Equals(csbz5[0]))
+                    if (chaifen.Equals(chaifens[0]))
                     {
                         djfxbhj.Mc = ccgg.Mc;
                         djfxbhj.Dw = ccgg.Dw;
                         djfxbhj.Je = "" + ccgg.Zhdj;
                     }
 
-                    var qdchildren = qdzf_5.Children;
-                    var num5 = 1;
+                    var qdchildren = chaifen.Children;
+                    var column = 1;
                     // Each column takes the child's unit price Zhdj, not the total Zhhj that the
                     // breakdown rows use.
                     foreach (var qd in qdchildren)
                     {
-                        if (num5 == 1)
+                        if (column == 1)
                         {
                             djfxbhj.Mc1 = qd.Mc;
                             djfxbhj.Je1 = qd.Zhdj;
                         }
-                        else if (num5 == 2)
+                        else if (column == 2)
                         {
                             djfxbhj.Mc2 = qd.Mc;
                             djfxbhj.Je2 = qd.Zhdj;
                         }
-                        else if (num5 == 3)
+                        else if (column == 3)
                         {
                             djfxbhj.Mc3 = qd.Mc;
                             djfxbhj.Je3 = qd.Zhdj;
                         }
-                        else if (num5 == 4)
+                        else if (column == 4)
                         {
                             djfxbhj.Mc4 = qd.Mc;
                             djfxbhj.Je4 = qd.Zhdj;
                         }
-                        else if (num5 == 5)
+                        else if (column == 5)
                         {
                             djfxbhj.Mc5 = qd.Mc;
                             djfxbhj.Je5 = qd.Zhdj;
                         }
-                        num5++;
+                        column++;
                     }
 
                     djfxhjList.Add(djfxbhj);
