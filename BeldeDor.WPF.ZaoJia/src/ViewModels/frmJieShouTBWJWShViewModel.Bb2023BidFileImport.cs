@@ -45,7 +45,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // XmlDocument, told apart by its UnitProjectCode.
             xmlDocument.Load(DwgcList[0].FileTempPath);
             XmlNode xmlNode = null;
-            XmlNode xmlNode2 = null;
+            XmlNode childNode = null;
             // xmlNode is dereferenced on the lines below before the null check further down. A
             // file without this node therefore throws here rather than reaching the DateTime
             // fallback branch.
@@ -59,8 +59,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // Each optional attribute falls back to an empty string when absent. text6 instead
             // falls back to a lookup value, so that field is never left empty.
-            string text = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49642)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49642)).Value : "";
-            string text2 = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49654)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49654)).Value : "";
+            string projectName = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49642)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49642)).Value : "";
+            string projectCode = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49654)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49654)).Value : "";
             string text3 = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(65840)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(65840)).Value : "";
             string text4 = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(65828)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(65828)).Value : "";
             string text5 = (xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82000)) != null) ? xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82000)).Value : "";
@@ -128,8 +128,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // This attribute and the one read two lines below are required. A missing one throws
             // NullReferenceException rather than falling back to a default.
             string text8 = xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49240)).Value;
-            zaoJia_Property.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49642), text);
-            zaoJia_Property.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49654), text2);
+            zaoJia_Property.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49642), projectName);
+            zaoJia_Property.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49654), projectCode);
             // The value stored here is text4 and text5 joined by a separator string. The text3
             // value read above is not used in this step; the same attribute is re-read inside the
             // xmlNode block.
@@ -166,8 +166,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             // Seeds the first non-unit entry with the project code and name. These are replaced
             // later by the first non-unit DwgcList entry, if there is one.
-            project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81328), text2);
-            project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81344), text);
+            project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81328), projectCode);
+            project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81344), projectName);
             if (xmlNode != null)
             {
                 zaoJia_Property.SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(65840), xmlNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(65840)).Value);
@@ -176,64 +176,64 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // skipped.
                 for (int i = 1; i <= xmlNode.ChildNodes.Count; i++)
                 {
-                    xmlNode2 = xmlNode.ChildNodes.Item(i - 1);
+                    childNode = xmlNode.ChildNodes.Item(i - 1);
                     // Child nodes of this kind write only two fields. A later node of the kind
                     // checked next overwrites those same two fields.
-                    if (xmlNode2.Name == StringTable.StringLookup.GetString(82048))
+                    if (childNode.Name == StringTable.StringLookup.GetString(82048))
                     {
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64638), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64638)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81388), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82060)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64638), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64638)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81388), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82060)).Value);
                     }
                     // Every attribute read in this block is required. One missing attribute throws
                     // and aborts the whole import before anything is saved.
-                    if (xmlNode2.Name == StringTable.StringLookup.GetString(31504))
+                    if (childNode.Name == StringTable.StringLookup.GetString(31504))
                     {
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64480), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64480)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82080), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82096)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64638), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64638)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81388), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82060)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64662), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82116)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81424), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82130)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64576), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64576)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81472), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81472)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64596), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64596)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81520), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81568), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81568)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81588), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81588)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49376), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49376)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49388), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49388)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49400), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49400)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81636), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81636)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81652), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82150)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64480), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64480)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82080), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82096)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64638), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64638)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81388), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82060)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64662), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82116)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81424), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82130)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64576), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64576)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81472), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81472)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(64596), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64596)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81520), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81568), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81568)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(81588), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81588)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49376), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49376)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49388), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49388)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31504), StringTable.StringLookup.GetString(49400), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49400)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81636), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81636)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81652), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82150)).Value);
                         // The raw attribute value is mapped to a stored value through seven known
                         // cases. A value outside those cases is stored unchanged.
-                        string value = xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82166)).Value;
-                        string text9 = value;
-                        if (text9 == StringTable.StringLookup.GetString(21838))
+                        string value = childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82166)).Value;
+                        string rawValue = value;
+                        if (rawValue == StringTable.StringLookup.GetString(21838))
                         {
                             value = StringTable.StringLookup.GetString(82182);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(21844))
+                        else if (rawValue == StringTable.StringLookup.GetString(21844))
                         {
                             value = StringTable.StringLookup.GetString(82190);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(21850))
+                        else if (rawValue == StringTable.StringLookup.GetString(21850))
                         {
                             value = StringTable.StringLookup.GetString(82198);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(19158))
+                        else if (rawValue == StringTable.StringLookup.GetString(19158))
                         {
                             value = StringTable.StringLookup.GetString(82210);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(19164))
+                        else if (rawValue == StringTable.StringLookup.GetString(19164))
                         {
                             value = StringTable.StringLookup.GetString(82218);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(21856))
+                        else if (rawValue == StringTable.StringLookup.GetString(21856))
                         {
                             value = StringTable.StringLookup.GetString(82230);
                         }
-                        else if (text9 == StringTable.StringLookup.GetString(21862))
+                        else if (rawValue == StringTable.StringLookup.GetString(21862))
                         {
                             value = StringTable.StringLookup.GetString(59072);
                         }
@@ -241,28 +241,28 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     // This block writes some of the same field names as the previous block under
                     // group 31476. Whichever matching node appears later in document order wins.
-                    if (xmlNode2.Name == StringTable.StringLookup.GetString(82254))
+                    if (childNode.Name == StringTable.StringLookup.GetString(82254))
                     {
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64480), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64480)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82080), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82096)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64528), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82266)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82280), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82296)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64504), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82320)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82334), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82350)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64552), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82370)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82384), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82400)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64576), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64576)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81472), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81472)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64596), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64596)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81520), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81520), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81568), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81568)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81588), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81588)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49376), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49376)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49388), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49388)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49400), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49400)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81636), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81636)).Value);
-                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(82420), xmlNode2.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82420)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64480), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64480)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82080), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82096)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64528), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82266)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82280), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82296)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64504), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82320)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82334), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82350)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64552), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82370)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(82384), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82400)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64576), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64576)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81472), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81472)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(64596), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(64596)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81520), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81520), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81520)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81568), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81568)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(81588), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81588)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49376), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49376)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49388), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49388)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31476), StringTable.StringLookup.GetString(49400), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(49400)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(81636), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(81636)).Value);
+                        zaoJia_Property.SetValue(StringTable.StringLookup.GetString(31528), StringTable.StringLookup.GetString(82420), childNode.Attributes.GetNamedItem(StringTable.StringLookup.GetString(82420)).Value);
                     }
                 }
             }
@@ -276,33 +276,33 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // each pass so that no earlier unit's values carry over.
             ClsBBZhaoTouBiaoXML zhaoTouBiaoXml = new ClsBBZhaoTouBiaoXML(false, true);
             project_Data.cal = new CostCalculator(project_Data);
-            // num counts unit entries (Lb == 3) and becomes each unit's UnitProjectCode2, starting
-            // at 1. num2 counts the other entries so that only the first reuses gGcList[1].
-            int num = 0;
-            int num2 = 0;
+            // unitNo counts unit entries (Lb == 3) and becomes each unit's UnitProjectCode2, starting
+            // at 1. nonUnitCount counts the other entries so that only the first reuses gGcList[1].
+            int unitNo = 0;
+            int nonUnitCount = 0;
             foreach (ZaoJia_Property_Xz zaoJia_Property_Xz in DwgcList)
             {
                 if (zaoJia_Property_Xz.ZaoJiaProperty.Lb == 3)
                 {
-                    num++;
-                    string filePath2 = string.Empty;
+                    unitNo++;
+                    string unitTemplatePath = string.Empty;
                     // The same template lookup runs for every unit entry. The predicate does not
                     // depend on the current entry, so every unit starts from the same template
                     // file.
                     MubanList mubanList = GlobalZaoJia.gSet.DeData.MbList.FirstOrDefault(MubanLookup.Instance.HasMubanJjyjFourth);
                     if (mubanList != null)
                     {
-                        filePath2 = DirHelper.DataDir + mubanList.File;
+                        unitTemplatePath = DirHelper.DataDir + mubanList.File;
                     }
                     else
                     {
                         // A missing template skips this entry with a message but still counts it
-                        // in num. Later units therefore keep their numbering.
+                        // in unitNo. Later units therefore keep their numbering.
                         ExpMessageBox.Show(null, zaoJia_Property_Xz.Specialty + StringTable.StringLookup.GetString(81678), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Asterisk, true, MessageBoxResult.None);
                         continue;
                     }
                     XmProject_Data xmProject_Data = null;
-                    if (!GcOpenSave.DeserializeXmProject(filePath2, ref xmProject_Data, true, true, false))
+                    if (!GcOpenSave.DeserializeXmProject(unitTemplatePath, ref xmProject_Data, true, true, false))
                     {
                         return null;
                     }
@@ -331,18 +331,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     GcDataInitial.NewGcInitial(xmProject_Data, dictionary, true, true);
                     xmProject_Data.gGcList[2].GcGuid = Guid.NewGuid().ToString();
-                    ZaoJia_Property zaoJia_Property2 = xmProject_Data.gGcList[2];
+                    ZaoJia_Property unitProperty = xmProject_Data.gGcList[2];
                     // After the Add, the new unit is appended to the end of gGcList. The per-unit
-                    // writes below go to zaoJia_Property2, the unit just added.
-                    project_Data.gGcList.Add(zaoJia_Property2);
+                    // writes below go to unitProperty, the unit just added.
+                    project_Data.gGcList.Add(unitProperty);
                     // Each unit overwrites these two project-level values with its template's
                     // values, so the last unit processed decides them.
                     project_Data.gGcList[0].SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(13018), xmProject_Data.gGcList[0].GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(13018)));
                     project_Data.gGcList[0].SetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49260), xmProject_Data.gGcList[0].GetValue(StringTable.StringLookup.GetString(13006), StringTable.StringLookup.GetString(49260)));
-                    zaoJia_Property2.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738), zbJgbl);
-                    zaoJia_Property2.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726), gSadjzxs);
+                    unitProperty.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81738), zbJgbl);
+                    unitProperty.SetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(81726), gSadjzxs);
                     zhaoTouBiaoXml.XmProjectData = project_Data;
-                    zhaoTouBiaoXml.UnitProjectCode2 = num.ToString();
+                    zhaoTouBiaoXml.UnitProjectCode2 = unitNo.ToString();
                     zhaoTouBiaoXml.m_BolImportJXZC = IsJxzc;
                     zhaoTouBiaoXml.SkipSummary = IsBzde;
                     zhaoTouBiaoXml.m_InttbBzJk = 1;
@@ -351,24 +351,24 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // On an import failure, the unit just added is removed before returning null.
                     // Units that were already saved stay in the list, but the project itself is
                     // not saved.
-                    if (!zhaoTouBiaoXml.RecZB(xmlDocument, zaoJia_Property_Xz.UnitProjectCode, 1, zaoJia_Property2, StringTable.StringLookup.GetString(81992)))
+                    if (!zhaoTouBiaoXml.RecZB(xmlDocument, zaoJia_Property_Xz.UnitProjectCode, 1, unitProperty, StringTable.StringLookup.GetString(81992)))
                     {
-                        project_Data.gGcList.Remove(zaoJia_Property2);
+                        project_Data.gGcList.Remove(unitProperty);
                         return null;
                     }
-                    GcDataInitial.GcDtInitial(zaoJia_Property2, true);
+                    GcDataInitial.GcDtInitial(unitProperty, true);
                     // Costs are calculated per unit before the unit's data is serialized.
                     // Recalculating afterwards would need that data to be loaded again.
                     if (IsCal)
-                        project_Data.cal.CalAll(zaoJia_Property2.GcGuid, false, false);
-                    if (!GcOpenSave.SerializeDWGC(project_Data, zaoJia_Property2, false, false, true))
+                        project_Data.cal.CalAll(unitProperty.GcGuid, false, false);
+                    if (!GcOpenSave.SerializeDWGC(project_Data, unitProperty, false, false, true))
                         return null;
                     // Releases the unit's loaded data once it is written out, and forces a
                     // collection. This keeps memory bounded when the file holds many units.
-                    if (zaoJia_Property2.dwgc_data != null)
+                    if (unitProperty.dwgc_data != null)
                     {
-                        zaoJia_Property2.dwgc_data.Dispose();
-                        zaoJia_Property2.dwgc_data = null;
+                        unitProperty.dwgc_data.Dispose();
+                        unitProperty.dwgc_data = null;
                     }
                     GC.Collect();
                 }
@@ -376,20 +376,20 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // The first non-unit entry renames the existing gGcList[1]. Each later one
                     // gets a shallow clone of it with a new GcGuid, appended to the list.
-                    if (num2 == 0)
+                    if (nonUnitCount == 0)
                     {
                         project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81328), zaoJia_Property_Xz.UnitProjectCode);
                         project_Data.gGcList[1].SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81344), zaoJia_Property_Xz.UnitProjectName);
                     }
                     else
                     {
-                        ZaoJia_Property zaoJia_Property3 = project_Data.gGcList[1].Clone(false);
-                        zaoJia_Property3.GcGuid = Guid.NewGuid().ToString();
-                        zaoJia_Property3.SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81328), zaoJia_Property_Xz.UnitProjectCode);
-                        zaoJia_Property3.SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81344), zaoJia_Property_Xz.UnitProjectName);
-                        project_Data.gGcList.Add(zaoJia_Property3);
+                        ZaoJia_Property nonUnitProperty = project_Data.gGcList[1].Clone(false);
+                        nonUnitProperty.GcGuid = Guid.NewGuid().ToString();
+                        nonUnitProperty.SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81328), zaoJia_Property_Xz.UnitProjectCode);
+                        nonUnitProperty.SetValue(StringTable.StringLookup.GetString(31542), StringTable.StringLookup.GetString(81344), zaoJia_Property_Xz.UnitProjectName);
+                        project_Data.gGcList.Add(nonUnitProperty);
                     }
-                    num2++;
+                    nonUnitCount++;
                 }
             }
             GcFuctionHelper.ReleaseMemory(false);
