@@ -304,20 +304,20 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The first sum covers only ticked rows, the second covers every row, so the two texts
             // let the user compare the selection with the whole project. The invariant culture
             // keeps the decimal point the same on every system.
-            decimal num = ListXmtree.Where(DelegateCache.Instance.IsDwgcLb3Selected).Select(x => DelegateCache.Instance.DwgcZzj(x)).Sum();
-            decimal num2 = ListXmtree.Where(DelegateCache.Instance.IsDwgcLb3).Select(x => DelegateCache.Instance.DwgcZzjValue(x)).Sum();
-            view.txtSelZzj.Text = "单选总造价：" + num.ToString(CultureInfo.InvariantCulture);
-            view.txtAllZzj.Text = "全选总造价：" + num2.ToString(CultureInfo.InvariantCulture);
+            decimal selZzj = ListXmtree.Where(DelegateCache.Instance.IsDwgcLb3Selected).Select(x => DelegateCache.Instance.DwgcZzj(x)).Sum();
+            decimal allZzj = ListXmtree.Where(DelegateCache.Instance.IsDwgcLb3).Select(x => DelegateCache.Instance.DwgcZzjValue(x)).Sum();
+            view.txtSelZzj.Text = "单选总造价：" + selZzj.ToString(CultureInfo.InvariantCulture);
+            view.txtAllZzj.Text = "全选总造价：" + allZzj.ToString(CultureInfo.InvariantCulture);
         }
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PlSelectGc(int intlx)
         {
-            var list = view.fgXMTree.SelectedItems.Cast<ZaoJia_PropertyXz>().Select((ZaoJia_PropertyXz ff) => ff).ToList();
+            var selectedRows = view.fgXMTree.SelectedItems.Cast<ZaoJia_PropertyXz>().Select((ZaoJia_PropertyXz ff) => ff).ToList();
             // An empty selection returns before anything is recalculated or marked.
-            if (!list.Any()) return;
-            foreach (var item in list)
+            if (!selectedRows.Any()) return;
+            foreach (var item in selectedRows)
             {
                 // A value of 1 ticks the selected rows; any other value unticks them.
                 item.IsSelected = intlx == 1;
