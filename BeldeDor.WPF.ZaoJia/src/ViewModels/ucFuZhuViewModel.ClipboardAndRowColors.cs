@@ -54,15 +54,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 				
 				ProjectQuantityItem selectGcljss = (AuxiliaryView.GongchengliangView.dg_Jss.Rows[row].DataItem as ProjectQuantityItem);
             	
-            	// flag is true when any row from the selected row downward holds a J reference;
+            	// hasJReference is true when any row from the selected row downward holds a J reference;
             	// without one, the renumbering scan is skipped.
-            	bool flag = false;
+            	bool hasJReference = false;
             	for(int i = row ; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 				{
 					ProjectQuantityItem temp = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
 					if(temp.Jss.IndexOf("J") >= 0)
 					{
-						flag = true;
+						hasJReference = true;
 						break;
 					}
 				}
@@ -73,7 +73,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                 	ProjectQuantityItem removeGcljss = lsJss[j];
                 	row = DistributionViewModel.SelectedItem.ListGclJss.IndexOf(removeGcljss);
-                	if(flag)
+                	if(hasJReference)
                 	{
                 		// The grid is read after earlier removals in this loop, so the rows
                 		// scanned here already reflect those removals.
@@ -162,19 +162,19 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    bool flag = false;
+                    bool hasJReference = false;
                     int row = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row;
-                    int row0 = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row;
+                    int pasteRow = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row;
                     for(int i = row ; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 				    {
 					    ProjectQuantityItem temp = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
 					    if(temp.Jss.IndexOf("J") >= 0)
 					    {
-						    flag = true;
+						    hasJReference = true;
 						    break;
 					    }
 				    }
-                    bool flag1 = false;
+                    bool foundLevelOneRow = false;
                     ProjectQuantityItem select = AuxiliaryView.GongchengliangView.dg_Jss.Rows[AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row].DataItem as ProjectQuantityItem;
                     // A pasted block whose first row has Cch 1 goes before the next row at that
                     // level, so it does not split a parent from its children.
@@ -188,18 +188,18 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								if(temp.Cch == 1)
 								{
 									row = i;
-									flag1 = true;
+									foundLevelOneRow = true;
 									break;
 								}
 							}
 							// When no later row has Cch 1, the block goes after the last row that
 							// has a Mc or Wz value, skipping trailing blank rows.
-							if(!flag1)
+							if(!foundLevelOneRow)
 							{
                             for(int i = AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count - 1; i >= AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row ; i--)
                                 {
                                     ProjectQuantityItem tmpGcljss = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
-									row0 = i;
+									pasteRow = i;
 									if(tmpGcljss.Mc != "" || tmpGcljss.Wz != "")
 									{
 										break;
@@ -207,7 +207,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 }
 							}
 						}
-						if(flag1)
+						if(foundLevelOneRow)
 						{
                             foreach(ProjectQuantityItem jss in lsJss)
 							{
@@ -221,7 +221,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								// block in its copied order.
 								DistributionViewModel.SelectedItem.ListGclJss.Insert(row, jss);
 
-								if(flag)
+								if(hasJReference)
 								{
 									for(int i = row + 1; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 									{
@@ -248,23 +248,23 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 								{
 									jss.Bl = "";
 								}
-								DistributionViewModel.SelectedItem.ListGclJss.Insert(row0 + 1, jss);
+								DistributionViewModel.SelectedItem.ListGclJss.Insert(pasteRow + 1, jss);
 
-								if(flag)
+								if(hasJReference)
 								{
-									for(int i = row0 + 2; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
+									for(int i = pasteRow + 2; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 									{
 										ProjectQuantityItem temp = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
 										if(temp.Jss.IndexOf("J") >= 0)
 										{
-											temp.Jss = RegReplaceJSS(temp.Jss, row0 + 2, true); 
+											temp.Jss = RegReplaceJSS(temp.Jss, pasteRow + 2, true); 
 										}
 									}
 								}
-								row0 ++;
+								pasteRow ++;
 							}
 							ResetChildAndParent(DistributionViewModel.SelectedItem.ListGclJss);
-							AuxiliaryView.GongchengliangView.dg_Jss.Select(row0 - 1, cellCol);
+							AuxiliaryView.GongchengliangView.dg_Jss.Select(pasteRow - 1, cellCol);
 						}
 						
 					}
@@ -279,23 +279,23 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 							}
 							// An ordinary pasted block goes in at the selected row and pushes the
 							// selected row down.
-							DistributionViewModel.SelectedItem.ListGclJss.Insert(row0, jss);
+							DistributionViewModel.SelectedItem.ListGclJss.Insert(pasteRow, jss);
 						
-							if(flag)
+							if(hasJReference)
 							{
-								for(int i = row0 + 1; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
+								for(int i = pasteRow + 1; i < AuxiliaryView.GongchengliangView.dg_Jss.Rows.Count ; i++)
 								{
 									ProjectQuantityItem temp = AuxiliaryView.GongchengliangView.dg_Jss.Rows[i].DataItem as ProjectQuantityItem;
 									if(temp.Jss.IndexOf("J") >= 0)
 									{
-											temp.Jss = RegReplaceJSS(temp.Jss, row0 + 1, true);
+											temp.Jss = RegReplaceJSS(temp.Jss, pasteRow + 1, true);
 									}
 								}
 							}
-							row0 ++;
+							pasteRow ++;
 						}
 						ResetChildAndParent(DistributionViewModel.SelectedItem.ListGclJss);
-                        AuxiliaryView.GongchengliangView.dg_Jss.Select(row0 - 1, cellCol);
+                        AuxiliaryView.GongchengliangView.dg_Jss.Select(pasteRow - 1, cellCol);
                     }
                 }
 
