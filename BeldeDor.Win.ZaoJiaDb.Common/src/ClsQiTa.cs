@@ -236,17 +236,17 @@ namespace BeldeDor.WPF.ZaoJia.Common
             bool bol = true;
             try
             {
-                XmlSchemaSet schemaSet1 = new XmlSchemaSet();
+                XmlSchemaSet schemaSet = new XmlSchemaSet();
                 // A null namespace makes the set use the schema's own targetNamespace.
-                schemaSet1.Add(null, schemaFile);
-                XmlReaderSettings settings1 = new XmlReaderSettings();
-                settings1.ValidationType = ValidationType.Schema;
-                settings1.Schemas = schemaSet1;
-                using (XmlReader reader1 = XmlReader.Create(xmlFile, settings1))
+                schemaSet.Add(null, schemaFile);
+                XmlReaderSettings settings = new XmlReaderSettings();
+                settings.ValidationType = ValidationType.Schema;
+                settings.Schemas = schemaSet;
+                using (XmlReader reader = XmlReader.Create(xmlFile, settings))
                 {
                     // Validation happens only as the reader advances, so the file must be read to
                     // the end. With no handler set, the first schema error throws.
-                    while (reader1.Read()) { }
+                    while (reader.Read()) { }
                 }
             }
             catch (Exception ex)
@@ -254,23 +254,23 @@ namespace BeldeDor.WPF.ZaoJia.Common
                 bol = false;
                 StrError = ex.Message;
 
-                var exception1 = ex as XmlSchemaValidationException;
-                if (exception1 == null)
+                var validationError = ex as XmlSchemaValidationException;
+                if (validationError == null)
                     return false;
                 // The file is read again only for schema errors, to append the tag around the
                 // reported position after "【". LineNumber is 1-based, hence the -1. Single-line
                 // files get no snippet.
-                string[] text1 = File.ReadAllLines(xmlFile);
-                if (text1.Length > 1)
+                string[] lines = File.ReadAllLines(xmlFile);
+                if (lines.Length > 1)
                 {
-                    if (!(exception1.LineNumber > text1.Length))
+                    if (!(validationError.LineNumber > lines.Length))
                     {
-                        string text2 = text1[exception1.LineNumber - 1];
-                        int num1 = text2.Left(exception1.LinePosition + 1).LastIndexOf("<", StringComparison.Ordinal);
-                        string text3 = text2;
-                        text3 = text2.Right(text2.Length - num1);
-                        text3 = text3.Left(text3.IndexOf(">", StringComparison.Ordinal) + 1);
-                        StrError = StrError + "【" + text3;
+                        string errorLine = lines[validationError.LineNumber - 1];
+                        int tagStart = errorLine.Left(validationError.LinePosition + 1).LastIndexOf("<", StringComparison.Ordinal);
+                        string tagText = errorLine;
+                        tagText = errorLine.Right(errorLine.Length - tagStart);
+                        tagText = tagText.Left(tagText.IndexOf(">", StringComparison.Ordinal) + 1);
+                        StrError = StrError + "【" + tagText;
                     }
                 }
                 else
@@ -313,26 +313,26 @@ namespace BeldeDor.WPF.ZaoJia.Common
                 {
                     xmldoc.Load(StrXMLFile);
                 }
-                int j = xmldoc.InnerXml.IndexOf("ANSI");
-                bool fleg;
-                if (j == -1)
+                int ansiIndex = xmldoc.InnerXml.IndexOf("ANSI");
+                bool hasAnsi;
+                if (ansiIndex == -1)
                 {
-                    fleg = false;
+                    hasAnsi = false;
                 }
                 else
                 {
-                    fleg = true;
+                    hasAnsi = true;
                 }
-                if (fleg)
+                if (hasAnsi)
                 {
                     mytextCN = xmldoc.InnerXml.Replace("ANSI", "UTF-8");
                     // Encoding.UTF8 writes a byte-order mark, and a trailing blank line is added
                     // after the XML.
-                    StreamWriter sw2 = new StreamWriter(StrXMLFile, false, Encoding.UTF8);
-                    sw2.WriteLine(mytextCN);
-                    sw2.WriteLine();
-                    sw2.Close();
-                    sw2.Dispose();
+                    StreamWriter writer = new StreamWriter(StrXMLFile, false, Encoding.UTF8);
+                    writer.WriteLine(mytextCN);
+                    writer.WriteLine();
+                    writer.Close();
+                    writer.Dispose();
                 }
                 xmldoc = null;
                 return true;
@@ -370,57 +370,57 @@ namespace BeldeDor.WPF.ZaoJia.Common
             try
             {
                 var removeStr = "<fj>";
-                int i = -1;
-                int j = -1;
-                int k = -1;
-                int m = -1;
-                int n = -1;
-                string Str1 = string.Empty;
-                string Str2 = string.Empty;
+                int eqIndex = -1;
+                int fullEqIndex = -1;
+                int parenIndex = -1;
+                int fullParenIndex = -1;
+                int cutIndex = -1;
+                string mingCheng = string.Empty;
+                string lastChar = string.Empty;
                 strInput = strInput.Replace(removeStr, "");
-                i = strInput.IndexOf("=");
-                j = strInput.IndexOf("＝");
+                eqIndex = strInput.IndexOf("=");
+                fullEqIndex = strInput.IndexOf("＝");
 
                 // An ASCII '=' loses to a full-width '＝' that comes earlier. When no ASCII '='
                 // exists, the full-width position (possibly -1) is used.
-                if (j < i && j >= 0 || i == -1)
+                if (fullEqIndex < eqIndex && fullEqIndex >= 0 || eqIndex == -1)
                 {
-                    i = j;
+                    eqIndex = fullEqIndex;
                 }
-                k = strInput.IndexOf("(");
-                m = strInput.IndexOf("（");
-                n = i;
+                parenIndex = strInput.IndexOf("(");
+                fullParenIndex = strInput.IndexOf("（");
+                cutIndex = eqIndex;
 
-                // n <= 0 treats a cut point at index 0 as absent. So "=abc" is returned whole
+                // cutIndex <= 0 treats a cut point at index 0 as absent. So "=abc" is returned whole
                 // instead of being cut to empty.
-                if (n > k && k >= 0 || n <= 0)
+                if (cutIndex > parenIndex && parenIndex >= 0 || cutIndex <= 0)
                 {
-                    n = k;
+                    cutIndex = parenIndex;
                 }
-                if (n > m & m >= 0 || n <= 0)
+                if (cutIndex > fullParenIndex & fullParenIndex >= 0 || cutIndex <= 0)
                 {
-                    n = m;
+                    cutIndex = fullParenIndex;
                 }
-                if (n < 0)
+                if (cutIndex < 0)
                 {
-                    Str1 = strInput;
+                    mingCheng = strInput;
                 }
                 else
                 {
-                    Str1 = strInput.Substring(0, n);
+                    mingCheng = strInput.Substring(0, cutIndex);
                 }
-                if (!string.IsNullOrEmpty(Str1))
+                if (!string.IsNullOrEmpty(mingCheng))
                 {
-                    Str2 = Str1.Substring(Str1.Length - 1, 1);
+                    lastChar = mingCheng.Substring(mingCheng.Length - 1, 1);
                 }
-                if (Str2.Length >= 1)
+                if (lastChar.Length >= 1)
                 {
-                    if (Str2 == "-" || Str2 == "")
+                    if (lastChar == "-" || lastChar == "")
                     {
-                        Str1 = Str1.Substring(0, Str1.Length - 1);
+                        mingCheng = mingCheng.Substring(0, mingCheng.Length - 1);
                     }
                 }
-                return Str1.Trim();
+                return mingCheng.Trim();
             }
             catch
             {
@@ -436,38 +436,38 @@ namespace BeldeDor.WPF.ZaoJia.Common
             try
             {
                 var removeStr = "<fj>";
-                int i = -1;
-                int j = -1;
-                string Str1 = string.Empty;
-                string Str2 = string.Empty;
+                int eqIndex = -1;
+                int fullEqIndex = -1;
+                string mingCheng = string.Empty;
+                string lastChar = string.Empty;
                 strInput = strInput.Replace(removeStr, "");
-                i = strInput.IndexOf("=");
-                j = strInput.IndexOf("＝");
+                eqIndex = strInput.IndexOf("=");
+                fullEqIndex = strInput.IndexOf("＝");
 
-                if (j < i && j >= 0 || i == -1)
+                if (fullEqIndex < eqIndex && fullEqIndex >= 0 || eqIndex == -1)
                 {
-                    i = j;
+                    eqIndex = fullEqIndex;
                 }
-                if (i < 0)
+                if (eqIndex < 0)
                 {
-                    Str1 = strInput;
+                    mingCheng = strInput;
                 }
                 else
                 {
-                    Str1 = strInput.Substring(0, i);
+                    mingCheng = strInput.Substring(0, eqIndex);
                 }
-                if (!string.IsNullOrEmpty(Str1))
+                if (!string.IsNullOrEmpty(mingCheng))
                 {
-                    Str2 = Str1.Substring(Str1.Length - 1, 1);
+                    lastChar = mingCheng.Substring(mingCheng.Length - 1, 1);
                 }
-                if (Str2.Length >= 1)
+                if (lastChar.Length >= 1)
                 {
-                    if (Str2 == "-" || Str2 == "")
+                    if (lastChar == "-" || lastChar == "")
                     {
-                        Str1 = Str1.Substring(0, Str1.Length - 1);
+                        mingCheng = mingCheng.Substring(0, mingCheng.Length - 1);
                     }
                 }
-                return Str1.Trim();
+                return mingCheng.Trim();
             }
             catch
             {
