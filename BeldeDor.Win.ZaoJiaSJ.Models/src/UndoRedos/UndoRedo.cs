@@ -237,18 +237,18 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
                         }
 
                         object[] arr = obj as object[];
-                        foreach (object obj1 in arr)
+                        foreach (object element in arr)
                         {
                             // One entry per object and operation. The same object with the same Op
                             // is recorded once, but it may appear again under a different Op.
                             if (m_DataList.Where(s =>
                             {
-                                if (!s.Proto.Equals(obj1))
+                                if (!s.Proto.Equals(element))
                                     return false;
                                 return s.Op == op;//GzryId有修改
                             }).FirstOrDefault() == null)
                             {
-                                UnReData data = new UnReData(obj1, op, CurrentGc);
+                                UnReData data = new UnReData(element, op, CurrentGc);
                                 m_DataList.Add(data);
                                 // m_First is the first entry ever added. It decides which rows the
                                 // views refresh around.
@@ -257,7 +257,7 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
                                     m_First = data;
                                 }
                                 DoExtraBefore(data, arr);
-                                CalPC(data, obj1, op, nc);
+                                CalPC(data, element, op, nc);
                             }
                         }
                     }
@@ -694,15 +694,15 @@ namespace BeldeDor.Win.ZaoJiaSJ.Models.UndoRedos
                         object[] arr = obj as object[];
                         for (int i = 0; i < arr.Length; i++)
                         {
-                            object obj1 = arr[i];
+                            object element = arr[i];
                             if (m_DataList.Where(s =>
                             {
-                                if (!s.Proto.Equals(obj1))
+                                if (!s.Proto.Equals(element))
                                     return false;
                                 return s.Op == op;//GzryId有修改
                             }).FirstOrDefault() == null)
                             {
-                                UnReData data = new UnReData(obj1, tp, false, boundname, op, nc);
+                                UnReData data = new UnReData(element, tp, false, boundname, op, nc);
                                 m_DataList.Add(data);
                                 if (m_First == null)
                                 {
