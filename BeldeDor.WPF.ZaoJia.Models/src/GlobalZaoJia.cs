@@ -37,7 +37,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public static string MessageTitle = "";
         public static string MenuType = "MenuType";
         public static string zjHbtYse = "zjHbtYse";
-        public static string cc = "\r\n";
+        public static string CrLf = "\r\n";
         public static bool g_BolQdgclXg;
         public static class stringLs
         {

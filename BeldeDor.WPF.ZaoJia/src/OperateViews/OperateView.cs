@@ -413,9 +413,9 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
             int nn = 0;
             string temptxt = tb.Text;
             string[] dd;
-            // The text is split on GlobalZaoJia.cc and rejoined with line breaks so the hit test
+            // The text is split on GlobalZaoJia.CrLf and rejoined with line breaks so the hit test
             // sees the same lines as the displayed layout.
-            dd = tb.Text.ToString().Split(new string[] { GlobalZaoJia.cc }, StringSplitOptions.None);
+            dd = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
             // The three trailing spaces leave room after the last character, so a point past the
             // end still maps to a character index.
             tb.Text = string.Join("\n", dd) + "   ";
@@ -423,7 +423,7 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
             // Passing true snaps to the nearest character, so a point between characters still
             // yields an index rather than -1.
             int nIndex = tb.GetCharacterIndexFromPoint(ptMouse, true);
-            cc = tb.Text.ToString().Split(new string[] { GlobalZaoJia.cc }, StringSplitOptions.None);
+            cc = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
 
             for (int i = 0; i < cc.Length; i++)
             {
