@@ -148,17 +148,17 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     maxColumn = headerRowNext.LastCellNum;
                 for (int j = 0; j < maxColumn; j++)
                 {
-                    object ss = GetCellValue(headerRow.GetCell(j));
+                    object headerValue = GetCellValue(headerRow.GetCell(j));
 
                     // Blank header cells get a placeholder name with the column index, for example
                     // "ExcelNotColumnName3". Two header cells with the same text would make
                     // DataColumnCollection throw on the duplicate name.
-                    if (ss == null || ss.ToString() == string.Empty)
+                    if (headerValue == null || headerValue.ToString() == string.Empty)
                     {
                         ls_dt.Columns.Add(new DataColumn("ExcelNotColumnName" + j.ToString()));
                     }
                     else
-                        ls_dt.Columns.Add(new DataColumn(ss.ToString()));
+                        ls_dt.Columns.Add(new DataColumn(headerValue.ToString()));
                     // Every index from 0 to maxColumn-1 is kept, so the list always matches the
                     // column positions one to one.
                     stringColumnList.Add(j);
