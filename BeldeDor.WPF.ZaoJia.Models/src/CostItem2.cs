@@ -1967,17 +1967,17 @@ namespace BeldeDor.WPF.ZaoJia.Models
         /// </summary>
         public void Expand(IDefGroupRow data, bool IsExpand)//=====将当前子目的子目收缩隐藏
         {
-            foreach (var ss in ((ZaoJia_GC_Zhys)data).Children)
+            foreach (var child in ((ZaoJia_GC_Zhys)data).Children)
             {
                 if (!IsExpand)
                 {
-                    ss.IsVisible = false;
-                    Expand(ss, IsExpand);
+                    child.IsVisible = false;
+                    Expand(child, IsExpand);
                 }
                 else
                 {
-                    ss.IsVisible = true;
-                    Expand(ss, ss.IsExpand);
+                    child.IsVisible = true;
+                    Expand(child, child.IsExpand);
                 }
             }
         }
