@@ -161,13 +161,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             var groupsingle = Source.GroupBy(dezc => new { dezc.Ysid }).Select(g => new { key = g.Key, listdercj = g.ToList() }).ToList(); ;
 
             //将已知设备数据和类型为“分部分项”的分组数据连接起来
-            var SourceJoinIds = (from c1 in groupsingle
-                                 join c2 in ListZhys
-                                 on new { c1.key.Ysid } equals new { c2.Ysid }
+            var SourceJoinIds = (from ysGroup in groupsingle
+                                 join zhys in ListZhys
+                                 on new { ysGroup.key.Ysid } equals new { zhys.Ysid }
                                  select new
                                  {
-                                     listdercj = c1.listdercj,
-                                     c2 = c2
+                                     listdercj = ysGroup.listdercj,
+                                     zhys = zhys
 
                                  }).ToList();
 
@@ -176,10 +176,10 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             {
                 foreach (var itemSource in SourceJoinIds)
                 {
-                    itemSource.c2.ListRcj.AddRange(itemSource.listdercj);
-                    foreach (ZaoJia_GC_Dezc itemrcj in itemSource.c2.ListRcj)
+                    itemSource.zhys.ListRcj.AddRange(itemSource.listdercj);
+                    foreach (ZaoJia_GC_Dezc itemrcj in itemSource.zhys.ListRcj)
                     {
-                        itemrcj.DeParent = itemSource.c2;
+                        itemrcj.DeParent = itemSource.zhys;
                     }
                 }
             }
@@ -189,13 +189,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             var Ids2 = Source.Where(h => h.RcjID_pb > 0);
             // A resource whose RcjID_pb equals another resource's RcjID under the same Ysid
             // becomes that resource's child.
-            var SourcePbParentChild = (from c1 in Source
-                                       join c2 in Ids2
-                                       on new { c1.Ysid, c1.RcjID } equals new { c2.Ysid, RcjID = c2.RcjID_pb }
+            var SourcePbParentChild = (from parent in Source
+                                       join child in Ids2
+                                       on new { parent.Ysid, parent.RcjID } equals new { child.Ysid, RcjID = child.RcjID_pb }
                                        select new
                                        {
-                                           c1 = c1,
-                                           c2 = c2
+                                           parent = parent,
+                                           child = child
 
                                        }).ToList();
 
@@ -207,8 +207,8 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
                     // Children holds a single reference. If several items point to the same
                     // parent, the parent keeps only the last one joined, while every child still
                     // gets its PbParent.
-                    itemParentChildren.c1.Children = itemParentChildren.c2;
-                    itemParentChildren.c2.PbParent = itemParentChildren.c1;
+                    itemParentChildren.parent.Children = itemParentChildren.child;
+                    itemParentChildren.child.PbParent = itemParentChildren.parent;
                 }
             }
             //根据父子记录设置前后代关系
@@ -274,13 +274,13 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
                 itemyszb.QdRcj.Clear();//用于生成工料机汇总表
             }
             //对于分部分项，按照Ysid，为已知设备分配相关人材机数据
-            var SourceJoinIds = (from c1 in groupsingle
-                                 join c2 in ListZhys
-                                 on new { c1.key.Ysid } equals new { c2.Ysid }
+            var SourceJoinIds = (from ysGroup in groupsingle
+                                 join zhys in ListZhys
+                                 on new { ysGroup.key.Ysid } equals new { zhys.Ysid }
                                  select new
                                  {
-                                     listqdrcj = c1.listqdrcj,
-                                     c2 = c2
+                                     listqdrcj = ysGroup.listqdrcj,
+                                     zhys = zhys
 
                                  }).ToList();
 
@@ -289,7 +289,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             {
                 foreach (var itemSource in SourceJoinIds)
                 {
-                    itemSource.c2.QdRcj.AddRange(itemSource.listqdrcj);
+                    itemSource.zhys.QdRcj.AddRange(itemSource.listqdrcj);
                 }
             }
         }
@@ -580,18 +580,18 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
 
             // The join uses anonymous-type equality over six fields. A zero-price item is left out
             // of the defaulting below only if a summary row with the same identity already exists.
-            var tempb = (from dezc in listDezc
+            var matchedPairs = (from dezc in listDezc
                          join rcjhz in dwgc.dwgc_data.gGchz.gDicRcjHz
                          on new { dezc.Bh, dezc.Mc, dezc.Dw, dezc.Dej,dezc.RcjLb,dezc.RcjLbMx } equals new { rcjhz.Bh, rcjhz.Mc, rcjhz.Dw, rcjhz.Dej, rcjhz.RcjLb, rcjhz.RcjLbMx }
                          where dezc.Hsdj == 0
-                         select new { c1 = dezc, c2 = rcjhz }).ToList();
+                         select new { dezc = dezc, rcjhz = rcjhz }).ToList();
 
-            var temp1 = tempb.Select(h => h.c1).ToList();//更新含税单价=0的值
-            var temp2 = listDezc.ToList();//未含税单价的其它数据
-            temp2 = temp2.Except(temp1).ToList();
+            var matchedDezc = matchedPairs.Select(h => h.dezc).ToList();//更新含税单价=0的值
+            var otherDezc = listDezc.ToList();//未含税单价的其它数据
+            otherDezc = otherDezc.Except(matchedDezc).ToList();
 
             // Items with PbLb 3 that are split keep a zero price here.
-            foreach (ZaoJia_GC_Dezc item in temp2.Where(h=>h.Hsdj==0 && (!(h.PbLb==3 && h.IsChaiFen==true))))
+            foreach (ZaoJia_GC_Dezc item in otherDezc.Where(h=>h.Hsdj==0 && (!(h.PbLb==3 && h.IsChaiFen==true))))
             {
                 if (item.RcjLb == 1)
                 {
@@ -657,7 +657,7 @@ namespace BeldeDor.WPF.ZaoJia.Models.GcDatas
             }
 
             //更新税费数据
-            foreach (ZaoJia_GC_Dezc item in temp2.Where(h=> h.Sjfl != 0 && h.Hsdj==h.Csdj && h.Hsdj!=0 && !(h.IsChaiFen==true)))
+            foreach (ZaoJia_GC_Dezc item in otherDezc.Where(h=> h.Sjfl != 0 && h.Hsdj==h.Csdj && h.Hsdj!=0 && !(h.IsChaiFen==true)))
             {
                 UpdateOneDezcYgzdj(xmpro, dwgc, item, 1);
             }
