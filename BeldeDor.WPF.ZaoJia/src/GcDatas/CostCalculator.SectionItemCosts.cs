@@ -328,8 +328,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         var lstRcjs = zhys.ListRcj.Where(c => c.RcjLb == 3 && c.IsJxf).ToList();
                         foreach (var rcj in lstRcjs)
                         {
-                            decimal ee = ComputeRoundedQuantity(rcj, 1);
-                            zhys.Jxrgf += (ee * rcj.Xxj).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
+                            decimal roundedQuantity = ComputeRoundedQuantity(rcj, 1);
+                            zhys.Jxrgf += (roundedQuantity * rcj.Xxj).Round(GlobalZaoJia.gSet.SoftInfo.Precision.PreDeGLJ);
                         }
                         // Each difference is the computed cost minus its budget price. The result
                         // is positive when the cost is above budget and negative when it is below.
