@@ -62,8 +62,8 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
         {
             try
             {
-                string ss = System.IO.Path.Combine(DirHelper.DataDir, "MyConfig.xml");
-                XmlHelper xml = new XmlHelper(ss, false);
+                string configPath = System.IO.Path.Combine(DirHelper.DataDir, "MyConfig.xml");
+                XmlHelper xml = new XmlHelper(configPath, false);
                 // The settings entry with Id 3 is renamed to "2008"; the matching in-memory
                 // rate-book entry is renamed too, so both stay in step without a reload.
                 XmlElement xmlElm2 = xml.GetNode("/Root/Property[@ Id=3]") as XmlElement;
@@ -84,7 +84,7 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                 //修改数据库
                 foreach (DeList item in GlobalZaoJia.gSet.DeData.DeList)
                 {
-                    DBHelper hh = new DBHelper("", DBHelper.ProviderType.SQLite);
+                    DBHelper dbHelper = new DBHelper("", DBHelper.ProviderType.SQLite);
                     List<string> lis = new List<string>();
                     if (item != null)
                     {
@@ -97,10 +97,10 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         string szConnStr = "Data Source=" + @strData;
                         szConnStr += ";version=3;SYNC=0;TEMP_STORE=0;JOURNAL=WAL"; //大数据的高效模式
                         szConnStr += ";Max Pool Size=300;Synchronous=OFF";
-                        hh.ConnectionString = szConnStr;
-                        hh.OpenConn();
+                        dbHelper.ConnectionString = szConnStr;
+                        dbHelper.OpenConn();
                         //应该是2008版的人材机
-                        DataTable dt4 = hh.ExecuteDataTable("SELECT BJ_ID FROM BASE_MEASURESORT WHERE BJ_ID = 1600007006");   //这张表只有1项数据
+                        DataTable dt4 = dbHelper.ExecuteDataTable("SELECT BJ_ID FROM BASE_MEASURESORT WHERE BJ_ID = 1600007006");   //这张表只有1项数据
                         // The update is queued only when the row exists, so databases without it
                         // are left untouched.
                         if (dt4.Rows.Count > 0)
@@ -111,11 +111,11 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                         {
                             // The update runs in a transaction and is committed per database, so
                             // one failure does not undo databases already done.
-                            var obj = hh.connection_sqlite.BeginTransaction();
-                            hh.Execute_Trans_SQLite(lis, obj);
+                            var obj = dbHelper.connection_sqlite.BeginTransaction();
+                            dbHelper.Execute_Trans_SQLite(lis, obj);
                             obj.Commit();
                         }
-                        hh.CloseConn();
+                        dbHelper.CloseConn();
                     }
                 }
 
