@@ -65,14 +65,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
 
-                decimal aa = CalcQuantity(item, 2);
-                if (aa == 0) { continue; }
+                decimal quantity = CalcQuantity(item, 2);
+                if (quantity == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));
                 root52.AppendChild(root5);
 
                 root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB64"), item.ClID);
-                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", aa));
+                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", quantity));
             }
 
             // The unit price has its included tax removed, scaled by 系数. For example, 单价 113, 税率
@@ -107,14 +107,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
                 // Unlike the 技术标 section, the per-row amount here comes from CalcFilteredQuantity
                 // rather than CalcQuantity.
-                decimal aa = CalcFilteredQuantity(item, 2);
-                if (aa == 0) { continue; }
+                decimal quantity = CalcFilteredQuantity(item, 2);
+                if (quantity == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));
                 root52.AppendChild(root5);
 
                 root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB64"), item.ClID);
-                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", aa));
+                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", quantity));
             }
 
             // Grouping is by ClID and 其它费用 only. 其它费用 50 with total 数量 4 gives 200.
@@ -167,14 +167,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
 
-                decimal aa = CalcQuantity(item, 2);
-                if (aa == 0) { continue; }
+                decimal quantity = CalcQuantity(item, 2);
+                if (quantity == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));
                 root52.AppendChild(root5);
 
                 root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB64"), item.ClID);
-                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", aa));
+                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", quantity));
             }
 
             var query2qt2 = (from p in zhyss.ListRcj
@@ -184,14 +184,14 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
 
-                decimal aa = CalcQuantity(item, 2);
-                if (aa == 0) { continue; }
+                decimal quantity = CalcQuantity(item, 2);
+                if (quantity == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));
                 root52.AppendChild(root5);
 
                 root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB64"), item.ClID);
-                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", aa));
+                root5.SetAttribute(PMisc.GetLangItemValue("ZZCZFXB23"), string.Format("{0}", quantity));
             }
 
 
@@ -204,8 +204,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             {
                 if ((item.ClID == "80010010") || (item.ClID == "")) { continue; }
 
-                decimal aa = item.Sjsl;
-                if (aa == 0) { continue; }
+                decimal quantity = item.Sjsl;
+                if (quantity == 0) { continue; }
 
                 root5 = doc.CreateElement(PMisc.GetLangItemValue("ZZCZFXB30"));
                 root52.AppendChild(root5);
