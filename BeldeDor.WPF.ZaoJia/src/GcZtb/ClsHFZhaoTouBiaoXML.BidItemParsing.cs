@@ -125,8 +125,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         break;
                     case "材料容器":
                         cslNode = fxmxNode.ChildNodes[i];
-                        string ss = string.Empty;
-                        // ss holds the material type and decides the bill code below; unknown
+                        string materialType = string.Empty;
+                        // materialType decides the bill code below; unknown
                         // types leave Code unset.
                         for (int j = 0; j < cslNode.ChildNodes.Count; j++)
                         {
@@ -142,8 +142,8 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             zhys.Zhhj = clNode.Attributes.GetNamedItem("预算定价").Value.StringToDecimal();
                             zhys.Bz = clNode.Attributes.GetNamedItem("备注").Value;
                             zhys.Fbcch = fbcch;
-                            ss = clNode.Attributes.GetNamedItem("类型").Value;
-                            switch (ss)
+                            materialType = clNode.Attributes.GetNamedItem("类型").Value;
+                            switch (materialType)
                             {
                                 case "暂列金额":
                                     zhys.Code = "031302001";
