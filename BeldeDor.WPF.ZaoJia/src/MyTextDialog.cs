@@ -38,16 +38,16 @@ namespace BeldeDor.WPF.ZaoJia
                 // SelectedItem to it leaves the combo unselected, so no SelectionChanged fires
                 // here.
                 StrCzLx = xmModel.gGcList[0].GetValue(ControlName.SGMS, "建筑工程");
-                var cc = xmModel.gGcList[0].Zsm.Where(a =>  a.Lb == StrCzLx).ToList();
-                if (!cc.Any())
+                var zsmItems = xmModel.gGcList[0].Zsm.Where(a =>  a.Lb == StrCzLx).ToList();
+                if (!zsmItems.Any())
                 {
                     ZaoJia_GC_Zsm zqzm = new ZaoJia_GC_Zsm();
                     zqzm.Lb = StrCzLx;
                     zqzm.Nr = "";
                     xmModel.gGcList[0].Zsm.Add(zqzm);
-                    cc = xmModel.gGcList[0].Zsm.Where(a => a.Lb == StrCzLx).ToList();
+                    zsmItems = xmModel.gGcList[0].Zsm.Where(a => a.Lb == StrCzLx).ToList();
                 }
-                richTB.Text = cc[0].Nr.ToString();
+                richTB.Text = zsmItems[0].Nr.ToString();
                 richTB.Select(richTB.Text.Length, 0);
 
                 ApplicationName = StrCzLx + "完整的施工方案";
@@ -66,17 +66,17 @@ namespace BeldeDor.WPF.ZaoJia
                 ApplicationName = "费用计算依据";
                 Cmb_CzZt.Visibility = Visibility.Collapsed;
                 txtzsmts.Visibility = Visibility.Collapsed;
-                var cc = xmModel.gGcList[0].Zsm.Where(h =>  h.Lb == "费用计算依据").ToList();
-                if (!cc.Any())
+                var zsmItems = xmModel.gGcList[0].Zsm.Where(h =>  h.Lb == "费用计算依据").ToList();
+                if (!zsmItems.Any())
                 {
                     ZaoJia_GC_Zsm zqzm = new ZaoJia_GC_Zsm();
                     zqzm.Lb = "费用计算依据";
                     zqzm.Nr = "";
                     xmModel.gGcList[0].Zsm.Add(zqzm);
-                    cc = xmModel.gGcList[0].Zsm.Where(h => h.Lb == "费用计算依据").ToList();
+                    zsmItems = xmModel.gGcList[0].Zsm.Where(h => h.Lb == "费用计算依据").ToList();
 
                 }
-                richTB.Text = cc[0].Nr.ToString();
+                richTB.Text = zsmItems[0].Nr.ToString();
                 richTB.Select(richTB.Text.Length, 0);
             }
 
