@@ -408,41 +408,41 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
         public static void SetCursor(System.Windows.Controls.TextBox tb, RoutedEventArgs e)
         {
             if (tb == null) return;
-            string[] cc;
-            int n = 0;
-            int nn = 0;
+            string[] shownSegments;
+            int segmentEnd = 0;
+            int boundariesPassed = 0;
             string temptxt = tb.Text;
-            string[] dd;
+            string[] segments;
             // The text is split on GlobalZaoJia.CrLf and rejoined with line breaks so the hit test
             // sees the same lines as the displayed layout.
-            dd = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
+            segments = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
             // The three trailing spaces leave room after the last character, so a point past the
             // end still maps to a character index.
-            tb.Text = string.Join("\n", dd) + "   ";
+            tb.Text = string.Join("\n", segments) + "   ";
             Point ptMouse = Mouse.GetPosition(tb);
             // Passing true snaps to the nearest character, so a point between characters still
             // yields an index rather than -1.
             int nIndex = tb.GetCharacterIndexFromPoint(ptMouse, true);
-            cc = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
+            shownSegments = tb.Text.ToString().Split(new string[] { GlobalZaoJia.CrLf }, StringSplitOptions.None);
 
-            for (int i = 0; i < cc.Length; i++)
+            for (int i = 0; i < shownSegments.Length; i++)
             {
 
                 // A hit inside the first segment needs no correction.
-                if (nIndex < cc[0].Length)
+                if (nIndex < shownSegments[0].Length)
                 {
-                    nn = 0;
+                    boundariesPassed = 0;
                     break;
                 }
                 else
                 {
-                    // n is the running end of each segment plus a step of 3. For example, with
-                    // segments of 4 and 5 characters, n is 7 after the first one; a hit index of 8
-                    // reaches it, so nn becomes 1 and the caret goes to 7.
-                    n = n + dd[i].Length + 3;
-                    if (nIndex >= n)
+                    // segmentEnd is the running end of each segment plus a step of 3. For example, with
+                    // segments of 4 and 5 characters, segmentEnd is 7 after the first one; a hit index of 8
+                    // reaches it, so boundariesPassed becomes 1 and the caret goes to 7.
+                    segmentEnd = segmentEnd + segments[i].Length + 3;
+                    if (nIndex >= segmentEnd)
                     {
-                        nn++;
+                        boundariesPassed++;
                     }
                     else
                     {
@@ -452,7 +452,7 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
             }
             // Removes one position for each segment boundary passed, mapping the index from the
             // temporary text back to the original.
-            nIndex = nIndex - nn;
+            nIndex = nIndex - boundariesPassed;
             // The original text must be restored before selecting, because the corrected index
             // refers to it and not to the temporary text.
             tb.Text = temptxt;
@@ -597,26 +597,26 @@ namespace BeldeDor.WPF.ZaoJia.OperateViews
                                 break;
                             
                             }
-                            string dd = xmpro.gGcList[0].GetValue("na", "Cx_Proj_CoustPractice");
+                            string costPractice = xmpro.gGcList[0].GetValue("na", "Cx_Proj_CoustPractice");
                             List<string> item0 = new List<string>();
                             // This maps the costing practice back to its quote types, the reverse
                             // of the 报价类型 case above; an unmatched practice gives an empty,
                             // limited list.
-                            if (dd == EnumCZZT.费用.ToString() || dd == EnumCZZT.安装费用.ToString() || dd == EnumCZZT.修缮费用.ToString())
+                            if (costPractice == EnumCZZT.费用.ToString() || costPractice == EnumCZZT.安装费用.ToString() || costPractice == EnumCZZT.修缮费用.ToString())
                             {
                                 item0.Add(EnumBZLX.造价费用.ToString());
                             }
-                            else if (dd == EnumCZZT.预算.ToString())
+                            else if (costPractice == EnumCZZT.预算.ToString())
                             {
                                 item0.Add(EnumBZLX.标准.ToString());
                                 item0.Add(EnumBZLX.预算.ToString());
                             }
-                            else if (dd == EnumCZZT.投标.ToString())
+                            else if (costPractice == EnumCZZT.投标.ToString())
                             {
                                 item0.Add(EnumBZLX.审核.ToString());
                                 item0.Add(EnumBZLX.投标.ToString());
                             }
-                            else if (dd == EnumCZZT.清单组价.ToString())
+                            else if (costPractice == EnumCZZT.清单组价.ToString())
                             {
                                 item0.Add(EnumBZLX.工程量清单综合单价.ToString());
                             }
