@@ -24,7 +24,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			List<ZaoJia_Property> 单位工程列表 = this.projectData.gGcList.Where(a => a.Lx == "单位工程").ToList();
 			List<CostItem3> Datalist = new List<CostItem3>();
 			List<CostItem3> 清空编号 = new List<CostItem3>();
-			int cc = 1;
+			int xh = 1;
 			foreach(var item_ in 单位工程列表)
 			{
 				if(item_.dwgc_data == null)
@@ -118,15 +118,15 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			Datalist = Datalist.OrderBy(a => Convert.ToInt32(a.Xmlb)).ToList();
 			// Rows are numbered only after merging and sorting, so Xh follows the final report
 			// order starting at 1.
-			cc = 1;
+			xh = 1;
 			foreach(var qd in Datalist)
 			{
-				qd.Xh = cc.ToString();
+				qd.Xh = xh.ToString();
 				if(清空编号.Contains(qd))
 				{
 					qd.Bh = "";
 				}
-				cc++;
+				xh++;
 			}
 			if(this.ZeroAmounts)
 			{
@@ -183,13 +183,13 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 			}
 			qd.AddRange(单位工程.dwgc_data.gZhys.gDicFbfx.Where(a => a.Parent == null && !qd.Contains(a)).ToList());
 			List<CostItem3> Datalist = new List<CostItem3>();
-			int cc = 1;
+			int xh = 1;
 			// This is the single-project version: there is no merging or sorting, so rows keep the
 			// order they were collected in and are numbered as they are added.
 			foreach(var item_ in qd)
 			{
 				CostItem3 zhys = new CostItem3();
-				zhys.Xh = cc.ToString();
+				zhys.Xh = xh.ToString();
 				zhys.Bh = item_.Bh;
 				zhys.Mc = item_.Mc;
 				zhys.Zhhj = item_.Zhhj;
@@ -198,7 +198,7 @@ namespace BeldeDor.WPF.ZaoJia.Reports
 					zhys.Bh = "";
 				}
 				Datalist.Add(zhys);
-				cc++;
+				xh++;
 			}
 			if(this.ZeroAmounts)
 			{
