@@ -180,17 +180,17 @@ namespace BeldeDor.WPF.ZaoJia.Reports
             {
                 foreach (var ds in gcclDataTbHzList)
                 {
-                    foreach (var ss in ds.QbdgclqdXx)
+                    foreach (var item in ds.QbdgclqdXx)
                     {
-                        ss.Dwje1 = decimal.Zero;
-                        ss.Dwje2 = decimal.Zero;
-                        ss.Dwje3 = decimal.Zero;
-                        ss.Dwje4 = decimal.Zero;
-                        ss.Dwje5 = decimal.Zero;
-                        ss.Dwje6 = decimal.Zero;
-                        ss.Hj = decimal.Zero;
-                        ss.Jsjjzb = decimal.Zero;
-                        ss.Fybl = decimal.Zero;
+                        item.Dwje1 = decimal.Zero;
+                        item.Dwje2 = decimal.Zero;
+                        item.Dwje3 = decimal.Zero;
+                        item.Dwje4 = decimal.Zero;
+                        item.Dwje5 = decimal.Zero;
+                        item.Dwje6 = decimal.Zero;
+                        item.Hj = decimal.Zero;
+                        item.Jsjjzb = decimal.Zero;
+                        item.Fybl = decimal.Zero;
                     }
                 }
             }
