@@ -612,9 +612,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     _zidingyi.IsPbfz = true;
                     // A line inserted inside a mix is tied to the nearest mix line above it
                     // through RcjID_pb.
-                    for (int ss = sIndex - 1; ss >= 0; ss--)
+                    for (int rowIndex = sIndex - 1; rowIndex >= 0; rowIndex--)
                     {
-                        CostItem dezcNa = _currentDialog.dg_djzc.Rows[ss].DataItem as CostItem;
+                        CostItem dezcNa = _currentDialog.dg_djzc.Rows[rowIndex].DataItem as CostItem;
                         if (dezcNa != null && dezcNa.PbLb == 1)
                         {
                             _zidingyi.RcjID_pb = dezcNa.RcjID;
