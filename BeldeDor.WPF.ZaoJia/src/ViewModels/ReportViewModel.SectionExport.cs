@@ -481,7 +481,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             itemGC.ReportHasShow.Bookmark.Add(messageHv);
             int intBookMarkSet = 0;//章节下单项对用的第几个报表
-            string ss = "";
+            string bookmarkKey = "";
             foreach (ReportModel item in exportlistBB)
             {
                 if (IsDirectChildReport(itemGC, item))
@@ -501,12 +501,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // Key is section number, report position within the section, then "("
                             // and the report name. For example, the third shown report "单价表" of
                             // section 2 gives "2,3,(单价表".
-                            ss = itemGC.IntShowGcxh + "," + intBookMarkSet + ",(" + item.ReportName;
-                            SetRenderedPagesSheetName(rpt, ss, item.ReportGuid);
+                            bookmarkKey = itemGC.IntShowGcxh + "," + intBookMarkSet + ",(" + item.ReportName;
+                            SetRenderedPagesSheetName(rpt, bookmarkKey, item.ReportGuid);
                             // The key is also set on the report's first page so the viewer can
                             // jump to the start of each report.
-                            rpt.RenderedPages[0].BookmarkValue = ss;
-                            itemGC.ReportHasShow.Bookmark[messageHv].Add(ss);
+                            rpt.RenderedPages[0].BookmarkValue = bookmarkKey;
+                            itemGC.ReportHasShow.Bookmark[messageHv].Add(bookmarkKey);
                             itemGC.ReportHasShow.RenderedPages.AddRange(rpt.RenderedPages);
                             // This may run on a worker thread, so the drawing progress counter is
                             // raised through the dispatcher. It grows by one per report that
