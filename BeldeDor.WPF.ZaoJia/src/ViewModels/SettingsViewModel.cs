@@ -323,16 +323,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void defcolor(ObservableCollection<YssColor> listColor, string a, int b)
         {
             YssColor cTree;
-            string cc = "ABCDE";
+            string letters = "ABCDE";
             for (int i = 0; i < b; i++)
             {
                 cTree = new YssColor();
                 cTree.Code = "";
                 // Only the first five rules get a letter prefix (A..E). With b = 8, rules 6 to 8
                 // share the plain name.
-                if (i < cc.Length)
+                if (i < letters.Length)
                 {
-                    cTree.DisplayName = cc[i] + "规则颜色";
+                    cTree.DisplayName = letters[i] + "规则颜色";
                 }
                 else
                 {
@@ -444,8 +444,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 string configFileName = string.Empty;
                 configFileName = System.IO.Path.Combine(DirHelper.DataDir, "config.xml");
                 var xml = new XmlHelper(configFileName, false);
-                var cc = new UserDef_Colors();
-                cc = xml.ElementsToProp<UserDef_Colors>(xml.XElement("Colors").Elements(), "Property");
+                var colors = new UserDef_Colors();
+                colors = xml.ElementsToProp<UserDef_Colors>(xml.XElement("Colors").Elements(), "Property");
 
                 var basic = xml.ElementsToProp<UserDefBasic>(xml.XElement("Basic").Elements(), "Property");
                 // The interface section owns the version flags and the colour mode, the three
@@ -459,24 +459,24 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     setview.ysset.Visibility = Visibility.Visible;
                     setview.ysSetFontColor.Visibility = Visibility.Hidden;
-                    ListColor[0].value = cc.ColorL1;
-                    ListColor[1].value = cc.ColorL2;
-                    ListColor[2].value = cc.ColorL3;
-                    ListColor[3].value = cc.ColorL4;
-                    ListColor[4].value = cc.ColorL5;
-                    ListColor[5].value = cc.ColorL6;
-                    ListColor[6].value = cc.ColorL7;
-                    ListColor[7].value = cc.ColorL8;
+                    ListColor[0].value = colors.ColorL1;
+                    ListColor[1].value = colors.ColorL2;
+                    ListColor[2].value = colors.ColorL3;
+                    ListColor[3].value = colors.ColorL4;
+                    ListColor[4].value = colors.ColorL5;
+                    ListColor[5].value = colors.ColorL6;
+                    ListColor[6].value = colors.ColorL7;
+                    ListColor[7].value = colors.ColorL8;
                 }
                 else if (setview.rbtSettingFontColor.IsChecked == true)
                 {
                     setview.ysset.Visibility = Visibility.Hidden;
                     setview.ysSetFontColor.Visibility = Visibility.Visible;
-                    ListFontColor[0].value = cc.ColorFontL1;
-                    ListFontColor[1].value = cc.ColorFontL2;
-                    ListFontColor[2].value = cc.ColorFontL3;
-                    ListFontColor[3].value = cc.ColorFontL4;
-                    ListFontColor[4].value = cc.ColorFontL5;
+                    ListFontColor[0].value = colors.ColorFontL1;
+                    ListFontColor[1].value = colors.ColorFontL2;
+                    ListFontColor[2].value = colors.ColorFontL3;
+                    ListFontColor[3].value = colors.ColorFontL4;
+                    ListFontColor[4].value = colors.ColorFontL5;
                 }
                 // Rows are repainted so the grid shows the restored colours right away.
                 if (setview.rbtSettingBackGround.IsChecked == true)
@@ -497,8 +497,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void QdxmVisibleChanged(object sender, EventArgs e)
         {
-            var dd = sender as ColSet;
-            VisibleChanged(PrimaryColumns, dd);
+            var colSet = sender as ColSet;
+            VisibleChanged(PrimaryColumns, colSet);
         }
 
         /// <summary>
@@ -506,8 +506,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void CsxmVisibleChanged(object sender, EventArgs e)
         {
-            var dd = sender as ColSet;
-            VisibleChanged(SecondaryColumns, dd);
+            var colSet = sender as ColSet;
+            VisibleChanged(SecondaryColumns, colSet);
         }
         /// <summary>
         /// 跟随主界面列显示隐藏设置
@@ -668,9 +668,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public string Btn_ColorSettingClick()
         {
-            string kk = "";
-            kk = frmColorPicker.ShowColorPicker("");
-            return kk;
+            string color = "";
+            color = frmColorPicker.ShowColorPicker("");
+            return color;
         }
 
         /// <summary>
@@ -697,11 +697,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 // Each row is first reset to white on black, then only the background takes the
                 // rule colour.
-                foreach (var rr in setview.ColorSettingGrid.Rows)
+                foreach (var row in setview.ColorSettingGrid.Rows)
                 {
-                    rr.Background = new SolidColorBrush(Colors.White);
-                    rr.Foreground = new SolidColorBrush(Colors.Black);
-                    rr.Background = new SolidColorBrush((rr.DataItem as YssColor).value);
+                    row.Background = new SolidColorBrush(Colors.White);
+                    row.Foreground = new SolidColorBrush(Colors.Black);
+                    row.Background = new SolidColorBrush((row.DataItem as YssColor).value);
                 }
 
                 setview.ColorSettingGrid.Invalidate();
@@ -709,11 +709,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             else if (intlx == 2)
             {
                 // Here the background stays white and only the text takes the rule colour.
-                foreach (var rr in setview.dg_ysSetFontColor.Rows)
+                foreach (var row in setview.dg_ysSetFontColor.Rows)
                 {
-                    rr.Background = new SolidColorBrush(Colors.White);
-                    rr.Foreground = new SolidColorBrush(Colors.Black);
-                    rr.Foreground = new SolidColorBrush((rr.DataItem as YssColor).value);
+                    row.Background = new SolidColorBrush(Colors.White);
+                    row.Foreground = new SolidColorBrush(Colors.Black);
+                    row.Foreground = new SolidColorBrush((row.DataItem as YssColor).value);
                 }
 
                 setview.dg_ysSetFontColor.Invalidate();
@@ -792,10 +792,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
 
-            UserDef_CyDwList dd = setview.UnitUsageGrid.Rows[setview.UnitUsageGrid.Selection.Row].DataItem as UserDef_CyDwList;
-            if (dd != null)
+            UserDef_CyDwList record = setview.UnitUsageGrid.Rows[setview.UnitUsageGrid.Selection.Row].DataItem as UserDef_CyDwList;
+            if (record != null)
             {
-                CyDwRecords.Remove(dd);
+                CyDwRecords.Remove(record);
             }
         }
 
@@ -818,10 +818,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
 
-            UserDef_DwWsList dd = setview.UnitDecimalGrid.Rows[setview.UnitDecimalGrid.Selection.Row].DataItem as UserDef_DwWsList;
-            if (dd != null)
+            UserDef_DwWsList record = setview.UnitDecimalGrid.Rows[setview.UnitDecimalGrid.Selection.Row].DataItem as UserDef_DwWsList;
+            if (record != null)
             {
-                DwWsRecords.Remove(dd);
+                DwWsRecords.Remove(record);
             }
         }
 
@@ -844,10 +844,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 return;
             }
 
-            UserDef_DwZhList dd = setview.UnitConvertGrid.Rows[setview.UnitConvertGrid.Selection.Row].DataItem as UserDef_DwZhList;
-            if (dd != null)
+            UserDef_DwZhList record = setview.UnitConvertGrid.Rows[setview.UnitConvertGrid.Selection.Row].DataItem as UserDef_DwZhList;
+            if (record != null)
             {
-                DwZhRecords.Remove(dd);
+                DwZhRecords.Remove(record);
             }
         }
 
