@@ -206,8 +206,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     else
                     {
                         UpdateMbgj(LngYSID_GCL);
-                        var ss = Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => a.Ysid == LngYSID_GCL);
-                        RowIndex = Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.IndexOf(ss);
+                        var fbfxRow = Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.FirstOrDefault(a => a.Ysid == LngYSID_GCL);
+                        RowIndex = Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx.IndexOf(fbfxRow);
                         if (RowIndex >= 0)
                         {
                             Mbgj.gongchengView.vm.fbfx.dg_zhys.Select(RowIndex, 0);
@@ -356,16 +356,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    var qr = from c1 in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx
-                             join c2 in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicMbGj
-                             on c1.Ysid equals Math.Abs(c2.Ysid_gl)
-                             where c2.Ysid == LngYSID_GCL
-                             select new { c1, c2.Xs };
+                    var qr = from fbfxRow in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicFbfx
+                             join mbgjRow in Mbgj.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicMbGj
+                             on fbfxRow.Ysid equals Math.Abs(mbgjRow.Ysid_gl)
+                             where mbgjRow.Ysid == LngYSID_GCL
+                             select new { fbfxRow, mbgjRow.Xs };
                     foreach (var item in qr)
                     {
-                        var dc = item.c1.DeepCopyObjectWithSerializable();
+                        var dc = item.fbfxRow.DeepCopyObjectWithSerializable();
                         dc.Glxs = item.Xs;
-                        dc.Parent = item.c1.Parent;
+                        dc.Parent = item.fbfxRow.Parent;
                         Listde.Add(dc);
                     }
                 }
