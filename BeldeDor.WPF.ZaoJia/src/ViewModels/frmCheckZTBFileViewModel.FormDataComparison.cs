@@ -125,8 +125,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //2.1，检查文件中比标书中多的项目
             for (int i = 0; i < zb_gfflxxb.ChildNodes.Count; i++)
             {
-                XmlNode tmp = zb_gfflxxb.ChildNodes[i];
-                if(tmp.Name != "Tr"){
+                XmlNode row = zb_gfflxxb.ChildNodes[i];
+                if(row.Name != "Tr"){
                     continue;
                 }
                 zb_gfflxxb_tr=null;
@@ -137,14 +137,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // compared.
                 for (int j = 0; j < tb_gfflxxb.ChildNodes.Count; j++)
                 {
-                    XmlNode tmp2 = tb_gfflxxb.ChildNodes[j];
-                    if (tmp2.Name != "Tr")
+                    XmlNode otherRow = tb_gfflxxb.ChildNodes[j];
+                    if (otherRow.Name != "Tr")
                     {
                         continue;
                     }
-                    if (tmp.Attributes["Gcdjb"].Value ==tmp2.Attributes["Gcdjb"].Value && tmp.Attributes["Gcmc"].Value == tmp2.Attributes["Gcmc"].Value)
+                    if (row.Attributes["Gcdjb"].Value ==otherRow.Attributes["Gcdjb"].Value && row.Attributes["Gcmc"].Value == otherRow.Attributes["Gcmc"].Value)
                     {
-                        zb_gfflxxb_tr = tmp2;
+                        zb_gfflxxb_tr = otherRow;
                         break ;
                     }
                 }
@@ -153,22 +153,22 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // this first pass alone. The second pass reports only rows present in the bid and
                 // absent from the tender.
                 if(zb_gfflxxb_tr != null){
-                    if(tmp.Attributes["Gfbf"].Value!=zb_gfflxxb_tr.Attributes["Gfbf"].Value)
+                    if(row.Attributes["Gfbf"].Value!=zb_gfflxxb_tr.Attributes["Gfbf"].Value)
                     {
-                        ListAllJcxm.Add(new InspectionItem2(tmp.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(65098), StringTable.StringLookup.GetString(65134), "", "", tmp.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, tmp.Attributes["Gfbf"].Value, zb_gfflxxb_tr.Attributes["Gfbf"].Value));
+                        ListAllJcxm.Add(new InspectionItem2(row.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(65098), StringTable.StringLookup.GetString(65134), "", "", row.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, row.Attributes["Gfbf"].Value, zb_gfflxxb_tr.Attributes["Gfbf"].Value));
                     }
                 }
                 else{
                      // A missing row carries empty old and new values. Only the Gcdjb identifies
                      // it.
-                     ListAllJcxm.Add(new InspectionItem2("", StringTable.StringLookup.GetString(65146), StringTable.StringLookup.GetString(65134), "", "", tmp.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, "", ""));
+                     ListAllJcxm.Add(new InspectionItem2("", StringTable.StringLookup.GetString(65146), StringTable.StringLookup.GetString(65134), "", "", row.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, "", ""));
                 }
             }
             //2.2，检查标书中比文件中多的项目
             for (int i = 0; i < tb_gfflxxb.ChildNodes.Count; i++)
             {
-                XmlNode tmp = tb_gfflxxb.ChildNodes[i];
-                if (tmp.Name != "Tr")
+                XmlNode row = tb_gfflxxb.ChildNodes[i];
+                if (row.Name != "Tr")
                 {
                     continue;
                 }
@@ -176,14 +176,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
                 for (int j = 0; j < zb_gfflxxb.ChildNodes.Count; j++)
                 {
-                    XmlNode tmp2 = zb_gfflxxb.ChildNodes[j];
-                    if (tmp2.Name != "Tr")
+                    XmlNode otherRow = zb_gfflxxb.ChildNodes[j];
+                    if (otherRow.Name != "Tr")
                     {
                         continue;
                     }
-                    if (tmp.Attributes["Gcdjb"].Value == tmp2.Attributes["Gcdjb"].Value && tmp.Attributes["Gcmc"].Value == tmp2.Attributes["Gcmc"].Value)
+                    if (row.Attributes["Gcdjb"].Value == otherRow.Attributes["Gcdjb"].Value && row.Attributes["Gcmc"].Value == otherRow.Attributes["Gcmc"].Value)
                     {
-                        zb_gfflxxb_tr = tmp2;
+                        zb_gfflxxb_tr = otherRow;
                         break;
                     }
                 }
@@ -192,7 +192,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // The same layout as a tender-only row, but with message 65162 so the two
                     // directions can be told apart.
-                    ListAllJcxm.Add(new InspectionItem2("", StringTable.StringLookup.GetString(65162), StringTable.StringLookup.GetString(65134), "", "", tmp.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, "", ""));
+                    ListAllJcxm.Add(new InspectionItem2("", StringTable.StringLookup.GetString(65162), StringTable.StringLookup.GetString(65134), "", "", row.Attributes["Gcdjb"].Value, StringTable.StringLookup.GetString(64258), "一般不能", null, "", ""));
                 }
             }
 
