@@ -116,9 +116,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             //找出所有的节点工程量名称
             var frist = new ObservableCollection<ZaoJia_GC_McTable>();
-            ObservableCollection<ZaoJia_GC_McTable> tmp =
+            ObservableCollection<ZaoJia_GC_McTable> mcTables =
                 this._frmgongchengliangbigview.gcvm.Dwgc_property.dwgc_data.gZhys.gDicMcTable;
-            foreach (var tb in tmp)
+            foreach (var tb in mcTables)
             {
                 // Only names with a Sjbh are listed, because double-clicking a name inserts "[" +
                 // Sjbh + "]" into a formula. Without a Sjbh the brackets would be empty.
@@ -968,14 +968,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // after the recalculation then stores the new state, so one undo step restores
                 // both formula and result.
                 _frmgongchengliangbigview.ucfuzhuvm.fbfxvm.cmd = new UndoRedoData();
-                var cc = _frmgongchengliangbigview.ucfuzhuvm.fbfxvm.cmd;
-                cc.AddData(_frmgongchengliangbigview.ucfuzhuvm.fbfxvm.SelZhys, Operate.Change);
-                var b1 =
+                var cmd = _frmgongchengliangbigview.ucfuzhuvm.fbfxvm.cmd;
+                cmd.AddData(_frmgongchengliangbigview.ucfuzhuvm.fbfxvm.SelZhys, Operate.Change);
+                var selectedRows =
                     from o in
                         _frmgongchengliangbigview.ucfuzhuvm.ucfuzhuview.GongchengliangView.dg_Jss.SelectedItems.Cast<
                             ProjectQuantityItem>()
                     select o;
-                cc.AddData(b1.ToArray(), Operate.Change, true, NeedCal.Yes);
+                cmd.AddData(selectedRows.ToArray(), Operate.Change, true, NeedCal.Yes);
 
                 var Item =
                     _frmgongchengliangbigview.ucfuzhuvm.ucfuzhuview.GongchengliangView.dg_Jss.Rows[lngrowindex].
@@ -985,8 +985,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // then includes the updated quantity.
                 _frmgongchengliangbigview.gcvm.fbfx.vm.JiSuanDQH_GCL(true);
 
-                cc.SaveNewState();
-                _frmgongchengliangbigview.gcvm.Dwgc_property.ur.InsertInUnDoRedo(cc,
+                cmd.SaveNewState();
+                _frmgongchengliangbigview.gcvm.Dwgc_property.ur.InsertInUnDoRedo(cmd,
                     StringTable.StringLookup.GetString(76444), "", default(HuanSuan));
             }
         }
