@@ -116,8 +116,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Expects the CheckBox to sit directly in a Grid whose DataContext is a
             // ZaoJia_PropertyXz. Any other layout throws here. LoadList then rebuilds the category
             // rows from the files that are still selected.
-            ZaoJia_PropertyXz mm = (((sender as CheckBox).Parent as Grid).DataContext as ZaoJia_PropertyXz);
-            mm.IsSelected = (sender as CheckBox).IsChecked.Value;
+            ZaoJia_PropertyXz proXz = (((sender as CheckBox).Parent as Grid).DataContext as ZaoJia_PropertyXz);
+            proXz.IsSelected = (sender as CheckBox).IsChecked.Value;
             LoadList();
         }
 
@@ -308,41 +308,41 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     };
                     // Each named rate is optional. If a name is missing, that amount keeps the
                     // default of JjcxFlItem.
-                    var a1 = s1.Where(c => c.Mc == "费率")
+                    var flItem = s1.Where(c => c.Mc == "费率")
                       .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.GlAmount = a1.Fl;
+                        myjjcxfl.GlAmount = flItem.Fl;
                     }
-                    a1 = s1.Where(c => c.Mc == "利润费率")
+                    flItem = s1.Where(c => c.Mc == "利润费率")
                         .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.LrAmount = a1.Fl;
+                        myjjcxfl.LrAmount = flItem.Fl;
                     }
-                    a1 = s1.Where(c => c.Mc == "规费")
+                    flItem = s1.Where(c => c.Mc == "规费")
                         .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.FxAmount = a1.Fl;
+                        myjjcxfl.FxAmount = flItem.Fl;
                     }
-                    a1 = s1.Where(c => c.Mc == "差旅交通费")
+                    flItem = s1.Where(c => c.Mc == "差旅交通费")
                         .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.ClAmount = a1.Fl;
+                        myjjcxfl.ClAmount = flItem.Fl;
                     }
-                    a1 = s1.Where(c => c.Mc == "劳动保险费")
+                    flItem = s1.Where(c => c.Mc == "劳动保险费")
                         .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.JxAmount = a1.Fl;
+                        myjjcxfl.JxAmount = flItem.Fl;
                     }
-                    a1 = s1.Where(c => c.Mc == "职工劳动保险费")
+                    flItem = s1.Where(c => c.Mc == "职工劳动保险费")
                         .FirstOrDefault();
-                    if (a1 != null)
+                    if (flItem != null)
                     {
-                        myjjcxfl.ZhAmount = a1.Fl;
+                        myjjcxfl.ZhAmount = flItem.Fl;
                     }
                     JjcxFlItems.Add(myjjcxfl);
                 }
@@ -443,12 +443,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 MessageBox.Show("单位工程文件已经全部还原", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
                 _tigllr.IsEnabled = true;
                 _tigllr.Cursor = Cursors.Arrow;
                 _tigllr.btnHuifu.IsEnabled = false;
-                MessageBox.Show("还原失败:" + ee.Message + ",请手动还原并保存文件", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show("还原失败:" + ex.Message + ",请手动还原并保存文件", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
 
         }
@@ -517,12 +517,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                .Union(item.UnitProject.dwgc_data.gZhys.gDicDjCsxm)
                                 .Where(c => c.Qfid == rcj.Qfid);
                             
-                            foreach (var ss in hghy)
+                            foreach (var zhys in hghy)
                             {
                                 // The grid shows rates as percentages, while the items store
                                 // fractions. For example, 12.5 is stored as 0.125.
-                                ss.Glffl = rcj.Glfl / 100;
-                                ss.Lrfl = rcj.Lrfl / 100;
+                                zhys.Glffl = rcj.Glfl / 100;
+                                zhys.Lrfl = rcj.Lrfl / 100;
                             }
 
                         }
@@ -531,10 +531,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             var hghy = item.UnitProject.dwgc_data.gZhys.gDicFbfx
                                .Union(item.UnitProject.dwgc_data.gZhys.gDicDjCsxm)
                                 .Where(c => c.Qfid == rcj.Qfid && c.Fbcch == 0);
-                            foreach (var ss in hghy)
+                            foreach (var zhys in hghy)
                             {
-                                ss.Glffl = rcj.Glfl / 100;
-                                ss.Lrfl = rcj.Lrfl / 100;
+                                zhys.Glffl = rcj.Glfl / 100;
+                                zhys.Lrfl = rcj.Lrfl / 100;
                             }
                         }
 
@@ -578,11 +578,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 _tigllr.Cursor = Cursors.Arrow;
                 MessageBox.Show("数据已替换,保存完成", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
                 _tigllr.IsEnabled = true;
                 _tigllr.Cursor = Cursors.Arrow;
-                MessageBox.Show("保存出错:" + ee.Message + ",出错后的结果请检查文件", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show("保存出错:" + ex.Message + ",出错后的结果请检查文件", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
 
@@ -652,8 +652,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     XmProject_Data xmprData = null;
                     // A file already open in the main program is reused, so the edits go to its
                     // in-memory data.
-                    var dd = GlobalZaoJia.LstXm.FirstOrDefault(c => c.m_path == strpath);
-                    if (dd != null) xmprData = dd;
+                    var openXm = GlobalZaoJia.LstXm.FirstOrDefault(c => c.m_path == strpath);
+                    if (openXm != null) xmprData = openXm;
                     else
                     {
                         if (!GcOpenSave.DeserializeXmProject(strpath, ref  xmprData, false, true, false))
@@ -677,9 +677,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
 
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                MessageBox.Show("错误:" + ee.Message + ",添加文件失败", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show("错误:" + ex.Message + ",添加文件失败", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
 
@@ -743,8 +743,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             ListXmtree.Clear();
             Add(_tigllr.xmpro);
-            var ss = ListXmtree.FirstOrDefault(c => c.UnitProject.Lb == 3);
-            if (ss!=null)
+            var dwgcNode = ListXmtree.FirstOrDefault(c => c.UnitProject.Lb == 3);
+            if (dwgcNode!=null)
             {
                 // The fee type is read from the first unit in gGcList, which is not necessarily
                 // the Lb == 3 entry found above. The value must parse as an int, otherwise an
@@ -827,22 +827,22 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     if (!ListFl.Select(c=>c.Qfid).Contains(item.Key.Qfid))
                     {
-                        FlRowItem ss = new FlRowItem();
+                        FlRowItem flRow = new FlRowItem();
                         // Assumes a new FlRowItem creates its own Gclx, because it is not assigned
                         // here.
-                        ss.Gclx.Mc = item.Key.Mc;
-                        ss.Gclx.Gclb = item.Key.Gclb;
-                        ss.Qfid = item.Key.Qfid;
-                        ss.IsSel = item.Key.IsSel;
-                        ss.Glfl = item.Key.Glfl;
-                        ss.Lrfl = item.Key.Lrfl;
-                        ListFl.Add(ss);
+                        flRow.Gclx.Mc = item.Key.Mc;
+                        flRow.Gclx.Gclb = item.Key.Gclb;
+                        flRow.Qfid = item.Key.Qfid;
+                        flRow.IsSel = item.Key.IsSel;
+                        flRow.Glfl = item.Key.Glfl;
+                        flRow.Lrfl = item.Key.Lrfl;
+                        ListFl.Add(flRow);
                     }
                 }
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                MessageBox.Show("加载数据错误" + ee.Message + "的请关闭文件,不要保存", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MessageBox.Show("加载数据错误" + ex.Message + "的请关闭文件,不要保存", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             XmTotal();
 
