@@ -31,14 +31,14 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<CostItem> FilterUnmatchedQuotas(List<CostItem> dezclist)
         {
-            var join = from xx in dezclist
+            var join = from dezc in dezclist
                        join xf in lockedRcjList
                        on new
                        {
-                           xx.Type,
-                           xx.Name,
-                           xx.Jgsm,
-                           xx.IsGl
+                           dezc.Type,
+                           dezc.Name,
+                           dezc.Jgsm,
+                           dezc.IsGl
                        }
                        equals new
                        {
@@ -47,9 +47,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                            xf.Jgsm,
                            xf.IsGl
                        }
-                       select new { xx, xf };
+                       select new { dezc, xf };
 
-            return dezclist.Except(join.Select(xb => xb.xx)).ToList();
+            return dezclist.Except(join.Select(xb => xb.dezc)).ToList();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
