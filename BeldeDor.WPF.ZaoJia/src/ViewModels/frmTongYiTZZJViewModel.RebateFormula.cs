@@ -147,10 +147,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             foreach (var ca in ze)
             {
-                var ff = bc.FirstOrDefault(p => p.FyBh == ca);
-                if (ff != null)
+                var matchedFee = bc.FirstOrDefault(p => p.FyBh == ca);
+                if (matchedFee != null)
                 {
-                    jjcxparnetend.Add(ff);
+                    jjcxparnetend.Add(matchedFee);
                 }
 
             }
@@ -194,9 +194,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 jjcxparnetzf.Add(s);
             }
 
-            foreach (var ss in jjcxparnetzf)
+            foreach (var fee in jjcxparnetzf)
             {
-                if (ss.FyBh != type)
+                if (fee.FyBh != type)
                 {
                     foreach (var sstext in arrytext)
                     {
@@ -205,27 +205,27 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // token becomes 1.
                         if (sstext.ToUpper() == type)
                         {
-                            ss.Sjgs = ss.Sjgs.Replace(sstext, "0");
+                            fee.Sjgs = fee.Sjgs.Replace(sstext, "0");
                         }
                         else if (sstext.ToUpper() == typecj)
                         {
-                            ss.Sjgs = ss.Sjgs.Replace(sstext, (Jxjj - 1).ToString());
+                            fee.Sjgs = fee.Sjgs.Replace(sstext, (Jxjj - 1).ToString());
                         }
                         else
                         {
-                            ss.Sjgs = ss.Sjgs.Replace(sstext, "1");
+                            fee.Sjgs = fee.Sjgs.Replace(sstext, "1");
                         }
                     }
                 }
                 else
                 {
                     // The row that is type itself takes the ratio directly.
-                    ss.Sjgs = Jxjj.ToString();
+                    fee.Sjgs = Jxjj.ToString();
                 }
                 DataTable dt = new DataTable();
                 // DataTable.Compute evaluates the substituted arithmetic text and throws if the
                 // text is not a valid expression.
-                ss.Sjgs = dt.Compute(ss.Sjgs, null).ToString();
+                fee.Sjgs = dt.Compute(fee.Sjgs, null).ToString();
             }
             decimal _all = Qf * zhystemp.Sl;
             // The sum uses the computed Sjgs values. The total is item value × quantity × the sum
