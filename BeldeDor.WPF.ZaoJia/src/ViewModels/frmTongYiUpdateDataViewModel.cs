@@ -254,7 +254,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
 
-            bool a1 = true;
+            bool keepAttachedSettings = true;
             if (intLx == 5)
             {
                 string stryes = _frmtyUpdate.xmpro.gGcList[0].GetValue(SoftBasicInfo.gSqlDbGc.gc_tablename_xzpzbb, SoftBasicInfo.gSqlDbGc.gc_field_gcnr);
@@ -272,11 +272,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     // The flag is inverted against the answer: "No" keeps it true, and
                     // PlUpdateXmData_5 then writes the 68782 marker; "Yes" writes an empty Zybj.
-                    a1 = true;
+                    keepAttachedSettings = true;
                 }
                 else
                 {
-                    a1 = false;
+                    keepAttachedSettings = false;
                 }
             }
 
@@ -335,7 +335,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         case 1: PlUpdateXmData_1(xmxz); break;
                         case 3: PlUpdateXmData_3(xmxz, strgc, strbz); break;
-                        case 5: PlUpdateXmData_5(xmxz, a1); break;
+                        case 5: PlUpdateXmData_5(xmxz, keepAttachedSettings); break;
                         case 6: PlUpdateXmData_6(xmxz); break;
                         case 7: PlUpdateXmData_7(xmxz); break;
                         case 8: PlUpdateXmData_8(xmxz); break;
@@ -465,11 +465,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void PlUpdateXmData_3(ZaoJia_PropertyXz ts, string a, string b)
         {
-            List<CostItem3> cc = new List<CostItem3>();
+            List<CostItem3> rows = new List<CostItem3>();
             // Union drops rows that compare equal, so a row present in more than one list is
             // edited once.
-            cc = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => h.Fbcch != -1 && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
-            foreach (CostItem3 xm in cc)
+            rows = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => h.Fbcch != -1 && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
+            foreach (CostItem3 xm in rows)
             {
                 if (xm.Zhmc.Contains(a))
                 {
@@ -500,8 +500,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         private void PlUpdateXmData_5(ZaoJia_PropertyXz ts, bool a)
         {
             // Rows with Fbcch above 0 get the flag; rows with 0 or -1 are left untouched.
-            IEnumerable<CostItem3> cc = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm).Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm).Where(h => h.Fbcch > 0);
-            foreach (CostItem3 xm in cc)
+            IEnumerable<CostItem3> rows = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm).Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm).Where(h => h.Fbcch > 0);
+            foreach (CostItem3 xm in rows)
             {
                 xm.Zybj = a ? StringTable.StringLookup.GetString(68782) : "";
             }
@@ -509,12 +509,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void PlUpdateXmData_6(ZaoJia_PropertyXz ts)
         {
-            List<CostItem3> cc = new List<CostItem3>();
+            List<CostItem3> rows = new List<CostItem3>();
             // IsLittleQd decides which rows qualify. Rows already flagged with the 68782 marker
             // are excluded.
-            cc = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => GcDataInitial.IsLittleQd(h, false) && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
+            rows = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => GcDataInitial.IsLittleQd(h, false) && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
 
-            foreach (CostItem3 xm in cc)
+            foreach (CostItem3 xm in rows)
             {
                 // The three passes first turn double spaces and the 24346 string into the same
                 // 24352 placeholder, then turn every placeholder back into a double space. After
@@ -559,10 +559,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void PlUpdateXmData_9(ZaoJia_PropertyXz ts, string a, string b)
         {
-            List<CostItem3> cc = new List<CostItem3>();
-            cc = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => h.Fbcch != -1 && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
+            List<CostItem3> rows = new List<CostItem3>();
+            rows = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => h.Fbcch != -1 && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
 
-            foreach (CostItem3 xm in cc)
+            foreach (CostItem3 xm in rows)
             {
                 if (xm.Bh.Contains(a))
                 {
@@ -587,9 +587,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
         private void PlUpdateXmData_11(ZaoJia_PropertyXz ts)
         {
-            List<CostItem3> cc = new List<CostItem3>();
-            cc = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => GcDataInitial.IsLittleQd(h, false) && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
-            foreach (CostItem3 xm in cc)
+            List<CostItem3> rows = new List<CostItem3>();
+            rows = ts.UnitProject.dwgc_data.gZhys.gDicFbfx.Union(ts.UnitProject.dwgc_data.gZhys.gDicDjCsxm.Union(ts.UnitProject.dwgc_data.gZhys.gDicZjCsxm)).Where(h => GcDataInitial.IsLittleQd(h, false) && h.Zybj != StringTable.StringLookup.GetString(68782)).ToList();
+            foreach (CostItem3 xm in rows)
             {
                 if (!string.IsNullOrEmpty(xm.Qdtz))
                 {
