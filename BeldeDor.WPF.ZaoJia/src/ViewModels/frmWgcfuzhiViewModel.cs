@@ -1548,34 +1548,34 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // one wins.
                 var rcjPairs = currentDwgc.dwgc_data.gGchz.gDicRcjHz.Join(
                     dezcKeyList,
-                    c1 => new
+                    rcjhz => new
                     {
-                        c1.Bh,
-                        c1.Mc,
-                        c1.Dw,
-                        c1.Dej,
-                        c1.RcjLb,
-                        c1.RcjLbMx
-                    }, c2 => new
+                        rcjhz.Bh,
+                        rcjhz.Mc,
+                        rcjhz.Dw,
+                        rcjhz.Dej,
+                        rcjhz.RcjLb,
+                        rcjhz.RcjLbMx
+                    }, dezcKey => new
                     {
-                        c2.Key.Bh,
-                        c2.Key.Mc,
-                        c2.Key.Dw,
-                        c2.Key.Dej,
-                        c2.Key.RcjLb,
-                        c2.Key.RcjLbMx
-                    }, (c1, c2) => new
+                        dezcKey.Key.Bh,
+                        dezcKey.Key.Mc,
+                        dezcKey.Key.Dw,
+                        dezcKey.Key.Dej,
+                        dezcKey.Key.RcjLb,
+                        dezcKey.Key.RcjLbMx
+                    }, (rcjhz, dezcKey) => new
                     {
-                        c1,
-                        c2
+                        rcjhz,
+                        dezcKey
                     }).ToList();
                 foreach (var pair in rcjPairs)
                 {
-                    pair.c1.Xxj = pair.c2.Key.Xxj;
-                    pair.c1.Hsdj = pair.c2.Key.Hsdj;
-                    pair.c1.Csdj = pair.c2.Key.Csdj;
-                    pair.c1.Sjfl = pair.c2.Key.Sjfl;
-                    pair.c1.IsLock = pair.c2.Key.IsLock;
+                    pair.rcjhz.Xxj = pair.dezcKey.Key.Xxj;
+                    pair.rcjhz.Hsdj = pair.dezcKey.Key.Hsdj;
+                    pair.rcjhz.Csdj = pair.dezcKey.Key.Csdj;
+                    pair.rcjhz.Sjfl = pair.dezcKey.Key.Sjfl;
+                    pair.rcjhz.IsLock = pair.dezcKey.Key.IsLock;
                 }
 
                 // The lock list is rebuilt as a copy of every locked summary row, so it follows
