@@ -185,8 +185,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // ticked; unticking a checkbox leaves none ticked.
             foreach (var item1 in mbgjview.MobanGjView.dg_mb.Rows)
             {
-                var dd = item1.DataItem as ZaoJia_De_Mbgj;
-                dd.IsHasXz = false;
+                var mbgj = item1.DataItem as ZaoJia_De_Mbgj;
+                mbgj.IsHasXz = false;
             }
 
             // The row object comes from the checkbox's parent Grid DataContext, not from the grid
@@ -222,8 +222,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
             foreach (var item1 in mbgjview.MobanGjView.dg_mb.Rows)
             {
-                var dd = item1.DataItem as ZaoJia_De_Mbgj;
-                dd.IsHasXz = false;
+                var mbgj = item1.DataItem as ZaoJia_De_Mbgj;
+                mbgj.IsHasXz = false;
             }
             mbok.IsHasXz = isck;
 
@@ -276,8 +276,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // the clicked row takes the checkbox state.
             foreach (var item1 in mbgjview.MobanGjView.dg_gj.Rows)
             {
-                var dd = item1.DataItem as ZaoJia_De_Mbgj;
-                dd.IsHasXz = false;
+                var mbgj = item1.DataItem as ZaoJia_De_Mbgj;
+                mbgj.IsHasXz = false;
             }
             var gj = (((CheckBox)sender).Parent as Grid).DataContext as ZaoJia_De_Mbgj;
             gj.IsHasXz = ischeck;
@@ -308,8 +308,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             var isck = gj.IsHasXz ? gj.IsHasXz : !gj.IsHasXz;
             foreach (var item1 in mbgjview.MobanGjView.dg_gj.Rows)
             {
-                var dd = item1.DataItem as ZaoJia_De_Mbgj;
-                dd.IsHasXz = false;
+                var mbgj = item1.DataItem as ZaoJia_De_Mbgj;
+                mbgj.IsHasXz = false;
             }
             gj.IsHasXz = isck;
 
@@ -379,16 +379,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 foreach (var item in mbgjview.MobanGjView.dg_mb.Rows)
                 {
-                    ZaoJia_De_Mbgj mm = item.DataItem as ZaoJia_De_Mbgj;
-                    item.Visible = mm.Demc.Contains("构码");
+                    ZaoJia_De_Mbgj mbgj = item.DataItem as ZaoJia_De_Mbgj;
+                    item.Visible = mbgj.Demc.Contains("构码");
                 }
             }
             if (mbgjview.MobanGjView.OptMBMM.IsChecked == true)
             {
                 foreach (var item in mbgjview.MobanGjView.dg_mb.Rows)
                 {
-                    ZaoJia_De_Mbgj mm = item.DataItem as ZaoJia_De_Mbgj;
-                    item.Visible = mm.Demc.Contains("mm");
+                    ZaoJia_De_Mbgj mbgj = item.DataItem as ZaoJia_De_Mbgj;
+                    item.Visible = mbgj.Demc.Contains("mm");
                 }
             }
         }
@@ -397,8 +397,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void Csqd_DbClick(object sender)
         {
-            var cc = (C1FlexGrid)sender;
-            CostItem3 csqd = ((Row)cc.Rows[cc.Selection.Row]).DataItem as CostItem3;
+            var grid = (C1FlexGrid)sender;
+            CostItem3 csqd = ((Row)grid.Rows[grid.Selection.Row]).DataItem as CostItem3;
             if (csqd != null)
             {
                 // The text and Ysid tag are written to this dialog and to the main view alike, so
