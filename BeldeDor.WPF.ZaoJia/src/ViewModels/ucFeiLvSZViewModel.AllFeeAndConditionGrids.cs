@@ -35,11 +35,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Finds the fee standard whose code is StrFLBZ, then the rate row matching this list
             // row's trimmed name and coefficient. First() throws when no fee standard has that code;
             // a missing rate row leaves everyfl unchanged.
-            var ff = GlobalZaoJia.gSet.DeData.GetJjff(GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
+            var rateRow = GlobalZaoJia.gSet.DeData.GetJjff(GetDwgcProperty().GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(63620))).JsffList
                 .Where(v => v.FyDm == StrFLBZ).First().JjcxFlList.
                 Where(v => v.FyName == dataItem.Mc.Trim() && v.XsName == dataItem.Khxishu).FirstOrDefault();
 
-            if (ff != null)
+            if (rateRow != null)
             {
                 // A "施工取费" row takes its rate from the CkFl list of its own rate row, at the
                 // position where the current "施工取费" row's value sits in the 施工取费 rate row's Fdz
@@ -57,7 +57,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // CkFl is split on commas and read by position. A value not found in
                             // Fdz gives index -1, and a CkFl with fewer entries than Fdz makes the
                             // lookup throw.
-                            List<string> ckfl = ff.CkFl.Split(',').ToList();
+                            List<string> ckfl = rateRow.CkFl.Split(',').ToList();
                             decimal f = ckfl[ffsg.Fdz.FindIndex(v => v == fdz.Fvz)].StringToDecimal();
                             everyfl.Fl = f;
                         };
@@ -68,7 +68,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // Fdz and FlList are parallel lists: the index of the row's value in Fdz picks
                     // the rate in FlList. A value missing from Fdz gives -1 and the indexer
                     // throws.
-                    var fl = ff.FlList[ff.Fdz.FindIndex(v => v == dataItem.Fvz)].StringToDecimal();
+                    var fl = rateRow.FlList[rateRow.Fdz.FindIndex(v => v == dataItem.Fvz)].StringToDecimal();
                     everyfl.Fl = fl;
                 }
             }
@@ -151,13 +151,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    var ff = GetDwgcProperty().dwgc_data.gJjcx.Listcsfl.FirstOrDefault(v => v.FyDm == qfflitem.Fvz);
+                    var rateRow = GetDwgcProperty().dwgc_data.gJjcx.Listcsfl.FirstOrDefault(v => v.FyDm == qfflitem.Fvz);
                     // With two or more choices a pick list is shown; with fewer the list is
-                    // emptied and SelectMode switches to direct rate entry. ff is null when no
+                    // emptied and SelectMode switches to direct rate entry. rateRow is null when no
                     // rate row has code Fvz.
-                    if (ff.Fdz.Count >= 2)
+                    if (rateRow.Fdz.Count >= 2)
                     {
-                        ListChangeGcfl = ff.Fdz.ToObservableCollection();
+                        ListChangeGcfl = rateRow.Fdz.ToObservableCollection();
                         SelectMode = false;
                     }
                     else
