@@ -31,58 +31,58 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // Collects the variable tokens a formula uses. "@n" references are first rewritten to
             // the FyBh of the n-th item (1-based) in JjcxItems, so the result lists codes rather
             // than positions.
-            var dd = new List<string>();
+            var tokens = new List<string>();
             string newString = selJjcx.Jsgs.Replace(" ", "");
 
             Regex regex1 = new Regex(@"{[A-Z0-9]+}");
             Regex regex2 = new Regex(@"[A-Z]{1}[0-9]+"); // 字母数字mm形式的匹配方式，限定开头只能是字母，目前暂时不支持开头含有数字
             Regex regex3 = new Regex(@"@\d+\.*\d*");
             var mat = new Regex(@"[@][0-9]+\.*[0-9]*").Matches(newString);
-            foreach (var tt in mat)
+            foreach (var reference in mat)
             {
-                if (!regex3.IsMatch(tt.ToString()))
+                if (!regex3.IsMatch(reference.ToString()))
                 {
-                    newString = newString.Replace(tt.ToString(), "0");
+                    newString = newString.Replace(reference.ToString(), "0");
                     continue;
                 }
                 // The digits after "@" become the position. For example, with 5 items "@3" becomes
                 // JjcxItems[2].FyBh, while "@5", "@0", or any "@n" with fewer than 2 items becomes
                 // "0". n must be strictly less than Count to resolve.
-                var mats = System.Text.RegularExpressions.Regex.Match(tt.ToString(), @"\d+\.*\d*").Value;
-                int nn = Convert.ToInt32(mats);
-                if (JjcxItems.Count < 2 || nn < 1)
+                var mats = System.Text.RegularExpressions.Regex.Match(reference.ToString(), @"\d+\.*\d*").Value;
+                int position = Convert.ToInt32(mats);
+                if (JjcxItems.Count < 2 || position < 1)
                 {
-                    newString = newString.Replace(tt.ToString(), "0");
+                    newString = newString.Replace(reference.ToString(), "0");
                 }
                 else
                 {
-                    if (JjcxItems.Count <= nn)
-                        newString = newString.Replace(tt.ToString(), "0");
+                    if (JjcxItems.Count <= position)
+                        newString = newString.Replace(reference.ToString(), "0");
                     else
-                        newString = newString.Replace(tt.ToString(), JjcxItems[nn - 1].FyBh);
+                        newString = newString.Replace(reference.ToString(), JjcxItems[position - 1].FyBh);
                 }
 
             }
 
             // Splitting on operators and parentheses leaves operands only; numeric constants and
             // empty pieces are dropped by the checks below.
-            string[] bb = newString.Split(new char[] { '+', '-', '*', '/', '(', ')' });
+            string[] parts = newString.Split(new char[] { '+', '-', '*', '/', '(', ')' });
 
-            for (int i = 0; i < bb.Count(); i++)  //每次循环取出的结果，如果是zgf2等，加入结果
+            for (int i = 0; i < parts.Count(); i++)  //每次循环取出的结果，如果是zgf2等，加入结果
             {
-                string str = bb[i];
+                string str = parts[i];
                 if (str != "")
                 {
                     // The regexes are not anchored, so a token counts if it contains "{...}" or
                     // contains any capital letter followed by digits anywhere inside it.
                     if (regex1.IsMatch(str))
                     {
-                        dd.Add(str);
+                        tokens.Add(str);
 
                     }
                     else if (regex2.IsMatch(str))
                     {
-                        dd.Add(str);
+                        tokens.Add(str);
 
                     }
 
@@ -90,7 +90,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
             }
-            return dd;
+            return tokens;
 
         }
 
@@ -110,33 +110,33 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             Regex regex2 = new Regex(@"[A-Z]{1}[0-9]+"); // 字母数字mm形式的匹配方式，限定开头只能是字母，目前暂时不支持开头含有数字
             Regex regex3 = new Regex(@"@\d+\.*\d*");
             var mat = new Regex(@"[@][0-9]+\.*[0-9]*").Matches(newString);
-            foreach (var tt in mat)
+            foreach (var reference in mat)
             {
-                if (!regex3.IsMatch(tt.ToString()))
+                if (!regex3.IsMatch(reference.ToString()))
                 {
-                    newString = newString.Replace(tt.ToString(), "0");
+                    newString = newString.Replace(reference.ToString(), "0");
                     continue;
                 }
-                var mats = System.Text.RegularExpressions.Regex.Match(tt.ToString(), @"\d+\.*\d*").Value;
-                int nn = Convert.ToInt32(mats);
-                if (JjcxItems.Count < 2 || nn < 1)
+                var mats = System.Text.RegularExpressions.Regex.Match(reference.ToString(), @"\d+\.*\d*").Value;
+                int position = Convert.ToInt32(mats);
+                if (JjcxItems.Count < 2 || position < 1)
                 {
-                    newString = newString.Replace(tt.ToString(), "0");
+                    newString = newString.Replace(reference.ToString(), "0");
                 }
                 else
                 {
-                    if (JjcxItems.Count <= nn)
-                        newString = newString.Replace(tt.ToString(), "0");
+                    if (JjcxItems.Count <= position)
+                        newString = newString.Replace(reference.ToString(), "0");
                     else
-                        newString = newString.Replace(tt.ToString(), JjcxItems[nn - 1].FyBh);
+                        newString = newString.Replace(reference.ToString(), JjcxItems[position - 1].FyBh);
                 }
 
             }
 
-            string[] bb = newString.Split(new char[] { '+', '-', '*', '/', '(', ')' });
+            string[] parts = newString.Split(new char[] { '+', '-', '*', '/', '(', ')' });
             // Replacements below act on substrings of the whole formula, so the order in which
             // tokens are processed decides which text is matched first.
-            List<string> list1 = GcDataInitial.ResetListBlSort(bb.ToList());
+            List<string> list1 = GcDataInitial.ResetListBlSort(parts.ToList());
             for (int i = 0; i < list1.Count(); i++)  //每次循环取出的结果，如果是zgf2等，进行替换
             {
                 string str = list1[i];
@@ -146,8 +146,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // A "{name}" is looked up first among items of the same Qfid by FyMc, then
                         // in the global variable list by Mc. If neither has it, it becomes "0".
-                        if (JjcxItems.FirstOrDefault(p => p.Qfid == selJjcx.Qfid && p.FyMc == str) is CostItem2 dd)
-                            newString = newString.Replace(str, dd.FyBh);
+                        if (JjcxItems.FirstOrDefault(p => p.Qfid == selJjcx.Qfid && p.FyMc == str) is CostItem2 namedItem)
+                            newString = newString.Replace(str, namedItem.FyBh);
 
                         else
                         {
@@ -265,9 +265,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     GlobalZaoJia.ActiveFlexGrid.FinishEditing();
                 }
                 //先判断一下第一行是否存在，如果不存在，则不再进行任何操作
-                CostItem2 yy = JjcxItems.FirstOrDefault(p => p.FyBh == BeldeDor.WPF.ZaoJia.Models.AuxGlo.Fystrs.SGFY);
+                CostItem2 sgfyItem = JjcxItems.FirstOrDefault(p => p.FyBh == BeldeDor.WPF.ZaoJia.Models.AuxGlo.Fystrs.SGFY);
                 // Insertion is allowed only while the SGFY item exists in the list.
-                if (yy is null)
+                if (sgfyItem is null)
                     return;
 
                 int qfid = JjcxList_Sel.Qfid;
@@ -284,15 +284,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 //先修改jsgs，再改sjgs
                 cmd = new UndoRedoData(SelectedCalcItem, Operate.HuanHang, false);
                 double ang = 1;
-                foreach (CostItem2 ff in JjcxItems)
+                foreach (CostItem2 jjcxItem in JjcxItems)
                 {
                     // sjxh is renumbered 1, 2, 3, … in the new display order for every item,
                     // including those without "@".
-                    ff.sjxh = ang++;  //调整后，sjxh需要重置
-                    if (!ff.Jsgs.Contains("@"))
+                    jjcxItem.sjxh = ang++;  //调整后，sjxh需要重置
+                    if (!jjcxItem.Jsgs.Contains("@"))
                         continue;
-                    cmd.AddData(ff, Operate.Update);
-                    string oldString = ff.Jsgs.Replace(" ", "");
+                    cmd.AddData(jjcxItem, Operate.Update);
+                    string oldString = jjcxItem.Jsgs.Replace(" ", "");
                     Regex regex = new Regex(@"@\d+\.*\d*");
                     MatchCollection mc = new Regex(@"[@][0-9]+\.*[0-9]*").Matches(oldString);
                     List<int> aas = mc.Cast<object>()
@@ -306,17 +306,17 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // becomes "@5" and then "@3" becomes "@4". In ascending order both would
                     // end as "@5". A reference is matched whole, so "@1" does not touch "@12".
                     aas.Reverse();   //这步操作是为了优先修改大于index+1的数
-                    foreach (var ss in aas)  //以下语句用于改变公式中的@3公式
+                    foreach (var refNo in aas)  //以下语句用于改变公式中的@3公式
                     {
                         // Only references at or after the insertion position in this list move up
                         // by one.
-                        if (ss < newIndex + 1) continue;
-                        int NewVal = ss + 1;   //将公式内以@number表示的数字修改成NewVal
-                        oldString = Regex.Replace(oldString, "@" + ss + @"(?!\d)", "@" + NewVal);
+                        if (refNo < newIndex + 1) continue;
+                        int NewVal = refNo + 1;   //将公式内以@number表示的数字修改成NewVal
+                        oldString = Regex.Replace(oldString, "@" + refNo + @"(?!\d)", "@" + NewVal);
                     }
-                    ff.Jsgs = oldString;
+                    jjcxItem.Jsgs = oldString;
                     // Sjgs is rebuilt from the rewritten Jsgs so the two stay in step.
-                    ResolveFormulaFromExpression(ff);
+                    ResolveFormulaFromExpression(jjcxItem);
                 }
 
                 cmd.SaveNewState();
@@ -384,35 +384,35 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     // that remain.
                     JjcxItems = new ObservableCollection<CostItem2>(GetDwgcProperty().dwgc_data.gJjcx.gJjcx.Where(p => p.Qfid == qfid));
 
-                    foreach (CostItem2 jj in JjcxItems)
+                    foreach (CostItem2 jjcxItem in JjcxItems)
                     {
-                        if (!jj.Jsgs.Contains("@"))
+                        if (!jjcxItem.Jsgs.Contains("@"))
                             continue;
-                        cmd.AddData(jj, Operate.Update);
-                        string kk = jj.Jsgs.Replace(" ", "");
-                        string[] bb = kk.Split(new char[] { '+', '-', '*', '/', '(', ')' });
-                        string cc = "";
-                        for (int i = 0; i < bb.Count(); i++)
+                        cmd.AddData(jjcxItem, Operate.Update);
+                        string formula = jjcxItem.Jsgs.Replace(" ", "");
+                        string[] parts = formula.Split(new char[] { '+', '-', '*', '/', '(', ')' });
+                        string newFormula = "";
+                        for (int i = 0; i < parts.Count(); i++)
                         {
                             // Tokens equal to the deleted code are dropped, and the rest are
                             // rejoined with "+". The original operators and parentheses are not
                             // kept.
-                            if (bb[i] != str1)  //遍历计算公式，去除删除项
+                            if (parts[i] != str1)  //遍历计算公式，去除删除项
                             {
-                                cc = cc + "+" + bb[i];
+                                newFormula = newFormula + "+" + parts[i];
                             }
 
                         }
                         // Removes the leading "+" produced by the join.
-                        cc = cc.Substring(1, cc.Length - 1);
-                        if (cc == "")
+                        newFormula = newFormula.Substring(1, newFormula.Length - 1);
+                        if (newFormula == "")
                         {
 
                         }
                         else
                         {
                             Regex regex1 = new Regex(@"@\d+\.*\d*");
-                            MatchCollection mc = new Regex(@"[@][0-9]+\.*[0-9]*").Matches(cc);
+                            MatchCollection mc = new Regex(@"[@][0-9]+\.*[0-9]*").Matches(newFormula);
                             List<int> aas = mc.Cast<object>()
                                 .Where(x => regex1.IsMatch(x.ToString()))
                                 .Select(x => Regex.Match(x.ToString(), @"\d+\.*\d*").Value)
@@ -420,7 +420,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 .ToList();
                             aas.Sort();
                             int str = selIndex + 1;  //修改形如 @str的计算公式
-                            Match m7 = Regex.Match(cc, "@" + str + @"(?!\d)");
+                            Match m7 = Regex.Match(newFormula, "@" + str + @"(?!\d)");
                             var kk7 = m7.Success ? m7.Index : -1;
                             // A position reference at the start is removed with its following "+",
                             // and elsewhere with its preceding "+". This keeps the sum
@@ -428,29 +428,29 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             if (kk7 == 0)
                             {
                                 int val = selIndex + 1;   //备注：替换语句"@val+"须写于替换语句"@val该行后，否则@9等值会变成@09而导致公式失效
-                                cc = Regex.Replace(cc, "@" + val + @"(?!\d)\+", "");
+                                newFormula = Regex.Replace(newFormula, "@" + val + @"(?!\d)\+", "");
 
                             }
                             else if (kk7 > 0)
                             {
                                 int val = selIndex + 1;   //备注：替换语句"@val+"须写于替换语句"@val该行后，否则@9等值会变成@09而导致公式失效
-                                cc = Regex.Replace(cc, @"\+@" + val + @"(?!\d)", "");
+                                newFormula = Regex.Replace(newFormula, @"\+@" + val + @"(?!\d)", "");
 
                             }
 
                             // Ascending order works here because each lower number has already
                             // been vacated. For example, with selIndex 1 and "@3", "@4", the
                             // results are "@2" and "@3".
-                            foreach (int zz in aas)  //以下语句用于改变公式中的@*公式
+                            foreach (int refNo in aas)  //以下语句用于改变公式中的@*公式
                             {
-                                if (zz <= selIndex + 1) continue;
-                                int NewVal = zz - 1;   //将公式内以@number表示的数字修改成NewVal
-                                cc = Regex.Replace(cc, "@" + zz + @"(?!\d)", "@" + NewVal);
+                                if (refNo <= selIndex + 1) continue;
+                                int NewVal = refNo - 1;   //将公式内以@number表示的数字修改成NewVal
+                                newFormula = Regex.Replace(newFormula, "@" + refNo + @"(?!\d)", "@" + NewVal);
                             }
                         }
 
-                        jj.Jsgs = cc;
-                        ResolveFormulaFromExpression(jj);
+                        jjcxItem.Jsgs = newFormula;
+                        ResolveFormulaFromExpression(jjcxItem);
 
                     }
 
@@ -471,12 +471,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
 
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
 
                 MessageBox.Show("未知错误，请检查JjcxItems绑定是否准确", "错误", MessageBoxButton.OK, MessageBoxImage.Error);
                 //写出错语句
-                GlobalZaoJia.WriteLog("删除费用项时发生错误：" + ee.Message.ToString());
+                GlobalZaoJia.WriteLog("删除费用项时发生错误：" + ex.Message.ToString());
             }
         }
         #endregion
