@@ -116,8 +116,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                }
                if (dataItem != null)
                {
-                   var jj = dataList.Where(s => s.Type == "JF").ToList();
-                   foreach (var everyfl in jj)
+                   var jfList = dataList.Where(s => s.Type == "JF").ToList();
+                   foreach (var everyfl in jfList)
                    {
                        // First throws when no calculation method has Bz equal to the chosen text.
                        // FirstOrDefault lets a rate category with no entry leave that row's Fl
@@ -210,10 +210,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                    switch (dataItem.Fybh.ToUpper())
                                    {
                                        case "ZDIIZ":
-                                           decimal abc = dataItem.SelectStr.StringToDecimal();
+                                           decimal selectValue = dataItem.SelectStr.StringToDecimal();
                                            // A selection of zero sets the rate to zero directly
                                            // and skips CalculateRate.
-                                           everyfl.Fl = abc == 0 ? 0 : CalculateRate("xj", abc, everyfl.Qfid);
+                                           everyfl.Fl = selectValue == 0 ? 0 : CalculateRate("xj", selectValue, everyfl.Qfid);
                                            break;
                                        case "CQGCLJSGFYJ":
                                        case "ZFGCLJSGFYJ":
@@ -274,8 +274,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                                .JjcxFlList.FirstOrDefault(b => b.Cslx == Convert.ToInt32(everyfl.Fl_sf));
                                            if (jjFf != null)
                                            {
-                                               var gg = jjFf.FlList[jjFf.Fdz.FindIndex(s => s == dataItem.SelectStr)].StringToDecimal();
-                                               everyfl.Fl = gg;
+                                               var rate = jjFf.FlList[jjFf.Fdz.FindIndex(s => s == dataItem.SelectStr)].StringToDecimal();
+                                               everyfl.Fl = rate;
                                            }
                                            break;
                                    }
