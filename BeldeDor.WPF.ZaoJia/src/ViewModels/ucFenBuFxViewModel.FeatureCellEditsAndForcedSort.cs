@@ -21,7 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// </summary>
         public void dg_gznr_CellEditEnded(object sender, CellEditEventArgs e)
         {
-            var ss = string.Empty;
+            var undoText = string.Empty;
             if (IsNeedCallEdit == false)
             {
                 e.Cancel = true;
@@ -48,21 +48,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         return;
                     }
                     // The label is the description shown for this step in the undo/redo list.
-                    ss = "设置工作内容";
+                    undoText = "设置工作内容";
                     break;
                 case "IsHuan":
                     if (m_mode.IsHuan.ToString() == blankText)
                     {
                         return;
                     }
-                    ss = "设置是否换算";
+                    undoText = "设置是否换算";
                     break;
                 case "IsShow":
                     if (m_mode.IsShow.ToString() == blankText)
                     {
                         return;
                     }
-                    ss = "设置表内序号";
+                    undoText = "设置表内序号";
                     break;
                 default:
                     return;
@@ -77,7 +77,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The new state must be captured before the command is inserted, because cmd already
             // holds the old state taken when editing began.
             cmd.SaveNewState();
-            gongChengViewModel.Dwgc_property.ur.InsertInUnDoRedo(cmd, ss);
+            gongChengViewModel.Dwgc_property.ur.InsertInUnDoRedo(cmd, undoText);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // The auxiliary view keeps its own copy of the flag, so it is cleared here too.
             gongChengViewModel.DivisionAuxView.vm.IsNeedCallEdit = false;
 
-            string ss = string.Empty;
+            string undoText = string.Empty;
             var location = sender as C1FlexGrid;
             if (e.Row >= location.Rows.Count || e.Row < 0) return;
             if (e.Column >= location.Columns.Count || e.Column < 0) return;
@@ -183,7 +183,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         return;
                     }
-                    ss = "设置项目特征";
+                    undoText = "设置项目特征";
                     break;
                 case "XmtzMs":
                     if (m_mode.XmtzMs == blankText)
@@ -207,21 +207,21 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                     
                     
-                    ss = "设置项目特征描述";
+                    undoText = "设置项目特征描述";
                     break;
                 case "IsHuan":
                     if (m_mode.IsHuan.ToString() == blankText)
                     {
                         return;
                     }
-                    ss = "设置是否换算";
+                    undoText = "设置是否换算";
                     break;
                 case "IsShow":
                     if (m_mode.IsShow.ToString() == blankText)
                     {
                         return;
                     }
-                    ss = "设置表内序号";
+                    undoText = "设置表内序号";
                     break;
                 default:
                     return;
@@ -233,7 +233,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 BuildXmtzText();
             }
             cmd.SaveNewState();
-            gongChengViewModel.Dwgc_property.ur.InsertInUnDoRedo(cmd, ss);
+            gongChengViewModel.Dwgc_property.ur.InsertInUnDoRedo(cmd, undoText);
         }
 
         /// <summary>
