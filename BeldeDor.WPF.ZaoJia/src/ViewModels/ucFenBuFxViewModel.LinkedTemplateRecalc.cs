@@ -109,8 +109,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         // An entry with Lx 3 marks a template as already present, and Lx 4 marks
                         // rebar. While set, these flags skip the matching step below.
-                        var ss = items.FirstOrDefault(mbgj => mbgj.Lx == 3);
-                        if (ss != null)
+                        var templateEntry = items.FirstOrDefault(mbgj => mbgj.Lx == 3);
+                        if (templateEntry != null)
                         {
                             exists = true;
                         }
