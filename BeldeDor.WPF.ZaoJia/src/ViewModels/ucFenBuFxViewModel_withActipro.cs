@@ -655,12 +655,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnGridPreviewRightButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            var ff = sender as C1FlexGrid;
-            if (ff != null)
+            var grid = sender as C1FlexGrid;
+            if (grid != null)
             {
                 // The context menu may not be shown yet, in which case it has no presentation
                 // source and nothing is sent.
-                var source = System.Windows.PresentationSource.FromVisual(ff.ContextMenu) as System.Windows.Interop.HwndSource;
+                var source = System.Windows.PresentationSource.FromVisual(grid.ContextMenu) as System.Windows.Interop.HwndSource;
                 if (source != null)
                 {
                     // The message goes straight to the context menu's native window handle,
