@@ -219,10 +219,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
             var idObj = Clipboard.GetDataObject();
-            string ss = (string)idObj.GetData(DataFormats.StringFormat);
-            if (string.IsNullOrEmpty(ss)) return;
+            string clipText = (string)idObj.GetData(DataFormats.StringFormat);
+            if (string.IsNullOrEmpty(clipText)) return;
             // "\r\n" line ends are first reduced to '\r', and lines are then split on '\r'.
-            string[] pieces = ss.Replace("\r\n", "\r").Split('\r');
+            string[] pieces = clipText.Replace("\r\n", "\r").Split('\r');
             // The rows are inserted starting at the selected row, pushing that row and the ones
             // below it down.
             int startRow = AuxiliaryView.GongchengliangView.dg_Jss.Selection.Row;
