@@ -100,14 +100,14 @@ namespace BeldeDor.WPF.ZaoJia.Views
 
         private void ChageSise()
         {
-            double w = SystemParameters.PrimaryScreenWidth;
-            double h = SystemParameters.PrimaryScreenHeight;
+            double screenWidth = SystemParameters.PrimaryScreenWidth;
+            double screenHeight = SystemParameters.PrimaryScreenHeight;
 
-            double ww = this.Width;
-            double hh = this.Height;
+            double windowWidth = this.Width;
+            double windowHeight = this.Height;
 
             // Uses the XAML width of 420 to centre horizontally on the primary screen.
-            this.Left = (w / 2) - (ww / 2);
+            this.Left = (screenWidth / 2) - (windowWidth / 2);
             this.Top = 35;
         }
         public void CloseMe()
