@@ -330,9 +330,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
             //遍历工程
             foreach (var xm in GlobalZaoJia.LstXm)
             {
-                foreach (var gg in xm.gGcList)
+                foreach (var gcProperty in xm.gGcList)
                 {
-                    var gc = OperateView.GetGongChengView(xm, gg);
+                    var gc = OperateView.GetGongChengView(xm, gcProperty);
                     if (gc != null)
                     {
                         //修改分部分项 栏目
