@@ -165,8 +165,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
             }
             // Only items from in-estimate projects that have at least one non-empty child are
             // preferred as the representative of a merged group.
-            var a1 = AllInZjlist.Where(h => h.Children.Any(h1 => !GcFuctionHelper.IsEmptyRowOfYss(h1))).ToList();
-            a1.ForEach(h => h.Sjxh = 1);
+            var filledZjItems = AllInZjlist.Where(h => h.Children.Any(h1 => !GcFuctionHelper.IsEmptyRowOfYss(h1))).ToList();
+            filledZjItems.ForEach(h => h.Sjxh = 1);
             // num holds the number of leading code characters used for matching. It is recomputed
             // per item from the item's own code, with 9 as the fallback passed to GetCodeOffset.
             int num = 9;
@@ -667,15 +667,15 @@ namespace BeldeDor.WPF.ZaoJia.Views
                 if (IsCopyXxj)
                 {
                     var rachz = dwgcRight.dwgc_data.gGchz.gDicRcjHz;
-                    var bjRacHz = rachz.Join(group, c1 => new { c1.Bh, c1.Mc, c1.Dw, c1.Dej, c1.RcjLb, c1.RcjLbMx },
-                   c2 => new { c2.Key.Bh, c2.Key.Mc, c2.Key.Dw, c2.Key.Dej, c2.Key.RcjLb, c2.Key.RcjLbMx }, (c1, c2) => new { c1, c2 }).ToList();
+                    var bjRacHz = rachz.Join(group, rcjhz => new { rcjhz.Bh, rcjhz.Mc, rcjhz.Dw, rcjhz.Dej, rcjhz.RcjLb, rcjhz.RcjLbMx },
+                   dezcKey => new { dezcKey.Key.Bh, dezcKey.Key.Mc, dezcKey.Key.Dw, dezcKey.Key.Dej, dezcKey.Key.RcjLb, dezcKey.Key.RcjLbMx }, (rcjhz, dezcKey) => new { rcjhz, dezcKey }).ToList();
                     foreach (var item in bjRacHz)
                     {
-                        item.c1.Xxj = item.c2.Key.Xxj;
-                        item.c1.Hsdj = item.c2.Key.Hsdj;
-                        item.c1.Csdj = item.c2.Key.Csdj;
-                        item.c1.Sjfl = item.c2.Key.Sjfl;
-                        item.c1.IsLock = item.c2.Key.IsLock;
+                        item.rcjhz.Xxj = item.dezcKey.Key.Xxj;
+                        item.rcjhz.Hsdj = item.dezcKey.Key.Hsdj;
+                        item.rcjhz.Csdj = item.dezcKey.Key.Csdj;
+                        item.rcjhz.Sjfl = item.dezcKey.Key.Sjfl;
+                        item.rcjhz.IsLock = item.dezcKey.Key.IsLock;
                     }
                     // The locked-price list is rebuilt from the summary after the copy, so it
                     // mirrors the locked rows exactly.
