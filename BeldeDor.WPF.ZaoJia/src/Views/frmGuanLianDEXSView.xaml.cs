@@ -71,12 +71,12 @@ namespace BeldeDor.WPF.ZaoJia.Views
         /// Any text that decimal.TryParse rejects, including empty text, becomes 0 rather than
         /// throwing.
         /// </summary>
-        private decimal StrToDecimal(string a)
+        private decimal StrToDecimal(string text)
         {
-            decimal aa;
-            if (!decimal.TryParse(a, out aa))
-                aa = 0;
-            return aa;
+            decimal value;
+            if (!decimal.TryParse(text, out value))
+                value = 0;
+            return value;
         }
 
         private void CmdCancel_Click(object sender, RoutedEventArgs e)
