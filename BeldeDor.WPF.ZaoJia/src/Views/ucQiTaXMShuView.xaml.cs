@@ -565,21 +565,21 @@ namespace BeldeDor.WPF.ZaoJia.Views
             {
                 if (item.Jsjc == null) item.Jsjc = "";
                 //2、计算基础引用了引用链中已有的序号或超出范围的序号时返回
-                foreach (var ss in CommonRegex(item.Jsjc))
+                foreach (var refText in CommonRegex(item.Jsjc))
                 {
                     // If the reference is already on the chain, this is a cycle, e.g. row 1 "[3]"
                     // and row 3 "[1]". The item stays at 10000, so IsExistCHeck reports a loop.
-                    if (qtxmname.IndexOf("[" + ss + "]", StringComparison.Ordinal) >= 0) return false;
+                    if (qtxmname.IndexOf("[" + refText + "]", StringComparison.Ordinal) >= 0) return false;
                     // Text between brackets that is not a number, like "[a]", is not a row
                     // reference and is skipped here.
                     int refNo;
-                    if (int.TryParse(ss, out refNo) && refNo > qt_items.Count) return false;
+                    if (int.TryParse(refText, out refNo) && refNo > qt_items.Count) return false;
                 }
                 //3、获取此项计算基础所引用的各项
-                var tmp = qt_items.Where(p => !string.IsNullOrEmpty(p.Sjxh.ToString()) &&
+                var referencedItems = qt_items.Where(p => !string.IsNullOrEmpty(p.Sjxh.ToString()) &&
                                               CommonRegex(item.Jsjc).Contains(p.Sjxh.ToString())).ToList();
                 //根据找到的项，递归计算各项目
-                foreach (var item1 in tmp)
+                foreach (var item1 in referencedItems)
                 {
                     //如果找到不满足，则将那个Item的顺序设为nXuhao
                     if (SetqtxmjsOrder(item1, nXuhao, qtxmname + "[" + item1.Sjxh + "]")) return true;
