@@ -840,14 +840,14 @@ namespace BeldeDor.Win.ConvertData.Import
         {
             if ((a + 1) > 100) a = 0;
         }
-        private string GetZylbValue(string aa)
+        private string GetZylbValue(string zylbName)
         {
             string tempStr = "碎石";
             int nTempValue;
             try
             {
                 nTempValue = 0;
-                nTempValue = (int)Enum.Parse(typeof(BeldeDor.Win.ZaoJiaSJ.Models.EnumZYLB), aa);
+                nTempValue = (int)Enum.Parse(typeof(BeldeDor.Win.ZaoJiaSJ.Models.EnumZYLB), zylbName);
 
                 return nTempValue.ToString();
             }
