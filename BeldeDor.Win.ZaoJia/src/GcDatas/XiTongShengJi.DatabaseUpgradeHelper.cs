@@ -101,8 +101,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                     }
                     string strsql = "";
                     listsql.Clear();
-                    string aa = dBHelperZB.ConnectionString;
-                    int indexx = aa.IndexOf("=");
+                    string connStr = dBHelperZB.ConnectionString;
+                    int indexx = connStr.IndexOf("=");
                     string newstr = "ATTACH DATABASE '" + ToSqlText(dBHelperZB.ConnectionString.Substring(indexx + 1, dBHelperZB.ConnectionString.Length - indexx - 1).Trim()) + "' AS Zb;#";
                     // SQLite rejects ATTACH inside an open transaction. Zb is therefore attached
                     // here, before the queued batch starts, and detached only after that batch has
