@@ -393,14 +393,14 @@ namespace BeldeDor.Win.ZaoJia
                         }
                         else
                         {
-                            var bb = projectObj.gGcList[1].Clone(false);
-                            bb.GcGuid = System.Guid.NewGuid().ToString();
-                            bb.SetValue("ZhiCheng", "dwgcbh", zj.UnitProjectCode);
-                            bb.SetValue("ZhiCheng", "Dwgcmc", zj.UnitProjectName);
-                            bb.Zzj = zj.ZaoJiaProperty.Zzj;
-                            bb.Zgj = zj.ZaoJiaProperty.Zgj;
-                            bb.Zlje = zj.ZaoJiaProperty.Zlje;
-                            projectObj.gGcList.Add(bb);
+                            var newDwgc = projectObj.gGcList[1].Clone(false);
+                            newDwgc.GcGuid = System.Guid.NewGuid().ToString();
+                            newDwgc.SetValue("ZhiCheng", "dwgcbh", zj.UnitProjectCode);
+                            newDwgc.SetValue("ZhiCheng", "Dwgcmc", zj.UnitProjectName);
+                            newDwgc.Zzj = zj.ZaoJiaProperty.Zzj;
+                            newDwgc.Zgj = zj.ZaoJiaProperty.Zgj;
+                            newDwgc.Zlje = zj.ZaoJiaProperty.Zlje;
+                            projectObj.gGcList.Add(newDwgc);
                         }
                         zycount++;
 
