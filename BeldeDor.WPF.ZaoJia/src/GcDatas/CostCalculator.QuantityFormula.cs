@@ -125,7 +125,9 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                             if (!string.IsNullOrEmpty(bxxx[bii, 0]) && tempbls[tbli].ToUpper() == ("[引用(" + bxxx[bii, 0] + ")]").ToUpper())
                             {
                                 bufind = true;
-                                tempxiug = "[引用(" + bxxx[bii, 0] + ")]";
+                                // The tag is matched as literal text, together with the number an
+                                // earlier run put in front of it.
+                                tempxiug = @"(?<![\d.])-?[\d.]*" + System.Text.RegularExpressions.Regex.Escape("[引用(" + bxxx[bii, 0] + ")]");
                                 // Puts the number in front of the reference tag and keeps the tag.
                                 rowitem.Jss = HardwareInfo.RegStrReplaceEx(rowitem.Jss, tempxiug, bxxx[bii, 1] + "[引用(" + bxxx[bii, 0].Trim() + ")]");
                                 break;
