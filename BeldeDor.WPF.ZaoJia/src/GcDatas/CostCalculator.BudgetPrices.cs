@@ -177,14 +177,13 @@ namespace BeldeDor.WPF.ZaoJia.GcDatas
                     {
                         if (de.Lx == StringTable.StringLookup.GetString(139404))
                         {
-                            // For this row type the Fzsc surcharge is left out and only Gysg
-                            // applies; line 191 applies the opposite split, so the two branches
-                            // must be changed together.
-                            clYzf.ClYj += de.Csj * de.Tzxh * clZcde.Sl * clZcde.Qz * (decimal.One + clZcde.Gysg / 100);
+                            // Only this row type takes the Fzsc surcharge on top of Gysg, as in
+                            // the transport quota loop below.
+                            clYzf.ClYj += de.Csj * de.Tzxh * clZcde.Sl * clZcde.Qz * (decimal.One + clZcde.Fzsc / 100 + clZcde.Gysg / 100);
                         }
                         else
                         {
-                            clYzf.ClYj += de.Csj * de.Tzxh * clZcde.Sl * clZcde.Qz * (decimal.One + clZcde.Fzsc / 100 + clZcde.Gysg / 100);
+                            clYzf.ClYj += de.Csj * de.Tzxh * clZcde.Sl * clZcde.Qz * (decimal.One + clZcde.Gysg / 100);
                         }
                     }
                 }
