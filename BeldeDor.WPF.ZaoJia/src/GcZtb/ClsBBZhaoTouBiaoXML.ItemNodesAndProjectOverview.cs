@@ -34,7 +34,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             eDes.SetAttribute("FBFXM_BH", item.Parent.Xmlb == "0" ? "0" : item.Parent.Bh);//分部分项名称编号
             eDes.SetAttribute("LXBZ", GcDatas.GcDataInitial.IsLittleQd(item,false) ? "1" : "0");//类型标志
             eDes.SetAttribute("ZD_NAME", item.Mc);//名称
-            eDes.SetAttribute("DW", item.Qdtz);
+            eDes.SetAttribute("QDMS", item.Qdtz);//清单描述
             eDes.SetAttribute("DW", item.Dw);//单位
             // The quantity is rounded to a whole number in the file.
             eDes.SetAttribute("GCZL", String.Format("{0:f0}", item.Yssl));//工程量
