@@ -544,7 +544,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 // Dw prefixes are tested in order 10, 100, 200, 1000, 10000, and
                                 // each later match overwrites the earlier one, so the longest
                                 // matching prefix wins. For "1000m3", Zhxs ends at 1000 and Cgdw
-                                // at "m3"; for "100m", Zhxs is 10 and Cgdw is "m".
+                                // at "m3"; for "100m", Zhxs is 100 and Cgdw is "m".
                                 if (zhys.Dw.Left(2) == "10")
                                 {
                                     zhys.Zhxs = 10;
@@ -553,10 +553,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                                 }
                                 if (zhys.Dw.Left(3) == "100")
                                 {
-                                    // For a "100" prefix the factor is 10, not 100, so "100m2"
-                                    // gives Cysl = Yssl * 10. Keep this value unless the rule for
-                                    // it is known.
-                                    zhys.Zhxs = 10;
+                                    zhys.Zhxs = 100;
                                     zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                                     zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
                                 }
@@ -611,7 +608,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             }
                             if (zhys.Dw.Left(3) == "100")
                             {
-                                zhys.Zhxs = 10;
+                                zhys.Zhxs = 100;
                                 zhys.Cysl = zhys.Yssl * zhys.Zhxs;
                                 zhys.Cgdw = zhys.Dw.Right(zhys.Dw.Length - 3);
                             }
