@@ -23,5 +23,22 @@ namespace WpfProgram.Tests
             Assert.Equal("m3", item.Cgdw);
         }
 
+        [Fact]
+        public void Split_materials_of_one_code_at_two_prices_are_linked_to_their_own_summary_rows()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            string split = StringTable.StringLookup.GetString(34599);
+            var cheap = new ZaoJia_GC_Dezc { Bh = "C001", Mc = "砂", Dw = "t", Dej = 50m, Xxj = 60m, RcjLb = 2, Df = split, Gczl = 1m };
+            var dear = new ZaoJia_GC_Dezc { Bh = "C001", Mc = "砂", Dw = "t", Dej = 50m, Xxj = 70m, RcjLb = 2, Df = split, Gczl = 1m };
+            unit.dwgc_data.gZhys.gDicDezc.Add(cheap);
+            unit.dwgc_data.gZhys.gDicDezc.Add(dear);
+            var doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("root");
+            doc.AppendChild(root);
+
+            new ClsHFZhaoTouBiaoXML().CreateTB(ref doc, ref root, unit);
+
+            Assert.NotEqual(cheap.ClID, dear.ClID);
+        }
     }
 }

@@ -131,10 +131,10 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                 qd.RcjLb = t.RcjLb;
                 m_ListRcjHz.Add(qd);
             }
-            // Bh can match both a t3 entry and a t5 entry. Only quota items that pass this filter
-            // are linked here.
+            // Joined on the t5 grouping key, so each split quota item links to the entry of its own
+            // price. Only quota items that pass this filter are linked here.
             var t6 = (from tt1 in m_ListRcjHz
-                      join t11 in info.dwgc_data.gZhys.gDicDezc on tt1.Bh equals t11.Bh
+                      join t11 in info.dwgc_data.gZhys.gDicDezc on new { tt1.Bh, tt1.Mc, tt1.Dw, tt1.Dej, tt1.Xxj, tt1.RcjLb } equals new { t11.Bh, t11.Mc, t11.Dw, t11.Dej, t11.Xxj, t11.RcjLb }
                       where t11.Df != null && (t11.Df.Contains(StringTable.StringLookup.GetString(34599)) || t11.Df.Contains(StringTable.StringLookup.GetString(34636))
                       || t11.Df.Contains(StringTable.StringLookup.GetString(34678)) || t11.Df.Contains(StringTable.StringLookup.GetString(34701)))
                       select new { tt1, t11 }).ToList();
