@@ -260,7 +260,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 case 0:
                     stiExportFormat = StiExportFormat.Excel;
-                    fileNameExtension = ".xlsx";
+                    fileNameExtension = ".xls";
                     break;
                 case 1:
                     stiExportFormat = StiExportFormat.Word2007;
