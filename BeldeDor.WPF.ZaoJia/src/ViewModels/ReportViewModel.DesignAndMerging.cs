@@ -219,10 +219,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             XmlHelper xmlPathReport = new XmlHelper(sFilePathReport, false);
 
             strZdyReportGuid = String.Empty;
-            // The name is placed into the XPath without quotes, so only names that parse as valid
-            // XPath values will match.
-            XmlElement xmlNodeAllReport = xmlAllReport.GetNode("//Project[@Name=" + selName + "]/ReportNode") as XmlElement;
-            XmlElement xmlNodePathRepot = xmlPathReport.GetNode("//Project[@Name=" + _SelItem.ParentName + "]/Report[@ReportGuid=" + _SelItem.ReportGuid + "]") as XmlElement;
+            // The names and the guid are matched as quoted text in the XPath.
+            XmlElement xmlNodeAllReport = xmlAllReport.GetNode("//Project[@Name='" + selName + "']/ReportNode") as XmlElement;
+            XmlElement xmlNodePathRepot = xmlPathReport.GetNode("//Project[@Name='" + _SelItem.ParentName + "']/Report[@ReportGuid='" + _SelItem.ReportGuid + "']") as XmlElement;
 
             if (xmlNodeAllReport != null && xmlNodePathRepot != null)
             {
