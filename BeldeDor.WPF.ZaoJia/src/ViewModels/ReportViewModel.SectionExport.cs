@@ -327,8 +327,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     {
                                         // An existing file is kept and the new one gets the
                                         // current time as a suffix, formatted by the current
-                                        // culture.
-                                        fileName = savPath + "\\" + nItem1.Text + string.Format("_{0}", DateTime.Now) + fileNameExtension;
+                                        // culture less the characters a file name can't hold.
+                                        fileName = savPath + "\\" + nItem1.Text + string.Format("_{0}", DateTime.Now).GetInvalidPath() + fileNameExtension;
                                     }
                                     ConvertreportTopath(needPdfSave, stiExportFormat, fileName);
                                 }
@@ -368,7 +368,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             string fileName = newFilePathExzyglExt + "\\" + (sheetName + fileNameExtension).GetInvalidPath();
                             if (File.Exists(fileName))
                             {
-                                fileName = newFilePathExzyglExt + "\\" + sheetName.GetInvalidPath() + string.Format("_{0}", DateTime.Now) + fileNameExtension;
+                                fileName = newFilePathExzyglExt + "\\" + sheetName.GetInvalidPath() + string.Format("_{0}", DateTime.Now).GetInvalidPath() + fileNameExtension;
                             }
                             ConvertreportTopath(exportResourceExt, stiExportFormat, fileName);
                         }
@@ -423,9 +423,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 else
                 {
-                    // The suffix is the current time in the culture's format, so each run gets a
-                    // separate folder.
-                    exportFilePath += string.Format("_{0}", DateTime.Now);
+                    // The suffix is the current time in the culture's format, less the characters
+                    // a file name can't hold, so each run gets a separate folder.
+                    exportFilePath += string.Format("_{0}", DateTime.Now).GetInvalidPath();
                     Directory.CreateDirectory(exportFilePath);
                 }
             }
