@@ -322,13 +322,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     {
                                         Directory.CreateDirectory(savPath);
                                     }
-                                    string fileName = savPath + "\\" + nItem1.Text + fileNameExtension;
+                                    string fileName = savPath + "\\" + nItem1.Text.GetInvalidPath() + fileNameExtension;
                                     if (File.Exists(fileName))
                                     {
                                         // An existing file is kept and the new one gets the
                                         // current time as a suffix, formatted by the current
                                         // culture less the characters a file name can't hold.
-                                        fileName = savPath + "\\" + nItem1.Text + string.Format("_{0}", DateTime.Now).GetInvalidPath() + fileNameExtension;
+                                        fileName = savPath + "\\" + nItem1.Text.GetInvalidPath() + string.Format("_{0}", DateTime.Now).GetInvalidPath() + fileNameExtension;
                                     }
                                     ConvertreportTopath(needPdfSave, stiExportFormat, fileName);
                                 }
