@@ -35,8 +35,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             {
                 
                 XianShiYSS();
-                // When the unit-project property has this value, the inputs are locked. However,
-                // sparkle(1) below enables them again and overwrites their text.
+                // When the unit-project property has this value, the inputs are locked and keep
+                // the text set here; only unlocked inputs take sparkle(1)'s defaults.
                 if(_sjSgf.gongchengView.vm.Dwgc_property.GetValue(StringTable.StringLookup.GetString(23758), StringTable.StringLookup.GetString(61370)) == StringTable.StringLookup.GetString(61382))
                 {
                     MessageBox.Show(StringTable.StringLookup.GetString(61406), StringTable.StringLookup.GetString(13110), MessageBoxButton.OK, MessageBoxImage.Information);
@@ -53,7 +53,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     _sjSgf.TextShaJiang.Text = StringTable.StringLookup.GetString(15304);
                     _sjSgf.TextShui.Text = StringTable.StringLookup.GetString(15304);
                 }
-                sparkle(1);
+                else
+                    sparkle(1);
                 // Items are ticked automatically as soon as the dialog opens.
                 CmdZDTX_Click(null, null);
             };
