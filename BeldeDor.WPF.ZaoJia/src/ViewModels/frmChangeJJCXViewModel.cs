@@ -6,6 +6,7 @@ using ActiproSoftware.Windows.Extensions;
 using C1.WPF.FlexGrid;
 using Beldedor.CLPrice.Model;
 using BeldeDor.WPF.ZaoJia.Common.Extensions;
+using BeldeDor.WPF.ZaoJia.Common.Helpers;
 using BeldeDor.WPF.ZaoJia.GcDatas;
 using BeldeDor.WPF.ZaoJia.Models;
 using BeldeDor.WPF.ZaoJia.Models.UndoRedos;
@@ -176,8 +177,8 @@ public class frmChangeJJCXViewModel : ModelBase, IDisposable
             // set.
             if (gaizhixianqu.Contains(item.Qfid) && item.Qfid > 0)
             {
-                JjcxListItems.Add(item);
-                JjcxAllItems.AddRange(changeJjcx.gongChengView.vm.Dwgc_property.dwgc_data.gJjcx.gJjcx.Where(a => a.Qfid == item.Qfid));
+                JjcxListItems.Add(EntityHelper.DeepCopyObjectWithSerializable(item));
+                JjcxAllItems.AddRange(EntityHelper.DeepCopyObjectWithSerializable(changeJjcx.gongChengView.vm.Dwgc_property.dwgc_data.gJjcx.gJjcx.Where(a => a.Qfid == item.Qfid).ToList()));
             }
         }
         if (JjcxListItems.Any())
