@@ -926,7 +926,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 dialog.FileName = "";
                 dialog.Filter = "文档文件|*" + GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + "|项目文件|*." +
                                 GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt + "|全部|*" +
-                                GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + "|*." +
+                                GlobalZaoJia.gSet.SoftInfo.BasicInfo.GcFileExt + ";*." +
                                 GlobalZaoJia.gSet.SoftInfo.BasicInfo.XmFileExt ?? "";
                 dialog.RestoreDirectory = true;
                 if (dialog.ShowDialog() == true)
