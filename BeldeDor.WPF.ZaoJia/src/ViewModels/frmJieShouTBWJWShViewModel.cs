@@ -377,10 +377,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                     {
                                         gj.Summary = "暗标工程";
                                         gj.SummaryDisplay = "加密";
-
-                                        // The break leaves the ZBProject loop, so no later
-                                        // ZBProject nodes are read.
-                                        break;
                                     }
                                 }
 
