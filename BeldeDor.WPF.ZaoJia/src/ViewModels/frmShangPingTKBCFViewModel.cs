@@ -68,7 +68,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // below, so undo can return them to the zeroed state.
                         undoRedoData.AddData(view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf("[工料] ") >= 0 && h.Ysid == rowItem.Data.Ysid).ToArray(),
-                                             Operate.Delete, isarray: true, nc: NeedCal.YES);
+                                             Operate.Modify, isarray: true, nc: NeedCal.YES);
                         foreach (var s in view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf("[工料] ") >= 0 && h.Ysid == rowItem.Data.Ysid))
                         {
@@ -76,12 +76,12 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             // If the item was never applied, Desl holds whatever it held before.
                             s.Sl = s.Desl;
                         }
-                        // The total-weight lines (Bh "99") are recorded with Operate.Modify before
+                        // The total-weight lines (Bh "99") are recorded with Operate.Delete before
                         // RemoveAll drops them from gDicDezc. The order matters: once they are
                         // removed, the query finds nothing to record.
                         undoRedoData.AddData(view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.Where(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf(ZaoJia_GC_Dezc_TsType.TsType_zhfy) >= 0 && h.Bh == "99" && h.Ysid == rowItem.Data.Ysid).ToArray(),
-                                             Operate.Modify, isarray: true, nc: NeedCal.YES);
+                                             Operate.Delete, isarray: true, nc: NeedCal.YES);
                         view.gongchengView.vm.Dwgc_property.dwgc_data.gZhys.gDicDezc.RemoveAll(h => h.RcjLb == 2 && h.PbParent == null
                         && h.Mc.IndexOf(ZaoJia_GC_Dezc_TsType.TsType_zhfy) >= 0 && h.Bh == "99" && h.Ysid == rowItem.Data.Ysid);
 
