@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using BeldeDor.WPF.ZaoJia.GcZtb;
 using BeldeDor.WPF.ZaoJia.Models;
@@ -44,6 +46,56 @@ namespace WpfProgram.Tests
             var item = unit.dwgc_data.gZhys.gDicFbfx.Single();
             Assert.Equal(25m, item.Cysl);
             Assert.Equal("m3", item.Cgdw);
+        }
+
+        [Fact]
+        public void A_bill_item_in_hundred_cubic_metres_read_from_a_tender_is_bought_in_cubic_metres()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            unit.dwgc_data.gZhys.gDicFbfx.Add(new ZaoJia_GC_Zhys { Bh = "010101002001", Yssl = 2.5m });
+            var doc = new XmlDocument();
+            doc.LoadXml("<gengcxmdata><dwgcs><dwgc><dw bh=\"01\"><wlqd><qd bh=\"010101002001\" mc=\"挖土\" gznr=\"按体积\" bch=\"挖一般土方\" dw=\"100m3\" /></wlqd></dw></dwgc></dwgcs></gengcxmdata>");
+
+            Assert.True(ClsHFZhaoTouBiaoXML.JieShouQdtzMcFromZb(doc, "01", unit));
+
+            var item = unit.dwgc_data.gZhys.gDicFbfx.Single();
+            Assert.Equal(250m, item.Cysl);
+            Assert.Equal("m3", item.Cgdw);
+        }
+
+        [Fact]
+        public void Split_materials_of_one_code_at_two_prices_are_linked_to_their_own_summary_rows()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            string split = StringTable.StringLookup.GetString(34599);
+            var cheap = new ZaoJia_GC_Dezc { Bh = "C001", Mc = "砂", Dw = "t", Dej = 50m, Xxj = 60m, RcjLb = 2, Df = split, Gczl = 1m };
+            var dear = new ZaoJia_GC_Dezc { Bh = "C001", Mc = "砂", Dw = "t", Dej = 50m, Xxj = 70m, RcjLb = 2, Df = split, Gczl = 1m };
+            unit.dwgc_data.gZhys.gDicDezc.Add(cheap);
+            unit.dwgc_data.gZhys.gDicDezc.Add(dear);
+            var doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("root");
+            doc.AppendChild(root);
+
+            new ClsHFZhaoTouBiaoXML().CreateTB(ref doc, ref root, unit);
+
+            Assert.NotEqual(cheap.ClID, dear.ClID);
+        }
+
+        [Fact]
+        public void A_bill_item_written_to_the_cost_summary_keeps_both_its_description_and_its_unit()
+        {
+            var section = new ZaoJia_GC_Zhys { Bh = "0101", Xmlb = "B" };
+            var item = new ZaoJia_GC_Zhys { Fbcch = 1000, Bh = "010101001001", Mc = "平整场地", Qdtz = "土壤类别:三类土", Dw = "m2", Parent = section };
+            var doc = new XmlDocument();
+            doc.LoadXml("<UnitProject><ProjectList_XZ varDefineArray=\"\" /><Summary /></UnitProject>");
+            var summary = (XmlElement)doc.SelectSingleNode("/UnitProject/Summary");
+
+            typeof(ClsBBZhaoTouBiaoXML).GetMethod("AppendItemXml", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new ClsBBZhaoTouBiaoXML(), new object[] { item, doc, summary, new List<ZaoJia_GC_Zgjclb>() });
+
+            var node = (XmlElement)summary.SelectSingleNode("HC01_P_1");
+            Assert.Equal("m2", node.GetAttribute("DW"));
+            Assert.Equal("土壤类别:三类土", node.GetAttribute("QDMS"));
         }
     }
 }
