@@ -69,7 +69,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
 
 
                 var lstBgrcj = item.UnitProject.dwgc_data.gZhys.gDicDezc
-                            .Join(item.UnitProject.dwgc_data.gGchz.gDicRcjHz, bg => new { bg.Gljz, bg.Gcdwid, bg.Mchglid, bg.JsgszhzDef, bg.PDSort, bg.Item }, xq => new { xq.Gljz, xq.Gcdwid, xq.Mchglid, xq.JsgszhzDef, xq.PDSort, xq.Item }, (bg, xq) => new { bg, xq })
+                            .Join(item.UnitProject.dwgc_data.gGchz.gDicRcjHz, bg => new { bg.Gcdwid, bg.Mchglid, bg.JsgszhzDef, bg.PDSort, bg.Item }, xq => new { xq.Gcdwid, xq.Mchglid, xq.JsgszhzDef, xq.PDSort, xq.Item }, (bg, xq) => new { bg, xq })
                             .Where(x => x.xq.Gljz != x.bg.Gljz)
                             .Select(x => x.xq)
                             .Distinct()
