@@ -33,12 +33,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
            
             if (this.SelectedCostItem != null)
             {
-                // Flipping here restores the value from before the click, so the undo record built
-                // below captures the old state.
-                this.SelectedCostItem.IsCaogao = !this.SelectedCostItem.IsCaogao;
-
                 if (AuxiliaryView.viewKind == 1)
                 {
+                    // Flipping here restores the value from before the click, so the undo record
+                    // built below captures the old state.
+                    this.SelectedCostItem.IsCaogao = !this.SelectedCostItem.IsCaogao;
                     // The undo record snapshots DistributionViewModel.SelectedItem while the flag
                     // still holds its old value.
                     DistributionViewModel.cmd = new UndoRedoData(DistributionViewModel.SelectedItem, Operate.Change, false, NeedCal.None);
