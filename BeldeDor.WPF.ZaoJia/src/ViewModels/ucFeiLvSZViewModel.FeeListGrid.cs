@@ -72,9 +72,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 {
                     //说明是汇总做法
                     FeeRateView.dg_flAll.Visibility = Visibility.Visible;
-                    // Only the grid rows are cleared here, and new rows are added to ListGcAllFl
-                    // without clearing it first.
+                    // ListGcAllFl is cleared too, so each call lists the summary rows once.
                     FeeRateView.dg_flAll.Rows.Clear();
+                    ListGcAllFl.Clear();
                     // The summary view has no ratio panel, so the docked Docfybl window is
                     // removed; the detail branch adds it back.
                     if (FeeRateView.DockWork.Children.Contains(FeeRateView.Docfybl))
