@@ -50,11 +50,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                          select e;
             foreach (var result in resultdwgj)
             {
-                // Current resources whose pre-conversion name matches this quota resource and
-                // whose unit price or quantity differs from it by more than 0.01; an empty list
-                // means this resource is unchanged or was never replaced.
+                // Current resources whose pre-conversion name matches this quota resource; the
+                // first one is skipped below when it is unchanged, and an empty list means the
+                // resource is no longer in the item.
                 List<CostItem> tmplist = (from item in gongChengViewModel.DivisionAuxView.vm.GetDezc
-                                                where item.JSqMc == result.Mc & (Math.Abs(item.Dej - result.Dej) > (decimal)0.01 || Math.Abs(item.Sjsl - result.Sl) > (decimal)0.01)
+                                                where item.JSqMc == result.Mc
                                                 select item).ToList();
                 // Kinds 1, 2 and 3 go to the labour, machinery and other sections respectively;
                 // any other kind is never reported.
@@ -142,8 +142,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                         break;
                 }
-                // From here on, only quota resources with no differing current resource remain;
-                // they are reported under the "no template" heading for their kind.
+                // From here on, only quota resources with no current counterpart remain; they are
+                // reported under the "no template" heading for their kind.
                 if (tmplist.Any()) continue;
                 switch (result.RcjLb)
                 {
