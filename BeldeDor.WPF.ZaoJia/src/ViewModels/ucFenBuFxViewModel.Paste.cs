@@ -241,13 +241,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 olditem.ForEach(ExpandAncestors);
                 var tempyssx = olditem.Where(r => r.Fbcch == 0).ToList();
                 // When Gcljss contains the marker string, Cysl is re-evaluated from it. Yssl is
-                // then Cysl divided by Zhxs; for example, 30 / 1.5 = 20. A Zhxs of 0 would throw.
+                // then Cysl divided by Zhxs; for example, 30 / 1.5 = 20. A Zhxs of 0 counts as 1.
                 foreach (var item in tempyssx)
                 {
                     if (item.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                     {
                         item.Cysl = EvaluateQuantityExpression(item, item.Gcljss);
-                        item.Yssl = item.Cysl / item.Zhxs;
+                        item.Yssl = item.Cysl / (item.Zhxs == 0 ? 1 : item.Zhxs);
                     }
                 }
                 // The undo entry is built after the data is added and before recalculation.
@@ -355,7 +355,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (item.Gcljss.IndexOf(StringTable.StringLookup.GetString(15754), StringComparison.Ordinal) >= 0)
                     {
                         item.Cysl = EvaluateQuantityExpression(item, item.Gcljss);
-                        item.Yssl = item.Cysl / item.Zhxs;
+                        item.Yssl = item.Cysl / (item.Zhxs == 0 ? 1 : item.Zhxs);
                     }
                 }
                 cmd = new UndoRedoData();
