@@ -43,7 +43,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             // stored in Bh is parsed and applied again, in its original order.
             try
             {
-                if (SelectedItem.IsShaJiang || SelectedItem.IsShaJiang)
+                if (SelectedItem.IsShaJiang || SelectedItem.IsSpt)
                 {
                     MessageBox.Show("不允许修改平面暗敷管的备注与名称！", "提示", MessageBoxButton.OK);
                     return;
