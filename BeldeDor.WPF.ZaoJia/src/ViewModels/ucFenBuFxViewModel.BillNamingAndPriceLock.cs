@@ -112,12 +112,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     }
                 }
             }
-            else
-            {
-                return;
-            }
-            // Reaching here means no main-material row was found to move the selection to, so
-            // SelDjzc still holds a non-main material.
+            // A main material selected directly goes on as it is. Reaching the check below with
+            // another material means no main-material row was found to move the selection to.
             if (this.gongChengViewModel.DivisionAuxView.vm.SelDjzc.RcjLbMx != 1)
             {
                 MessageBox.Show("该材料只允许有一个主材", "cost.example　客服热线：000-000-0000", MessageBoxButton.OK, MessageBoxImage.Asterisk);
