@@ -27,15 +27,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         /// <param name="a"></param>
         private void ApplyExchangeItems(List<global::BeldeDor.WPF.ZaoJia.Views.Qdxm.DeHuanSuan> listdehs, CostItem3 a)
         {
-            // Each of the four blocks below runs whenever at least one entry has a Result, so one
-            // list can drive remark, price, swap and coefficient changes in turn.
-            if (listdehs.Any(x => x.Result != null))
+            // Each of the four blocks below takes only the entries of its own Label that have a
+            // Result, so one list can drive remark, mix, main-material and content changes in turn.
+            if (listdehs.Any(x => x.Label == Names.add403203 && x.Result != null))
             {//备注修正
                 RefreshNoteSelection();
                 int intIndex = 0;
-                // intIndex counts only the entries that have a Result, so it must line up one to
-                // one with the rows of the remark grid shown by RefreshNoteSelection.
-                foreach (var item in listdehs.Where(x => x.Result != null))
+                // intIndex counts only the remark entries that have a Result, so it must line up one
+                // to one with the rows of the remark grid shown by RefreshNoteSelection.
+                foreach (var item in listdehs.Where(x => x.Label == Names.add403203 && x.Result != null))
                 {
                     // Here Result has to be a bool; true means the remark at the same row position
                     // is applied.
@@ -53,10 +53,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
 
-            if (listdehs.Any(x => x.Result != null))
+            if (listdehs.Any(x => x.Label == Names.add403102 && x.Result != null))
             {//工价材料
                 XianShiGJCL();
-                foreach (var item in listdehs.Where(x => x.Result != null))
+                foreach (var item in listdehs.Where(x => x.Label == Names.add403102 && x.Result != null))
                 {
                     //根据当前定额找到子节点
                     string strEdBh = item.Code;
@@ -90,10 +90,10 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // exactly one mark, e.g. "1-1-1#" stays "1-1-1#".
                 a.Bh = a.Bh.Replace("#", "") + "#";
             }
-            if (listdehs.Any(x => x.Result != null))
+            if (listdehs.Any(x => x.Label == Names.add403103 && x.Result != null))
             {//多材料互换
                 XianShiGJCL();
-                foreach (var item in listdehs.Where(x => x.Result != null))
+                foreach (var item in listdehs.Where(x => x.Label == Names.add403103 && x.Result != null))
                 {
                     string strMbBH = item.Code,
                         strMbGCL = item.Name;
@@ -127,11 +127,11 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
             }
 
-            if (listdehs.Any(x => x.Result != null))
+            if (listdehs.Any(x => x.Label == Names.add403202 && x.Result != null))
             {//材料系数
                 XianShiGJCL();
                 bool bdj = false;
-                var jsep = listdehs.Where(x => x.Result != null).ToList();
+                var jsep = listdehs.Where(x => x.Label == Names.add403202 && x.Result != null).ToList();
                 // The shares are normalised against their total; a single entry is taken as being
                 // out of 100.
                 decimal dmaxb = jsep.Sum(x => MathExtension.StringToDecimal(x.Result.ToString()));
