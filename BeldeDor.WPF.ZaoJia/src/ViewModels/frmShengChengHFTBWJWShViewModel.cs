@@ -682,7 +682,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 XmlElement _root = null;
                 XmlElement _root1 = null;
                 XmlElement _root2 = null;
-                // This selects "ZBFile", while Createdata names its root "NewDataSet".
                 _root1 = _doc.SelectSingleNode("ZBFile") as XmlElement;
                 foreach (ZaoJia_Property_Xz item in DwgcList)
                 {
@@ -851,7 +850,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 // DwgcList must not be empty. CheckForm checks this before export.
                 _ps.Load(DwgcList[0].FileTempPath);
                 XmlNode _ps2= _ps.SelectSingleNode("ZBFile");
-                var root = _doc.CreateElement("NewDataSet");
+                var root = _doc.CreateElement("ZBFile");
                 _doc.AppendChild(root);
                 root.SetAttribute("Xmbh", m_frmshengchenghftbw.m_bolKzj ? m_frmshengchenghftbw.txtxmbh.Text : m_frmshengchenghftbw.txtxmbh.Text);
                 root.SetAttribute("Xmmc", m_frmshengchenghftbw.m_bolKzj ? m_frmshengchenghftbw.txtxmmc.Text : m_frmshengchenghftbw.txtxmmc.Text);
