@@ -704,6 +704,24 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         // with no matching bid row is skipped silently.
                         var dwgc = TbDwgcList.FirstOrDefault(a => a.UnitProjectCode == item.UnitProjectCode && a.ZaoJiaProperty.Lb == 3);
                         if (dwgc == null) continue;
+                        // Units read from a bid file have no cost data, so their element is copied
+                        // from that file.
+                        if (dwgc.FileType.ToLower() == "xml")
+                        {
+                            XmlDocument _tb = new XmlDocument();
+                            _tb.XmlResolver = null;
+                            _tb.Load(dwgc.FileTempPath);
+                            foreach (XmlNode _tbNode in _tb.SelectNodes("ZBFile/UnitProject/*"))
+                            {
+                                if (_tbNode.Attributes.GetNamedItem("Gcbh").Value == dwgc.UnitProjectCode
+                                    && _tbNode.Attributes.GetNamedItem("Gcmc").Value == dwgc.UnitProjectName)
+                                {
+                                    _root.AppendChild(_doc.ImportNode(_tbNode, true));
+                                    break;
+                                }
+                            }
+                            continue;
+                        }
                         //1.3.0.4 2020年3月22日 未打开取后台数据
                         if (dwgc.ZaoJiaProperty.dwgc_data == null)
                         {

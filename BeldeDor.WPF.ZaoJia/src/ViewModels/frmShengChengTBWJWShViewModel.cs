@@ -810,6 +810,24 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         clsCreateDocument.StrGUID = itemtemp.StrGcGuid;
                     }
+                    // Units read from a bid file have no cost data, so their element is copied
+                    // from that file.
+                    if (item.FileType.ToLower() == ".tbwj")
+                    {
+                        XmlDocument xmlTb = new XmlDocument();
+                        xmlTb.XmlResolver = null;
+                        xmlTb.Load(item.FileTempPath);
+                        foreach (XmlNode xmlNodeTb in xmlTb.SelectNodes("EXPECT_GC_DJ/GC_INFO/DWGC_INFO/*"))
+                        {
+                            if (xmlNodeTb.Attributes.GetNamedItem("DWGCNAME").Value == item.UnitProjectCode
+                                && xmlNodeTb.Attributes.GetNamedItem("DWGCMC").Value == item.UnitProjectName)
+                            {
+                                xmlNodeGCInfo.AppendChild(xml.ImportNode(xmlNodeTb, true));
+                                break;
+                            }
+                        }
+                        continue;
+                    }
                     // Cost data is loaded on demand for units not currently open. A failed load
                     // stops the run without saving.
                     if (item.ZaoJiaProperty.dwgc_data == null)
