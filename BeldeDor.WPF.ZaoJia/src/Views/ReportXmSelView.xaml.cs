@@ -41,9 +41,9 @@ namespace BeldeDor.WPF.ZaoJia.Views
         private void Btn_提交(object sender, RoutedEventArgs e)
         {
 
-            // Asks about the settings popup only when the entry with key "6" exists and IsSet is
+            // Asks about the settings popup only when the entry with key "tishi" exists and IsSet is
             // true. The item choice is accepted either way, even if the user answers No.
-            var report = GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "6");
+            var report = GlobalZaoJia.gSet.UserDef.ReportSetTips.FirstOrDefault(h => h.Key == "tishi");
             if (report != null && report.IsSet == true)
             {
                 var appletsMessageSetQueryPop = MessageBox.Show("是否弹出报表设置窗口?", "设置提示", MessageBoxButton.YesNo, MessageBoxImage.Question);
