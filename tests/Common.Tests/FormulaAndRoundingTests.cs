@@ -28,6 +28,13 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void ReplacesEachOccurrenceOfAVariableInAFormula()
+        {
+            var engine = new Calcengine();
+            Assert.Equal("(5+1)*5", engine.ReplaceCalcString("(_P_ParentGcl+1)*_P_ParentGcl", "_P_ParentGcl", "5"));
+        }
+
+        [Fact]
         public void RoundsHalfAwayFromZero()
         {
             Assert.Equal(0.07m, 0.065m.Round(2));

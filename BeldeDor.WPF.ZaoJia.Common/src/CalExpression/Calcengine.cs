@@ -280,10 +280,10 @@ namespace BeldeDor.WPF.ZaoJia.Common.CalExpression
             string strCalcRegex = string.Empty;
             StringBuilder strYesNo = new StringBuilder();
             strYesNo.Append("(("); //value1
-            strYesNo.Append("(IF\\(([a-zA-Z]|[0-9_])+\\=([a-zA-Z]|[0-9_])+,(([0-9]+)(\\.[0-9]+)?),(([0-9]+)(\\.[0-9]+)?)\\))|(IF\\(([a-zA-Z]|[0-9_])+\\=(('[a-zA-Z~！@#$%^&*()_+`\\-= {}|:\"<>?[\\]\\\\;',./！@#￥%……&*（）—+·-=【】、；‘，。、：“《》？[\\s]*]*')|(\"[a-zA-Z~！@#$%^&*()_+`\\-= {}|:\"<>?[\\]\\\\;',./！@#￥%……&*（）—+·-=【】、；‘，。、：“《》？[\\s]*]*\")),(([0-9]+)(\\.[0-9]+)?),(([0-9]+)(\\.[0-9]+)?)\\))"); //yesno1
-            strYesNo.Append(")");
-            // Each '#' in the pattern, including those inside its character classes, is replaced
-            // by the variable text, so the variable becomes part of the regular expression.
+            strYesNo.Append("#");
+            strYesNo.Append("))");
+            // The '#' in the pattern is replaced by the variable text, so the pattern matches
+            // each occurrence of the variable.
             strCalcRegex = strYesNo.ToString().Replace("#", strBL);
             strYesNo.Clear();
             string strGetFirstCalc;
