@@ -376,8 +376,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 e.Cancel = true;
                 return;
             }
-            // The token is armed before the row and lock checks.
-            allowCellEdit = true;
             StrcutRcjHz RCJHZ = G.Rows[e.Row].DataItem as StrcutRcjHz;
             if (RCJHZ == null) return;
             if (RCJHZ.RcjHz.IsLock == true)
@@ -385,6 +383,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 e.Cancel = true;
                 return;
             }
+            // The token is armed after the row and lock checks, so a group row or a locked row
+            // never leaves one behind.
+            allowCellEdit = true;
             string bindingPath = G.Columns[e.Column].BoundPropertyName;
             switch (bindingPath)
             {
@@ -513,7 +514,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 e.Cancel = true;
                 return;
             }
-            allowCellEdit = true;
             StrcutRcjHz RCJHZ = G.Rows[e.Row].DataItem as StrcutRcjHz;
             if (RCJHZ == null) return;
             if (RCJHZ.RcjHz.IsLock == true)
@@ -521,6 +521,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 e.Cancel = true;
                 return;
             }
+            allowCellEdit = true;
             string bindingPath = G.Columns[e.Column].BoundPropertyName;
             switch (bindingPath)
             {
