@@ -34,9 +34,9 @@ namespace BeldeDor.WPF.ZaoJia.Views.Fzxs
                 if (dewcx.IsFu && !dewcx.IsPbfz)
                 {
                     row.Level = 1;
-                    // A top-level item measured in 元 or 工日 has its quantity and prices set to zero
+                    // A top-level item measured in 元 or 宗 has its quantity and prices set to zero
                     // while its row is built, which changes the data item itself.
-                    if (dewcx.DeParent == null && (dewcx.Dw == "元" || dewcx.Dw == "工日"))    
+                    if (dewcx.DeParent == null && (dewcx.Dw == "元" || dewcx.Dw == "宗"))    
                     {
                         dewcx.Sl = 0;
                         dewcx.Dej = 0;
