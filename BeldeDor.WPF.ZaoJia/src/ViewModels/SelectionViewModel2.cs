@@ -187,6 +187,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             //调用计算方法进行计算。
             m_activeXm.cal.CalAll(m_activeXm.gActiveDwgc.GcGuid, false, true);
 
+            m_ucEquation.m_bolOk = true;
             (m_ucEquation as Window).Close();
         }
 
