@@ -395,9 +395,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 case "NewDw":
                     cellEditText = RCJHZ.NewDw.ToString(CultureInfo.InvariantCulture);
                     break;
-                // No old value is recorded for Xxj here. The commit compares against whatever
-                // cellEditText already holds.
                 case "Xxj":
+                    cellEditText = RCJHZ.RcjHz.Xxj.ToString(CultureInfo.InvariantCulture);
                     break;
                 default:
                     e.Cancel = true;
@@ -498,8 +497,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             return GetCurrentProject().gGcList.FirstOrDefault(r => r.GguGuid == projectView.Xmpage.GetXm().GgudefGuid);
         }
         /// <summary>
-        /// Like PrepareCellEdit, except that the Xxj old value is recorded, so an unchanged Xxj
-        /// commit is recognised and skipped.
+        /// Same as PrepareCellEdit: name, unit and Xxj are editable on unlocked rows, and the old
+        /// value is recorded so an unchanged commit is recognised and skipped.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareRcjCellEdit(object sender, CellEditEventArgs e)
