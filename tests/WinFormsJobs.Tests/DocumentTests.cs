@@ -185,6 +185,12 @@ namespace WinFormsJobs.Tests
             Assert.Equal(decimal.Parse(amount) / 1.1m, decimal.Parse(row[reference]));
         }
 
+        [Fact]
+        public void CostItemViewNumbersTheReferenceItems()
+        {
+            Assert.Equal("1", ProgramUi.Call(() => Row(Grid(Show(4)), "安全文明施工")["序号"]));
+        }
+
         /// <summary>The visible sheets of an exported workbook, each as its rows of cell texts.</summary>
         private static List<List<string[]>> Sheets(string path)
         {

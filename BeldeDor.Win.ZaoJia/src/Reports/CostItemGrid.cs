@@ -439,6 +439,7 @@ namespace BeldeDor.Win.ZaoJia.Reports
                     }
                 }
             }
+            NumberRows(hang);
             for (int i2 = hang; i2 < this.flexGrid.Rows.Count; i2++)
             {
                 // From here on, the "row" cell holds the base file's code instead of the
@@ -451,7 +452,6 @@ namespace BeldeDor.Win.ZaoJia.Reports
                     this.flexGrid[i2, "添加删除"] = this.flexGrid[i2, "添加删除"].ToString().Trim();
                 }
             }
-            NumberRows(hang);
 
             this.flexGrid.Rows.Add();
             int rc = this.flexGrid.Rows.Count - 1;
