@@ -140,7 +140,7 @@ namespace BeldeDor.Win.ZaoJia
                 zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "工程定位复测费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gcdw_fy").Attributes.GetNamedItem("je").Value));
                 zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "残（垃圾）土外运费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("ltwy_fy").Attributes.GetNamedItem("je").Value));
                 zjProperty.dwgc_data.gGchz.gDicDwhz.FirstOrDefault(c => c.FyMc == "规费").Je = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
-                zjProperty.Zzj = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
+                zjProperty.GfHj = (BeldeDor.Win.ZaoJia.Common.Extensions.MathExtension.StringToDecimal(oneXm.SelectSingleNode("gf_fy").Attributes.GetNamedItem("je").Value));
 
                 #endregion
 
