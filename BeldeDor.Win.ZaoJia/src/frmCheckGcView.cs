@@ -475,8 +475,8 @@ namespace BeldeDor.Win.ZaoJia
                     gvzb.SetData(index, gvEnumgriDb.RightZB.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? dj.Qdtz : _gridviewRows[index - 1].Name);
                     gvzb.SetData(index, gvEnumgriDb.MarkZB.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? dj.QdGznr : _gridviewRows[index - 1].Name);
                 }
-                gvzb.SetData(index, gvEnumgriDb.YSSL.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? $"【共 {_gridviewRows[index - 1].UnitPrice} 条】" : _gridviewRows[index - 1].Name);
-                gvzb.SetData(index, gvEnumgriDb.ZHDJ.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? $"【共 {_gridviewRows[index - 1].Quantity} 条】" : _gridviewRows[index - 1].Name);
+                gvzb.SetData(index, gvEnumgriDb.YSSL.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? $"【共 {_gridviewRows[index - 1].Quantity} 条】" : _gridviewRows[index - 1].Name);
+                gvzb.SetData(index, gvEnumgriDb.ZHDJ.ToString(), _gridviewRows[index - 1].GetLevel() == 2 ? $"【共 {_gridviewRows[index - 1].UnitPrice} 条】" : _gridviewRows[index - 1].Name);
                 gvzb.SetData(index, gvEnumgriDb.ZHHJ.ToString(), _gridviewRows[index - 1].Unit);
                 gvzb.Rows[index].IsNode = true;
                 gvzb.Rows[index].Node.Level = _gridviewRows[index - 1].GetLevel();

@@ -282,6 +282,7 @@ namespace WinFormsJobs.Tests
             List<string>[] grids = RunProjectCheck();
             Assert.Equal(new[] { "土建工程【1条汇总记录】", "差异取费费率【1条汇总记录】", "010101001001", "装饰工程【1条汇总记录】", "差异取费费率【1条汇总记录】", "010101001002" },
                 grids[0].Select(r => r.Split('|')[0].Trim()));
+            Assert.Contains("| 【共 1000 条】 | 【共 5.20 条】 | m2", grids[0][2]);
             Assert.Equal(new[] { "010101001001 | 平整场地 | 土壤类别:三类土 | m2 | 1000 | 5.20 | 5200.00 | 土建工程 |  | ",
                 "010101001002 | 平整场地 | 土壤类别:三类土 | m2 | 500 | 6.00 | 3000.00 | 装饰工程 |  | " }, grids[1]);
         }
