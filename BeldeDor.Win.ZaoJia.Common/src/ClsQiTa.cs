@@ -596,9 +596,7 @@ namespace BeldeDor.WPF.ZaoJia.Common
                                 }
                                 else
                                 {
-                                    // Other count units go through Round(0), not a forced
-                                    // round-up.
-                                    decRTN = decgcl.Round(0);
+                                    decRTN = Math.Ceiling(decgcl);
                                 }
                                 break;
                             case DialogResult.No:

@@ -44,6 +44,12 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void RoundsAFractionalCountUpWhenTheRoundUpIsAccepted()
+        {
+            Assert.Equal(3m, BeldeDor.Win.ZaoJia.Common.ClsQiTa.GetGCLFormat(2.3m, "根", false));
+        }
+
+        [Fact]
         public void StringHelpersAreCalledAsExtensions()
         {
             Assert.Equal("× 10", "× 1000".Left(4));
