@@ -201,13 +201,13 @@ namespace BeldeDor.Win.ZaoJia
                 case "sel3":
                     SetWindow(2);
                     break;
-                case "wLm9l":
+                case "wlm9l":
                     this.LayoutMdi(MdiLayout.Cascade);
                     break;
-                case "wLmjz":
+                case "wlmjz":
                     this.LayoutMdi(MdiLayout.TileHorizontal);
                     break;
-                case "wLmf3":
+                case "wlmf3":
                 case "rbtnvertical":
                     this.LayoutMdi(MdiLayout.TileVertical);
                     break;
