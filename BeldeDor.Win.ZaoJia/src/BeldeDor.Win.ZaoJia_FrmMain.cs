@@ -22,7 +22,8 @@ namespace BeldeDor.Win.ZaoJia
             // The key is lowercased before matching and the labels are compared ordinally, so only
             // a label written entirely in lowercase can match. A null command throws here. Each
             // ribbon and application-menu item sends its Tag, else its Name (GetCommandKey); the
-            // lowercased key of each item stands beside the command its text names.
+            // lowercased key of each item stands beside the command its text names, or for
+            // CascadeButton and TileHorizontalButton the layout their designer fields name.
             switch (command.ToLower())
             {
                 case "mew":
@@ -202,9 +203,11 @@ namespace BeldeDor.Win.ZaoJia
                     SetWindow(2);
                     break;
                 case "wlm9l":
+                case "rbtnvwpurorder":
                     this.LayoutMdi(MdiLayout.Cascade);
                     break;
                 case "wlmjz":
+                case "rbtnvwpurorderv":
                     this.LayoutMdi(MdiLayout.TileHorizontal);
                     break;
                 case "wlmf3":

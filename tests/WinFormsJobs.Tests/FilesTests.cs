@@ -201,6 +201,19 @@ namespace WinFormsJobs.Tests
             Assert.Null(ProgramUi.Call(() => GlobalZaoJia.gActiveXm));
         }
 
+        /// <summary>The window layouts take the maximized document window out of its maximized state.</summary>
+        [Fact]
+        public void LayoutButtonsCascadeAndTileTheDocumentWindow()
+        {
+            OpenThroughRibbon(MakeProject("办公楼.SJE"));
+            foreach (string button in new[] { "CascadeButton", "TileHorizontalButton" })
+            {
+                ProgramUi.Run(() => main.MdiChildren.Single().WindowState = FormWindowState.Maximized);
+                ProgramUi.Run(() => ProgramUi.ClickItem(main, button));
+                Assert.Equal(FormWindowState.Normal, ProgramUi.Call(() => main.MdiChildren.Single().WindowState));
+            }
+        }
+
         [Fact]
         public void OpenRefusesAFileThatIsNotSje()
         {
