@@ -28,10 +28,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
         public decimal RawBasePrice;
         public decimal _Dexh;
         public decimal RawAdjustment;
-        /// <summary>
-        /// Bh is stored in _Debh but raises "Debh", so a binding on "Bh" does not refresh when
-        /// it changes.
-        /// </summary>
         public string Bh
         {
             get { return _Debh; }
@@ -40,13 +36,10 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Debh != value)
                 {
                     _Debh = value;
-                    this.OnPropertyChanged("Debh");
+                    this.OnPropertyChanged("Bh");
                 }
             }
         }
-        /// <summary>
-        /// Mc raises "Demc" in the same way, so bindings on "Mc" miss the change.
-        /// </summary>
         public string Mc
         {
             get { return _Demc; }
@@ -55,7 +48,7 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 if (_Demc != value)
                 {
                     _Demc = value;
-                    this.OnPropertyChanged("Demc");
+                    this.OnPropertyChanged("Mc");
                 }
             }
         }

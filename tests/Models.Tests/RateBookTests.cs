@@ -49,6 +49,19 @@ namespace Models.Tests
         }
 
         [Fact]
+        public void A_material_quota_line_tells_its_grid_of_a_new_code_and_name()
+        {
+            var line = new ResourceUsage();
+            var told = new List<string>();
+            line.PropertyChanged += (s, e) => told.Add(e.PropertyName);
+
+            line.Bh = "04010611";
+            line.Mc = "水泥";
+
+            Assert.Equal(new[] { "Bh", "Mc" }, told);
+        }
+
+        [Fact]
         public void A_mix_entered_by_its_code_brings_its_components()
         {
             var db = DbEntrance.getInstance();
