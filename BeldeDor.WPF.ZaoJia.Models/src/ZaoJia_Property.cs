@@ -790,8 +790,9 @@ namespace BeldeDor.WPF.ZaoJia.Models
                 var p = DicProperty[key].Where(s => s.Bm == bm).FirstOrDefault();
                 if (p != null)
                 {
-                    // These notifications fire before the value is written, so a handler reading
-                    // OperationStatus or PricingMethod at that moment sees the previous value.
+                    p.Value = value;
+                    // Only these two entries raise a node-level notification. Other entries change
+                    // only the _Property's own Value.
                     if (key == "XMGK" && bm == "CZZT")
                     {
                         OnPropertyChanged("OperationStatus");
@@ -800,9 +801,6 @@ namespace BeldeDor.WPF.ZaoJia.Models
                     {
                         OnPropertyChanged("PricingMethod");
                     }
-                    // Only these two entries raise a node-level notification. Other entries change
-                    // only the _Property's own Value.
-                    p.Value = value;
                     return true;
                 }
                 // A missing entry in an existing group writes both log lines before returning

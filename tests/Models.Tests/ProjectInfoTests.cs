@@ -6,7 +6,7 @@ using Xunit;
 namespace Models.Tests
 {
     // BeldeDor.WPF.ZaoJia.Models' project entries as the WPF unit window reads them: the calculation entries under GcqdName (the group
-    // TaxMethod reads), and the info pane's rows by StrIsVisable.
+    // TaxMethod reads), the info pane's rows by StrIsVisable, and the operation status that the status bar binds.
     public class ProjectInfoTests
     {
         [Fact]
@@ -22,6 +22,19 @@ namespace Models.Tests
             Assert.Equal(project.TaxMethod, project.GetValue(project.GcqdName, "JSFF"));
             Assert.Equal("02", project.GetValue(project.GcqdName, "FBFX_JSLB"));
             Assert.Equal(new[] { "JSFF" }, project.DicProperty["XMGK"].Where(p => p.StrIsVisable == "Show").Select(p => p.Bm));
+        }
+
+        [Fact]
+        public void A_changed_operation_status_is_read_anew_when_it_is_told()
+        {
+            var project = new ZaoJia_Property { Lb = 1 };
+            project.DicProperty["XMGK"] = new List<_Property> { new _Property { Bm = "CZZT", Value = "编制" } };
+            string shown = null;
+            project.PropertyChanged += (s, e) => { if (e.PropertyName == "OperationStatus") shown = project.OperationStatus; };
+
+            Assert.True(project.SetValue("XMGK", "CZZT", "审核"));
+
+            Assert.Equal("审核", shown);
         }
     }
 }
