@@ -64,6 +64,23 @@ namespace WpfProgram.Tests
         }
 
         [Fact]
+        public void An_item_read_from_a_tender_in_hundred_yuan_is_bought_in_the_rest_of_its_unit()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var doc = new XmlDocument();
+            doc.LoadXml("<dwgc><dwgcsx><dwgchzxx xh=\"1\" bh=\"一\" mc=\"分部分项\" mark=\"\" cbhj=\"0\" xmlb=\"\" memo=\"\">"
+                + "<HzFxx Code=\"010101001001\" Name=\"平整场地\" Unit=\"百元t\" Qty=\"2.5\" TenderPrice=\"0\" TenderAmt=\"0\" IsJLOpenPriceItem=\"false\" IsPrimarilyDetermined=\"false\" Remarks=\"\" />"
+                + "</dwgchzxx></dwgcsx></dwgc>");
+            XmlNode unitNode = doc.DocumentElement;
+
+            Assert.True(new BidXmlConverter().LoadDivisionItems(ref unitNode, 1, unit));
+
+            var item = unit.dwgc_data.gZhys.gDicFbfx.Single(z => z.Bh == "010101001001");
+            Assert.Equal(250m, item.Cysl);
+            Assert.Equal("t", item.Cgdw);
+        }
+
+        [Fact]
         public void Split_materials_of_one_code_at_two_prices_are_linked_to_their_own_summary_rows()
         {
             var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };

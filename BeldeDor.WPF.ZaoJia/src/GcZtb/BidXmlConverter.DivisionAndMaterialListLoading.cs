@@ -172,11 +172,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 3);
                     }
 
-                    if (fyzxprivate.Dw.Left(3) == "百元")
+                    if (fyzxprivate.Dw.Left(2) == "百元")
                     {
                         fyzxprivate.Zhxs = 100;
                         fyzxprivate.Cysl = fyzxprivate.Yssl * fyzxprivate.Zhxs;
-                        fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 3);
+                        fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 2);
                     }
 
                     if (fyzxprivate.Dw.Left(5) == "1000元")
@@ -186,11 +186,11 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 4);
                     }
 
-                    if (fyzxprivate.Dw.Left(5) == "万元")
+                    if (fyzxprivate.Dw.Left(2) == "万元")
                     {
                         fyzxprivate.Zhxs = 10000;
                         fyzxprivate.Cysl = fyzxprivate.Yssl * fyzxprivate.Zhxs;
-                        fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 5);
+                        fyzxprivate.Cgdw = fyzxprivate.Dw.Right(fyzxprivate.Dw.Length - 2);
                     }
 
                     if (fyzxprivate.Fbcch == 0)
