@@ -99,6 +99,25 @@ namespace WpfProgram.Tests
         }
 
         [Fact]
+        public void The_rows_of_the_E01_measure_in_the_quantity_table_take_the_first_A_4_2_trade_code()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var measure = new ZaoJia_GC_Zhys { Zhmc = "脚手架", Code = "E01", Xmlb = "" };
+            measure.Children.Add(new ZaoJia_GC_Zhys { Bh = "E0101", Zhmc = "综合脚手架", Dw = "m2", Yssl = 100m });
+            unit.dwgc_data.gZhys.gDicFbfx.Add(measure);
+            var doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("root");
+            doc.AppendChild(root);
+            var args = new object[] { doc, root, unit };
+
+            Assert.True((bool)typeof(ClsZhaoTouBiaoXML).GetMethod("WriteProperty", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new ClsZhaoTouBiaoXML(), args));
+
+            var row = (XmlElement)root.SelectSingleNode("第六清单数量表/清单数量表/分部整棚措施表");
+            Assert.Equal("A.4.2.1", row.GetAttribute("工种代码"));
+        }
+
+        [Fact]
         public void A_bill_item_written_to_the_cost_summary_keeps_both_its_description_and_its_unit()
         {
             var section = new ZaoJia_GC_Zhys { Bh = "0101", Xmlb = "B" };

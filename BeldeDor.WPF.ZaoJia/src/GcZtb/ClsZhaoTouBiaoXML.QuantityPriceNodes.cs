@@ -264,7 +264,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                             // A.0.2.7) maps to A.4.2.3.
                             if (strCode == "A.0.2.6")
                             {
-                                DwtzDwCode = "工料机分解";
+                                DwtzDwCode = "A.4.2.1";
                             }
                             else if (strCode == "A.0.2.8")
                             {
