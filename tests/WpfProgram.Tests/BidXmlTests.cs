@@ -118,6 +118,21 @@ namespace WpfProgram.Tests
         }
 
         [Fact]
+        public void Writing_an_item_of_zero_quantity_gives_its_costs_whole_and_leaves_its_quantity_at_zero()
+        {
+            var item = new ZaoJia_GC_Zhys { Fbcch = 2, Bh = "010101001001", Zhmc = "平整场地", Dw = "m2", Yssl = 2m, Sjgcl = 0m, IsZd = true, Rgf = 500m };
+            var doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("root");
+            doc.AppendChild(root);
+
+            typeof(ClsZhaoTouBiaoXML).GetMethod("WriteItemTree", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new ClsZhaoTouBiaoXML(), new object[] { item, doc, root });
+
+            Assert.Equal("500", ((XmlElement)root.FirstChild).GetAttribute("Fyrgf"));
+            Assert.Equal(0m, item.Sjgcl);
+        }
+
+        [Fact]
         public void A_bill_item_written_to_the_cost_summary_keeps_both_its_description_and_its_unit()
         {
             var section = new ZaoJia_GC_Zhys { Bh = "0101", Xmlb = "B" };

@@ -427,11 +427,9 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
                         // Read once here because every per-unit cost attribute below divides by
                         // it.
                         decSjgcl = zhys.Sjgcl; //放在外围减少计算量
-                    // A zero quantity is replaced by 1 before the per-unit division, and the value
-                    // is written back into the item itself, so the cost item is changed by the
-                    // export. For example, Rgf 500 with Sjgcl 0 is written as 500 per unit and
-                    // Sjgcl becomes 1.
-                    if (decSjgcl == 0) decSjgcl = zhys.Sjgcl = 1;
+                    // A zero quantity is replaced by 1 for the per-unit division only; the item
+                    // keeps its Sjgcl. For example, Rgf 500 with Sjgcl 0 is written as 500 per unit.
+                    if (decSjgcl == 0) decSjgcl = 1;
                     xeData.SetAttribute(RootTreeNode.Fllx, SetflX);
                     // Each per-unit cost is the item total divided by the quantity, for example
                     // Rgf 1200 over Sjgcl 40 gives 30. Items that are not IsZd always write "0".
