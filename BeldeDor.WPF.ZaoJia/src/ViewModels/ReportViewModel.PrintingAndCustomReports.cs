@@ -182,8 +182,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             if (report == null) return;
 
-            // Above 500 rendered pages the viewer is shown first. Answering No returns without
-            // printing. Any other answer goes on to print below.
+            // Above 500 rendered pages the viewer is shown first. Answering Yes (cancel) returns
+            // without printing. Answering No goes on to print below.
             if (report.RenderedPages.Count > 500)
             {
                 if (report.CompiledReport != null)
@@ -191,7 +191,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     report.CompiledReport.ReportName = " 单项报表打印";
                 }
                 report.Show();
-                if (System.Windows.MessageBox.Show("报表内容过多，不能打印！请显示窗口查看。\n是否取消？", "提示", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
+                if (System.Windows.MessageBox.Show("报表内容过多，不能打印！请显示窗口查看。\n是否取消？", "提示", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     return;
                 }
