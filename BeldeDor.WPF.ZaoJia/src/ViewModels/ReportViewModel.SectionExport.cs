@@ -156,6 +156,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             ResetExportState();
                         }
                     }
+                    int savesQueued = 0;
                     foreach (ReportSectionModel dwgc in exportlistGC.ToList().Where(ff => ff.Dwgc.Lb != 3))
                     {
                         // Each worker renders one section and adds pages only to that section's
@@ -166,9 +167,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             try
                             {
                                 RenderSection(dwgc, exportlistBB);
-                                // Several workers can pass this check at nearly the same time.
-                                // Each then queues its own save on the UI thread.
-                                if (exportlistGC_NeedAll.All(aa => aa.IsHasCreatReport == true))
+                                // Several workers can pass this check at nearly the same time;
+                                // only the first of them to count itself queues the save.
+                                if (exportlistGC_NeedAll.All(aa => aa.IsHasCreatReport == true) && Interlocked.Increment(ref savesQueued) == 1)
                                 {
                                     FinishExportOnUiThread(exportlistGC_NeedAll, intlx, intfileType, intExportlx, strFilePath);
                                 }
