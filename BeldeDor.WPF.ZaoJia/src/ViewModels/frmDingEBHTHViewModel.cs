@@ -70,9 +70,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         }
                         else
                         {
-                            // This is a substring test on StrTiHuanFW, so an Ysid whose text
-                            // appears inside a longer id also matches.
-                            foreach (var itemzm in lstAllZhys.Where(h => h.Bh == view.dg_plhs[i, 0].ToString() && h.Fbcch == 0 && StrTiHuanFW.Contains(h.Ysid.ToString())))
+                            // StrTiHuanFW lists the ids of the scope separated by commas.
+                            foreach (var itemzm in lstAllZhys.Where(h => h.Bh == view.dg_plhs[i, 0].ToString() && h.Fbcch == 0 && StrTiHuanFW.Split(',').Contains(h.Ysid.ToString())))
                             {
                                 itemzm.Bh = view.dg_plhs[i, 1].ToString();
                                 if (itemzm.Zmlb == "A" || itemzm.Zmlb == "D")
