@@ -233,9 +233,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             ZhysZHZFM.Gcljss = temp.Data.Gcljss;
                             ZhysZHZFM.Cysl = temp.Data.Cysl;
                             // The quantity is recomputed from the kept Cysl: Cysl 12 with Zhxs 4
-                            // gives Yssl 3. A Zhxs of 0 throws a decimal divide-by-zero, which the
-                            // catch below reports.
-                            ZhysZHZFM.Yssl = ZhysZHZFM.Cysl / ZhysZHZFM.Zhxs;
+                            // gives Yssl 3. A Zhxs of 0 counts as 1.
+                            ZhysZHZFM.Yssl = ZhysZHZFM.Cysl / (ZhysZHZFM.Zhxs == 0 ? 1 : ZhysZHZFM.Zhxs);
                             ZhysZHZFM.ListGclJss.Clear();
                             // The list is cleared first so the copy does not keep the source's
                             // entries next to the target's.
