@@ -231,9 +231,8 @@ namespace BeldeDor.WPF.ZaoJia.Views
             var rch = _dgcz.dg_cl.Rows[e.Row].DataItem as StrcutRcjHz;
             if (rch == null) return;
             var col = _dgcz.dg_cl.Columns[e.Column].BoundPropertyName;
-            // When m_intlx is 3 the check uses ColumnName rather than BoundPropertyName, allows
-            // only the three Qy price columns, and returns before the old value is stored, so
-            // IsChanged_Dzfy stays as it was.
+            // When m_intlx is 3 the check uses ColumnName rather than BoundPropertyName and allows
+            // only the Qy price columns, skipping the lock check below.
             if (_dgcz.m_intlx == 3)
             {
                 col = _dgcz.dg_cl.Columns[e.Column].ColumnName;
@@ -242,8 +241,6 @@ namespace BeldeDor.WPF.ZaoJia.Views
                     e.Cancel = true;
                     return;
                 }
-
-                return;
             }
             else
             {
