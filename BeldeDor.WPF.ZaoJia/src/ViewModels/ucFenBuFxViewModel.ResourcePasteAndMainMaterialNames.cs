@@ -482,15 +482,15 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
             }
             cmd = new UndoRedoData(gongChengViewModel.DivisionAuxView.vm.SelDjzc, Operate.Insert_pb);
             int sel_row = this.gongChengViewModel.DivisionAuxView.vm.GetDezc.IndexOf(this.gongChengViewModel.DivisionAuxView.vm.SelDjzc);
-            // The material's name becomes both the item's Mc and its Zhmc.
-            SelectedItem.Mc = gongChengViewModel.DivisionAuxView.vm.SelDjzc.Mc;
-            SelectedItem.Zhmc = gongChengViewModel.DivisionAuxView.vm.SelDjzc.Mc;
 
             #region 撤销重做
             if (cmd != null)
             {
                 cmd.AddData(SelectedItem, Operate.Insert_pb, false, NeedCal.None);
             }
+            // The material's name becomes both the item's Mc and its Zhmc.
+            SelectedItem.Mc = gongChengViewModel.DivisionAuxView.vm.SelDjzc.Mc;
+            SelectedItem.Zhmc = gongChengViewModel.DivisionAuxView.vm.SelDjzc.Mc;
             SelectedItem.Tzbz = ConstsVar.ZT_rcjxg;
             SelectedItem.Bh = SelectedItem.Bh.Replace(ConstsVar.ZT_rcjxg, "") + ConstsVar.ZT_rcjxg;
             GcDataArrange.ChuliDezc(gongChengViewModel.xmProject_Data, gongChengViewModel.Dwgc_property, SelectedItem);
