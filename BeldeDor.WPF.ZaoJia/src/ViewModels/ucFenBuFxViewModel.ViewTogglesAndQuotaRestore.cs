@@ -482,9 +482,6 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
-                        // In the multi-selection branch the flag is flipped only for items that
-                        // pass IsLittleQd; in the single-selection branch below it is flipped
-                        // regardless.
                         zhys1.IsBzj = !zhys1.IsBzj;
                     }
                 }
@@ -512,10 +509,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                                 zhys2.Cysl = zhys2.Yssl * zhys2.Zhxs;
                             }
                         }
+                        _zhys.IsBzj = !_zhys.IsBzj;
                     }
-                    // Unlike the multi-selection loop, this flips IsBzj even when the item is not
-                    // IsLittleQd and its children were left untouched.
-                    _zhys.IsBzj = !_zhys.IsBzj;
                 }
             }
             // Collect every affected Ysid, the item's own recalculated ids plus its children's ids
