@@ -292,9 +292,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (_renGongZdjXx != value)
                 {
                     _renGongZdjXx = value;
-                    // The notice is raised as "RgZdjXx", so a binding must use that name, not
-                    // LaborRateInfo, to refresh.
-                    OnPropertyChanged("RgZdjXx");
+                    OnPropertyChanged("LaborRateInfo");
                 }
             }
         }
