@@ -182,6 +182,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (rcjhz != null)
                 {
                     rcjhz.IsJs = false;
+                    UpdateRcjXxj(rcjhz, 0);
                 }
             }
             #region "2 计算基价"
@@ -206,6 +207,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     if (rcjhz != null)
                     {
                         rcjhz.IsJs = false;
+                        UpdateRcjXxj(rcjhz, 0);
                     }
                 }
             }
