@@ -266,7 +266,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     switch (frmClGgHs.cmbDw.Text.Trim())
                     {
                         // The "m" unit appends "/1000" to the formula. Any unit other than m or ㎡
-                        // only shows a message, and evaluation still goes ahead.
+                        // shows a message and gives no result.
                         case "m":
                             _originalFormula += "/1000";
                             break;
@@ -274,7 +274,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                             break;
                         default:
                             MessageBox.Show("请按实际情况正确输入单位！", "系统提示", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
-                            break;
+                            return "";
                     }
                     decimal _result_New_Su = calc.EvaluateComplex(_originalFormula);
                     _resultHanLiang = MathExtension.Round(_result_New_Su, int.Parse(_hanliangDigingt));
