@@ -362,6 +362,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, bolTishi: false))
                         {
+                            _view.IsEnabled = true;
+                            _view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -436,6 +438,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("项目[" + item.m_path + "]序列化出现错误，保存失败！", "询问", MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);
+                            _view.IsEnabled = true;
+                            _view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -490,6 +494,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     {
                         if (!GcOpenSave.DeserializeDWGC(itemi.UnitProject, bolTishi: false))
                         {
+                            _view.IsEnabled = true;
+                            _view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
@@ -533,6 +539,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                         {
                             MessageBox.Show("项目[" + item.m_path + "]序列化出现错误，保存失败！", "询问", MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);
+                            _view.IsEnabled = true;
+                            _view.Cursor = Cursors.Arrow;
                             return;
                         }
                     }
