@@ -256,10 +256,9 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (arrBLValue.Count < arrBL.Count - 1)
                     return;
                 // When exactly one value is missing, the last material gets the remainder. The
-                // list is seeded from the codes and the last slot starts at Names.Zero. The given
+                // list is seeded from the codes and the last slot starts at 100. The given
                 // values are copied over the front slots, and each of them is then subtracted from
-                // the last slot. For example, codes A:B:C with values 30:20 leave C at Names.Zero
-                // minus 50.
+                // the last slot. For example, codes A:B:C with values 30:20 leave C at 50.
                 if (arrBLValue.Count < arrBL.Count)
                 {
                     var templist = arrBLValue.ToList();
@@ -268,7 +267,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     arrBLValue = arrBL.ToList();
                     // Ratios in ParentTypeName keep the raw colon-separated text; Result and OldHs
                     // hold the completed per-material value.
-                    arrBLValue[arrBL.Count - 1] = Names.Zero;
+                    arrBLValue[arrBL.Count - 1] = "100";
                     for (int j = 0; j < templist.Count; j++)
                     {
                         if (j < arrBL.Count)
