@@ -330,9 +330,8 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
         {
             if (_frmqingdantzhgl.fgXmtzms == null) return;
 
-            // On unload, every row carrying the recycle-bin marker is deleted, whichever item it
-            // belongs to.
-            string strExcuteSql = "delete from Qd where b1 ='回收站编辑数据不删除'";
+            // On unload, every row marked as deleted is removed, whichever item it belongs to.
+            string strExcuteSql = "delete from Qd where b1 ='删除'";
             DbEntrance.getInstance().SetQdSqlExcute("Qd", strExcuteSql);
         }
 
