@@ -46,17 +46,16 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                     continue;
                 }
                 // The digits after "@" become the position. For example, with 5 items "@3" becomes
-                // JjcxItems[2].FyBh, while "@5", "@0", or any "@n" with fewer than 2 items becomes
-                // "0". n must be strictly less than Count to resolve.
+                // JjcxItems[2].FyBh and "@5" JjcxItems[4].FyBh, while "@0" or "@6" becomes "0".
                 var mats = System.Text.RegularExpressions.Regex.Match(reference.ToString(), @"\d+\.*\d*").Value;
                 int position = Convert.ToInt32(mats);
-                if (JjcxItems.Count < 2 || position < 1)
+                if (JjcxItems.Count < 1 || position < 1)
                 {
                     newString = newString.Replace(reference.ToString(), "0");
                 }
                 else
                 {
-                    if (JjcxItems.Count <= position)
+                    if (JjcxItems.Count < position)
                         newString = newString.Replace(reference.ToString(), "0");
                     else
                         newString = newString.Replace(reference.ToString(), JjcxItems[position - 1].FyBh);
@@ -119,13 +118,13 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 }
                 var mats = System.Text.RegularExpressions.Regex.Match(reference.ToString(), @"\d+\.*\d*").Value;
                 int position = Convert.ToInt32(mats);
-                if (JjcxItems.Count < 2 || position < 1)
+                if (JjcxItems.Count < 1 || position < 1)
                 {
                     newString = newString.Replace(reference.ToString(), "0");
                 }
                 else
                 {
-                    if (JjcxItems.Count <= position)
+                    if (JjcxItems.Count < position)
                         newString = newString.Replace(reference.ToString(), "0");
                     else
                         newString = newString.Replace(reference.ToString(), JjcxItems[position - 1].FyBh);
