@@ -279,6 +279,7 @@ namespace BeldeDor.WPF.ZaoJia.ViewModels
                 if (clysj != null)
                 {
                    ClYsjs.Remove(clysj);
+                   UpdateRcjXxj(rcjhz, 0);
                 }
             }
             //计算材料预算价          
