@@ -164,7 +164,7 @@ namespace BeldeDor.WPF.ZaoJia.GcZtb
             List<ZaoJia_GC_Rcj> listRcjToDepart3 = TransToRcjWgzl(listRcj, 0);
             var ZtbRcj3 = listRcjToDepart3.Where(h => h.Type == 3).ToList();
             ZtbList zecrcj3 = listTotal.Where(h => h.Title == "6.5人材机汇总表").First();
-            foreach (var pr in typeof(ZaoJia_GC_Rcj).GetProperties().Join(List150000203, pr => pr.Name, Ztb => Ztb.Name.Split('_')[1].ToString(), (pr, Ztb) => new { pr, Ztb }).Where(a => a.Ztb.Lb == "1500002_03020000").Select(a => new { a.pr, a.Ztb.Bm }))
+            foreach (var pr in typeof(ZaoJia_GC_Rcj).GetProperties().Join(List150000203, pr => pr.Name, Ztb => Ztb.Name.Split('_')[1].ToString(), (pr, Ztb) => new { pr, Ztb }).Where(a => a.Ztb.Lb == "1500002_03030000").Select(a => new { a.pr, a.Ztb.Bm }))
             {
                 zecrcj3.Data.Param[pr.pr.Name] = pr.Bm;
             }
