@@ -67,7 +67,7 @@ namespace WpfProgram.Tests
             var rows = ExcelSheetRows.ReadZhys(table, header, header + 1, table.Rows.Count);
             GcDataArrange.ChuliParentAndChildren(rows.ToObservableCollection());
 
-            Assert.Equal(3, header);
+            Assert.Equal(2, header);
             Assert.Equal(new[] { "1|土石方工程", "5|010101001001", "0|1-1", "5|010101002001" }, rows.Select(h => h.Fbcch + "|" + (h.Bh == "" ? h.Mc : h.Bh)));
             ZaoJia_GC_Zhys section = rows[0], bill = rows[1], quota = rows[2];
             Assert.Equal(new object[] { "平整场地", "土壤类别：一类", "m2", 120.5m, 3.2m }, new object[] { bill.Mc, bill.Qdtz, bill.Dw, bill.Yssl, bill.Zhdj });
@@ -123,6 +123,16 @@ namespace WpfProgram.Tests
 
             Assert.Equal(new[] { "C001|水泥|P.O42.5|t|452|400", "C002|黄砂||m3|120|" },
                 prices.Select(h => string.Join("|", h.CLBM, h.CLMC, h.GGXH, h.Unit, h.TaxPrice, h.UnTaxPrice)));
+        }
+
+        [Fact]
+        public void A_header_row_names_the_columns_and_is_not_read_again_as_a_row()
+        {
+            string path = Workbook(new[] { new[] { "编码", "名称", "单位", "单价" }, new[] { "C002", "黄砂", "m3", "120" } });
+            DataTable table = ExcelHelperNpOI.GetExcelToDataSet(path, "Sheet1").Tables[0];
+
+            Assert.Equal("名称", table.Columns[1].ColumnName);
+            Assert.Equal(new[] { "黄砂" }, table.Rows.Cast<DataRow>().Select(r => r[1].ToString()));
         }
 
         [Fact]

@@ -106,9 +106,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     // table with no columns.
                     NPOI.SS.UserModel.ISheet ls_sheet = excelWD.GetSheet(sheetName);
 
-                    // The first sheet row becomes column names but is also added again as a data
-                    // row, whatever isFirstRowColumn says.
-                    GetExcelToDataTable(ls_sheet, data);
+                    GetExcelToDataTable(ls_sheet, data, isFirstRowColumn);
                     ls_ds.Tables.Add(data);
                 }
 
@@ -126,7 +124,8 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
         /// </summary>
         /// <param name="ls_sheet"></param>
         /// <param name="ls_dt"></param>
-        private static void GetExcelToDataTable(NPOI.SS.UserModel.ISheet ls_sheet, DataTable ls_dt)
+        /// <param name="isFirstRowColumn"></param>
+        private static void GetExcelToDataTable(NPOI.SS.UserModel.ISheet ls_sheet, DataTable ls_dt, bool isFirstRowColumn)
         {
             if (ls_sheet != null)
             {
@@ -163,7 +162,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     // column positions one to one.
                     stringColumnList.Add(j);
                 }
-                for (int i = (ls_sheet.FirstRowNum); i <= ls_sheet.LastRowNum; i++)
+                for (int i = (ls_sheet.FirstRowNum) + (isFirstRowColumn ? 1 : 0); i <= ls_sheet.LastRowNum; i++)
                 {
                     DataRow ls_dr = ls_dt.NewRow();
                     bool bln = false;
@@ -226,7 +225,7 @@ namespace BeldeDor.WPF.ZaoJia.Common.Helpers
                     {
                         ls_sheet = excelWD.GetSheet(sheetName);
                         DataTable ls_dt = new DataTable();
-                        GetExcelToDataTable(ls_sheet, ls_dt);
+                        GetExcelToDataTable(ls_sheet, ls_dt, isFirstRowColumn);
                         ls_ds.Tables.Add(ls_dt);
                     }
                 }
