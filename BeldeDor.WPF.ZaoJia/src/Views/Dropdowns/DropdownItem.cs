@@ -13,7 +13,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
         public CostItem3 Data
         {
             get { return zhys; }
-            set { zhys = value; OnPropertyChanged("Zhys"); }
+            set { zhys = value; OnPropertyChanged("Data"); }
         }
 
         private string csqdWz;
@@ -21,9 +21,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
         public string Label
         {
             get { return csqdWz; }
-            // As with the other setters, the notice uses the field-style name, not the property
-            // name, so bindings on Label, Data or Index are not refreshed by it.
-            set { csqdWz = value; OnPropertyChanged("CsqdWz"); }
+            set { csqdWz = value; OnPropertyChanged("Label"); }
         }
 
         bool isSel;
@@ -57,7 +55,7 @@ namespace BeldeDor.WPF.ZaoJia.Views.Dropdowns
         public int Index
         {
             get { return ysidcs; }
-            set { ysidcs = value; OnPropertyChanged("Ysidcs"); }
+            set { ysidcs = value; OnPropertyChanged("Index"); }
         }
 
         bool isDropdownOpen;
