@@ -179,8 +179,8 @@ namespace BeldeDor.Win.ZaoJia
                                     objZy.Lr = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("利润").Value);
                                     // Unlike the grouped branch, entries directly under the list
                                     // also take Zhdj and Zhhj from the file.
-                                    objZy.Zhdj = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("合计").Value);
-                                    objZy.Zhhj = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("消耗量").Value);
+                                    objZy.Zhdj = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("单价").Value);
+                                    objZy.Zhhj = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("合计").Value);
                                     if (UseAltQuantity == true)
                                     {
                                         objZy.Yssl = MathExtension.StringToDecimal(XmlYjNode.Attributes.GetNamedItem("消耗量").Value) * objZhyss.Yssl;

@@ -188,6 +188,30 @@ namespace WinFormsJobs.Tests
             Assert.Empty(unit.dwgc_data.gZhys.gDicFbfx);
         }
 
+        /// <summary>
+        /// Runs one step of reading a unit project of a tender file (ClsZhaoTouBiaoXML, which the merge
+        /// runs for a .zaojiaentity file through frmJieShouTBWJWSh) on the unit's XML, as RecZB runs it.
+        /// </summary>
+        private static bool ReadTenderPart(string step, string xml, ZaoJia_Property unit)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xml);
+            var reader = new ClsZhaoTouBiaoXML(true, false, true);
+            return ProgramUi.Call(() => (bool)typeof(ClsZhaoTouBiaoXML).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(reader, new object[] { 100L, 100L, doc.DocumentElement, 1, unit }));
+        }
+
+        [Fact]
+        public void NewProjectReadsThePricesOfAnEntryOfABillItemDirectlyUnderTheTenderList()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            Assert.True(ReadTenderPart("ImportBillItems", "<单位工程><qdgcGclist><清单 编号=\"1\" 清单编码=\"010101001001\" 单位名称=\"平整场地\" 清单特征=\"\" " +
+                "清单计算规则=\"\" 单位=\"m2\" 工程量=\"100\" 单价=\"5\" 合计=\"500\" 暂估除税合价=\"0\" 备注=\"\"><组价条目列表><条目 编码=\"A1-1\" 单位名称=\"人工平整\" " +
+                "单位=\"m2\" 人工费=\"4\" 机械费=\"0\" 管理费=\"0.3\" 利润=\"0.2\" 单价=\"4.5\" 合计=\"450\" 消耗量=\"1\" 工程量=\"1\"/></组价条目列表></清单></qdgcGclist></单位工程>", unit));
+            var entry = unit.dwgc_data.gZhys.gDicFbfx.Single(r => r.Fbcch == 0);
+            Assert.Equal(new[] { 4.5m, 450m, 100m }, new[] { entry.Zhdj, entry.Zhhj, entry.Yssl });
+        }
+
         [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
