@@ -182,32 +182,32 @@ namespace BeldeDor.Win.ZaoJia
                         zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 2);
                     }
 
-                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％十")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 2) == "％十")
                     {
                         zhysModel.Zhxs = 10;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
-                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 3);
+                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 2);
                     }
 
-                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％百")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 2) == "％百")
                     {
                         zhysModel.Zhxs = 100;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
-                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 3);
+                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 2);
                     }
 
-                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 4) == "％千")
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 2) == "％千")
                     {
                         zhysModel.Zhxs = 1000;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
-                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 4);
+                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 2);
                     }
 
-                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 5) == "％万元") //万元 单位
+                    if (BeldeDor.Win.ZaoJia.Common.Extensions.StringExtension.Left(zhysModel.Dw, 3) == "％万元") //万元 单位
                     {
                         zhysModel.Zhxs = 10000;
                         zhysModel.Cysl = zhysModel.Yssl * zhysModel.Zhxs;
-                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 5);
+                        zhysModel.Cgdw = zhysModel.Dw.Right(zhysModel.Dw.Length - 3);
                     }
                 }
 

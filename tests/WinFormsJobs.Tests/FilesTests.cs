@@ -213,6 +213,16 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewProjectStripsTheHundredPrefixFromTheUnitOfAMeasureRow()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var row = new ZaoJia_GC_Zhys { Mc = "脚手架", Dw = "％百m2", Yssl = 2 };
+            unit.dwgc_data.gZhys.gDicZjCsxm.Add(row);
+            Assert.True(ReadTenderPart("ImportMeasureItems", "<单位工程><摘要分部分项/></单位工程>", unit));
+            Assert.Equal(new object[] { 100, 200m, "m2" }, new object[] { row.Zhxs, row.Cysl, row.Cgdw });
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
