@@ -363,32 +363,32 @@ namespace BeldeDor.Win.ZaoJia
                         _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 2);
                     }
 
-                    if (_zhys.Dw.Left(3) == "％十")
+                    if (_zhys.Dw.Left(2) == "％十")
                     {
                         _zhys.Zhxs = 10;
                         _zhys.Cysl = _zhys.Yssl * _zhys.Zhxs;
-                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 3);
+                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 2);
                     }
 
-                    if (_zhys.Dw.Left(3) == "％百")
+                    if (_zhys.Dw.Left(2) == "％百")
                     {
                         _zhys.Zhxs = 100;
                         _zhys.Cysl = _zhys.Yssl * _zhys.Zhxs;
-                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 3);
+                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 2);
                     }
 
-                    if (_zhys.Dw.Left(4) == "％千")
+                    if (_zhys.Dw.Left(2) == "％千")
                     {
                         _zhys.Zhxs = 1000;
                         _zhys.Cysl = _zhys.Yssl * _zhys.Zhxs;
-                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 4);
+                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 2);
                     }
 
-                    if (_zhys.Dw.Left(5) == "％万元") //万元 单位
+                    if (_zhys.Dw.Left(3) == "％万元") //万元 单位
                     {
                         _zhys.Zhxs = 10000;
                         _zhys.Cysl = _zhys.Yssl * _zhys.Zhxs;
-                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 5);
+                        _zhys.Cgdw = _zhys.Dw.Right(_zhys.Dw.Length - 3);
                     }
 
                     // Only component rows get the library id, the tag and a category.

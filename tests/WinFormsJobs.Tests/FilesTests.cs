@@ -223,6 +223,16 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewProjectStripsTheThousandPrefixFromTheUnitOfAQuotaRow()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            Assert.True(ReadTenderPart("ImportQuotaItems", "<单位工程><定额子目数据><子目 序号=\"1\" 编号=\"A1-1\" 名称=\"挖土方\" 清单特征=\"\" 计算工作内容=\"\" " +
+                "单位=\"％千m3\" 工程量=\"0.5\" 组合合价=\"100\" 组合单价=\"200\" 综合单价=\"200\"/></定额子目数据></单位工程>", unit));
+            var row = unit.dwgc_data.gZhys.gDicDjCsxm.Single();
+            Assert.Equal(new object[] { 1000, 500m, "m3" }, new object[] { row.Zhxs, row.Cysl, row.Cgdw });
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
