@@ -82,6 +82,7 @@ namespace BeldeDor.Win.ZaoJia
             XmlNode groupNode = null;
             XmlNode itemNode;
             decimal total;
+            int category = 0;
 
             try
             {
@@ -109,6 +110,9 @@ namespace BeldeDor.Win.ZaoJia
                         node.Xh = groupNode.Attributes.GetNamedItem("Xh").Value;
                         node.Mc = groupNode.Attributes.GetNamedItem("Mc").Value;
                         node.Hj = groupNode.Attributes.GetNamedItem("Je").Value.StringToDecimal();
+                        // Gclb names the category: labour, material and machinery are numbered 1, 2
+                        // and 3, and any other name 0.
+                        category = Array.IndexOf(new[] { "人工", "材料", "施工机械" }, groupNode.Attributes.GetNamedItem("Gclb").Value) + 1;
 
                         if (groupNode.Attributes.GetNamedItem("Gclb").Value == "专业分项有暂估价")
                         {
@@ -116,7 +120,7 @@ namespace BeldeDor.Win.ZaoJia
                         }
                         else
                         {
-                            node.Xmlb = groupNode.Attributes.GetNamedItem("Gclb").Value.StringToInt() + 3;
+                            node.Xmlb = category + 3;
                         }
 
                         dwgc.dwgc_data.gQtxm.gDicJrg.Add(node);
@@ -133,7 +137,7 @@ namespace BeldeDor.Win.ZaoJia
                             item.Sl = itemNode.Attributes.GetNamedItem("Sl").Value.StringToDecimal();
                             item.Dj = itemNode.Attributes.GetNamedItem("Dj").Value.StringToDecimal();
                             item.Hj = itemNode.Attributes.GetNamedItem("Hj").Value.StringToDecimal();
-                            item.Xmlb = groupNode.Attributes.GetNamedItem("Gclb").Value.StringToInt();
+                            item.Xmlb = category;
 
                             dwgc.dwgc_data.gQtxm.gDicJrg.Add(item);
                         }
@@ -168,10 +172,10 @@ namespace BeldeDor.Win.ZaoJia
 
 
                         item.Hj = groupNode.Attributes.GetNamedItem("Je").Value.StringToDecimal();
-                        // The Xmlb codes all come from the same Gclb value: items take it
+                        // The Xmlb codes all come from the same category number: items take it
                         // unchanged, the group row adds 3 and the subtotal adds 6. The value 10
                         // marks an estimate group and 11 the grand total.
-                        item.Xmlb = groupNode.Attributes.GetNamedItem("Gclb").Value.StringToInt() + 6;
+                        item.Xmlb = category + 6;
 
                         dwgc.dwgc_data.gQtxm.gDicJrg.Add(item);
 

@@ -233,6 +233,19 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewProjectNumbersTheDayworkRowsOfATenderFileByTheirCategory()
+        {
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<单位工程><JRFXZB><JRFXZBT Xh=\"一\" Mc=\"人工\" Je=\"300\" Gclb=\"人工\"><JRFXZBMX Xh=\"1\" Mc=\"普工\" Dw=\"工日\" Sl=\"2\" Dj=\"150\" Hj=\"300\"/></JRFXZBT>" +
+                "<JRFXZBT Xh=\"二\" Mc=\"材料\" Je=\"80\" Gclb=\"材料\"><JRFXZBMX Xh=\"1\" Mc=\"水泥\" Dw=\"t\" Sl=\"0.2\" Dj=\"400\" Hj=\"80\"/></JRFXZBT></JRFXZB></单位工程>");
+            System.Xml.XmlNode node = doc.DocumentElement;
+            Assert.True(ProgramUi.Call(() => new ClsZhaoTouBiaoXML().GetJiRiGong(ref node, unit)));
+            // Group rows 4 and 5, their items 1 and 2, their subtotals 7 and 8, then the total 11.
+            Assert.Equal(new[] { 4, 1, 7, 5, 2, 8, 11 }, unit.dwgc_data.gQtxm.gDicJrg.Select(r => r.Xmlb));
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>
