@@ -246,6 +246,21 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewUnitProjectKeepsTheMeasureRateOfItsProjectType()
+        {
+            // The fee step that initialising a unit project ends with (GcDataInitial.NewGcInitial: ApplyFeeValues).
+            var jjff = new Jjff();
+            jjff.JsffList[0].ZH = "1";
+            jjff.JsffList[0].CsFlList.Add(new CsFl { CkFl = "一类工程", ZhXm = "安全文明施工费", Fl = 2.5m });
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var row = new ZaoJia_GC_Zhys { Zmlb = "安全文明施工费", Fl = 1m };
+            unit.dwgc_data.gZhys.gDicZjCsxm.Add(row);
+            typeof(BeldeDor.Win.ZaoJia.GcDatas.GcDataInitial).GetMethod("ApplyFeeValues", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { null, unit, new Gclxdy { Gclx = "建筑工程", CsDy = "一类工程" }, jjff, "1", true, false });
+            Assert.Equal(2.5m, row.Fl);
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>

@@ -44,10 +44,8 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
                         //造价表压缩系数
                         foreach (var result in zaojia.dwgc_data.gZhys.gDicZjCsxm.Where(m => !m.Zmlb.Equals("人工费")))
                         {
-                            // This loop runs after the ApplyCsdyValues calls, so every row except
-                            // 人工费 loses the rate they set. It ends at 0, or at the matching row's
-                            // rate for the three categories handled below.
-                            result.Fl = 0;
+                            // Only the three categories below take their own row's rate; every
+                            // other row keeps the rate that ApplyCsdyValues set.
                             if (result.Zmlb == "材料费(Element)")
                             {
                                 //正常的匹配材料费(基价)
