@@ -261,6 +261,35 @@ namespace WinFormsJobs.Tests
         }
 
         [Fact]
+        public void NewUnitProjectLeavesOutOnlyTheFeeCategoriesItsProjectTypeExcludes()
+        {
+            // Categories 1, 2 and 12 of the specialty, and a project type that excludes 12 alone.
+            var jjff = new Jjff { eJjff = EnumJJFF.清单计价法 };
+            foreach (int qfid in new[] { 1, 2, 12 })
+                jjff.JjcxList.Add(new Jjcx { Gclx = "类别" + qfid, Qfid = qfid, Zyid = (int)EnumZYLB.公路 });
+            jjff.GclxdyList.Add(new Gclxdy { Gclx = "类别1", Zy = "公路", Qfid = 1, ExceptQfid = "12" });
+            jjff.JsffList[0].Gclb = "一类";
+            var project = new XmProject_Data(false);
+            project.gGcList.Add(new ZaoJia_Property { Lb = 1 });
+            var unit = new ZaoJia_Property { Lb = 3, dwgc_data = new Dwgc_Data() };
+            var settings = new System.Collections.Generic.Dictionary<string, string> { ["StrQFID"] = "1", ["FileQFID"] = "1", ["StrZY"] = "公路",
+                ["StrGclx"] = "类别1", ["StrLb"] = "一类", ["间接费费"] = "", ["计税方法"] = "" };
+            ProgramUi.Run(() =>
+            {
+                GlobalZaoJia.gSet.DeData.JjffList.Insert(0, jjff);
+                try
+                {
+                    BeldeDor.Win.ZaoJia.GcDatas.GcDataInitial.NewGcInitial(project, unit, settings, false, false);
+                }
+                finally
+                {
+                    GlobalZaoJia.gSet.DeData.JjffList.Remove(jjff);
+                }
+            });
+            Assert.Equal(new[] { 0, 1, 2 }, unit.dwgc_data.gJjcx.gJjcxList.Select(c => c.Qfid));
+        }
+
+        [Fact]
         public void NewProjectMergesNoFewerThanTwoFiles()
         {
             ProgramUi.Run(() => ProgramUi.ClickItem(main, "CompareButton"), Answer.Window<NewXm>(f =>

@@ -170,11 +170,11 @@ namespace BeldeDor.Win.ZaoJia.GcDatas
 				var Gclxdy = jjff.GclxdyList.FirstOrDefault(k => k.Gclx == StrGclx && k.Zy == StrZY);
 				foreach (var result in listjjcx)
 				{
-					// A category is skipped when its Qfid text appears anywhere in ExceptQfid; the
-					// test is a substring match.
+					// A category is skipped when ExceptQfid, a comma-separated list of ids, holds
+					// its Qfid.
 					if (Gclxdy != null && !string.IsNullOrEmpty(Gclxdy.ExceptQfid))
 					{
-						if (Gclxdy.ExceptQfid.Contains(result.Qfid.ToString()))
+						if (Gclxdy.ExceptQfid.Split(',').Contains(result.Qfid.ToString()))
 						{
 							continue;
 						}
